@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Runtime.InteropServices;
+using Valbezo;
+using Valbezo.NetworkTask;
+
+namespace Valbezo
+{
+	/// <summary>
+	/// iOS driver. Its "__Internal" calls exist only in the iOS player, so call its methods only
+	/// there.
+	/// </summary>
+	public class ChillingoOfferSDKiOS : ChillingoOfferSDKDriver
+	{
+		#region iOS call to Native API
+		[DllImport ("__Internal")]
+		public static extern void ChillingoOfferSDK_Initialize();
+		
+		[DllImport ("__Internal")]
+		public static extern void ChillingoOfferSDK_ShowBubbles();
+		
+		[DllImport ("__Internal")]
+		public static extern void ChillingoOfferSDK_HideBubbles();
+		#endregion
+		
+		#region Constructor	
+		public ChillingoOfferSDKiOS()
+		{
+		}
+		#endregion
+		public void Initialize()
+		{
+		}
+		
+		#region Ads call
+
+		public void ShowBubbles()
+		{
+		}
+		
+		public void HideBubbles()
+		{
+		}
+		#endregion
+	}
+}

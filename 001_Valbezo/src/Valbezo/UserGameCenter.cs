@@ -1,0 +1,96 @@
+using System;
+
+namespace Valbezo
+{
+	public class UserGameCenter
+	{
+		#region Variables
+
+		// Access to the several UserGameCenter interfaces
+		private IUserGameCenter			_driver				= null;
+
+		/// <summary>
+		/// Separate interface slots let one driver object, such as UserGameCenterDebug, fill
+		/// several roles.
+		/// </summary>
+		private IUserAchievementsReader	_achievementReader	= null;
+		private IUserAchievementWriter	_achievementWriter	= null;
+
+		private IUserRankingReader		_rankingReader		= null;
+		private IUserRankingWriter		_rankingWriter		= null;
+
+		private IUserSystemUI			_systemUI			= null;
+		private IUserSignIn				_userSignIn			= null;
+
+		private IUserGameCenterConfig	_gameConfig			= null;
+
+		/// <summary>
+		/// Treated as unavailable until driver initialization reports another result.
+		/// </summary>
+		private EUserGameCenterResult	_driverInitializationReturnedValue = EUserGameCenterResult.UGCR_ServiceUnavailable;
+
+		/// <summary>
+		/// Singleton Access
+		/// </summary>
+		private static UserGameCenter _instance = null;
+		#endregion
+
+		#region Initialization
+		public void CreateDriver()
+		{
+		}
+
+		public void Initialize(IUserGameCenterConfig gameConfig, System.Action<EUserGameCenterResult> completionCallback)
+		{
+		}
+
+		public void SignIn(System.Action<EUserGameCenterResult> completionCallback)
+		{
+    	}
+    	
+	    public void SignOut()
+		{
+    	}
+
+	    #endregion // Initialization
+
+		#region method
+		public void ShowGameCenterUI()
+		{
+		}
+
+		public void ShowAchievementsUI()
+		{
+		}
+
+		public void ShowAllLeaderboardsUI()
+		{
+		}
+
+		/// <summary>
+		/// Leaderboard ids are uint while achievement ids are int, so casts between them need range
+		/// checks.
+		/// </summary>
+		public void ShowLeaderboardsUI(uint leaderboardId)
+		{
+		}
+
+		public void UnlockAchievements(int achievementId)
+		{
+		}
+
+		/// <summary>
+		/// Static event: handlers stay referenced until they are removed.
+		/// </summary>
+		static public event Action<int> onAchievementUnlocked;
+
+		private void SynchronizeAchievements()
+		{
+		}
+
+	    public void SubmitRanking(uint leaderboardId, long score, System.Action<EUserGameCenterResult> completionCallback)
+    	{
+    	}
+    	#endregion
+	}
+}

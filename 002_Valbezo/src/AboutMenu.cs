@@ -1,0 +1,46 @@
+/*
+ * About screen handlers: each link button looks up a localized address through Valbezo.Localize
+ * and opens it with Application.OpenURL inside the callback, and onSwitchMiddle passes the
+ * screen's path to GA.SendView.
+ */
+using UnityEngine;
+
+public class AboutMenu : MonoBehaviour {
+	
+	void	OnSupportAMAClick()
+	{
+        // On Android the support address comes from the URL_SCREEN localization key; other
+        // platforms open a fixed address.
+        if(Application.platform == RuntimePlatform.Android)
+        {
+    		Valbezo.Localize("URL_SCREEN", (key, value) =>
+    		{
+    			Application.OpenURL(value);
+    		});
+        }
+        else
+        {
+            Application.OpenURL("http://support.example/help");
+        }
+	}
+	
+	void onSwitchMiddle() 
+	{
+		GA.SendView("extra/aboutMenu");
+	}
+	
+	private void	OnEulaClick()
+	{
+		Valbezo.Localize("EULA_URL", (key, value) => Application.OpenURL(value));
+	}
+	
+	private void	OnPrivacyPolicyClick()
+	{
+		Valbezo.Localize("PRIVACY_POLICY_URL", (key, value) => Application.OpenURL(value));
+	}
+	
+	private void	OnTosClick()
+	{
+		Valbezo.Localize("TOS_URL", (key, value) => Application.OpenURL(value));
+	}
+}

@@ -1,0 +1,75 @@
+/*
+ * Pauses and resumes an Animation attached to a GameObject chosen in the inspector. It also reacts
+ * to the start of a scene exit, and has OnDestroy for teardown. A private flag records whether it
+ * has registered for the exit-scene notice, which tells the Start and OnDestroy paths what to
+ * undo.
+ */
+using UnityEngine;
+
+// *************************************************************************************************
+// class AnimationPauser
+// ------------------------------
+//
+// Assumptions you should be aware of:
+// - This class is still in an early phase of developpment. All things said here will happen
+// 
+// Proposed methodology
+// - 1st phase: Prototyping (*)
+// - 2nd phase: Extentions & optimizations
+// - 3rd phase: release
+// 
+// (*) Current state
+//    
+// *************************************************************************************************
+public class AnimationPauser : MonoBehaviour
+{
+	// ***********************************************************************************************
+	// Public methods and Accessors
+	// ***********************************************************************************************
+	// ***********************************************************************************************
+	// Private methods and Accessors
+	// ***********************************************************************************************
+	[SerializeField]
+	private GameObject _animationObject;
+	/// <summary>
+	/// Private and not serialized, so it never appears in the inspector. Only the GameObject in
+	/// _animationObject is set there.
+	/// </summary>
+	private Animation _animationComponent;
+	/// <summary>
+	/// Records whether the exit-scene registration happened, so teardown can tell whether there is
+	/// anything to remove.
+	/// </summary>
+	private bool _registeredOnExitScene;
+	// ***********************************************************************************************
+	// Unity processes
+	// ***********************************************************************************************
+	
+	// ***********************************************************************************************
+	void OnDestroy ()
+	{
+	}
+	
+	// ***********************************************************************************************
+	void Start ()
+	{
+	}
+	
+	// ***********************************************************************************************
+	void OnStartExitScene ()
+	{
+	}
+
+	/// <summary>
+	/// Takes no arguments. OnResume below is its counterpart.
+	/// </summary>
+	void OnPause ()
+	{
+	}
+	
+	void OnResume ()
+	{
+	}
+	
+	// ***********************************************************************************************
+}

@@ -1,0 +1,11 @@
+/*
+ * SerializedPriceEntry for armor repair that overrides the ExtraBuyButtonClick hook.
+ */
+using UnityEngine;
+
+public class ArmorRepairSerializedPriceEntry : SerializedPriceEntry
+{
+	protected override void ExtraBuyButtonClick()
+	{
+	}
+}

@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using Valbezo;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class AudioManager : MonoBehaviour
+{
+    [SerializeField] private Pool audioSourcePool;
+
+    [SerializeField] private List<AudioConfiguration> _audioConfig;
+    private Dictionary<AudioClip, AudioParam> _audioConfigDic;
+
+    private float _soundVolume;
+
+
+    private static InGameScene.InGameSceneAccessor _accessor =
+        null;
+    #region Unity
+    private void OnDestroy()
+    {
+        if (audioSourcePool != null)
+        {
+            audioSourcePool.Destroy();
+            audioSourcePool = null;
+        }
+    }
+
+    private void Awake()
+    {
+        _audioConfigDic = new Dictionary<AudioClip, AudioParam>();
+        foreach (AudioConfiguration ac in _audioConfig)
+        {
+            // Dictionary.Add throws on a duplicate or null clip, so each clip may appear only once
+            // in _audioConfig.
+            _audioConfigDic.Add(ac.audioClip, ac.audioParam);
+        }
+
+        // A disposeCondition already set on the pool is kept. DisposeAudioSource is installed only
+        // when none is set.
+        if (audioSourcePool.disposeCondition == null)
+        {
+            audioSourcePool.disposeCondition = DisposeAudioSource;
+        }
+    }
+
+    private void Start()
+    {
+        // The music setting picks the starting sound volume: 1 when on, 0 when off.
+        SetVolumeInternal(ValbezoGame._Settings.IsMusicOn ? 1f : 0f);
+    }
+
+    private void DisposeAudioSource(GameObject go)
+    {
+        var source = go.GetComponent<AudioSource>();
+        // A source that is still playing stays active. Only idle objects, or objects without a
+        // source, are deactivated.
+        if (source && source.isPlaying)
+        {
+            return;
+        }
+        go.SetActive(false);
+    }
+
+    private void LateUpdate()
+    {
+        // Runs every frame after Update, so a source that has finished is reclaimed within one
+        // frame.
+        RetrieveAllSources();
+    }
+
+    public void RetrieveAllSources()
+    {
+        var lsSources =
+            GetComponentsInChildren<AudioSource>();
+        if (lsSources.Length > 0)
+        {
+            for (int i = 0;
+                i < lsSources.Length;
+                ++i)
+            {
+                // Clearing the clip makes this test false on later frames, so each finished source
+                // is handled only once.
+                if (lsSources[
+                        i].clip &&
+                    !lsSources[
+                        i].isPlaying)
+                {
+                    lsSources[i]
+                        .gameObject.SetActive(
+                            false);
+                    lsSources[i].clip
+                        = null;
+                }
+            }
+        }
+    }
+
+    public static void SetVolume(float newVal)
+    {
+        // Throws if no object carries the AudioSources tag or that object has no AudioManager.
+        var audioManager = GameObject.FindGameObjectWithTag(Tags.AudioSources).GetComponent<AudioManager>();
+        audioManager.SetVolumeInternal(newVal);
+
+        GlobalPopUp.UpdateNotifications(EPopNotification.SOUND_VALUE_CHANGED, newVal);
+    }
+
+    #endregion
+
+    #region AudiManager
+
+    private void SetVolumeInternal(float newVolume)
+    {
+        _soundVolume = newVolume;
+
+        // The volume is applied through GlobalPopUp.Visit to the AudioSource of each object the
+        // visit reaches.
+        GlobalPopUp.Visit(RefreshVolume);
+    }
+
+    private void RefreshVolume(GameObject go)
+    {
+        AudioSource s = go.GetComponent<AudioSource>();
+
+        if (s != null)
+            s.volume = _soundVolume;
+    }
+
+    #endregion
+}

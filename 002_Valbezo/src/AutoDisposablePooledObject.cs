@@ -1,0 +1,42 @@
+/*
+ * A pooled object told which Pool owns it through the write-only ThePool property, which keeps the
+ * pool in the private thePool field. AutoDispose takes no arguments, so the object can be handed
+ * back without the caller knowing the pool. ThePool must be set before AutoDispose has a pool to
+ * return to.
+ */
+using UnityEngine;
+
+// *************************************************************************************************
+// class AutoDisposablePooledObject
+// ------------------------------
+//
+// Assumptions you should be aware of:
+// - This class is still in an early phase of developpment. All things said here will happen 
+// 
+// Proposed methodology
+// - 1st phase: Prototyping (*)
+// - 2nd phase: Extentions & optimizations
+// - 3rd phase: release
+// 
+// (*) Current state
+//    
+// *************************************************************************************************
+public class AutoDisposablePooledObject : MonoBehaviour
+{
+	// ***********************************************************************************************
+	// Public methods and Accessors
+	// ***********************************************************************************************	
+	public Pool ThePool{ set{}}
+	/// <summary>
+	/// Public and argument-free, so any script or animation event on the object can trigger the
+	/// disposal.
+	/// </summary>
+	public void AutoDispose(){}
+	
+	// ***********************************************************************************************
+	// Private methods and Accessors
+	// ***********************************************************************************************
+	private Pool thePool;
+	
+
+}

@@ -1,0 +1,21 @@
+/*
+ * Test component like the partial test, with m_curspeed kept as a separate public field beside
+ * m_speed.
+ */
+using UnityEngine;
+
+public class BezierSplineTest : MonoBehaviour {
+	public BezierSplineComponent m_spline;
+	public float m_speed;
+	public float m_curspeed;
+	
+	private BaseSpline.SplineIterator m_iter;
+	
+	// Use this for initialization
+	void Awake () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}

@@ -1,0 +1,14 @@
+/*
+ * SerializedPriceEntry holding a serialized lottery popup and overriding ExtraBuyButtonClick.
+ */
+using UnityEngine;
+
+public class BigLotteryPriceItemBFF : SerializedPriceEntry
+{
+	[SerializeField]
+	private AbstractValbezoPopup popupLottery;
+
+	protected override void ExtraBuyButtonClick()
+	{
+	}
+}

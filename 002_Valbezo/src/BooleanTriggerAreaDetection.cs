@@ -1,0 +1,79 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class BooleanTriggerAreaDetection : MonoBehaviour
+{
+	private Collider _collider;
+	/// <summary>
+	/// Tracks hittables inside the area, so one with several colliders subscribes to its death
+	/// event only once.
+	/// </summary>
+	private HashSet<Hittable> _alreadyHitHittables;
+
+	void Awake()
+	{
+		_collider = GetComponent<Collider>();
+		_alreadyHitHittables = new HashSet<Hittable>();
+	}
+
+	public void StartDetection()
+	{
+		_collider.enabled = true;
+	}
+
+	void Update()
+	{
+	}
+
+	public void MoveCollider(Vector3 position)
+	{
+		transform.position = position;
+	}
+
+	public void StopDetection()
+	{
+		_collider.enabled = false;
+
+		// Clears the tracked set, so the next StartDetection begins empty.
+		_alreadyHitHittables.Clear();
+	}
+
+	void OnTriggerEnter(Collider collider)
+	{
+		Hittable newlyHitHittable = DamageableExposer.Instance.GetHittableFromCollider(collider);
+		if (null != newlyHitHittable)
+		{
+			// A hittable with several colliders is added once, and the first of its colliders to
+			// exit removes it.
+			if(false == _alreadyHitHittables.Contains(newlyHitHittable))
+			{
+				_alreadyHitHittables.Add(newlyHitHittable);
+
+				newlyHitHittable.eventOnObjectDie.Register(HittableHasDied);
+			}
+		}
+	}
+
+	void OnTriggerExit(Collider collider)
+	{
+		Hittable exitedHittable = DamageableExposer.Instance.GetHittableFromCollider(collider);
+		if (null != exitedHittable)
+		{
+			if(_alreadyHitHittables.Contains(exitedHittable))
+			{
+				exitedHittable.eventOnObjectDie.Unregister(HittableHasDied);
+
+				_alreadyHitHittables.Remove(exitedHittable);
+			}
+		}
+	}
+
+	void HittableHasDied(Hittable alreadyHitHittable)
+	{
+		if (_alreadyHitHittables.Contains(alreadyHitHittable))
+		{
+			_alreadyHitHittables.Remove(alreadyHitHittable);
+		}
+	}
+
+}

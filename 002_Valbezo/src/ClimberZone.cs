@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Destination zone with its own cover flag, set in the Inspector.
+/// </summary>
+public class ClimberZone : DestinationZone
+{
+	[SerializeField]
+	private bool                                   isCover;
+	
+	#region Unity Callback Functions
+	
+	protected override void ExtraStart()
+	{
+		
+	}
+	
+	#endregion
+
+	private void OnDrawGizmos()
+	{
+
+	}
+}

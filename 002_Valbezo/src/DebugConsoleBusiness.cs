@@ -1,0 +1,143 @@
+using Valbezo;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Console commands for the ad, offer-wall and notification SDKs. Each public method takes the
+/// console argument array and never reads it.
+/// </summary>
+public class DebugConsoleBusiness : MonoBehaviour
+{
+
+    private System.Action<int, string> completionActionTest;
+
+    public void Chartboost(object[] args)
+    {
+        ChartboostDebugFacade.ShowMoreApp(b => DebugConsole.LogMessage("Chartboost more apps result : " + b));
+    }
+
+    public void Chillingo(object[] args)
+    {
+        System.Action<bool> doneAction = res =>
+        {
+            DebugConsole.LogMessage("Chillingo Ad succeed to appear : " + res);
+        };
+        var option = new ChillingoInitOptions();
+        option.prefabPath = "Prefabs/UI/ChillingoPopupPrefab";
+        option.splashInfo = new ChillingoSplash
+        {
+            appID = 0,
+            appName = "Galaxy on Fire",
+            appIconUrl = "http://a401.phobos.apple.com/us/r30/Purple4/v4/1d/9e/26/1d9e2669-173c-86a5-196e-023b00f0934c/icon175x175.jpeg"
+        };
+        var iinformation = new ChillingoInfoAD
+        {
+            strEmail = "contact@studio.example"
+        };
+        // The facade is initialized before ShowAd. The same doneAction is passed to both calls, so
+        // its log line can come from either one.
+        ChillingoDebugFacade.Initialize(AdsManager.kBackgroundObject, AdsManager.kCanvasObject, option, doneAction, null, iinformation);
+        ChillingoDebugFacade.ShowAd(doneAction);
+    }
+    public void GetMoreGames(object[] args)
+    {
+        GetMoreGamesDebugFacade.GetMoreGames(b => DebugConsole.LogMessage("Get more games result : " + b));
+    }
+
+    public void Flurry(object[] args)
+    {
+        FlurryAPIAdsHandler.SetFlurryAPIKey("YOUR_FLURRY_API_KEY");
+        FlurryAPIAdsHandler.Activate();
+    }
+
+    public void MoPubAds(object[] args)
+    {
+        MoPubAdsDebugFacade.Activate(new MoPubSetting { bannerID = "YOUR_MOPUB_BANNER_ID", interstitialID = "YOUR_MOPUB_INTERSTITIAL_ID", moreAppsID = "YOUR_MOPUB_MORE_APPS_ID" }, null);
+    }
+
+    public void MillenialMediaAds(object[] args)
+    {
+        MillenialMediaAdsDebugFacade.setupMMAccount("YOUR_MM_ACCOUNT_ID");
+        MillenialMediaAdsDebugFacade.requestFullscreen("YOUR_MM_APID", new MMAdOptions() { AllowDirectSale = true, TimeOutInSeconds = 60 }, "YOUR_MM_APID", b => DebugConsole.LogMessage("Millenial Media fullscreen result : " + b));
+    }
+
+    public void FlurryAds(object[] args)
+    {
+        FlurryBannersHandler.createBanner(200, 200, HorizontalAlignment.MIDDLE, VerticalAlignment.MIDDLE, true);
+        global::FlurryAds.createTakeoverAd(global::FlurryAds.TAKEOVER_AD_FULL_APP, true, 120);
+        global::FlurryAds.fetchAndDisplayAdForSpace(global::FlurryAds.TAKEOVER_AD_FULL_APP, b => DebugConsole.LogMessage("Flurry ad result : " + b));
+    }
+
+    /// <summary>
+    /// Matches the offer-wall reward signature (amount, text). It switches the test offer-wall
+    /// server flag off before logging.
+    /// </summary>
+    private void OnCoinsGetByOfferWall(int n, string str)
+    {
+        GameBuildVariables.setExplicitlyUsingTestOfferwallServer(false);
+        debug.Log("OnCoinsGetByOfferWall: " + n + " " + str + ". Env: ");
+    }
+
+    public void PocketChange(object[] args)
+    {
+        PocketChangeLogErrorHandler.LoadAds();
+    }
+
+    public void AdsBanners(object[] args)
+    {
+        AdsManager.ShowBanners(EAdProvider.PocketChange);
+    }
+
+    public void AdsInterstitials(object[] args)
+    {
+        // The end-of-mission struct is built from fixed values, so the interstitial path can run
+        // without finishing a mission.
+        AdsManager.ShowInterstitials(EAdProvider.PocketChange, LevelResultInfo.GetEndMissionStruct(true, 20, 1, 5, 2, 200, 500, true, 0, 1));
+    }
+
+    private void offerwallCompletionHandler(List<OfferData> list)
+    {
+        debug.Log("Callback called with " + list.Count);
+    }
+
+    private void CallbackToCheckCoins(bool result)
+    {
+        debug.Log("CheckEnoughCoinsAndVideo : " + result + " . Env :" + GameBuildVariables.CurrentEnv);
+    }
+
+    public void AdsOffer(object[] args)
+    {
+        AdsManager.ShowOffer(EAdProvider.PocketChange);
+    }
+
+    public void AdsRater(object[] args)
+    {
+        AdsManager.ForceShowRater();
+    }
+
+    public void CreateLocalNotifications(object[] args)
+    {
+        // ReSharper disable once BitwiseOperatorOnEnumWithoutFlags
+        NotificationSystem.RegisterClientForLocalNotificationsWithBadge(NotificationSystem.AuthorizationOptions.kRequestAuthorizationAlert | NotificationSystem.AuthorizationOptions.kRequestAuthorizationBadge);
+    }
+
+    public void DeleteAllLocalNotifications(object[] args)
+    {
+        NotificationSystem.CancelAllLocalNotifications();
+    }
+
+    public void TermsChillingo(object[] args)
+    {
+        var option = new ChillingoInitOptions();
+        // The terms screen is launched only after the facade is initialized. Default options are
+        // used and both callbacks are null.
+        ChillingoDebugFacade.Initialize(AdsManager.kBackgroundObject, AdsManager.kCanvasObject, option, null, null);
+        ChillingoDebugFacade.LaunchTermsAndConditionScreen(res =>
+        {
+            DebugConsole.LogMessage("The user has accepted the terms : " + res);
+        }, res =>
+        {
+            DebugConsole.LogMessage("The user has accepted the terms : " + res);
+        });
+    }
+}

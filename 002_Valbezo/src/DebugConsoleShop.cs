@@ -1,0 +1,68 @@
+using Valbezo;
+using UnityEngine;
+
+public class DebugConsoleShop : MonoBehaviour
+{
+
+    /// <summary>
+    /// The accessor is activated before the handler is attached. OnDestroy detaches it so the
+    /// static event stops calling a destroyed component.
+    /// </summary>
+    public void Awake()
+    {
+        PrivateShopInternalFacade.activateAccessor();
+
+        PrivateShopInternalFacade.purchaseCompleted += OnPurchaseCompleted;
+    }
+    public void OnDestroy()
+    {
+        PrivateShopInternalFacade.purchaseCompleted -= OnPurchaseCompleted;
+    }
+    public void OnPurchaseCompleted(string sItemId, PrivateShopInternalFacade.EPurchaseResult eResult)
+	{
+	ShopItem item = GlobalShop.kShopData[sItemId];
+	if (item is ShopEntry)
+	{
+	// For a ShopEntry, sets the default resource type to 5000 and saves. This happens before the
+	// result is checked, whatever eResult is.
+	InGameScene.HUDInGame.bffControl.ResourceGameAccessor.setNumResource(new ResourceGame.sType(), 5000);
+	ValbezoGame.SaveGame(false);
+	}
+    if (eResult == PrivateShopInternalFacade.EPurchaseResult.ePurchaseSuccessful)
+        PrivateShopInternalFacade.itemPurchaseCompleted(sItemId);
+		debug.Log("ShopInit: " + " completed " + sItemId + " : " + eResult.ToString());
+	}
+
+	public void ShopInit(object[] args)
+	{
+	}
+
+	public void ShopBuy(object[] args)
+	{
+        // startTime is taken before Buy, so the logged delta covers the purchase call plus the
+        // wait for the price callback.
+        var startTime = System.DateTime.Now;
+        PrivateShopInternalFacade.Buy(GlobalShop.kIap4From1usd.Id);
+	    GlobalShop.kIap4From1usd.LocalizedPrice(str => debug.Log("ShopInGame::Buy price" + (System.DateTime.Now - startTime) + ":" + str));
+	}
+
+	public void FreeMoneyShop(object[] args)
+	{
+        // Two receipts are set back to back: the debug constant first, then the literal id.
+        PrivateShopInternalFacade.setReceipt(ShopInternalFacade.kReceiptDebug60Coins);
+        PrivateShopInternalFacade.setReceipt("A60Coin");
+	}
+
+	public void ShopGetItemPrice(object[] args)
+	{
+	}
+
+	public void ShopIsEnabled(object[] args)
+	{
+	}
+
+	public void RestoreItems(object[] args)
+	{
+        PrivateShopInternalFacade.restoreItems();
+	}
+}

@@ -1,0 +1,160 @@
+using UnityEngine;
+
+public partial class DotTriggersAreaEffect : PowerAreaEffect
+{
+	public TriggersAreaDetection areaDetection;
+
+	private float _burningTime;
+	private float _dotEffectInterval;
+	GameplayLoopTimer gameplayLoopTimer;
+	GameplayTimer gameplayTimer;
+
+	[HideInInspector]
+	public GameplayTimer timerForFx;
+
+	/// <summary>
+	/// Guard for destoyed vfx
+	/// </summary>
+	private bool _registeredOnExitScene = false;
+
+	/// <summary>
+	/// Safe exit destroy
+	/// </summary>
+	private void OnDestroy()
+	{
+		// Unregisters only after the exit signal, as in the other exit-guarded components.
+		if(_registeredOnExitScene)
+		{
+			InGameScene.Instance.processStartExit.Unregister(OnStartExitScene);
+			_registeredOnExitScene = false;
+		}
+
+		// Clearing both events drops every feedback subscriber.
+		if(null != beginFeedback)
+		{
+			beginFeedback = null;
+		}
+		if(null != endFeedback)
+		{
+			endFeedback = null;
+		}
+	}
+
+	public float BurningTime
+	{
+		set
+		{
+			_burningTime = value;
+		}
+	}
+
+	public float DotEffectInterval
+	{
+		set
+		{
+			_dotEffectInterval = value;
+		}
+	}
+
+	/// <summary>
+	/// How feedback is been shown
+	/// </summary>
+	/// <param name="e"></param>
+	/// <param name="vPos"></param>
+	public delegate void FeedbackEventHandler(DotTriggersAreaEffect e, Vector3 vPos);
+	public event FeedbackEventHandler beginFeedback;
+	private void BeginFeedback(Vector3 vPos)
+	{
+		if(beginFeedback != null)
+		{
+			beginFeedback(this, vPos);
+		}
+	}
+	/// <summary>
+	/// How feedback is been hidden
+	/// </summary>
+	public event FeedbackEventHandler endFeedback;
+	private void EndFeedback()
+	{
+		if(endFeedback != null)
+		{
+			// End feedback reports the effect's position at the time it ends.
+			endFeedback(this, transform.position);
+		}
+	}
+
+	void Start()
+	{
+		InGameScene.Instance.processStartExit.Register(OnStartExitScene);
+	}
+
+	public override void StartAreaEffect()
+	{
+		StartTimers();
+			
+		// Damage over time never interrupts the target's action. The flag is cleared on the shared
+		// properties.
+		if (gameplayEffect is PowerDamage)
+		{
+			(gameplayEffect as PowerDamage).damageProperties.stunInterruptAction = false;
+		}
+	}
+
+	private void End()
+	{
+		StopTimers();
+
+		EndFeedback();
+
+		areaDetection.StopTrigger();
+	}
+
+	void Tick()
+	{
+		// Each tick restarts the trigger, which discards the zone contents collected so far.
+		areaDetection.StartTrigger(Detect);
+	}
+
+	protected virtual void Detect(TriggersAreaDetection sender)
+	{
+		foreach (Hittable hittable in sender.Detect())
+		{
+			if (null != hittable)
+				gameplayEffect.DoEffect(hittable, 1);
+		}
+	}
+
+	void Update()
+	{
+		// While paused, nothing advances and End is never reached.
+		if(InGameScene.Instance.isPaused)
+		{
+		}
+		else if(null != gameplayLoopTimer)
+		{
+			gameplayLoopTimer.UpdateStep(Time.deltaTime);
+		}
+		else
+		{
+			// With no loop timer, the effect ends on the first unpaused Update.
+			End();
+			return;
+		}
+	}
+
+	private void OnStartExitScene()
+	{
+		_registeredOnExitScene = true;
+	}
+
+	public void OnPause()
+	{
+		// Pausing stops the timers. OnResume starts them again.
+		StopTimers();
+	}
+
+	public void OnResume()
+	{
+		StartTimers();
+	}
+}

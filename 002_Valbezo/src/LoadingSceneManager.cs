@@ -1,0 +1,68 @@
+/*
+ * Loads levels asynchronously through static members, so StartLoadingLevel works without a
+ * reference to the component. One static AsyncOperation with its flags tracks a single load at a
+ * time, and the level's name is published through CurrentLevelName. The instance supplies the
+ * loading label, slider, camera and render texture, while static helpers unload in-game atlases
+ * and reload them.
+ */
+using UnityEngine;
+using InGameScene;
+
+public class LoadingSceneManager : MonoBehaviour 
+{
+	static string[] ATLASTODISABLEINGAME = null;
+
+	/// <summary>
+	/// Has a private setter, so only this class can change the published level name.
+	/// </summary>
+	public static string CurrentLevelName {private set; get;}
+
+	private static LoadingSceneManager _instance = null;
+	/// <summary>
+	/// Static and single, so a second load request shares state with any load already running.
+	/// </summary>
+	private static AsyncOperation _loadingLevel = null;
+	private static bool _bloadingLevel = false;
+	private static string _sCurLevelName = "";
+	private static bool _hasLoadedAScene = false;
+	public UILabel _loadingText = null;
+	public UIRoot _root = null;
+	public UISlider _slider = null;
+	[SerializeField] private Camera _loadingCam = null;
+	
+	public GameObject _TreeModelPrefab = null;
+	[SerializeField] private RenderTexture _RenderTextForCam = null;
+	[SerializeField] private GameObject _PrefabPlaneAndCam = null;
+	
+	public static void StartLoadingLevel (string level)
+	{
+	}
+	
+	private static void UnloadAtlasesInGame()
+	{
+	}
+	
+	private static void ReloadAtlases()
+	{
+	}
+	
+	void Awake ()
+	{
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	}
+	
+	private static void OnSceneIsReady ()
+	{
+	}
+	
+	private static void TreatLowConfig()
+	{
+	}
+	
+	private static void ConfigureCameraRenderTexture(){
+	}
+}

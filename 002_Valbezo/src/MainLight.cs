@@ -1,0 +1,21 @@
+/*
+ * Light component with Awake and OnDestroy hooks and a static InGameSceneAccessor shared by every
+ * instance.
+ */
+using UnityEngine;
+using InGameScene;
+
+public class MainLight : MonoBehaviour {
+	
+	public MainLight()
+	{
+	}
+
+	void OnDestroy(){
+	}
+	
+	private static InGameSceneAccessor _accessor = null;
+	void Awake(){
+	}
+	
+}

@@ -1,0 +1,49 @@
+using Valbezo;
+using UnityEngine;
+
+
+public class MusicManager : MonoBehaviour
+{
+    public AudioClip[] audioFiles;
+    private int songPlaying;
+
+    private static InGameScene.InGameSceneAccessor _accessor =
+        null;
+    #region Unity
+    private void OnDestroy()
+    {
+    }
+
+    private void Awake()
+    {
+    }
+
+    private void Update()
+    {
+    }
+
+    public static void SetVolume(float newVolume)
+    {
+
+        // Throws if no object carries the AudioMusic tag or that object has no MusicManager.
+        MusicManager musicManager = GameObject.FindGameObjectWithTag(Tags.AudioMusic).GetComponent<MusicManager>();
+        musicManager.SetVolumeInternal(newVolume);
+
+        // Listeners are notified after the volume is set, even when there is no AudioSource to
+        // change.
+        GlobalPopUp.UpdateNotifications(EPopNotification.MUSIC_VALUE_CHANGED, newVolume);
+    }
+
+    #endregion
+
+    #region MusicManager
+
+    private void SetVolumeInternal(float newVolume)
+    {
+        // The component's AudioSource shortcut. With no AudioSource the volume change is skipped.
+        if (audio != null)
+            audio.volume = newVolume;
+    }
+
+    #endregion
+}

@@ -1,0 +1,98 @@
+/*
+ * Queues popups and floating texts in static lists so that only one of each shows at a time. While
+ * a popup shows, it turns colliders off and keeps a list of those it disabled so it can turn them
+ * back on. The class is not a MonoBehaviour, and all its state is static, so one queue serves the
+ * whole game. The finish callbacks cannot tell which item ended, so entries are treated as first
+ * in, first out. The two static events announce when a series of popups or floating texts has
+ * finished.
+ */
+using System.Collections.Generic;
+using System;
+using UnityEngine;
+
+public class NotificationsManager
+{
+    // Small concept of waiting popup
+    struct WaitingPopup
+    {
+        public AbstractValbezoPopup popup;
+        public Transform parent;
+        public object[] args;
+    };
+
+    #region Popup
+    // Event to let know we are done with this "serie of popup"
+    public static event System.Action AllPopupAreFinished;
+    /// <summary>
+    /// Both popup lists start null rather than empty, so code adding to them must create them
+    /// first.
+    /// </summary>
+    static private List<WaitingPopup> _waitingPopup = null;
+    static private List<AbstractValbezoPopup> _activatedpopup;
+
+    /// <summary>
+    /// Nothing is showing and no current popup is set at start.
+    /// </summary>
+    static private bool _bDisplayingPopup = false;
+    static private AbstractValbezoPopup _CurrentPopup = null;
+
+    // List of all colliders disabled ( only colliders that were enabled before - so that we can reenable them
+    static private List<Collider> _collidersListDisabled = new List<Collider>();
+
+    // Small concept of waiting popup
+    struct WaitingFloatingText
+    {
+        public SkippableFloatingText floatingText;
+        public Transform parent;
+        public string text;
+    };
+
+    #endregion
+
+    #region FloatingText
+    // Event to let know we are done with this FloatingText
+    public static event System.Action AllFloatingTextAreFinished;
+    /// <summary>
+    /// Starts null, like the popup queue, until created.
+    /// </summary>
+    static private List<WaitingFloatingText> _waitingFloatingTexts;
+    static private bool _bDisplayingFloatingText = false;
+
+    // With this method it is not possible to know which FloatingText is Finishing
+    // First pending FloatingText is taking the first
+    static public void OnFloatingTextFinished()
+    {
+    }
+
+    static void ShowFloatingText(SkippableFloatingText floatingText, Transform parent, string text)
+    {
+    }
+
+    #endregion Floating Text
+
+    #region Popup
+
+    /// <summary>
+    /// Takes the same three values a WaitingPopup holds, so a popup that cannot show yet can be
+    /// stored as one entry.
+    /// </summary>
+    static private void ShowPopup(AbstractValbezoPopup popup, Transform parent, object[] args)
+    {
+    }
+
+    static private void DisableColliders()
+    {
+    }
+
+    static private void RestoreColliders()
+    {
+    }
+
+    // With this method it is not possible to know which Popup is Finishing
+    // First pending popup is taking the first
+    static public void OnPopupFinished()
+    {
+    }
+
+    #endregion
+}

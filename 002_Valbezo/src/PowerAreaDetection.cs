@@ -1,0 +1,10 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public abstract class PowerAreaDetection : MonoBehaviour
+{
+    /// <summary>
+    /// Returns the hittables in the area. The callers shown skip null entries.
+    /// </summary>
+    public abstract List<Hittable> Detect();
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class PowerDamageDouble : PowerGameplayEffect
+{
+    public DamageProperties damageProperties2;
+
+    public override void DoEffect(Hittable objectToHit, float damageRatio)
+    {
+        // Characters take the amount and clutch factor from damageProperties2. The originals are
+        // saved here and restored after sending.
+        int clutchDamage = damageProperties.damageAmount;
+        float clutchDamageRate = damageProperties.clutchFactor;
+        if (objectToHit is Character)
+        {
+            damageProperties.damageAmount = damageProperties2.damageAmount;
+            damageProperties.clutchFactor = damageProperties2.clutchFactor;
+        }
+        (objectToHit as IWeapon).SendDamageToTarget(new DamageMessage(damageProperties, Vector3.up * damageProperties.pushForce, Vector3.zero, 0.0f, damageRatio));
+        // The restore must come after the send, so the shared properties keep their configured
+        // values for non-Character hits.
+        damageProperties.damageAmount = clutchDamage;
+        damageProperties.clutchFactor = clutchDamageRate;
+    }
+}

@@ -1,0 +1,75 @@
+/*
+ * Builds one page of a promotion from a PromoInfo. The PromoInfo holds a shop entry name and
+ * optional title, subtitle and description labels, each a localisation key with a font size. It
+ * also holds any number of extra sprites. Init receives the page number and total page count with
+ * the info, and InitLabel applies one LabelInfo to a given transform.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+using Valbezo;
+
+public class PromoItem : MonoBehaviour
+{
+    public class SpriteInfo
+    {
+        public string atlasName;
+        public string spriteName;
+        /// <summary>
+        /// Defaults to 0, and spriteName to null, when not set after construction.
+        /// </summary>
+        public int spriteDepth;
+
+        public SpriteInfo()
+        {
+            // Every new SpriteInfo points at the shop icon atlas; a sprite from another atlas
+            // needs atlasName overwritten after construction.
+            this.atlasName = ShopEntry.IconAtlasName;
+        }
+    }
+
+    public class LabelInfo
+    {
+        public string keyLoc;
+        public float fontSize;
+
+        public LabelInfo(string keyLoc, float fontSize)
+        {
+            this.keyLoc = keyLoc;
+            this.fontSize = fontSize;
+        }
+    }
+
+    public class PromoInfo
+    {
+        public string shopEntryName;
+
+        public LabelInfo title;
+        public LabelInfo subtitle;
+        public LabelInfo description;
+
+        public List<SpriteInfo> additionalSprites;
+
+        public PromoInfo()
+        {
+            // The labels start null, so code reading a PromoInfo has to treat a null title,
+            // subtitle or description as not set.
+            title = null;
+            subtitle = null;
+            description = null;
+
+            // Created here, so additionalSprites is empty but not null on a fresh PromoInfo.
+            additionalSprites = new List<SpriteInfo>();
+        }
+    }
+
+    public void Init(int page,
+                     int totalPage,
+                     PromoInfo info)
+    {
+    }
+
+    private void InitLabel(Transform t,
+                           LabelInfo labelInfo)
+    {
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Collections.Generic;
+public class ShootZone : DestinationZone
+{
+	[SerializeField]
+	private bool                                 isCover;
+	
+	/// <summary>
+	/// A HashSet, so registering the same feedback twice keeps a single entry.
+	/// </summary>
+	private HashSet<CoverFeedback> _coverFeedbacks;
+
+	public void RegisterCoverFeedback(CoverFeedback feedback) {
+		
+	}
+	
+	#region Unity Callback Functions
+	
+	protected override void ExtraStart()
+	{
+		
+	}
+
+	public void LaunchCoverFeedback(){
+		
+	}
+
+	private void OnDrawGizmos()
+	{
+		
+	}
+	#endregion
+}

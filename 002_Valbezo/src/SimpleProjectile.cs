@@ -1,0 +1,139 @@
+using UnityEngine;
+
+public class SimpleProjectile : AbstractProjectileFx
+{
+    [SerializeField]
+    private float _speed;
+
+    [SerializeField]
+    private SimpleFx _additionalFx;
+
+    [SerializeField]
+    private float _bulletSize;
+    private float _inverseBulletSize;
+
+    private Transform _transformTarget;
+
+    private Transform _fakeTransformTarget; // a target who is not produced by a character, mandatory for extern objectives
+
+    private bool _moving = false;
+
+    private bool _registeredOnExitScene;
+
+    /// <summary>
+    /// Stores bullet size divided by the absolute speed: speed -4 with size 2 gives 0.5.
+    /// </summary>
+    public float Speed { set { _speed = value; _inverseBulletSize = 1.0f / (Mathf.Max((float)Mathf.Abs( _speed )))* _bulletSize; } }
+
+    void OnDestroy()
+    {
+        InGameScene.WillExitSceneEvent -= OnStartExitScene;
+
+        // The target holder is created by this projectile, so it is destroyed with it.
+        if (_fakeTransformTarget != null)
+        {
+            Destroy(_fakeTransformTarget.gameObject);
+        }
+    }
+    
+	void Awake () 
+    {
+        // Default speed of 1 until a caller sets another; this also computes the inverse size from
+        // the serialized size.
+        Speed = 1f;
+        InGameScene.WillExitSceneEvent += OnStartExitScene;
+        _registeredOnExitScene = true;
+    }
+
+    void OnStartExitScene()
+    {
+        InGameScene.WillExitSceneEvent -= OnStartExitScene;
+        _registeredOnExitScene = false;
+    }
+
+    public void SetSource(Vector3 source)
+    {
+        transform.position = source;
+    }
+
+    public void SetTarget(Vector3 target)
+    {
+        SetTarget(null, target);
+    }
+
+    /// <summary>
+    /// target must not be null, since its position is read at once.
+    /// </summary>
+    public void SetTarget(Transform target)
+    {
+        SetTarget(target, target.position);
+    }
+
+    /// <summary>
+    /// Always creates a fresh holder object under the same parent at the aimed position; movement
+    /// steers toward the holder, not toward target.
+    /// </summary>
+    public void SetTarget(Transform target, Vector3 actualTargetPosition)
+    {
+        _transformTarget = target;
+
+        _fakeTransformTarget = new GameObject().transform;
+        _fakeTransformTarget.parent = transform.parent;
+        _fakeTransformTarget.position = actualTargetPosition;
+    }
+
+    public override void StartFx()
+    {
+        if (_additionalFx != null)
+        {
+            _additionalFx.StartFx(fx => { Destroy(fx, 0.0f); });
+        }
+
+        _moving = true;
+    }
+
+    void Update()
+    {
+        if (!_registeredOnExitScene)
+        {
+            return;
+        }
+        else if (_moving)
+        {
+            var vectorTemp = _fakeTransformTarget.position - transform.position;
+            // Depth is ignored so only the 2D distance counts.
+            vectorTemp.z = 0.0f;
+
+            const float numberOfUnitsAtTheEnd = 4.0f;
+            // Arrival radius is speed / (BulletSpeed / timeScale × 4): speed 8, BulletSpeed 2,
+            // time scale 1 gives 1 unit. Without a target transform the projectile never stops
+            // here.
+            if (vectorTemp.sqrMagnitude <= Mathf.Pow(_speed / ( GameDataManager.Instance.BulletSpeed / TimeManager.Instance.GameTimeScale * numberOfUnitsAtTheEnd ), 2.0f) && _transformTarget != null)
+            {
+                // Parenting the holder to the target makes it follow the target from now on.
+                _fakeTransformTarget.parent = _transformTarget;
+                _moving = false;
+            }
+            transform.position += vectorTemp.normalized * _speed * Time.deltaTime;
+            float scaleMultiplier =
+                MonoBehaviourHelper.Remap(TimeManager.Instance.GameTimeScale, GameParams.TimeScaleMin, GameParams.TimeScaleMax);
+            transform.position += vectorTemp.normalized * _speed * Time.deltaTime * scaleMultiplier;
+        }
+        else
+        {
+            // Not moving means arrived: report the hit, then destroy once the extra effect has
+            // stopped.
+            OnHitFxEvent();
+
+            if (_additionalFx != null)
+            {
+                _additionalFx.StopFx(fx => { Destroy(gameObject); });
+            }
+            else
+            {
+                Destroy(gameObject);
+            }
+        }
+    }
+   
+}

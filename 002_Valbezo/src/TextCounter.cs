@@ -1,0 +1,77 @@
+/*
+ * Counts a label's number from one integer to another over a given time. Four StartCounting
+ * overloads add an optional threshold and an optional IIntegerFormatter. Subscribers can listen to
+ * EndTextCounting. The current value is a float while the target is an int, so progress can hold
+ * fractions between frames.
+ */
+using Valbezo;
+using UnityEngine;
+
+public partial class TextCounter : MonoBehaviour
+{
+    public delegate void EndTextCountingEvent();
+    public event EndTextCountingEvent EndTextCounting;
+    [SerializeField]
+    private UILabel _counterLabel;
+
+    bool _roll;
+    float _current;
+    /// <summary>
+    /// Target value; the running value in _current is a float so it can sit between two integers.
+    /// </summary>
+    int _to;
+    float _speed;
+    int _threshold;
+    IIntegerFormatter _formatter;
+
+
+    /// <summary>
+    /// Setter only, so another script can point the counter at a different label.
+    /// </summary>
+    public UILabel CounterLabel
+    {
+        set
+        {
+            _counterLabel = value;
+        }
+    }
+
+    public void StartCounting(int iFrom, int iTo, float time)
+    {
+	}
+
+    public void StartCounting(int iFrom, int iTo, float time, IIntegerFormatter formatter)
+    {
+    }
+
+    public void StartCounting(int iFrom, int iTo, float time, int threshold)
+    {
+    }
+
+    public void StartCounting(int iFrom, int iTo, float time, int threshold, IIntegerFormatter formatter)
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    /// <summary>
+    /// Turns an integer into label text; TimeFormatter and PercentageFormatter implement it.
+    /// </summary>
+    public interface IIntegerFormatter
+    {
+        string Format(int iValue);
+    }
+
+    public partial class TimeFormatter : IIntegerFormatter
+    {
+        public TimeFormatter() { }
+    }
+
+    public partial class PercentageFormatter : IIntegerFormatter
+    {
+        public PercentageFormatter() { }
+    }
+}

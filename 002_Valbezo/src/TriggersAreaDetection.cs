@@ -1,0 +1,192 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+public partial class TriggersAreaDetection : PowerAreaDetection
+{
+    /// <summary>
+    /// Holds every Collider found at Awake. FindObjectsOfType skips inactive objects, and objects
+    /// created later are not included.
+    /// </summary>
+    private List<Collider> _collidersList;// Avoid leak of Gameobject.GetComponent<Collider>()
+    private Dictionary<Collider, Hittable> _hittablesByColliderInZone;
+    /// <summary>
+    /// Maps each hittable to its colliders in the zone. A hittable counts as gone only when its
+    /// last collider exits.
+    /// </summary>
+    private Dictionary<Hittable, HashSet<Collider>> _hittablesInZone;
+
+    public delegate void CanDetectCallback(TriggersAreaDetection sender);
+    private CanDetectCallback _callbackDetect;
+
+    [SerializeField]
+    private int _numberOfFrameToDetect;
+
+    private bool _detecting;
+    private int _currentNumberOfFixedUpdate = 0;
+    private HashSet<Hittable> _rejecteds = null;
+    private bool _testRejected = false;
+	
+    /// <summary>
+    /// Call after StartTrigger, since before it _hittablesInZone is null. Blocking re-entry applies
+    /// only when started with testRejected true.
+    /// </summary>
+    public void AddRejected(Hittable h)
+    {
+        if (_rejecteds == null)
+            _rejecteds = new HashSet<Hittable>();
+
+        _rejecteds.Add(h);
+        if (_hittablesInZone.ContainsKey(h))
+        {
+            _hittablesInZone.Remove(h);
+        }
+    }
+
+    void Awake()
+    {
+        _collidersList = new List<Collider>(GameObject.FindObjectsOfType<Collider>() as Collider[]);
+    }
+
+    protected void EnableTrigger(bool enabled)
+    {
+        GetComponent<Collider>().enabled = enabled;
+    }
+
+    /// <summary>
+    /// The count advances per rendered frame but is checked in FixedUpdate. With 3, the callback
+    /// fires on the first physics step after 3 frames.
+    /// </summary>
+    void Update()
+    {
+        if (_detecting == true)
+        {
+            _currentNumberOfFixedUpdate++;
+        }
+    }
+
+    void FixedUpdate()
+    {
+        //detect can be look-tuned by weapon fire area detection script (Key Change 17/11/16)
+        if (_detecting == true && _currentNumberOfFixedUpdate >= _numberOfFrameToDetect)
+        {
+            // Reset happens before the callback, so the callback may restart or stop the trigger.
+            _currentNumberOfFixedUpdate = 0;
+
+            if (_callbackDetect != null)
+                _callbackDetect(this);
+        }
+    }
+
+    /// <summary>
+    /// Keeps the current callback and _testRejected. After StopTrigger the callback is null, so
+    /// nothing fires.
+    /// </summary>
+    public void StartTrigger()
+    {
+        EnableTrigger(true);
+
+        _detecting = true;
+
+        _currentNumberOfFixedUpdate = 0;
+
+        // Every start replaces the zone maps, so only triggers entering after the start are known.
+        _hittablesInZone = new Dictionary<Hittable, HashSet<Collider>>();
+        _hittablesByColliderInZone = new Dictionary<Collider, Hittable>();
+    }
+
+    /// <summary>
+    /// _testRejected keeps its previous value.
+    /// </summary>
+    public void StartTrigger(CanDetectCallback callback)
+    {
+        EnableTrigger(true);
+
+        _detecting = true;
+
+        _currentNumberOfFixedUpdate = 0;
+
+        _hittablesInZone = new Dictionary<Hittable, HashSet<Collider>>();
+        _hittablesByColliderInZone = new Dictionary<Collider, Hittable>();
+
+        _callbackDetect = callback;
+    }
+
+    public void StartTrigger(CanDetectCallback callback, bool testRejected)
+    {
+        EnableTrigger(true);
+
+        _detecting = true;
+
+        _currentNumberOfFixedUpdate = 0;
+
+        _hittablesInZone = new Dictionary<Hittable, HashSet<Collider>>();
+        _hittablesByColliderInZone = new Dictionary<Collider, Hittable>();
+
+        _callbackDetect = callback;
+
+        _testRejected = testRejected;
+    }
+
+    public void StopTrigger()
+    {
+        _callbackDetect = null;
+
+        _detecting = false;
+
+        if(null != _rejecteds)
+            _rejecteds.Clear();
+        // Rejections are dropped entirely. _testRejected stays as set.
+        _rejecteds = null;
+
+        // The zone maps are kept after stopping, until the next start replaces them.
+        EnableTrigger(false);
+	}
+
+    void OnTriggerEnter(Collider collider)
+    {
+        Hittable hittableEntered = DamageableExposer.Instance.GetHittableFromCollider(collider);
+        if (null != hittableEntered)
+        {
+            // Rejected hittables are ignored only when testRejected was requested.
+            if (_testRejected && _rejecteds != null && _rejecteds.Contains(hittableEntered))
+            {
+                return;
+            }
+
+            // Taken when the hittable is already tracked and this collider is new to its set.
+            if (_hittablesInZone.ContainsKey(hittableEntered) && _hittablesInZone[hittableEntered].Add(collider))
+            {
+                _hittablesByColliderInZone.Add(collider, hittableEntered);
+                hittableEntered.eventOnObjectDie.Register(HittableHasDied);
+            } else
+            {
+                // ColliderComparer decides when two colliders count as the same in this set.
+                _hittablesInZone.Add(hittableEntered, new HashSet<Collider>(new ColliderComparer()) { collider });
+                _hittablesByColliderInZone.Add(collider, hittableEntered);
+                hittableEntered.eventOnObjectDie.Register(HittableHasDied);
+            }
+        }
+    }
+
+    void OnTriggerExit(Collider collider)
+    {
+        Hittable hittableExited = DamageableExposer.Instance.GetHittableFromCollider(collider);
+
+        if (null != hittableExited && _hittablesInZone.ContainsKey(hittableExited))
+        {
+            _hittablesByColliderInZone.Remove(collider);
+            if (_hittablesInZone[hittableExited].Contains(collider))
+                _hittablesInZone[hittableExited].Remove(collider);
+            
+            // The entry is removed once its last collider has left.
+            if (_hittablesInZone[hittableExited].Count < 1)
+            {
+                _hittablesInZone.Remove(hittableExited);
+            }
+            // The Unity null check skips a hittable destroyed before it exited.
+            if(hittableExited)
+                hittableExited.eventOnObjectDie.Unregister(HittableHasDied);
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using Valbezo;
+using System;
+
+namespace Valbezo
+{
+	/// <summary>
+	/// Implements one config interface per backend: the shared one, iOS, GameCircle and Google
+	/// Play.
+	/// </summary>
+	internal class UserGameCenterBFF : IUserGameCenterConfig, IUserGameCenteriOSConfig, IUserGameCenterGameCircleConfig, IUserGameCenterGooglePlayConfig
+	{
+
+		#region private vars
+		/// <summary>
+		/// iOS keeps its own achievement id table, apart from the table the other backends share.
+		/// </summary>
+		private readonly string[] _achievementsStringCorrespondanceiOS;
+		private readonly string[] _achievementsStringCorrespondance;
+		private readonly string[] _leaderboardStringCorrespondance;
+		#endregion
+
+		public UserGameCenterBFF() {
+
+		}
+		
+		#region ProjectSpecificUserGameCenter #3 Singleton
+
+		private static UserGameCenterBFF _instance = null;
+
+		#endregion
+		#region ProjectSpecificUserGameCenter #Init
+		
+		public void Initialize(System.Action<EUserGameCenterResult> completionCallback) {
+		}
+
+		#endregion
+
+		#region PlayerStreak #5 Record
+		
+		public void UnlockAchievements(EAchievementsBFF achievementId) {
+		}
+		
+
+		private void OnAchievementUnlocked(int achievementId) {
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,253 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using UnityEngine;
+
+using Random = UnityEngine.Random;
+
+/// <summary>
+/// One enemy wave. It counts spawned and still-active units, reports its end once, and fires
+/// TriggerEvent once, according to its next-wave condition.
+/// </summary>
+public class Wave
+{
+	////////////////////////////////////////////////////////////////////////
+	// Datas
+	public		 enum	ELootOverrideType
+	{
+		E_LOOT_OVERRIDE_TYPE_NONE	= 0,
+		E_LOOT_OVERRIDE_TYPE_LAST_GUY,
+		E_LOOT_OVERRIDE_TYPE_FIRST_GUY,
+		E_LOOT_OVERRIDE_TYPE_RANDOM_GUY,
+		E_LOOT_OVERRIDE_TYPE_ALL
+	}
+	private		 ELootOverrideType						_lootOverrideType;
+	private		 CratePattern							_overridenLootPattern;
+	private		 float									_overridenLootChance;
+	private		 LootProperties							_overridenLootProperties;
+
+	private		 float									fTimeBetween;
+	private		 int									_totalNumberOfUnits;
+	private		 int									numberOfCharInARank;
+	private		 Character.ECharacterType				_characterType;
+
+	/// <summary>
+	/// TIMER fires fWaveTimerTrigger seconds after Start. FINISHED and
+	/// NOT_ANYONE_LEFT_FROM_THIS_WAVE wait until all units are spawned and none are active.
+	/// NOT_ANYONE_LEFT checks only the active count. MANUAL never fires from Update.
+	/// </summary>
+	public	 enum ENextWaveCondition
+	{
+		E_NEXT_WAVE_CONDITION_TIMER	= 0,
+		E_NEXT_WAVE_CONDITION_FINISHED,
+
+		E_NEXT_WAVE_CONDITION_NOT_ANYONE_LEFT,
+		E_NEXT_WAVE_CONDITION_NOT_ANYONE_LEFT_FROM_THIS_WAVE,
+
+		E_NEXT_WAVE_CONDITION_MANUAL
+	}
+	private		 ENextWaveCondition						_nextWaveCondition;
+	private		 float									fWaveTimerTrigger;
+
+	private Character.ECharacterClass						_characterClass;
+	private List<DestinationZone.EDestinationZoneType>		_preferedSDestinationZoneOrder;
+	private List<SpawnPoint.ESpawnPointType>				_preferedSpawnPointOrder;
+
+	////////////////////////////////////////////////////////////////////////
+	// Dynamic datas
+			 int									virtualCurrentNumberOfSpawnedUnits;
+			 float									fNextSpawnTime;
+			 float									fWaveTimer;
+			 int									numberOfActiveEnemiesInThisWave;
+			 bool									bFinished;
+			 bool									bTrigger;
+
+	////////////////////////////////////////////////////////////////////////
+	// delegates and events
+	public	 delegate void TriggerNextWaveCallback(Wave sender);
+	public	 event TriggerNextWaveCallback			TriggerEvent;
+
+	public	 delegate void WaveSpawnCallback(Wave sender, int nbChar);
+	public	 event WaveSpawnCallback				WaveSpawnEvent;
+
+	public	 delegate void WaveEndCallback(Wave sender);
+	public	 event WaveEndCallback					WaveEndEvent;
+
+	//
+	////////////////////////////////////////////////////////////////////////
+
+	public Wave(Wave copy, SpawnAndDestinationTemplate template, Character.ECharacterType characterType)
+	{
+		this._totalNumberOfUnits				= copy._totalNumberOfUnits;
+		this.virtualCurrentNumberOfSpawnedUnits = copy.virtualCurrentNumberOfSpawnedUnits;
+		this.fTimeBetween						= copy.fTimeBetween;
+		this.fNextSpawnTime						= copy.fNextSpawnTime;
+		this.numberOfCharInARank				= copy.numberOfCharInARank;
+		this._characterType						= characterType;
+		this._characterClass					= copy._characterClass;
+
+		this._nextWaveCondition					= copy._nextWaveCondition;
+		this.fWaveTimerTrigger					= copy.fWaveTimerTrigger;
+
+		this.fWaveTimer							= copy.fWaveTimer;
+		this.numberOfActiveEnemiesInThisWave	= copy.numberOfActiveEnemiesInThisWave;
+		this.bFinished							= copy.bFinished;
+		this.bTrigger							= copy.bTrigger;
+
+		this.TriggerEvent						= copy.TriggerEvent;
+		this.WaveSpawnEvent						= copy.WaveSpawnEvent;
+		this.WaveEndEvent						= copy.WaveEndEvent;
+
+		this._preferedSDestinationZoneOrder		= new List<DestinationZone.EDestinationZoneType>(copy._preferedSDestinationZoneOrder);
+		this._preferedSpawnPointOrder			= new List<SpawnPoint.ESpawnPointType>(copy._preferedSpawnPointOrder);
+		if (template != null)
+			this._preferedSpawnPointOrder		= template.spawnOrder;
+
+		this._lootOverrideType					= copy._lootOverrideType;
+		this._overridenLootPattern				= copy._overridenLootPattern;
+		this._overridenLootChance				= copy._overridenLootChance;
+		this._overridenLootProperties			= copy._overridenLootProperties;
+	}
+
+	public Wave()
+	{
+
+	}
+		
+	public	void	Start()
+	{
+		this.virtualCurrentNumberOfSpawnedUnits = 0;
+
+		// A delay becomes an absolute time: 2 s started at Time.time 10 gives 12. Because it uses
+		// +=, calling Start twice shifts it again.
+		this.fNextSpawnTime						+= Time.time;
+		this.fWaveTimer							= 0.0f;
+		this.numberOfActiveEnemiesInThisWave	= 0;
+		this.bFinished							= false;
+		this.bTrigger							= false;
+
+		// Missing enum values are appended after the preferred ones, in declaration order, so
+		// every value appears once.
+		Wave.completeOrderList<DestinationZone.EDestinationZoneType>(ref this._preferedSDestinationZoneOrder);
+		Wave.completeOrderList<SpawnPoint.ESpawnPointType>(ref this._preferedSpawnPointOrder);
+	}
+
+	public	void	Update()
+	{
+		if (this.virtualCurrentNumberOfSpawnedUnits >= this._totalNumberOfUnits)
+		{
+			// A wave with 0 units finishes on its first Update.
+			if (this.numberOfActiveEnemiesInThisWave <= 0)
+			{
+				// bFinished latches, so WaveEndEvent fires at most once per Start.
+				if (this.bFinished == false)
+				{
+					UnityEngine.Debug.Log("[Wave] finished!");
+					this.bFinished					= true;
+					if (this.WaveEndEvent != null)
+						this.WaveEndEvent(this);
+				}
+			}
+		}
+
+		if (this._nextWaveCondition == ENextWaveCondition.E_NEXT_WAVE_CONDITION_TIMER)
+		{
+			if (this.fWaveTimer >= this.fWaveTimerTrigger)
+			{
+				if (!this.bTrigger)
+				{
+					this.bTrigger					= true;
+					this.FireTriggerNextWaveEvent();
+				}
+			}
+		}
+		else if (this._nextWaveCondition == ENextWaveCondition.E_NEXT_WAVE_CONDITION_FINISHED)
+		{
+			if (this.bFinished)
+			{
+				if (!this.bTrigger)
+				{
+					UnityEngine.Debug.Log("[Wave] finished so trigger next wave!");
+					this.bTrigger					= true;
+					this.FireTriggerNextWaveEvent();
+				}
+			}
+		}
+		else if (this._nextWaveCondition == ENextWaveCondition.E_NEXT_WAVE_CONDITION_NOT_ANYONE_LEFT)
+		{
+			// The active count is 0 right after Start, so this condition fires on the first
+			// Update, before any spawn.
+			if (this.numberOfActiveEnemiesInThisWave <= 0)
+			{
+				if (!this.bTrigger)
+				{
+					UnityEngine.Debug.Log("[Wave] not anyone left so trigger next wave!");
+					this.bTrigger					= true;
+					this.FireTriggerNextWaveEvent();
+				}
+			}
+		}
+		else if (this._nextWaveCondition == ENextWaveCondition.E_NEXT_WAVE_CONDITION_NOT_ANYONE_LEFT_FROM_THIS_WAVE)
+		{
+			if (this.virtualCurrentNumberOfSpawnedUnits >= this._totalNumberOfUnits)
+			{
+				if (this.numberOfActiveEnemiesInThisWave <= 0)
+				{
+					if (!this.bTrigger)
+					{
+						UnityEngine.Debug.Log("[Wave] not anyone left from this wave so trigger next wave!");
+						this.bTrigger				= true;
+						this.FireTriggerNextWaveEvent();
+					}
+				}
+			}
+		}
+
+		// The timer advances after the checks, so the first Update sees 0 and a trigger of 0 fires
+		// then.
+		this.fWaveTimer							+= Time.deltaTime;
+	}
+
+	public	void	ActuallySpawnACharacter(Character ch)
+	{
+		// Each spawned character hooks this wave so its events lower the active count.
+		ch.CharacterEventHappened				+= this.SomethingHappenedToACharacterOfThisWave;
+
+		++this.virtualCurrentNumberOfSpawnedUnits;
+		++this.numberOfActiveEnemiesInThisWave;
+
+		if (this.WaveSpawnEvent != null)
+			this.WaveSpawnEvent(this, this.numberOfCharInARank);
+	}
+
+	#region private methods
+	private static void	completeOrderList<EnumType>(ref List<EnumType> incompleteOrder)
+	{
+		foreach (EnumType eType in Enum.GetValues(typeof(EnumType)))
+		{
+			if (incompleteOrder.Contains(eType) == false)
+				incompleteOrder.Add(eType);
+		}
+	}
+
+	private void	SomethingHappenedToACharacterOfThisWave(
+        GameObject go,
+        Character.ECharacterEventType eEventType
+    )
+    {
+		// Any character event, whatever its type, lowers the count. It is clamped at 0, so extra
+		// events cannot make it negative.
+		if(this.numberOfActiveEnemiesInThisWave>0)
+		{
+			--this.numberOfActiveEnemiesInThisWave;
+		}
+	}
+
+	private	void	FireTriggerNextWaveEvent()
+	{
+		if (this.TriggerEvent != null)
+			this.TriggerEvent(this);
+	}
+	#endregion
+}

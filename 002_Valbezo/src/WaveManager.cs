@@ -1,0 +1,1072 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+
+[RequireComponent(typeof(CharacterPoolManager))]
+public partial class WaveManager : MonoBehaviour
+{
+    public static event System.Action SceneIsReadyEvent;
+    public static event System.Action LateSceneIsReadyEvent;
+
+    [System.Serializable]
+    public enum EMission
+    {
+        E_MISSION_EASY,
+        E_MISSION_HARD,
+        E_MISSION_TUTO
+    }
+
+    [System.Serializable]
+    public enum EVictoryCondition
+    {
+        E_VICTORY_CONDITION_TIME,
+        E_VICTORY_CONDITION_END_START_WAVE,
+        E_VICTORY_CONDITION_COLLECTED_MONEY,
+        E_VICTORY_CONDITION_ENDLESS
+    }
+
+    [System.Serializable]
+    public class OverridableCharacterAttributes
+    {
+        public EMission overrideForMission;
+        public Character.ECharacterType eCharacterType;
+
+        public bool useLootOverride = false;
+        public LootProperties lootPropertiesOverride;
+
+        public bool useSpeedOverride = false;
+        public SpeedProperties speedPropertiesOverride;
+
+        public bool useStartHpOverride = false;
+        public int startHpOverride;
+
+        public bool useShootCooldownOverride = false;
+        public float shootCooldownOverride;
+
+        public void PoolInitializerFunction(GameObject go)
+        {
+            if (go != null)
+            {
+                Character character = go.GetComponent<Character>();
+                if (character != null)
+                {
+                    if (character.HP == null)
+                        character.HP = go.GetComponent<HitPoints>();
+                }
+
+                Character.CharacterOverridedAttributes oa = go.GetComponent<Character.CharacterOverridedAttributes>();
+                if (oa != null)
+                {
+                    oa.useLootOverride = useLootOverride;
+                    oa.lootPropertiesOverride = lootPropertiesOverride;
+                    oa.useSpeedOverride = useSpeedOverride;
+                    oa.speedPropertiesOverride = speedPropertiesOverride;
+                    oa.useStartHpOverride = useStartHpOverride;
+                    oa.startHpOverride = startHpOverride;
+                    oa.useShootCooldownOverride = useShootCooldownOverride;
+                    oa.shootCooldownOverride = shootCooldownOverride;
+                }
+            }
+        }
+
+        public void PoolGetterFunction(GameObject go)
+        {
+
+        }
+    }
+    [SerializeField]
+    private List<OverridableCharacterAttributes> CharacterOverridedAttributes;
+    private CharacterPoolManager _poolManager;
+
+    [SerializeField]
+    private bool showDebugLogForNoSpawnReason = false;
+
+    [System.Serializable]
+    public class WavePatternCategory
+    {
+        public string category;
+        public bool bonusPattern;
+        public Character.ECharacterType characterType;
+        public SpawnAndDestinationTemplate spawnAndDestinationTemplate;
+
+        public WavePatternCategory(string category, bool bonusPattern)
+        {
+            this.category = category;
+            this.bonusPattern = bonusPattern;
+        }
+    }
+
+    [System.Serializable]
+    public class MissionDescription
+    {
+        [HideInInspector]
+        public EMission missionType;
+
+        [HideInInspector]
+        public List<WavePatternCategory> startWavePatternCategories;
+
+        [HideInInspector]
+        public List<WavePatternCategory> loopWavePatternCategories;
+
+        [HideInInspector]
+        public EVictoryCondition victoryCondition;
+
+        [HideInInspector]
+        public int victoryConditionAmount;
+    }
+    public delegate void MissionHasFinished(bool bVictory, MissionDescription missionDescription);
+    public static event MissionHasFinished MissionHasFinishedEvent;
+    public static event MissionHasFinished RescueTeamHasStartedEvent;
+    public static event MissionHasFinished RescueTeamHasFinishedEvent;
+    public static event MissionHasFinished MissionHasReallyFinishedEarlyEvent;
+    public static event MissionHasFinished MissionHasReallyFinishedEvent;
+    public static event ContinueHasBeenUsed MissionHasBeenSurrendered;
+
+    public delegate void ContinueHasBeenUsed();
+    public static event ContinueHasBeenUsed ContinueHasBeenUsedEvent;
+
+    public static event ContinueHasBeenUsed ContinueHasBeenUsedAndFreezeDelayHavePassedEvent;
+
+    public event Wave.TriggerNextWaveCallback notAnyoneLeft;
+
+    private Dictionary<GameObject, Pool> activeEnemies; // save enabled character and associated pool, for return to pool process
+    private Dictionary<SpawnPoint.ESpawnPointType, HashSet<SpawnPoint>> spawnPoints = new Dictionary<SpawnPoint.ESpawnPointType, HashSet<SpawnPoint>>();
+    private List<DestinationZone> _destinationZones = new List<DestinationZone>();
+
+    private int _totalNumberOfShootSpots = 0;
+    public static int NbDestinationZoneAndSpawnPointAwakenButNotStarted { set; private get; }
+
+    [SerializeField]
+    private GameplayTimer _freezeAfterContinue;
+
+    [SerializeField]
+    private GameplayTimer _rescueTeamTimer;
+
+    private float _timeAccuBeforeSceneIsReady = 0.0f;
+    private bool _sceneIsReady = false;
+
+    [HideInInspector]
+    public List<MissionDescription> missions;
+    private MissionDescription _currentMission;
+    private bool _useSponsoredWaves = false;
+
+    private bool _bunkerIsAlive = true;
+    private bool _firstWaveHasBeenLaunched = false;
+    private bool _lastWaveHasBeenLaunched = false;
+    private bool _hasAlreadyHandleVictoryOrGameOver = false;
+    private bool _victory = false;
+    private bool _frozenAfterContinue = false;
+    private bool _aWarGoodyHasAlreadyBeenEarnedThisMission = false;
+    private bool _maxNumberOfWarGoodyHasAlreadyBeenEarnedThisLevel = false;
+    private bool _isWaitingForManualNexWave = false;
+    private bool _continueHasBeenUsedDuringThisMission = false;
+
+    private Dictionary<string, List<List<Wave>>> _patterns = new Dictionary<string, List<List<Wave>>>();
+    private LinkedList<Wave> _waveList;
+    private LinkedList<Wave> _waitingWaveList;
+    private HashSet<Wave> _activeWaves;
+    private List<Wave> _toBeRemovedWaves;
+    private List<Wave> _toBeAddedWaves;
+    private Wave currentWave;
+
+    private bool _registeredOnExitScene;
+
+    private static InGameScene.InGameSceneAccessor _accessor;
+
+    private float _previousFrameTime;
+    private bool _rescueTeamTimerEnd;
+    private bool _cameraAnimationEnd;
+
+    void OnDestroy()
+    {
+        InGameScene.WillExitSceneEvent -= OnStartExitScene;
+        Bunker.OnBunkerHitPointsChange -= BunkerHitPointsChanged;
+    }
+
+    void Awake()
+    {
+        _poolManager = GetComponent<CharacterPoolManager>();
+
+        // notify destinationZone and spawnPoint for shootZone recreation
+        Bunker.BunkerInitiatedEvent();
+        Bunker.OnBunkerHitPointsChange += BunkerHitPointsChanged;
+
+        _accessor = new InGameScene.InGameSceneAccessor();
+        InGameScene.WillExitSceneEvent += OnStartExitScene;
+        _registeredOnExitScene = true;
+    }
+
+    void OnStartExitScene()
+    {
+        _poolManager.CreatePoolFor(EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER), 0); // cause everyone to come back home
+
+        InGameScene.WillExitSceneEvent -= OnStartExitScene;
+        _registeredOnExitScene = false;
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+		_previousFrameTime = Time.realtimeSinceStartup;
+		_rescueTeamTimerEnd = false;
+        _cameraAnimationEnd = false;
+
+        if (_totalNumberOfShootSpots == 0)
+        {
+            _totalNumberOfShootSpots = 1;
+        }
+
+        //watch for the event that indicates to the destination zones and spawn points they should start working
+        CharacterPoolManager pm = GetComponent<CharacterPoolManager>();
+        if (pm != null)
+        {
+            pm.SpawnPointAndDestinationZoneIsStarted();
+        }
+
+        //load all missions
+        _currentMission = MissionManager.LoadCurrentMission();
+        _useSponsoredWaves = _currentMission.victoryCondition != EVictoryCondition.E_VICTORY_CONDITION_TIME;
+        _isWaitingForManualNexWave = _currentMission.victoryCondition != EVictoryCondition.E_VICTORY_CONDITION_TIME;
+
+		//case of the rescue team end timer
+		if (_currentMission.victoryCondition == EVictoryCondition.E_VICTORY_CONDITION_TIME)
+		{
+            _rescueTeamTimer.timerTime = _currentMission.victoryConditionAmount;
+			T01_RescueTeam.Hide(true);
+			HUD_Manager.instance.RescueFrameTimer.InitTimer(_currentMission.victoryConditionAmount);
+		}
+		else
+		{
+			HUD_Manager.instance.RescueFrameTimer.Hide();
+		}
+
+        //build the pattern of waves for this game !
+        LoadAllPatternsNeededForTheCurrentMission();
+
+        InGameScene.SceneIsReadyEvent += () => {
+            _sceneIsReady = true;
+
+            GameStateManager.GameState gameState = GetComponent<GameStateManager>().GetCurrentGameState();
+
+            if (gameState.HasGoneBefore(GameStateManager.GetStateFromEnum(GameStateManager.EGameStates.INGAME_PREPARATION), true))
+            {
+                HUD_Manager.instance.DisablePowerCircleAndRewardAreaTimer();
+
+                //hide everything that pertains to the Rescue team timer
+                HUD_Manager.instance.RescueFrameTimer.Hide();
+                T01_RescueTeam.Hide(false, true);
+            }
+        };
+
+        _freezeAfterContinue.timerEndedEvent += ContinueFreezeHasEnded;
+    }
+
+    void Update()
+    {
+        if (!_registeredOnExitScene)
+        {
+            return;
+        }
+
+        if (_timeAccuBeforeSceneIsReady < 5.0f)
+        {
+            _timeAccuBeforeSceneIsReady += Time.deltaTime;
+            if (_timeAccuBeforeSceneIsReady >= 5.0f)
+            {
+                if (_sceneIsReady)
+                {
+                    if (SceneIsReadyEvent != null)
+                    {
+                        SceneIsReadyEvent();
+                        SceneIsReadyEvent = null;
+                    }
+
+                    if (LateSceneIsReadyEvent != null)
+                    {
+                        LateSceneIsReadyEvent();
+                        LateSceneIsReadyEvent = null;
+                    }
+                }
+                else
+                {
+                    Debug.LogError("SCENE IS NOT READY : Did you remember to use : InGameScene.Instance.SceneIsReady() ??");
+					enabled = false;
+                }
+            }
+        }
+        else
+        {
+            if (_registeredOnExitScene)
+            {
+	            _frozenAfterContinue = _freezeAfterContinue.inTimer;
+
+	            if (!_hasAlreadyHandleVictoryOrGameOver)
+	            {
+					if (PauseManager.instance.IsPause() || CardsManager.instance.IsCardSelectionActivated())
+						_previousFrameTime = Time.realtimeSinceStartup;
+					else
+					{
+						if (_useSponsoredWaves)
+						{
+							_rescueTeamTimer.Update();
+						}
+	               
+						_freezeAfterContinue.Update();
+
+						if (!_frozenAfterContinue)
+						{
+							//when the bunker has been destroyed, we don't launch new wave
+							if (_bunkerIsAlive)
+							{
+								if (_lastWaveHasBeenLaunched)
+								{
+									if (_activeWaves.Count == 0 && spawnPoints.ContainsKey(SpawnPoint.ESpawnPointType.SPT_POINT))
+									{
+										foreach (SpawnPoint elem in spawnPoints[SpawnPoint.ESpawnPointType.SPT_POINT])
+										{
+											//all the spawn points are idle
+											if (elem.HasEnemyAndIsNotInWait1() || elem.HasEnemyAndIsNotInWait2())
+											{
+												return;
+											}
+										}
+
+                                        HandleVictoryOrGameOver(true);
+									}
+								}
+								else if (!_isWaitingForManualNexWave)
+								{
+									float currentTime = Time.realtimeSinceStartup;
+									float deltaTime = currentTime - _previousFrameTime;
+									_previousFrameTime = currentTime;
+
+									LinkedListNode<Wave> currentWaveNode = _waveList.First;
+									while (currentWaveNode != null)
+									{
+										currentWaveNode.Value.TimeBetweenWave(deltaTime);
+										currentWaveNode = currentWaveNode.Next;
+									}
+
+									foreach (Wave wave in _toBeRemovedWaves)
+									{
+										_activeWaves.Remove(wave); // for our exception waves
+										_waveList.Remove(wave);
+
+										if (wave._nextWaveCondition == Wave.ENextWaveCondition.ENC_INFINITE)
+										{
+											_waitingWaveList.AddLast(wave); // to be updated in the goto wave list
+										}
+                                        else if (wave._nextWaveCondition == Wave.ENextWaveCondition.ENC_MANUAL)
+                                        {
+                                            _waitingWaveList.AddLast(wave);
+                                        }
+									}
+
+									foreach (Wave wave in _toBeAddedWaves)
+									{
+										_activeWaves.Add(wave); // for our exception waves
+									}
+
+									_toBeRemovedWaves.Clear();
+									_toBeAddedWaves.Clear();
+				                
+									if (_victory)
+									{
+										while (_waveList.Count > 0)
+										{
+											Wave wave = _waveList.First.Value;
+											_activeWaves.Remove(wave); // for our exception waves
+											_waveList.Remove(wave);
+										}
+				                    
+										_victory = false;
+                                        HandleVictoryOrGameOver(_bunkerIsAlive);
+										return;
+									}
+								}
+							}
+						}
+					}
+				}
+            }
+        }
+    }
+
+    private void BunkerHitPointsChanged(Bunker obj)
+    {
+        if (!_bunkerIsAlive)
+        {
+            return;
+        }
+
+        if (!obj.IsAlive)
+        {
+            _bunkerIsAlive = false;
+
+            if (_activeWaves.Count == 0 && spawnPoints.ContainsKey(SpawnPoint.ESpawnPointType.SPT_POINT))
+            {
+                foreach (SpawnPoint elem in spawnPoints[SpawnPoint.ESpawnPointType.SPT_POINT])
+                {
+                    //all the spawn points are idle
+                    if (elem.HasEnemyAndIsNotInWait1() || elem.HasEnemyAndIsNotInWait2())
+                    {
+                        return;
+                    }
+                }
+
+                HandleVictoryOrGameOver(false);
+            }
+        }
+    }
+
+    public void SurrenderMission()
+    {
+        if (MissionHasBeenSurrendered != null)
+        {
+            MissionHasBeenSurrendered();
+        }
+
+        ObserverHandler observerHandler = new ObserverHandler(); // reload if recreate the map
+        observerHandler.RecreateMap();
+
+        //for the case of signal at start : one need to remove the waiting signal
+        SignalBunkerManagement.Instance.RemoveWaitingSignalBunker();
+
+        HandleVictoryOrGameOverDebug(false);
+    }
+
+    public void HandleVictoryOrGameOverDebug(bool victory)
+    {
+        _bunkerIsAlive = !victory;
+        HandleVictoryOrGameOver(victory);
+    }
+
+    void HandleVictoryOrGameOver(bool victory)
+    {
+        _hasAlreadyHandleVictoryOrGameOver = true;
+        _victory = victory;
+
+        if (_victory)
+        {
+            AchievementManager.SetMissionVictory(_currentMission);
+        }
+
+        if (_useSponsoredWaves)
+        {
+            _rescueTeamTimer.Stop();
+            _rescueTeamTimerEnd = true;
+            _cameraAnimationEnd = false;
+
+            if (RescueTeamHasStartedEvent != null)
+            {
+                RescueTeamHasStartedEvent(_victory, _currentMission); // always a pertinent victory like this
+            }
+
+            // if victory only, activate rescue team and move camera
+            if (victory)
+            {
+				T01_RescueTeam.Hide(false);
+                RescueCameraManager.Instance.RescueCameraAnimationEnd += HandleCameraAnimationEnd;
+                RescueCameraManager.Instance.AnimationRescueCamera();
+            }
+
+			HUD_Manager.instance.RescueFrameTimer.Hide();
+
+            if (RescueTeamHasFinishedEvent != null)
+            {
+                RescueTeamHasFinishedEvent(_victory, _currentMission); // always a pertinent victory like this
+            }
+
+            HandleRescueTeamEndTimerOrCameraAnimationEnd();
+        }
+        else
+        {
+            HandleReallyVictoryOrGameOver();
+        }
+    }
+
+    void HandleRescueTeamEndTimer()
+    {
+        _rescueTeamTimerEnd = true;
+        HandleRescueTeamEndTimerOrCameraAnimationEnd();
+    }
+
+    void HandleCameraAnimationEnd()
+    {
+        RescueCameraManager.Instance.RescueCameraAnimationEnd -= HandleCameraAnimationEnd;
+        _cameraAnimationEnd = true;
+        HandleRescueTeamEndTimerOrCameraAnimationEnd();
+    }
+
+    void HandleRescueTeamEndTimerOrCameraAnimationEnd()
+    {
+        if (_rescueTeamTimerEnd && _cameraAnimationEnd)
+        {
+            InGameScene.FreezeWithOverride(true, EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER)); // stop character movement (prevent the intro popup to be doing dumb things)
+            HandleReallyVictoryOrGameOver();
+        }
+    }
+
+    void HandleReallyVictoryOrGameOver()
+    {
+        HUD_Manager.instance.RescueFrameTimer.Hide();
+
+        if (MissionHasReallyFinishedEarlyEvent != null)
+        {
+            MissionHasReallyFinishedEarlyEvent(_victory, _currentMission); // always a pertinent victory like this
+        }
+
+        InGameScene.Unlock(true);
+
+        if (MissionHasFinishedEvent != null) // whether we are in victory or gameover cases
+            MissionHasFinishedEvent(_victory, _currentMission); 
+
+        if (MissionHasReallyFinishedEvent != null)
+        {
+            MissionHasReallyFinishedEvent(_victory, _currentMission); // always a pertinent victory like this
+        }
+    }
+
+    public void SkipCutscene()
+    {
+        Continue();
+		GameStateManager.Instance.SkipCutscene();
+
+        if (_useSponsoredWaves)
+        {
+            HandleVictoryOrGameOver(true); // always a pertinent victory like this
+        }
+        else
+        {
+            GameStateManager.Instance.ActivateState(GameStateManager.EGameStates.EGS_BONUS);
+            HandleVictoryOrGameOver(true); // switch to the bonus phase
+        }
+    }
+
+    public void Continue()
+    {
+        _freezeAfterContinue.StartTimer();
+        _continueHasBeenUsedDuringThisMission = true;
+        _isWaitingForManualNexWave = false;
+    }
+
+    private void ContinueFreezeHasEnded()
+    {
+        if (ContinueHasBeenUsedAndFreezeDelayHavePassedEvent != null)
+        {
+            ContinueHasBeenUsedAndFreezeDelayHavePassedEvent();
+        }
+    }
+
+    public void LaunchWave()
+    {
+        if (!_firstWaveHasBeenLaunched)
+        {
+            _previousFrameTime = Time.realtimeSinceStartup;
+            _firstWaveHasBeenLaunched = true;
+
+            int count = _waveList.Count;
+            for (int i = 0; i < count; i++)
+            {
+                Wave w = _waveList.First.Value;
+                w.FirstHandleConstruction();
+                w.NextWaveEvent += LaunchNextWave;
+
+                if (w._nextWaveCondition == Wave.ENextWaveCondition.ENC_END_LAST_WAVE)
+                {
+                    w.NotAnyoneLeft += WaitForNoOneLeft;
+                }
+
+                if (w._nextWaveCondition != Wave.ENextWaveCondition.ENC_INFINITE)
+                {
+                    _waveList.RemoveFirst();
+                    _waveList.AddLast(w);
+                }
+            }
+        }
+    }
+
+    private void LaunchNextWave(Wave sender)
+    {
+        Debug.Log("LaunchNextWave");
+
+        sender.NextWaveEvent -= LaunchNextWave; // initiator knows subsequent wave
+
+        // we get here if there are some waves to return to the waveList; only non terminal waves get here so far; ACTUALLY new waves can be Infinite, for fun
+        if (sender._gotoWaveIndex != Wave.TERMINAL_WAVE)
+        {
+            Wave newWave = _patterns["start"][_currentMission.startWavePatternCategories.Count][sender._gotoWaveIndex];
+            NewWaveBehavior(newWave);
+
+            InGameScene.FreezeWithOverride(true, EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER)); // stop character movement (prevent the intro popup to be doing dumb things)
+            CameraManager.Instance.CameraMovedEvent += () => { InGameScene.FreezeWithOverride(false, EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER)); };
+            HUD_Manager.instance.EnableIntroPopup(newWave);
+
+            CameraManager.Instance.MoveTopViewToward(newWave.zone);
+        }
+
+        _toBeRemovedWaves.Add(sender); // no need to make operations on active waves YET
+    }
+
+    private void NewWaveBehavior(Wave newWave)
+    {
+        _waveList.AddLast(newWave);
+        _toBeAddedWaves.Add(newWave);
+        newWave._timeBetweenWaves = 0.0f;
+        newWave.FirstHandleConstruction();
+        newWave.NextWaveEvent += LaunchNextWave;
+
+        if (newWave._nextWaveCondition == Wave.ENextWaveCondition.ENC_END_LAST_WAVE)
+        {
+            newWave.NotAnyoneLeft += WaitForNoOneLeft;
+        }
+    }
+
+    //manage the end of the wave when the player has to trigger the next one and the wave has been terminated
+    private void WaitForNoOneLeft(Wave sender)
+    {
+        _isWaitingForManualNexWave = true;
+    }
+
+    private void WaveIsFinished(Wave sender)
+    {
+        if (_toBeRemovedWaves.Contains(sender))
+        {
+            _toBeRemovedWaves.Remove(sender);
+        }
+        Debug.Log("WaveIsRemoved : " + sender.GetName());
+
+        if (sender.testSortie == null)
+            Debug.LogError("pute");
+        _activeWaves.Remove(sender); // for our exception waves
+        _waveList.Remove(sender);
+
+        // depending on the mission terminated victoryCondition, change the next waves treatment behavior
+        switch (_currentMission.victoryCondition)
+        {
+            case EVictoryCondition.E_VICTORY_CONDITION_TIME:
+                {
+                    if (sender._nextWaveCondition == Wave.ENextWaveCondition.ENC_INFINITE)
+                    {
+                        Wave newWave = _patterns["loop"][_currentMission.loopWavePatternCategories.Count][sender._posInPattern]; // restart a similar wave, at infinity or gotoWave dest
+                        NewWaveBehavior(newWave);
+                    }
+
+                    _waitingWaveList.AddLast(sender); // to be updated in the goto wave list
+                }
+                break;
+            case EVictoryCondition.E_VICTORY_CONDITION_END_START_WAVE:
+                {
+                    foreach (Wave wave in _waitingWaveList)
+                    {
+                        if (wave._difficulty && sender._difficulty)
+                        {
+                            wave._curTriggerByWaveCount++;
+                        }
+                    }
+
+                    Debug.Log("EVictoryCondition._victoryConditionAmount : " + _currentMission.victoryConditionAmount);
+                    Debug.Log("_currentMission.startWavePatternCategories.Count" + _currentMission.startWavePatternCategories.Count);
+                    if (sender._posInPattern < _currentMission.startWavePatternCategories.Count && _currentMission.startWavePatternCategories[sender._posInPattern].bonusPattern)
+                    {
+                        // bonus, don't consider it
+                        Debug.Log("bonus, don't consider it");
+                        break;
+                    }
+                    else if (sender._posInPattern >= _currentMission.victoryConditionAmount)
+                    {
+                        // malus, don't consider it
+                        Debug.Log("malus, don't consider it");
+                        break;
+                    }
+                    else
+                    {
+                        // count it this wave for the final count
+                        _currentMission.victoryConditionAmount--;
+                    }
+                    
+                    if(_currentMission.victoryConditionAmount <= 0)
+                    {
+                        // end last wave and launch last surprise wave
+                        LinkedListNode<Wave> currentWaveNode = _waveList.First;
+                        while (currentWaveNode != null)
+                        {
+                            currentWaveNode.Value.CrateSpawnDelayIsReached("");
+                            currentWaveNode = currentWaveNode.Next;
+                        }
+                        
+                        Wave newWave = _patterns["loop"][_currentMission.loopWavePatternCategories.Count][0]; // restart a similar wave, at infinity or gotoWave dest
+                        NewWaveBehavior(newWave);
+
+                        _lastWaveHasBeenLaunched = true;
+                    }
+                    else
+                    {
+                        Wave newWave = _patterns["loop"][_currentMission.loopWavePatternCategories.Count][sender._posInPattern];
+                        NewWaveBehavior(newWave);
+                    }
+                }
+                break;
+            case EVictoryCondition.E_VICTORY_CONDITION_COLLECTED_MONEY:
+                {
+                    if (sender._nextWaveCondition == Wave.ENextWaveCondition.ENC_INFINITE)
+                    {
+                        Wave newWave = _patterns["loop"][_currentMission.loopWavePatternCategories.Count][sender._posInPattern]; // restart a similar wave, at infinity or gotoWave dest
+                        NewWaveBehavior(newWave);
+                    }
+                }
+                break;
+            case EVictoryCondition.E_VICTORY_CONDITION_ENDLESS:
+                {
+                    if (sender._nextWaveCondition == Wave.ENextWaveCondition.ENC_INFINITE)
+                    {
+                        Wave newWave = _patterns["loop"][_currentMission.loopWavePatternCategories.Count][sender._posInPattern]; // restart a similar wave, at infinity or gotoWave dest
+                        NewWaveBehavior(newWave);
+                    }
+                }
+                break;
+            default:
+                Debug.LogError("UnknowVictoryCondition");
+                break;
+        }
+    }
+    
+    private void SpawnPointIsAvailable(SpawnPoint sp)
+    {
+        if (_lastWaveHasBeenLaunched)
+        {
+            spawnPoints[SpawnPoint.ESpawnPointType.SPT_POINT].Remove(sp);
+        }
+
+        foreach (Wave wave in _waitingWaveList)
+        {
+            if (wave.characterSpawnDone(sp))  // to create an exception : some waves mut take to point that haven't been taken;
+            {
+                _toBeRemovedWaves.Add(wave); // no need to make operations on active waves YET
+
+                _toBeAddedWaves.Add(wave); // for our exception waves
+            }
+        }
+    }
+
+    private void AddPatternCategoryListToTheWaveList(List<WavePatternCategory> patternCategoryList)
+    {
+        foreach (WavePatternCategory wavePattern in patternCategoryList)
+        {
+            //each shoot zone take 2 waves
+            WavePattern pattern = GameDataLoader.Instance.GetItem(wavePattern.category) as WavePattern;
+            List<Wave> waveList1 = new List<Wave>();
+            foreach (WaveConstructor waveConstructor in pattern.waveList)
+            {
+                WaveConstructor constructor = waveConstructor;
+                Wave wave = new Wave(ref constructor);
+                waveList1.Add(wave);
+
+                //the tutorial doesn't apply the death count
+                if (_currentMission.missionType != EMission.E_MISSION_TUTO)
+                {
+                    Character.CharacterDied -= ACharacterHasDied;
+                    Character.CharacterDied += ACharacterHasDied;
+                }
+
+                Crate.RewardEvent -= ACrateRewardHasBeenEarned;
+                Crate.RewardEvent += ACrateRewardHasBeenEarned;
+            }
+
+            List<Wave> waveList2 = new List<Wave>(waveList1);
+            waveList2.Reverse();
+
+            if (!_patterns.ContainsKey(wavePattern.category))
+            {
+                _patterns[wavePattern.category] = new List<List<Wave>>();
+            }
+            _patterns[wavePattern.category].Add(waveList1);
+
+            if (!_patterns.ContainsKey(wavePattern.category + "Reverse"))
+            {
+                _patterns[wavePattern.category + "Reverse"] = new List<List<Wave>>();
+            }
+            _patterns[wavePattern.category + "Reverse"].Add(waveList2);
+        }
+    }
+
+    private void LoadAllPatternsNeededForTheCurrentMission()
+    {
+        foreach (MissionDescription missionDesc in missions)
+        {
+            AddPatternCategoryListToTheWaveList(missionDesc.startWavePatternCategories);
+            AddPatternCategoryListToTheWaveList(missionDesc.loopWavePatternCategories);
+        }
+
+        //load the pattern of the game
+        if (_currentMission.missionType == EMission.E_MISSION_TUTO)
+        {
+            WavePattern rescuePattern = GameDataLoader.Instance.GetItem("T01_RescueFirstPattern") as WavePattern;
+            List<Wave> rescueWaveList1 = new List<Wave>();
+            List<Wave> rescueWaveList1Reverse = new List<Wave>();
+            foreach (WaveConstructor waveConstructor in rescuePattern.waveList)
+            {
+                WaveConstructor constructor = waveConstructor;
+                Wave wave = new Wave(ref constructor);
+                rescueWaveList1.Add(wave);
+                rescueWaveList1Reverse.Add(wave);
+                Character.CharacterDied -= ACharacterHasDied;
+                Character.CharacterDied += ACharacterHasDied;
+                Crate.RewardEvent -= ACrateRewardHasBeenEarned;
+                Crate.RewardEvent += ACrateRewardHasBeenEarned;
+            }
+            if (_patterns.ContainsKey("TutoRescue1"))
+            {
+                _patterns["TutoRescue1"].Insert(0, rescueWaveList1); // jump to first tweenable wave 
+            }
+            else
+            {
+                _patterns["TutoRescue1"] = new List<List<Wave>>();
+                _patterns["TutoRescue1"].Insert(0, rescueWaveList1); // jump to first tweenable wave 
+            }
+
+            if (_patterns.ContainsKey("TutoRescue1Reverse"))
+            {
+                _patterns["TutoRescue1Reverse"].Insert(0, rescueWaveList1Reverse); // jump to first tweenable wave 
+            }
+            else
+            {
+                _patterns["TutoRescue1Reverse"] = new List<List<Wave>>();
+                _patterns["TutoRescue1Reverse"].Insert(0, rescueWaveList1Reverse); // jump to first tweenable wave 
+            }
+
+            HUD_Manager hudMan = HUD_Manager.instance;
+
+            TweenableWave.DispatchNextWaveIntroFx += hudMan.ActivateIntroPopup; // dispatch popup infos every tween, don't increment wave counter
+
+            CameraManager.Instance.CameraMovedEvent += hudMan.EnableIntroPopup;
+
+            //enable powercircle + reward area binded to next wave timer
+            TweenableWave.FinalDispatchTimer += hudMan.EnableReloadWarnTimer; // warn timer to manualy confirm next wave. dispatch ONCE (final). infoplayer & timer counter + reading
+            TweenableWave.ReloadStarted += hudMan.EnableReloadManagementCircle; // power circle to manualy confirm next wave. dispatch ONCE (final). infoplayer
+            TweenableWave.ReloadEnded += hudMan.EnableReloadReward; // power circle to manualy confirm next wave. dispatch ONCE (final). infoplayer
+        }
+
+        if (_currentMission.missionType != EMission.E_MISSION_TUTO) // if the mission isn't a tuto mission
+        {
+            _activeWaves = new HashSet<Wave>();
+            _waveList = new LinkedList<Wave>();
+            _waitingWaveList = new LinkedList<Wave>();
+            _toBeRemovedWaves = new List<Wave>();
+            _toBeAddedWaves = new List<Wave>();
+            foreach (List<List<Wave>> waveList in _patterns.Values)
+            {
+                foreach (List<Wave> curList in waveList)
+                {
+                    foreach (Wave curWave in curList)
+                    {
+                        if(AMissionIsInProgressOrStarted())
+                        {
+                            curWave.CharacterIsSpawnedAt += CharacterIsSpawnAtSpawnPoint;
+                            curWave.NothingHasBeenSpawned += characterNotSpawned;
+                            curWave.WaveHasBeenFinished += WaveIsFinished;
+                            curWave.CharacterWaiting += characterInWaitingPool;
+                            curWave.WaitingNoMoreCharacter += characterInWaitingPoolHasFinished;
+                        }
+                        else
+                        {
+                            curWave.CharacterIsSpawnedAt -= CharacterIsSpawnAtSpawnPoint;
+                            curWave.NothingHasBeenSpawned -= characterNotSpawned;
+                            curWave.WaveHasBeenFinished -= WaveIsFinished;
+                            curWave.CharacterWaiting -= characterInWaitingPool;
+                            curWave.WaitingNoMoreCharacter -= characterInWaitingPoolHasFinished;
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    public void registerADestinationZone(DestinationZone dz)
+    {
+        _destinationZones.Add(dz);
+    }
+
+    public void registerASpawnPoint(SpawnPoint sp)
+    {
+        if (!spawnPoints.ContainsKey(sp.Type))
+        {
+            spawnPoints[sp.Type] = new HashSet<SpawnPoint>();
+        }
+
+        spawnPoints[sp.Type].Add(sp);
+
+        sp.AvailableEvent += SpawnPointIsAvailable;
+    }
+    
+    private void ACharacterHasDied(GameObject character, Character.ECharacterEventType eEventType)
+    {
+        if (eEventType == Character.ECharacterEventType.QUEST_DEATH)
+        {
+            Accessor.GameManager.UpdateQuestProgression((int)Character.EACharacterQuestType.EAEQT_SOLDIER_NAME, 1);
+        }
+    }
+
+    private void ACrateRewardHasBeenEarned(Crate sender, CratePattern.ERewardType eRewardType, int amount)
+    {
+        if (eRewardType == CratePattern.ERewardType.ERT_MONEY)
+        {
+            HUD_Manager.instance.AddMoney(amount);   
+        }
+    }
+
+    void OnDrawGizmosSelected()
+    {
+        if (_waveList != null)
+        {
+            if (_toBeRemovedWaves != null)
+            {
+                foreach (Wave curWave in _toBeRemovedWaves)
+                {
+                    curWave.OnDrawGizmosSelected();
+                }
+            }
+        }
+    }
+
+    static float gizmoSphereSize = 0;
+    void OnDrawGizmos()
+    {
+        if (_waveList != null)
+        {
+            if (_activeWaves != null)
+            {
+                foreach (Wave curWave in _activeWaves)
+                {
+
+                    if (curWave.displayGizmos)
+                    {
+#if UNITY_EDITOR
+                        GUIStyle fontStyle = new GUIStyle();
+                        fontStyle.normal.textColor = Color.white;
+                        fontStyle.fontStyle = FontStyle.Bold;
+                        fontStyle.fontSize = 12;
+                        fontStyle.alignment = TextAnchor.LowerRight;
+                        Vector3 actualPosition4 = WaveToolBox.ApplyScaleToPosition(curWave.zone.transform.position, GameDataManager.Instance.MapScale);
+                        UnityEditor.Handles.Label(actualPosition4, curWave.GetName(), fontStyle);
+#endif
+
+                        if (gizmoSphereSize == 0)
+                            gizmoSphereSize = 0.4f;
+
+                        int colorVariation = (int)gizmoSphereSize;
+                        Gizmos.color = new Color((float)(colorVariation % 255) / 255, (float)((colorVariation / 255) % 255) / 255, 0);
+						Vector3 newPos = WaveToolBox.ApplyScaleToPosition(curWave.zone.transform.position, GameDataManager.Instance.MapScale);
+                        if (curWave.tweenType != Wave.ETweenType.ET_AroundShootzone)
+                        {
+                            Gizmos.DrawSphere(newPos, gizmoSphereSize);
+                        }
+
+                        foreach (Wave curSubWave in curWave._moreWave.Values)
+                        {
+							Vector3 newPos2 = WaveToolBox.ApplyScaleToPosition(curSubWave.zone.transform.position, GameDataManager.Instance.MapScale);
+                            if (curSubWave.tweenType != Wave.ETweenType.ET_AroundShootzone)
+                            {
+                                Gizmos.DrawSphere(newPos2, gizmoSphereSize);
+                            }
+                        }
+
+                        gizmoSphereSize += 1.3f;
+                    }
+                        curWave.OnDrawGizmos();
+                    
+                }
+            }
+        }
+    }
+
+    private void characterInWaitingPoolHasFinished(Wave sender)
+    {
+        if (sender.isStarter)
+        {
+            if (_patterns != null)
+            {
+                if (_patterns["TutoRescue1"] != null && _patterns["TutoRescue1"].Count > 0 && _patterns["TutoRescue1"][0] != null && _patterns["TutoRescue1"][0].Count > 0)
+                {
+
+	                if (_patterns["TutoRescue1"][0][0].currentSpawnPoint != null)
+						_patterns["TutoRescue1"][0][0].currentSpawnPoint.Reset();
+	                _patterns["TutoRescue1"].Insert(0, _patterns["TutoRescue1Reverse"][0]);
+	                _patterns["TutoRescue1Reverse"].RemoveAt(0);
+
+                    HUD_Manager.instance.EnableIntroPopup(_patterns["TutoRescue1"][0][0]);
+
+	                CameraManager.Instance.MoveTopViewToward(_patterns["TutoRescue1"][0][0].zone);
+                }
+                else { Debug.LogError("trying to build a tuto rescue that doenst exits"); }
+            }
+        }
+    }
+
+    private void characterInWaitingPool(Wave sender, int nbChar)
+    {
+        if (sender.isStarter) // in tuto mission, it's all the time a starter
+        {
+			T01_RescueTeam.Hide(false);
+
+			if (_patterns != null)
+			{
+				if (_patterns["TutoRescue1"] != null && _patterns["TutoRescue1"].Count > 0 && _patterns["TutoRescue1"][0] != null && _patterns["TutoRescue1"][0].Count > 0)
+				{
+
+					_patterns["TutoRescue1"][0][0].currentSpawnPoint.Reset();
+				}
+				else { Debug.LogError("trying to build a tuto rescue that doenst exits"); }
+			}
+        }
+    }
+
+    public void characterNotSpawned(object sender, ENotSpawnedCause because)
+    {
+        if (!sender.Equals(null))
+        {
+            if ((sender as Wave).isStarter) // in tuto mission, it's all the time a starter
+            {
+				T01_RescueTeam.Hide(false);
+
+				if (_patterns != null)
+				{
+					if (_patterns["TutoRescue1"] != null && _patterns["TutoRescue1"].Count > 0 && _patterns["TutoRescue1"][0] != null && _patterns["TutoRescue1"][0].Count > 0)
+					{
+
+						_patterns["TutoRescue1"][0][0].currentSpawnPoint.Reset();
+					}
+					else { Debug.LogError("trying to build a tuto rescue that doenst exits"); }
+				}
+            }
+        }
+    }
+
+    public enum ENotSpawnedCause
+    {
+        E_NOT_SPAWNED_CAUSE_NO_SHOOTZONE,
+        E_NOT_SPAWNED_CAUSE_NO_SPAWNPOINT,
+        E_NOT_SPAWNED_CAUSE_EMPTY_POOL
+    };
+}
+
+
+
+
+[System.Serializable]
+public class WaveConstructor
+{
+    public WaveTemplate template;
+    public Wave.ELootOverrideType OverrideLootMethod;
+    public CratePattern OverridenLootPattern;
+    public float OverridenLootChance;
+    public Wave.ENextWaveCondition nextWaveCondition;
+    public float waveTimer;
+}
+
+
+
+public class WavePattern : ScriptableObject
+{
+    public List<WaveConstructor> waveList;
+}

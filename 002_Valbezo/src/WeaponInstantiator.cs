@@ -1,0 +1,79 @@
+using UnityEngine;
+
+/// <summary>
+/// Instantiator handling all assets related for weapons
+/// </summary>
+public partial class WeaponInstantiator : MonoBehaviour
+{
+    /// <summary>
+    /// Got to do this port: uses an enum to describe each weapon category
+    /// </summary>
+    [SerializeField]
+    private AbstractWeapon.EWeapon _tapWeapon;
+    /// <summary>
+    /// One weapon category per gesture: tap, long press, double long press and double slide.
+    /// </summary>
+    [SerializeField]
+    private AbstractWeapon.EWeapon _longpressWeapon;
+    [SerializeField]
+    private AbstractWeapon.EWeapon _doublelongpressWeapon;
+    [SerializeField]
+    private AbstractWeapon.EWeapon _doubleslideWeapon;
+
+    /// <summary>
+    /// Port to enum
+    /// </summary>
+    [SerializeField]
+    private GameObject _simpleRifle;
+    [SerializeField]
+    private GameObject _shotGun;
+    [SerializeField]
+    private GameObject _mortar;
+    [SerializeField]
+    private GameObject _grenade;
+    [SerializeField]
+    private GameObject _machinegun;
+    [SerializeField]
+    private GameObject _flamethrower;
+    [SerializeField]
+    private GameObject _napalm;
+    [SerializeField]
+    private GameObject _bombtrail;
+
+    /// <summary>
+    /// Weapon equipped on double long press before Dede la Braise
+    /// </summary>
+    private AbstractWeapon.EWeapon _doubleLongPressEquippedWeaponBeforeDedeLaBraise;
+
+    /// <summary>
+    /// Set when the scene has started to exit
+    /// </summary>
+    private bool _registeredOnExitScene = false;
+
+    /// <summary>
+    /// Finish to destroy singleton
+    /// </summary>
+    private void OnDestroy()
+    {
+        // Unregisters only after the scene exit signal. This must stay paired with the Register in
+        // Awake.
+        if(_registeredOnExitScene)
+        {
+            WeaponWheelData.Instance.weaponHasChangedEvent.Unregister(ActionModePowerEquipped);
+            _registeredOnExitScene = false;
+        }
+    }
+
+    /// <summary>
+    /// Setup the singleton
+    /// </summary>
+    private void Awake()
+    {
+        // From Awake on, ActionModePowerEquipped runs on every weapon wheel change.
+        WeaponWheelData.Instance.weaponHasChangedEvent.Register(ActionModePowerEquipped);
+    }
+
+    private void ResetEquippedDoubleLongPressWeapon()
+    {
+    }
+}

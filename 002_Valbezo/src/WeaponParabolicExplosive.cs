@@ -1,0 +1,514 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+
+public abstract partial class WeaponParabolicExplosive : AbstractWeapon
+{
+	// nested type =============================================================
+	
+	public enum InGameInputContext
+	{
+		E_POWER_LONG_PRESS_LOADING,
+		E_POWER_LONG_PRESS_LOADED,
+		E_NONE
+	}
+
+	/// <summary>
+	/// Events for the long-press shot: loaded, shot, hit and cancelled.
+	/// </summary>
+	public event Action longPressLoaded;
+
+	public event Action<bool> longPressShoot;
+	
+	public event Action longPressHit;
+	
+	public event Action longPressCanceled;
+
+	// serialized data =========================================================
+	
+	[SerializeField]
+	protected SimpleMagazineController _magazine;
+
+	[SerializeField]
+	private float			_longpressLoadingDelay;
+
+	/// <summary>
+	/// Also used as the arrow speed of the hit-location feedback.
+	/// </summary>
+	[SerializeField]
+	private float			_projectileFlyingTime;
+	
+	[SerializeField]
+	private RangeProperties	_range;
+	
+	[SerializeField]
+	private DamageProperties _damage;
+
+	/// <summary>
+	/// UpgradeExplosionSize copies the upgraded radius into this field and into
+	/// _damage.detectionRadius.
+	/// </summary>
+	[SerializeField]
+	private float			_explosionDetectionRadius;
+	[SerializeField]
+	private float			_upgradedExplosionDetectionRadius;
+
+	[SerializeField]
+	private Pool			_projectilesPool;
+	[SerializeField]		
+	private Pool			_explosionPool;
+	[SerializeField]
+	private Pool			_explosionFxPool;
+	[SerializeField]
+	private Pool			_upgradedSizeExplosionFxPool;
+	[SerializeField]
+	private Pool			_shotFxPool;
+	[SerializeField]
+	private Pool			_hitLocationFeedbackPool;
+	
+	// Visual feedback for hit target: one for each active target
+	private Dictionary<PowerProjectileParabolic, GameObject> _activeHitLocationFeedbacks;
+
+	[SerializeField]
+	private GameObject		_longPressFeedbackPrefab;
+	private GameObject		_localLongPressLoadingFeedback;
+	
+	[SerializeField]
+	private SimpleFx		_groundTargetMoveFeedbackPrefab;
+	private SimpleFx		_localGroundTargetMoveFeedback;
+
+	[SerializeField]
+	private GameObject		_noVisibility;
+	private GameObject		_localNoVisibility;
+
+	[SerializeField]
+	private Material			_arrowMaterial;
+	
+	/// <summary>
+	/// Added to the height of the start-to-aim midpoint. For example, start and aim at y 0 give a
+	/// control point at y 400.
+	/// </summary>
+	[SerializeField]
+    private float _controlPointAltitude = 400.0f; // centimeters
+	private Abstract2DFunction _localArrow;
+	
+	private bool		_loading;
+	private bool _visibility;
+	private bool _inputsEnabled = false;
+	private bool _bStarted = false;
+	private bool _animationSpeedSet = false;
+	
+	private bool _registeredOnExitSceneExtra;
+
+	// Initialization ==========================================================
+
+	protected WeaponParabolicExplosive() {}
+
+	protected float LongpressLoadingDelay 
+	{
+		set 
+		{
+			_longpressLoadingDelay = value;
+		}
+	}
+	
+	protected float ProjectileFlyingTime 
+	{
+		set 
+		{
+			_projectileFlyingTime = value;
+		}
+	}
+
+	/// <summary>
+	/// DestroyImmediate removes the feedback objects at once instead of at the end of the frame.
+	/// </summary>
+	protected override void ExtraOnDestroy()
+	{
+		if (_registeredOnExitSceneExtra)
+		{
+			InGameScene.instance.accessor.onStartExitScene -= OnStartExitScene;
+		}
+
+		if (_localGroundTargetMoveFeedback != null)
+		{
+			DestroyImmediate(_localGroundTargetMoveFeedback.gameObject);
+		}
+		
+		if (_localLongPressLoadingFeedback != null)
+		{
+			DestroyImmediate(_localLongPressLoadingFeedback.gameObject);
+		}
+	}
+
+	private void InitExplosionPool(GameObject go)
+	{
+		// the explosion is a static detection that will hit the stuff around him
+		TriggersAreaDetection localDetection = go.GetComponent<TriggersAreaDetection>();
+		// The hit handler reads _damage when it runs, so a later explosion-size upgrade applies to
+		// detections already pooled.
+		localDetection.rejectedHittables = rejectedHittables;
+		localDetection.hittableEnterEvent += delegate(TriggersAreaDetection sender, Hittable hitted) { hitted.Hit(_damage); };
+
+		// uses self localPosition for localHitPoint settings, and also self position ref for PositionOf(h).y == surface height (during ConeDetection FakeMap use)
+		localDetection.shouldMovePower = false;
+	}
+
+	private void InitExplosion (GameObject go)
+	{
+		// instance 
+		SimpleFx localExplosion = _explosionFxPool.ObjectFromPool().GetComponent<SimpleFx>();
+		// Setting position last makes the world position win. Assigning the parent below keeps
+		// that world position.
+		localExplosion.transform.localPosition = go.transform.position;
+		localExplosion.transform.position = go.transform.position;
+		localExplosion.Init(null, DeactivateProjectile, _explosionDetectionRadius);
+		
+		TriggersAreaDetection areaDetection = ((TriggersAreaDetection)localExplosion.detection);
+
+		// tell the area detection what to do when done
+		areaDetection.detectionDoneEvent += ExplosionDetectionDone;
+
+		// start the detection
+		areaDetection.StartDetection(0.0f, 0.0f);
+		
+		// set this effect parent to the stencil's (final destination)
+		localExplosion.transform.parent = localExplosion.detection.transform;
+	}
+
+	private void InitGroundFeedbackPool(GameObject go)
+	{
+		AbstractSkinnedTextureProjector groundFeedback = go.GetComponent<AbstractSkinnedTextureProjector>();
+		groundFeedback.InitWithTarget(Eye.instance.skinnedObject, null);
+	}
+	
+	private void InitGroundFeedback(GameObject go)
+	{
+		_localGroundTargetMoveFeedback = go.GetComponent<SimpleFx>();
+		_localGroundTargetMoveFeedback.DefaultState = false;
+		
+		InitGroundFeedbackPool(_localGroundTargetMoveFeedback.gameObject);
+	}
+	
+	/// <summary>
+	/// Passed to the explosion fx as the callback that returns the projectile to its pool.
+	/// </summary>
+	private void DeactivateProjectile(GameObject go)
+	{
+		_projectilesPool.ObjectBackToPool(go);
+	}
+	
+	// Update ==================================================================
+	
+	private void Start()
+	{
+		// Created in Start. Showing or hiding hit feedback before Start throws.
+		_activeHitLocationFeedbacks = new Dictionary<PowerProjectileParabolic,GameObject>();
+		
+		// on init la texture du ground feedback
+		Decal localDecal = Instantiate (_hitLocationFeedbackPool.prefab) as Decal;
+		// The controller is registered with the scene and drives the arrow decal.
+		AbstractDecalController arrowDecal = new DecalControllerParabolicArrow(InGameScene.instance, localDecal.gameObject);
+		arrowDecal.Register();
+		arrowDecal.characterSize = 0.4f;
+		
+		_hitLocationFeedbackPool.DisplayFromPool();
+		
+		// on initialise le power feedback
+		ExtraStart();
+
+		// Visual feedback for long press (locking target)
+		_localLongPressLoadingFeedback = Instantiate(_longPressFeedbackPrefab) as GameObject;
+		// Created after ExtraStart, so subclass start code sees this as null.
+		_localLongPressLoadingFeedback.SetActive(false);
+		// The loading fx stays in place rather than moving.
+		_localLongPressLoadingFeedback.GetComponentInChildren<MLadybugFX>().isMove = false;
+		
+		// on fait en sorte d'être appelé lorsque l'on se casse car on doit flusher les light
+		var inGameScene = InGameScene.instance;
+		inGameScene.accessor.onStartExitScene += OnStartExitScene;
+		inGameScene.accessor.onStartExitScene += NapalmRescueExplainationController.DestroyInstance;
+		_registeredOnExitSceneExtra = true; // because OnDestroy can be called less times than Awake (ie. OnDestroy is not called for weapons not instanciated)
+		
+		_upgradedSizeExplosionFxPool.RandomUse = false;
+	}
+	
+	private void Update()
+	{
+	}
+	
+	private void OnDrawGizmosSelected()
+	{
+	}
+
+	// call by event =========================================================
+	
+	private void OnStartExitScene()
+	{
+		ClearFx();
+	}
+	
+	/// <summary>
+	/// Subclasses must call this themselves. It swaps the radius and the fx pool for later
+	/// explosions.
+	/// </summary>
+	protected void UpgradeExplosionSize()
+	{
+		_damage.detectionRadius = _upgradedExplosionDetectionRadius;
+		_explosionDetectionRadius = _upgradedExplosionDetectionRadius;
+		_explosionFxPool = _upgradedSizeExplosionFxPool;
+	}
+	
+	private void UpgradeLoadingDelay()
+	{
+	}
+
+	public override void EnableInput(bool enable)
+	{
+		// Repeating the current state does nothing.
+		if (enable == _inputsEnabled)
+			return;
+		
+		_inputsEnabled = enable;
+
+		// Before _bStarted, this only switches the global input state. After it, it toggles the
+		// cancel handler.
+		if (_bStarted)
+		{
+			if (!enable)
+			{
+				InputManager.instance.input2Does1Action -= InputCancel;
+				Cancel();
+			}
+			else
+			{
+				// Removing before adding keeps the handler from being subscribed twice.
+				InputManager.instance.input2Does1Action -= InputCancel;
+				InputManager.instance.input2Does1Action += InputCancel;
+			}
+		}
+		else
+		{
+			if (!enable)
+				InputManager.instance.inputState.MoveToState(InputState.DSAINPUT);
+			else
+				InputManager.instance.inputState.MoveToState(InputState.GAMEINPUT);
+		}
+	}
+
+	private void InputCancel()
+	{
+	}
+
+	private void FinishLoading()
+	{
+		_loading = false; 
+		
+		InputManager.instance.input2Does1Action -= InputCancel;
+	}
+	
+	private void InputShoot()
+	{
+	}
+
+	private void InputMove()
+	{
+	}
+
+	private void Move(Vector3 start, Vector3 aimPosition, Hittable target)
+	{
+		_hitLocationFeedbackPool.pooled.GetComponent<Decal>().gameObject.SetActive(true);
+		_hitLocationFeedbackPool.pooled.GetComponent<Decal>().position = aimPosition;
+	}
+	
+	private void Cancel()
+	{
+	}
+
+	// callbacks ===============================================================
+
+	private void ProjectileHasHit(GameObject go)
+	{
+		// The explosion is placed at the projectile's geometric destination. Its position and time
+		// are recorded on the fake map for later cone detection.
+		Vector3 destination = go.GetComponent<PowerProjectileParabolic>().GeometricDestination();
+		Explosion(destination);
+		// on sauvegarde la position pour findHittableInCone ...
+		InGameScene.instance.manager.fakeMap.lastExplosionPosition = destination;
+		InGameScene.instance.manager.fakeMap.lastExplosionTimestamp = Time.time;
+	}
+	
+	private void Explosion(Vector3 position)
+	{
+		// emit exploding fx
+	    Vector3 scale = _damage.effectRadius * 2.0f * Vector3.one;
+		// The scale is built from the effect-radius diameter. localScale comes to 4 * effectRadius
+		// / 75, so for example radius 75 gives 4.
+		GameObject fx = _explosionPool.ObjectFromPool ();
+		fx.transform.position = position;
+	    fx.transform.localScale = scale * 2.0f / 75.0f;
+		ExtraExplosion(position);
+	}
+	
+	private void ExplosionDetectionDone(TriggersAreaDetection sender)
+	{
+		// Detection objects go back to _explosionPool.
+		_explosionPool.ObjectBackToPool(sender.gameObject);
+	}
+	
+	// extra overridable calback ===============================================
+
+	protected virtual void ExtraStart()
+	{
+	}
+
+	protected virtual void ExtraExplosion(Vector3 position)
+	{
+	}
+	
+	protected virtual void ExtraHitInExplosion(Hittable h)
+	{
+	}
+	
+	protected virtual void ExtraShoot(Vector3 startPos, Vector3 destPos)
+	{
+	}
+
+	// Fx =====================================================================
+
+	private void StopLoadingFeedbackFX()
+	{
+		if (!_localLongPressLoadingFeedback.activeSelf)
+			return;
+		
+		_localLongPressLoadingFeedback.SetActive(false);
+	}
+	
+	private void LoadingFeedbackFX(Vector3 vPos)
+	{
+		_localLongPressLoadingFeedback.SetActive(true);
+
+		_localLongPressLoadingFeedback.transform.position = vPos;
+		
+		// Visual feedback
+		_localLongPressLoadingFeedback.GetComponentInChildren<MLadybugFX>().Feedback();
+	}
+	
+	private void DisplayNoAmmoFeedback(Vector3 position)
+	{
+		// The weapon position is applied only when the feedback is first shown. The argument sets
+		// scale, not position.
+		if (!_localNoVisibility.activeSelf)
+		{
+			_localNoVisibility.SetActive(true);
+			_localNoVisibility.transform.position = transform.position;
+		}
+		
+		_localNoVisibility.transform.localScale = position;
+		_localNoVisibility.transform.rotation = gameObject.transform.rotation;
+	}
+	
+	private void DisplayHitLocationFeedback(Vector3 aimPosition, Vector3 start, PowerProjectileParabolic proj)
+	{
+		// The arrow curve is built the same way as the projectile curve: start, raised midpoint,
+		// aim.
+		float altitude = _controlPointAltitude;
+		Vector3 middle = (aimPosition + start) / 2.0f;
+		middle.y += altitude;
+
+		// I copy the _localArrow (I need two instances of it)
+		var func = GameObject.Instantiate(_localArrow) as Abstract2DFunction;
+		Vector3[] middles = { start, middle, aimPosition };
+		Vector3[] sources = new Vector3[3], destinations = new Vector3[3];
+		sources.Set(middles, -1);
+		destinations.Set(middles, 1);
+		func.Init(sources, middles, destinations);
+		
+		_hitLocationFeedbackPool.pooled.SetActive(true);
+		Decal decal = _hitLocationFeedbackPool.pooled.GetComponent<Decal>();
+		
+		decal.position = aimPosition;
+		DecalControllerParabolicArrow controller = ((DecalControllerParabolicArrow)decal.controller);
+		controller.SetFunction(func);
+		// The arrow speed takes the projectile flying time.
+		controller.arrowSpeed = _projectileFlyingTime;
+		controller.targetHeight = altitude;
+		
+		var sqrMagnitude = (aimPosition - start).sqrMagnitude;
+		
+		// initialize the decal => lauches the arrow
+		controller.Init(_hitLocationFeedbackPool);
+		
+		MaterialPropertyBlock materialPropertyBlock = new MaterialPropertyBlock();
+		decal.renderer.GetPropertyBlock(materialPropertyBlock);
+		materialPropertyBlock.SetVector("_MainTex_ST", new Vector4(sqrMagnitude / (aimPosition - start).sqrMagnitude, 1, 0, 0));
+		decal.renderer.SetPropertyBlock(materialPropertyBlock);
+		
+		// keep track of the feedback shown for this projectile
+		_activeHitLocationFeedbacks[proj] = decal.gameObject;
+	}
+	
+	/// <summary>
+	/// Must follow DisplayHitLocationFeedback for the same projectile, or the dictionary lookup
+	/// throws.
+	/// </summary>
+	private void HideHitLocationFeedback(PowerProjectileParabolic proj)
+	{
+		var localDecalGO = _activeHitLocationFeedbacks[proj];
+		_activeHitLocationFeedbacks.Remove(proj);
+		
+		Decal decal = localDecalGO.GetComponent<Decal>();
+		// Deactivated before it goes back to the pool.
+		decal.gameObject.SetActive(false);
+
+		_hitLocationFeedbackPool.ObjectBackToPool(localDecalGO);
+	}
+	
+	private void StartMovingFeedback()
+	{
+		_localGroundTargetMoveFeedback.gameObject.SetActive(true);
+	}
+	
+	private void StopMovingFeedback()
+	{
+		_localGroundTargetMoveFeedback.gameObject.SetActive(false);
+	}
+	
+	private void MoveArrow(Vector3 vFrom, Vector3 aimedPoint, Transform target)
+	{
+		// Activates the arrow by default.
+		MoveArrow(vFrom, aimedPoint, target, true);
+	}
+	
+	private void MoveArrow(Vector3 vFrom, Vector3 aimedPoint, Transform target, bool setActive)
+	{
+	}
+
+	private void ShotFxHasEnded(GameObject fx)
+	{
+	}
+	
+	private static void InitShotFx(GameObject fx)
+	{
+	}
+	
+	private static void InitExplosionFx(GameObject fx)
+	{
+	}
+	
+	private void HitLocationFeedbackHasEnded(GameObject gObject)
+	{
+	}
+	
+	private void ExplosionFxHasEnded(GameObject fx)
+	{
+	}
+	
+	private static void InitHitLocationFeedback(GameObject fx)
+	{
+	}
+	
+	private static void InitLoadingFeedback(GameObject fx)
+	{
+	}
+}

@@ -1,0 +1,207 @@
+/*
+ * A tap weapon that fires two pooled bullets at every Hittable its area detector reports.
+ * ExtraStart enables the weapon's box collider and prepares each new bullet with the shared
+ * animator settings before hiding it. It also makes each new detection instance active and routes
+ * its DetectionDone back to this class. Upgrades switch to larger extra-bullet and wide-shot
+ * settings or a longer range, or they push a shorter reload time into the magazine.
+ */
+using System;
+using UnityEngine;
+
+public class WeaponShotgun : WeaponTapProjectile 
+{
+	#region private and protected variables
+
+	[SerializeField]
+	private WideShotInfo	_wideShotConfiguration;
+
+	[SerializeField]
+	private WideShotInfo	_upgradedWideShotConfiguration;
+	
+	[SerializeField]
+	private	int	_numberOfExtraBullets;
+	
+	[SerializeField]
+	private int _upgradedNumberOfExtraBullets;
+
+	[SerializeField]
+	private float _upgradedReloadTime;
+	
+	[SerializeField]
+	private Pool _detectionPool;
+	#endregion
+
+	#region private classes ------
+	/// <summary>
+	/// Serialized spread settings for the wide shot; Start stores _radiusAtMaxRange divided by the
+	/// constant 10, so a radius of 25 gives 2.5.
+	/// </summary>
+	[Serializable]
+	private class WideShotInfo
+	{
+		[SerializeField]
+		private float	_radiusAtStart;
+		
+		[SerializeField]
+		private float	_radiusAtMaxRange;
+		
+		private float	_maxRadiusDividedByMaxRange;
+		
+		[SerializeField]
+		private float	_hitProbabilityMultiplier;
+		
+		public void		Start(RangeData.ERange eMaxRange)
+		{
+			_maxRadiusDividedByMaxRange = 10.0f;
+			if (_maxRadiusDividedByMaxRange != 0.0f)
+				_maxRadiusDividedByMaxRange  = _radiusAtMaxRange / _maxRadiusDividedByMaxRange;
+		}
+	}
+
+	#endregion
+
+	#region abstract methods from AbstractWeapon
+
+	/// <summary>
+	/// Each new bullet receives _bulletAnimator and _bulletAnimation through
+	/// RemoteAnimatorInitialisation when present, then is deactivated so it stays hidden until
+	/// drawn. Each new detection instance is set active and its DetectionDone is forwarded to this
+	/// weapon's DetectionDone.
+	/// </summary>
+	protected override void	ExtraStart()
+	{
+		BoxCollider bc;
+		TriggersAreaDetection td;
+
+		bc = GetComponent<BoxCollider>();
+		bc.enabled = true;
+		
+		// init bullet poo
+		_bulletPool.onInstanceCreated += delegate(GameObject projectile) {
+			ExtraShoot( Vector3.zero, Vector3.zero, null );
+			RemoteAnimatorInitialisation animator = projectile.GetComponent<RemoteAnimatorInitialisation>();
+			if( null != animator )
+			{
+				animator.animator = _bulletAnimator;
+				animator.animation = _bulletAnimation;
+			}
+			projectile.gameObject.SetActiveRecursively(false);
+		};
+
+		// Init detection pool
+		_detectionPool.onInstanceCreated += delegate(GameObject projectile) {
+			
+			// Activate the detector
+			td = projectile.GetComponent<TriggersAreaDetection>();
+			if(td != null) {
+				td.signalDetectionState = TriggersAreaDetection.ESignalDetectionState.E_ACTIVE;
+			}
+			td.DetectionDone += delegate(TriggersAreaDetection sender) {
+				DetectionDone(sender);
+			};
+		};
+		
+	}
+	
+	protected override void ExtraShoot(Vector3 start, Vector3 end, Hittable hittable)
+	{
+	}
+
+	protected override void ExtraBulletHasHit( GameObject sender, Transform target )
+	{
+	}
+
+	#endregion
+	
+	/// <summary>
+	/// setupProjectile closes over start and hittable, which the loop below reassigns before each
+	/// call, so every projectile is placed and aimed for the current target.
+	/// </summary>
+	private void DetectionDone(TriggersAreaDetection sender)
+	{
+		GameObject[] targets;
+		Hittable hittable = null;
+		Vector3 start = Vector3.zero;
+		Vector3 end;
+
+		System.Action<GameObject>	setupProjectile	= delegate(GameObject projectile) {
+			projectile.transform.position =  start;
+			projectile.transform.localScale = Vector3.one;
+			Animator animator = projectile.GetComponent<Animator>();
+			// Animated bullets report hits through ShootDoneCooldown; on its cooldown event the
+			// magazine reloads if the current shell is empty, and the bullet pool is repooled.
+			// Bullets without an Animator track the target's bulletBorderTransform instead.
+			if( null != animator ) {
+				ShootDoneCooldown  _bulletAnimationEvents = projectile.GetComponent< ShootDoneCooldown >();
+
+				if( _bulletAnimationEvents != null ) {
+                    _bulletAnimationEvents.hasHit += BulletHasHit;
+					_bulletAnimationEvents.hasCooldown += delegate() {
+						if(_magazine.IsCurrentShellLoaded() == false)
+						{
+							_magazine.Reload();
+						}
+
+						_bulletPool.Repool();
+					}; 
+				}
+				GameObject.Destroy(_detectionPool);
+			} else {
+				projectile.GetComponent<BulletFollow>().target = hittable.bulletBorderTransform;
+			}
+			RemoteAnimatorInitialisation rami = projectile.GetComponent<RemoteAnimatorInitialisation>();
+			if( null != rami ) {
+				rami.animator = _bulletAnimator;
+			}
+		};
+		
+		// Shoot bullets on every target
+		targets = sender.GetDetectedObjects();
+
+		foreach(GameObject target in targets)
+		{
+			// Two projectiles per Hittable, both starting one unit below the weapon; detected
+			// objects with no parent Hittable get none.
+			start = transform.position + Vector3.down;
+			hittable = target.GetComponentInParent<Hittable>();
+			if( null != hittable )
+			{
+				end = hittable.bulletBorderTransform.position;
+				setupProjectile( _bulletPool.Instantiate() );
+				setupProjectile( _bulletPool.Instantiate() );
+			}
+		}
+	}
+
+	#region public methods 
+
+	public override void Upgrade( AbstractWeapon.EUpgradeType eUpgrade )
+	{
+		base.Upgrade( eUpgrade );
+
+		switch(eUpgrade)
+		{
+			// MassDamage replaces the extra-bullet count and the whole wide-shot configuration
+			// object at once.
+			case AbstractWeapon.EUpgradeType.MassDamage:
+				_numberOfExtraBullets = _upgradedNumberOfExtraBullets;
+				_wideShotConfiguration = _upgradedWideShotConfiguration;
+				break;
+
+			case AbstractWeapon.EUpgradeType.LongRange:
+				_range.eRange = _upgradedRange.eRange;
+				break;
+
+			// Goes through SimpleMagazineController.ReloadTime, which also restarts a running
+			// reload loop with the new length.
+			case AbstractWeapon.EUpgradeType.FastReload:
+                _magazine.ReloadTime = _upgradedReloadTime;
+                break;
+
+			default:
+				break;
+		}
+	}
+
+	#endregion
+}
