@@ -1,0 +1,82 @@
+// Stand-in for the Facebook SDK for Unity (FB, Facebook.MiniJSON): a plain service that is not logged in unless a test logs in.
+using System;
+
+public delegate void InitDelegate();
+
+public delegate void FacebookDelegate(FBResult result);
+
+public class FBResult
+{
+    public FBResult(string text, string error)
+    {
+        Text = text;
+        Error = error;
+    }
+
+    public string Text { get; private set; }
+    public string Error { get; private set; }
+}
+
+public static class FB
+{
+    public static bool IsInitialized { get; private set; }
+    // Tests set this to play a logged-in player.
+    public static bool IsLoggedIn { get; set; }
+    public static string UserId = "";
+
+    public static void Init(InitDelegate onInitComplete)
+    {
+        IsInitialized = true;
+        if (onInitComplete != null)
+        {
+            onInitComplete();
+        }
+    }
+
+    public static void Login(string scope, FacebookDelegate callback)
+    {
+        if (callback != null)
+        {
+            callback(IsLoggedIn ? new FBResult("{\"is_logged_in\":true}", null) : new FBResult("{\"is_logged_in\":false}", "Not logged in"));
+        }
+    }
+
+    public static void Logout()
+    {
+        IsLoggedIn = false;
+    }
+
+    public static void API(string query, Facebook.HttpMethod method, FacebookDelegate callback)
+    {
+        if (callback != null)
+        {
+            callback(IsLoggedIn ? new FBResult("{}", null) : new FBResult(null, "Not logged in"));
+        }
+    }
+}
+
+namespace Facebook
+{
+    public enum HttpMethod
+    {
+        GET,
+        POST,
+        DELETE,
+    }
+}
+
+namespace Facebook.MiniJSON
+{
+    public static class Json
+    {
+        public static object Deserialize(string json)
+        {
+            return global::MiniJSON.JsonTree.Read(json);
+        }
+
+        public static string Serialize(object obj)
+        {
+            return global::MiniJSON.JsonTree.Write(obj);
+        }
+    }
+}
