@@ -52,7 +52,7 @@ public class TermsCOPPAiOS : TermsCOPPADriver
 	{
 	}
 
-	void FakeFinishedForEditor(ValbezoTimer timer)
+	void FakeFinishedForEditor(GameplayTimer timer)
 	{
 	}
 

@@ -13,7 +13,7 @@ public class AboutMenu : MonoBehaviour {
         // platforms open a fixed address.
         if(Application.platform == RuntimePlatform.Android)
         {
-    		Valbezo.Localize("URL_SCREEN", (key, value) =>
+    		Localiser.Instance.Localize("URL_SCREEN", (key, value) =>
     		{
     			Application.OpenURL(value);
     		});
@@ -26,21 +26,21 @@ public class AboutMenu : MonoBehaviour {
 	
 	void onSwitchMiddle() 
 	{
-		GA.SendView("extra/aboutMenu");
+		Valbezo.Analytics.Instance.SendView("extra/aboutMenu");
 	}
 	
 	private void	OnEulaClick()
 	{
-		Valbezo.Localize("EULA_URL", (key, value) => Application.OpenURL(value));
+		Localiser.Instance.Localize("EULA_URL", (key, value) => Application.OpenURL(value));
 	}
 	
 	private void	OnPrivacyPolicyClick()
 	{
-		Valbezo.Localize("PRIVACY_POLICY_URL", (key, value) => Application.OpenURL(value));
+		Localiser.Instance.Localize("PRIVACY_POLICY_URL", (key, value) => Application.OpenURL(value));
 	}
 	
 	private void	OnTosClick()
 	{
-		Valbezo.Localize("TOS_URL", (key, value) => Application.OpenURL(value));
+		Localiser.Instance.Localize("TOS_URL", (key, value) => Application.OpenURL(value));
 	}
 }

@@ -40,6 +40,23 @@ public abstract class Abstract2DFunction : MonoBehaviour
 	public void OnDrawGizmosSelected()
 	{
 	}
+
+	// ***********************************************************************************************
+	// Function
+	// ***********************************************************************************************
+	public abstract void Init(float startAbscissa, float endAbscissa);
+
+	/// <summary>
+	/// Three control points each: the curve goes through the middles.
+	/// </summary>
+	public abstract void Init(Vector3[] sources, Vector3[] middles, Vector3[] destinations);
+
+	public abstract Vector3 ComputePosition(float abscissa);
+
+	/// <summary>
+	/// Tangent of the curve at the abscissa.
+	/// </summary>
+	public abstract Vector3 ComputeVariation(float abscissa);
 }
 
 // *************************************************************************************************

@@ -6,6 +6,24 @@ public abstract class AbstractFx : MonoBehaviour
     private Action<GameObject> _endFxConvenienceAtStartDelegate = null;
     public event Action<GameObject> fXEndEvent = null;
 
+    /// <summary>
+    /// Seconds the effect waits before it plays.
+    /// </summary>
+    public float startingDelay;
+
+    /// <summary>
+    /// Places the effect again relative to its new parent.
+    /// </summary>
+    public void Relocate()
+    {
+        throw new NotImplementedException();
+    }
+
+    public void InitFx()
+    {
+        throw new NotImplementedException();
+    }
+
     public abstract void StartFx();
     /// <summary>
     /// Stores handler as the single end callback, replacing any earlier one, then starts the

@@ -7,6 +7,35 @@ public abstract class AbstractProjectileFx : AbstractFx
     public event Action<GameObject> fXHitEvent = null;
 
     /// <summary>
+    /// Which map of the eye image the projectile flies over.
+    /// </summary>
+    public enum MapContainerIdsEnum
+    {
+        DEFAULT,
+        LARGE_STANDARD
+    }
+
+    public class CircularPropulsionData
+    {
+        public float speed;
+    }
+
+    public CircularPropulsionData circularPropulsionData = new CircularPropulsionData();
+
+    public void InitRelativeToEyeIMG()
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Starts a flight from start to target over the given map.
+    /// </summary>
+    public void InitAltCombinated(Vector3 start, Vector3 target, MapContainerIdsEnum mapId)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
     /// The hit handler is stored before the end-handler overload runs, so both are in place when
     /// StartFx starts the effect.
     /// </summary>

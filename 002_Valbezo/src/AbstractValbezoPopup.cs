@@ -2,10 +2,24 @@
  * Base for popups: a subclass must implement ShowPopup, which takes an object array, and
  * OnBackActionCalled; UpdateSpecific is an optional hook with an overridable default.
  */
+using System;
 using UnityEngine;
 
 public abstract class AbstractValbezoPopup : MonoBehaviour
 {
+    /// <summary>
+    /// Which close buttons a popup shows.
+    /// </summary>
+    public enum ECloseButtonFlags
+    {
+        NONE
+    }
+
+    /// <summary>
+    /// Raised when the popup closes.
+    /// </summary>
+    public event Action OnDismiss;
+
     public bool bDestroyOnFinish;
     public AudioClip clip;
     public AbstractValbezoPopup linkedPrefab;
@@ -27,11 +41,26 @@ public abstract class AbstractValbezoPopup : MonoBehaviour
     {
     }
 
-    public abstract void ShowPopup(object[] args);
+    public virtual void ShowPopup(object[] args)
+    {
+    }
 
-    public abstract void OnBackActionCalled();
+    public virtual void OnBackActionCalled()
+    {
+        OnFinish();
+    }
 
     public virtual void UpdateSpecific()
     {
+    }
+
+    public void Show()
+    {
+        throw new NotImplementedException();
+    }
+
+    public void SetNarrativeText(string locId, string debugLogMessage, bool useSpecificLocAccordingToInput)
+    {
+        throw new NotImplementedException();
     }
 }

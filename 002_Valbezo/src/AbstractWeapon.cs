@@ -25,6 +25,12 @@ public abstract class AbstractWeapon : MonoBehaviour
 		E_BOMBTRAIL,
 		
 		E_NONE,
+
+		// Default weapon of each gesture, saved by MissionVariables
+		ERebelLaser,
+		EP96,
+		EM20,
+		EHomingLaser,
 	};
 
 	public enum EWeaponType
@@ -156,15 +162,33 @@ public abstract class AbstractWeapon : MonoBehaviour
 	/// itself.
 	/// </summary>
 	public static event Action<EWeapon> weaponUsedAmmo;
+
+	/// <summary>
+	/// Raised when the scene starts to exit; the families stop their effects on it.
+	/// </summary>
+	protected event Action OnExitScene;
+
+	/// <summary>
+	/// Hittables the weapon's detections must skip; the detections share this list.
+	/// </summary>
+	protected List<Hittable> rejectedHittables = new List<Hittable>();
+
+	protected Transform cachedTransform
+	{
+		get
+		{
+			return transform;
+		}
+	}
 	/// <summary>
 	/// Moves the global input state machine, so it affects every weapon, not just this one.
 	/// </summary>
 	public static void EnableInputs(bool enable)
 	{
 		if (enable)
-			InputManager.instance.inputState.MoveToState(InputState.GAMEINPUT);
+			InputManager.Instance.inputState.MoveToState(InputState.GAMEINPUT);
 		else
-			InputManager.instance.inputState.MoveToState(InputState.NOINPUT);
+			InputManager.Instance.inputState.MoveToState(InputState.NOINPUT);
 	}
 
 	protected virtual void ExtraOnDestroy() { }
@@ -173,14 +197,14 @@ public abstract class AbstractWeapon : MonoBehaviour
 	{
 		if (_registeredOnExitScene)
 		{
-			_accessor.onStartExitScene -= OnStartExitInGameScene;
+			InGameScene.StartExitInGameSceneEvent -= OnStartExitInGameScene;
 		}
 
         // Mirrors the condition in Awake: the ready handler is removed only while the scene is
         // still not ready.
-        if (!_accessor.isSceneReady)
+        if (!InGameScene.IsSceneReady)
         {
-            _accessor.onSceneReady -= EnableInputsAtSceneIsReady;
+            InGameScene.SceneIsReadyEvent -= EnableInputsAtSceneIsReady;
         }
 		
 		// Runs last, after the base class has dropped its scene subscriptions.
@@ -189,7 +213,10 @@ public abstract class AbstractWeapon : MonoBehaviour
 
 	public abstract EWeapon Type { get; }
 	public abstract AbstractMagazine Magazine { get; }	
-	public abstract void Upgrade(EUpgradeType eUpgrade);
+	public virtual void Upgrade(EUpgradeType eUpgrade)
+	{
+		throw new NotImplementedException();
+	}
 	public abstract void EnableInput(bool enable);
 	
 	/// <summary>
@@ -200,11 +227,11 @@ public abstract class AbstractWeapon : MonoBehaviour
 	{
 		// InGameScene accessor reference
 		if (_accessor == null)
-			_accessor = InGameScene.instance.accessor;
+			_accessor = InGameScene.Instance.accessor;
 
 		// ask to enable inputs on scene ready
-		if (!_accessor.isSceneReady)
-			_accessor.onSceneReady += EnableInputsAtSceneIsReady;
+		if (!InGameScene.IsSceneReady)
+			InGameScene.SceneIsReadyEvent += EnableInputsAtSceneIsReady;
 	}
 
 	private void EnableInputsAtSceneIsReady()
@@ -219,6 +246,14 @@ public abstract class AbstractWeapon : MonoBehaviour
 	{
 		EnableInput(false);
 		_registeredOnExitScene = false;
+	}
+
+	/// <summary>
+	/// Shows the NO_AMMO, OUT_OF_RANGE or WEAK_SIGNAL feedback at position.
+	/// </summary>
+	protected void DisplayFeedback(FXManager.powerType feedbackType, Vector3 position)
+	{
+		throw new NotImplementedException();
 	}
 
 	private void OnBulletHasBeenUsed()

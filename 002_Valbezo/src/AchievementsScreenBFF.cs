@@ -12,7 +12,7 @@ public class AchievementsScreenBFF : MonoBehaviour
 
 	void onSwitchMiddle() 
 	{
-		GA.SendView("menu/achievementsMenu");
+		Valbezo.Analytics.Instance.SendView("menu/achievementsMenu");
 	}
 
 	private void Start()

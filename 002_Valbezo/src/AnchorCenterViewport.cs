@@ -10,7 +10,7 @@ public class AnchorCenterViewport : MonoBehaviour
     #region Unity
     public void Init()
     {
-        UIAnchor.Side side = GlobalConfig.Inst.InGameModel.MoneyPopupSide;
+        UIAnchor.Side side = GalaxyConfig.inst.InGameModel.MoneyPopupSide;
         // Only bottom, centre and top sides are allowed. Debug.Assert checks only in development
         // builds.
         Debug.Assert(side == UIAnchor.Side.Bottom ||
@@ -25,7 +25,7 @@ public class AnchorCenterViewport : MonoBehaviour
         Debug.Assert(kMoneyPopupAnchor != null);
 
         kMoneyPopupAnchor.side = side;
-        kMoneyPopupAnchor.SetCustomOffset(GlobalConfig.Inst.InGameModel.MoneyPopupOffsetXPosition, GlobalConfig.Inst.InGameModel.MoneyPopupOffsetYPosition);
+        kMoneyPopupAnchor.SetCustomOffset(GalaxyConfig.inst.InGameModel.MoneyPopupOffsetXPosition, GalaxyConfig.inst.InGameModel.MoneyPopupOffsetYPosition);
 
         // Runs after the anchor side and offset are set, so the spawn position follows the new
         // anchor.

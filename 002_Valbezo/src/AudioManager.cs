@@ -102,7 +102,7 @@ public class AudioManager : MonoBehaviour
         var audioManager = GameObject.FindGameObjectWithTag(Tags.AudioSources).GetComponent<AudioManager>();
         audioManager.SetVolumeInternal(newVal);
 
-        GlobalPopUp.UpdateNotifications(EPopNotification.SOUND_VALUE_CHANGED, newVal);
+        NotificationsManager.UpdateNotifications(EPopNotification.SOUND_VALUE_CHANGED, newVal);
     }
 
     #endregion
@@ -115,7 +115,7 @@ public class AudioManager : MonoBehaviour
 
         // The volume is applied through GlobalPopUp.Visit to the AudioSource of each object the
         // visit reaches.
-        GlobalPopUp.Visit(RefreshVolume);
+        NotificationsManager.Visit(RefreshVolume);
     }
 
     private void RefreshVolume(GameObject go)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 using System.Collections.Generic;
 
 public class BooleanTriggerAreaDetection : MonoBehaviour
@@ -9,6 +10,32 @@ public class BooleanTriggerAreaDetection : MonoBehaviour
 	/// event only once.
 	/// </summary>
 	private HashSet<Hittable> _alreadyHitHittables;
+
+	/// <summary>
+	/// Raised once per detection, when it is done.
+	/// </summary>
+	public event Action<BooleanTriggerAreaDetection> DetectionDone;
+
+	/// <summary>
+	/// True when the detection reached the end of its range without finding anything.
+	/// </summary>
+	public bool MaxDistanceReached;
+
+	/// <summary>
+	/// Objects blocking the view in the area, the nearest first.
+	/// </summary>
+	public List<GameObject> _bgoBlockers = new List<GameObject>();
+
+	/// <summary>
+	/// The hittable of the area nearest to the owner.
+	/// </summary>
+	public Hittable objectNextToOwner
+	{
+		get
+		{
+			throw new NotImplementedException();
+		}
+	}
 
 	void Awake()
 	{

@@ -70,6 +70,35 @@ public class Bunker : MonoBehaviour
     /// </summary>
     public static event System.Action<Bunker> onHittableDiedGlobalEvent;
 
+    /// <summary>
+    /// Static: raised when any bunker's hit points or shield change.
+    /// </summary>
+    public static event System.Action<Bunker> OnBunkerHitPointsChange;
+
+    public bool IsAlive
+    {
+        get
+        {
+            return hitPointProperties.CurrentHitPoints > 0;
+        }
+    }
+
+    /// <summary>
+    /// The destructible objects the bunker can summon (bridges).
+    /// </summary>
+    public DestroyableObjects GetDestroyableObjectsAccessor()
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Tells the destination zones and spawn points that the bunker is set, so they rebuild their shoot zones.
+    /// </summary>
+    public static void BunkerInitiatedEvent()
+    {
+        throw new NotImplementedException();
+    }
+
     private static InGameScene.InGameSceneAccessor _accessor = null;
 
     #region Monobehaviour

@@ -76,6 +76,26 @@ public class CameraController : MonoBehaviour
     /// </summary>
     private static InGameScene.InGameSceneAccessor _accessor = null;
 
+    private static CameraController _instance = null;
+
+    public static CameraController Instance
+    {
+        get
+        {
+            return _instance;
+        }
+    }
+
+    /// <summary>
+    /// Raised when a camera move reaches its target.
+    /// </summary>
+    public event Action CameraMovedEvent;
+
+    /// <summary>
+    /// Raised when the rescue cutscene ends.
+    /// </summary>
+    public event Action RescueCameraAnimationEnd;
+
     #region monobehaviour
 
     private void Awake()
@@ -166,6 +186,22 @@ public class CameraController : MonoBehaviour
 
     public void StopCutscene()
     {
+    }
+
+    /// <summary>
+    /// Moves the top view toward a zone.
+    /// </summary>
+    public void MoveTopViewToward(DestinationZone zone)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Plays the rescue cutscene, then raises RescueCameraAnimationEnd.
+    /// </summary>
+    public void AnimationRescueCamera()
+    {
+        throw new NotImplementedException();
     }
 
     public void Zoom(float ratio)

@@ -78,7 +78,36 @@ public class Character : Hittable
         E_CHAR_TYPE_RED_TROOPER,
         E_CHAR_TYPE_RED_TANK,
         E_CHAR_TYPE_GUNNER,
-        E_CHAR_TYPE_CLIMBER
+        E_CHAR_TYPE_CLIMBER,
+        UNKNOW_CHARACTER
+    }
+
+    public enum EStunType
+    {
+        NONE
+    }
+
+    public enum EACharacterQuestType
+    {
+        EAEQT_SOLDIER_NAME
+    }
+
+    /// <summary>
+    /// Per-mission overrides a pooled character takes (set by WaveManager.OverridableCharacterAttributes).
+    /// </summary>
+    public class CharacterOverridedAttributes : MonoBehaviour
+    {
+        public bool useLootOverride = false;
+        public LootProperties lootPropertiesOverride;
+
+        public bool useSpeedOverride = false;
+        public SpeedProperties speedPropertiesOverride;
+
+        public bool useStartHpOverride = false;
+        public int startHpOverride;
+
+        public bool useShootCooldownOverride = false;
+        public float shootCooldownOverride;
     }
 
     /// <summary>
@@ -160,5 +189,10 @@ public class Character : Hittable
 
     private void HandleCover(DamageProperties info)
     {
+    }
+
+    public static bool IsCharacterAPlayer(Character character)
+    {
+        throw new System.NotImplementedException();
     }
 }

@@ -46,4 +46,18 @@ public class CharacterPoolManager : MonoBehaviour
 	public void AddOverridableCharacterAttributes(List<WaveManager.OverridableCharacterAttributes> overridenAttributes, WaveManager.EMission eMission) {
 		
 	}
+
+	/// <summary>
+	/// Sizes the pool of a character type; UNKNOW_CHARACTER with 0 recalls every character.
+	/// </summary>
+	public void CreatePoolFor(Character.ECharacterType eCharacterType, int count) {
+		throw new NotImplementedException();
+	}
+
+	/// <summary>
+	/// Lets the destination zones and spawn points start working.
+	/// </summary>
+	public void SpawnPointAndDestinationZoneIsStarted() {
+		throw new NotImplementedException();
+	}
 }

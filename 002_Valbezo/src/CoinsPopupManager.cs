@@ -34,7 +34,7 @@ public class CoinsPopupManager : MonoBehaviour
         _instance = this;
         _buyingPopup.gameObject.SetActive(false);
         // Registers this component as the PocketChange delegate.
-        PocketChangeDebugFacade.SetDelegate(this);
+        PocketChange.Instance.SetDelegate(this);
     }
     #endregion
 
@@ -46,7 +46,7 @@ public class CoinsPopupManager : MonoBehaviour
         if(keyLoc == string.Empty)
             return;
         SkippableFloatingText floatingText = AbstractValbezoPopup.Instantiate(_instance._floatingTextPrefab) as SkippableFloatingText;
-        floatingText.SetTextAndActivate(keyLoc);
+        floatingText.MoveIn(keyLoc);
         // Floating texts are capped at two seconds.
         floatingText.SetMaxTime(2.0f);
     }
@@ -54,14 +54,14 @@ public class CoinsPopupManager : MonoBehaviour
     static void DisplayPopup(AbstractValbezoPopup popup)
     {
         // The anchor is set before the push, so the layer uses the popup's own UIAnchor.
-        GlobalPopUp.SetAnchor(popup.GetComponent<UIAnchor>());
-        GlobalPopUp.PushLayer(popup);
+        NotificationsManager.SetAnchor(popup.GetComponent<UIAnchor>());
+        NotificationsManager.PushLayer(popup);
     }
 
     public static void DisplayCoinsPopup()
     {
         // Once ad removal is purchased and applied, a floating text replaces the coins popup.
-        if (GlobalShop.kPurchasableAds.State == ShopEntry.EnumShopEntryState.ePurchasedAndApplied)
+        if (Shop.kPurchasableAds.State == ShopEntry.EnumShopEntryState.ePurchasedAndApplied)
         {
             DisplayFloatingText(_instance._HasWatchVideoKeyLoc);
             return;
@@ -92,13 +92,13 @@ public class CoinsPopupManager : MonoBehaviour
     {
         switch (ePurchaseResult)
         {
-            case PrivateShopInternalFacade.EPurchaseResult.ePurchaseSuccessful:
+            case PrivateShopInternalFacade.EPurchaseResult.SUCCESS:
                 DisplayFloatingText(_instance._shopSuccessKeyLoc);
                 break;
-            case PrivateShopInternalFacade.EPurchaseResult.ePurchaseFailed:
+            case PrivateShopInternalFacade.EPurchaseResult.FAILED:
                 DisplayFloatingText(_instance._shopErrorKeyLoc);
                 break;
-            case PrivateShopInternalFacade.EPurchaseResult.ePurchaseCancelled:
+            case PrivateShopInternalFacade.EPurchaseResult.CANCEL:
                 DisplayFloatingText(_instance._shopCancelKeyLoc);
                 break;
             // Any other result shows nothing.

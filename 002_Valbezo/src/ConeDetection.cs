@@ -36,7 +36,7 @@ public class ConeDetection : MonoBehaviour
 		foreach (TriggersAreaDetection detector in _detectors)
 		{
 			detector.rejectedHittables = _rejectedsHittables;
-			detector.Enable(false);
+			detector.EnableTrigger(false);
 		}
 		
 		// Sorts by local z, nearest first. The comparer never returns 0, so detectors with equal z

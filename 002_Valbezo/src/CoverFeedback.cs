@@ -14,7 +14,7 @@ public class CoverFeedback : OcclusionFeedback
             return;
         }
 
-        linkedShootZone.occlusionFeedback = this;
+        linkedShootZone.RegisterCoverFeedback(this);
         _linkedShootZone = linkedShootZone;
     }
 

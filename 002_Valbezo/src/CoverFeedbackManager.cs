@@ -34,6 +34,24 @@ public class CoverFeedbackManager : MonoBehaviour
     /// </summary>
     private static InGameScene.InGameSceneAccessor _accessor = null;
 
+    private static CoverFeedbackManager _instance = null;
+
+    public static CoverFeedbackManager Instance
+    {
+        get
+        {
+            return _instance;
+        }
+    }
+
+    public Material OutlineMaterial
+    {
+        get
+        {
+            return _outlineMaterial;
+        }
+    }
+
     /// <summary>
     /// All three lifecycle methods are empty. This component only holds the pool, material, curve
     /// and peak time set in the Inspector.

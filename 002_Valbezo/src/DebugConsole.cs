@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Debug = UnityEngine.Debug;
 using System;
+using Valbezo.Debug;
 
 /// <summary>
 /// Grid console of debug commands read from a JSON asset, toggled with the backquote key, with
@@ -534,5 +535,13 @@ public class DebugConsole : MonoBehaviour
 
     public static void ShowDebugPopup(string message)
     {
+    }
+
+    /// <summary>
+    /// Logs a command's result and shows it on screen.
+    /// </summary>
+    public static void LogMessage(string message)
+    {
+        throw new NotImplementedException();
     }
 }

@@ -13,7 +13,7 @@ public class DebugConsoleBusiness : MonoBehaviour
 
     public void Chartboost(object[] args)
     {
-        ChartboostDebugFacade.ShowMoreApp(b => DebugConsole.LogMessage("Chartboost more apps result : " + b));
+        Valbezo.Chartboost.Instance.ShowMoreApp(b => DebugConsole.LogMessage("Chartboost more apps result : " + b));
     }
 
     public void Chillingo(object[] args)
@@ -36,18 +36,18 @@ public class DebugConsoleBusiness : MonoBehaviour
         };
         // The facade is initialized before ShowAd. The same doneAction is passed to both calls, so
         // its log line can come from either one.
-        ChillingoDebugFacade.Initialize(AdsManager.kBackgroundObject, AdsManager.kCanvasObject, option, doneAction, null, iinformation);
-        ChillingoDebugFacade.ShowAd(doneAction);
+        ChillingoOfferSDK.Instance.Initialize(Ads.kBackgroundObject, Ads.kCanvasObject, option, doneAction, null, iinformation);
+        ChillingoOfferSDK.Instance.ShowBubbles(doneAction);
     }
     public void GetMoreGames(object[] args)
     {
-        GetMoreGamesDebugFacade.GetMoreGames(b => DebugConsole.LogMessage("Get more games result : " + b));
+        Valbezo.GetMoreGames.Instance.Show(b => DebugConsole.LogMessage("Get more games result : " + b));
     }
 
     public void Flurry(object[] args)
     {
-        FlurryAPIAdsHandler.SetFlurryAPIKey("YOUR_FLURRY_API_KEY");
-        FlurryAPIAdsHandler.Activate();
+        AnalyticsDriverFlurryiOS.SetFlurryAPIKey("YOUR_FLURRY_API_KEY");
+        AnalyticsDriverFlurryiOS.Activate();
     }
 
     public void MoPubAds(object[] args)
@@ -80,19 +80,19 @@ public class DebugConsoleBusiness : MonoBehaviour
 
     public void PocketChange(object[] args)
     {
-        PocketChangeLogErrorHandler.LoadAds();
+        Valbezo.PocketChange.Instance.Initialize();
     }
 
     public void AdsBanners(object[] args)
     {
-        AdsManager.ShowBanners(EAdProvider.PocketChange);
+        Ads.Instance.ShowBanners(EAdProvider.PocketChange);
     }
 
     public void AdsInterstitials(object[] args)
     {
         // The end-of-mission struct is built from fixed values, so the interstitial path can run
         // without finishing a mission.
-        AdsManager.ShowInterstitials(EAdProvider.PocketChange, LevelResultInfo.GetEndMissionStruct(true, 20, 1, 5, 2, 200, 500, true, 0, 1));
+        Ads.Instance.ShowInterstitials(EAdProvider.PocketChange, LevelResultInfo.GetEndMissionStruct(true, 20, 1, 5, 2, 200, 500, true, 0, 1));
     }
 
     private void offerwallCompletionHandler(List<OfferData> list)
@@ -107,23 +107,23 @@ public class DebugConsoleBusiness : MonoBehaviour
 
     public void AdsOffer(object[] args)
     {
-        AdsManager.ShowOffer(EAdProvider.PocketChange);
+        Ads.Instance.ShowOffer(EAdProvider.PocketChange);
     }
 
     public void AdsRater(object[] args)
     {
-        AdsManager.ForceShowRater();
+        RateThisApp.Instance.LaunchRateThisApp();
     }
 
     public void CreateLocalNotifications(object[] args)
     {
         // ReSharper disable once BitwiseOperatorOnEnumWithoutFlags
-        NotificationSystem.RegisterClientForLocalNotificationsWithBadge(NotificationSystem.AuthorizationOptions.kRequestAuthorizationAlert | NotificationSystem.AuthorizationOptions.kRequestAuthorizationBadge);
+        LocalNotification.Instance.RegisterClientForLocalNotificationsWithBadge(LocalNotification.AuthorizationOptions.kRequestAuthorizationAlert | LocalNotification.AuthorizationOptions.kRequestAuthorizationBadge);
     }
 
     public void DeleteAllLocalNotifications(object[] args)
     {
-        NotificationSystem.CancelAllLocalNotifications();
+        LocalNotification.Instance.DeleteAllNotifications();
     }
 
     public void TermsChillingo(object[] args)
@@ -131,8 +131,8 @@ public class DebugConsoleBusiness : MonoBehaviour
         var option = new ChillingoInitOptions();
         // The terms screen is launched only after the facade is initialized. Default options are
         // used and both callbacks are null.
-        ChillingoDebugFacade.Initialize(AdsManager.kBackgroundObject, AdsManager.kCanvasObject, option, null, null);
-        ChillingoDebugFacade.LaunchTermsAndConditionScreen(res =>
+        ChillingoOfferSDK.Instance.Initialize(Ads.kBackgroundObject, Ads.kCanvasObject, option, null, null);
+        TermsCOPPA.Instance.LaunchTermsAndConditionScreen(res =>
         {
             DebugConsole.LogMessage("The user has accepted the terms : " + res);
         }, res =>

@@ -1,5 +1,5 @@
 // EXCLUDE_FROM_UPDATE_BUILD
-using DebugConsole;
+using static DebugConsole;
 
 public class DebugConsoleCheats : UnityEngine.MonoBehaviour
 {

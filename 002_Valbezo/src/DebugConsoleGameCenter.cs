@@ -10,19 +10,19 @@ public class DebugConsoleGameCenter : MonoBehaviour
 
 	public void Initialize(object[] args)
 	{
-		DebugConsoleGameCenterHandler.Initialize();
+		UserGameCenter.Instance.Initialize();
 	}
 
 	public void IsSignedIn(object[] args)
 	{
-		DebugConsoleGameCenterHandler.IsSignedIn();
+		UserGameCenter.Instance.IsSignedIn();
 	}
 
 	public void SignIn(object[] args)
 	{
         // The sign-in result is written with MonoBehaviour.print, which is Unity's Debug.Log, not
         // the project's debug logger.
-        DebugConsoleGameCenterHandler.Signin(result =>
+        UserGameCenter.Instance.SignIn(result =>
         {
             print(result);
         });
@@ -37,17 +37,17 @@ public class DebugConsoleGameCenter : MonoBehaviour
 
 	public void GetPlayerName(object[] args)
 	{
-		DebugConsoleGameCenterHandler.GetPlayerName();
+		UserGameCenter.Instance.GetPlayerName();
 	}
 
 	public void ShowGameCenterUI(object[] args)
 	{
-        DebugConsoleGameCenterHandler.ShowGameCenterUI();
+        UserGameCenter.Instance.ShowGameCenterUI();
 	}
 
 	public void ShowAchievementsUI(object[] args)
 	{
-        DebugConsoleGameCenterHandler.ShowAchievementsUI(result =>
+        UserGameCenter.Instance.ShowAchievementsUI(result =>
         {
             debug.Log(result);
         });
@@ -55,7 +55,7 @@ public class DebugConsoleGameCenter : MonoBehaviour
 
 	public void ShowAllLeaderboardsUI(object[] args)
 	{
-        DebugConsoleGameCenterHandler.ShowAllLeaderboardsUI(result =>
+        UserGameCenter.Instance.ShowAllLeaderboardsUI(result =>
         {
             debug.Log(result);
         });
@@ -63,27 +63,27 @@ public class DebugConsoleGameCenter : MonoBehaviour
 
 	public void ShowLeaderboardsUI(object[] args)
 	{
-		DebugConsoleGameCenterHandler.ShowLeaderboardsUI();
+		UserGameCenter.Instance.ShowLeaderboardsUI();
 	}
 
 	public void UnlockAchievements(object[] args)
 	{
-        DebugConsoleGameCenterHandler.UnlockAchievements();
+        UserGameCenter.Instance.UnlockAchievements();
 	}
 
 	public void ReadLeaderboard(object[] args)
 	{
-        DebugConsoleGameCenterHandler.ReadLeaderboard();
+        UserGameCenter.Instance.ReadLeaderboard();
 	}
 
 	public void IsAchievementUnlocked(object[] args)
 	{
-        DebugConsoleGameCenterHandler.IsAchievementUnlocked();
+        UserGameCenter.Instance.IsAchievementUnlocked();
 	}
 
 	public void SubmitRanking(object[] args)
 	{
-        DebugConsoleGameCenterHandler.SubmitRanking();
+        UserGameCenter.Instance.SubmitRanking();
 	}
 	/// <summary>
 	/// Progress sync and restore go through the same handler as the other commands, with no
@@ -91,11 +91,11 @@ public class DebugConsoleGameCenter : MonoBehaviour
 	/// </summary>
 	public void WhisperSynchronizeProgress(object[] args)
 	{
-        DebugConsoleGameCenterHandler.WhisperSynchronizeProgress();
+        UserGameCenter.Instance.WhisperSynchronizeProgress();
 	}
 
 	public void WhisperRestoreProgress(object[] args)
 	{
-        DebugConsoleGameCenterHandler.WhisperRestoreProgress();
+        UserGameCenter.Instance.WhisperRestoreProgress();
 	}
 }

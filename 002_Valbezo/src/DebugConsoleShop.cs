@@ -12,23 +12,23 @@ public class DebugConsoleShop : MonoBehaviour
     {
         PrivateShopInternalFacade.activateAccessor();
 
-        PrivateShopInternalFacade.purchaseCompleted += OnPurchaseCompleted;
+        PrivateShopInternalFacade.Instance.PurchaseCompleted += OnPurchaseCompleted;
     }
     public void OnDestroy()
     {
-        PrivateShopInternalFacade.purchaseCompleted -= OnPurchaseCompleted;
+        PrivateShopInternalFacade.Instance.PurchaseCompleted -= OnPurchaseCompleted;
     }
     public void OnPurchaseCompleted(string sItemId, PrivateShopInternalFacade.EPurchaseResult eResult)
 	{
-	ShopItem item = GlobalShop.kShopData[sItemId];
+	ShopItem item = Shop.kShopData[sItemId] as ShopItem;
 	if (item is ShopEntry)
 	{
 	// For a ShopEntry, sets the default resource type to 5000 and saves. This happens before the
 	// result is checked, whatever eResult is.
-	InGameScene.HUDInGame.bffControl.ResourceGameAccessor.setNumResource(new ResourceGame.sType(), 5000);
+	InGameScene.ResourceGameAccessor.setNumResource(new ResourceGame.sType(), 5000);
 	ValbezoGame.SaveGame(false);
 	}
-    if (eResult == PrivateShopInternalFacade.EPurchaseResult.ePurchaseSuccessful)
+    if (eResult == PrivateShopInternalFacade.EPurchaseResult.SUCCESS)
         PrivateShopInternalFacade.itemPurchaseCompleted(sItemId);
 		debug.Log("ShopInit: " + " completed " + sItemId + " : " + eResult.ToString());
 	}
@@ -42,14 +42,14 @@ public class DebugConsoleShop : MonoBehaviour
         // startTime is taken before Buy, so the logged delta covers the purchase call plus the
         // wait for the price callback.
         var startTime = System.DateTime.Now;
-        PrivateShopInternalFacade.Buy(GlobalShop.kIap4From1usd.Id);
-	    GlobalShop.kIap4From1usd.LocalizedPrice(str => debug.Log("ShopInGame::Buy price" + (System.DateTime.Now - startTime) + ":" + str));
+        PrivateShopInternalFacade.Instance.Buy(Shop.kIap4From1usd.Id);
+	    Shop.kIap4From1usd.LocalizedPrice(str => debug.Log("ShopInGame::Buy price" + (System.DateTime.Now - startTime) + ":" + str));
 	}
 
 	public void FreeMoneyShop(object[] args)
 	{
         // Two receipts are set back to back: the debug constant first, then the literal id.
-        PrivateShopInternalFacade.setReceipt(ShopInternalFacade.kReceiptDebug60Coins);
+        PrivateShopInternalFacade.setReceipt(PrivateShopInternalFacade.kReceiptDebug60Coins);
         PrivateShopInternalFacade.setReceipt("A60Coin");
 	}
 
@@ -63,6 +63,6 @@ public class DebugConsoleShop : MonoBehaviour
 
 	public void RestoreItems(object[] args)
 	{
-        PrivateShopInternalFacade.restoreItems();
+        Shop.Instance.RestoreNonConsumable();
 	}
 }

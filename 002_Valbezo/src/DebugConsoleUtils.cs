@@ -26,23 +26,23 @@ public class DebugConsoleUtils : MonoBehaviour
         // is rebuilt for the new locale.
         CommunityManager.InvalidateSingleton();
         CommunityManager.SetTargets(arrayOfCommunityManagers);
-        string strLocale = Localization.player.language;
+        string strLocale = Localization.language;
         if (strLocale == CommunityManagerFr.USER_LOCALE)
         {
             strLocale = CommunityManagerCN.USER_LOCALE;
-            Localization.player.language = CommunityManagerCN.USER_LOCALE;
+            Localization.language = CommunityManagerCN.USER_LOCALE;
         }
         else
         {
             strLocale = CommunityManagerFr.USER_LOCALE;
-            Localization.player.language = CommunityManagerFr.USER_LOCALE;
+            Localization.language = CommunityManagerFr.USER_LOCALE;
         }
 
         debug.Log("Switching to " + strLocale);
         // The parse ignores case. It throws if the locale string is not an eAppLanguage name.
         gs.ini.currentActiveLang = (eAppLanguage) Enum.Parse(typeof (eAppLanguage), strLocale, true);
         CommunityManager.GetInstance().ResetSNSSetting();
-        GlobalPopUp.Init();
+        NotificationsManager.Init();
         Localization.UpdateAtlases();
     }
 
@@ -94,7 +94,7 @@ public class DebugConsoleUtils : MonoBehaviour
 
     public void RemoveUIPanel(object[] args)
     {
-        var lstWidget = InGameScene.HUDInGame.GetComponentsInChildren<UIWidget>();
+        var lstWidget = InGameScene.Instance.HudInGameInstance.GetComponentsInChildren<UIWidget>();
 
         foreach (UIWidget widget in lstWidget)
         {

@@ -18,8 +18,8 @@ public class DirectTriggersAreaEffect : PowerAreaEffect
             if (null != hittable)
             {
                 // Only an unset source is filled with this object. An assigned source is kept.
-                if (gameplayEffect.damageProperties.source == null)
-                    gameplayEffect.damageProperties.source = gameObject;
+                if (gameplayEffect.damageProperties.damageInflicter == null)
+                    gameplayEffect.damageProperties.damageInflicter = gameObject;
                 // Every hit uses a damage ratio of 1.
                 gameplayEffect.DoEffect(hittable, 1);
             }

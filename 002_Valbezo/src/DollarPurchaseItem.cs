@@ -19,7 +19,7 @@ public class DollarPurchaseItem : MonoBehaviour {
 	{
 		_enclosingPopup = popup;
 		// inAppName also serves as the kShopData key in ActionClick, so it must match both tables.
-		ShopInApp inItem = ShopInApp.inst.RetrieveIAPFromResourcesName(inAppName);
+		ShopInApp inItem = Shop.kShopData[inAppName] as ShopInApp;
 		_amountLabel.text = _freeAmountLabel.text = inItem.GetAmount.ToString();
 
 
@@ -31,6 +31,6 @@ public class DollarPurchaseItem : MonoBehaviour {
 	{
 		_enclosingPopup.DisableRestoreButton();
 		// The as-cast gives null if the entry is not a ShopInApp.
-		CoinsPopupManager.DisplayShopBuyingPopup(GlobalShop.kShopData[inAppName] as ShopInApp);
+		CoinsPopupManager.DisplayShopBuyingPopup(Shop.kShopData[inAppName] as ShopInApp);
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 
 public partial class DotTriggersAreaEffect : PowerAreaEffect
 {
@@ -25,7 +26,7 @@ public partial class DotTriggersAreaEffect : PowerAreaEffect
 		// Unregisters only after the exit signal, as in the other exit-guarded components.
 		if(_registeredOnExitScene)
 		{
-			InGameScene.Instance.processStartExit.Unregister(OnStartExitScene);
+			InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
 			_registeredOnExitScene = false;
 		}
 
@@ -85,7 +86,7 @@ public partial class DotTriggersAreaEffect : PowerAreaEffect
 
 	void Start()
 	{
-		InGameScene.Instance.processStartExit.Register(OnStartExitScene);
+		InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
 	}
 
 	public override void StartAreaEffect()
@@ -156,5 +157,18 @@ public partial class DotTriggersAreaEffect : PowerAreaEffect
 	public void OnResume()
 	{
 		StartTimers();
+	}
+
+	/// <summary>
+	/// Starts the burn for _burningTime with a tick every _dotEffectInterval.
+	/// </summary>
+	private void StartTimers()
+	{
+		throw new NotImplementedException();
+	}
+
+	private void StopTimers()
+	{
+		throw new NotImplementedException();
 	}
 }

@@ -62,5 +62,9 @@ public class EditablePointArray : MonoBehaviour, IEnumerable
 	private void OnDrawGizmosSelected()
 	{
 	}
-	
+
+	public IEnumerator GetEnumerator()
+	{
+		throw new NotImplementedException();
+	}
 }

@@ -65,5 +65,9 @@ public class EditableTransformArray : MonoBehaviour, IEnumerable
 	private void OnDrawGizmosSelected()
 	{
 	}
-	
+
+	public IEnumerator GetEnumerator()
+	{
+		return transforms.GetEnumerator();
+	}
 }

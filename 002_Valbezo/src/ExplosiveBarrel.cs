@@ -26,10 +26,14 @@ public class ExplosiveBarrel : Hittable {
 	
 	[SerializeField]
 	private GameObject _explosionPrefab;
+	[SerializeField]
+	private float _explosionFxOffset;
 	private SimpleFx _localExplosion;
 	
 	[SerializeField]
 	private GameObject _napalmPrefab;
+	[SerializeField]
+	private float _napalmFxOffset;
 	private SimpleFx _localNapalm;
 	
 	[SerializeField]
@@ -59,7 +63,7 @@ public class ExplosiveBarrel : Hittable {
 		
 		// Explosion
 		_localExplosion = (GameObject.Instantiate(_explosionPrefab) as GameObject).GetComponent<SimpleFx>();
-		_localExplosion.fxFinishedPlayingEvent += ExplosionFxHasEnded;
+		_localExplosion.fXEndEvent += ExplosionFxHasEnded;
 		_localExplosion.transform.position = transform.position + Vector3.up * _explosionFxOffset;
 		
 		// Detection
@@ -81,7 +85,7 @@ public class ExplosiveBarrel : Hittable {
 		// Napalm
 		_localNapalm = (GameObject.Instantiate(_napalmPrefab) as GameObject).GetComponent<SimpleFx>();
 		// The napalm starts only after the explosion fx has finished playing.
-		_localNapalm.fxFinishedPlayingEvent += NapalmFxHasEnded;
+		_localNapalm.fXEndEvent += NapalmFxHasEnded;
 		_localNapalm.transform.position = transform.position + Vector3.up * _napalmFxOffset;
 		
 		// Both timers live on the napalm fx object, so they go away with it.
@@ -116,7 +120,7 @@ public class ExplosiveBarrel : Hittable {
 	private void NapalmEnd()
 	{
 		// Killing the fx leads to NapalmFxHasEnded through fxFinishedPlayingEvent.
-		_localNapalm.Kill();
+		_localNapalm.StopFx();
 	}
 	
 	private void NapalmFxHasEnded(GameObject napalmFx)

@@ -6,7 +6,7 @@
  */
 using UnityEngine;
 
-public class FireEffect 
+public class FireEffect : SimpleFx
 {
 	public delegate void FireEffectHandler(FireEffect sender);
 	
@@ -17,6 +17,13 @@ public class FireEffect
 	private	FireEffectHandler	_tick;
 
 	private bool	_finished;
+
+	/// <summary>
+	/// A fire placed in a scene or a pool, started later through Init.
+	/// </summary>
+	public FireEffect()
+	{
+	}
 	
 	public	FireEffect(SimpleFx fx, Pool fxPool, Vector3 position, float fireEffectDuration, float tickInterval, FireEffectHandler tick)
 	{

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 [System.Serializable]
-public class GameplayLoopTimer
+public class GameplayLoopTimer : MonoBehaviour
 {
     public delegate void TimerEndedHandler();
     public event TimerEndedHandler timerEndedEvent = null;
@@ -22,6 +22,79 @@ public class GameplayLoopTimer
     public float timerRatio {set{_timerTime = value * _timerDuration;}}
 
     public bool inTimer { get { return _timerOn; } private set { _timerOn = value; } }
+
+    #region Component API
+    protected bool _loop;
+
+    public event TimerEndedHandler loopHandler
+    {
+        add { timerEndedEvent += value; }
+        remove { timerEndedEvent -= value; }
+    }
+
+    public float loopLength { set { _timerDuration = value; } }
+
+    public float endLoopThreshold { get { return _timerDuration; } }
+
+    public GameplayLoopTimer()
+    {
+    }
+
+    public GameplayLoopTimer(float interval, Action onLoop)
+    {
+        _timerDuration = interval;
+        timerEndedEvent += new TimerEndedHandler(onLoop);
+    }
+
+    /// <summary>
+    /// Adds a timer to the object; the engine updates it each frame.
+    /// </summary>
+    public static GameplayLoopTimer CreateComponentInGameObject(GameObject go)
+    {
+        return go.AddComponent<GameplayLoopTimer>();
+    }
+
+    /// <summary>
+    /// Starts from zero with the current length.
+    /// </summary>
+    public void Start()
+    {
+        ResetTimer();
+    }
+
+    public void Start(float interval, bool loop)
+    {
+        _timerDuration = interval;
+        _loop = loop;
+        ResetTimer();
+    }
+
+    public void Restart()
+    {
+        ResetTimer();
+    }
+
+    public void Cancel()
+    {
+        Init();
+    }
+
+    /// <summary>
+    /// One step of the timer, for owners that update it themselves.
+    /// </summary>
+    public void Tick()
+    {
+        Update();
+    }
+
+    /// <summary>
+    /// One step of the given length.
+    /// </summary>
+    public void UpdateStep(float deltaTime)
+    {
+        throw new NotImplementedException();
+    }
+    #endregion
 
     void TimerEndedEvent()
     {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 [System.Serializable]
-public class GameplayTimer
+public class GameplayTimer : MonoBehaviour
 {
     public delegate void TimerEndedHandler();
     public event TimerEndedHandler timerEndedEvent = null;
@@ -18,6 +18,78 @@ public class GameplayTimer
     public float timerRatio {set{_timerTime = value * _timerDuration;}}
 
     public bool inTimer { get; private set; }
+
+    #region Component API
+    /// <summary>
+    /// Called once, when the timer ends; assigning replaces the previous handler.
+    /// </summary>
+    public Action onTimerEnd;
+
+    /// <summary>
+    /// Called on each step with the elapsed fraction of the duration.
+    /// </summary>
+    public Action<float> onTick;
+
+    public event TimerEndedHandler endLoopHandler
+    {
+        add { timerEndedEvent += value; }
+        remove { timerEndedEvent -= value; }
+    }
+
+    public float length { set { _timerDuration = value; } }
+
+    public float endThreshold { get { return _timerDuration; } }
+
+    /// <summary>
+    /// True while the timer runs toward an end that refills.
+    /// </summary>
+    public bool IsRefillNeeded { get { return inTimer; } }
+
+    public GameplayTimer()
+    {
+    }
+
+    public GameplayTimer(float length, Action onTimerEnd)
+    {
+        _timerDuration = length;
+        this.onTimerEnd = onTimerEnd;
+    }
+
+    /// <summary>
+    /// Adds a timer to the object; the engine updates it each frame.
+    /// </summary>
+    public static GameplayTimer CreateComponentInGameObject(GameObject go)
+    {
+        return go.AddComponent<GameplayTimer>();
+    }
+
+    /// <summary>
+    /// Starts from zero with the current length.
+    /// </summary>
+    public void Start()
+    {
+        ResetTimer();
+    }
+
+    public void Start(float duration)
+    {
+        _timerDuration = duration;
+        ResetTimer();
+    }
+
+    public void Cancel()
+    {
+        Stop();
+    }
+
+    /// <summary>
+    /// One step of the timer, for owners that update it themselves.
+    /// </summary>
+    public void Tick()
+    {
+        Update();
+    }
+    #endregion
 
     /// <summary>
     /// Resumes from the current time; ResetTimer restarts from zero.
@@ -61,6 +133,11 @@ public class GameplayTimer
         if (timerEndedEvent != null)
         {
             timerEndedEvent();
+        }
+
+        if (onTimerEnd != null)
+        {
+            onTimerEnd();
         }
     }
 

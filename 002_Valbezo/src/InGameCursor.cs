@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 
 /// <summary>
 /// This singleton is a tool that provides all intel around what the player is targetting in the world while he has his finger on the screen
@@ -149,6 +150,22 @@ public partial class InGameCursor
             // describe the frame the finger went down.
             CopyCurrentRaycastResultsToBeganGestureResults();
         }
+    }
+
+    /// <summary>
+    /// Raycasts from the camera through the screen point against mask for a hittable.
+    /// </summary>
+    private void LookForHittableObject(UnityEngine.Camera camera, Vector2 screenPosition, out Hittable hittable, out float distance, out bool isTerrain, int mask)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Raycasts from the camera through the screen point against the ground.
+    /// </summary>
+    private void LookForGround(UnityEngine.Camera camera, Vector2 screenPosition, out bool hasHit, out float distance)
+    {
+        throw new NotImplementedException();
     }
 
     /// <summary>

@@ -81,7 +81,7 @@ public class InGameInputController : MonoBehaviour
     /// <summary>
     /// Last known state of state machine, default NONE
     /// </summary>
-    private InputStateMachine.EInputState _previousState = InputStateMachine.EInputState.NONE;
+    private InputStateMachine.EInputState _previousState = InputStateMachine.EInputState.ZERO_FINGER;
 
     private bool _registeredOnExitScene = false;
 
@@ -102,6 +102,16 @@ public class InGameInputController : MonoBehaviour
     }
 
     /// <summary>
+    /// Set by the tutorials: the tap weapon fires on its own while true.
+    /// </summary>
+    private static bool _autoFireOverridden = false;
+
+    public static void overrideAutoFire(bool autoFire)
+    {
+        _autoFireOverridden = autoFire;
+    }
+
+    /// <summary>
     /// Destroy for suscriptions to state machine
     /// </summary>
     private void OnDestroy()
@@ -111,8 +121,8 @@ public class InGameInputController : MonoBehaviour
         if(_registeredOnExitScene)
         {
             InputManager.Instance.stateMachine.leavingDraggingOnPlayableScene.Unregister(OnLeavingCameraDrag);
-            InputManager.Instance.stateMachine.beganPositionResetedEvent.Unregister(OnStateMachineBeganPositionReseted);
-            InputManager.Instance.stateMachine.updateEvent.Unregister(OnStateMachineUpdate);
+            InputManager.Instance.stateMachine.beganPositionChanged -= OnStateMachineBeganPositionReseted;
+            InputManager.Instance.stateMachine.updatingStateMachine -= OnStateMachineUpdate;
             InputManager.Instance.stateMachine.leavingTap.Unregister(OnLeaveTap);
 
             InputManager.Instance.stateMachine.enteringDraggingOnPlayableScene.Unregister(OnEnteringDrag);
@@ -135,7 +145,7 @@ public class InGameInputController : MonoBehaviour
 
             // Camera data listening is stopped in the same exit-gated branch as the
             // unsubscriptions.
-            CameraController.Instance.coreController.Data.StopListenningDatas();
+            CameraController.Instance.GetComponent<TouchInputController>().EnableCameraInputs(false);
         }
     }
 
@@ -147,8 +157,8 @@ public class InGameInputController : MonoBehaviour
         // Each Register here needs a matching Unregister in OnDestroy, or the state machine keeps
         // calling this destroyed component.
         InputManager.Instance.stateMachine.leavingDraggingOnPlayableScene.Register(OnLeavingCameraDrag);
-        InputManager.Instance.stateMachine.beganPositionResetedEvent.Register(OnStateMachineBeganPositionReseted);
-        InputManager.Instance.stateMachine.updateEvent.Register(OnStateMachineUpdate);
+        InputManager.Instance.stateMachine.beganPositionChanged += OnStateMachineBeganPositionReseted;
+        InputManager.Instance.stateMachine.updatingStateMachine += OnStateMachineUpdate;
         InputManager.Instance.stateMachine.leavingTap.Register(OnLeaveTap);
 
         InputManager.Instance.stateMachine.enteringDraggingOnPlayableScene.Register(OnEnteringDrag);
@@ -174,7 +184,7 @@ public class InGameInputController : MonoBehaviour
     private void Start()
     {
         // This only arms the flag that OnDestroy checks before unsubscribing.
-        InGameScene.Instance.processStartExit.Register(OnStartExitScene);
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
     }
 
     /// <summary>
@@ -194,15 +204,15 @@ public class InGameInputController : MonoBehaviour
         switch (eCurrentState)
         {
             // No contextual input detected 
-            case InputStateMachine.EInputState.TAP_GESTURE:
-            case InputStateMachine.EInputState.DOUBLE_TAP_GESTURE:
+            case InputStateMachine.EInputState.TAP:
+            case InputStateMachine.EInputState.DOUBLE_TAP:
             default:
             {
                 break;
             }
 
             // Weapon equip input processing
-            case InputStateMachine.EInputState.SIMPLE_LONGPRESS_LOADING_ON_WEAPON:
+            case InputStateMachine.EInputState.LONG_PRESS_LOADING:
             {
                 // Runs on every update while in this state, so equippedWeapon and its
                 // originalWeapon must be non-null for the whole long press.
@@ -214,14 +224,14 @@ public class InGameInputController : MonoBehaviour
                 break;
             }
 
-            case InputStateMachine.EInputState.SIMPLE_LONGPRESS_DRAGGING_ON_PLAYABLE_SURFACE:
+            case InputStateMachine.EInputState.LONG_PRESS_DRAG:
             {
                 weaponSimpleLongPressEvents.Move();
                 break;
             }
 
             // Double weapon equip input processing
-            case InputStateMachine.EInputState.DOUBLE_LONGPRESS_LOADING:
+            case InputStateMachine.EInputState.DOUBLE_LONG_PRESS_LOADING:
             {
                 // The double long press passes no weapon, only the DedeLaBraise mode.
                 WeaponInstantiator.Instance.ActionMode(null, WindowControlWeapon.DedeLaBraise.GetMode());
@@ -230,7 +240,7 @@ public class InGameInputController : MonoBehaviour
                 break;
             }
 
-            case InputStateMachine.EInputState.DOUBLE_LONGPRESS_DOUBLE_DRAG:
+            case InputStateMachine.EInputState.DOUBLE_LONG_PRESS_DRAG:
             {
                 weaponDoubleLongPressEvents.Move();
                 break;
@@ -238,13 +248,13 @@ public class InGameInputController : MonoBehaviour
 
             // A one-finger drag during a double long press forwards nothing per frame. Only
             // OnLeavingDoubleLongPressSimpleDrag reacts to it.
-            case InputStateMachine.EInputState.DOUBLE_LONGPRESS_SIMPLE_DRAG:
+            case InputStateMachine.EInputState.DOUBLE_LONG_PRESS_SIMPLE_DRAG:
             {
                 break;
             }
 
             // Double slide input processing
-            case InputStateMachine.EInputState.DOUBLE_SLIDING_ON_PLAYABLE_SURFACE:
+            case InputStateMachine.EInputState.DOUBLE_DRAG:
             {
                 weaponDoubleSlideEvents.Move();
                 break;
@@ -252,7 +262,7 @@ public class InGameInputController : MonoBehaviour
 
 
             // Camera rotation input processing. Now points a cursor target
-            case InputStateMachine.EInputState.CAMERA_DRAGGING:
+            case InputStateMachine.EInputState.DRAG:
             {
                 // Camera Move is forwarded whatever _currentInGameState holds.
                 cameraEvents.Move();
@@ -267,7 +277,7 @@ public class InGameInputController : MonoBehaviour
     private void OnStateMachineBeganPositionReseted(Vector2 position)
     {
         // Clears only _previousState. _currentInGameState keeps its last mode.
-        _previousState = InputStateMachine.EInputState.NONE;
+        _previousState = InputStateMachine.EInputState.ZERO_FINGER;
     }
 
     /// <summary>
@@ -373,7 +383,7 @@ public class InGameInputController : MonoBehaviour
     {
         // Leaving straight from the loading state means the press never reached dragging, so it is
         // cancelled instead of ended.
-        if (fromState == InputStateMachine.EInputState.SIMPLE_LONGPRESS_LOADING_ON_WEAPON)
+        if (fromState == InputStateMachine.EInputState.LONG_PRESS_LOADING)
         {
             weaponSimpleLongPressEvents.Cancel();
         }
@@ -420,7 +430,7 @@ public class InGameInputController : MonoBehaviour
     private void OnLeavingDoubleLongPressDoubleDrag(InputStateMachine.InputState sender, InputStateMachine.EInputState fromState, InputStateMachine.EInputStateTransition word, InputStateMachine.EInputState toState)
     {
         // Leaving straight from double loading cancels the effect. Leaving from the drag ends it.
-        if(fromState == InputStateMachine.EInputState.DOUBLE_LONGPRESS_LOADING)
+        if(fromState == InputStateMachine.EInputState.DOUBLE_LONG_PRESS_LOADING)
         {
             weaponDoubleLongPressEvents.Cancel();
         }
@@ -442,7 +452,7 @@ public class InGameInputController : MonoBehaviour
         // This checks toState rather than fromState. Going back to loading or to the two-finger
         // drag means the double press goes on, so only this leg is cancelled. Any other
         // destination ends it.
-        if(InputStateMachine.EInputState.DOUBLE_LONGPRESS_LOADING == toState || InputStateMachine.EInputState.DOUBLE_LONGPRESS_DOUBLE_DRAG == toState)
+        if(InputStateMachine.EInputState.DOUBLE_LONG_PRESS_LOADING == toState || InputStateMachine.EInputState.DOUBLE_LONG_PRESS_DRAG == toState)
         {
             weaponDoubleLongPressEvents.Cancel();
         }

@@ -1,6 +1,8 @@
 using UnityEngine;
+using System;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
+using HUD.InGame;
 
 public class InGameScene {
 	private int                                         _numberOfAccessors;
@@ -46,6 +48,14 @@ public class InGameScene {
 	public static event func StartExitInGameSceneEvent = delegate {};
 	public static event func PauseEvent = delegate {};
 	public static event func ResumeEvent = delegate {};
+	public static event func SceneIsReadyEvent = delegate {};
+	public static event func OnSceneIsStarted = delegate {};
+	public static event WaveManager.MissionHasFinished BunkerDied = delegate {};
+
+	/// <summary>
+	/// Scene the fade scene leads to.
+	/// </summary>
+	public static ESceneList nextScene;
 	
 	/// <summary>
 	/// Handle that holds an id. Components keep one to reach scene data, and dismissing it pairs
@@ -57,8 +67,42 @@ public class InGameScene {
 		
 		public InGameSceneAccessor(int id) {
 		}
+
+		public InGameSceneAccessor() : this(++_lastAccessorId) {
+		}
+
+		/// <summary>
+		/// Called by the Loader once the first game scene is active, with the scene's UI root.
+		/// </summary>
+		public static void Init(GameObject uiRoot) {
+			throw new NotImplementedException();
+		}
 		
 		public void DismissAccessor() {
+		}
+
+		public WaveManager GetWaveManagerAccessor() {
+			return InGameScene.Instance.WaveManagerInstance;
+		}
+
+		public WaveManager GetMissionManagerAccessor() {
+			return InGameScene.Instance.WaveManagerInstance;
+		}
+
+		public WaveManager GetBuildingsInfectionAccessor() {
+			return InGameScene.Instance.WaveManagerInstance;
+		}
+
+		public Bunker GetBunkerAccessor() {
+			return InGameScene.Instance.BunkerInstance;
+		}
+
+		public CrateManager GetBonusSpawnerAccessor() {
+			return InGameScene.Instance.CrateManagerInstance;
+		}
+
+		public WeaponInstantiator GetFirearms() {
+			return WeaponInstantiator.Instance;
 		}
 	};
 	
@@ -79,12 +123,57 @@ public class InGameScene {
 	private static void CreateNewInGameScene() {
 	}
 
+	/// <summary>
+	/// The scene in progress.
+	/// </summary>
+	public static InGameScene Instance {
+		get {
+			throw new NotImplementedException();
+		}
+	}
+
+	public InGameSceneAccessor accessor {
+		get {
+			throw new NotImplementedException();
+		}
+	}
+
+	public bool isPaused {
+		get {
+			return _paused;
+		}
+	}
+
+	private static ResourceGame _resourceGameAccessor = new ResourceGame();
+
+	public static ResourceGame ResourceGameAccessor {
+		get {
+			return _resourceGameAccessor;
+		}
+	}
+
+	public static AssetBundleReader AssetBundleReaderScript { get; set; }
+
+	private static bool _sceneIsReady;
+
+	/// <summary>
+	/// True once SceneIsReadyEvent has been raised for the scene in progress.
+	/// </summary>
+	public static bool IsSceneReady {
+		get {
+			return _sceneIsReady;
+		}
+	}
+
 #region set Instance
 
 	/// <summary>
 	/// The setter only writes the flag. It raises neither PauseEvent nor ResumeEvent.
 	/// </summary>
 	public static bool Paused {
+		get {
+			return _paused;
+		}
 		set {
 			_paused = value;
 		}
@@ -94,6 +183,21 @@ public class InGameScene {
 	}
 	
 	public static void Resume() {
+	}
+
+	/// <summary>
+	/// Freezes (or unfreezes) the characters of a type; UNKNOW_CHARACTER means all of them.
+	/// </summary>
+	public static void FreezeWithOverride(bool freeze, Character.ECharacterType eCharacterType) {
+		throw new NotImplementedException();
+	}
+
+	public static void Unlock(bool unlock) {
+		throw new NotImplementedException();
+	}
+	
+	public void ActivateFade() {
+		Boot.GetInstance().ActivateScene(ESceneList.SCENE_FADE);
 	}
 	
 	public static void HasExitedInGameScene() {
@@ -123,11 +227,17 @@ public class InGameScene {
 	}
 
 	public FXManager FXManagerInstance {
+		get {
+			return _fxManagerInstance;
+		}
 		set {
 		}
 	}
 
 	public CrateManager CrateManagerInstance {
+		get {
+			return _crateManagerInstance;
+		}
 		set {
 		}
 	}
@@ -148,11 +258,17 @@ public class InGameScene {
 	}
 	
 	public Bunker BunkerInstance {
+		get {
+			return _bunkerInstance;
+		}
 		set {
 		}
 	}
 	
 	public WaveManager WaveManagerInstance {
+		get {
+			return _waveManagerInstance;
+		}
 		set {
 		}
 	}
@@ -196,6 +312,9 @@ public class InGameScene {
 	}
 	
 	public HUDInGameBFFControl HudInGameInstance {
+		get {
+			return _hudInGameInstance;
+		}
 		set {
 		}
 	}

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,7 +8,7 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
     #region EInputState
     /// <summary>
     /// Single-finger states come first, then two-finger states, then plain counts from three to ten
-    /// fingers. ZERO_FINGER is 0, so default(EInputState) means no touch. Values run from 0 to 17.
+    /// fingers. ZERO_FINGER is 0, so default(EInputState) means no touch. Values run from 0 to 20.
     /// </summary>
     public enum EInputState
     {
@@ -16,12 +17,15 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
         TAP,
         WAITING_LONG_PRESS_DETECTION,
         LONG_PRESS_LOADING,
+        LONG_PRESS_DRAG,
         DRAG,
 
         DOUBLE_TAP,
         WAITING_DOUBLE_TAP_DETECTION,
         WAITING_DOUBLE_LONG_PRESS_DETECTION,
         DOUBLE_LONG_PRESS_LOADING,
+        DOUBLE_LONG_PRESS_DRAG,
+        DOUBLE_LONG_PRESS_SIMPLE_DRAG,
         DOUBLE_DRAG,
         
         THREE_FINGERS,
@@ -70,6 +74,22 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
     public delegate void StateTransitionDelegate(InputState sender, EInputState fromState, EInputStateTransition word, EInputState toState);
     public delegate void StateUpdateDelegate(InputState sender, EInputState inState);
 
+    #region Named state transitions
+    public readonly RegistrableEvent<StateTransitionDelegate> leavingTap = new RegistrableEvent<StateTransitionDelegate>();
+    public readonly RegistrableEvent<StateTransitionDelegate> enteringDraggingOnPlayableScene = new RegistrableEvent<StateTransitionDelegate>();
+    public readonly RegistrableEvent<StateTransitionDelegate> leavingDraggingOnPlayableScene = new RegistrableEvent<StateTransitionDelegate>();
+    public readonly RegistrableEvent<StateTransitionDelegate> enteringSimpleLongPressLoading = new RegistrableEvent<StateTransitionDelegate>();
+    public readonly RegistrableEvent<StateTransitionDelegate> leavingSimpleLongPressLoading = new RegistrableEvent<StateTransitionDelegate>();
+    public readonly RegistrableEvent<StateTransitionDelegate> leavingSimpleLongPressLoadingOnContextualWeapon = new RegistrableEvent<StateTransitionDelegate>();
+    public readonly RegistrableEvent<StateTransitionDelegate> leavingDoubleLongPressLoadingOneSide = new RegistrableEvent<StateTransitionDelegate>();
+    public readonly RegistrableEvent<StateTransitionDelegate> enteringDoubleLongPressLoading = new RegistrableEvent<StateTransitionDelegate>();
+    public readonly RegistrableEvent<StateTransitionDelegate> leavingDoubleLongPressLoading = new RegistrableEvent<StateTransitionDelegate>();
+    public readonly RegistrableEvent<StateTransitionDelegate> leavingDoubleLongPressOnPlayableSurface = new RegistrableEvent<StateTransitionDelegate>();
+    public readonly RegistrableEvent<StateTransitionDelegate> leavingDoubleLongPressOneSideContinued = new RegistrableEvent<StateTransitionDelegate>();
+    public readonly RegistrableEvent<StateTransitionDelegate> enteringDoubleDragging = new RegistrableEvent<StateTransitionDelegate>();
+    public readonly RegistrableEvent<StateTransitionDelegate> leavingDoubleSlideOnPlayableSurface = new RegistrableEvent<StateTransitionDelegate>();
+    #endregion
+
     #region InputType
     public enum EInputType
     {
@@ -80,6 +100,14 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
 
     public static event System.Action<EInputType, EInputType> inputHasChanged;
     static EInputType _currentInputType = EInputType.MOUSE;
+
+    public static EInputType CurrentInputType
+    {
+        get
+        {
+            return _currentInputType;
+        }
+    }
     #endregion
 
 
@@ -184,11 +212,100 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
     {
         private bool[] _buttonsPressed;
         private bool[] _wasOutOfScreen;
+
+        public bool[] UpdateUpAndDown()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void TakeSnapshot()
+        {
+            throw new NotImplementedException();
+        }
+
+        public float MovementSinceLastSnapshot
+        {
+            get
+            {
+                throw new NotImplementedException();
+            }
+        }
+
+        public int NumberOfFinger
+        {
+            get
+            {
+                return Input.touchCount;
+            }
+        }
+
+        public EInputType InputType
+        {
+            get
+            {
+                return EInputType.TOUCH;
+            }
+        }
+
+        public bool ShouldBeMe(bool touchControlInEditor)
+        {
+            throw new NotImplementedException();
+        }
     }
 
     private partial class MouseLowLevelInputRecognizer : ILowLevelInputRecognizer
     {
         private int _currentPressedButton;
+
+        public bool[] UpdateUpAndDown()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void TakeSnapshot()
+        {
+            throw new NotImplementedException();
+        }
+
+        public float MovementSinceLastSnapshot
+        {
+            get
+            {
+                throw new NotImplementedException();
+            }
+        }
+
+        public int NumberOfFinger
+        {
+            get
+            {
+                throw new NotImplementedException();
+            }
+        }
+
+        public EInputType InputType
+        {
+            get
+            {
+                return EInputType.MOUSE;
+            }
+        }
+
+        public bool ShouldBeMe(bool touchControlInEditor)
+        {
+            throw new NotImplementedException();
+        }
     }
-    
+
+    #region IEnumerable
+    public IEnumerator<InputState> GetEnumerator()
+    {
+        return ((IEnumerable<InputState>)_states).GetEnumerator();
+    }
+
+    IEnumerator IEnumerable.GetEnumerator()
+    {
+        return _states.GetEnumerator();
+    }
+    #endregion
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -70,16 +71,24 @@ public partial class Loader : MonoBehaviour
 
         if (gs.colocalization.panAsiaTACTest)
         {
-            ChillingoDebugFacade.LaunchTermsAndConditionScreen(result =>
+            TermsCOPPA.Instance.LaunchTermsAndConditionScreen(result =>
             {
                 debug.Log("@@@LaunchTermsAndConditionScreen:: Terms Accepted : " + result);
             });
         }
 
         InGameScene.InGameSceneAccessor.Init(_UIRoot);
-        InGameScene.HUDInGame.gameObject.SetActive(true);
+        InGameScene.Instance.HudInGameInstance.gameObject.SetActive(true);
 
         DestroyObject(gameObject);
+    }
+
+    /// <summary>
+    /// Runs each bundle's driver in turn.
+    /// </summary>
+    private IEnumerator LoadAssetBundles()
+    {
+        throw new System.NotImplementedException();
     }
     #endregion
 
@@ -157,11 +166,19 @@ public partial class Loader : MonoBehaviour
         OnRetryCompleted();
     }
 
+    /// <summary>
+    /// Drivers are plain objects: they are disposed, not destroyed.
+    /// </summary>
+    private void Destroy(ILoaderDriver driver)
+    {
+        driver.Dispose();
+    }
+
     void OnRetryClick()
     {
         _retryOrAbortPopup.gameObject.SetActive(false);
 
-        StartCoroutine(Update());
+        StartCoroutine(LoadAssetBundles());
     }
 
     void Update()

@@ -6,7 +6,7 @@
  * and reload them.
  */
 using UnityEngine;
-using InGameScene;
+using static InGameScene;
 
 public class LoadingSceneManager : MonoBehaviour 
 {

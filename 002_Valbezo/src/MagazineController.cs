@@ -9,6 +9,18 @@ using System;
 public class RangeProperties
 {
 	public RangeData.ERange eRange;
+
+	public float minRange;
+	public float maxRange;
+	public float baseSpeed;
+
+	public float DistanceMax
+	{
+		get
+		{
+			throw new NotImplementedException();
+		}
+	}
 }
 
 [Serializable]
@@ -26,6 +38,29 @@ public class DamageProperties
 	[SerializeField]
 	private AmmoType	_ammoType;
 
+	[SerializeField]
+	private float	_effectRadius;
+
+	[SerializeField]
+	private bool	_hasVisual;
+
+	[SerializeField]
+	private bool	_stunInterruptAction;
+
+	[SerializeField]
+	private Character.EStunType	_stunType;
+
+	[SerializeField]
+	private float	_pushForce;
+
+	[SerializeField]
+	private int	_damageAmount;
+
+	[SerializeField]
+	private float	_clutchFactor;
+
+	private GameObject	_damageInflicter;
+
 	/// <summary>
 	/// Static, so one value is shared by every instance; it starts as null.
 	/// </summary>
@@ -33,6 +68,10 @@ public class DamageProperties
 
 	public int DamageMin
 	{
+		get
+		{
+			return _damageMin;
+		}
 		set
 		{
 			_damageMin = value;
@@ -40,6 +79,10 @@ public class DamageProperties
 	}
 	public int DamageMax 
 	{
+		get
+		{
+			return _damageMax;
+		}
 		set
 		{
 			_damageMax = value;
@@ -51,6 +94,97 @@ public class DamageProperties
 		set
 		{
 			_ammoType = value;
+		}
+	}
+
+	/// <summary>
+	/// Radius of the explosion: its detection and its visual.
+	/// </summary>
+	public float effectRadius
+	{
+		get
+		{
+			return _effectRadius;
+		}
+		set
+		{
+			_effectRadius = value;
+		}
+	}
+
+	public bool hasVisual
+	{
+		get
+		{
+			return _hasVisual;
+		}
+		set
+		{
+			_hasVisual = value;
+		}
+	}
+
+	public GameObject damageInflicter
+	{
+		get
+		{
+			return _damageInflicter;
+		}
+		set
+		{
+			_damageInflicter = value;
+		}
+	}
+
+	public bool stunInterruptAction
+	{
+		get
+		{
+			return _stunInterruptAction;
+		}
+		set
+		{
+			_stunInterruptAction = value;
+		}
+	}
+
+	public Character.EStunType stunType
+	{
+		get
+		{
+			return _stunType;
+		}
+	}
+
+	public float pushForce
+	{
+		get
+		{
+			return _pushForce;
+		}
+	}
+
+	public int damageAmount
+	{
+		get
+		{
+			return _damageAmount;
+		}
+		set
+		{
+			_damageAmount = value;
+		}
+	}
+
+	public float clutchFactor
+	{
+		get
+		{
+			return _clutchFactor;
+		}
+		set
+		{
+			_clutchFactor = value;
 		}
 	}
 }

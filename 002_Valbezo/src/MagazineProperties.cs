@@ -49,6 +49,11 @@ public class MagazineProperties
 		}
 	}
 
+	public bool IsLoaded()
+	{
+		return _currentNbShells >= _maxShells;
+	}
+
 	/// <summary>
 	/// Fills to the maximum and notifies listeners: with max 6 and 2 left, listeners receive (6,
 	/// 6).

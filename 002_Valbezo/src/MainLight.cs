@@ -3,7 +3,7 @@
  * instance.
  */
 using UnityEngine;
-using InGameScene;
+using static InGameScene;
 
 public class MainLight : MonoBehaviour {
 	

@@ -44,7 +44,7 @@ public class MissionVariables : MonoBehaviour
 
     private void Start()
     {
-        GlobalShop.equippedItemHadChanged += WeaponOwnedCountHasChanged;
+        Shop.equippedItemHadChanged += WeaponOwnedCountHasChanged;
 
         // SetCurrentEquippedWeapon uses these static keys, so it must not run before this Start
         // has assigned them.
@@ -57,28 +57,28 @@ public class MissionVariables : MonoBehaviour
         // resets the field to that default, but the saved prefs are not rewritten. Example: saved
         // tap EP96 gives customized = true and _eWeaponTap = ERebelLaser.
         bool customized = false;
-        _eWeaponTap = (AbstractWeapon.EWeapon)BasePlayerPrefsWrapper.GetInt(_weaponTapSaveEntryKey, (int)AbstractWeapon.EWeapon.ERebelLaser);
+        _eWeaponTap = (AbstractWeapon.EWeapon)PlayerPrefs.GetInt(_weaponTapSaveEntryKey, (int)AbstractWeapon.EWeapon.ERebelLaser);
         if(_eWeaponTap != AbstractWeapon.EWeapon.ERebelLaser)
         {
             customized = true;
             _eWeaponTap = AbstractWeapon.EWeapon.ERebelLaser;
         }
 
-        _eWeaponLongPress = (AbstractWeapon.EWeapon)BasePlayerPrefsWrapper.GetInt(_weaponLongPressSaveEntryKey, (int)AbstractWeapon.EWeapon.EP96);
+        _eWeaponLongPress = (AbstractWeapon.EWeapon)PlayerPrefs.GetInt(_weaponLongPressSaveEntryKey, (int)AbstractWeapon.EWeapon.EP96);
         if (_eWeaponLongPress != AbstractWeapon.EWeapon.EP96)
         {
             customized = true;
             _eWeaponLongPress = AbstractWeapon.EWeapon.EP96;
         }
 
-        _eWeaponDoubleFingerSlide = (AbstractWeapon.EWeapon)BasePlayerPrefsWrapper.GetInt(_weaponDoubleFingerSlideSaveEntryKey, (int)AbstractWeapon.EWeapon.EM20);
+        _eWeaponDoubleFingerSlide = (AbstractWeapon.EWeapon)PlayerPrefs.GetInt(_weaponDoubleFingerSlideSaveEntryKey, (int)AbstractWeapon.EWeapon.EM20);
         if (_eWeaponDoubleFingerSlide != AbstractWeapon.EWeapon.EM20)
         {
             customized = true;
             _eWeaponDoubleFingerSlide = AbstractWeapon.EWeapon.EM20;
         }
 
-        _eWeaponDoubleLongPress = (AbstractWeapon.EWeapon)BasePlayerPrefsWrapper.GetInt(_weaponDoubleLongPressSaveEntryKey, (int)AbstractWeapon.EWeapon.EHomingLaser);
+        _eWeaponDoubleLongPress = (AbstractWeapon.EWeapon)PlayerPrefs.GetInt(_weaponDoubleLongPressSaveEntryKey, (int)AbstractWeapon.EWeapon.EHomingLaser);
         if (_eWeaponDoubleLongPress != AbstractWeapon.EWeapon.EHomingLaser)
         {
             customized = true;
@@ -88,13 +88,13 @@ public class MissionVariables : MonoBehaviour
         // MarkAsCustomized is called once, however many gestures differed.
         if(customized)
         {
-            SaveSystem.MarkAsCustomized();
+            Valbezo.Game.UserSettings.Instance.MarkAsCustomized();
         }
     }
 
     void OnDestroy()
     {
-        GlobalShop.equippedItemHadChanged -= WeaponOwnedCountHasChanged;
+        Shop.equippedItemHadChanged -= WeaponOwnedCountHasChanged;
     }
 
 
@@ -115,16 +115,16 @@ public class MissionVariables : MonoBehaviour
         {
             switch(eWeaponType)
             {
-                case AbstractWeapon.EWeaponType.ETap:
+                case AbstractWeapon.EWeaponType.E_TAP:
                     _eWeaponTap = value;
                     break;
-                case AbstractWeapon.EWeaponType.ELongPress:
+                case AbstractWeapon.EWeaponType.E_LONGPRESS:
                     _eWeaponLongPress = value;
                     break;
-                case AbstractWeapon.EWeaponType.EDoubleFingerSlide:
+                case AbstractWeapon.EWeaponType.E_DOUBLEFINGERSLIDE:
                     _eWeaponDoubleFingerSlide = value;
                     break;
-                case AbstractWeapon.EWeaponType.EDoubleLongPress:
+                case AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS:
                     _eWeaponDoubleLongPress = value;
                     break;
                 default:
@@ -157,25 +157,25 @@ public class MissionVariables : MonoBehaviour
     public static AbstractWeapon.EWeapon EquippedDoubleFingerSlideWeapon
     {
         set
-        {  SetEquippedWeaponByType(AbstractWeapon.EWeaponType.EDoubleFingerSlide, value); }
+        {  SetEquippedWeaponByType(AbstractWeapon.EWeaponType.E_DOUBLEFINGERSLIDE, value); }
     }
 
 
     public static AbstractWeapon.EWeapon EquippedDoubleLongPressWeapon
     {
         set
-        { SetEquippedWeaponByType(AbstractWeapon.EWeaponType.EDoubleLongPress, value); }
+        { SetEquippedWeaponByType(AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS, value); }
     }
 
     public static AbstractWeapon.EWeapon EquippedLongPressWeapon
     {
         set
-        { SetEquippedWeaponByType(AbstractWeapon.EWeaponType.ELongPress, value); }
+        { SetEquippedWeaponByType(AbstractWeapon.EWeaponType.E_LONGPRESS, value); }
     }
 
     public static AbstractWeapon.EWeapon EquippedTapWeapon
     {
-        set { SetEquippedWeaponByType(AbstractWeapon.EWeaponType.ETap, value); }
+        set { SetEquippedWeaponByType(AbstractWeapon.EWeaponType.E_TAP, value); }
     }
 
     /// <summary>
@@ -186,24 +186,24 @@ public class MissionVariables : MonoBehaviour
     {
         switch (eWeaponType)
         {
-            case AbstractWeapon.EWeaponType.ETap:
-                BasePlayerPrefsWrapper.SetInt(_weaponTapSaveEntryKey, (int)eWeapon);
-                BasePlayerPrefsWrapper.WriteNow();
+            case AbstractWeapon.EWeaponType.E_TAP:
+                PlayerPrefs.SetInt(_weaponTapSaveEntryKey, (int)eWeapon);
+                PlayerPrefs.Save();
                 _instance._eWeaponTap = eWeapon;
                 break;
-            case AbstractWeapon.EWeaponType.ELongPress:
-                BasePlayerPrefsWrapper.SetInt(_weaponLongPressSaveEntryKey, (int)eWeapon);
-                BasePlayerPrefsWrapper.WriteNow();
+            case AbstractWeapon.EWeaponType.E_LONGPRESS:
+                PlayerPrefs.SetInt(_weaponLongPressSaveEntryKey, (int)eWeapon);
+                PlayerPrefs.Save();
                 _instance._eWeaponLongPress = eWeapon;
                 break;
-            case AbstractWeapon.EWeaponType.EDoubleFingerSlide:
-                BasePlayerPrefsWrapper.SetInt(_weaponDoubleFingerSlideSaveEntryKey, (int)eWeapon);
-                BasePlayerPrefsWrapper.WriteNow();
+            case AbstractWeapon.EWeaponType.E_DOUBLEFINGERSLIDE:
+                PlayerPrefs.SetInt(_weaponDoubleFingerSlideSaveEntryKey, (int)eWeapon);
+                PlayerPrefs.Save();
                 _instance._eWeaponDoubleFingerSlide = eWeapon;
                 break;
-            case AbstractWeapon.EWeaponType.EDoubleLongPress:
-                BasePlayerPrefsWrapper.SetInt(_weaponDoubleLongPressSaveEntryKey, (int)eWeapon);
-                BasePlayerPrefsWrapper.WriteNow();
+            case AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS:
+                PlayerPrefs.SetInt(_weaponDoubleLongPressSaveEntryKey, (int)eWeapon);
+                PlayerPrefs.Save();
                 _instance._eWeaponDoubleLongPress = eWeapon;
                 break;
             default:

@@ -31,7 +31,7 @@ public class MusicManager : MonoBehaviour
 
         // Listeners are notified after the volume is set, even when there is no AudioSource to
         // change.
-        GlobalPopUp.UpdateNotifications(EPopNotification.MUSIC_VALUE_CHANGED, newVolume);
+        NotificationsManager.UpdateNotifications(EPopNotification.MUSIC_VALUE_CHANGED, newVolume);
     }
 
     #endregion

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -12,6 +13,11 @@ public class NarrativeText : MonoBehaviour
     private bool _waiting = false;
     private float _timeAccu = 0f;
     private float _waitingTime = 0f;
+
+    // Text and timing set by the tutorials before StartAnim.
+    private string _locId;
+    private bool _isPermanent;
+    private float _duration;
 
     private void Awake()
     {
@@ -112,6 +118,26 @@ public class NarrativeText : MonoBehaviour
 
         // Fades alpha to 1 over 1 second. The handle is kept so DestroyTween can remove it.
         _tween = TweenAlpha.Begin(_label, 1f, 1f);
+    }
+
+    public void SetIsPermanent(bool isPermanent)
+    {
+        _isPermanent = isPermanent;
+    }
+
+    public void SetDuration(float duration)
+    {
+        _duration = duration;
+    }
+
+    public void SetText(string locId)
+    {
+        _locId = locId;
+    }
+
+    public void StartAnim()
+    {
+        throw new NotImplementedException();
     }
 
 }

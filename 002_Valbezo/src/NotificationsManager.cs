@@ -95,4 +95,48 @@ public class NotificationsManager
     }
 
     #endregion
+
+    #region Popup layers
+    // Anchor the next pushed popup is placed under
+    static private UIAnchor _anchor = null;
+
+    static public void Init()
+    {
+        throw new NotImplementedException();
+    }
+
+    static public void Clear()
+    {
+        throw new NotImplementedException();
+    }
+
+    static public void SetAnchor(UIAnchor anchor)
+    {
+        _anchor = anchor;
+    }
+
+    static public void PushLayer(AbstractValbezoPopup popup)
+    {
+        throw new NotImplementedException();
+    }
+
+    // Tell the shown popups that a setting changed
+    static public void UpdateNotifications(EPopNotification notification, float value)
+    {
+        throw new NotImplementedException();
+    }
+
+    // Call visitor on the object of every shown popup
+    static public void Visit(Action<GameObject> visitor)
+    {
+        if (_activatedpopup == null)
+        {
+            return;
+        }
+        foreach (AbstractValbezoPopup popup in _activatedpopup)
+        {
+            visitor(popup.gameObject);
+        }
+    }
+    #endregion
 }

@@ -23,7 +23,7 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
         // The outline child is destroyed even when no exit signal came.
         if(_registeredOnExitScene)
         {
-            InGameScene.Instance.processStartExit.Unregister(OnStartExitScene);
+            InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
             _registeredOnExitScene = false;
     }
         if (_localOutlineObject != null)
@@ -35,7 +35,7 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
     {
         // ExtraStart runs before InitMesh, so a subclass hook runs before the outline object
         // exists.
-        InGameScene.Instance.processStartExit.Register(OnStartExitScene);
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
 
         ExtraStart();
 

@@ -20,4 +20,24 @@ public class Parabol2D : Abstract2DFunction {
 	/// Chains to the protected base constructor, so Unity can create this subclass as a component.
 	/// </summary>
 	public Parabol2D() { }
+
+	public override void Init(float startAbscissa, float endAbscissa)
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public override void Init(Vector3[] sources, Vector3[] middles, Vector3[] destinations)
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public override Vector3 ComputePosition(float abscissa)
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public override Vector3 ComputeVariation(float abscissa)
+	{
+		throw new System.NotImplementedException();
+	}
 }

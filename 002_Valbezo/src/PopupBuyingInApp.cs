@@ -57,4 +57,12 @@ public class PopupBuyingInApp : AbstractValbezoPopup
     void OnClick()
     {
     }
+
+    /// <summary>
+    /// Prepares the popup for the purchase of that in-app.
+    /// </summary>
+    public void Init(ECloseButtonFlags closeButtonFlags, ShopInApp inApp)
+    {
+        throw new System.NotImplementedException();
+    }
 }

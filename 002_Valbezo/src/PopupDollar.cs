@@ -40,4 +40,9 @@ public class PopupDollar : AbstractValbezoPopup
     private void RestoreClick()
     {
     }
+
+    public void DisableRestoreButton()
+    {
+        _restoreGameObject.SetActive(false);
+    }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using DarkTonic.MasterAudio;
 using UnityEngine;
 
@@ -6,6 +8,34 @@ using UnityEngine;
 /// </summary>
 public class PopupTutoBFF : AbstractValbezoPopup
 {
+    /// <summary>
+    /// Where a popup shown by path is placed on screen.
+    /// </summary>
+    public enum EAnchor
+    {
+        E_MIDDLE
+    }
+
+    /// <summary>
+    /// Data handed to a popup shown by path; RefreshData applies it.
+    /// </summary>
+    public class PopupResources
+    {
+        private Dictionary<string, object> _data = new Dictionary<string, object>();
+
+        public void SetData(string id, object data)
+        {
+            _data[id] = data;
+        }
+    }
+
+    /// <summary>
+    /// Id of the popup's content in Resources.
+    /// </summary>
+    public const string CONTENT_ID = "CONTENT";
+
+    private PopupResources _resources = new PopupResources();
+
     private bool _wasPausedBeforeShowPopup;
 
     [SerializeField]
@@ -63,4 +93,32 @@ public class PopupTutoBFF : AbstractValbezoPopup
     public override void OnBackActionCalled()
     {
     }
+
+    #region Popup shown by path
+    public static PopupTutoBFF Instance
+    {
+        get
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    public PopupResources Resources
+    {
+        get
+        {
+            return _resources;
+        }
+    }
+
+    public void ShowPopup(string path, EAnchor anchor, float x, float y, string callbackName, GameObject target, bool modal)
+    {
+        throw new NotImplementedException();
+    }
+
+    public void RefreshData()
+    {
+        throw new NotImplementedException();
+    }
+    #endregion
 }

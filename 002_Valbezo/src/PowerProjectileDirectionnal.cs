@@ -33,7 +33,7 @@ public class PowerProjectileDirectionnal : AbstractProjectileFx
         // Unregisters only after the exit signal that Awake subscribed to.
         if(_registeredOnExitScene)
         {
-            InGameScene.Instance.processStartExit.Unregister(OnStartExitScene);
+            InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
             _registeredOnExitScene = false;
         }
     }
@@ -50,7 +50,7 @@ public class PowerProjectileDirectionnal : AbstractProjectileFx
         // The uniform scale set here overrides the prefab's own scale.
         transform.localScale = new Vector3(_bulletSize, _bulletSize, _bulletSize);
 
-        InGameScene.Instance.processStartExit.Register(OnStartExitScene);
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
     }
 
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 
 /// <summary>
 /// Moves along a curve parameterised by an abscissa. HasHit fires once, when the abscissa crosses
@@ -18,6 +19,18 @@ public class PowerProjectileParabolic : AbstractProjectileFx
 	private float _currentAbscissa;
 	
 	private bool _hasHit;
+
+	/// <summary>
+	/// Set by the launching weapon; E_WIDER_SHOT flattens the arc.
+	/// </summary>
+	public AbstractWeapon.EUpgradeType eWeaponUpgrade;
+
+	/// <summary>
+	/// True: at the end of the curve the projectile goes on to its next waypoint.
+	/// </summary>
+	public bool randomHorizontalOffsetsAreOn;
+
+	private Vector3 _geometricDestination;
 	
 	public Abstract2DFunction FunctionPrefab
 	{
@@ -29,6 +42,8 @@ public class PowerProjectileParabolic : AbstractProjectileFx
 	
 	public void Init(float duration, Vector3 source, Vector3 dest, params float[] argsControl)
 	{
+		_geometricDestination = dest;
+
 		// The control point is the midpoint, raised by argsControl[0] when given. For example,
 		// source (0,0,0), dest (10,0,0) and arg 4 give middle (5,4,0).
 		Vector3 middle = (source + dest) / 2.0f;
@@ -102,6 +117,34 @@ public class PowerProjectileParabolic : AbstractProjectileFx
 	
 	private void Awake()
 	{
+	}
+
+	/// <summary>
+	/// The destination given to Init, before the wider shot lowers it.
+	/// </summary>
+	public Vector3 GeometricDestination()
+	{
+		return _geometricDestination;
+	}
+
+	private void HasHit()
+	{
+		OnHitFxEvent();
+	}
+
+	private void HasReachedEnd()
+	{
+		OnEndFxEvent();
+	}
+
+	private void MoveToNextWaypoint()
+	{
+		throw new NotImplementedException();
+	}
+
+	private void SetProjectileActivity(bool active)
+	{
+		gameObject.SetActive(active);
 	}
 	
 	private void Update()

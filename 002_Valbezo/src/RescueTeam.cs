@@ -58,7 +58,7 @@ public class RescueTeam : MonoBehaviour
 	private void Awake()
 	{
 		// The static field is reassigned by every instance's Awake.
-		_accessor = InGameScene.instance.accessor;
+		_accessor = InGameScene.Instance.accessor;
 	}
 
 	private void Update()
@@ -73,6 +73,14 @@ public class RescueTeam : MonoBehaviour
 	public void StopFx()
 	{
 		_fog.Stop();
+	}
+
+	/// <summary>
+	/// Hides (or shows) the scene's rescue team; instant skips the fog transition.
+	/// </summary>
+	public static void Hide(bool hide, bool instant = false)
+	{
+		throw new System.NotImplementedException();
 	}
 	
 	private void DisableXenonRendering( GameObject p )

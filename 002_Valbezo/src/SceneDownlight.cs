@@ -30,6 +30,24 @@ public class SceneDownlight : MonoBehaviour
 	/// </summary>
 	public class Pastille{
 		public Matrix4x4 transform;
+
+		/// <summary>
+		/// The pastille's marker object in the scene; destroying it removes the pastille.
+		/// </summary>
+		public GameObject gameObject;
+
+		/// <summary>
+		/// Whether a click (mouse) on the pastille counts, as well as a touch.
+		/// </summary>
+		public bool isUsingMouseClicking;
+
+		/// <summary>
+		/// Lights a new pastille on the ground at the position.
+		/// </summary>
+		public static Pastille EmitPastille(Vector3 position, int pastilleType)
+		{
+			throw new System.NotImplementedException();
+		}
 	}
 
 	private HashSet<Pastille> _highlightedPastilles = new HashSet<Pastille>();
@@ -125,6 +143,22 @@ public class SceneDownlight : MonoBehaviour
 	public void RemovePastilleWithFade(Pastille p)
 	{
 		
+	}
+
+	/// <summary>
+	/// Radius of the lit zone around the object.
+	/// </summary>
+	public void SetRadius(float radius)
+	{
+		throw new System.NotImplementedException();
+	}
+
+	/// <summary>
+	/// Keeps the object lit even while the scene is not dimmed.
+	/// </summary>
+	public void SetIsAlwaysActive(bool isAlwaysActive)
+	{
+		throw new System.NotImplementedException();
 	}
 	#endregion
 }

@@ -41,6 +41,17 @@ public class ScoreManager : MonoBehaviour
             xpThreshold = upToXp;
             _shopGifts = shopItemGifts;
         }
+
+        /// <summary>
+        /// A level given by two score thresholds; a negative second threshold means no upper bound.
+        /// </summary>
+        public Level(int scoreThreshold, int nextScoreThreshold)
+        {
+            xpThreshold = scoreThreshold;
+            _nextScoreThreshold = nextScoreThreshold;
+        }
+
+        private int _nextScoreThreshold;
     }
 
     /// <summary>
@@ -143,4 +154,44 @@ public class ScoreManager : MonoBehaviour
     public static int TotalXp { get; private set; }
 
     public static int LevelIndex { get; private set; }
+
+    #region Weapons
+    /// <summary>
+    /// Where a debug cheat missile lands.
+    /// </summary>
+    public enum ECheatMissile
+    {
+        E_TOP_LEFT_CORNER,
+        E_TOP_RIGHT_CORNER,
+        E_ON_GENERAL,
+    }
+
+    private static ScoreManager _instance = null;
+
+    /// <summary>
+    /// The score manager of the scene in progress, or null.
+    /// </summary>
+    public static ScoreManager getInstance
+    {
+        get
+        {
+            return _instance;
+        }
+    }
+
+    /// <summary>
+    /// Set when a shot lands without the fire-control bonus.
+    /// </summary>
+    [HideInInspector]
+    public bool hit;
+
+    [HideInInspector]
+    public ECheatMissile cheatMissile;
+
+    /// <summary>
+    /// Gameplay items active in this mission.
+    /// </summary>
+    [HideInInspector]
+    public GameplayItem[] gameplayItems;
+    #endregion
 }

@@ -66,5 +66,26 @@ public class ShieldManager : MonoBehaviour
     }
 
     // mandatory for multiple FlurryManager.SetDependency
-    private class DamagedShieldDependency : Valbezo.Dependency { }
+    private class DamagedShieldDependency : Valbezo.Dependency
+    {
+        public override bool IsDependencySatisfied()
+        {
+            throw new NotImplementedException();
+        }
+
+        public override bool IsDependencyVirtuallySatisfied(Valbezo.VirtualShopSave virtualSave)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override bool CheckIntegrity()
+        {
+            throw new NotImplementedException();
+        }
+
+        public override bool IsGameplayDependency
+        {
+            get { return false; }
+        }
+    }
 }

@@ -10,6 +10,11 @@ public class ShootZone : DestinationZone
 	/// </summary>
 	private HashSet<CoverFeedback> _coverFeedbacks;
 
+	/// <summary>
+	/// Shared outline factor every playing cover feedback shows.
+	/// </summary>
+	public static float currentCoverFeedbackValue;
+
 	public void RegisterCoverFeedback(CoverFeedback feedback) {
 		
 	}

@@ -4,7 +4,7 @@
  */
 using UnityEngine;
 using Valbezo;
-using InGameScene;
+using static InGameScene;
 
 public class ShopManager : MonoBehaviour {
 

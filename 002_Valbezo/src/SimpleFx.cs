@@ -36,6 +36,86 @@ public partial class SimpleFx : AbstractStoppableFx {
     /// </summary>
     private bool _registeredOnExitScene;
 
+    #region Members for the users of the effect
+
+    /// <summary>
+    /// The pool this effect is drawn from.
+    /// </summary>
+    public Pool pool;
+
+    /// <summary>
+    /// The area detection that goes with the effect (explosions, fires).
+    /// </summary>
+    public TriggersAreaDetection detection;
+
+    /// <summary>
+    /// True when the effect is started as an aura, through StartAura.
+    /// </summary>
+    public bool isAuraComponent;
+
+    public event Action<SimpleFx> onLoopEnded;
+    public event Action<SimpleFx> onInstancePooled;
+
+    private bool _flip;
+    private bool _defaultState;
+    private bool _fadingOn;
+
+    public bool Flip
+    {
+        set
+        {
+            _flip = value;
+        }
+    }
+
+    public bool DefaultState
+    {
+        set
+        {
+            _defaultState = value;
+        }
+    }
+
+    public bool Fading_ON
+    {
+        set
+        {
+            _fadingOn = value;
+        }
+    }
+
+    public void Init(float duration, Action<GameObject> onEnd)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Plays for duration seconds; each handler is called with the effect and its two arguments,
+    /// the first when the duration ends, the second when a loop ends.
+    /// </summary>
+    public void Init(float duration, Action<SimpleFx, object, object> durationEndedHandler, object durationEndedArg1, object durationEndedArg2,
+        Action<SimpleFx, object, object> loopEndedHandler, object loopEndedArg1, object loopEndedArg2, Action<GameObject> onEnd)
+    {
+        throw new NotImplementedException();
+    }
+
+    public void Init(object userData, Action<GameObject> onEnd, float detectionRadius)
+    {
+        throw new NotImplementedException();
+    }
+
+    public void Reset(bool restart)
+    {
+        throw new NotImplementedException();
+    }
+
+    public void StartAura(Vector3 position, bool loop)
+    {
+        throw new NotImplementedException();
+    }
+
+    #endregion
+
     /// <summary>
     /// Base of every element the effect drives; each kind implements play, stop, pause, resume and
     /// a per-frame update.
@@ -104,6 +184,16 @@ public partial class SimpleFx : AbstractStoppableFx {
         public void Finish()
         {
         }
+
+        protected override bool IsGoodInternal(string sGameObjectName)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override bool Update()
+        {
+            return _particleSytem != null && _particleSytem.IsAlive();
+        }
     }
 
     [System.Serializable]
@@ -136,6 +226,16 @@ public partial class SimpleFx : AbstractStoppableFx {
 
         public override void Resume()
         {
+        }
+
+        protected override bool IsGoodInternal(string sGameObjectName)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override bool Update()
+        {
+            return _animationObject != null && _chosenClip != null && _animationObject.IsPlaying(_chosenClip);
         }
     }
 
@@ -196,6 +296,19 @@ public partial class SimpleFx : AbstractStoppableFx {
         public override void Resume()
         {
         }
+
+        protected override bool IsGoodInternal(string sGameObjectName)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// A paused sound still counts as playing.
+        /// </summary>
+        public override bool Update()
+        {
+            return _audioSource != null && (_audioSource.isPlaying || _paused);
+        }
     }
 
     [System.Serializable]
@@ -244,6 +357,16 @@ public partial class SimpleFx : AbstractStoppableFx {
         {
             
         }
+
+        protected override bool IsGoodInternal(string sGameObjectName)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override bool Update()
+        {
+            return _shake != null && !_shake.IsFinished;
+        }
     }
 
     [System.Serializable]
@@ -269,6 +392,16 @@ public partial class SimpleFx : AbstractStoppableFx {
         {
 
         }
+
+        protected override bool IsGoodInternal(string sGameObjectName)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override bool Update()
+        {
+            return _go != null && _go.activeSelf;
+        }
     }
 
     /// <summary>
@@ -276,13 +409,13 @@ public partial class SimpleFx : AbstractStoppableFx {
     /// </summary>
     void OnDestroy()
     {
-        InGameScene.WillExitSceneEvent -= OnSceneWillExit;
+        InGameScene.StartExitInGameSceneEvent -= OnSceneWillExit;
     }
     
 	void Awake ()
     {
         // On scene exit the base handlers clear every start, stop and end callback.
-        InGameScene.WillExitSceneEvent += OnSceneWillExit;
+        InGameScene.StartExitInGameSceneEvent += OnSceneWillExit;
         _registeredOnExitScene = true;
     }
 
@@ -378,7 +511,7 @@ public partial class SimpleFx : AbstractStoppableFx {
 
     void OnStartExitScene()
     {
-        InGameScene.WillExitSceneEvent -= OnStartExitScene;
+        InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
         _registeredOnExitScene = false;
     }
 

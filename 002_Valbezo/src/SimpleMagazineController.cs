@@ -194,6 +194,11 @@ public class SimpleMagazineController : AbstractMagazine
 		}
 	}
 	
+	public bool IsCurrentShellLoaded()
+	{
+		throw new NotImplementedException();
+	}
+
 	public void UpdateShellCooldownOnly()
 	{
 		if (shellCooldown != null)

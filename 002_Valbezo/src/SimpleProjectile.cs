@@ -27,7 +27,7 @@ public class SimpleProjectile : AbstractProjectileFx
 
     void OnDestroy()
     {
-        InGameScene.WillExitSceneEvent -= OnStartExitScene;
+        InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
 
         // The target holder is created by this projectile, so it is destroyed with it.
         if (_fakeTransformTarget != null)
@@ -41,13 +41,13 @@ public class SimpleProjectile : AbstractProjectileFx
         // Default speed of 1 until a caller sets another; this also computes the inverse size from
         // the serialized size.
         Speed = 1f;
-        InGameScene.WillExitSceneEvent += OnStartExitScene;
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
         _registeredOnExitScene = true;
     }
 
     void OnStartExitScene()
     {
-        InGameScene.WillExitSceneEvent -= OnStartExitScene;
+        InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
         _registeredOnExitScene = false;
     }
 

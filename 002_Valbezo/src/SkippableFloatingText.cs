@@ -2,6 +2,7 @@
  * Shows one floating message with a label and background sprite. Three UITweeners move it in, fade
  * it and move it out. The four serialized durations set the length of each stage.
  */
+using System;
 using System.Linq;
 using UnityEngine;
 
@@ -55,5 +56,11 @@ public class SkippableFloatingText : MonoBehaviour
     // Translation from falling at center of screen to culling at center bottom of screen
     void MoveOut()
     {
+    }
+
+    // Caps how long the text stays on screen
+    public void SetMaxTime(float maxTime)
+    {
+        throw new NotImplementedException();
     }
 }

@@ -81,6 +81,24 @@ public class SpawnPoint : MonoBehaviour
 	
 	#region Functions
 	
+	public ESpawnPointType Type {
+		get {
+			return _spawnPointType;
+		}
+	}
+
+	public bool HasEnemyAndIsNotInWait1() {
+		throw new NotImplementedException();
+	}
+
+	public bool HasEnemyAndIsNotInWait2() {
+		throw new NotImplementedException();
+	}
+
+	public void Reset() {
+		throw new NotImplementedException();
+	}
+
 	public void registerADestinationZone(DestinationZone dz) {
 	}
 	

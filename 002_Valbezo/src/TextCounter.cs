@@ -68,10 +68,23 @@ public partial class TextCounter : MonoBehaviour
     public partial class TimeFormatter : IIntegerFormatter
     {
         public TimeFormatter() { }
+
+        /// <summary>
+        /// Seconds as minutes and seconds: 125 gives "02:05".
+        /// </summary>
+        public string Format(int iValue)
+        {
+            return string.Format("{0:00}:{1:00}", iValue / 60, iValue % 60);
+        }
     }
 
     public partial class PercentageFormatter : IIntegerFormatter
     {
         public PercentageFormatter() { }
+
+        public string Format(int iValue)
+        {
+            return iValue + "%";
+        }
     }
 }

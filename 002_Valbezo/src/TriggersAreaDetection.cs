@@ -26,6 +26,113 @@ public partial class TriggersAreaDetection : PowerAreaDetection
     private int _currentNumberOfFixedUpdate = 0;
     private HashSet<Hittable> _rejecteds = null;
     private bool _testRejected = false;
+
+    #region Timed detection
+
+    public enum ESignalDetectionState
+    {
+        E_INACTIVE,
+        E_ACTIVE
+    }
+
+    public ESignalDetectionState signalDetectionState;
+
+    /// <summary>
+    /// Hittables to skip, a list the owner shares between its detections.
+    /// </summary>
+    public List<Hittable> rejectedHittables;
+
+    /// <summary>
+    /// False: the detection stays where it is placed instead of following the power.
+    /// </summary>
+    public bool shouldMovePower = true;
+
+    /// <summary>
+    /// Raised once a timed detection is over.
+    /// </summary>
+    public event Action<TriggersAreaDetection> detectionDoneEvent;
+
+    /// <summary>
+    /// Raised for each hittable entering the zone during a detection.
+    /// </summary>
+    public event ConeDetection.HittableHasBeenHitHandler hittableEnterEvent;
+
+    /// <summary>
+    /// Hands the hittables collected by a detection, with the user data it was started with.
+    /// </summary>
+    public event Action<List<Hittable>, object> hasCollectedHittable;
+
+    public void StartDetection()
+    {
+        throw new NotImplementedException();
+    }
+
+    public void StartDetection(DamageProperties damage)
+    {
+        throw new NotImplementedException();
+    }
+
+    public void StartDetection(float delay, float duration)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Detects with damage and calls tick with userData every tickInterval seconds.
+    /// </summary>
+    public void StartDetection(DamageProperties damage, FireEffect.FireEffectHandler tick, FireEffect userData, float tickInterval)
+    {
+        throw new NotImplementedException();
+    }
+
+    public GameObject[] GetDetectedObjects()
+    {
+        throw new NotImplementedException();
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Colliders count as the same only when they are the same object.
+    /// </summary>
+    private class ColliderComparer : IEqualityComparer<Collider>
+    {
+        public bool Equals(Collider a, Collider b)
+        {
+            return ReferenceEquals(a, b);
+        }
+
+        public int GetHashCode(Collider c)
+        {
+            return c.GetInstanceID();
+        }
+    }
+
+    /// <summary>
+    /// The hittables in the zone that are not rejected.
+    /// </summary>
+    public override List<Hittable> Detect()
+    {
+        return new List<Hittable>(_hittablesInZone.Keys);
+    }
+
+    /// <summary>
+    /// A hittable that dies leaves the zone with all its colliders.
+    /// </summary>
+    private void HittableHasDied(Hittable deadHittable)
+    {
+        HashSet<Collider> colliders;
+
+        if (_hittablesInZone.TryGetValue(deadHittable, out colliders))
+        {
+            foreach (Collider c in colliders)
+            {
+                _hittablesByColliderInZone.Remove(c);
+            }
+            _hittablesInZone.Remove(deadHittable);
+        }
+        deadHittable.eventOnObjectDie.Unregister(HittableHasDied);
+    }
 	
     /// <summary>
     /// Call after StartTrigger, since before it _hittablesInZone is null. Blocking re-entry applies
@@ -48,7 +155,7 @@ public partial class TriggersAreaDetection : PowerAreaDetection
         _collidersList = new List<Collider>(GameObject.FindObjectsOfType<Collider>() as Collider[]);
     }
 
-    protected void EnableTrigger(bool enabled)
+    public void EnableTrigger(bool enabled)
     {
         GetComponent<Collider>().enabled = enabled;
     }

@@ -9,6 +9,9 @@ public class TutoAutoFire : TutoManager
 	[SerializeField]
 	private AbstractValbezoPopup _popupTutoAutoFire = null;
 
+	[SerializeField]
+	private string _narrativeText;
+
     private ShopItem upgradeMachinGun;
     private ShopItem upgradeFlame;
     /// <summary>

@@ -34,10 +34,10 @@ public class TutoDedeLaBraise : TutoManager
 
 	protected override void ExtraStart()
 	{
-		InGameScene.Game.OnSceneIsReady		       += this.SceneIsReady;
-		InGameScene.Game.OnSceneIsStarted	       += this.SceneIsStarted;
-		ShowHideNarrative.OnPause	               += this.OnlyOnStartExitScene;
-		CameraInputManager.OnCameraHasMovedDelegate +=	OnCameraHasMoved;
+		InGameScene.SceneIsReadyEvent		       += this.SceneIsReady;
+		InGameScene.OnSceneIsStarted	       += this.SceneIsStarted;
+		InGameScene.PauseEvent	               += this.OnlyOnStartExitScene;
+		CameraController.Instance.CameraMovedEvent +=	OnCameraHasMoved;
 
 		this._countNotAnyoneLeft                  =  0;
 	}
@@ -72,7 +72,7 @@ public class TutoDedeLaBraise : TutoManager
 	{
 		// Subscribe before Next() so the listener is in place before the first wave starts; the
 		// counter is reset for this run.
-		GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().OnNotAnyoneIsLeft += this.NotAnyoneLeft;
+		GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().notAnyoneLeft += this.NotAnyoneLeft;
 		GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().Next();
 		this._countNotAnyoneLeft = 0;
 		_dedeLaBraise = true;
@@ -86,12 +86,12 @@ public class TutoDedeLaBraise : TutoManager
 		// removes it again.
 		if (this._countNotAnyoneLeft == 2)
 		{
-			GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().OnNotAnyoneIsLeft -= this.NotAnyoneLeft;
+			GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().notAnyoneLeft -= this.NotAnyoneLeft;
 			this.WaitForNextCharacters();
 		}
 		else if (this._countNotAnyoneLeft > 2)
 		{
-			GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().OnNotAnyoneIsLeft -= this.NotAnyoneLeft;
+			GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().notAnyoneLeft -= this.NotAnyoneLeft;
 		}
 	}
 
@@ -148,11 +148,11 @@ public class TutoDedeLaBraise : TutoManager
 		if (this._dedeLaBraiseRegisteredOnExitScene == false)
 		{
 			this._dedeLaBraiseRegisteredOnExitScene = true;
-			InGameScene.Game.OnSceneIsReady -= this.SceneIsReady;
-			InGameScene.Game.OnSceneIsStarted -= this.SceneIsStarted;
+			InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
+			InGameScene.OnSceneIsStarted -= this.SceneIsStarted;
 
-			ShowHideNarrative.OnPause -= this.OnlyOnStartExitScene;
-			CameraInputManager.OnCameraHasMovedDelegate -= OnCameraHasMoved;
+			InGameScene.PauseEvent -= this.OnlyOnStartExitScene;
+			CameraController.Instance.CameraMovedEvent -= OnCameraHasMoved;
 		}
 	}
 
@@ -161,11 +161,11 @@ public class TutoDedeLaBraise : TutoManager
 		if (this._dedeLaBraiseRegisteredOnExitScene == false)
 		{
 			this._dedeLaBraiseRegisteredOnExitScene = true;
-			InGameScene.Game.OnSceneIsReady -= this.SceneIsReady;
-			InGameScene.Game.OnSceneIsStarted -= this.SceneIsStarted;
+			InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
+			InGameScene.OnSceneIsStarted -= this.SceneIsStarted;
 
-			ShowHideNarrative.OnPause -= this.OnlyOnStartExitScene;
-			CameraInputManager.OnCameraHasMovedDelegate -= OnCameraHasMoved;
+			InGameScene.PauseEvent -= this.OnlyOnStartExitScene;
+			CameraController.Instance.CameraMovedEvent -= OnCameraHasMoved;
 		}
 	}
 }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Utils;
+using static Utils;
 
 /// <summary>
 /// Chain of steps for the first training mission. Each step hooks the next one through a popup
@@ -78,7 +78,7 @@ public class TutoFirstMission : TutoManager
 	protected override void ExtraStart()
 	{
 		// Beginning
-		InGameScene.Game.OnSceneIsReady += this.SceneIsReady;
+		InGameScene.SceneIsReadyEvent += this.SceneIsReady;
 	}
 
 	private void SceneIsReady()
@@ -221,12 +221,12 @@ public class TutoFirstMission : TutoManager
 	{
 		this.DisplayNarrativeText(this._narrativeTextAirSupport, "TutoFirstMission - Air support");
 		// The last-enemies text waits for the next time nobody is left.
-		GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().OnNotAnyoneIsLeft += this.DisplayNarrativeLastEnemies;
+		GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().notAnyoneLeft += this.DisplayNarrativeLastEnemies;
 	}
 	
 	private void DisplayNarrativeLastEnemies(Wave sender)
 	{
-		GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().OnNotAnyoneIsLeft -= this.DisplayNarrativeLastEnemies;
+		GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().notAnyoneLeft -= this.DisplayNarrativeLastEnemies;
 		this.DisplayNarrativeText(this._narrativeTextLastEnemies, "TutoFirstMission - Last enemies");
 		GameData.GetInstance().GetInGameSceneAccessor().GetMissionManagerAccessor().OnMissionHasFinishedDelegate += this.HandleMissionHasFinished;
 	}

@@ -1,4 +1,4 @@
-using InGameScene;
+using static InGameScene;
 using UnityEngine;
 
 public class TutoGoodBy : TutoManager
@@ -10,7 +10,7 @@ public class TutoGoodBy : TutoManager
 
 	protected override void ExtraStart()
 	{
-		Game.OnSceneIsReady += this.SceneIsReady;
+		InGameScene.SceneIsReadyEvent += this.SceneIsReady;
 	}
 
 	private void SceneIsReady()
@@ -25,7 +25,7 @@ public class TutoGoodBy : TutoManager
         Boot	sBoot			= Boot.GetInstance();
 		// nextScene is set before the fade scene is activated, so the destination is in place when
 		// the fade scene is activated.
-		InGameScene.Game.nextScene = ESceneList.SCENE_LOGO;
+		InGameScene.nextScene = ESceneList.SCENE_LOGO;
 		sBoot.ActivateScene(ESceneList.SCENE_FADE);
 	}
 }

@@ -72,7 +72,7 @@ public class TutoInstantiator : MonoBehaviour
             // and waves start directly.
             if (_forcedNextTuto == EForcedTuto.E_NO_BASE_TUTO_AND_GOOD_BY_IMPOSSIBLE)
             {
-                WaveManager.Instance.LaunchWaveAndDetectMissionEnd();
+                WaveManager.Instance.LaunchWave();
             }
             else
             {
@@ -85,7 +85,7 @@ public class TutoInstantiator : MonoBehaviour
             if (_forcedNextTuto == EForcedTuto.E_FORCED_TUTO_GOOD_BY)
                 WindowControlWeapon.Instance.OpenGoodByTuto();
             else
-                WaveManager.Instance.LaunchWaveAndDetectMissionEnd();
+                WaveManager.Instance.LaunchWave();
         }
     }
 }

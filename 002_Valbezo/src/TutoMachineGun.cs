@@ -32,7 +32,7 @@ public class TutoMachineGun : TutoManager
 
     protected override void ExtraStart()
     {
-		InGameScene.Game.OnSceneIsReady += this.SceneIsReady;
+		InGameScene.SceneIsReadyEvent += this.SceneIsReady;
     }
 
 	private void SceneIsReady()
@@ -92,26 +92,26 @@ public class TutoMachineGun : TutoManager
 		// normal game scene follows.
 		if (TutoManager.ShouldLaunchTutoMission1)
 		{
-            InGameScene.Game.nextScene = ESceneList.SCENE_TUTO_INTRO;
+            InGameScene.nextScene = ESceneList.SCENE_TUTO_INTRO;
         }
         else if (TutoManager.ShouldLaunchTutoMission2)
         {
-            InGameScene.Game.nextScene = ESceneList.SCENE_TUTO_INTRO;
+            InGameScene.nextScene = ESceneList.SCENE_TUTO_INTRO;
         }
         else
         {
-            InGameScene.Game.nextScene = ESceneList.SCENE_IN_GAME;
+            InGameScene.nextScene = ESceneList.SCENE_IN_GAME;
         }
 
-		InGameScene.Game sGame = (InGameScene.Game.GetInstance() as InGameScene.Game);
+		InGameScene sGame = (InGameScene.Instance as InGameScene);
 		sGame.ActivateFade();
 	}
 
 	private void OnlyOnStartExitScene()
 	{
 		this.HideNarrativeText();
-		InGameScene.Game.OnSceneIsReady -= this.SceneIsReady;
+		InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
 
-		ShowHideNarrative.OnPause -= this.OnlyOnStartExitScene;
+		InGameScene.PauseEvent -= this.OnlyOnStartExitScene;
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 using Random = UnityEngine.Random;
 
 using DG.Tweening;
-using InGameScene;
+using static InGameScene;
 using BrireNo.Core.Framework.Event;
 
 /// <summary>
@@ -72,9 +72,9 @@ public abstract class TutoManager : MonoBehaviour
 	private void OnDestroy()
 	{
 		this.ExtraDestroy();
-		ShowHideNarrative.OnPause -= this.OnPause;
-		ShowHideNarrative.OnResume -= this.OnResume;
-		InGameScene.Game.StartExitScene -= this.OnStartExitInGameScene;
+		InGameScene.PauseEvent -= this.OnPause;
+		InGameScene.ResumeEvent -= this.OnResume;
+		InGameScene.StartExitInGameSceneEvent -= this.OnStartExitInGameScene;
 	}
 
 	private void Awake()
@@ -99,9 +99,9 @@ public abstract class TutoManager : MonoBehaviour
 		//Exported
 		this.ExtraStart();
 		// Base subscriptions are made after the subclass's ExtraStart.
-		ShowHideNarrative.OnPause += this.OnPause;
-		ShowHideNarrative.OnResume += this.OnResume;
-		InGameScene.Game.StartExitScene += OnStartExitInGameScene;
+		InGameScene.PauseEvent += this.OnPause;
+		InGameScene.ResumeEvent += this.OnResume;
+		InGameScene.StartExitInGameSceneEvent += OnStartExitInGameScene;
 	}
 		
 	// Update is called once per frame
@@ -160,8 +160,8 @@ public abstract class TutoManager : MonoBehaviour
 		// Runs cleanup at exit-scene start; OnDestroy repeats the removals, and removing a handler
 		// that is not subscribed does nothing in C#.
 		this.ExtraDestroy();
-		ShowHideNarrative.OnPause -= this.OnPause;
-		ShowHideNarrative.OnResume -= this.OnResume;
+		InGameScene.PauseEvent -= this.OnPause;
+		InGameScene.ResumeEvent -= this.OnResume;
 	}
 
 	protected virtual void ExtraStart()
@@ -234,7 +234,7 @@ public abstract class TutoManager : MonoBehaviour
 	protected void HideNarrativeText()
 	{
 		if (this._localNarrativeText != null)
-			this._localNarrativeText.HideNarrative();
+			this._localNarrativeText.Hide();
 	}
 
 	public void PopupHasDisapeared()

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Utils;
+using static Utils;
 
 /// <summary>
 /// Second mission tutorial: napalm targets, air support, four crates shown one at a time, then war
@@ -98,7 +98,7 @@ public class TutoSecondMission : TutoManager
 
 	protected override void ExtraStart()
 	{
-		InGameScene.Game.OnSceneIsReady   += this.SceneIsReady;
+		InGameScene.SceneIsReadyEvent   += this.SceneIsReady;
 	}
 
 	private void HideNarrative(bool bVictory, WaveManager.MissionDescription missionDescription)
@@ -109,10 +109,10 @@ public class TutoSecondMission : TutoManager
 	private void SceneIsReady()
 	{
 		// Removes itself so a later ready event cannot restart the chain.
-		InGameScene.Game.OnSceneIsReady   -= this.SceneIsReady;
+		InGameScene.SceneIsReadyEvent   -= this.SceneIsReady;
 
 		// Any text still showing is hidden when the bunker dies.
-		InGameScene.Game.BunkerDied		  += this.HideNarrative;
+		InGameScene.BunkerDied		  += this.HideNarrative;
 		this.DisplayNarrativeNewWeapon();
 	}
 
@@ -146,7 +146,7 @@ public class TutoSecondMission : TutoManager
 		{
 			// Entries with a null localTarget are ignored, so an empty or all-null list counts as
 			// all killed on the next frame.
-			targets = this._targets.FindAll(x => x.localTarget != null && !x.localTarget.IsDead());
+			targets = this._targets.FindAll(x => x.localTarget != null && !x.localTarget.IsDead);
 			if (targets.Count == 0)
 			{
 				this._waitingTargetsToDie = false;
@@ -163,7 +163,7 @@ public class TutoSecondMission : TutoManager
 
 	private void DisplayNarrativeAirSupport(Wave sender)
 	{
-		GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().OnNotAnyoneIsLeft -= this.DisplayNarrativeAirSupport;
+		GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().notAnyoneLeft -= this.DisplayNarrativeAirSupport;
 		WaveManager.MissionDescription	desc =  GameData.GetInstance().GetInGameSceneAccessor().GetMissionManagerAccessor().GetMissionDescription();
 		
 		this.DisplayNarrativeText(this._narrativeTextAirSupport, "incoming airstrike");
@@ -177,14 +177,14 @@ public class TutoSecondMission : TutoManager
 
 		// Subscribed whether or not air support exists, so the text still follows the next time
 		// nobody is left.
-		GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().OnNotAnyoneIsLeft += this.DisplayNarrativeAirSupport;
+		GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().notAnyoneLeft += this.DisplayNarrativeAirSupport;
 		if (desc.airSupport != null)
 			GameData.GetInstance().GetInGameSceneAccessor().GetMissionManagerAccessor().StartAirSupport();
 	}
 
 	private void LaunchTutoCrates()
 	{
-		BonusSpawner		sBonusSpawner;
+		CrateManager		sBonusSpawner;
 		GameObject			goHealth;
 		GameObject			goDollar;
 		GameObject			goAmmo;
@@ -275,11 +275,11 @@ public class TutoSecondMission : TutoManager
 	{
 		this.DisplayNarrativeText(this._narrativeTextLastEnnemies, "200 150 100");
         // The last text stays 10 s before the conclusion scene is queued.
-        this.Wait(10f, ()=> GameData.GetFrameworkInstance().FlowSystem.Queue(Scenes.SCENE_TUTO2_CONCLUSION));
+        this.Wait(10f, ()=> GameData.GetFrameworkInstance().FlowSystem.Queue(ESceneList.SCENE_TUTO2_CONCLUSION));
     }
 
     public override void ResultScreenAction()
     {
-		GameData.GetFrameworkInstance().FlowSystem.Queue(Scenes.SCENE_TUTO2_CONCLUSION);
+		GameData.GetFrameworkInstance().FlowSystem.Queue(ESceneList.SCENE_TUTO2_CONCLUSION);
 	}
 }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Utils;
+using static Utils;
 
 public class TutoThirdMission : TutoManager
 {
@@ -50,7 +50,7 @@ public class TutoThirdMission : TutoManager
 		// Only mission index 4 queues the conclusion scene from the result screen.
 		if(GameData.GetInstance().GetCurrentMission()==4)
 		{
-			GameData.GetFrameworkInstance().FlowSystem.Queue(Scenes.SCENE_TUTO3_CONCLUSION);
+			GameData.GetFrameworkInstance().FlowSystem.Queue(ESceneList.SCENE_TUTO3_CONCLUSION);
 		}
     }
 
@@ -90,8 +90,8 @@ public class TutoThirdMission : TutoManager
     protected override void ExtraStart()
 	{
         // The bunker life ratio is set at start, before the scene is ready.
-        GameData.GetInstance().GetInGameSceneAccessor().GetBunkerAccessor().SetLifeTotalRatio(this._bunkerStartHitPointRatio);
-		InGameScene.Game.OnSceneIsReady   += this.SceneIsReady;
+        GameData.GetInstance().GetInGameSceneAccessor().GetBunkerAccessor().ResurectWithRatio(this._bunkerStartHitPointRatio);
+		InGameScene.SceneIsReadyEvent   += this.SceneIsReady;
 	}
 
 	private void SceneIsReady()
@@ -155,7 +155,7 @@ public class TutoThirdMission : TutoManager
 
 	private void UpdatePastille()
     {
-		this._thePastilleUnderTheTank.transform.position = this._theTank.transform.position;
+		this._thePastilleUnderTheTank.gameObject.transform.position = this._theTank.transform.position;
 	}
 
 	private void RemoveHighLight()
@@ -167,7 +167,7 @@ public class TutoThirdMission : TutoManager
 
 	private void RemoveTankHighLight()
 	{
-		InGameScene.Game.OnSceneIsReady  -= this.SceneIsReady;
+		InGameScene.SceneIsReadyEvent  -= this.SceneIsReady;
 		this._theTank.GetComponent<SceneDownlight>().SetIsAlwaysActive(false);
 
 		Destroy(this._thePastilleUnderTheTank.gameObject);
@@ -177,6 +177,6 @@ public class TutoThirdMission : TutoManager
 	private void DisplayComboPopup()
 	{
 		// Dismissing the combo popup queues the conclusion scene.
-		this.DisplayPopup(this._popupTutoCombo, ()=> GameData.GetFrameworkInstance().FlowSystem.Queue(Scenes.SCENE_TUTO3_CONCLUSION));
+		this.DisplayPopup(this._popupTutoCombo, ()=> GameData.GetFrameworkInstance().FlowSystem.Queue(ESceneList.SCENE_TUTO3_CONCLUSION));
 	}
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
+using static Utils;
 
 /// <summary>
 /// Tutorial for visibility and destructible scenery: shooting a crate, then hitting a bridge, then
@@ -47,17 +47,17 @@ public class TutoVisibilityAndDestructible : TutoManager
 
     public override void ResultScreenAction()
     {
-		GameData.GetFrameworkInstance().FlowSystem.Queue(Scenes.SCENE_TUTO1_CONCLUSION);
+		GameData.GetFrameworkInstance().FlowSystem.Queue(ESceneList.SCENE_TUTO1_CONCLUSION);
 	}
 
 	protected override void ExtraStart()
 	{
-		InGameScene.Game.OnSceneIsReady   += this.SceneIsReady;
+		InGameScene.SceneIsReadyEvent   += this.SceneIsReady;
 	}
 
 	private void SceneIsReady()
 	{
-        BonusSpawner						sBonusSpawner		= GameData.GetInstance().GetInGameSceneAccessor().GetBonusSpawnerAccessor();
+        CrateManager						sBonusSpawner		= GameData.GetInstance().GetInGameSceneAccessor().GetBonusSpawnerAccessor();
 
 		this._localCrate					= sBonusSpawner.Spawn("crate_heal", Hittable.EKind.E_KIND_ENVIRONMENT);
 		// The pattern is looked up by the serialized CratePattern asset's name.
@@ -91,21 +91,21 @@ public class TutoVisibilityAndDestructible : TutoManager
 		this.DisplayNarrativeText(this._narrativeTextVisibility, "Full visibility");
         this._thePastilleUnderTheCrate = SceneDownlight.Pastille.EmitPastille(this._localCrate.transform.position, 0);
 		this._thePastilleUnderTheCrate.isUsingMouseClicking = true;
-		GameData.GetInstance().GetInGameSceneAccessor().GetFirearms().GetCurrentProjectile().AttemptToShootEvent += this.AttemptToShootTheCrate;
+		GameData.GetInstance().GetInGameSceneAccessor().GetFirearms().GetCurrentProjectile().tapShoot += this.AttemptToShootTheCrate;
 	}
 
     private void AttemptToShootTheCrate(WeaponTapProjectile.ENoShootCause eNoShootCause)
     {
         // On eNoHit the text is shown again and the handler keeps listening. Any other cause
         // removes the marker and waits for the crate to be consumed.
-        if (eNoShootCause == WeaponTapProjectile.ENoShootCause.eNoHit)
+        if (eNoShootCause == WeaponTapProjectile.ENoShootCause.E_NO_VISIBILITY)
         {
 			this.DisplayNarrativeText(this._narrativeTextVisibility, "Full visibility");
 		}
 		else
 		{
 			Destroy(this._thePastilleUnderTheCrate.gameObject);
-			GameData.GetInstance().GetInGameSceneAccessor().GetFirearms().GetCurrentProjectile().AttemptToShootEvent -= this.AttemptToShootTheCrate;
+			GameData.GetInstance().GetInGameSceneAccessor().GetFirearms().GetCurrentProjectile().tapShoot -= this.AttemptToShootTheCrate;
 			var healthBonus = this._localCrate.GetComponent<BonusBehavior>();
 			healthBonus.OnConsumedEvent += this.DisplayNarrativeWellDoneVisibility;
 		}
@@ -150,6 +150,6 @@ public class TutoVisibilityAndDestructible : TutoManager
 		time									= this._timeBeforeFirstWave - 3;
 		if (time < 0)
 			time								= 0;
-        this.Wait(time, () => GameData.GetFrameworkInstance().FlowSystem.Queue(Scenes.SCENE_TUTO1_CONCLUSION));
+        this.Wait(time, () => GameData.GetFrameworkInstance().FlowSystem.Queue(ESceneList.SCENE_TUTO1_CONCLUSION));
 	}
 }

@@ -27,25 +27,25 @@ public partial class ValbezoGame : MonoBehaviour
     {
         const string firstTimePlayingKey = "@@@ChillingoTermsAndConditionsAlreadyOpenedKey";
 
-        bool haveNeverPlayed = BasePlayerPrefsWrapper.GetInt(firstTimePlayingKey, 1) == 1;
+        bool haveNeverPlayed = PlayerPrefs.GetInt(firstTimePlayingKey, 1) == 1;
 
         if (haveNeverPlayed)
         {
-            ChillingoDebugFacade.LaunchTermsAndConditionScreen(CriteriaTermsHandler);
+            TermsCOPPA.Instance.LaunchTermsAndConditionScreen(CriteriaTermsHandler);
         }
         else
         {
             debug.Log("CheckTermsCOPPA:: have already played: " + ValbezoGame._isFirstLaunch);
 
-            AdsManager.LoadAds();
+            Ads.Instance.InitAllAds();
         }
     }
 
     private void NeedToOpenTermsHandler()
     {
-        NeedToOpenChillingoTCHandler.Init(result =>
+        TermsCOPPA.Instance.Init(result =>
         {
-            GlobalPopUp.Clear();
+            NotificationsManager.Clear();
             if (result)
             {
                 debug.Log("NeedToOpenTermsHandler:: user decline terms -> Need to Re-open the terms");
@@ -57,7 +57,7 @@ public partial class ValbezoGame : MonoBehaviour
                 if (gs.colocalization.needToUpdatePanAsiaFlags)
                 {
                     debug.Log("need to update the panAsia flags");
-                    ChillingoDebugFacade.LaunchTermsAndConditionScreen(CriteriaTermsHandler);
+                    TermsCOPPA.Instance.LaunchTermsAndConditionScreen(CriteriaTermsHandler);
                 }
                 else
                 {
@@ -67,7 +67,7 @@ public partial class ValbezoGame : MonoBehaviour
             }
         });
 
-        NeedToOpenChillingoTCHandler.CallUnsignedTerms();
+        TermsCOPPA.Instance.Show();
     }
 
     private void InitGameCenter()
@@ -75,18 +75,18 @@ public partial class ValbezoGame : MonoBehaviour
         debug.Log("InitGameCenter");
         #region GameCenterStart
 #if UNITY_IOS
-		GameCenterHandler.Initialize();
-		GameCenterHandler.startInstance();
+		UserGameCenterBFF.Instance.Initialize();
+		UserGameCenterBFF.Instance.startInstance();
 		
-        GameCenterHandler.Signin((EUserGameCenterResult gameCenterResult) =>
+        UserGameCenter.Instance.SignIn((EUserGameCenterResult gameCenterResult) =>
 		                          {
             CommunityManager.GetInstance().MoveToCommunityCasual();
 			isInitializedUserGameCenter = true;
 
 			debug.Log("gameCenterResult" + gameCenterResult);
-			if (gameCenterResult == EUserGameCenterResult.kUserGameCenterResultOK || gameCenterResult == EUserGameCenterResult.kUserGameCenterResultNotAvailableOS)
+			if (gameCenterResult == EUserGameCenterResult.UGCR_OK || gameCenterResult == EUserGameCenterResult.UGCR_NotAvailableOS)
 			{
-                ProceedLoading(GameCenterHandler.UnlockAllAchievementsIfEligible);
+                ProceedLoading(UserGameCenterBFF.Instance.UnlockAllAchievementsIfEligible);
 			}
 			});
 		
@@ -107,9 +107,9 @@ public partial class ValbezoGame : MonoBehaviour
         }
 
 
-        AdsManager.LoadAds();
+        Ads.Instance.InitAllAds();
 
-        AdsManager.ShowBanners(EAdProvider.Chillingo);
+        Ads.Instance.ShowBanners(EAdProvider.Chillingo);
 
 
         // Display the next pop
@@ -137,31 +137,40 @@ public partial class ValbezoGame : MonoBehaviour
 
     private void CheckAds()
     {
-        if (!AdsManager.IsBannerNeeded())
+        if (!Ads.Instance.IsBannerNeeded())
             return;
 
         // Force init Pocket Change  here
-        PocketChangeDebugFacade.Setup();
+        PocketChange.Instance.Initialize();
 
-        if (AdsManager.IsAdDisplayable(EAdProvider.Chillingo))
+        if (Ads.Instance.IsAdDisplayable(EAdProvider.Chillingo))
         {
             debug.Log("Displaying ads");
-            ChillingoDebugFacade.ShowAd();
+            ChillingoOfferSDK.Instance.ShowBubbles();
         }
         else
         {
             debug.Log("Banner will not be displayed");
             // Inform internal_flow that Ads is not displayed
-            AdsManager.onBannersEnabled(AdsManager.kNoProvider);
+            Ads.Instance.onBannersEnabled(Ads.kNoProvider);
         }
     }
 
     private void OnDisableAdsBought(ShopItem item, int previousState)
     {
-        if (GlobalShop.kPurchasableAds == item && AdsManager.IsAdDisplayable(EAdProvider.Chillingo))
+        if (Shop.kPurchasableAds == item && Ads.Instance.IsAdDisplayable(EAdProvider.Chillingo))
         {
-            ChillingoDebugFacade.HideAd();
+            ChillingoOfferSDK.Instance.HideBubbles();
         }
+    }
+
+    /// <summary>
+    /// Once Game Center and the game are both initialized, runs extraAction and raises
+    /// onInitializationDone.
+    /// </summary>
+    private void ProceedLoading(Action extraAction)
+    {
+        throw new NotImplementedException();
     }
 
     void shouldTriggerEvent()
@@ -173,12 +182,12 @@ public partial class ValbezoGame : MonoBehaviour
 
     private void OnEnable()
     {
-        ShopInAppHandler.enablePropChanged += OnDisableAdsBought;
+        Shop.kPurchasableAds.OwnedCountHasChanged += OnDisableAdsBought;
     }
 
     void giveMoneyOnStart()
     {
-        GlobalShop.kCoins9750.LocalizedPrice(priceSting =>
+        Shop.kCoins9750.LocalizedPrice(priceSting =>
         {
             if (gs.ini.getBoolean(eInternalBool.kbInventoryIsInit))
                 return;
@@ -194,5 +203,41 @@ public partial class ValbezoGame : MonoBehaviour
 
     private void OnApplicationQuit()
     {
+    }
+
+    #region Statics
+    /// <summary>
+    /// Name of the scene the Loader loads next.
+    /// </summary>
+    public static string CurrentScene { get; set; }
+
+    public static int graphicLevel;
+    public static int currentFPS;
+
+    public static Valbezo.Game.UserSettings _Settings
+    {
+        get
+        {
+            return Valbezo.Game.UserSettings.Instance;
+        }
+    }
+
+    public static void SaveGame(bool writeNow = true)
+    {
+        throw new NotImplementedException();
+    }
+
+    public static void LoadGame()
+    {
+        throw new NotImplementedException();
+    }
+    #endregion
+
+    /// <summary>
+    /// Adds progress to a quest (a Character.EACharacterQuestType).
+    /// </summary>
+    public void UpdateQuestProgression(int questType, int amount)
+    {
+        throw new NotImplementedException();
     }
 }

@@ -70,6 +70,13 @@ public class WarGoodiesManager : MonoBehaviour {
 	}
 	#endregion
 	
+	/// <summary>
+	/// How many goodies of that collection the player owns.
+	/// </summary>
+	public int GetWarGoodyCollectionNumber(int collectionIndex) {
+		throw new NotImplementedException();
+	}
+	
 	/* Exemple of description of warboards */
 	private void InitWarGoodiesCollection() {
 		

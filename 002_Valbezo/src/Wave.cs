@@ -45,14 +45,38 @@ public class Wave
 		E_NEXT_WAVE_CONDITION_NOT_ANYONE_LEFT,
 		E_NEXT_WAVE_CONDITION_NOT_ANYONE_LEFT_FROM_THIS_WAVE,
 
-		E_NEXT_WAVE_CONDITION_MANUAL
+		E_NEXT_WAVE_CONDITION_MANUAL,
+
+		E_NEXT_WAVE_CONDITION_INFINITE
 	}
-	private		 ENextWaveCondition						_nextWaveCondition;
+	public		 ENextWaveCondition						_nextWaveCondition;
 	private		 float									fWaveTimerTrigger;
 
 	private Character.ECharacterClass						_characterClass;
 	private List<DestinationZone.EDestinationZoneType>		_preferedSDestinationZoneOrder;
 	private List<SpawnPoint.ESpawnPointType>				_preferedSpawnPointOrder;
+
+	public	 enum ETweenType
+	{
+		ET_AroundShootzone
+	}
+
+	/// <summary>
+	/// Index of the wave launched after this one, or TERMINAL_WAVE.
+	/// </summary>
+	public const int								TERMINAL_WAVE = -1;
+	public		 int									_gotoWaveIndex = TERMINAL_WAVE;
+	public		 int									_posInPattern;
+	public		 bool									_difficulty;
+	public		 int									_curTriggerByWaveCount;
+	public		 float									_timeBetweenWaves;
+	public		 bool									isStarter;
+	public		 DestinationZone						zone;
+	public		 SpawnPoint								currentSpawnPoint;
+	public		 ETweenType								tweenType;
+	public		 Dictionary<int, Wave>					_moreWave = new Dictionary<int, Wave>();
+	public		 bool									displayGizmos;
+	public		 object									testSortie;
 
 	////////////////////////////////////////////////////////////////////////
 	// Dynamic datas
@@ -73,6 +97,19 @@ public class Wave
 
 	public	 delegate void WaveEndCallback(Wave sender);
 	public	 event WaveEndCallback					WaveEndEvent;
+
+	public	 event TriggerNextWaveCallback			NotAnyoneLeft;
+	public	 event Action<SpawnPoint, Character>	CharacterIsSpawnedAt;
+	public	 event Action<object, WaveManager.ENotSpawnedCause> NothingHasBeenSpawned;
+	public	 event WaveEndCallback					WaitingNoMoreCharacter;
+
+	/// <summary>
+	/// Static: wave intro and reload steps shown by the HUD.
+	/// </summary>
+	public	 static event Action					DispatchNextWaveIntroFx;
+	public	 static event Action					FinalDispatchTimer;
+	public	 static event Action					ReloadStarted;
+	public	 static event Action					ReloadEnded;
 
 	//
 	////////////////////////////////////////////////////////////////////////
@@ -102,7 +139,7 @@ public class Wave
 		this._preferedSDestinationZoneOrder		= new List<DestinationZone.EDestinationZoneType>(copy._preferedSDestinationZoneOrder);
 		this._preferedSpawnPointOrder			= new List<SpawnPoint.ESpawnPointType>(copy._preferedSpawnPointOrder);
 		if (template != null)
-			this._preferedSpawnPointOrder		= template.spawnOrder;
+			this._preferedSpawnPointOrder		= template.preferedSpawnPointOrder;
 
 		this._lootOverrideType					= copy._lootOverrideType;
 		this._overridenLootPattern				= copy._overridenLootPattern;
@@ -113,6 +150,24 @@ public class Wave
 	public Wave()
 	{
 
+	}
+
+	public Wave(ref WaveConstructor constructor)
+	{
+		this.fTimeBetween						= constructor.template.timeBetween;
+		this._totalNumberOfUnits				= constructor.template.totalNumberOfUnits;
+		this.numberOfCharInARank				= constructor.template.numberOfCharInARank;
+		this._characterClass					= constructor.template.characterClass;
+
+		this._lootOverrideType					= constructor.OverrideLootMethod;
+		this._overridenLootPattern				= constructor.OverridenLootPattern;
+		this._overridenLootChance				= constructor.OverridenLootChance;
+
+		this._nextWaveCondition					= constructor.nextWaveCondition;
+		this.fWaveTimerTrigger					= constructor.waveTimer;
+
+		this._preferedSDestinationZoneOrder		= new List<DestinationZone.EDestinationZoneType>();
+		this._preferedSpawnPointOrder			= new List<SpawnPoint.ESpawnPointType>();
 	}
 		
 	public	void	Start()
@@ -212,13 +267,41 @@ public class Wave
 	public	void	ActuallySpawnACharacter(Character ch)
 	{
 		// Each spawned character hooks this wave so its events lower the active count.
-		ch.CharacterEventHappened				+= this.SomethingHappenedToACharacterOfThisWave;
+		ch.SomethingHappenToThisCharacter		+= this.SomethingHappenedToACharacterOfThisWave;
 
 		++this.virtualCurrentNumberOfSpawnedUnits;
 		++this.numberOfActiveEnemiesInThisWave;
 
 		if (this.WaveSpawnEvent != null)
 			this.WaveSpawnEvent(this, this.numberOfCharInARank);
+	}
+
+	public	string	GetName()
+	{
+		throw new NotImplementedException();
+	}
+
+	public	void	CrateSpawnDelayIsReached(string crateName)
+	{
+		throw new NotImplementedException();
+	}
+
+	/// <summary>
+	/// Whether the wave takes the spawn point that just became available.
+	/// </summary>
+	public	bool	characterSpawnDone(SpawnPoint sp)
+	{
+		throw new NotImplementedException();
+	}
+
+	public	void	OnDrawGizmos()
+	{
+		throw new NotImplementedException();
+	}
+
+	public	void	OnDrawGizmosSelected()
+	{
+		throw new NotImplementedException();
 	}
 
 	#region private methods

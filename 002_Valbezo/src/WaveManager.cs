@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using HUD.InGame;
 
 [RequireComponent(typeof(CharacterPoolManager))]
 public partial class WaveManager : MonoBehaviour
@@ -51,7 +52,7 @@ public partial class WaveManager : MonoBehaviour
                 if (character != null)
                 {
                     if (character.HP == null)
-                        character.HP = go.GetComponent<HitPoints>();
+                        character.HP = go.GetComponent<HittableProperties>();
                 }
 
                 Character.CharacterOverridedAttributes oa = go.GetComponent<Character.CharacterOverridedAttributes>();
@@ -113,6 +114,18 @@ public partial class WaveManager : MonoBehaviour
 
         [HideInInspector]
         public int victoryConditionAmount;
+
+        /// <summary>
+        /// Null when the mission has no air support.
+        /// </summary>
+        [HideInInspector]
+        public AirSupport airSupport;
+
+        /// <summary>
+        /// Seconds before the final wave.
+        /// </summary>
+        [HideInInspector]
+        public float durationBeforeFinalWave;
     }
     public delegate void MissionHasFinished(bool bVictory, MissionDescription missionDescription);
     public static event MissionHasFinished MissionHasFinishedEvent;
@@ -128,6 +141,41 @@ public partial class WaveManager : MonoBehaviour
     public static event ContinueHasBeenUsed ContinueHasBeenUsedAndFreezeDelayHavePassedEvent;
 
     public event Wave.TriggerNextWaveCallback notAnyoneLeft;
+
+    /// <summary>
+    /// Relays the end of each wave (Wave.WaveEndEvent).
+    /// </summary>
+    public event Wave.WaveEndCallback OnWaveEndEvent;
+
+    /// <summary>
+    /// MissionHasFinishedEvent, reached through the manager.
+    /// </summary>
+    public event MissionHasFinished OnMissionHasFinishedDelegate
+    {
+        add
+        {
+            MissionHasFinishedEvent += value;
+        }
+        remove
+        {
+            MissionHasFinishedEvent -= value;
+        }
+    }
+
+    /// <summary>
+    /// SpawnPoint.characterIsSpawned, reached through the manager.
+    /// </summary>
+    public event System.Action<SpawnPoint, Character> OnSpawnCharacterEvent
+    {
+        add
+        {
+            SpawnPoint.characterIsSpawned += value;
+        }
+        remove
+        {
+            SpawnPoint.characterIsSpawned -= value;
+        }
+    }
 
     private Dictionary<GameObject, Pool> activeEnemies; // save enabled character and associated pool, for return to pool process
     private Dictionary<SpawnPoint.ESpawnPointType, HashSet<SpawnPoint>> spawnPoints = new Dictionary<SpawnPoint.ESpawnPointType, HashSet<SpawnPoint>>();
@@ -173,13 +221,26 @@ public partial class WaveManager : MonoBehaviour
 
     private static InGameScene.InGameSceneAccessor _accessor;
 
+    private static WaveManager _instance = null;
+
+    public static WaveManager Instance
+    {
+        get
+        {
+            return _instance;
+        }
+    }
+
+    [HideInInspector]
+    public TutoInstantiator tutoInstantiator;
+
     private float _previousFrameTime;
     private bool _rescueTeamTimerEnd;
     private bool _cameraAnimationEnd;
 
     void OnDestroy()
     {
-        InGameScene.WillExitSceneEvent -= OnStartExitScene;
+        InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
         Bunker.OnBunkerHitPointsChange -= BunkerHitPointsChanged;
     }
 
@@ -192,7 +253,7 @@ public partial class WaveManager : MonoBehaviour
         Bunker.OnBunkerHitPointsChange += BunkerHitPointsChanged;
 
         _accessor = new InGameScene.InGameSceneAccessor();
-        InGameScene.WillExitSceneEvent += OnStartExitScene;
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
         _registeredOnExitScene = true;
     }
 
@@ -200,7 +261,7 @@ public partial class WaveManager : MonoBehaviour
     {
         _poolManager.CreatePoolFor(EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER), 0); // cause everyone to come back home
 
-        InGameScene.WillExitSceneEvent -= OnStartExitScene;
+        InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
         _registeredOnExitScene = false;
     }
 
@@ -224,7 +285,7 @@ public partial class WaveManager : MonoBehaviour
         }
 
         //load all missions
-        _currentMission = MissionManager.LoadCurrentMission();
+        _currentMission = LoadCurrentMission();
         _useSponsoredWaves = _currentMission.victoryCondition != EVictoryCondition.E_VICTORY_CONDITION_TIME;
         _isWaitingForManualNexWave = _currentMission.victoryCondition != EVictoryCondition.E_VICTORY_CONDITION_TIME;
 
@@ -232,12 +293,12 @@ public partial class WaveManager : MonoBehaviour
 		if (_currentMission.victoryCondition == EVictoryCondition.E_VICTORY_CONDITION_TIME)
 		{
             _rescueTeamTimer.timerTime = _currentMission.victoryConditionAmount;
-			T01_RescueTeam.Hide(true);
-			HUD_Manager.instance.RescueFrameTimer.InitTimer(_currentMission.victoryConditionAmount);
+			RescueTeam.Hide(true);
+			InGameScene.Instance.HudInGameInstance.RescueFrameTimer.InitTimer(_currentMission.victoryConditionAmount);
 		}
 		else
 		{
-			HUD_Manager.instance.RescueFrameTimer.Hide();
+			InGameScene.Instance.HudInGameInstance.RescueFrameTimer.Hide();
 		}
 
         //build the pattern of waves for this game !
@@ -248,13 +309,13 @@ public partial class WaveManager : MonoBehaviour
 
             GameStateManager.GameState gameState = GetComponent<GameStateManager>().GetCurrentGameState();
 
-            if (gameState.HasGoneBefore(GameStateManager.GetStateFromEnum(GameStateManager.EGameStates.INGAME_PREPARATION), true))
+            if (gameState.HasGoneBefore(GameStateManager.GetStateFromEnum(GameStateManager.EGameStates.EGS_INGAME_PREPARATION), true))
             {
-                HUD_Manager.instance.DisablePowerCircleAndRewardAreaTimer();
+                InGameScene.Instance.HudInGameInstance.DisablePowerCircleAndRewardAreaTimer();
 
                 //hide everything that pertains to the Rescue team timer
-                HUD_Manager.instance.RescueFrameTimer.Hide();
-                T01_RescueTeam.Hide(false, true);
+                InGameScene.Instance.HudInGameInstance.RescueFrameTimer.Hide();
+                RescueTeam.Hide(false, true);
             }
         };
 
@@ -302,7 +363,7 @@ public partial class WaveManager : MonoBehaviour
 
 	            if (!_hasAlreadyHandleVictoryOrGameOver)
 	            {
-					if (PauseManager.instance.IsPause() || CardsManager.instance.IsCardSelectionActivated())
+					if (InGameScene.Paused || CardsManager.instance.IsCardSelectionActivated())
 						_previousFrameTime = Time.realtimeSinceStartup;
 					else
 					{
@@ -320,9 +381,9 @@ public partial class WaveManager : MonoBehaviour
 							{
 								if (_lastWaveHasBeenLaunched)
 								{
-									if (_activeWaves.Count == 0 && spawnPoints.ContainsKey(SpawnPoint.ESpawnPointType.SPT_POINT))
+									if (_activeWaves.Count == 0 && spawnPoints.ContainsKey(SpawnPoint.ESpawnPointType.E_SPAWN_POINT_TYPE_NONE))
 									{
-										foreach (SpawnPoint elem in spawnPoints[SpawnPoint.ESpawnPointType.SPT_POINT])
+										foreach (SpawnPoint elem in spawnPoints[SpawnPoint.ESpawnPointType.E_SPAWN_POINT_TYPE_NONE])
 										{
 											//all the spawn points are idle
 											if (elem.HasEnemyAndIsNotInWait1() || elem.HasEnemyAndIsNotInWait2())
@@ -343,7 +404,7 @@ public partial class WaveManager : MonoBehaviour
 									LinkedListNode<Wave> currentWaveNode = _waveList.First;
 									while (currentWaveNode != null)
 									{
-										currentWaveNode.Value.TimeBetweenWave(deltaTime);
+										currentWaveNode.Value.Update();
 										currentWaveNode = currentWaveNode.Next;
 									}
 
@@ -352,11 +413,11 @@ public partial class WaveManager : MonoBehaviour
 										_activeWaves.Remove(wave); // for our exception waves
 										_waveList.Remove(wave);
 
-										if (wave._nextWaveCondition == Wave.ENextWaveCondition.ENC_INFINITE)
+										if (wave._nextWaveCondition == Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_INFINITE)
 										{
 											_waitingWaveList.AddLast(wave); // to be updated in the goto wave list
 										}
-                                        else if (wave._nextWaveCondition == Wave.ENextWaveCondition.ENC_MANUAL)
+                                        else if (wave._nextWaveCondition == Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_MANUAL)
                                         {
                                             _waitingWaveList.AddLast(wave);
                                         }
@@ -403,9 +464,9 @@ public partial class WaveManager : MonoBehaviour
         {
             _bunkerIsAlive = false;
 
-            if (_activeWaves.Count == 0 && spawnPoints.ContainsKey(SpawnPoint.ESpawnPointType.SPT_POINT))
+            if (_activeWaves.Count == 0 && spawnPoints.ContainsKey(SpawnPoint.ESpawnPointType.E_SPAWN_POINT_TYPE_NONE))
             {
-                foreach (SpawnPoint elem in spawnPoints[SpawnPoint.ESpawnPointType.SPT_POINT])
+                foreach (SpawnPoint elem in spawnPoints[SpawnPoint.ESpawnPointType.E_SPAWN_POINT_TYPE_NONE])
                 {
                     //all the spawn points are idle
                     if (elem.HasEnemyAndIsNotInWait1() || elem.HasEnemyAndIsNotInWait2())
@@ -448,7 +509,7 @@ public partial class WaveManager : MonoBehaviour
 
         if (_victory)
         {
-            AchievementManager.SetMissionVictory(_currentMission);
+            Valbezo.UserGameCenterBFF.Instance.SetMissionVictory(_currentMission);
         }
 
         if (_useSponsoredWaves)
@@ -465,12 +526,12 @@ public partial class WaveManager : MonoBehaviour
             // if victory only, activate rescue team and move camera
             if (victory)
             {
-				T01_RescueTeam.Hide(false);
-                RescueCameraManager.Instance.RescueCameraAnimationEnd += HandleCameraAnimationEnd;
-                RescueCameraManager.Instance.AnimationRescueCamera();
+				RescueTeam.Hide(false);
+                CameraController.Instance.RescueCameraAnimationEnd += HandleCameraAnimationEnd;
+                CameraController.Instance.AnimationRescueCamera();
             }
 
-			HUD_Manager.instance.RescueFrameTimer.Hide();
+			InGameScene.Instance.HudInGameInstance.RescueFrameTimer.Hide();
 
             if (RescueTeamHasFinishedEvent != null)
             {
@@ -493,7 +554,7 @@ public partial class WaveManager : MonoBehaviour
 
     void HandleCameraAnimationEnd()
     {
-        RescueCameraManager.Instance.RescueCameraAnimationEnd -= HandleCameraAnimationEnd;
+        CameraController.Instance.RescueCameraAnimationEnd -= HandleCameraAnimationEnd;
         _cameraAnimationEnd = true;
         HandleRescueTeamEndTimerOrCameraAnimationEnd();
     }
@@ -509,7 +570,7 @@ public partial class WaveManager : MonoBehaviour
 
     void HandleReallyVictoryOrGameOver()
     {
-        HUD_Manager.instance.RescueFrameTimer.Hide();
+        InGameScene.Instance.HudInGameInstance.RescueFrameTimer.Hide();
 
         if (MissionHasReallyFinishedEarlyEvent != null)
         {
@@ -569,15 +630,15 @@ public partial class WaveManager : MonoBehaviour
             for (int i = 0; i < count; i++)
             {
                 Wave w = _waveList.First.Value;
-                w.FirstHandleConstruction();
-                w.NextWaveEvent += LaunchNextWave;
+                w.Start();
+                w.TriggerEvent += LaunchNextWave;
 
-                if (w._nextWaveCondition == Wave.ENextWaveCondition.ENC_END_LAST_WAVE)
+                if (w._nextWaveCondition == Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_NOT_ANYONE_LEFT)
                 {
                     w.NotAnyoneLeft += WaitForNoOneLeft;
                 }
 
-                if (w._nextWaveCondition != Wave.ENextWaveCondition.ENC_INFINITE)
+                if (w._nextWaveCondition != Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_INFINITE)
                 {
                     _waveList.RemoveFirst();
                     _waveList.AddLast(w);
@@ -590,7 +651,7 @@ public partial class WaveManager : MonoBehaviour
     {
         Debug.Log("LaunchNextWave");
 
-        sender.NextWaveEvent -= LaunchNextWave; // initiator knows subsequent wave
+        sender.TriggerEvent -= LaunchNextWave; // initiator knows subsequent wave
 
         // we get here if there are some waves to return to the waveList; only non terminal waves get here so far; ACTUALLY new waves can be Infinite, for fun
         if (sender._gotoWaveIndex != Wave.TERMINAL_WAVE)
@@ -599,10 +660,10 @@ public partial class WaveManager : MonoBehaviour
             NewWaveBehavior(newWave);
 
             InGameScene.FreezeWithOverride(true, EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER)); // stop character movement (prevent the intro popup to be doing dumb things)
-            CameraManager.Instance.CameraMovedEvent += () => { InGameScene.FreezeWithOverride(false, EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER)); };
-            HUD_Manager.instance.EnableIntroPopup(newWave);
+            CameraController.Instance.CameraMovedEvent += () => { InGameScene.FreezeWithOverride(false, EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER)); };
+            InGameScene.Instance.HudInGameInstance.EnableIntroPopup(newWave);
 
-            CameraManager.Instance.MoveTopViewToward(newWave.zone);
+            CameraController.Instance.MoveTopViewToward(newWave.zone);
         }
 
         _toBeRemovedWaves.Add(sender); // no need to make operations on active waves YET
@@ -613,10 +674,10 @@ public partial class WaveManager : MonoBehaviour
         _waveList.AddLast(newWave);
         _toBeAddedWaves.Add(newWave);
         newWave._timeBetweenWaves = 0.0f;
-        newWave.FirstHandleConstruction();
-        newWave.NextWaveEvent += LaunchNextWave;
+        newWave.Start();
+        newWave.TriggerEvent += LaunchNextWave;
 
-        if (newWave._nextWaveCondition == Wave.ENextWaveCondition.ENC_END_LAST_WAVE)
+        if (newWave._nextWaveCondition == Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_NOT_ANYONE_LEFT)
         {
             newWave.NotAnyoneLeft += WaitForNoOneLeft;
         }
@@ -646,7 +707,7 @@ public partial class WaveManager : MonoBehaviour
         {
             case EVictoryCondition.E_VICTORY_CONDITION_TIME:
                 {
-                    if (sender._nextWaveCondition == Wave.ENextWaveCondition.ENC_INFINITE)
+                    if (sender._nextWaveCondition == Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_INFINITE)
                     {
                         Wave newWave = _patterns["loop"][_currentMission.loopWavePatternCategories.Count][sender._posInPattern]; // restart a similar wave, at infinity or gotoWave dest
                         NewWaveBehavior(newWave);
@@ -709,7 +770,7 @@ public partial class WaveManager : MonoBehaviour
                 break;
             case EVictoryCondition.E_VICTORY_CONDITION_COLLECTED_MONEY:
                 {
-                    if (sender._nextWaveCondition == Wave.ENextWaveCondition.ENC_INFINITE)
+                    if (sender._nextWaveCondition == Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_INFINITE)
                     {
                         Wave newWave = _patterns["loop"][_currentMission.loopWavePatternCategories.Count][sender._posInPattern]; // restart a similar wave, at infinity or gotoWave dest
                         NewWaveBehavior(newWave);
@@ -718,7 +779,7 @@ public partial class WaveManager : MonoBehaviour
                 break;
             case EVictoryCondition.E_VICTORY_CONDITION_ENDLESS:
                 {
-                    if (sender._nextWaveCondition == Wave.ENextWaveCondition.ENC_INFINITE)
+                    if (sender._nextWaveCondition == Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_INFINITE)
                     {
                         Wave newWave = _patterns["loop"][_currentMission.loopWavePatternCategories.Count][sender._posInPattern]; // restart a similar wave, at infinity or gotoWave dest
                         NewWaveBehavior(newWave);
@@ -735,7 +796,7 @@ public partial class WaveManager : MonoBehaviour
     {
         if (_lastWaveHasBeenLaunched)
         {
-            spawnPoints[SpawnPoint.ESpawnPointType.SPT_POINT].Remove(sp);
+            spawnPoints[SpawnPoint.ESpawnPointType.E_SPAWN_POINT_TYPE_NONE].Remove(sp);
         }
 
         foreach (Wave wave in _waitingWaveList)
@@ -754,7 +815,7 @@ public partial class WaveManager : MonoBehaviour
         foreach (WavePatternCategory wavePattern in patternCategoryList)
         {
             //each shoot zone take 2 waves
-            WavePattern pattern = GameDataLoader.Instance.GetItem(wavePattern.category) as WavePattern;
+            WavePattern pattern = Resources.Load(wavePattern.category) as WavePattern;
             List<Wave> waveList1 = new List<Wave>();
             foreach (WaveConstructor waveConstructor in pattern.waveList)
             {
@@ -765,8 +826,8 @@ public partial class WaveManager : MonoBehaviour
                 //the tutorial doesn't apply the death count
                 if (_currentMission.missionType != EMission.E_MISSION_TUTO)
                 {
-                    Character.CharacterDied -= ACharacterHasDied;
-                    Character.CharacterDied += ACharacterHasDied;
+                    Character.SomethingHappenToAnyCharacter -= ACharacterHasDied;
+                    Character.SomethingHappenToAnyCharacter += ACharacterHasDied;
                 }
 
                 Crate.RewardEvent -= ACrateRewardHasBeenEarned;
@@ -801,7 +862,7 @@ public partial class WaveManager : MonoBehaviour
         //load the pattern of the game
         if (_currentMission.missionType == EMission.E_MISSION_TUTO)
         {
-            WavePattern rescuePattern = GameDataLoader.Instance.GetItem("T01_RescueFirstPattern") as WavePattern;
+            WavePattern rescuePattern = Resources.Load("T01_RescueFirstPattern") as WavePattern;
             List<Wave> rescueWaveList1 = new List<Wave>();
             List<Wave> rescueWaveList1Reverse = new List<Wave>();
             foreach (WaveConstructor waveConstructor in rescuePattern.waveList)
@@ -810,8 +871,8 @@ public partial class WaveManager : MonoBehaviour
                 Wave wave = new Wave(ref constructor);
                 rescueWaveList1.Add(wave);
                 rescueWaveList1Reverse.Add(wave);
-                Character.CharacterDied -= ACharacterHasDied;
-                Character.CharacterDied += ACharacterHasDied;
+                Character.SomethingHappenToAnyCharacter -= ACharacterHasDied;
+                Character.SomethingHappenToAnyCharacter += ACharacterHasDied;
                 Crate.RewardEvent -= ACrateRewardHasBeenEarned;
                 Crate.RewardEvent += ACrateRewardHasBeenEarned;
             }
@@ -835,16 +896,16 @@ public partial class WaveManager : MonoBehaviour
                 _patterns["TutoRescue1Reverse"].Insert(0, rescueWaveList1Reverse); // jump to first tweenable wave 
             }
 
-            HUD_Manager hudMan = HUD_Manager.instance;
+            HUDInGameBFFControl hudMan = InGameScene.Instance.HudInGameInstance;
 
-            TweenableWave.DispatchNextWaveIntroFx += hudMan.ActivateIntroPopup; // dispatch popup infos every tween, don't increment wave counter
+            Wave.DispatchNextWaveIntroFx += hudMan.ActivateIntroPopup; // dispatch popup infos every tween, don't increment wave counter
 
-            CameraManager.Instance.CameraMovedEvent += hudMan.EnableIntroPopup;
+            CameraController.Instance.CameraMovedEvent += hudMan.EnableIntroPopup;
 
             //enable powercircle + reward area binded to next wave timer
-            TweenableWave.FinalDispatchTimer += hudMan.EnableReloadWarnTimer; // warn timer to manualy confirm next wave. dispatch ONCE (final). infoplayer & timer counter + reading
-            TweenableWave.ReloadStarted += hudMan.EnableReloadManagementCircle; // power circle to manualy confirm next wave. dispatch ONCE (final). infoplayer
-            TweenableWave.ReloadEnded += hudMan.EnableReloadReward; // power circle to manualy confirm next wave. dispatch ONCE (final). infoplayer
+            Wave.FinalDispatchTimer += hudMan.EnableReloadWarnTimer; // warn timer to manualy confirm next wave. dispatch ONCE (final). infoplayer & timer counter + reading
+            Wave.ReloadStarted += hudMan.EnableReloadManagementCircle; // power circle to manualy confirm next wave. dispatch ONCE (final). infoplayer
+            Wave.ReloadEnded += hudMan.EnableReloadReward; // power circle to manualy confirm next wave. dispatch ONCE (final). infoplayer
         }
 
         if (_currentMission.missionType != EMission.E_MISSION_TUTO) // if the mission isn't a tuto mission
@@ -864,22 +925,89 @@ public partial class WaveManager : MonoBehaviour
                         {
                             curWave.CharacterIsSpawnedAt += CharacterIsSpawnAtSpawnPoint;
                             curWave.NothingHasBeenSpawned += characterNotSpawned;
-                            curWave.WaveHasBeenFinished += WaveIsFinished;
-                            curWave.CharacterWaiting += characterInWaitingPool;
+                            curWave.WaveEndEvent += WaveIsFinished;
+                            curWave.WaveSpawnEvent += characterInWaitingPool;
                             curWave.WaitingNoMoreCharacter += characterInWaitingPoolHasFinished;
                         }
                         else
                         {
                             curWave.CharacterIsSpawnedAt -= CharacterIsSpawnAtSpawnPoint;
                             curWave.NothingHasBeenSpawned -= characterNotSpawned;
-                            curWave.WaveHasBeenFinished -= WaveIsFinished;
-                            curWave.CharacterWaiting -= characterInWaitingPool;
+                            curWave.WaveEndEvent -= WaveIsFinished;
+                            curWave.WaveSpawnEvent -= characterInWaitingPool;
                             curWave.WaitingNoMoreCharacter -= characterInWaitingPoolHasFinished;
                         }
                     }
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// The entry of `missions` for the mission chosen in MissionVariables.
+    /// </summary>
+    private MissionDescription LoadCurrentMission()
+    {
+        throw new NotImplementedException();
+    }
+
+    private bool AMissionIsInProgressOrStarted()
+    {
+        throw new NotImplementedException();
+    }
+
+    private void CharacterIsSpawnAtSpawnPoint(SpawnPoint sp, Character character)
+    {
+        throw new NotImplementedException();
+    }
+
+    public MissionDescription GetMissionDescription()
+    {
+        return _currentMission;
+    }
+
+    /// <summary>
+    /// Starts the next wave of a mission whose waves are launched by hand.
+    /// </summary>
+    public void Next()
+    {
+        throw new NotImplementedException();
+    }
+
+    public float GetTimeBeforeFirstWave()
+    {
+        throw new NotImplementedException();
+    }
+
+    public int GetCurrentNumberOfEnemies(bool countWaitingOnes)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Whether only the last wave is left.
+    /// </summary>
+    public bool EndIsNigh()
+    {
+        throw new NotImplementedException();
+    }
+
+    public void TaskComplete()
+    {
+        throw new NotImplementedException();
+    }
+
+    public void StartAirSupport()
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Calls the mission's air support at a random time between the two bounds (seconds).
+    /// </summary>
+    public void StartAirSupportAtRandomTime(float minTime, float maxTime, bool repeat)
+    {
+        throw new NotImplementedException();
     }
 
     public void registerADestinationZone(DestinationZone dz)
@@ -896,22 +1024,22 @@ public partial class WaveManager : MonoBehaviour
 
         spawnPoints[sp.Type].Add(sp);
 
-        sp.AvailableEvent += SpawnPointIsAvailable;
+        SpawnPoint.spawnPointIsAvailableEvent += SpawnPointIsAvailable;
     }
     
     private void ACharacterHasDied(GameObject character, Character.ECharacterEventType eEventType)
     {
-        if (eEventType == Character.ECharacterEventType.QUEST_DEATH)
+        if (eEventType == Character.ECharacterEventType.E_CHARACTER_EVENT_DIED)
         {
-            Accessor.GameManager.UpdateQuestProgression((int)Character.EACharacterQuestType.EAEQT_SOLDIER_NAME, 1);
+            ValbezoGameAccessor._Instance.UpdateQuestProgression((int)Character.EACharacterQuestType.EAEQT_SOLDIER_NAME, 1);
         }
     }
 
     private void ACrateRewardHasBeenEarned(Crate sender, CratePattern.ERewardType eRewardType, int amount)
     {
-        if (eRewardType == CratePattern.ERewardType.ERT_MONEY)
+        if (eRewardType == CratePattern.ERewardType.E_MONEY)
         {
-            HUD_Manager.instance.AddMoney(amount);   
+            InGameScene.Instance.HudInGameInstance.AddMoney(amount);   
         }
     }
 
@@ -994,9 +1122,9 @@ public partial class WaveManager : MonoBehaviour
 	                _patterns["TutoRescue1"].Insert(0, _patterns["TutoRescue1Reverse"][0]);
 	                _patterns["TutoRescue1Reverse"].RemoveAt(0);
 
-                    HUD_Manager.instance.EnableIntroPopup(_patterns["TutoRescue1"][0][0]);
+                    InGameScene.Instance.HudInGameInstance.EnableIntroPopup(_patterns["TutoRescue1"][0][0]);
 
-	                CameraManager.Instance.MoveTopViewToward(_patterns["TutoRescue1"][0][0].zone);
+	                CameraController.Instance.MoveTopViewToward(_patterns["TutoRescue1"][0][0].zone);
                 }
                 else { Debug.LogError("trying to build a tuto rescue that doenst exits"); }
             }
@@ -1007,7 +1135,7 @@ public partial class WaveManager : MonoBehaviour
     {
         if (sender.isStarter) // in tuto mission, it's all the time a starter
         {
-			T01_RescueTeam.Hide(false);
+			RescueTeam.Hide(false);
 
 			if (_patterns != null)
 			{
@@ -1027,7 +1155,7 @@ public partial class WaveManager : MonoBehaviour
         {
             if ((sender as Wave).isStarter) // in tuto mission, it's all the time a starter
             {
-				T01_RescueTeam.Hide(false);
+				RescueTeam.Hide(false);
 
 				if (_patterns != null)
 				{

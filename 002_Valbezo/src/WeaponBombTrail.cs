@@ -25,6 +25,14 @@ public class WeaponBombTrail : WeaponTrailDrop
 	
 	// event callbacks =========================================================
 
+	public override EWeapon Type
+	{
+		get
+		{
+			return EWeapon.E_BOMBTRAIL;
+		}
+	}
+
 	public override void Upgrade(EUpgradeType eUpgrade) 
 	{
 		base.Upgrade(eUpgrade);		
@@ -35,12 +43,12 @@ public class WeaponBombTrail : WeaponTrailDrop
 
 				// The ammo upgrade changes the spacing between dropped bombs, not the magazine
 				// size.
-				_bulletSpacing = _upgradedBulletSpacing;
+				BulletSpacing = _upgradedBulletSpacing;
 				break;
 				
 			case EUpgradeType.E_RELOAD_TIME_REDUCED:
 				
-				_magazine.reloadTime = _upgradedMagazineReloadTime;
+				_magazine.ReloadTime = _upgradedMagazineReloadTime;
 
 				break;
 
@@ -55,7 +63,7 @@ public class WeaponBombTrail : WeaponTrailDrop
 				// Damage and fx pool are swapped together, so the visual matches the larger
 				// explosion.
 				_explosionDamage = _upgradedExplosionDamage;
-				_explosionFxPool = _upgradedDamageExplosionFxPool;
+				ExplosionPool = _upgradedDamageExplosionFxPool;
 
 				break;
 		}

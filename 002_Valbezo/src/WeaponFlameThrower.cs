@@ -50,6 +50,13 @@ public class WeaponFlameThrower : WeaponSlideZone
 	private Pool _napalmPool;
 	[SerializeField]
 	private Pool _napalmDetectionPool;
+
+	[SerializeField]
+	private float _zoneEffectRadius;
+	[SerializeField]
+	private float _zoneEffectDuration;
+	[SerializeField]
+	private float _zoneEffectTickDuration;
 	// ------------------------
 
 	// private data ============================================================
@@ -182,6 +189,14 @@ public class WeaponFlameThrower : WeaponSlideZone
 	
 	// events callbacks ========================================================
 
+	public override EWeapon Type
+	{
+		get
+		{
+			return EWeapon.E_FLAMETHROWER;
+		}
+	}
+
 	public override void Upgrade(EUpgradeType eUpgrade) 
 	{
 		base.Upgrade(eUpgrade);
@@ -197,18 +212,18 @@ public class WeaponFlameThrower : WeaponSlideZone
 			
 		case EUpgradeType.E_RELOAD_TIME_REDUCED:
 
-			_magazine.reloadTime = _upgradedReloadTime;
+			_magazine.ReloadTime = _upgradedReloadTime;
 			break;
 			
 		case EUpgradeType.E_AMMO_IMPROVED:
 
 			// Min, max and base speed are copied from the current range, so only the other fields
 			// of _upgradedRange differ from the current settings.
-			_upgradedRange.minRange = _rangeProperties.minRange;
-			_upgradedRange.maxRange = _rangeProperties.maxRange;
-			_upgradedRange.baseSpeed = _rangeProperties.baseSpeed;
+			_upgradedRange.minRange = _range.minRange;
+			_upgradedRange.maxRange = _range.maxRange;
+			_upgradedRange.baseSpeed = _range.baseSpeed;
 			
-			_shoot.rangeProperties = _upgradedRange;
+			_range = _upgradedRange;
 			break;
 			
 		case EUpgradeType.E_SLOW_BURN:

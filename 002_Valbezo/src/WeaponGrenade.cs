@@ -35,7 +35,7 @@ public class WeaponGrenade : WeaponParabolicExplosive
 		case EUpgradeType.E_AMMO_IMPROVED:
 
 			// Raises the magazine maximum. The current ammo is left as it is.
-			_magazine.ammoMax = _upgradedAmmoMax;
+			_magazine.magazineProperties.maxShells = _upgradedAmmoMax;
 
 			break;
 			

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 
 /// <summary>
 /// Instantiator handling all assets related for weapons
@@ -50,6 +51,16 @@ public partial class WeaponInstantiator : MonoBehaviour
     /// </summary>
     private bool _registeredOnExitScene = false;
 
+    private static WeaponInstantiator _instance = null;
+
+    public static WeaponInstantiator Instance
+    {
+        get
+        {
+            return _instance;
+        }
+    }
+
     /// <summary>
     /// Finish to destroy singleton
     /// </summary>
@@ -75,5 +86,34 @@ public partial class WeaponInstantiator : MonoBehaviour
 
     private void ResetEquippedDoubleLongPressWeapon()
     {
+    }
+
+    #region Tutorial
+    /// <summary>
+    /// Cooling gauge of the machine gun; at 0 the gun has stopped.
+    /// </summary>
+    public UISlider textureCooling;
+
+    /// <summary>
+    /// The projectile weapon the player is using now.
+    /// </summary>
+    public WeaponTapProjectile GetCurrentProjectile()
+    {
+        throw new NotImplementedException();
+    }
+    #endregion
+
+    /// <summary>
+    /// Equips the weapon of the wheel item (or the DedeLaBraise weapon when item is null) for the
+    /// gesture of mode.
+    /// </summary>
+    public void ActionMode(WeaponWheelData.WheelItem item, AbstractWeapon.EWeaponType mode)
+    {
+        throw new NotImplementedException();
+    }
+
+    private void ActionModePowerEquipped(WeaponWheelData.WheelItem equippedItem)
+    {
+        throw new NotImplementedException();
     }
 }

@@ -52,17 +52,17 @@ public class WeaponMachineGun : WeaponSlideZone
 		bullet.InitRelativeToEyeIMG();
 
 		bullet.circularPropulsionData.speed = _bulletSpeed;
-		bullet.onHasHitEvent += BulletHasHitHelper;
+		bullet.fXHitEvent += BulletHasHitHelper;
 		
 		// Ground fx handling
-		bullet.onHasHitEvent += (proj) => {
+		bullet.fXHitEvent += (proj) => {
 			GameObject fx = _groundHitPool.ObjectFromPool();
 			fx.GetComponent<AbstractSkinnedTextureProjector>().InitWithTarget(
 				Eye.instance.skinnedObject, proj.transform, null);
 			};
 		
 		// Explosive fx handling
-		bullet.onHasHitEvent += (proj) => {
+		bullet.fXHitEvent += (proj) => {
 			// _explosive is read when the bullet hits, so bullets already pooled pick up the
 			// upgrade.
 			if (_explosive)
@@ -87,7 +87,7 @@ public class WeaponMachineGun : WeaponSlideZone
 			// determine which map to use wrt. upgrades
 			AbstractProjectileFx.MapContainerIdsEnum mapId = AbstractProjectileFx.MapContainerIdsEnum.DEFAULT;
 			// Bullets with a PowerProjectile child are given the large map.
-			if(localBullet.GetComponentInChildren<PowerProjectile>() != null)
+			if(localBullet.GetComponentInChildren<PowerProjectileDirectionnal>() != null)
 			{
 				mapId = AbstractProjectileFx.MapContainerIdsEnum.LARGE_STANDARD;
 			}
@@ -145,6 +145,14 @@ public class WeaponMachineGun : WeaponSlideZone
 	
 	// events callbacks ========================================================
 
+	public override EWeapon Type
+	{
+		get
+		{
+			return EWeapon.E_MACHINEGUN;
+		}
+	}
+
 	public override void Upgrade(EUpgradeType eUpgrade)
 	{
 		base.Upgrade(eUpgrade);
@@ -153,7 +161,7 @@ public class WeaponMachineGun : WeaponSlideZone
 		{
 		case EUpgradeType.E_AMMO_IMPROVED:
 
-			_magazine.ammoMax = _upgradedMagazineCapacity;
+			_magazine.magazineProperties.maxShells = _upgradedMagazineCapacity;
 
 			break;
 			
@@ -169,7 +177,7 @@ public class WeaponMachineGun : WeaponSlideZone
 		case EUpgradeType.E_RELOAD_TIME_REDUCED:
 
 			// Reload time takes the upgraded delay between two shells.
-			_magazine.reloadTime = _upgradedCooldownBetweenTwoShells;
+			_magazine.ReloadTime = _upgradedCooldownBetweenTwoShells;
 			break;
 			
 		case EUpgradeType.E_PIERCING_BULLETS:

@@ -37,7 +37,7 @@ public class WeaponMortar : WeaponParabolicExplosive
 		{
 		case EUpgradeType.E_RELOAD_TIME_REDUCED:
 
-			_magazine.reloadTime = _upgradedReloadTime;
+			_magazine.ReloadTime = _upgradedReloadTime;
 			break;
 			
 		case EUpgradeType.E_FLY_DURATION_REDUCED:

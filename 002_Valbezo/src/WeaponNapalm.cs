@@ -74,7 +74,7 @@ public class WeaponNapalm : WeaponTrailDrop
 		{
 			// For a dead target, the fx is returned to the pool and the effect is left with no
 			// timers or handlers.
-			if (target.isDead)
+			if (target.IsDead)
 			{
 				fxPool.ObjectBackToPool(fx.gameObject);
 				return;
@@ -98,7 +98,7 @@ public class WeaponNapalm : WeaponTrailDrop
 			// Called once right away, so the fx is parented before the first hit-point change.
 			targetHitPointHasChanged(target);
 			
-			fx.fxFinishedPlayingEvent += delegate(GameObject fx1) { fxPool.ObjectBackToPool(fx1); };
+			fx.fXEndEvent += delegate(GameObject fx1) { fxPool.ObjectBackToPool(fx1); };
 
 			_dotTimer = GameplayLoopTimer.CreateComponentInGameObject(fx.gameObject);
 			_dotTimer.Start(tickInterval, true);
@@ -138,7 +138,7 @@ public class WeaponNapalm : WeaponTrailDrop
 		private void TotalTimerHasEnded()
 		{
 			_finished = true;
-			fireFx.Kill();
+			fireFx.StopFx();
 			_dotTimer.Stop();
 		}
 		
@@ -223,14 +223,14 @@ public class WeaponNapalm : WeaponTrailDrop
 			// Empties the list passed in, so the next batch starts empty.
 			hittableList.Clear();
 		};
-		detection.Enable(true);
+		detection.EnableTrigger(true);
 		
 		// With a sticky fire duration of -1, the area lasts 999999 s; otherwise it lasts
 		// _napalmDuration. The first callback shuts down and destroys the fire's detection, and
 		// the last one removes the fire from _activeFires.
 		localFx.Init(napalmDuration,
 			delegate(SimpleFx arg1, object arg2, object arg3) {
-				((FireEffect)arg1).detection.Enable(false);
+				((FireEffect)arg1).detection.EnableTrigger(false);
 				GameObject.Destroy(((FireEffect)arg1).detection.gameObject);
 			},
 			null,
@@ -245,8 +245,8 @@ public class WeaponNapalm : WeaponTrailDrop
 	/// </summary>
 	private void NapalmTick(FireEffect fx)
 	{
-		fx.detection.Enable(false);
-		fx.detection.Enable(true);
+		fx.detection.EnableTrigger(false);
+		fx.detection.EnableTrigger(true);
 	}
 	
 	private void NapalmDetectionDone(TriggersAreaDetection sender)
@@ -266,7 +266,7 @@ public class WeaponNapalm : WeaponTrailDrop
 
 	private void StickFire(Character ch)
 	{
-		if (ch.isDead)
+		if (ch.IsDead)
 			return;
 		
 		// A character that already has an effect is left alone, so fires never stack.
@@ -293,7 +293,7 @@ public class WeaponNapalm : WeaponTrailDrop
 		
 		// On death the fire is killed and the entry removed. The loop breaks right after Remove,
 		// because changing the dictionary invalidates the enumerator.
-		ch.onDieEvent += delegate(AbstractGameEntity sender, DamageProperties ddd) {
+		ch.eventOnObjectDie.Register(delegate(Hittable sender) {
 			
 			using (var enumerator = _activeStickyFireEffectByCharacter.GetEnumerator())
 			{
@@ -303,7 +303,7 @@ public class WeaponNapalm : WeaponTrailDrop
 					if (ReferenceEquals(kv.Value.target, ch))
 					{								
 						StickyFireEffect sfx = kv.Value;
-						sfx.fireFx.Kill();
+						sfx.fireFx.StopFx();
 						
 						_activeStickyFireEffectByCharacter.Remove(ch);				
 						
@@ -311,13 +311,13 @@ public class WeaponNapalm : WeaponTrailDrop
 					}
 				}
 			}
-		};
+		});
 		
 		localFx.Init(-1, null); //duration =-1 because of the pool the effect will hide itself when its life time ends
-		localFx.fxFinishedPlayingEvent += StickyFireFxHasEnded;
+		localFx.fXEndEvent += StickyFireFxHasEnded;
 		
 		localFx.gameObject.SetActive(true);
-		localFx.Playing();
+		localFx.StartFx();
 	}
 	
 	private void StickyFireTick(StickyFireEffect fx)
@@ -346,6 +346,14 @@ public class WeaponNapalm : WeaponTrailDrop
 
 	// events callbacks ========================================================
 
+	public override EWeapon Type
+	{
+		get
+		{
+			return EWeapon.E_NAPALM;
+		}
+	}
+
 	public override void Upgrade(EUpgradeType eUpgrade) 
 	{
 		base.Upgrade(eUpgrade);
@@ -354,7 +362,7 @@ public class WeaponNapalm : WeaponTrailDrop
 		{
 		case EUpgradeType.E_AMMO_IMPROVED:
 
-			_magazine.ammoMax = _upgradedMagazineCapacity;
+			_magazine.magazineProperties.maxShells = _upgradedMagazineCapacity;
 
 			break;
 

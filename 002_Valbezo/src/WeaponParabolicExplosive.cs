@@ -46,7 +46,7 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 
 	/// <summary>
 	/// UpgradeExplosionSize copies the upgraded radius into this field and into
-	/// _damage.detectionRadius.
+	/// _damage.effectRadius.
 	/// </summary>
 	[SerializeField]
 	private float			_explosionDetectionRadius;
@@ -104,6 +104,14 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 
 	protected WeaponParabolicExplosive() {}
 
+	public override AbstractMagazine Magazine
+	{
+		get
+		{
+			return _magazine;
+		}
+	}
+
 	protected float LongpressLoadingDelay 
 	{
 		set 
@@ -127,7 +135,7 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 	{
 		if (_registeredOnExitSceneExtra)
 		{
-			InGameScene.instance.accessor.onStartExitScene -= OnStartExitScene;
+			InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
 		}
 
 		if (_localGroundTargetMoveFeedback != null)
@@ -206,9 +214,9 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		_activeHitLocationFeedbacks = new Dictionary<PowerProjectileParabolic,GameObject>();
 		
 		// on init la texture du ground feedback
-		Decal localDecal = Instantiate (_hitLocationFeedbackPool.prefab) as Decal;
+		Decal localDecal = Instantiate (_hitLocationFeedbackPool.prefab).GetComponent<Decal>();
 		// The controller is registered with the scene and drives the arrow decal.
-		AbstractDecalController arrowDecal = new DecalControllerParabolicArrow(InGameScene.instance, localDecal.gameObject);
+		AbstractDecalController arrowDecal = new DecalControllerParabolicArrow(InGameScene.Instance, localDecal.gameObject);
 		arrowDecal.Register();
 		arrowDecal.characterSize = 0.4f;
 		
@@ -225,9 +233,9 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		_localLongPressLoadingFeedback.GetComponentInChildren<MLadybugFX>().isMove = false;
 		
 		// on fait en sorte d'être appelé lorsque l'on se casse car on doit flusher les light
-		var inGameScene = InGameScene.instance;
-		inGameScene.accessor.onStartExitScene += OnStartExitScene;
-		inGameScene.accessor.onStartExitScene += NapalmRescueExplainationController.DestroyInstance;
+		var inGameScene = InGameScene.Instance;
+		InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+		InGameScene.StartExitInGameSceneEvent += NapalmRescueExplainationController.DestroyInstance;
 		_registeredOnExitSceneExtra = true; // because OnDestroy can be called less times than Awake (ie. OnDestroy is not called for weapons not instanciated)
 		
 		_upgradedSizeExplosionFxPool.RandomUse = false;
@@ -254,7 +262,7 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 	/// </summary>
 	protected void UpgradeExplosionSize()
 	{
-		_damage.detectionRadius = _upgradedExplosionDetectionRadius;
+		_damage.effectRadius = _upgradedExplosionDetectionRadius;
 		_explosionDetectionRadius = _upgradedExplosionDetectionRadius;
 		_explosionFxPool = _upgradedSizeExplosionFxPool;
 	}
@@ -277,22 +285,22 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		{
 			if (!enable)
 			{
-				InputManager.instance.input2Does1Action -= InputCancel;
+				InputManager.Instance.input2Does1Action -= InputCancel;
 				Cancel();
 			}
 			else
 			{
 				// Removing before adding keeps the handler from being subscribed twice.
-				InputManager.instance.input2Does1Action -= InputCancel;
-				InputManager.instance.input2Does1Action += InputCancel;
+				InputManager.Instance.input2Does1Action -= InputCancel;
+				InputManager.Instance.input2Does1Action += InputCancel;
 			}
 		}
 		else
 		{
 			if (!enable)
-				InputManager.instance.inputState.MoveToState(InputState.DSAINPUT);
+				InputManager.Instance.inputState.MoveToState(InputState.DSAINPUT);
 			else
-				InputManager.instance.inputState.MoveToState(InputState.GAMEINPUT);
+				InputManager.Instance.inputState.MoveToState(InputState.GAMEINPUT);
 		}
 	}
 
@@ -304,7 +312,7 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 	{
 		_loading = false; 
 		
-		InputManager.instance.input2Does1Action -= InputCancel;
+		InputManager.Instance.input2Does1Action -= InputCancel;
 	}
 	
 	private void InputShoot()
@@ -325,6 +333,22 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 	{
 	}
 
+	/// <summary>
+	/// Fires one projectile from start to aim.
+	/// </summary>
+	protected void Shoot(Vector3 start, Vector3 aim)
+	{
+		throw new NotImplementedException();
+	}
+
+	/// <summary>
+	/// Removes the hit-location feedbacks, the loading and moving fx and the projectiles in flight.
+	/// </summary>
+	private void ClearFx()
+	{
+		throw new NotImplementedException();
+	}
+
 	// callbacks ===============================================================
 
 	private void ProjectileHasHit(GameObject go)
@@ -334,8 +358,8 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		Vector3 destination = go.GetComponent<PowerProjectileParabolic>().GeometricDestination();
 		Explosion(destination);
 		// on sauvegarde la position pour findHittableInCone ...
-		InGameScene.instance.manager.fakeMap.lastExplosionPosition = destination;
-		InGameScene.instance.manager.fakeMap.lastExplosionTimestamp = Time.time;
+		InGameScene.Instance.FXManagerInstance.fakeMap.lastExplosionPosition = destination;
+		InGameScene.Instance.FXManagerInstance.fakeMap.lastExplosionTimestamp = Time.time;
 	}
 	
 	private void Explosion(Vector3 position)

@@ -33,6 +33,9 @@ public class WeaponRifle : WeaponTapProjectile
 	[SerializeField]
 	private Pool _fragmentationPool;
 
+	[SerializeField]
+	private int _upgradedNumberOfShells;
+
 	private bool _damageUpgraded;
 
 	private void	ActivateFragmentationDetector(GameObject go)
@@ -54,7 +57,7 @@ public class WeaponRifle : WeaponTapProjectile
 			bc.center = new Vector3(0f, 0.5f, _fragmentationDetectionRadius);
 		}
 
-		td.DetectionDone += FragmentationDetectionDone;
+		td.detectionDoneEvent += FragmentationDetectionDone;
 	}
 	#endregion
 
@@ -66,8 +69,8 @@ public class WeaponRifle : WeaponTapProjectile
 		_fragmentationDamage = new DamageProperties();
 		// Fragments start with the weapon's own DamageMin/DamageMax; the MassDamage upgrade later
 		// sets both to _upgradedDamage, fixing fragment damage to a single value.
-		_fragmentationDamage.DamageMin = DamageMin;
-		_fragmentationDamage.DamageMax = DamageMax;
+		_fragmentationDamage.DamageMin = _damage.DamageMin;
+		_fragmentationDamage.DamageMax = _damage.DamageMax;
 		
 		// init bullet poo
 		_bulletPool.firstInstanceCreated += ActivateFragmentationDetector;
@@ -186,6 +189,14 @@ public class WeaponRifle : WeaponTapProjectile
 
 	#region public methods 
 
+	public override EWeapon Type
+	{
+		get
+		{
+			return EWeapon.E_SIMPLERIFLE;
+		}
+	}
+
 	public override void Upgrade(AbstractWeapon.EUpgradeType eUpgrade)
 	{
 		// The base upgrade runs first, then the weapon-specific changes below.
@@ -193,7 +204,7 @@ public class WeaponRifle : WeaponTapProjectile
 
 		switch (eUpgrade)
 		{
-			case AbstractWeapon.EUpgradeType.MassDamage:
+			case AbstractWeapon.EUpgradeType.E_FRAGMENTATION_BULLET:
 					
 				// The piercing pool needs its own detector hookup, because ExtraStart attached the
 				// handler only to the original pool.
@@ -215,7 +226,7 @@ public class WeaponRifle : WeaponTapProjectile
 					
 				break;
 					
-			case AbstractWeapon.EUpgradeType.LongRange:
+			case AbstractWeapon.EUpgradeType.E_RANGE_IMPROVED:
 				_range.eRange = _upgradedRange.eRange;
 				// _damageUpgraded only affects damage effect instances created after this point,
 				// in ScaleUpAndShowDamageFx.

@@ -29,6 +29,15 @@ public class WeaponShotgun : WeaponTapProjectile
 	
 	[SerializeField]
 	private Pool _detectionPool;
+
+	[SerializeField]
+	private RangeProperties _upgradedRange;
+
+	[SerializeField]
+	private Animator _bulletAnimator;
+
+	[SerializeField]
+	private Animation _bulletAnimation;
 	#endregion
 
 	#region private classes ------
@@ -96,7 +105,7 @@ public class WeaponShotgun : WeaponTapProjectile
 			if(td != null) {
 				td.signalDetectionState = TriggersAreaDetection.ESignalDetectionState.E_ACTIVE;
 			}
-			td.DetectionDone += delegate(TriggersAreaDetection sender) {
+			td.detectionDoneEvent += delegate(TriggersAreaDetection sender) {
 				DetectionDone(sender);
 			};
 		};
@@ -175,6 +184,14 @@ public class WeaponShotgun : WeaponTapProjectile
 
 	#region public methods 
 
+	public override EWeapon Type
+	{
+		get
+		{
+			return EWeapon.E_SHOTGUN;
+		}
+	}
+
 	public override void Upgrade( AbstractWeapon.EUpgradeType eUpgrade )
 	{
 		base.Upgrade( eUpgrade );
@@ -183,18 +200,18 @@ public class WeaponShotgun : WeaponTapProjectile
 		{
 			// MassDamage replaces the extra-bullet count and the whole wide-shot configuration
 			// object at once.
-			case AbstractWeapon.EUpgradeType.MassDamage:
+			case AbstractWeapon.EUpgradeType.E_EXTRA_SHOTS:
 				_numberOfExtraBullets = _upgradedNumberOfExtraBullets;
 				_wideShotConfiguration = _upgradedWideShotConfiguration;
 				break;
 
-			case AbstractWeapon.EUpgradeType.LongRange:
+			case AbstractWeapon.EUpgradeType.E_RANGE_IMPROVED:
 				_range.eRange = _upgradedRange.eRange;
 				break;
 
 			// Goes through SimpleMagazineController.ReloadTime, which also restarts a running
 			// reload loop with the new length.
-			case AbstractWeapon.EUpgradeType.FastReload:
+			case AbstractWeapon.EUpgradeType.E_RELOAD_TIME_REDUCED:
                 _magazine.ReloadTime = _upgradedReloadTime;
                 break;
 

@@ -28,6 +28,14 @@ public abstract class WeaponSlideZone : AbstractWeapon
 	
 	[SerializeField]
 	protected float _detectionRadius;
+
+	[SerializeField]
+	protected Transform _shootingPoint;
+
+	/// <summary>
+	/// Extra damage of explosive bullets, set by the upgrade.
+	/// </summary>
+	protected DamageProperties _explosionDamage;
 	
 	[SerializeField]
 	private GameObject _longPressLoadingFeedbackPrefab;
@@ -109,6 +117,14 @@ public abstract class WeaponSlideZone : AbstractWeapon
 	}
 	
 	protected virtual void ExtraExtraOnDestroy() { }
+
+	public override AbstractMagazine Magazine
+	{
+		get
+		{
+			return _magazine;
+		}
+	}
 	
 	#endregion
 	
@@ -137,11 +153,11 @@ public abstract class WeaponSlideZone : AbstractWeapon
 			// Resize the detector
 			bc.size = new Vector3(0.5f, 5f, _detectionRadius * 2f);
 			bc.center = new Vector3(0f, 0.5f, _detectionRadius);
-			SetUpgradeValue( EUpgradeType.LongRange );
+			SetUpgradeValue( EUpgradeType.E_RANGE_IMPROVED );
 			// Each detection grants one of every daily weapon mission item whose count is below 1.
 			// It then shows OUT_OF_RANGE at the detection edge if the maximum distance was
 			// reached, or WEAK_SIGNAL at the first blocker.
-			_hittableDetector.DetectionDone += delegate(TriggersAreaDetection sender)
+			_hittableDetector.DetectionDone += delegate(BooleanTriggerAreaDetection sender)
 			{
 				for( int i = 0; i < DailyMissionManager.getInstance.dailyWeaponMissions.Length; ++i )
 				{
@@ -207,7 +223,7 @@ public abstract class WeaponSlideZone : AbstractWeapon
 		_magazine.UpdateShellCooldownOnly();
 		
 		// Just animate the gun if the magazine is loaded
-        if (isCurrentShellLoaded)
+        if (_magazine.IsCurrentShellLoaded())
         {
             playAnim("Shoot", true);
             if (!_animationSpeedSet)
@@ -391,6 +407,10 @@ public abstract class WeaponSlideZone : AbstractWeapon
 	
 	protected abstract void	ExtraLoadingOver();
 
+	protected abstract void	ProcessShooting(Vector3 target);
+
+	protected abstract void	ExtraUpdate(Vector3 target);
+
 	#endregion
 	
 	#region Fed methods about power	
@@ -467,10 +487,10 @@ public abstract class WeaponSlideZone : AbstractWeapon
 		_localSoundFx.gameObject.SetActiveRecursively(true);	
 			
 		_localMovingFeedback.Fading_ON = false;
-		_localMovingFeedback.OnEnd += delegate(GameObject sender) {	// FXs end signal
+		_localMovingFeedback.fXEndEvent += delegate(GameObject sender) {	// FXs end signal
 			_localMovingFeedback = null;
 		};
-		_localSoundFx.OnEnd += delegate(GameObject sender) {	// FXs end signal
+		_localSoundFx.fXEndEvent += delegate(GameObject sender) {	// FXs end signal
 			_localSoundFx = null;
 		};
 		
@@ -567,7 +587,7 @@ public abstract class WeaponSlideZone : AbstractWeapon
 	}
 	private static void repoolFx(GameObject fx)
 	{
-		fx.GetComponent<AbstractFx>().StopFx();
+		fx.GetComponent<AbstractStoppableFx>().StopFx();
 	}
 	private void destroyFx(GameObject fx)
 	{
@@ -575,6 +595,43 @@ public abstract class WeaponSlideZone : AbstractWeapon
 	}
 	private void stopAndRepoolFx(GameObject fx)
 	{
+	}
+
+	private void SetUpgradeValue(EUpgradeType eUpgrade)
+	{
+		throw new NotImplementedException();
+	}
+
+	private void playAnim(string animationName, bool play)
+	{
+		throw new NotImplementedException();
+	}
+
+	/// <summary>
+	/// Shows the feedback made from prefab at position, creating it into localFx when needed.
+	/// </summary>
+	private void SetFeedback(ref GameObject localFx, GameObject prefab, ref Vector3 position)
+	{
+		throw new NotImplementedException();
+	}
+
+	private void SetFeedback(ref GameObject localFx, GameObject prefab, ref Vector3 position, bool enableInput)
+	{
+		throw new NotImplementedException();
+	}
+
+	private void DestroyFx(ref GameObject localFx)
+	{
+		if (localFx != null)
+		{
+			Destroy(localFx);
+			localFx = null;
+		}
+	}
+
+	private void EnableCollider(ref GameObject localFx, bool enable)
+	{
+		localFx.GetComponent<Collider>().enabled = enable;
 	}
 	
 	#endregion	

@@ -49,6 +49,8 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	protected abstract void		ExtraStart();
 
 	protected abstract void		ExtraBulletHasHit(GameObject sender, Transform target);
+
+	protected abstract void		ExtraShoot(Vector3 start, Vector3 end, Hittable hittable);
 	
 	/// <summary>
 	/// Reason passed to tapShoot; E_NONE means a bullet was actually fired.
@@ -66,6 +68,16 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	/// called.
 	/// </summary>
 	public	System.Action<ENoShootCause>		tapShoot;
+
+	/// <summary>
+	/// A loaded (long press) shot was fired; the argument tells whether it was a successful shot.
+	/// </summary>
+	public	event System.Action<bool>			ShootTriggeredEvent;
+
+	/// <summary>
+	/// A loaded (long press) shot was cancelled before firing.
+	/// </summary>
+	public	event System.Action					ShootCanceledEvent;
     #endregion
 
 	#region AbstractWeapon - methods to be overridden
@@ -77,6 +89,14 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	
 	protected override void ExtraOnDestroy()
 	{
+	}
+
+	public override AbstractMagazine Magazine
+	{
+		get
+		{
+			return _magazine;
+		}
 	}
 	#endregion
 

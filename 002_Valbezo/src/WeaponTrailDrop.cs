@@ -149,6 +149,14 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 	/// Stores the new spacing as a ratio of the serialized one and counts the calls: with a
 	/// serialized spacing of 4, setting 6 stores 1.5.
 	/// </summary>
+	protected Pool	ExplosionPool
+	{
+		set
+		{
+			_explosionPool = value;
+		}
+	}
+
 	protected float	BulletSpacing
 	{
 		set
@@ -215,6 +223,14 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 	protected override void ExtraOnDestroy()
 	{
 		// Nothing.
+	}
+
+	public override AbstractMagazine Magazine
+	{
+		get
+		{
+			return _magazine;
+		}
 	}
 	
 	/// <summary>
@@ -561,7 +577,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 				ScoreManager.getInstance.hit = true;
 			}
 			
-			_helico.transform.GetComponentInChildren<AbstractFx>().StopFx();
+			_helico.transform.GetComponentInChildren<AbstractStoppableFx>().StopFx();
 			
 			
 			return;
@@ -652,6 +668,18 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 	
 	protected virtual void ExtraExplosionFx(Vector3 position)
 	{
+	}
+
+	protected virtual void ExtraShoot(Vector3 start, Vector3 end, Hittable hittable)
+	{
+	}
+
+	/// <summary>
+	/// Turns a direction as the intel disorder of the mission distorts it.
+	/// </summary>
+	private Vector3 applyIntelDistorderToDirection(Vector3 direction)
+	{
+		throw new System.NotImplementedException();
 	}
 	
 	/// <summary>

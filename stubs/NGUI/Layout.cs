@@ -88,6 +88,14 @@ public class UIAnchor : MonoBehaviour
 
     public Side side = Side.Center;
     public Vector2 relativeOffset = Vector2.zero;
+
+    // Project extension: a fixed offset from the anchored side.
+    public Vector2 customOffset = Vector2.zero;
+
+    public void SetCustomOffset(float x, float y)
+    {
+        customOffset = new Vector2(x, y);
+    }
 }
 
 public class UIDragResize : MonoBehaviour

@@ -46,6 +46,12 @@ public static class Localization
         return key;
     }
 
+    // Project extension: swaps the atlases holding localized text for the current language.
+    // The stand-in has no such atlases.
+    public static void UpdateAtlases()
+    {
+    }
+
     public static string Format(string key, params object[] parameters)
     {
         return string.Format(Get(key), parameters);

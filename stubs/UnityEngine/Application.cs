@@ -179,11 +179,6 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
     }
 
-    public sealed class AssetBundle : Object
-    {
-        public void Unload(bool unloadAllLoadedObjects) { }
-    }
-
     public sealed class WWWForm
     {
         internal readonly Dictionary<string, string> _fields = new Dictionary<string, string>();

@@ -3,9 +3,7 @@ namespace UnityEngine
 {
     public class AssetBundle : Object
     {
-        /// <summary>
-        /// Name of the platform the bundles are built for: the running platform's name.
-        /// </summary>
+        // Not an engine member in Unity; the game reads it as the bundles' platform name.
         public static string Platform { get { return Application.platform.ToString(); } }
     }
 }

@@ -29,6 +29,9 @@ namespace UnityEngine
             set { sharedMaterials = value; _instances = null; }
         }
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+        [NonSerialized] MaterialPropertyBlock _propertyBlock = new MaterialPropertyBlock();
+        public void GetPropertyBlock(MaterialPropertyBlock dest) { dest.CopyFrom(_propertyBlock); }
+        public void SetPropertyBlock(MaterialPropertyBlock properties) { _propertyBlock.CopyFrom(properties); }
         public Bounds bounds
         {
             get
@@ -38,6 +41,13 @@ namespace UnityEngine
                 return mesh != null ? new Bounds(transform.TransformPoint(mesh.bounds.center), Vector3.Scale(mesh.bounds.size, transform.lossyScale)) : new Bounds(transform.position, Vector3.zero);
             }
         }
+    }
+
+    public sealed class MaterialPropertyBlock
+    {
+        readonly Dictionary<string, Vector4> _vectors = new Dictionary<string, Vector4>();
+        public void SetVector(string name, Vector4 value) { _vectors[name] = value; }
+        internal void CopyFrom(MaterialPropertyBlock other) { _vectors.Clear(); foreach (KeyValuePair<string, Vector4> kv in other._vectors) _vectors[kv.Key] = kv.Value; }
     }
 
     public class MeshRenderer : Renderer { }

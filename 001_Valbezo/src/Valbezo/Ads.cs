@@ -74,7 +74,26 @@ namespace Valbezo
         // Singleton Access
         static Ads _instance = null;
 
+        /// <summary>
+        /// Names of the objects the ad popups are built on.
+        /// </summary>
+        public const string kBackgroundObject = "BackgroundObject";
+        public const string kCanvasObject = "CanvasObject";
+        public const EAdProvider kNoProvider = EAdProvider.None;
+
         #endregion
+
+        public static Ads Instance
+        {
+            get
+            {
+                if (_instance == null)
+                {
+                    _instance = new Ads();
+                }
+                return _instance;
+            }
+        }
 
         #region Constructor
 
@@ -208,6 +227,40 @@ namespace Valbezo
         public void ShowBrandBoostOffer(Action<string> completionActionOnOfferEnded)
         {
         }
+
+        #region Per provider methods
+
+        public bool IsBannerNeeded()
+        {
+            return _bAdsEnabled;
+        }
+
+        public bool IsAdDisplayable(EAdProvider provider)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ShowBanners(EAdProvider provider)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void onBannersEnabled(EAdProvider provider)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ShowInterstitials(EAdProvider provider, LevelResultInfo levelResult)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ShowOffer(EAdProvider provider)
+        {
+            throw new NotImplementedException();
+        }
+
+        #endregion
 
         #endregion
         

@@ -20,11 +20,31 @@ namespace Valbezo
 		{
 		}
 
+		public static Analytics Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new Analytics();
+				}
+				return _instance;
+			}
+		}
+
     	#region Log functionnalities
 
 		// log an event
 		public void LogEvent(string sEventName, Dictionary<string, string> oDict)
 		{
+		}
+
+		// log that a screen was shown
+		public void SendView(string sViewPath)
+		{
+			Dictionary<string, string> oDict = new Dictionary<string, string>();
+			oDict["path"] = sViewPath;
+			LogEvent("SendView", oDict);
 		}
 
 		#endregion

@@ -22,11 +22,24 @@ namespace Valbezo
 	    public static extern void FlurryAnalytics_LogEvent (string sEvent, string sParams);
 		#endregion
 		
+		// Key the Flurry session is started with
+		static string _sFlurryAPIKey = null;
+
 		#region Constructor
 		public AnalyticsDriverFlurryiOS()
 		{
 		}
 		#endregion
+
+		public static void SetFlurryAPIKey(string sAPIKEY)
+		{
+			_sFlurryAPIKey = sAPIKEY;
+		}
+
+		public static void Activate()
+		{
+			FlurryAnalytics_Initialize(_sFlurryAPIKey);
+		}
 		
 		#region Public method
 

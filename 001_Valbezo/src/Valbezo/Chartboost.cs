@@ -20,6 +20,18 @@ namespace Valbezo
 		{
 		}
 
+		public static Chartboost Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new Chartboost();
+				}
+				return _instance;
+			}
+		}
+
 		#region IAdsInterstialProvider implementation	
 		public void Initialize()
 		{
@@ -37,5 +49,10 @@ namespace Valbezo
     	}
 
 		#endregion
+
+		public void ShowMoreApp(Action<bool> completionAction)
+		{
+			throw new NotImplementedException();
+		}
 	}
 }

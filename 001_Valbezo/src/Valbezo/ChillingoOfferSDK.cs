@@ -19,6 +19,18 @@ namespace Valbezo
 		public ChillingoOfferSDK()
 		{
 		}
+
+		public static ChillingoOfferSDK Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new ChillingoOfferSDK();
+				}
+				return _instance;
+			}
+		}
 		#region IAdsBubbleProvider implementation
 		public void Initialize()
 		{
@@ -31,5 +43,15 @@ namespace Valbezo
 		{
 		}
 		#endregion
+
+		public void Initialize(string backgroundObjectName, string canvasObjectName, ChillingoInitOptions options, System.Action<bool> completionAction, System.Action<bool> closeAction, ChillingoInfoAD information = null)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		public void ShowBubbles(System.Action<bool> completionAction)
+		{
+			throw new System.NotImplementedException();
+		}
 	}
 }

@@ -7,5 +7,22 @@ namespace Valbezo
 	{
 		// Singleton Access
 		static GetMoreGames _instance = null;
+
+		public static GetMoreGames Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new GetMoreGames();
+				}
+				return _instance;
+			}
+		}
+
+		public void Show(System.Action<bool> completionAction)
+		{
+			throw new System.NotImplementedException();
+		}
 	}
 }

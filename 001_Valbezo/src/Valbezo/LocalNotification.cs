@@ -20,6 +20,18 @@ namespace Valbezo
 		{
 		}
 
+		public static LocalNotification Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new LocalNotification();
+				}
+				return _instance;
+			}
+		}
+
 	    #endregion // Initialization    
 
 		public void CreateNotification(string name, string description , DateTime fireDate, string iconResName, string soundResName)
@@ -29,5 +41,17 @@ namespace Valbezo
     	public void DeleteAllNotifications()
     	{
     	}
+
+		[Flags]
+		public enum AuthorizationOptions
+		{
+			kRequestAuthorizationAlert = 1,
+			kRequestAuthorizationBadge = 2
+		}
+
+		public void RegisterClientForLocalNotificationsWithBadge(AuthorizationOptions options)
+		{
+			throw new NotImplementedException();
+		}
 	}
 }

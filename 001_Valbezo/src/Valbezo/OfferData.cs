@@ -16,6 +16,10 @@ namespace Valbezo
 
 		public OfferData(int inAmount, string inErrorString, IAdsOfferProvider inProvider, string inContext)
 		{
+			amount = inAmount;
+			errorString = inErrorString;
+			provider = inProvider;
+			context = inContext;
 		}
 	}
 }

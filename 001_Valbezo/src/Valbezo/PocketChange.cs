@@ -10,11 +10,31 @@ namespace Valbezo
 
 		// Singleton Access
 		static PocketChange _instance = null;
+
+		// The object told about rewards
+		object _delegate = null;
 		#endregion
 
 		#region Initialization
 		public PocketChange()
 		{
+		}
+
+		public static PocketChange Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new PocketChange();
+				}
+				return _instance;
+			}
+		}
+
+		public void SetDelegate(object rewardDelegate)
+		{
+			_delegate = rewardDelegate;
 		}
 
 		public void Initialize()

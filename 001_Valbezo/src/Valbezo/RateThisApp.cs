@@ -16,6 +16,18 @@ namespace Valbezo
 		private RateThisApp()
 		{
 		}
+
+		public static RateThisApp Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new RateThisApp();
+				}
+				return _instance;
+			}
+		}
 		#endregion // Initialization
 
 		public void LaunchRateThisApp()

@@ -22,6 +22,18 @@ namespace Valbezo
 		{
 		}
 
+		public static TermsCOPPA Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new TermsCOPPA();
+				}
+				return _instance;
+			}
+		}
+
 		public void Initialize(System.Action NeedToOpenFct, System.Action<bool> OnCriteriaMetFct)
 		{
 		}
@@ -32,6 +44,16 @@ namespace Valbezo
 
 		public void OnCriteriaMet(bool bMet)
 		{
+		}
+
+		public void Init(Action<bool> OnTermsClosedFct)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void LaunchTermsAndConditionScreen(Action<bool> OnCriteriaMetFct, Action<bool> OnTermsClosedFct = null)
+		{
+			throw new NotImplementedException();
 		}
 		#endregion // Initialization
 	}

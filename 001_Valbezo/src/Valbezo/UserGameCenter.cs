@@ -35,6 +35,18 @@ namespace Valbezo
 		private static UserGameCenter _instance = null;
 		#endregion
 
+		public static UserGameCenter Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new UserGameCenter();
+				}
+				return _instance;
+			}
+		}
+
 		#region Initialization
 		public void CreateDriver()
 		{
@@ -92,5 +104,67 @@ namespace Valbezo
     	{
     	}
     	#endregion
+
+		#region Debug console commands
+		public void Initialize()
+		{
+			throw new NotImplementedException();
+		}
+
+		public bool IsSignedIn()
+		{
+			throw new NotImplementedException();
+		}
+
+		public string GetPlayerName()
+		{
+			throw new NotImplementedException();
+		}
+
+		public void ShowAchievementsUI(Action<EUserGameCenterResult> completionCallback)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void ShowAllLeaderboardsUI(Action<EUserGameCenterResult> completionCallback)
+		{
+			throw new NotImplementedException();
+		}
+
+		public void ShowLeaderboardsUI()
+		{
+			throw new NotImplementedException();
+		}
+
+		public void UnlockAchievements()
+		{
+			throw new NotImplementedException();
+		}
+
+		public void ReadLeaderboard()
+		{
+			throw new NotImplementedException();
+		}
+
+		public bool IsAchievementUnlocked()
+		{
+			throw new NotImplementedException();
+		}
+
+		public void SubmitRanking()
+		{
+			throw new NotImplementedException();
+		}
+
+		public void WhisperSynchronizeProgress()
+		{
+			throw new NotImplementedException();
+		}
+
+		public void WhisperRestoreProgress()
+		{
+			throw new NotImplementedException();
+		}
+		#endregion
 	}
 }

@@ -36,6 +36,26 @@ namespace Valbezo
             // Stores the name as given, with no null or empty check.
             _itemName = itemName;
         }
+
+        public override bool IsDependencySatisfied()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override bool IsDependencyVirtuallySatisfied(VirtualShopSave virtualSave)
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override bool CheckIntegrity()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override bool IsGameplayDependency
+        {
+            get { return false; }
+        }
     }
 
     public partial class NoItemDependency : Dependency
@@ -46,6 +66,26 @@ namespace Valbezo
         {
             // Same as ItemDependency: the name is kept unchecked.
             _itemName = itemName;
+        }
+
+        public override bool IsDependencySatisfied()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override bool IsDependencyVirtuallySatisfied(VirtualShopSave virtualSave)
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override bool CheckIntegrity()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override bool IsGameplayDependency
+        {
+            get { return false; }
         }
     }
 
@@ -102,12 +142,52 @@ namespace Valbezo
         public GameplayDependency(string unParsedDependency)
         {
         }
+
+        public override bool IsDependencySatisfied()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override bool IsDependencyVirtuallySatisfied(VirtualShopSave virtualSave)
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override bool CheckIntegrity()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override bool IsGameplayDependency
+        {
+            get { return true; }
+        }
     }
 
     public partial class AddsDependency : Dependency
     {
         public AddsDependency()
         {
+        }
+
+        public override bool IsDependencySatisfied()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override bool IsDependencyVirtuallySatisfied(VirtualShopSave virtualSave)
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override bool CheckIntegrity()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override bool IsGameplayDependency
+        {
+            get { return false; }
         }
     }
 
@@ -141,16 +221,31 @@ namespace Valbezo
         private partial class IntSaveEntry : BaseSaveEntry
         {
             public int intValue;
+
+            public IntSaveEntry(int value) : base(EBaseSaveElementType.E_BASE_SAVE_ELEMENT_TYPE_INT)
+            {
+                intValue = value;
+            }
         }
 
         private partial class FloatSaveEntry : BaseSaveEntry
         {
             public float floatValue;
+
+            public FloatSaveEntry(float value) : base(EBaseSaveElementType.E_BASE_SAVE_ELEMENT_TYPE_FLOAT)
+            {
+                floatValue = value;
+            }
         }
 
         private partial class BoolSaveEntry : BaseSaveEntry
         {
             public bool boolValue;
+
+            public BoolSaveEntry(bool value) : base(EBaseSaveElementType.E_BASE_SAVE_ELEMENT_TYPE_BOOL)
+            {
+                boolValue = value;
+            }
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace Valbezo
 		/// Private static, so one result is shared by every instance and only EditorTestShop can
 		/// change it; it starts as E_PURCHASED.
 		/// </summary>
-		private static PrivateShopInternalFacade.EPurchaseResult eResult = PrivateShopInternalFacade.EPurchaseResult.E_PURCHASED;
+		private static PrivateShopInternalFacade.EPurchaseResult eResult = PrivateShopInternalFacade.EPurchaseResult.SUCCESS;
 
         /// <summary>
         /// Calling it has no effect, since its body has no statements.

@@ -9,6 +9,7 @@
  * outcome as an in-app name paired with an EPurchaseResult.
  */
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 using System.Text.RegularExpressions;
@@ -60,6 +61,13 @@ namespace Valbezo
 			}
 		}
 		
+		public IEnumerator<ShopItemInfoWithinPack> GetEnumerator(){
+			return _list.GetEnumerator();
+		}
+		
+		IEnumerator IEnumerable.GetEnumerator(){
+			return GetEnumerator();
+		}
 	}
 	
 	/// <summary>
@@ -69,6 +77,12 @@ namespace Valbezo
 	class BaseShopEntryMadeOfShopItems:IShopEntryMadeOfShopItems{
 		ShopItemList _items;
 		public BaseShopEntryMadeOfShopItems(){
+		}
+		
+		public ShopItemList Items{
+			get{
+				return _items;
+			}
 		}
 	}
 	
@@ -149,6 +163,7 @@ namespace Valbezo
 	/// and ShopPack.
 	/// </summary>
 	public abstract class PricePromo:AbstractPromo{
+		protected PricePromo(PromoPeriod activationPeriod):base(activationPeriod){}
 		public override void SetPromo(ShopEntry item){}
 	}
 	
@@ -157,6 +172,7 @@ namespace Valbezo
 	/// ShopEntry has.
 	/// </summary>
 	public abstract class QuantityPromo:AbstractPromo{
+		protected QuantityPromo(PromoPeriod activationPeriod):base(activationPeriod){}
 		public override void SetPromo(ShopEntry item){ }
 	}
 
@@ -230,6 +246,52 @@ namespace Valbezo
 		/// </summary>
 		public void RestoreNonConsumable(){ }
 		public void RestoreNonConsumable(string inAppName){ }
+		
+		#region Statics
+		public static Shop Instance{
+			get{
+				if(_instance == null){
+					_instance = new Shop();
+				}
+				return _instance;
+			}
+		}
+		
+		/// <summary>
+		/// Every entry of the shop, by name.
+		/// </summary>
+		public static Dictionary<string, ShopEntry> kShopData{
+			get{
+				return Instance._shopEntries;
+			}
+		}
+		
+		/// <summary>
+		/// The item that removes the ads.
+		/// </summary>
+		public static ShopItem kPurchasableAds{
+			get{
+				throw new NotImplementedException();
+			}
+		}
+		
+		public static ShopInApp kCoins9750{
+			get{
+				throw new NotImplementedException();
+			}
+		}
+		
+		public static ShopInApp kIap4From1usd{
+			get{
+				throw new NotImplementedException();
+			}
+		}
+		
+		/// <summary>
+		/// Raised when an equipped weapon item changes, with the item and its new owned count.
+		/// </summary>
+		public static event Action<ShopEntry, int> equippedItemHadChanged;
+		#endregion
 	}
 
 	/// <summary>
@@ -269,6 +331,47 @@ namespace Valbezo
 		/// Has a private setter, so only this class changes the money it reports.
 		/// </summary>
 		public int CurrentMoney {private set;get;}
+		
+		#region Debug console
+		/// <summary>
+		/// Receipt of the debug purchase of 60 coins.
+		/// </summary>
+		public const string kReceiptDebug60Coins = "Debug60Coins";
+		
+		public static PrivateShopInternalFacade Instance{
+			get{
+				activateAccessor();
+				return _instance;
+			}
+		}
+		
+		/// <summary>
+		/// Creates the facade if it does not exist yet.
+		/// </summary>
+		public static void activateAccessor(){
+			if(_instance == null){
+				_instance = new PrivateShopInternalFacade();
+			}
+		}
+		
+		public void Buy(string inAppName){
+			throw new NotImplementedException();
+		}
+		
+		/// <summary>
+		/// Grants what the purchased in-app gives.
+		/// </summary>
+		public static void itemPurchaseCompleted(string inAppName){
+			throw new NotImplementedException();
+		}
+		
+		/// <summary>
+		/// Hands a purchase receipt to the shop, as the store would.
+		/// </summary>
+		public static void setReceipt(string receipt){
+			throw new NotImplementedException();
+		}
+		#endregion
 	}
 
 	
@@ -315,6 +418,28 @@ namespace Valbezo
 			
 		}
 		
+		public enum EnumShopEntryState{
+			eNotPurchased,
+			ePurchasedAndApplied
+		}
+		
+		/// <summary>
+		/// Name of the atlas holding the entries' icons.
+		/// </summary>
+		public static string IconAtlasName = "ShopIcons";
+		
+		public string Id{
+			get{
+				return _name;
+			}
+		}
+		
+		public EnumShopEntryState State{
+			get{
+				throw new NotImplementedException();
+			}
+		}
+		
 		public void AddDependency(Dependency dependency){
 		
 		}
@@ -349,6 +474,19 @@ namespace Valbezo
 		bool _isMoney;
 	
 		protected override event Action<ShopItem, int> OwnedCountHasChangedInternal;
+		
+		public ShopItem(string name):base(name, EShopEntryType.E_SHOP_ELEMENT_TYPE_ITEM){
+		}
+		
+		public override bool Buy(){
+			throw new NotImplementedException();
+		}
+		
+		public override bool NonConsumableAndOwned{
+			get{
+				throw new NotImplementedException();
+			}
+		}
 		
 		public PricePromo Promo {
 			set{
@@ -395,6 +533,25 @@ namespace Valbezo
 				_promo = value;
 			}
 		}
+		
+		public ShopPack(string name):base(name, EShopEntryType.E_SHOP_ELEMENT_TYPE_PACK){
+		}
+		
+		public ShopItemList Items{
+			get{
+				return _items;
+			}
+		}
+		
+		public override bool Buy(){
+			throw new NotImplementedException();
+		}
+		
+		public override bool NonConsumableAndOwned{
+			get{
+				throw new NotImplementedException();
+			}
+		}
 	}
 	
 	/// <summary>
@@ -417,6 +574,44 @@ namespace Valbezo
 		/// subscribed to that event directly.
 		/// </summary>
 		void OnPurchaseCompleted(string inAppName, PrivateShopInternalFacade.EPurchaseResult result){}
+		
+		public ShopInApp(string name):base(name, EShopEntryType.E_SHOP_ELEMENT_TYPE_IN_APP){
+		}
+		
+		public ShopItemList Items{
+			get{
+				return _items;
+			}
+		}
+		
+		/// <summary>
+		/// Dollars this in-app gives.
+		/// </summary>
+		public int GetAmount{
+			get{
+				throw new NotImplementedException();
+			}
+		}
+		
+		/// <summary>
+		/// Calls back with the store's price text, at once when known, else when it arrives.
+		/// </summary>
+		public void LocalizedPrice(Action<string> priceReceived){
+			throw new NotImplementedException();
+		}
+		
+		/// <summary>
+		/// Buys with real money through the store.
+		/// </summary>
+		public override bool Buy(){
+			throw new NotImplementedException();
+		}
+		
+		public override bool NonConsumableAndOwned{
+			get{
+				throw new NotImplementedException();
+			}
+		}
 	}
 
 }

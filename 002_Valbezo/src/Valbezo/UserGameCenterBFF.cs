@@ -28,10 +28,30 @@ namespace Valbezo
 
 		private static UserGameCenterBFF _instance = null;
 
+		public static UserGameCenterBFF Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new UserGameCenterBFF();
+				}
+				return _instance;
+			}
+		}
+
 		#endregion
 		#region ProjectSpecificUserGameCenter #Init
 		
 		public void Initialize(System.Action<EUserGameCenterResult> completionCallback) {
+		}
+
+		public void Initialize() {
+			throw new NotImplementedException();
+		}
+
+		public void startInstance() {
+			throw new NotImplementedException();
 		}
 
 		#endregion
@@ -43,6 +63,14 @@ namespace Valbezo
 		
 
 		private void OnAchievementUnlocked(int achievementId) {
+		}
+
+		public void SetMissionVictory(WaveManager.MissionDescription mission) {
+			throw new NotImplementedException();
+		}
+
+		public void UnlockAllAchievementsIfEligible() {
+			throw new NotImplementedException();
 		}
 		#endregion
 	}

@@ -27,6 +27,18 @@ namespace Valbezo.Game
 		}
 		#endregion
 
+		public static UserSettings Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new UserSettings();
+				}
+				return _instance;
+			}
+		}
+
 		public SaveData SaveDataObject
 		{
 			set
@@ -59,6 +71,21 @@ namespace Valbezo.Game
 
 		public void SetStoredValue(EEnvDict env, string key, bool val)
 		{
+		}
+
+		// The music setting of the options screen
+		public bool IsMusicOn
+		{
+			get
+			{
+				throw new System.NotImplementedException();
+			}
+		}
+
+		// The player changed the default weapon layout
+		public void MarkAsCustomized()
+		{
+			throw new System.NotImplementedException();
 		}
 	}
 }

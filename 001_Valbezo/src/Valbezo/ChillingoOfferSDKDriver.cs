@@ -1,0 +1,9 @@
+namespace Valbezo
+{
+	public interface ChillingoOfferSDKDriver
+	{
+		void Initialize();
+		void ShowBubbles();
+		void HideBubbles();
+	}
+}

@@ -1,0 +1,12 @@
+namespace Valbezo
+{
+	/// <summary>
+	/// The app a Chillingo ad popup promotes.
+	/// </summary>
+	public class ChillingoSplash
+	{
+		public int appID;
+		public string appName;
+		public string appIconUrl;
+	}
+}

@@ -1,0 +1,10 @@
+namespace Valbezo
+{
+	public interface DistantSaveCloudDriver
+	{
+		void Initialize();
+		void CheckAccess();
+		void GetDistantSave();
+		void SendDistantSave();
+	}
+}

@@ -1,0 +1,6 @@
+namespace Valbezo.Game
+{
+	public enum ESaveValbezoError
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace Valbezo
+{
+	public interface IAdsBannerProvider
+	{
+		void ShowBanner(string sLocation);
+		void HideBanner();
+	}
+}

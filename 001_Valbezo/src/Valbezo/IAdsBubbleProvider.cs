@@ -1,0 +1,8 @@
+namespace Valbezo
+{
+	public interface IAdsBubbleProvider
+	{
+		void ShowBubbles();
+		void HideBubbles();
+	}
+}

@@ -1,0 +1,6 @@
+namespace Valbezo
+{
+	public interface IUserGameCenteriOSConfig
+	{
+	}
+}

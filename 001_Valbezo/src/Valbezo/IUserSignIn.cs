@@ -1,0 +1,10 @@
+using System;
+
+namespace Valbezo
+{
+	public interface IUserSignIn
+	{
+		void SignIn(Action<EUserGameCenterResult> completionCallback);
+		void SignOut();
+	}
+}

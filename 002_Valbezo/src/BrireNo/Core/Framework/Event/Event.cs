@@ -1,0 +1,4 @@
+// Namespace the game's files import; it holds no types of its own yet.
+namespace BrireNo.Core.Framework.Event
+{
+}

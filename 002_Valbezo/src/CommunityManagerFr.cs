@@ -1,0 +1,18 @@
+/// <summary>
+/// Community settings for the French locale.
+/// </summary>
+public class CommunityManagerFr : AbstractCommunityManager
+{
+    public const string USER_LOCALE = "French";
+
+    private static CommunityManagerFr _instance = null;
+
+    public static CommunityManagerFr GetInstance()
+    {
+        if (_instance == null)
+        {
+            _instance = new CommunityManagerFr();
+        }
+        return _instance;
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Scene manager of the crates, registered in InGameScene.
+/// </summary>
+public class CrateManager : MonoBehaviour
+{
+	/// <summary>
+	/// Drops a crate of the given id (e.g. "crate_heal") and returns it.
+	/// </summary>
+	public GameObject Spawn(string crateId, Hittable.EKind eKind)
+	{
+		throw new NotImplementedException();
+	}
+
+	/// <summary>
+	/// Also drops the bonus crates a CratePattern (by name) lists.
+	/// </summary>
+	public void AlsoSpawnBonusFromPattern(string patternName)
+	{
+		throw new NotImplementedException();
+	}
+}

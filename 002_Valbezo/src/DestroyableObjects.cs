@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A destructible scene object (a bridge) summoned by the bunker; its Hittable takes the hits.
+/// </summary>
+public class DestroyableObjects : MonoBehaviour
+{
+	public event Action OnMoveToFinishedEvent;
+
+	/// <summary>
+	/// Summons a bridge at the position with the size; the float is the time it takes to appear.
+	/// </summary>
+	public DestroyableObjects summonBridge(Vector2 position, Vector2 size, float duration)
+	{
+		throw new NotImplementedException();
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using System;
+
+public static class GameHelper
+{
+	/// <summary>
+	/// The ray a throw takes toward the walls from a screen position.
+	/// </summary>
+	public static Ray GetThrowWallRay(Vector2 screenPosition)
+	{
+		throw new NotImplementedException();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The helicopter of a bombing run.
+/// </summary>
+public class Helico : MonoBehaviour
+{
+	public AbstractFx helicoRotorFeedback;
+}

@@ -1,0 +1,90 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Base of everything a weapon can damage: characters, practice targets and props.
+/// </summary>
+public class Hittable : MonoBehaviour
+{
+	public enum EKind
+	{
+		E_KIND_ENEMY,
+		E_KIND_ENVIRONMENT
+	}
+
+	#region fields initialized in editor
+	[SerializeField]
+	protected Collider _touchable;
+
+	/// <summary>
+	/// Where effects stick on the object (sticky fire follows it while it is active).
+	/// </summary>
+	public GameObject hitPointGameObject;
+
+	/// <summary>
+	/// Where bullets aim when they have no animation to follow.
+	/// </summary>
+	public Transform bulletBorderTransform;
+
+	public HittableProperties HP;
+	#endregion
+
+	protected bool _isDead = false;
+	private Transform _cachedTransform;
+
+	public readonly RegistrableEvent<Action<Hittable>> eventOnObjectDie = new RegistrableEvent<Action<Hittable>>();
+	public event Action<Hittable> hitPointHasChanged;
+	public event Action<Hittable> HitEvent;
+
+	public bool IsDead
+	{
+		get
+		{
+			return _isDead;
+		}
+	}
+
+	public Transform cachedTransform
+	{
+		get
+		{
+			if (_cachedTransform == null)
+			{
+				_cachedTransform = transform;
+			}
+			return _cachedTransform;
+		}
+	}
+
+	public int GetCurrentTotalLife()
+	{
+		return HP.CurrentHitPoints;
+	}
+
+	public void Hit(DamageProperties damages)
+	{
+		throw new NotImplementedException();
+	}
+
+	public void TakeDamagesAndEarnRewards(DamageProperties damages, Vector3 position)
+	{
+		throw new NotImplementedException();
+	}
+
+	public virtual void SpecificHit(DamageProperties info)
+	{
+	}
+
+	public virtual void SpecificDeath(DamageProperties info)
+	{
+	}
+
+	protected void TriggerDeathEvent()
+	{
+		Action<Hittable> handlers = eventOnObjectDie.Handlers;
+		if (handlers != null)
+		{
+			handlers(this);
+		}
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A popup built by a PopupStackManager.
+/// </summary>
+public interface IGalaxyPopup
+{
+    void Init();
+}

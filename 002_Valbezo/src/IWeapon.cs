@@ -1,0 +1,7 @@
+/// <summary>
+/// Receives damage messages.
+/// </summary>
+public interface IWeapon
+{
+	void SendDamageToTarget(DamageMessage message);
+}

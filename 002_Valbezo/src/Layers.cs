@@ -1,0 +1,7 @@
+/// <summary>
+/// Names of the scene layers.
+/// </summary>
+public static class Layers
+{
+	public const string SHADED_OBJECTS = "ShadedObjects";
+}

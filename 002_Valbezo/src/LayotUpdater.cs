@@ -1,0 +1,22 @@
+using System;
+
+/// <summary>
+/// Brings the NGUI layout (anchors, panels) up to date on demand.
+/// </summary>
+public class LayotUpdater
+{
+    private static LayotUpdater _instance = new LayotUpdater();
+
+    public static LayotUpdater Instance
+    {
+        get
+        {
+            return _instance;
+        }
+    }
+
+    public void ForceNGUILayotUpdate()
+    {
+        throw new NotImplementedException();
+    }
+}

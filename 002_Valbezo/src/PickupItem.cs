@@ -1,0 +1,13 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// A pooled effect object that can send itself back to its pool.
+/// </summary>
+public class PickupItem : MonoBehaviour
+{
+	public void Repool()
+	{
+		throw new NotImplementedException();
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Asks the player to review the game on the store.
+/// </summary>
+public class ReviewPopup : MonoBehaviour, IGalaxyPopup
+{
+    public void Init()
+    {
+        throw new NotImplementedException();
+    }
+}

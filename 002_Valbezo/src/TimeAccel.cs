@@ -1,0 +1,12 @@
+using System;
+
+/// <summary>
+/// Game time scaling, set up once at boot.
+/// </summary>
+public static class TimeAccel
+{
+    public static void Init()
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Valbezo
+{
+	public enum EUserGameCenterResult
+	{
+		UGCR_OK,
+		UGCR_NotAvailableOS,
+		UGCR_ServiceUnavailable
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Internal counters kept by gs.ini.
+/// </summary>
+public enum eInternalNum
+{
+    kiInventoryVersion,
+    kiOpenCount
+}
