@@ -178,7 +178,18 @@ namespace UnityEngine
             while (!_done)
             {
                 IEnumerator top = _stack.Peek();
-                if (!top.MoveNext())
+                bool more;
+                try
+                {
+                    more = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    Stop();
+                    return;
+                }
+                if (!more)
                 {
                     _stack.Pop();
                     if (_stack.Count == 0)

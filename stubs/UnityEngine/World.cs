@@ -172,7 +172,7 @@ namespace UnityEngine
             List<Object> found = new List<Object>();
             foreach (GameObject go in Live())
             {
-                if (go._prefab && go.transform.parent == null || !includeInactive && !go.activeInHierarchy) continue;
+                if (!includeInactive && !go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) found.Add(go);
                 foreach (Component c in go._components)
                 {
@@ -217,6 +217,11 @@ namespace UnityEngine
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
+                return null;
+            }
+            catch (ArgumentException)
+            {
+                Debug.LogError("Failed to call function " + name + " of class " + target.GetType().Name);
                 return null;
             }
         }
