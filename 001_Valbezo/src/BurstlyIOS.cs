@@ -25,6 +25,18 @@ public class BurstlyIOS : IAdsInterstialProvider, IAdsBannerProvider, IAdsOfferP
 	
 	static BurstlyIOS _instance = null;
 	#endregion
+
+	public static BurstlyIOS Instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				_instance = new BurstlyIOS();
+			}
+			return _instance;
+		}
+	}
 	
 	#region DLL Methods
 	#region Burstly Banner

@@ -14,5 +14,15 @@ public class FakeAdsManager : MonoBehaviour
 			
 	void OnGUI()
 	{
+		if (_driver._isBannerDisplayed)
+		{
+			float bannerHeight = Screen.height * _driver._BannerHeightRatio;
+			GUI.Box(new Rect(0, Screen.height - bannerHeight, Screen.width, bannerHeight), "Fake banner");
+		}
+
+		if (_driver._bShowFakeBubble)
+		{
+			GUI.Box(new Rect(0, 0, Screen.width * 0.2f, Screen.height * 0.1f), "Fake bubble");
+		}
     }
 }

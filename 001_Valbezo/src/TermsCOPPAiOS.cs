@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using UnityEngine;
 using Valbezo;
 
 public class TermsCOPPAiOS : TermsCOPPADriver
@@ -15,6 +16,9 @@ public class TermsCOPPAiOS : TermsCOPPADriver
 	System.Threading.Timer timer;
 
 	static string _lastResult = null;
+
+	// Seconds the fake user takes to answer, off the device
+	const float kFakeAnswerDelay = 1f;
 	#endregion
 
 	#region iOS call to Native API
@@ -50,14 +54,39 @@ public class TermsCOPPAiOS : TermsCOPPADriver
 	#region Public method
 	public void InitTerms(System.Action NeedToOpenFct, System.Action<bool> OnCriteriaMetFct)
 	{
+		_NeedToOpenCallBack = NeedToOpenFct;
+		_OnCriteriaMetcallBack = OnCriteriaMetFct;
+		if (Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+			InitTermsChillingo_iOS();
+		}
+		else
+		{
+			// Off the device the terms always need a verification
+			OnNeedVerification();
+		}
 	}
 
 	void FakeFinishedForEditor(GameplayTimer timer)
 	{
+		UnityEngine.Object.Destroy(timer.gameObject);
+		OnCriteriaMet(true);
 	}
 
 	public void ShowTerms()
 	{
+		if (Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+			ShowTermsChillingo_iOS();
+		}
+		else
+		{
+			GameObject timerObject = new GameObject("TermsCOPPAFakeAnswer");
+			UnityEngine.Object.DontDestroyOnLoad(timerObject);
+			GameplayTimer fakeTimer = GameplayTimer.CreateComponentInGameObject(timerObject);
+			fakeTimer.onTimerEnd = () => FakeFinishedForEditor(fakeTimer);
+			fakeTimer.Start(kFakeAnswerDelay);
+		}
 	}
 
 	static void SetLastResultString(string res)
@@ -66,10 +95,13 @@ public class TermsCOPPAiOS : TermsCOPPADriver
 
 	static void OnNeedVerification()
 	{
+		_NeedToOpenCallBack();
 	}
 
 	static void OnCriteriaMet(bool res)
 	{
+		_bIsAgeCriteriaMet = res;
+		_OnCriteriaMetcallBack(res);
 	}
 	#endregion
 }

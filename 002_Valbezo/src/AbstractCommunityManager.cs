@@ -5,6 +5,16 @@ using System;
 /// </summary>
 public abstract class AbstractCommunityManager
 {
+    /// <summary>
+    /// Locale served, one of the eAppLanguage names.
+    /// </summary>
+    public abstract string UserLocale { get; }
+
+    /// <summary>
+    /// True once the player was moved to the casual community (after the Game Center sign-in).
+    /// </summary>
+    public bool IsInCommunityCasual { get; private set; }
+
     public virtual void ResetSNSSetting()
     {
         throw new NotImplementedException();
@@ -12,6 +22,6 @@ public abstract class AbstractCommunityManager
 
     public virtual void MoveToCommunityCasual()
     {
-        throw new NotImplementedException();
+        IsInCommunityCasual = true;
     }
 }

@@ -8,6 +8,11 @@ public class AssetBundleReader : MonoBehaviour
 {
     [SerializeField] private List<AssetBundleInfo> _assetBundles = new List<AssetBundleInfo>();
 
+    void Awake()
+    {
+        InGameScene.AssetBundleReaderScript = this;
+    }
+
     public IEnumerable<AssetBundleInfo> lstAssetBundle
     {
         get

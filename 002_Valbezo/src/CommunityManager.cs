@@ -29,8 +29,28 @@ public static class CommunityManager
         _targets = targets;
     }
 
+    /// <summary>
+    /// Without targets set, the French and Chinese managers are the targets; a locale none serves
+    /// gets the first.
+    /// </summary>
     public static AbstractCommunityManager GetInstance()
     {
-        throw new NotImplementedException();
+        if (_instance == null)
+        {
+            if (_targets == null)
+            {
+                _targets = new AbstractCommunityManager[] { CommunityManagerFr.GetInstance(), CommunityManagerCN.GetInstance() };
+            }
+
+            _instance = _targets[0];
+            foreach (AbstractCommunityManager target in _targets)
+            {
+                if (target.UserLocale == gs.ini.currentActiveLang.ToString())
+                {
+                    _instance = target;
+                }
+            }
+        }
+        return _instance;
     }
 }

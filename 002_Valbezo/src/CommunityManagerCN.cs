@@ -7,6 +7,14 @@ public class CommunityManagerCN : AbstractCommunityManager
 
     private static CommunityManagerCN _instance = null;
 
+    public override string UserLocale
+    {
+        get
+        {
+            return USER_LOCALE;
+        }
+    }
+
     public static CommunityManagerCN GetInstance()
     {
         if (_instance == null)

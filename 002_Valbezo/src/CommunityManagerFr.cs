@@ -7,6 +7,14 @@ public class CommunityManagerFr : AbstractCommunityManager
 
     private static CommunityManagerFr _instance = null;
 
+    public override string UserLocale
+    {
+        get
+        {
+            return USER_LOCALE;
+        }
+    }
+
     public static CommunityManagerFr GetInstance()
     {
         if (_instance == null)

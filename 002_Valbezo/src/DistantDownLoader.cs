@@ -1,9 +1,14 @@
 using UnityEngine;
 using Valbezo;
 
-#if (UNITY_EDITOR || UNITY_WEBPLAYER)
 public class CoroutineDownloader :  MonoBehaviour
 {
+	public System.Collections.IEnumerator Download(string fileURL, System.Action<WWW> callback)
+	{
+		WWW www = new WWW(fileURL);
+		yield return www;
+		callback(www);
+	}
 }
 
 public class DistantDownloader
@@ -17,6 +22,14 @@ public class DistantDownloader
 
     public void Download(string fileURL)
     {
+        _coroutineDownloaderGameObject = new GameObject("CoroutineDownloader");
+        _coroutineDownloaderGameObject.hideFlags = HideFlags.HideAndDontSave;
+        Object.DontDestroyOnLoad(_coroutineDownloaderGameObject);
+        CoroutineDownloader downloader = _coroutineDownloaderGameObject.AddComponent<CoroutineDownloader>();
+        downloader.StartCoroutine(downloader.Download(fileURL, www =>
+        {
+            Object.Destroy(_coroutineDownloaderGameObject);
+            _callback(www);
+        }));
     }
 }
-#endif

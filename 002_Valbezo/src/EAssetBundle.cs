@@ -3,5 +3,6 @@
 /// </summary>
 public enum EAssetBundle
 {
+    ONLINE_CONTENT,
     COUNT
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -6,8 +5,14 @@ using UnityEngine;
 /// </summary>
 public class GeometricMoneyPopupAppearer : MonoBehaviour
 {
+    [SerializeField] private GameObject _moneyPopup;
+
+    /// <summary>
+    /// Shows the popup and records that the starter inventory was handed out.
+    /// </summary>
     public void Init()
     {
-        throw new NotImplementedException();
+        gs.ini.setBoolean(eInternalBool.kbInventoryIsInit, true);
+        _moneyPopup.SetActive(true);
     }
 }

@@ -75,7 +75,7 @@ public class InGameScene {
 		/// Called by the Loader once the first game scene is active, with the scene's UI root.
 		/// </summary>
 		public static void Init(GameObject uiRoot) {
-			throw new NotImplementedException();
+			InGameScene.Instance.HudInGameInstance = uiRoot.GetComponentInChildren<HUDInGameBFFControl>(true);
 		}
 		
 		public void DismissAccessor() {
@@ -121,6 +121,10 @@ public class InGameScene {
 	}
 	
 	private static void CreateNewInGameScene() {
+		if (_instances == null) {
+			_instances = new Dictionary<int, InGameScene>();
+		}
+		_instances[_instances.Count] = new InGameScene();
 	}
 
 	/// <summary>
@@ -128,7 +132,10 @@ public class InGameScene {
 	/// </summary>
 	public static InGameScene Instance {
 		get {
-			throw new NotImplementedException();
+			if (_instances == null) {
+				CreateNewInGameScene();
+			}
+			return _instances[_instances.Count - 1];
 		}
 	}
 
@@ -316,6 +323,7 @@ public class InGameScene {
 			return _hudInGameInstance;
 		}
 		set {
+			_hudInGameInstance = value;
 		}
 	}
 	

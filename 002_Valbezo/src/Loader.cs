@@ -49,6 +49,7 @@ public partial class Loader : MonoBehaviour
     bool _isValbezoGameInitializationDone;
 
     bool _dontLoadAssetBundles;
+    bool _loadingAssetBundles;
 
     /// <summary>
     /// Upper bound on bundle types scanned. The loop also stops early at EAssetBundle.COUNT.
@@ -66,6 +67,8 @@ public partial class Loader : MonoBehaviour
 
     void ShouldDestroy()
     {
+        // Lets the loaded scene come in as soon as it is ready.
+        _loadingLevel.allowSceneActivation = true;
         ScreenUtil.Destroy();
         loaderNGUI.SetActive(false);
 
@@ -84,17 +87,40 @@ public partial class Loader : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs each bundle's driver in turn.
+    /// Runs each bundle's driver in turn; a driver that fails opens the retry/abort popup.
     /// </summary>
     private IEnumerator LoadAssetBundles()
     {
-        throw new System.NotImplementedException();
+        if (_loadingAssetBundles)
+            yield break;
+        _loadingAssetBundles = true;
+
+        foreach (AssetBundleData abData in _bundles)
+        {
+            if (abData._driver == null || abData._driver._done)
+                continue;
+
+            yield return StartCoroutine(abData._driver.Load(abData._name, abData._version));
+
+            if (!abData._driver._done)
+            {
+                _retryOrAbortPopupLabel.text = Localization.Format("LoadingLabelDownloadFailed", abData._driver._assetName);
+                _retryOrAbortPopup.gameObject.SetActive(true);
+                break;
+            }
+
+            // Downloaded content is then put in the cache.
+            _cachingAssetBundle = _cachingAssetBundle || !(abData._driver is LoaderDefault);
+        }
+        _loadingAssetBundles = false;
     }
     #endregion
 
     #region Unity
     void Awake()
     {
+        ValbezoGame.onInitializationDone += ValbezoGameInitIsDone;
+
         // Relies on CoinsPopupManager's Awake having already set its static instance.
         CoinsPopupManager.DisplayShopBusyPopup();
 
@@ -107,11 +133,11 @@ public partial class Loader : MonoBehaviour
                 _loadingLevel = Application.LoadLevelAsync(ValbezoGame.CurrentScene);
                 _loadingLevel.allowSceneActivation = false;
 
-                // Local bundles: the parent is destroyed and the scene name switched. Remote
-                // bundles: LoadAssetBundles runs as a coroutine.
+                // Local bundles: nothing to download, so the cancel button goes, and the scene
+                // name is switched. Remote bundles: LoadAssetBundles runs as a coroutine.
                 if (!_isAssetBundleDistant)
                 {
-                    DestroyObject(transform.parent.gameObject);
+                    DestroyObject(_cancelButton.gameObject);
                     ValbezoGame.CurrentScene = "ResolutionTestScene";
                 }
                 else
@@ -119,6 +145,11 @@ public partial class Loader : MonoBehaviour
                     StartCoroutine(LoadAssetBundles());
                 }
             });
+    }
+
+    void OnDestroy()
+    {
+        ValbezoGame.onInitializationDone -= ValbezoGameInitIsDone;
     }
 
     void OnPopupYes()
@@ -192,6 +223,8 @@ public partial class Loader : MonoBehaviour
                 _isValbezoGameInitializationDone = true;
                 ShouldDestroy();
             });
+        if (_isLoadingLevelASyncDone)
+            return;
 
         // The bundle list is built only once, on the first frame where _bundles is null.
         if (_bundles == null)
@@ -269,6 +302,8 @@ public partial class Loader : MonoBehaviour
                     abData._info = kAssetBundleInfo;
                 }
             }
+
+            StartCoroutine(LoadAssetBundles());
         }
 
         // Either flag ends loading. This check runs only after the list exists.
@@ -352,7 +387,7 @@ public partial class Loader : MonoBehaviour
 
             if (!_cachingAssetBundle)
             {
-                sAssetName = _bundles[_bundles.Count - 1]._driver._assetName;
+                sAssetName = _lastAssetBundle._driver._assetName;
                 // This file is shown to the user under a different name.
                 if (sAssetName == "lua_version.xml")
                 {
@@ -363,7 +398,7 @@ public partial class Loader : MonoBehaviour
                 return;
             }
 
-            _loadingLabelDesc.text = Localization.Get("LoadingLabelDownloadCaching") + _loadingLabelDesc.text;
+            _loadingLabelDesc.text = Localization.Get("LoadingLabelDownloadCaching");
         }
         else
         {

@@ -36,6 +36,14 @@ public class LoadingSceneManager : MonoBehaviour
 	
 	public static void StartLoadingLevel (string level)
 	{
+		if (_bloadingLevel)
+			return;
+
+		_sCurLevelName = level;
+		CurrentLevelName = level;
+		UnloadAtlasesInGame();
+		_loadingLevel = Application.LoadLevelAsync(level);
+		_bloadingLevel = true;
 	}
 	
 	private static void UnloadAtlasesInGame()
@@ -48,15 +56,31 @@ public class LoadingSceneManager : MonoBehaviour
 	
 	void Awake ()
 	{
+		_instance = this;
+		// Kept through the loads it shows.
+		DontDestroyOnLoad(gameObject);
 	}
 	
 	// Update is called once per frame
 	void Update ()
 	{
+		if (!_bloadingLevel)
+			return;
+
+		_slider.sliderValue = _loadingLevel.progress;
+		_loadingText.text = string.Format("{0}%", Mathf.RoundToInt(_loadingLevel.progress * 100));
+
+		if (_loadingLevel.isDone)
+			OnSceneIsReady();
 	}
 	
 	private static void OnSceneIsReady ()
 	{
+		_bloadingLevel = false;
+		_loadingLevel = null;
+		_hasLoadedAScene = true;
+		ReloadAtlases();
+		TreatLowConfig();
 	}
 	
 	private static void TreatLowConfig()

@@ -86,6 +86,11 @@ public class NotificationsManager
 
     static private void RestoreColliders()
     {
+        foreach (Collider collider in _collidersListDisabled)
+        {
+            collider.enabled = true;
+        }
+        _collidersListDisabled.Clear();
     }
 
     // With this method it is not possible to know which Popup is Finishing
@@ -105,9 +110,15 @@ public class NotificationsManager
         throw new NotImplementedException();
     }
 
+    // Close every shown popup and drop the waiting ones
     static public void Clear()
     {
-        throw new NotImplementedException();
+        Visit(popupObject => popupObject.SetActive(false));
+        _waitingPopup = null;
+        _activatedpopup = null;
+        _CurrentPopup = null;
+        _bDisplayingPopup = false;
+        RestoreColliders();
     }
 
     static public void SetAnchor(UIAnchor anchor)

@@ -12,11 +12,11 @@ public static class ScreenUtil
     }
 
     /// <summary>
-    /// Removes the boot splash once the first scene is shown.
+    /// Removes the boot splash once the first scene is shown. The splash is the player's launch
+    /// image: once frames run there is none left to remove.
     /// </summary>
     public static void Destroy()
     {
-        throw new NotImplementedException();
     }
 
     public static Texture2D TakeScreenshot(int width, int height, ERescalingMethod rescalingMethod, Camera camera, Action<byte[]> onScreenshotTaken, Action onFailed)

@@ -29,4 +29,8 @@ public class ShopiOS : Valbezo.ShopDriver{
 	
 	public void RestoreItems(){
 	}
+	
+	public override void GetLocalizedPrice(string inAppName, System.Action<string> priceReceived){
+		throw new System.NotImplementedException();
+	}
 }

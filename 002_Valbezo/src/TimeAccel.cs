@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 /// <summary>
 /// Game time scaling, set up once at boot.
@@ -7,6 +7,6 @@ public static class TimeAccel
 {
     public static void Init()
     {
-        throw new NotImplementedException();
+        Time.timeScale = 1f;
     }
 }

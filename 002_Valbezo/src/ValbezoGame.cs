@@ -15,12 +15,43 @@ public partial class ValbezoGame : MonoBehaviour
 
     public void Awake()
     {
+        isInitializedUserGameCenter = false;
+        isInitializedValbezoGame = false;
+
         if (ValbezoGameAccessor._Instance == null)
         {
             ValbezoGameAccessor.Init(this);
         }
 
         DontDestroyOnLoad(this);
+    }
+
+    /// <summary>
+    /// The start-up sequence: each step goes on by itself (terms, sign-in, coins) and the last one
+    /// declares the game ready.
+    /// </summary>
+    private void Start()
+    {
+        int openCount = gs.ini.getNum(eInternalNum.kiOpenCount) + 1;
+        gs.ini.setNum(eInternalNum.kiOpenCount, openCount);
+        _isFirstLaunch = openCount == 1;
+
+        CheckResolution();
+        CheckTermsCOPPA();
+        InitGameCenter();
+        giveMoneyOnStart();
+        shouldTriggerEvent();
+    }
+
+    /// <summary>
+    /// True once both Game Center and the game have finished their initialization.
+    /// </summary>
+    public static bool IsInitializationDone
+    {
+        get
+        {
+            return isInitializedUserGameCenter && isInitializedValbezoGame;
+        }
     }
 
     private void CheckTermsCOPPA()
@@ -31,7 +62,8 @@ public partial class ValbezoGame : MonoBehaviour
 
         if (haveNeverPlayed)
         {
-            TermsCOPPA.Instance.LaunchTermsAndConditionScreen(CriteriaTermsHandler);
+            TermsCOPPA.Instance.Initialize(NeedToOpenTermsHandler, CriteriaTermsHandler);
+            PlayerPrefs.SetInt(firstTimePlayingKey, 0);
         }
         else
         {
@@ -74,7 +106,6 @@ public partial class ValbezoGame : MonoBehaviour
     {
         debug.Log("InitGameCenter");
         #region GameCenterStart
-#if UNITY_IOS
 		UserGameCenterBFF.Instance.Initialize();
 		UserGameCenterBFF.Instance.startInstance();
 		
@@ -90,7 +121,6 @@ public partial class ValbezoGame : MonoBehaviour
 			}
 			});
 		
-#endif
         #endregion
     }
 
@@ -146,7 +176,7 @@ public partial class ValbezoGame : MonoBehaviour
         if (Ads.Instance.IsAdDisplayable(EAdProvider.Chillingo))
         {
             debug.Log("Displaying ads");
-            ChillingoOfferSDK.Instance.ShowBubbles();
+            Ads.Instance.ShowBubbles();
         }
         else
         {
@@ -160,7 +190,7 @@ public partial class ValbezoGame : MonoBehaviour
     {
         if (Shop.kPurchasableAds == item && Ads.Instance.IsAdDisplayable(EAdProvider.Chillingo))
         {
-            ChillingoOfferSDK.Instance.HideBubbles();
+            Ads.DisableAds();
         }
     }
 
@@ -170,7 +200,20 @@ public partial class ValbezoGame : MonoBehaviour
     /// </summary>
     private void ProceedLoading(Action extraAction)
     {
-        throw new NotImplementedException();
+        if (!IsInitializationDone)
+        {
+            return;
+        }
+
+        if (extraAction != null)
+        {
+            extraAction();
+        }
+
+        if (onInitializationDone != null)
+        {
+            onInitializationDone();
+        }
     }
 
     void shouldTriggerEvent()
@@ -183,6 +226,11 @@ public partial class ValbezoGame : MonoBehaviour
     private void OnEnable()
     {
         Shop.kPurchasableAds.OwnedCountHasChanged += OnDisableAdsBought;
+    }
+
+    private void OnDisable()
+    {
+        Shop.kPurchasableAds.OwnedCountHasChanged -= OnDisableAdsBought;
     }
 
     void giveMoneyOnStart()
@@ -203,6 +251,7 @@ public partial class ValbezoGame : MonoBehaviour
 
     private void OnApplicationQuit()
     {
+        SaveGame();
     }
 
     #region Statics
@@ -224,12 +273,12 @@ public partial class ValbezoGame : MonoBehaviour
 
     public static void SaveGame(bool writeNow = true)
     {
-        throw new NotImplementedException();
+        _Settings.Save(writeNow);
     }
 
     public static void LoadGame()
     {
-        throw new NotImplementedException();
+        _Settings.Load();
     }
     #endregion
 

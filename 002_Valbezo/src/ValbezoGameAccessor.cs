@@ -41,10 +41,13 @@ public static class ValbezoGameAccessor
     }
 
     /// <summary>
-    /// Runs the action only when the game is ready; otherwise does nothing.
+    /// Runs the action only when the game has finished its start-up; otherwise does nothing.
     /// </summary>
     public static void Use(Action<ValbezoGame> action)
     {
-        throw new NotImplementedException();
+        if (_Instance != null && ValbezoGame.IsInitializationDone)
+        {
+            action(_Instance);
+        }
     }
 }

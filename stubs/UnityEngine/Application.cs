@@ -230,5 +230,7 @@ namespace UnityEngine
         }
         public void Dispose() { }
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
+        // No bundle cache here: every version is fetched from the URL.
+        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
     }
 }

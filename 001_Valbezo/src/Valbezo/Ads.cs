@@ -113,6 +113,27 @@ namespace Valbezo
         /// </summary>
         public void InitAllAds()
         {
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
+            {
+                _splashInterstitialProvider = Chartboost.Instance;
+                _interstitialProviders = new List<IAdsInterstialProvider> { Chartboost.Instance, BurstlyIOS.Instance };
+                _bannerProvider = BurstlyIOS.Instance;
+                _offerProviders = new List<IAdsOfferProvider> { BurstlyIOS.Instance, FlurryAdsiOS.Instance };
+                _bubbleProvider = ChillingoOfferSDK.Instance;
+                ChillingoOfferSDK.Instance.Initialize();
+            }
+            else
+            {
+                FakeAds fakeAds = new FakeAds();
+                _splashInterstitialProvider = fakeAds;
+                _interstitialProviders = new List<IAdsInterstialProvider> { fakeAds };
+                _bannerProvider = fakeAds;
+                _offerProviders = new List<IAdsOfferProvider> { fakeAds };
+                _bubbleProvider = fakeAds;
+            }
+
+            _bDisplayingBanner = false;
+            _bAdsEnabled = true;
         }
 
         /// <summary>
@@ -149,6 +170,11 @@ namespace Valbezo
     	/// <param name="sLocation">S location.</param>
     	public void ShowBanner(string sLocation)
     	{
+    		if (_bAdsEnabled && !_bDisplayingBanner)
+    		{
+    			_bannerProvider.ShowBanner(sLocation);
+    			_bDisplayingBanner = true;
+    		}
     	}
     	
     	/// <summary>
@@ -156,6 +182,8 @@ namespace Valbezo
     	/// </summary>
     	public void HideBanner()
     	{
+    		_bannerProvider.HideBanner();
+    		_bDisplayingBanner = false;
     	}
 
     	#endregion
@@ -207,6 +235,10 @@ namespace Valbezo
         /// </summary>
         public void ShowBubbles()
         {
+            if (_bAdsEnabled)
+            {
+                _bubbleProvider.ShowBubbles();
+            }
         }
 
         /// <summary>
@@ -214,6 +246,7 @@ namespace Valbezo
         /// </summary>
         public void HideBubbles()
         {
+            _bubbleProvider.HideBubbles();
         }
 
         #endregion
@@ -222,6 +255,15 @@ namespace Valbezo
         /// </summary>
         public static void DisableAds()
         {
+            _bAdsEnabled = false;
+            if (_instance != null && _instance._bannerProvider != null)
+            {
+                if (_bDisplayingBanner)
+                {
+                    _instance.HideBanner();
+                }
+                _instance.HideBubbles();
+            }
         }
 
         public void ShowBrandBoostOffer(Action<string> completionActionOnOfferEnded)
@@ -237,17 +279,26 @@ namespace Valbezo
 
         public bool IsAdDisplayable(EAdProvider provider)
         {
-            throw new NotImplementedException();
+            return _bAdsEnabled && provider != kNoProvider;
         }
 
+        /// <summary>
+        /// The banner, at the location named after the provider.
+        /// </summary>
         public void ShowBanners(EAdProvider provider)
         {
-            throw new NotImplementedException();
+            ShowBanner(provider.ToString());
         }
 
+        /// <summary>
+        /// Told which provider's banners are on; with kNoProvider, none is shown.
+        /// </summary>
         public void onBannersEnabled(EAdProvider provider)
         {
-            throw new NotImplementedException();
+            if (provider == kNoProvider && _bDisplayingBanner)
+            {
+                HideBanner();
+            }
         }
 
         public void ShowInterstitials(EAdProvider provider, LevelResultInfo levelResult)

@@ -18,6 +18,10 @@ namespace Valbezo
 		/// </summary>
 		public ChillingoOfferSDK()
 		{
+			if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer)
+			{
+				_driver = new ChillingoOfferSDKiOS();
+			}
 		}
 
 		public static ChillingoOfferSDK Instance
@@ -34,13 +38,25 @@ namespace Valbezo
 		#region IAdsBubbleProvider implementation
 		public void Initialize()
 		{
+			if (_driver != null)
+			{
+				_driver.Initialize();
+			}
 		}
 		public void ShowBubbles()
 		{
+			if (_driver != null)
+			{
+				_driver.ShowBubbles();
+			}
 		}
 		
 		public void HideBubbles()
 		{
+			if (_driver != null)
+			{
+				_driver.HideBubbles();
+			}
 		}
 		#endregion
 

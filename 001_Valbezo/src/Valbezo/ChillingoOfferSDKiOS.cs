@@ -29,16 +29,19 @@ namespace Valbezo
 		#endregion
 		public void Initialize()
 		{
+			ChillingoOfferSDK_Initialize();
 		}
 		
 		#region Ads call
 
 		public void ShowBubbles()
 		{
+			ChillingoOfferSDK_ShowBubbles();
 		}
 		
 		public void HideBubbles()
 		{
+			ChillingoOfferSDK_HideBubbles();
 		}
 		#endregion
 	}

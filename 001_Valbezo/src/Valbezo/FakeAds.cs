@@ -38,15 +38,21 @@ namespace Valbezo
 
 		public FakeAds()
 		{
+			_BannerHeightRatio = 0.1f;
+			_gameObject = new GameObject("FakeAdsManager");
+			GameObject.DontDestroyOnLoad(_gameObject);
+			_gameObject.AddComponent<FakeAdsManager>()._driver = this;
 		}
 		
 		#region Banner
 		public void ShowBanner(string sLocation)
 		{
+			_isBannerDisplayed = true;
     	}
     	
     	public void HideBanner()
     	{
+			_isBannerDisplayed = false;
     	}
 		#endregion
 

@@ -21,6 +21,18 @@ namespace Valbezo
 		static FlurryAdsiOS _instance = null;
 		#endregion
 
+		public static FlurryAdsiOS Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new FlurryAdsiOS();
+				}
+				return _instance;
+			}
+		}
+
 		#region DLL Methods
 		#region Flurry Ads
 		/// <summary>

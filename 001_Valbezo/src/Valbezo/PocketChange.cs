@@ -37,8 +37,15 @@ namespace Valbezo
 			_delegate = rewardDelegate;
 		}
 
+		/// <summary>
+		/// No platform has a PocketChange driver yet: without one nothing is set up.
+		/// </summary>
 		public void Initialize()
 		{
+			if (_driver != null)
+			{
+				_driver.Initialize();
+			}
 		}
 
 		public void OpenShop()

@@ -2,5 +2,6 @@ namespace Valbezo
 {
 	public interface PocketChangeDriver
 	{
+		void Initialize();
 	}
 }

@@ -7,6 +7,9 @@ namespace Valbezo
 		#region Instance variables
 		TermsCOPPADriver _driver = null;
 
+		// Told once when the shown terms close: true when the user did not accept them
+		System.Action<bool> _onTermsClosed = null;
+
 		// Singleton Access
 		static TermsCOPPA _instance = null;
 		#endregion
@@ -20,6 +23,8 @@ namespace Valbezo
 		#region Initialization
 		public TermsCOPPA()
 		{
+			// Off the device the iOS driver fakes the user's answer
+			_driver = new TermsCOPPAiOS();
 		}
 
 		public static TermsCOPPA Instance
@@ -36,24 +41,45 @@ namespace Valbezo
 
 		public void Initialize(System.Action NeedToOpenFct, System.Action<bool> OnCriteriaMetFct)
 		{
+			_driver.InitTerms(NeedToOpenFct, bMet =>
+			{
+				OnCriteriaMetFct(bMet);
+				OnCriteriaMet(bMet);
+			});
 		}
 
 		public void Show()
 		{
+			_driver.ShowTerms();
 		}
 
 		public void OnCriteriaMet(bool bMet)
 		{
+			if (bMet && OnCriteriaMetEvent != null)
+			{
+				OnCriteriaMetEvent();
+			}
+
+			if (_onTermsClosed != null)
+			{
+				System.Action<bool> onTermsClosed = _onTermsClosed;
+				_onTermsClosed = null;
+				onTermsClosed(!bMet);
+			}
 		}
 
 		public void Init(Action<bool> OnTermsClosedFct)
 		{
-			throw new NotImplementedException();
+			_onTermsClosed = OnTermsClosedFct;
 		}
 
+		/// <summary>
+		/// Shows the terms as soon as the driver asks for them.
+		/// </summary>
 		public void LaunchTermsAndConditionScreen(Action<bool> OnCriteriaMetFct, Action<bool> OnTermsClosedFct = null)
 		{
-			throw new NotImplementedException();
+			_onTermsClosed = OnTermsClosedFct;
+			Initialize(Show, OnCriteriaMetFct);
 		}
 		#endregion // Initialization
 	}

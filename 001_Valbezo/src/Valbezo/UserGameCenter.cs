@@ -48,20 +48,60 @@ namespace Valbezo
 		}
 
 		#region Initialization
+		/// <summary>
+		/// The debug driver is the only one written so far, so every platform gets it.
+		/// </summary>
 		public void CreateDriver()
 		{
+			_driver = new UserGameCenterDebug();
+
+			_achievementReader = _driver as IUserAchievementsReader;
+			_achievementWriter = _driver as IUserAchievementWriter;
+			_rankingReader = _driver as IUserRankingReader;
+			_rankingWriter = _driver as IUserRankingWriter;
+			_systemUI = _driver as IUserSystemUI;
+			_userSignIn = _driver as IUserSignIn;
 		}
 
 		public void Initialize(IUserGameCenterConfig gameConfig, System.Action<EUserGameCenterResult> completionCallback)
 		{
+			_gameConfig = gameConfig;
+			if (_driver == null)
+			{
+				CreateDriver();
+			}
+
+			_driver.Initialize(gameConfig, result =>
+			{
+				_driverInitializationReturnedValue = result;
+				completionCallback(result);
+			});
 		}
 
 		public void SignIn(System.Action<EUserGameCenterResult> completionCallback)
 		{
+			if (_userSignIn == null || _driverInitializationReturnedValue != EUserGameCenterResult.UGCR_OK)
+			{
+				completionCallback(_driverInitializationReturnedValue);
+				return;
+			}
+
+			_userSignIn.SignIn(result =>
+			{
+				if (result == EUserGameCenterResult.UGCR_OK)
+				{
+					SynchronizeAchievements();
+				}
+				completionCallback(result);
+			});
     	}
     	
 	    public void SignOut()
 		{
+			if (_userSignIn != null)
+			{
+				_userSignIn.SignOut();
+			}
     	}
 
 	    #endregion // Initialization
@@ -96,7 +136,7 @@ namespace Valbezo
 		/// </summary>
 		static public event Action<int> onAchievementUnlocked;
 
-		private void SynchronizeAchievements()
+		internal void SynchronizeAchievements()
 		{
 		}
 

@@ -34,6 +34,7 @@ namespace Valbezo
 		/// <param name="config"> Game config data implementing IUserGameCenterConfig.</param>
 		public void	Initialize(IUserGameCenterConfig config, System.Action<EUserGameCenterResult> completionCallback)
 		{
+			completionCallback(EUserGameCenterResult.UGCR_OK);
 		}
 
 		/// <summary>
@@ -41,6 +42,8 @@ namespace Valbezo
 		/// </summary>
 		public void	SignIn(System.Action<EUserGameCenterResult> completionCallback)
 		{
+			_isSignedIn = true;
+			completionCallback(EUserGameCenterResult.UGCR_OK);
     	}
 
     	/// <summary>
@@ -48,6 +51,7 @@ namespace Valbezo
     	/// </summary>
     	public void	SignOut()
     	{
+			_isSignedIn = false;
     	}
 	}
 }

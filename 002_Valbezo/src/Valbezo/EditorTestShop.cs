@@ -69,5 +69,15 @@ namespace Valbezo
         /// Calling it has no effect, since its body has no statements.
         /// </summary>
         public void RestoreItems() { }
+
+        /// <summary>
+        /// Answers at once, with null for an in-app it has no price for.
+        /// </summary>
+        public override void GetLocalizedPrice(string inAppName, System.Action<string> priceReceived)
+        {
+            string price;
+            _displayPriceByInAppName.TryGetValue(inAppName, out price);
+            priceReceived(price);
+        }
 	}
 }

@@ -1,3 +1,5 @@
+using System.Collections;
+using System.IO;
 using UnityEngine;
 
 namespace Valbezo
@@ -8,6 +10,11 @@ namespace Valbezo
 
         public bool _done { get; private set; }
         public string _assetName { get; private set; }
+
+        public IEnumerator Load(string path, int version)
+        {
+            throw new System.NotImplementedException();
+        }
 
         public void Dispose()
         {
@@ -22,6 +29,11 @@ namespace Valbezo
         public bool _done { get; private set; }
         public string _assetName { get; private set; }
 
+        public IEnumerator Load(string path, int version)
+        {
+            throw new System.NotImplementedException();
+        }
+
         public void Dispose()
         {
             throw new System.NotImplementedException();
@@ -35,9 +47,24 @@ namespace Valbezo
         public bool _done { get; private set; }
         public string _assetName { get; private set; }
 
+        /// <summary>
+        /// The bundle comes from the cache when that version is there, else it is downloaded.
+        /// </summary>
+        public IEnumerator Load(string path, int version)
+        {
+            _assetName = Path.GetFileName(path);
+            _download = WWW.LoadFromCacheOrDownload(path, version);
+            yield return _download;
+            _done = _download.error == null;
+        }
+
         public void Dispose()
         {
-            throw new System.NotImplementedException();
+            if (_download != null)
+            {
+                _download.Dispose();
+                _download = null;
+            }
         }
     }
 
@@ -49,9 +76,24 @@ namespace Valbezo
         public bool _done { get; private set; }
         public string _assetName { get; private set; }
 
+        /// <summary>
+        /// A newer version than the one installed: it is downloaded again.
+        /// </summary>
+        public IEnumerator Load(string path, int version)
+        {
+            _assetName = Path.GetFileName(path);
+            _download = new WWW(path);
+            yield return _download;
+            _done = _download.error == null;
+        }
+
         public void Dispose()
         {
-            throw new System.NotImplementedException();
+            if (_download != null)
+            {
+                _download.Dispose();
+                _download = null;
+            }
         }
     }
 }

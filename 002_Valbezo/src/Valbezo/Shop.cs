@@ -203,7 +203,14 @@ namespace Valbezo
 		/// instance and passes the new amount as an int.
 		/// </summary>
 		public static event Action shopHasBeenReinitialized;
-		Shop (){}
+		Shop (){
+			_versionedFileManager = new VersionedFileManager(LoadShopXml, ShopXmlDownloaded, ServerUrl, "Shop", "xml");
+		}
+		
+		/// <summary>
+		/// Folder URL where the server keeps Shop.xml and Shop.version (a setting: this machine by default).
+		/// </summary>
+		public static string ServerUrl = "http://127.0.0.1:8080/";
 		
 		public event Action<int> moneyHasChangedEvent;
 		/// <summary>
@@ -216,6 +223,20 @@ namespace Valbezo
 		public void RefreshPromos () {	}
 		
 		VersionedFileManager _versionedFileManager;
+		
+		/// <summary>
+		/// Parses the shop XML text; false when it is not a valid shop.
+		/// </summary>
+		bool LoadShopXml(string xmlText){
+			throw new NotImplementedException();
+		}
+		
+		bool ShopXmlDownloaded(){
+			if(shopHasBeenReinitialized != null){
+				shopHasBeenReinitialized();
+			}
+			return true;
+		}
 
 		void ApplyCurrentPromos () {	}
 
@@ -238,7 +259,12 @@ namespace Valbezo
 		void RefreshAdditionalLanguage(){
 		}
 
-		void CheckInit(){		}
+		void CheckInit(){
+			if(!_hasBeenInitialized){
+				_hasBeenInitialized = true;
+				_versionedFileManager.RefreshFileAndCheckForDownload();
+			}
+		}
 		#endregion
 		
 		/// <summary>
@@ -271,15 +297,23 @@ namespace Valbezo
 		/// </summary>
 		public static ShopItem kPurchasableAds{
 			get{
-				throw new NotImplementedException();
+				if(_purchasableAds == null){
+					_purchasableAds = new ShopItem("PurchasableAds");
+				}
+				return _purchasableAds;
 			}
 		}
+		static ShopItem _purchasableAds;
 		
 		public static ShopInApp kCoins9750{
 			get{
-				throw new NotImplementedException();
+				if(_coins9750 == null){
+					_coins9750 = new ShopInApp("Coins9750");
+				}
+				return _coins9750;
 			}
 		}
+		static ShopInApp _coins9750;
 		
 		public static ShopInApp kIap4From1usd{
 			get{
@@ -315,7 +349,15 @@ namespace Valbezo
 		
 		static PrivateShopInternalFacade _instance = null;
 		private PrivateShopInternalFacade (){
+			if(UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer){
+				_driver = new ShopiOS();
+			}else{
+				_driver = new EditorTestShop();
+			}
+		}
 		
+		public void GetLocalizedPrice(string inAppName, Action<string> priceReceived){
+			_driver.GetLocalizedPrice(inAppName, priceReceived);
 		}
 		
 		bool _enabled;
@@ -408,14 +450,17 @@ namespace Valbezo
 		/// </summary>
 		public event Action<ShopItem, int> OwnedCountHasChanged{
 			 add{
+				OwnedCountHasChangedInternal += value;
 			 }
 			 remove{	
+				OwnedCountHasChangedInternal -= value;
 			 }
 		}
 		
 		
 		public ShopEntry (string name, EShopEntryType eType){
-			
+			_name = name;
+			_shopEntryType = eType;
 		}
 		
 		public enum EnumShopEntryState{
@@ -499,7 +544,12 @@ namespace Valbezo
 		/// </summary>
 		public int OwnedCount { private set;get;}
 		
-		public void SetOwnedCount(int quantity){}
+		public void SetOwnedCount(int quantity){
+			OwnedCount = quantity;
+			if(OwnedCountHasChangedInternal != null){
+				OwnedCountHasChangedInternal(this, quantity);
+			}
+		}
 		/// <summary>
 		/// Takes a quantity, a promo flag and a VirtualShopSave to record the change in.
 		/// </summary>
@@ -597,7 +647,7 @@ namespace Valbezo
 		/// Calls back with the store's price text, at once when known, else when it arrives.
 		/// </summary>
 		public void LocalizedPrice(Action<string> priceReceived){
-			throw new NotImplementedException();
+			PrivateShopInternalFacade.Instance.GetLocalizedPrice(Id, priceReceived);
 		}
 		
 		/// <summary>

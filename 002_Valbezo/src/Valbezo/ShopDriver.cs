@@ -5,5 +5,9 @@ namespace Valbezo
     /// </summary>
     public abstract class ShopDriver
     {
+        /// <summary>
+        /// Calls back with the in-app's price text, at once when known, else when it arrives.
+        /// </summary>
+        public abstract void GetLocalizedPrice(string inAppName, System.Action<string> priceReceived);
     }
 }

@@ -44,14 +44,22 @@ namespace Valbezo
 		#region ProjectSpecificUserGameCenter #Init
 		
 		public void Initialize(System.Action<EUserGameCenterResult> completionCallback) {
+			UserGameCenter.onAchievementUnlocked += OnAchievementUnlocked;
+			UserGameCenter.Instance.Initialize(this, completionCallback);
 		}
 
+		/// <summary>
+		/// Sets up the platform driver.
+		/// </summary>
 		public void Initialize() {
-			throw new NotImplementedException();
+			UserGameCenter.Instance.CreateDriver();
 		}
 
+		/// <summary>
+		/// Starts the driver with this game's configuration.
+		/// </summary>
 		public void startInstance() {
-			throw new NotImplementedException();
+			Initialize(result => debug.Log("UserGameCenterBFF:: initialized " + result));
 		}
 
 		#endregion
@@ -70,7 +78,7 @@ namespace Valbezo
 		}
 
 		public void UnlockAllAchievementsIfEligible() {
-			throw new NotImplementedException();
+			UserGameCenter.Instance.SynchronizeAchievements();
 		}
 		#endregion
 	}

@@ -12,6 +12,9 @@ namespace Valbezo.Game
 
 		// Singleton Access
 		static UserSettings _instance = null;
+
+		public const string kMusicOnKey = "IsMusicOn";
+		public const string kCustomizedKey = "WeaponLayoutCustomized";
 		#endregion
 
 		public delegate void EnvValueHasChangedCallBack(string key, object newvalue);
@@ -24,6 +27,8 @@ namespace Valbezo.Game
 		#region Constructor
 		public UserSettings()
 		{
+			_instance = this;
+			Load();
 		}
 		#endregion
 
@@ -43,34 +48,75 @@ namespace Valbezo.Game
 		{
 			set
 			{
+				_saveData = value;
+			}
+		}
+
+		// Reads the save file back; a missing or unreadable file gives empty settings.
+		public void Load()
+		{
+			SaveData saveData;
+			resLoadInfo = UserSettingsSerialization.Load(out saveData);
+			SaveDataObject = resLoadInfo == ESaveValbezoError.E_SAVE_ERROR_NONE ? saveData : new SaveData();
+			changeDone = false;
+		}
+
+		// Writes the save file when a value changed since the last write, or always when writeNow.
+		public void Save(bool writeNow)
+		{
+			if (writeNow || changeDone)
+			{
+				UserSettingsSerialization.Save(_saveData);
+				changeDone = false;
 			}
 		}
 
 		public void GetEnvironnementDict(EEnvDict env, out Dictionary<string, object> dict)
 		{
-			// An out parameter must be assigned on every path, so callers must handle a null
-			// dictionary.
-			dict = null;
+			dict = _saveData.GetEnvDict(env);
 		}
 
 		public void SetStoredValue(EEnvDict env, string key, string val)
 		{
+			SetValue(env, key, val, val);
 		}
 
 		public void SetStoredValue(EEnvDict env, string key, Vector3 val)
 		{
+			SetValue(env, key, new Vector3Serializable(val), val);
 		}
 
 		public void SetStoredValue(EEnvDict env, string key, float val)
 		{
+			SetValue(env, key, val, val);
 		}
 
 		public void SetStoredValue(EEnvDict env, string key, int val)
 		{
+			SetValue(env, key, val, val);
 		}
 
 		public void SetStoredValue(EEnvDict env, string key, bool val)
 		{
+			SetValue(env, key, val, val);
+		}
+
+		// Listeners are told only when the stored value differs from the one held.
+		private void SetValue(EEnvDict env, string key, object stored, object val)
+		{
+			Dictionary<string, object> dict;
+			GetEnvironnementDict(env, out dict);
+			object old;
+			if (dict.TryGetValue(key, out old) && stored.Equals(old))
+			{
+				return;
+			}
+			dict[key] = stored;
+			changeDone = true;
+			if (EventValueHasChanged != null)
+			{
+				EventValueHasChanged(key, val);
+			}
 		}
 
 		// The music setting of the options screen
@@ -78,14 +124,17 @@ namespace Valbezo.Game
 		{
 			get
 			{
-				throw new System.NotImplementedException();
+				Dictionary<string, object> dict;
+				GetEnvironnementDict(EEnvDict.E_ENV_DICT_SETTINGS, out dict);
+				object isMusicOn;
+				return !dict.TryGetValue(kMusicOnKey, out isMusicOn) || (bool)isMusicOn;
 			}
 		}
 
 		// The player changed the default weapon layout
 		public void MarkAsCustomized()
 		{
-			throw new System.NotImplementedException();
+			SetStoredValue(EEnvDict.E_ENV_DICT_SETTINGS, kCustomizedKey, true);
 		}
 	}
 }
