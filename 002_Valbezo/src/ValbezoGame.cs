@@ -258,7 +258,12 @@ public partial class ValbezoGame : MonoBehaviour
     /// <summary>
     /// Name of the scene the Loader loads next.
     /// </summary>
-    public static string CurrentScene { get; set; }
+    public static string CurrentScene
+    {
+        get { return _currentScene; }
+        set { _currentScene = value; }
+    }
+    private static string _currentScene = "InGameScene";
 
     public static int graphicLevel;
     public static int currentFPS;

@@ -13,8 +13,8 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; private set; }
         public static float timeSinceLevelLoad { get { return time - s_levelLoadTime; } }
         public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float fixedDeltaTime { get; set; }
-        public static float timeScale { get; set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
         internal static float s_levelLoadTime;
 
@@ -38,8 +38,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; }
-        public static int height { get; private set; }
+        public static int width { get; private set; } = 960;
+        public static int height { get; private set; } = 640;
         public static bool fullScreen { get; set; }
         public static float dpi { get { return 160f; } }
         public static int sleepTimeout { get; set; }

@@ -30,7 +30,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
         static bool s_mouse, s_mouseDown, s_mouseUp;
 
-        public static bool multiTouchEnabled { get; set; }
+        public static bool multiTouchEnabled { get; set; } = true;
         public static Vector3 mousePosition { get; private set; }
         public static Vector3 acceleration { get { return Vector3.zero; } }
         public static int touchCount { get { return s_touches.Count; } }
