@@ -60,7 +60,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in World.Live())
             {
-                World.Send(go, "OnApplicationQuit", null);
+                if (go.activeInHierarchy) World.Send(go, "OnApplicationQuit", null);
             }
             PlayerPrefs.Save();
             EngineHost.QuitRequested = true;
