@@ -66,6 +66,8 @@ public class InGameScene {
 		private int _id;
 		
 		public InGameSceneAccessor(int id) {
+			_id = id;
+			InGameScene.Instance._numberOfAccessors++;
 		}
 
 		public InGameSceneAccessor() : this(++_lastAccessorId) {
@@ -79,6 +81,7 @@ public class InGameScene {
 		}
 		
 		public void DismissAccessor() {
+			AccessorIsDismissed(_id);
 		}
 
 		public WaveManager GetWaveManagerAccessor() {
@@ -110,6 +113,9 @@ public class InGameScene {
 	/// The constructor is private, so instances are created only inside this class.
 	/// </summary>
 	private InGameScene() {
+		_detourShootZoneList = new List<DetourShootZone>();
+		_abstractWeaponDictionary = new Dictionary<AbstractWeapon.EWeapon, AbstractWeapon>();
+		_ranges = new Dictionary<RangeData.ERange, RangeFeedback>();
 	}
 
 	/// <summary>
@@ -118,6 +124,11 @@ public class InGameScene {
 	private static int _lastAccessorId = 0;
 	
 	public static void AccessorIsDismissed(int id) {
+		InGameScene scene = Instance;
+		scene._numberOfAccessors--;
+		if (scene._numberOfAccessors <= 0 && scene._exitingInGameScene) {
+			_instances.Remove(_instances.Count - 1);
+		}
 	}
 	
 	private static void CreateNewInGameScene() {
@@ -141,7 +152,7 @@ public class InGameScene {
 
 	public InGameSceneAccessor accessor {
 		get {
-			throw new NotImplementedException();
+			return new InGameSceneAccessor();
 		}
 	}
 
@@ -187,9 +198,13 @@ public class InGameScene {
 	}
 	
 	public static void Pause() {
+		_paused = true;
+		PauseEvent();
 	}
 	
 	public static void Resume() {
+		_paused = false;
+		ResumeEvent();
 	}
 
 	/// <summary>
@@ -208,28 +223,58 @@ public class InGameScene {
 	}
 	
 	public static void HasExitedInGameScene() {
+		if (_instances != null && _instances.Count > 0) {
+			_instances.Remove(_instances.Count - 1);
+		}
+		_paused = false;
+		_sceneIsReady = false;
 	}
 	
 	public static void WillExitInGameScene() {
+		InGameScene scene = Instance;
+		if (scene._firingStartExitInGameSceneEvent) {
+			return;
+		}
+		scene._exitingInGameScene = true;
+		_willExitInGameSceneFrame = Time.frameCount;
+		scene._firingStartExitInGameSceneEvent = true;
+		StartExitInGameSceneEvent();
+		scene._firingStartExitInGameSceneEvent = false;
 	}
 	
 	public List<DetourShootZone> DetourShootZoneList {
+		get {
+			return _detourShootZoneList;
+		}
 		set {
+			_detourShootZoneList = value;
 		}
 	}
 	
 	public ScoreManager ScoreManagerInstance {
+		get {
+			return _scoreManagerInstance;
+		}
 		set {
+			_scoreManagerInstance = value;
 		}
 	}
 	
 	public AudioManager AudioManagerInstance {
+		get {
+			return _audioManagerInstance;
+		}
 		set {
+			_audioManagerInstance = value;
 		}
 	}
 	
 	public TargetsHelper TargetsHelperInstance {
+		get {
+			return _targetsHelperInstance;
+		}
 		set {
+			_targetsHelperInstance = value;
 		}
 	}
 
@@ -238,6 +283,7 @@ public class InGameScene {
 			return _fxManagerInstance;
 		}
 		set {
+			_fxManagerInstance = value;
 		}
 	}
 
@@ -246,21 +292,34 @@ public class InGameScene {
 			return _crateManagerInstance;
 		}
 		set {
+			_crateManagerInstance = value;
 		}
 	}
 
 	public AirSupportManager AirSupportManagerInstance {
+		get {
+			return _airSupportManagerInstance;
+		}
 		set {
+			_airSupportManagerInstance = value;
 		}
 	}
 
 	public NoShootFeedback NoShootFeedbackInstance {
+		get {
+			return _noShootFeedbackInstance;
+		}
 		set {
+			_noShootFeedbackInstance = value;
 		}
 	}
 
 	public CoverFeedbackManager CoverFeedbackManagerInstance {
+		get {
+			return _coverFeedbackManagerInstance;
+		}
 		set {
+			_coverFeedbackManagerInstance = value;
 		}
 	}
 	
@@ -269,6 +328,7 @@ public class InGameScene {
 			return _bunkerInstance;
 		}
 		set {
+			_bunkerInstance = value;
 		}
 	}
 	
@@ -277,44 +337,74 @@ public class InGameScene {
 			return _waveManagerInstance;
 		}
 		set {
+			_waveManagerInstance = value;
 		}
 	}
 	
 	public int NbDestinationZoneAndSpawnPointAwakenButNotStarted {
+		get {
+			return _nbShootZoneAndSpawnPointAwakenButNotStarted;
+		}
 		set {
+			_nbShootZoneAndSpawnPointAwakenButNotStarted = value;
 		}
 	}
 	
 	public InGameInputController InGameInputControllerInstance {
+		get {
+			return _inGameInputControllerInstance;
+		}
 		set {
+			_inGameInputControllerInstance = value;
 		}
 	}
 	
 	public CameraController CameraControllerInstance {
+		get {
+			return _cameraControllerInstance;
+		}
 		set {
+			_cameraControllerInstance = value;
 		}
 	}
 
 	public RescueTeam RescueTeamInstance {
+		get {
+			return _rescueTeamInstance;
+		}
 		set {
+			_rescueTeamInstance = value;
 		}
 	}
 	
 	public MainLight MainLightInstance {
+		get {
+			return _mainLightInstance;
+		}
 		set {
+			_mainLightInstance = value;
 		}
 	}
 
 	public void RegisterRange(RangeData.ERange eRange, RangeFeedback rangefeedback) {
+		_ranges[eRange] = rangefeedback;
 	}
 
 	public TutoManager TutoManagerInstance {
+		get {
+			return _tutoManagerInstance;
+		}
 		set {
+			_tutoManagerInstance = value;
 		}
 	}
 	
 	public TutoInstantiator TutoInstantiatorInstance {
+		get {
+			return _tutoInstantiatorInstance;
+		}
 		set {
+			_tutoInstantiatorInstance = value;
 		}
 	}
 	
@@ -328,7 +418,11 @@ public class InGameScene {
 	}
 	
 	public MusicManager MusicManagerInstance {
+		get {
+			return _musicManagerInstance;
+		}
 		set {
+			_musicManagerInstance = value;
 		}
 	}
 }
