@@ -8,6 +8,6 @@ public static class GameHelper
 	/// </summary>
 	public static Ray GetThrowWallRay(Vector2 screenPosition)
 	{
-		throw new NotImplementedException();
+		return Camera.main.ScreenPointToRay(screenPosition);
 	}
 }

@@ -8,6 +8,17 @@ public class GameplayLongpressWeaponUI : MonoBehaviour
 {
 	private static GameplayLongpressWeaponUI _instance = null;
 
+	#region fields initialized in editor
+	[SerializeField]
+	private GameObject _popup;
+
+	[SerializeField]
+	private UILabel _weaponNameLabel;
+
+	[SerializeField]
+	private UILabel _secondWeaponNameLabel;
+	#endregion
+
 	public static GameplayLongpressWeaponUI Instance
 	{
 		get
@@ -23,16 +34,23 @@ public class GameplayLongpressWeaponUI : MonoBehaviour
 
 	public void ShowLongpress(string weaponName, Vector2 position)
 	{
-		throw new NotImplementedException();
+		ShowLongpress(weaponName, null, position);
 	}
 
+	/// <summary>
+	/// The popup is placed at the finger, in the UI root's pixel space centred on the screen.
+	/// </summary>
 	public void ShowLongpress(string weaponName, string secondWeaponName, Vector2 position)
 	{
-		throw new NotImplementedException();
+		_weaponNameLabel.text = weaponName;
+		_secondWeaponNameLabel.text = secondWeaponName ?? "";
+		_secondWeaponNameLabel.gameObject.SetActive(secondWeaponName != null);
+		_popup.transform.localPosition = new Vector3(position.x - Screen.width * 0.5f, position.y - Screen.height * 0.5f, 0f);
+		_popup.SetActive(true);
 	}
 
 	public void HideLongpress()
 	{
-		throw new NotImplementedException();
+		_popup.SetActive(false);
 	}
 }

@@ -51,6 +51,27 @@ public partial class InGameCursor
 
     private bool _init = false;
 
+    public static InGameCursor Instance
+    {
+        get
+        {
+            if (null == _instance)
+            {
+                _instance = new InGameCursor();
+            }
+            return _instance;
+        }
+    }
+
+    public Hittable RaycastedHittable { get { return _raycastedHittable; } }
+    public float RaycastedHittableDistance { get { return _raycastedHittableDistance; } }
+    public bool HittableTerrain { get { return _hittableTerrain; } }
+    public bool HasHitGround { get { return _hasHitGround; } }
+    public float RaycastedGroundDistance { get { return _raycastedGroundDistance; } }
+    public bool HasHitContextual { get { return _hasHitContextual; } }
+    public Hittable RaycastedHittableOnBeganGesture { get { return _raycastedHittableOnBeganGesture; } }
+    public bool HasHitGroundOnBeganGesture { get { return _hasHitGroundOnBeganGesture; } }
+
     /// <summary>
     /// Private constructor for the singleton
     /// </summary>
@@ -98,6 +119,20 @@ public partial class InGameCursor
     {
         // Must run before ComputeInGameTarget, because every raycast there uses this camera.
         _camera = camera;
+        if (!_init)
+        {
+            _hittableLayer = LayerMask.NameToLayer("Hittable");
+            _contextualPowerLayer = LayerMask.NameToLayer("ContextualPower");
+            _staticGameplayObjectLayer = LayerMask.NameToLayer("StaticGameplayObject");
+            _terrainLayer = LayerMask.NameToLayer("Terrain");
+            _hittableMask = 1 << _hittableLayer;
+            _contextualPowerMask = 1 << _contextualPowerLayer;
+            _staticGameplayObjectMask = 1 << _staticGameplayObjectLayer;
+            _terrainMask = 1 << _terrainLayer;
+            _groundMask = _terrainMask | _staticGameplayObjectMask;
+            _allMask = _hittableMask | _groundMask;
+            _init = true;
+        }
     }
 
     /// <summary>
@@ -157,7 +192,16 @@ public partial class InGameCursor
     /// </summary>
     private void LookForHittableObject(UnityEngine.Camera camera, Vector2 screenPosition, out Hittable hittable, out float distance, out bool isTerrain, int mask)
     {
-        throw new NotImplementedException();
+        RaycastHit hit;
+        hittable = null;
+        distance = Mathf.Infinity;
+        isTerrain = false;
+        if (Physics.Raycast(camera.ScreenPointToRay(screenPosition), out hit, Mathf.Infinity, mask))
+        {
+            hittable = DamageableExposer.Instance.GetHittableFromCollider(hit.collider);
+            distance = hit.distance;
+            isTerrain = hit.collider.gameObject.layer == _terrainLayer;
+        }
     }
 
     /// <summary>
@@ -165,7 +209,9 @@ public partial class InGameCursor
     /// </summary>
     private void LookForGround(UnityEngine.Camera camera, Vector2 screenPosition, out bool hasHit, out float distance)
     {
-        throw new NotImplementedException();
+        RaycastHit hit;
+        hasHit = Physics.Raycast(camera.ScreenPointToRay(screenPosition), out hit, Mathf.Infinity, _groundMask);
+        distance = hasHit ? hit.distance : Mathf.Infinity;
     }
 
     /// <summary>
@@ -174,6 +220,7 @@ public partial class InGameCursor
     public void ResetBeganPosition()
     {
         // Distances go back to the same Infinity value that ResetRaycastResults uses for "no hit".
+        _raycastedHittableOnBeganGesture = null;
         _raycastedHittableDistanceOnBeganGesture = Mathf.Infinity;
         _hasHitGroundOnBeganGesture = false;
         _raycastedGroundDistanceOnBeganGesture = Mathf.Infinity;

@@ -39,6 +39,7 @@ public class InGameInputController : MonoBehaviour
     public class SlidingEvents
     {
         public event Func<bool> begin;
+        public bool Begin() { return null == begin || begin(); }
         public void Move() { if (null != move) { move(); } }
         public event Action move;
         public void End() { if (null != end) { end(); } }
@@ -53,6 +54,7 @@ public class InGameInputController : MonoBehaviour
     public class LoadingThenSlidingEvents
     {
         public event Func<float> begin;
+        public float Begin() { return null != begin ? begin() : 0f; }
         public void FinishLoading() { if (null != finishLoading) { finishLoading(); } }
         public event Action finishLoading;
         public void Move() { if (null != move) { move(); } }
@@ -156,6 +158,7 @@ public class InGameInputController : MonoBehaviour
     {
         // Each Register here needs a matching Unregister in OnDestroy, or the state machine keeps
         // calling this destroyed component.
+        InGameScene.Instance.InGameInputControllerInstance = this;
         InputManager.Instance.stateMachine.leavingDraggingOnPlayableScene.Register(OnLeavingCameraDrag);
         InputManager.Instance.stateMachine.beganPositionChanged += OnStateMachineBeganPositionReseted;
         InputManager.Instance.stateMachine.updatingStateMachine += OnStateMachineUpdate;
@@ -208,6 +211,16 @@ public class InGameInputController : MonoBehaviour
             case InputStateMachine.EInputState.DOUBLE_TAP:
             default:
             {
+                break;
+            }
+
+            // With auto-fire on, a finger held still keeps firing the tap weapon
+            case InputStateMachine.EInputState.WAITING_LONG_PRESS_DETECTION:
+            {
+                if (_autoFireOverridden)
+                {
+                    weaponTapEvents.Tap();
+                }
                 break;
             }
 
@@ -276,8 +289,9 @@ public class InGameInputController : MonoBehaviour
     /// </summary>
     private void OnStateMachineBeganPositionReseted(Vector2 position)
     {
-        // Clears only _previousState. _currentInGameState keeps its last mode.
+        // A new gesture starts with no mode, so its tap can reach the weapon.
         _previousState = InputStateMachine.EInputState.ZERO_FINGER;
+        _currentInGameState = EInGameState.NONE;
     }
 
     /// <summary>
@@ -316,6 +330,7 @@ public class InGameInputController : MonoBehaviour
     private void OnEnteringDrag(InputStateMachine.InputState sender, InputStateMachine.EInputState fromState, InputStateMachine.EInputStateTransition word, InputStateMachine.EInputState toState)
     {
         _currentInGameState = EInGameState.DRAG_CAMERA;
+        cameraEvents.Begin();
     }
 
     /// <summary>
@@ -355,6 +370,7 @@ public class InGameInputController : MonoBehaviour
     {
         // Setting this mode stops the later tap exit from firing the tap weapon.
         _currentInGameState = EInGameState.LOAD_LONG_PRESS;
+        weaponSimpleLongPressEvents.Begin();
 
         // The popup is anchored where the finger was when loading began.
         GameplayLongpressWeaponUI.Instance.ShowLongpress(WeaponWheelData.Instance.equippedWeapon.originalWeapon.displayName, InputManager.Instance.GesturePosition);
@@ -403,6 +419,7 @@ public class InGameInputController : MonoBehaviour
     private void OnEnteringDoubleLongPressLoading(InputStateMachine.InputState sender, InputStateMachine.EInputState fromState, InputStateMachine.EInputStateTransition word, InputStateMachine.EInputState toState)
     {
         _currentInGameState = EInGameState.LOAD_DOUBLE_LONG_PRESS;
+        weaponDoubleLongPressEvents.Begin();
 
         // Two names are shown: the DedeLaBraise name and the equipped weapon's name.
         GameplayLongpressWeaponUI.Instance.ShowLongpress(WindowControlWeapon.DedeLaBraise.displayName, WeaponWheelData.Instance.equippedWeapon.originalWeapon.displayName, InputManager.Instance.GesturePosition);
@@ -471,8 +488,8 @@ public class InGameInputController : MonoBehaviour
     /// <param name="toState"></param>
     private void OnEnteringDoubleDrag(InputStateMachine.InputState sender, InputStateMachine.EInputState fromState, InputStateMachine.EInputStateTransition word, InputStateMachine.EInputState toState)
     {
-        // Only records the mode. No event is raised on entry.
         _currentInGameState = EInGameState.DOUBLE_DRAG_DOUBLE_LONG_PRESS;
+        weaponDoubleSlideEvents.Begin();
     }
 
     /// <summary>

@@ -13,17 +13,27 @@ public class InputDependantElement : MonoBehaviour
 
     void Awake()
     {
+        InputStateMachine.inputHasChanged += Refresh;
+        _registeredOnInputChangeEvent = true;
+        Init();
     }
 
     void OnDestroy()
     {
+        if (_registeredOnInputChangeEvent)
+        {
+            InputStateMachine.inputHasChanged -= Refresh;
+            _registeredOnInputChangeEvent = false;
+        }
     }
 
     public void Init()
     {
+        Refresh(InputStateMachine.CurrentInputType, InputStateMachine.CurrentInputType);
     }
 
     public void Refresh(InputStateMachine.EInputType oldInputType, InputStateMachine.EInputType newInputType)
     {
+        gameObject.SetActive(newInputType == _inputType);
     }
 }

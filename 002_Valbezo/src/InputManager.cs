@@ -34,6 +34,10 @@ public class InputManager : MonoBehaviour
 	/// </summary>
 	public event Action input2Does1Action;
 
+	private Vector2 _gesturePosition;
+	private bool _isPositionReseted = false;
+	private int _gestureBeganFrame = -1;
+
 	#endregion
 
 	#region properties
@@ -58,15 +62,18 @@ public class InputManager : MonoBehaviour
 	{
 		get
 		{
-			throw new NotImplementedException();
+			return _gesturePosition;
 		}
 	}
 
+	/// <summary>
+	/// True from the frame a gesture set its began position until its last finger is up.
+	/// </summary>
 	public bool IsPositionReseted
 	{
 		get
 		{
-			throw new NotImplementedException();
+			return _isPositionReseted;
 		}
 	}
 
@@ -77,11 +84,44 @@ public class InputManager : MonoBehaviour
 	private void Awake()
 	{
 		_instance = this;
+		_stateMachine.beganPositionChanged += OnBeganPositionChanged;
+		_stateMachine.updatingStateMachine += OnStateMachineUpdate;
+	}
+
+	private void Start()
+	{
+		InGameCursor.Instance.Init(Camera.main);
+	}
+
+	private void OnDestroy()
+	{
+		_stateMachine.beganPositionChanged -= OnBeganPositionChanged;
+		_stateMachine.updatingStateMachine -= OnStateMachineUpdate;
+	}
+
+	private void OnBeganPositionChanged(Vector2 position)
+	{
+		_isPositionReseted = true;
+		_gestureBeganFrame = Time.frameCount;
+	}
+
+	/// <summary>
+	/// Follows the gesture and has the cursor look at what is under it each frame.
+	/// </summary>
+	private void OnStateMachineUpdate(Vector2 position, InputStateMachine.EInputState state)
+	{
+		_gesturePosition = position;
+		InGameCursor.Instance.ComputeInGameTarget(position);
+		if (_isPositionReseted && state == InputStateMachine.EInputState.ZERO_FINGER)
+		{
+			_isPositionReseted = false;
+			InGameCursor.Instance.ResetBeganPosition();
+		}
 	}
 
 	public bool HasGestureJustBegan()
 	{
-		throw new NotImplementedException();
+		return _gestureBeganFrame == Time.frameCount;
 	}
 
 	#endregion

@@ -122,9 +122,10 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
 
         private EInputState _state;
         /// <summary>
-        /// Write-only, so the steady duration can change after construction.
+        /// Settable, so the steady duration can change after construction.
         /// </summary>
-        public float SteadyDuration{ set { this._steadyDuration = value; }}
+        public float SteadyDuration{ get { return this._steadyDuration; } set { this._steadyDuration = value; }}
+        public float SteadyMaxDistance { get { return this._steadyMaxDistance; } }
         private float _steadyDuration;
         private float _steadyMaxDistance;
 
@@ -190,6 +191,11 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
             this._resetCurrentSteadyDuration = resetGesture;
         }
 
+        public EInputState PreviousState { get { return _previousState; } }
+        public EInputStateTransition Word { get { return _word; } }
+        public EInputState NextState { get { return _nextState; } }
+        public bool ResetBeganPosition { get { return _resetBeganPosition; } }
+        public bool ResetCurrentSteadyDuration { get { return _resetCurrentSteadyDuration; } }
 
 
     }
@@ -206,28 +212,71 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
         int NumberOfFinger { get; }
         EInputType InputType { get; }
         bool ShouldBeMe(bool touchControlInEditor);
+        Vector2 Position { get; }
     }
 
     private partial class TouchLowLevelInputRecognizer : ILowLevelInputRecognizer
     {
-        private bool[] _buttonsPressed;
-        private bool[] _wasOutOfScreen;
+        private bool[] _buttonsPressed = new bool[10];
+        private bool[] _wasOutOfScreen = new bool[10];
+        private Vector2 _position;
+        private Vector2 _snapshot;
 
+        /// <summary>
+        /// Which finger ids are down this frame; a finger that went down outside the screen is ignored until lifted.
+        /// </summary>
         public bool[] UpdateUpAndDown()
         {
-            throw new NotImplementedException();
+            Rect screen = new Rect(0, 0, Screen.width, Screen.height);
+            Vector2 sum = Vector2.zero;
+            int count = 0;
+            for (int i = 0; i < _buttonsPressed.Length; i++)
+            {
+                _buttonsPressed[i] = false;
+            }
+            foreach (Touch touch in Input.touches)
+            {
+                if (touch.fingerId >= _buttonsPressed.Length)
+                {
+                    continue;
+                }
+                if (touch.phase == TouchPhase.Began)
+                {
+                    _wasOutOfScreen[touch.fingerId] = !screen.Contains(touch.position);
+                }
+                if (_wasOutOfScreen[touch.fingerId])
+                {
+                    continue;
+                }
+                sum += touch.position;
+                count++;
+                _buttonsPressed[touch.fingerId] = touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled;
+            }
+            if (count > 0)
+            {
+                _position = sum / count;
+            }
+            return _buttonsPressed;
         }
 
         public void TakeSnapshot()
         {
-            throw new NotImplementedException();
+            _snapshot = _position;
         }
 
         public float MovementSinceLastSnapshot
         {
             get
             {
-                throw new NotImplementedException();
+                return (_position - _snapshot).magnitude;
+            }
+        }
+
+        public Vector2 Position
+        {
+            get
+            {
+                return _position;
             }
         }
 
@@ -235,7 +284,7 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
         {
             get
             {
-                return Input.touchCount;
+                return Array.FindAll(_buttonsPressed, b => b).Length;
             }
         }
 
@@ -249,29 +298,51 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
 
         public bool ShouldBeMe(bool touchControlInEditor)
         {
-            throw new NotImplementedException();
+            return Input.touchCount > 0 && (touchControlInEditor || !Application.isEditor);
         }
     }
 
     private partial class MouseLowLevelInputRecognizer : ILowLevelInputRecognizer
     {
+        /// <summary>
+        /// 0 when no button is held; button n stands for n + 1 fingers.
+        /// </summary>
         private int _currentPressedButton;
+        private bool[] _buttonsPressed = new bool[3];
+        private Vector2 _snapshot;
 
         public bool[] UpdateUpAndDown()
         {
-            throw new NotImplementedException();
+            _currentPressedButton = 0;
+            for (int i = _buttonsPressed.Length - 1; i >= 0; i--)
+            {
+                _buttonsPressed[i] = Input.GetMouseButton(i);
+                if (_buttonsPressed[i])
+                {
+                    _currentPressedButton = i + 1;
+                }
+            }
+            return _buttonsPressed;
         }
 
         public void TakeSnapshot()
         {
-            throw new NotImplementedException();
+            _snapshot = Position;
         }
 
         public float MovementSinceLastSnapshot
         {
             get
             {
-                throw new NotImplementedException();
+                return (Position - _snapshot).magnitude;
+            }
+        }
+
+        public Vector2 Position
+        {
+            get
+            {
+                return Input.mousePosition;
             }
         }
 
@@ -279,7 +350,7 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
         {
             get
             {
-                throw new NotImplementedException();
+                return _currentPressedButton;
             }
         }
 
@@ -293,9 +364,229 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
 
         public bool ShouldBeMe(bool touchControlInEditor)
         {
-            throw new NotImplementedException();
+            return Input.touchCount == 0 && (Input.GetMouseButton(0) || Input.GetMouseButton(1) || Input.GetMouseButton(2));
         }
     }
+
+    #region MonoBehaviour
+    private const float _steadyLongPressDuration = 0.5f;
+    private const float _steadyMaxCentimeters = 0.5f;
+
+    private void Awake()
+    {
+        _instance = this;
+        _centimetersPerDots = _centimetersPerInches / (Screen.dpi > 0f ? Screen.dpi : _defaultDpi);
+
+        int count = Enum.GetValues(typeof(EInputState)).Length;
+        _states = new InputState[count];
+        for (int i = 0; i < count; i++)
+        {
+            bool waiting = (EInputState)i == EInputState.WAITING_LONG_PRESS_DETECTION || (EInputState)i == EInputState.WAITING_DOUBLE_LONG_PRESS_DETECTION;
+            _states[i] = new InputState((EInputState)i, waiting ? _steadyLongPressDuration : Mathf.Infinity, _steadyMaxCentimeters);
+        }
+
+        InputStateTransition[] all = new InputStateTransition[]
+        {
+            new InputStateTransition(EInputState.ZERO_FINGER, EInputStateTransition.FINGER_ADDED, EInputState.WAITING_LONG_PRESS_DETECTION, true),
+            new InputStateTransition(EInputState.WAITING_LONG_PRESS_DETECTION, EInputStateTransition.FINGER_MOVED, EInputState.DRAG),
+            new InputStateTransition(EInputState.WAITING_LONG_PRESS_DETECTION, EInputStateTransition.FINGER_STEADY, EInputState.LONG_PRESS_LOADING),
+            new InputStateTransition(EInputState.WAITING_LONG_PRESS_DETECTION, EInputStateTransition.FINGER_REMOVED, EInputState.TAP),
+            new InputStateTransition(EInputState.WAITING_LONG_PRESS_DETECTION, EInputStateTransition.FINGER_ADDED, EInputState.WAITING_DOUBLE_LONG_PRESS_DETECTION, true),
+            new InputStateTransition(EInputState.WAITING_LONG_PRESS_DETECTION, EInputStateTransition.CORRECTING_FINGER_COUNT, EInputState.WAITING_DOUBLE_LONG_PRESS_DETECTION, true),
+            new InputStateTransition(EInputState.TAP, EInputStateTransition.CORRECTING_FINGER_COUNT, EInputState.ZERO_FINGER),
+            new InputStateTransition(EInputState.LONG_PRESS_LOADING, EInputStateTransition.FINGER_MOVED, EInputState.LONG_PRESS_DRAG),
+            new InputStateTransition(EInputState.LONG_PRESS_LOADING, EInputStateTransition.FINGER_REMOVED, EInputState.ZERO_FINGER),
+            new InputStateTransition(EInputState.LONG_PRESS_LOADING, EInputStateTransition.FINGER_ADDED, EInputState.WAITING_DOUBLE_LONG_PRESS_DETECTION, true),
+            new InputStateTransition(EInputState.LONG_PRESS_DRAG, EInputStateTransition.FINGER_REMOVED, EInputState.ZERO_FINGER),
+            new InputStateTransition(EInputState.DRAG, EInputStateTransition.FINGER_REMOVED, EInputState.ZERO_FINGER),
+            new InputStateTransition(EInputState.DRAG, EInputStateTransition.FINGER_ADDED, EInputState.WAITING_DOUBLE_LONG_PRESS_DETECTION, true),
+            new InputStateTransition(EInputState.WAITING_DOUBLE_LONG_PRESS_DETECTION, EInputStateTransition.FINGER_MOVED, EInputState.DOUBLE_DRAG),
+            new InputStateTransition(EInputState.WAITING_DOUBLE_LONG_PRESS_DETECTION, EInputStateTransition.FINGER_STEADY, EInputState.DOUBLE_LONG_PRESS_LOADING),
+            new InputStateTransition(EInputState.WAITING_DOUBLE_LONG_PRESS_DETECTION, EInputStateTransition.FINGER_REMOVED, EInputState.WAITING_DOUBLE_TAP_DETECTION),
+            new InputStateTransition(EInputState.WAITING_DOUBLE_LONG_PRESS_DETECTION, EInputStateTransition.FINGER_ADDED, EInputState.THREE_FINGERS),
+            new InputStateTransition(EInputState.WAITING_DOUBLE_LONG_PRESS_DETECTION, EInputStateTransition.CORRECTING_FINGER_COUNT, EInputState.WAITING_DOUBLE_TAP_DETECTION),
+            new InputStateTransition(EInputState.WAITING_DOUBLE_TAP_DETECTION, EInputStateTransition.FINGER_REMOVED, EInputState.DOUBLE_TAP),
+            new InputStateTransition(EInputState.WAITING_DOUBLE_TAP_DETECTION, EInputStateTransition.CORRECTING_FINGER_COUNT, EInputState.DOUBLE_TAP),
+            new InputStateTransition(EInputState.WAITING_DOUBLE_TAP_DETECTION, EInputStateTransition.FINGER_MOVED, EInputState.DRAG),
+            new InputStateTransition(EInputState.DOUBLE_TAP, EInputStateTransition.CORRECTING_FINGER_COUNT, EInputState.ZERO_FINGER),
+            new InputStateTransition(EInputState.DOUBLE_LONG_PRESS_LOADING, EInputStateTransition.FINGER_MOVED, EInputState.DOUBLE_LONG_PRESS_DRAG),
+            new InputStateTransition(EInputState.DOUBLE_LONG_PRESS_LOADING, EInputStateTransition.FINGER_REMOVED, EInputState.ZERO_FINGER),
+            new InputStateTransition(EInputState.DOUBLE_LONG_PRESS_DRAG, EInputStateTransition.FINGER_REMOVED, EInputState.DOUBLE_LONG_PRESS_SIMPLE_DRAG),
+            new InputStateTransition(EInputState.DOUBLE_LONG_PRESS_SIMPLE_DRAG, EInputStateTransition.FINGER_ADDED, EInputState.DOUBLE_LONG_PRESS_DRAG),
+            new InputStateTransition(EInputState.DOUBLE_LONG_PRESS_SIMPLE_DRAG, EInputStateTransition.FINGER_REMOVED, EInputState.ZERO_FINGER),
+            new InputStateTransition(EInputState.DOUBLE_LONG_PRESS_SIMPLE_DRAG, EInputStateTransition.CORRECTING_FINGER_COUNT, EInputState.ZERO_FINGER),
+            new InputStateTransition(EInputState.DOUBLE_DRAG, EInputStateTransition.FINGER_REMOVED, EInputState.ZERO_FINGER),
+            new InputStateTransition(EInputState.DOUBLE_DRAG, EInputStateTransition.FINGER_ADDED, EInputState.THREE_FINGERS),
+        };
+        List<InputStateTransition> fingers = new List<InputStateTransition>(all);
+        for (EInputState many = EInputState.THREE_FINGERS; many <= EInputState.TEN_FINGERS; many++)
+        {
+            if (many < EInputState.TEN_FINGERS)
+            {
+                fingers.Add(new InputStateTransition(many, EInputStateTransition.FINGER_ADDED, many + 1));
+                fingers.Add(new InputStateTransition(many, EInputStateTransition.CORRECTING_FINGER_COUNT, many + 1));
+            }
+            fingers.Add(new InputStateTransition(many, EInputStateTransition.FINGER_REMOVED, EInputState.ZERO_FINGER));
+        }
+        _transitions = new InputStateTransition[count][];
+        for (int i = 0; i < count; i++)
+        {
+            _transitions[i] = fingers.FindAll(t => (int)t.PreviousState == i).ToArray();
+        }
+
+        Bind(leavingTap, false, EInputState.TAP);
+        Bind(enteringDraggingOnPlayableScene, true, EInputState.DRAG);
+        Bind(leavingDraggingOnPlayableScene, false, EInputState.DRAG);
+        Bind(enteringSimpleLongPressLoading, true, EInputState.LONG_PRESS_LOADING);
+        Bind(leavingSimpleLongPressLoading, false, EInputState.LONG_PRESS_LOADING);
+        Bind(leavingSimpleLongPressLoadingOnContextualWeapon, false, EInputState.LONG_PRESS_DRAG);
+        // The one-finger ("one side") long press, loading then dragging, ends or is cancelled here.
+        Bind(leavingDoubleLongPressLoadingOneSide, false, EInputState.LONG_PRESS_LOADING, EInputState.LONG_PRESS_DRAG);
+        Bind(enteringDoubleLongPressLoading, true, EInputState.DOUBLE_LONG_PRESS_LOADING);
+        Bind(leavingDoubleLongPressLoading, false, EInputState.DOUBLE_LONG_PRESS_LOADING);
+        Bind(leavingDoubleLongPressOnPlayableSurface, false, EInputState.DOUBLE_LONG_PRESS_LOADING, EInputState.DOUBLE_LONG_PRESS_DRAG, EInputState.DOUBLE_LONG_PRESS_SIMPLE_DRAG);
+        // The double long press itself ends above; this leg only tells when a second finger comes back.
+        _states[(int)EInputState.DOUBLE_LONG_PRESS_SIMPLE_DRAG].leavingState += delegate(InputState sender, EInputState fromState, EInputStateTransition word, EInputState toState)
+        {
+            if (leavingDoubleLongPressOneSideContinued.Handlers != null && toState == EInputState.DOUBLE_LONG_PRESS_DRAG)
+            {
+                leavingDoubleLongPressOneSideContinued.Handlers(sender, fromState, word, toState);
+            }
+        };
+        Bind(enteringDoubleDragging, true, EInputState.DOUBLE_DRAG);
+        Bind(leavingDoubleSlideOnPlayableSurface, false, EInputState.DOUBLE_DRAG);
+
+        _possibleInputsrecognizers = new ILowLevelInputRecognizer[] { new TouchLowLevelInputRecognizer(), new MouseLowLevelInputRecognizer() };
+        _currentLowLevelTransitions = _possibleInputsrecognizers[_currentInputType == EInputType.TOUCH ? 0 : 1];
+    }
+
+    /// <summary>
+    /// Raises the named event when the gesture enters (or leaves) the group of states from outside it.
+    /// </summary>
+    private void Bind(RegistrableEvent<StateTransitionDelegate> named, bool entering, params EInputState[] group)
+    {
+        StateTransitionDelegate raise = delegate(InputState sender, EInputState fromState, EInputStateTransition word, EInputState toState)
+        {
+            if (named.Handlers != null && Array.IndexOf(group, entering ? fromState : toState) < 0)
+            {
+                named.Handlers(sender, fromState, word, toState);
+            }
+        };
+        foreach (EInputState state in group)
+        {
+            if (entering)
+            {
+                _states[(int)state].enteringState += raise;
+            }
+            else
+            {
+                _states[(int)state].leavingState += raise;
+            }
+        }
+    }
+
+    private static int FingersOf(EInputState state)
+    {
+        if (state == EInputState.ZERO_FINGER)
+        {
+            return 0;
+        }
+        if (state < EInputState.DOUBLE_TAP || state == EInputState.DOUBLE_LONG_PRESS_SIMPLE_DRAG || state == EInputState.WAITING_DOUBLE_TAP_DETECTION)
+        {
+            return 1;
+        }
+        return state < EInputState.THREE_FINGERS ? 2 : 3 + (state - EInputState.THREE_FINGERS);
+    }
+
+    private void Update()
+    {
+        _beganPositionChangedEventHasAlreadyBeenCalledThisFrame = false;
+        if (_currentState == EInputState.ZERO_FINGER)
+        {
+            foreach (ILowLevelInputRecognizer recognizer in _possibleInputsrecognizers)
+            {
+                if (recognizer != _currentLowLevelTransitions && recognizer.ShouldBeMe(_UseTouchInputInEditor))
+                {
+                    EInputType oldType = _currentInputType;
+                    _currentLowLevelTransitions = recognizer;
+                    _currentInputType = recognizer.InputType;
+                    if (inputHasChanged != null)
+                    {
+                        inputHasChanged(oldType, _currentInputType);
+                    }
+                    break;
+                }
+            }
+        }
+
+        int previousFingers = _currentLowLevelTransitions.NumberOfFinger;
+        _currentLowLevelTransitions.UpdateUpAndDown();
+        int fingers = _currentLowLevelTransitions.NumberOfFinger;
+        Vector2 position = _currentLowLevelTransitions.Position;
+        _currentSteadyDuration += Time.deltaTime;
+
+        InputState current = _states[(int)_currentState];
+        if (fingers > previousFingers)
+        {
+            Transit(EInputStateTransition.FINGER_ADDED, position);
+        }
+        else if (fingers < previousFingers)
+        {
+            Transit(EInputStateTransition.FINGER_REMOVED, position);
+        }
+        else if (_currentLowLevelTransitions.MovementSinceLastSnapshot * _centimetersPerDots > current.SteadyMaxDistance)
+        {
+            Transit(EInputStateTransition.FINGER_MOVED, position);
+        }
+        else if (_currentSteadyDuration >= current.SteadyDuration)
+        {
+            Transit(EInputStateTransition.FINGER_STEADY, position);
+        }
+        for (int i = 0; i < 10 && FingersOf(_currentState) != fingers; i++)
+        {
+            if (!Transit(EInputStateTransition.CORRECTING_FINGER_COUNT, position))
+            {
+                break;
+            }
+        }
+
+        _states[(int)_currentState].UpdatingState();
+        if (updatingStateMachine != null)
+        {
+            updatingStateMachine(position, _currentState);
+        }
+    }
+
+    private bool Transit(EInputStateTransition word, Vector2 position)
+    {
+        foreach (InputStateTransition transition in _transitions[(int)_currentState])
+        {
+            if (transition.Word != word)
+            {
+                continue;
+            }
+            EInputState fromState = _currentState;
+            _states[(int)fromState].LeavingState(word, transition.NextState);
+            _currentState = transition.NextState;
+            _currentLowLevelTransitions.TakeSnapshot();
+            if (transition.ResetCurrentSteadyDuration)
+            {
+                _currentSteadyDuration = 0f;
+            }
+            if (transition.ResetBeganPosition && !_beganPositionChangedEventHasAlreadyBeenCalledThisFrame)
+            {
+                _beganPositionChangedEventHasAlreadyBeenCalledThisFrame = true;
+                if (beganPositionChanged != null)
+                {
+                    beganPositionChanged(position);
+                }
+            }
+            _states[(int)_currentState].EnteringState(word, fromState);
+            return true;
+        }
+        return false;
+    }
+    #endregion
 
     #region IEnumerable
     public IEnumerator<InputState> GetEnumerator()

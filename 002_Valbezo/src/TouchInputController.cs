@@ -30,18 +30,54 @@ public class TouchInputController : MonoBehaviour
 
     float _localZoomingRatio = 0;
 
+    /// <summary>
+    /// Where the finger was on the last slide frame.
+    /// </summary>
+    Vector2 _lastSlidePosition;
+
     void OnDestroy()
     {
+        InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
+        InGameInputController inputController = InGameScene.Instance.InGameInputControllerInstance;
+        if (null != inputController)
+        {
+            inputController.cameraEvents.move -= OnSlideMove;
+            inputController.cameraEvents.end -= OnSlideEnd;
+        }
     }
 
     void Start()
     {
+        _cameraController = GetComponent<CameraController>();
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+        InGameInputController inputController = InGameScene.Instance.InGameInputControllerInstance;
+        if (null != inputController)
+        {
+            inputController.cameraEvents.move += OnSlideMove;
+            inputController.cameraEvents.end += OnSlideEnd;
+        }
+        _listeningInputs = true;
     }
 
     float _zoomVelocity;
 
+    /// <summary>
+    /// Keyboard and pad axes add to the targets; the camera is moved by them and they are used up.
+    /// </summary>
     void Update()
     {
+        if (!_listeningInputs)
+        {
+            return;
+        }
+        float coefficient = _gamepadAndKeyboardCoefficient * speedModifierCoefficient;
+        XTarget += Input.GetAxis("Horizontal") * XSpeed * coefficient;
+        ZTarget += Input.GetAxis("Vertical") * ZSpeed * coefficient;
+        _localZoomingRatio = Mathf.SmoothDamp(_localZoomingRatio, _dezoomTarget, ref _zoomVelocity, 0.3f);
+
+        _cameraController.Translate(new Vector3(XTarget, YTarget, ZTarget));
+        _cameraController.Zoom(_localZoomingRatio);
+        XTarget = YTarget = ZTarget = 0;
     }
 
     bool _listeningInputs = false;
@@ -50,16 +86,21 @@ public class TouchInputController : MonoBehaviour
 
     private void OnStartExitScene()
     {
+        _registeredOnExitScene = true;
+        _listeningInputs = false;
     }
 
     public void ToggleZoom()
     {
+        _zooming = !_zooming;
+        _dezoomTarget = _zooming ? 1f : 0f;
     }
 
     #region SendNestedMessage() !! DO NOT CHANGE FUNCTIONS NAMES IF NOT IN MOBILEINPUT.CS !!
 
     public void GoTo(UnityEngine.Vector3 vTarget)
     {
+        _cameraController.MoveTo(vTarget);
     }
 
     /// <summary>
@@ -68,14 +109,25 @@ public class TouchInputController : MonoBehaviour
     /// </summary>
     void OnSlideMove()
     {
+        Vector2 position = InputManager.Instance.GesturePosition;
+        if (_listeningInputs && _slidingFinger)
+        {
+            Vector2 delta = _lastSlidePosition - position;
+            XTarget += delta.x * XSpeed * speedModifierCoefficient;
+            ZTarget += delta.y * ZSpeed * speedModifierCoefficient;
+        }
+        _lastSlidePosition = position;
+        _slidingFinger = true;
     }
 
     void OnSlideEnd()
     {
+        _slidingFinger = false;
     }
     #endregion
 
     public void EnableCameraInputs(bool enable)
     {
+        _listeningInputs = enable;
     }
 }

@@ -80,6 +80,7 @@ public partial class WeaponInstantiator : MonoBehaviour
     /// </summary>
     private void Awake()
     {
+        _instance = this;
         // From Awake on, ActionModePowerEquipped runs on every weapon wheel change.
         WeaponWheelData.Instance.weaponHasChangedEvent.Register(ActionModePowerEquipped);
     }

@@ -10,6 +10,17 @@ public class WindowControlWeapon : MonoBehaviour
 
 	public static WeaponWheelData.WeaponItem DedeLaBraise;
 
+	#region fields initialized in editor
+	[SerializeField]
+	private WeaponWheelData.WeaponItem _dedeLaBraise;
+
+	[SerializeField]
+	private TutoDedeLaBraise _tutoDedeLaBraisePrefab;
+
+	[SerializeField]
+	private TutoGoodBy _tutoGoodByPrefab;
+	#endregion
+
 	public static WindowControlWeapon Instance
 	{
 		get
@@ -21,15 +32,16 @@ public class WindowControlWeapon : MonoBehaviour
 	private void Awake()
 	{
 		_instance = this;
+		DedeLaBraise = _dedeLaBraise;
 	}
 
 	public void OpenDedeLaBraiseTuto()
 	{
-		throw new NotImplementedException();
+		Instantiate(_tutoDedeLaBraisePrefab);
 	}
 
 	public void OpenGoodByTuto()
 	{
-		throw new NotImplementedException();
+		Instantiate(_tutoGoodByPrefab);
 	}
 }
