@@ -17,8 +17,11 @@ public abstract class AbstractDecalController
 		_decalObject = decalObject;
 	}
 
+	/// <summary>
+	/// The decal is driven by this controller from now on.
+	/// </summary>
 	public void Register()
 	{
-		throw new NotImplementedException();
+		_decalObject.GetComponent<Decal>().controller = this;
 	}
 }

@@ -16,12 +16,15 @@ public abstract class AbstractFx : MonoBehaviour
     /// </summary>
     public void Relocate()
     {
-        throw new NotImplementedException();
+        transform.localPosition = Vector3.zero;
     }
 
+    /// <summary>
+    /// Starts the effect once its starting delay has passed.
+    /// </summary>
     public void InitFx()
     {
-        throw new NotImplementedException();
+        Invoke("StartFx", startingDelay);
     }
 
     public abstract void StartFx();
@@ -45,7 +48,10 @@ public abstract class AbstractFx : MonoBehaviour
     }
 
     protected virtual void OnEndFxEvent()
-    { }
+    {
+        RaiseConvenienceAtStartDelegate();
+        RaiseEndFxEvent();
+    }
 
     private void RaiseConvenienceAtStartDelegate()
     {

@@ -22,17 +22,33 @@ public abstract class AbstractProjectileFx : AbstractFx
 
     public CircularPropulsionData circularPropulsionData = new CircularPropulsionData();
 
+    /// <summary>
+    /// The projectile lives in the space of the eye image (the ground it is seen over).
+    /// </summary>
     public void InitRelativeToEyeIMG()
     {
-        throw new NotImplementedException();
+        transform.parent = Eye.instance.transform;
     }
 
     /// <summary>
-    /// Starts a flight from start to target over the given map.
+    /// Starts a flight from start to target over the given map, at circularPropulsionData.speed;
+    /// the hit and the end are raised on arrival.
     /// </summary>
     public void InitAltCombinated(Vector3 start, Vector3 target, MapContainerIdsEnum mapId)
     {
-        throw new NotImplementedException();
+        transform.position = start;
+        StartCoroutine(FlyTo(target));
+    }
+
+    private System.Collections.IEnumerator FlyTo(Vector3 target)
+    {
+        while (transform.position != target)
+        {
+            yield return null;
+            transform.position = Vector3.MoveTowards(transform.position, target, circularPropulsionData.speed * Time.deltaTime);
+        }
+        OnHitFxEvent();
+        OnEndFxEvent();
     }
 
     /// <summary>
@@ -58,10 +74,8 @@ public abstract class AbstractProjectileFx : AbstractFx
 
     protected void OnHitFxEvent()
     {
-        if (fXHitEvent != null)
-        {
-            fXHitEvent(gameObject);
-        }
+        RaiseHitFxEvent();
+        RaiseConvenienceAtStartDelegate();
     }
 
     private void RaiseConvenienceAtStartDelegate()

@@ -6,13 +6,19 @@ using System;
 /// </summary>
 public class Arrow : MonoBehaviour
 {
+	/// <summary>
+	/// Back to its pool: hidden until used again.
+	/// </summary>
 	public void Repool()
 	{
-		throw new NotImplementedException();
+		gameObject.SetActive(false);
 	}
 
+	/// <summary>
+	/// Plays its dying animation while the run goes on.
+	/// </summary>
 	public void Dying()
 	{
-		throw new NotImplementedException();
+		GetComponent<Animation>().Play();
 	}
 }

@@ -15,13 +15,39 @@ public class AuraComponent2D : MonoBehaviour
 
 	public event Action<GameObject> PositionHasArrived;
 
+	private bool _flying = false;
+	private Vector3 _end;
+
 	public void StartAnim(Vector3 start, Vector3 end)
 	{
-		throw new NotImplementedException();
+		transform.position = start;
+		StartAnim(end);
 	}
 
+	/// <summary>
+	/// Flies from where the bullet is, at the scene's bullet speed.
+	/// </summary>
 	public void StartAnim(Vector3 end)
 	{
-		throw new NotImplementedException();
+		_end = end;
+		_flying = true;
+	}
+
+	private void Update()
+	{
+		if (!_flying)
+		{
+			return;
+		}
+		Vector3 target = (dynamicTrajectory && destination != null) ? destination.transform.position : _end;
+		transform.position = Vector3.MoveTowards(transform.position, target, GameDataManager.Instance.BulletSpeed * Time.deltaTime);
+		if (transform.position == target)
+		{
+			_flying = false;
+			if (PositionHasArrived != null)
+			{
+				PositionHasArrived(gameObject);
+			}
+		}
 	}
 }

@@ -33,9 +33,25 @@ public class BooleanTriggerAreaDetection : MonoBehaviour
 	{
 		get
 		{
-			throw new NotImplementedException();
+			Hittable nearest = null;
+			float nearestDistance = Mathf.Infinity;
+			foreach (Hittable hittable in _alreadyHitHittables)
+			{
+				float distance = (hittable.cachedTransform.position - transform.position).sqrMagnitude;
+				if (distance < nearestDistance)
+				{
+					nearest = hittable;
+					nearestDistance = distance;
+				}
+			}
+			return nearest;
 		}
 	}
+
+	/// <summary>
+	/// The frame of the running detection's start; -1 when none runs. The area fills on the next frame.
+	/// </summary>
+	private int _detectionStartFrame = -1;
 
 	void Awake()
 	{
@@ -46,10 +62,20 @@ public class BooleanTriggerAreaDetection : MonoBehaviour
 	public void StartDetection()
 	{
 		_collider.enabled = true;
+		_detectionStartFrame = Time.frameCount;
 	}
 
 	void Update()
 	{
+		if (_detectionStartFrame >= 0 && Time.frameCount > _detectionStartFrame)
+		{
+			_detectionStartFrame = -1;
+			MaxDistanceReached = _alreadyHitHittables.Count == 0;
+			if (DetectionDone != null)
+			{
+				DetectionDone(this);
+			}
+		}
 	}
 
 	public void MoveCollider(Vector3 position)

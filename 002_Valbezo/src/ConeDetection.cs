@@ -70,10 +70,12 @@ public class ConeDetection : MonoBehaviour
 		}
 	}
 	
+	private int _finishedDetectors = 0;
+
 	private void DetectionDone(TriggersAreaDetection sender)
 	{
-		// Raised once per child detector that finishes, not once for the whole cone.
-		if (hasFinishDetectionEvent != null)
+		// Raised once, when the last child detector has finished.
+		if (++_finishedDetectors == _detectors.Count && hasFinishDetectionEvent != null)
 			hasFinishDetectionEvent(this);
 	}
 }

@@ -95,6 +95,10 @@ public class ContinuousTriggerAreaDetection : MonoBehaviour
 				{
 					hittableHasCollidedEvent(newlyHitHittable);
 				}
+				if (null != _hittableHasCollidedCallback)
+				{
+					_hittableHasCollidedCallback(newlyHitHittable);
+				}
             }
 		}
 	}
@@ -135,6 +139,10 @@ public class ContinuousTriggerAreaDetection : MonoBehaviour
             if (null != hittableHasCollidedEvent)
             {
                 hittableHasCollidedEvent(newlyHitHittable);
+            }
+            if (null != _hittableHasCollidedCallback)
+            {
+                _hittableHasCollidedCallback(newlyHitHittable);
             }
         }
     }

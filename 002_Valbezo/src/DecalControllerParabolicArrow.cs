@@ -21,8 +21,11 @@ public class DecalControllerParabolicArrow : AbstractDecalController
 		_function = function;
 	}
 
+	/// <summary>
+	/// Every decal the pool makes is driven by this controller.
+	/// </summary>
 	public void Init(Pool pool)
 	{
-		throw new NotImplementedException();
+		pool.onInstanceCreated += go => go.GetComponent<Decal>().controller = this;
 	}
 }

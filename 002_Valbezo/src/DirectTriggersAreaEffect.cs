@@ -11,6 +11,12 @@ public class DirectTriggersAreaEffect : PowerAreaEffect
         areaDetection.StartTrigger(Detect);
     }
 
+    public override void StopAreaEffect()
+    {
+        areaDetection.StopTrigger();
+        base.StopAreaEffect();
+    }
+
     protected virtual void Detect(TriggersAreaDetection sender)
     {
         foreach (Hittable hittable in sender.Detect())

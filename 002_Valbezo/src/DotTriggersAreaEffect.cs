@@ -84,6 +84,14 @@ public partial class DotTriggersAreaEffect : PowerAreaEffect
 		}
 	}
 
+	/// <summary>
+	/// Nothing burns until StartAreaEffect.
+	/// </summary>
+	void Awake()
+	{
+		enabled = false;
+	}
+
 	void Start()
 	{
 		InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
@@ -91,7 +99,11 @@ public partial class DotTriggersAreaEffect : PowerAreaEffect
 
 	public override void StartAreaEffect()
 	{
+		enabled = true;
+		gameplayTimer = null;
 		StartTimers();
+		BeginFeedback(transform.position);
+		areaDetection.StartTrigger();
 			
 		// Damage over time never interrupts the target's action. The flag is cleared on the shared
 		// properties.
@@ -108,12 +120,21 @@ public partial class DotTriggersAreaEffect : PowerAreaEffect
 		EndFeedback();
 
 		areaDetection.StopTrigger();
+
+		gameplayLoopTimer = null;
+		enabled = false;
+		EndEvent(gameObject);
+	}
+
+	public override void StopAreaEffect()
+	{
+		End();
 	}
 
 	void Tick()
 	{
-		// Each tick restarts the trigger, which discards the zone contents collected so far.
-		areaDetection.StartTrigger(Detect);
+		// Each tick hits what the zone holds now.
+		Detect(areaDetection);
 	}
 
 	protected virtual void Detect(TriggersAreaDetection sender)
@@ -134,6 +155,7 @@ public partial class DotTriggersAreaEffect : PowerAreaEffect
 		else if(null != gameplayLoopTimer)
 		{
 			gameplayLoopTimer.UpdateStep(Time.deltaTime);
+			gameplayTimer.Tick();
 		}
 		else
 		{
@@ -164,11 +186,23 @@ public partial class DotTriggersAreaEffect : PowerAreaEffect
 	/// </summary>
 	private void StartTimers()
 	{
-		throw new NotImplementedException();
+		if (null == gameplayTimer)
+		{
+			gameplayTimer = new GameplayTimer(_burningTime, End);
+			gameplayLoopTimer = new GameplayLoopTimer(_dotEffectInterval, Tick);
+			gameplayTimer.ResetTimer();
+			gameplayLoopTimer.ResetTimer();
+		}
+		else
+		{
+			gameplayTimer.StartTimer();
+			gameplayLoopTimer.StartTimer();
+		}
 	}
 
 	private void StopTimers()
 	{
-		throw new NotImplementedException();
+		gameplayTimer.Stop();
+		gameplayLoopTimer.Stop();
 	}
 }

@@ -42,10 +42,14 @@ public class FXManager : MonoBehaviour
 	private void Awake()
 	{
 		_instance = this;
+		InGameScene.Instance.FXManagerInstance = this;
 	}
 
+	/// <summary>
+	/// E_IMMEDIATE: the effect is gone at once.
+	/// </summary>
 	public void StopFx(GameObject fx, EDeallocationPolicy deallocationPolicy)
 	{
-		throw new NotImplementedException();
+		Destroy(fx);
 	}
 }

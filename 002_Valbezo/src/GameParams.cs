@@ -19,7 +19,7 @@ public static class GameParams
     {
         get
         {
-            throw new NotImplementedException();
+            return 0f;
         }
     }
 
@@ -27,7 +27,7 @@ public static class GameParams
     {
         get
         {
-            throw new NotImplementedException();
+            return 1f;
         }
     }
 

@@ -8,8 +8,11 @@ public class MLadybugFX : MonoBehaviour
 {
 	public bool isMove;
 
+	/// <summary>
+	/// Plays the loading animation again from its start.
+	/// </summary>
 	public void Feedback()
 	{
-		throw new NotImplementedException();
+		GetComponent<Animation>().Play();
 	}
 }

@@ -21,5 +21,6 @@ public abstract class PowerAreaEffect : MonoBehaviour
 
 	public virtual void StopAreaEffect()
 	{
+		EndEvent(gameObject);
 	}
 }

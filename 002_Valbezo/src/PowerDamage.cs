@@ -11,6 +11,6 @@ public class PowerDamage : PowerGameplayEffect
 			damageProperties.stunInterruptAction = false;
 		}
 
-		(objectToHit as IWeapon).SendDamageToTarget (new DamageMessage (damageProperties, Vector3.up * damageProperties.pushForce, Vector3.zero, 0.0f, damageRatio));
+		objectToHit.Hit(damageProperties);
     }
 }

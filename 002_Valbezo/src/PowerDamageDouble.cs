@@ -15,7 +15,7 @@ public class PowerDamageDouble : PowerGameplayEffect
             damageProperties.damageAmount = damageProperties2.damageAmount;
             damageProperties.clutchFactor = damageProperties2.clutchFactor;
         }
-        (objectToHit as IWeapon).SendDamageToTarget(new DamageMessage(damageProperties, Vector3.up * damageProperties.pushForce, Vector3.zero, 0.0f, damageRatio));
+        objectToHit.Hit(damageProperties);
         // The restore must come after the send, so the shared properties keep their configured
         // values for non-Character hits.
         damageProperties.damageAmount = clutchDamage;

@@ -64,25 +64,75 @@ public class PowerProjectileDirectionnal : AbstractProjectileFx
 
     public void SetSource(Vector3 source)
     {
+        transform.position = source;
     }
 
     public void SetTarget(Vector3 target)
     {
+        SetTarget(null, target);
     }
 
     public void SetTarget(Transform target)
     {
+        SetTarget(target, target.position);
     }
 
+    /// <summary>
+    /// The projectile flies to a holder at the aimed position; on arrival the holder follows target.
+    /// </summary>
     public void SetTarget(Transform target, Vector3 actualTargetPosition)
     {
+        _transformTarget = target;
+        if (_fakeTransformTarget == null)
+        {
+            _fakeTransformTarget = new GameObject().transform;
+        }
+        _fakeTransformTarget.parent = transform.parent;
+        _fakeTransformTarget.position = actualTargetPosition;
     }
 
+    /// <summary>
+    /// Grows from nothing to its size while it flies, and shrinks away once it has hit.
+    /// </summary>
     public override void StartFx()
     {
+        transform.localScale = Vector3.zero;
+        _scalingUp = true;
+        _scalingDown = false;
+        _moving = true;
     }
 
     void Update()
     {
+        float ratio = transform.localScale.x * _inverseBulletSize;
+        if (_scalingUp || _scalingDown)
+        {
+            ratio = Mathf.Clamp01(ratio + (_scalingUp ? 1f : -1f) * _speed * Time.deltaTime);
+            transform.localScale = new Vector3(ratio, ratio, ratio) * _bulletSize;
+            _scalingUp = _scalingUp && ratio < 1f;
+        }
+
+        if (_moving)
+        {
+            transform.position = Vector3.MoveTowards(transform.position, _fakeTransformTarget.position, _speed * Time.deltaTime);
+            if (transform.position == _fakeTransformTarget.position)
+            {
+                if (_transformTarget != null)
+                {
+                    _fakeTransformTarget.parent = _transformTarget;
+                }
+                _moving = false;
+                _scalingUp = false;
+                _scalingDown = true;
+                OnHitFxEvent();
+            }
+        }
+        else if (_scalingDown && ratio <= 0f)
+        {
+            _scalingDown = false;
+            OnEndFxEvent();
+            Destroy(_fakeTransformTarget.gameObject);
+            Destroy(gameObject);
+        }
     }
 }

@@ -84,6 +84,9 @@ public class PowerProjectileParabolic : AbstractProjectileFx
 	
 	private void InitWithSpeed(float startAbscissa, float hitAbscissa, float endAbscissa, float abscissaSpeed)
 	{
+		// A reused projectile drops the curve of its last flight.
+		if (_localFunction != null)
+			GameObject.Destroy(_localFunction.gameObject);
 		_localFunction = GameObject.Instantiate(_functionPrefab) as Abstract2DFunction;
 		_localFunction.Init(startAbscissa, endAbscissa);
 		
@@ -137,9 +140,16 @@ public class PowerProjectileParabolic : AbstractProjectileFx
 		OnEndFxEvent();
 	}
 
+	/// <summary>
+	/// The next arc starts where this one ended, toward a point a random horizontal offset away
+	/// (up to a quarter of this arc's length), over the same time.
+	/// </summary>
 	private void MoveToNextWaypoint()
 	{
-		throw new NotImplementedException();
+		Vector3 end = _localFunction.ComputePosition(_endAbscissa);
+		Vector2 offset = UnityEngine.Random.insideUnitCircle * (end - _localFunction.ComputePosition(_startAbscissa)).magnitude * 0.25f;
+		Init((_endAbscissa - _startAbscissa) / _abscissaSpeed, end, end + new Vector3(offset.x, 0f, offset.y));
+		StartFx();
 	}
 
 	private void SetProjectileActivity(bool active)

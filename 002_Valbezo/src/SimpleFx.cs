@@ -86,8 +86,21 @@ public partial class SimpleFx : AbstractStoppableFx {
 
     public void Init(float duration, Action<GameObject> onEnd)
     {
-        throw new NotImplementedException();
+        Init(duration, null, null, null, null, null, null, onEnd);
     }
+
+    /// <summary>
+    /// Seconds left before the effect stops by itself; 0 or less means no limit.
+    /// </summary>
+    private float _durationLeft;
+    private Action<SimpleFx, object, object> _durationEndedHandler, _loopEndedHandler;
+    private object _durationEndedArg1, _durationEndedArg2, _loopEndedArg1, _loopEndedArg2;
+
+    /// <summary>
+    /// Set by StartFx, cleared once the end is raised; _stopping tells a stop from the end of one loop.
+    /// </summary>
+    private bool _started;
+    private bool _stopping;
 
     /// <summary>
     /// Plays for duration seconds; each handler is called with the effect and its two arguments,
@@ -96,22 +109,43 @@ public partial class SimpleFx : AbstractStoppableFx {
     public void Init(float duration, Action<SimpleFx, object, object> durationEndedHandler, object durationEndedArg1, object durationEndedArg2,
         Action<SimpleFx, object, object> loopEndedHandler, object loopEndedArg1, object loopEndedArg2, Action<GameObject> onEnd)
     {
-        throw new NotImplementedException();
+        _durationLeft = duration;
+        _durationEndedHandler = durationEndedHandler;
+        _durationEndedArg1 = durationEndedArg1;
+        _durationEndedArg2 = durationEndedArg2;
+        _loopEndedHandler = loopEndedHandler;
+        _loopEndedArg1 = loopEndedArg1;
+        _loopEndedArg2 = loopEndedArg2;
+        StartFx(onEnd);
     }
 
+    /// <summary>
+    /// Sizes the detection to the radius, then plays.
+    /// </summary>
     public void Init(object userData, Action<GameObject> onEnd, float detectionRadius)
     {
-        throw new NotImplementedException();
+        detection.transform.localScale = new Vector3(detectionRadius, detectionRadius, detectionRadius);
+        Init(0f, onEnd);
     }
 
+    /// <summary>
+    /// Stops every element at once, without raising the end; restart plays them again.
+    /// </summary>
     public void Reset(bool restart)
     {
-        throw new NotImplementedException();
+        _started = false;
+        StopFx();
+        if (restart)
+        {
+            StartFx();
+        }
     }
 
     public void StartAura(Vector3 position, bool loop)
     {
-        throw new NotImplementedException();
+        transform.position = position;
+        _loop = loop;
+        StartFx();
     }
 
     #endregion
@@ -147,6 +181,14 @@ public partial class SimpleFx : AbstractStoppableFx {
 
         protected abstract bool IsGoodInternal(string sGameObjectName);
 
+        /// <summary>
+        /// Whether the element has what it drives; an element that has not is left out of the effect.
+        /// </summary>
+        public bool IsGood(string sGameObjectName)
+        {
+            return IsGoodInternal(sGameObjectName);
+        }
+
         public abstract void Play(Transform t, bool loop);
         public abstract void Stop();
         /// <summary>
@@ -167,27 +209,36 @@ public partial class SimpleFx : AbstractStoppableFx {
 
         public override void Play(Transform t, bool loop)
         {
+            if (_inheritLooping)
+            {
+                _particleSytem.loop = loop;
+            }
+            _particleSytem.Play();
         }
 
         public override void Stop()
         {
+            _particleSytem.Stop();
         }
 
         public override void Pause()
         {
+            _particleSytem.Pause();
         }
 
         public override void Resume()
         {
+            _particleSytem.Play();
         }
 
         public void Finish()
         {
+            _particleSytem.enableEmission = false;
         }
 
         protected override bool IsGoodInternal(string sGameObjectName)
         {
-            throw new NotImplementedException();
+            return _particleSytem != null;
         }
 
         public override bool Update()
@@ -214,23 +265,30 @@ public partial class SimpleFx : AbstractStoppableFx {
 
         public override void Play(Transform t, bool loop)
         {
+            _chosenClip = _randomAnimationToPlay[UnityEngine.Random.Range(0, _randomAnimationToPlay.Count)];
+            _animationObject.wrapMode = (loop && _inheritLooping) ? WrapMode.Loop : WrapMode.Once;
+            _animationObject.Play(_chosenClip);
         }
 
         public override void Stop()
         {
+            _animationObject.Stop();
         }
 
         public override void Pause()
         {
+            _oldAnimationSpeed = _animationObject[_chosenClip].speed;
+            _animationObject[_chosenClip].speed = 0f;
         }
 
         public override void Resume()
         {
+            _animationObject[_chosenClip].speed = _oldAnimationSpeed;
         }
 
         protected override bool IsGoodInternal(string sGameObjectName)
         {
-            throw new NotImplementedException();
+            return _animationObject != null && _randomAnimationToPlay.Count > 0;
         }
 
         public override bool Update()
@@ -283,30 +341,74 @@ public partial class SimpleFx : AbstractStoppableFx {
 
         public override void Play(Transform t, bool loop)
         {
+            if (_audioSource == null)
+            {
+                _audioSource = t.GetComponent<AudioSource>();
+                if (_audioSource == null)
+                {
+                    _audioSource = t.gameObject.AddComponent<AudioSource>();
+                }
+                _baseVolume = _audioSource.volume;
+            }
+            _audioSource.clip = _randomSoundToPlay[UnityEngine.Random.Range(0, _randomSoundToPlay.Count)];
+            _audioSource.loop = loop && _inheritLooping;
+            _fadingOut = false;
+            _fadingIn = _fadeIn && _fadeInTime > 0f;
+            _inverseFadeInTime = _fadingIn ? 1f / _fadeInTime : 0f;
+            _timeAccu = 0f;
+            _audioSource.volume = _fadingIn ? 0f : _baseVolume;
+            _audioSource.Play();
         }
 
         public override void Stop()
         {
+            if (_fadeOut && _fadeOutTime > 0f)
+            {
+                _fadingIn = false;
+                _fadingOut = true;
+                _inverseFadeOutTime = 1f / _fadeOutTime;
+                _timeAccu = 0f;
+            }
+            else
+            {
+                _audioSource.Stop();
+            }
         }
 
         public override void Pause()
         {
+            _paused = true;
+            _audioSource.Pause();
         }
 
         public override void Resume()
         {
+            _paused = false;
+            _audioSource.UnPause();
         }
 
         protected override bool IsGoodInternal(string sGameObjectName)
         {
-            throw new NotImplementedException();
+            return _randomSoundToPlay != null && _randomSoundToPlay.Count > 0;
         }
 
         /// <summary>
-        /// A paused sound still counts as playing.
+        /// A paused sound still counts as playing; fades move the volume.
         /// </summary>
         public override bool Update()
         {
+            if (_audioSource != null && !_paused && (_fadingIn || _fadingOut))
+            {
+                _timeAccu += Time.deltaTime;
+                float ratio = Mathf.Clamp01(_timeAccu * (_fadingIn ? _inverseFadeInTime : _inverseFadeOutTime));
+                _audioSource.volume = _baseVolume * (_fadingIn ? ratio : 1f - ratio);
+                if (ratio >= 1f && _fadingOut)
+                {
+                    _audioSource.Stop();
+                }
+                _fadingIn = _fadingIn && ratio < 1f;
+                _fadingOut = _fadingOut && ratio < 1f;
+            }
             return _audioSource != null && (_audioSource.isPlaying || _paused);
         }
     }
@@ -342,10 +444,14 @@ public partial class SimpleFx : AbstractStoppableFx {
 
         public override void Play(Transform t, bool loop)
         {
+            float fadeDistance = _fadeWithDistance ? _fadeDistance : 0f;
+            _shake = new AmortizedRandomShake(_scale, _frequency, _duration, _amortizement, _startDuration, fadeDistance, t, loop && _inheritLooping);
+            CameraController.Instance.AddAmortizedRandomShake(_scale, _frequency, _duration, _amortizement, _startDuration, fadeDistance, t);
         }
 
         public override void Stop()
         {
+            _shake.StopFx();
         }
 
         public override void Pause()
@@ -360,7 +466,7 @@ public partial class SimpleFx : AbstractStoppableFx {
 
         protected override bool IsGoodInternal(string sGameObjectName)
         {
-            throw new NotImplementedException();
+            return true;
         }
 
         public override bool Update()
@@ -377,10 +483,12 @@ public partial class SimpleFx : AbstractStoppableFx {
 
         public override void Play(Transform t, bool loop)
         {
+            _go.SetActive(true);
         }
 
         public override void Stop()
         {
+            _go.SetActive(false);
         }
 
         public override void Pause()
@@ -395,7 +503,7 @@ public partial class SimpleFx : AbstractStoppableFx {
 
         protected override bool IsGoodInternal(string sGameObjectName)
         {
-            throw new NotImplementedException();
+            return _go != null;
         }
 
         public override bool Update()
@@ -410,13 +518,25 @@ public partial class SimpleFx : AbstractStoppableFx {
     void OnDestroy()
     {
         InGameScene.StartExitInGameSceneEvent -= OnSceneWillExit;
+        InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
+        InGameScene.PauseEvent -= OnPause;
+        InGameScene.ResumeEvent -= OnResume;
     }
     
 	void Awake ()
     {
         // On scene exit the base handlers clear every start, stop and end callback.
         InGameScene.StartExitInGameSceneEvent += OnSceneWillExit;
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+        InGameScene.PauseEvent += OnPause;
+        InGameScene.ResumeEvent += OnResume;
         _registeredOnExitScene = true;
+
+        _particleSystemsAtStart.RemoveAll(e => !e.IsGood(name));
+        _animationsAtStart.RemoveAll(e => !e.IsGood(name));
+        _soundsAtStart.RemoveAll(e => !e.IsGood(name));
+        _cameraShakeAtStart.RemoveAll(e => !e.IsGood(name));
+        _staticElementAtStart.RemoveAll(e => !e.IsGood(name));
     }
 
     void Update()
@@ -457,6 +577,40 @@ public partial class SimpleFx : AbstractStoppableFx {
         for (int i = 0; i < _staticElementAtStart.Count; ++i)
         {
             _playing = _staticElementAtStart[i].Update() || _playing;
+        }
+
+        if (_started && _durationLeft > 0f && !_stopping)
+        {
+            _durationLeft -= Time.deltaTime;
+            if (_durationLeft <= 0f)
+            {
+                if (_durationEndedHandler != null)
+                {
+                    _durationEndedHandler(this, _durationEndedArg1, _durationEndedArg2);
+                }
+                StopFx();
+            }
+        }
+
+        // Every element is done: one loop has ended, and unless a listener plays it again, the effect ends.
+        if (_started && !_playing)
+        {
+            if (!_stopping)
+            {
+                if (_loopEndedHandler != null)
+                {
+                    _loopEndedHandler(this, _loopEndedArg1, _loopEndedArg2);
+                }
+                if (onLoopEnded != null)
+                {
+                    onLoopEnded(this);
+                }
+            }
+            if (!_playing)
+            {
+                _started = false;
+                OnEndFxEvent();
+            }
         }
     }
 
@@ -542,6 +696,8 @@ public partial class SimpleFx : AbstractStoppableFx {
         }
 
         _playing = true;
+        _started = true;
+        _stopping = false;
     }
 
     /// <summary>
@@ -570,5 +726,6 @@ public partial class SimpleFx : AbstractStoppableFx {
         }
 
         _playing = false;
+        _stopping = true;
     }
 }

@@ -18,6 +18,11 @@ public class SimpleProjectile : AbstractProjectileFx
 
     private bool _moving = false;
 
+    /// <summary>
+    /// From StartFx until the hit is reported.
+    /// </summary>
+    private bool _launched = false;
+
     private bool _registeredOnExitScene;
 
     /// <summary>
@@ -90,6 +95,7 @@ public class SimpleProjectile : AbstractProjectileFx
         }
 
         _moving = true;
+        _launched = true;
     }
 
     void Update()
@@ -106,24 +112,24 @@ public class SimpleProjectile : AbstractProjectileFx
 
             const float numberOfUnitsAtTheEnd = 4.0f;
             // Arrival radius is speed / (BulletSpeed / timeScale × 4): speed 8, BulletSpeed 2,
-            // time scale 1 gives 1 unit. Without a target transform the projectile never stops
-            // here.
-            if (vectorTemp.sqrMagnitude <= Mathf.Pow(_speed / ( GameDataManager.Instance.BulletSpeed / TimeManager.Instance.GameTimeScale * numberOfUnitsAtTheEnd ), 2.0f) && _transformTarget != null)
+            // time scale 1 gives 1 unit.
+            if (vectorTemp.sqrMagnitude <= Mathf.Pow(_speed / ( GameDataManager.Instance.BulletSpeed / TimeManager.Instance.GameTimeScale * numberOfUnitsAtTheEnd ), 2.0f))
             {
                 // Parenting the holder to the target makes it follow the target from now on.
-                _fakeTransformTarget.parent = _transformTarget;
+                if (_transformTarget != null)
+                    _fakeTransformTarget.parent = _transformTarget;
                 _moving = false;
             }
-            transform.position += vectorTemp.normalized * _speed * Time.deltaTime;
             float scaleMultiplier =
                 MonoBehaviourHelper.Remap(TimeManager.Instance.GameTimeScale, GameParams.TimeScaleMin, GameParams.TimeScaleMax);
             transform.position += vectorTemp.normalized * _speed * Time.deltaTime * scaleMultiplier;
         }
-        else
+        else if (_launched)
         {
-            // Not moving means arrived: report the hit, then destroy once the extra effect has
-            // stopped.
+            // Arrived: report the hit once, then destroy once the extra effect has stopped.
+            _launched = false;
             OnHitFxEvent();
+            OnEndFxEvent();
 
             if (_additionalFx != null)
             {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class TrailDecal : TrailFeedback
 {
@@ -39,6 +40,38 @@ public class TrailDecal : TrailFeedback
 		_dotSize = dotDecal.transform.localScale.x;
 	}
 	
+	protected override float DotSpacing { get { return _dotSize; } }
+
+	/// <summary>
+	/// Dots made from the pool's prefab, kept for the next trails.
+	/// </summary>
+	private List<GameObject> _dots = new List<GameObject>();
+
+	protected override void Draw(List<Vector3> positions)
+	{
+		for (int i = 0; i < positions.Count - 1; i++)
+		{
+			if (i == _dots.Count)
+			{
+				GameObject dot = (GameObject)Instantiate(_dotDecalPool.prefab);
+				InitDot(dot);
+				_dots.Add(dot);
+			}
+			_dots[i].transform.position = positions[i];
+			_dots[i].SetActive(true);
+		}
+		for (int i = Mathf.Max(0, positions.Count - 1); i < _dots.Count; i++)
+		{
+			_dots[i].SetActive(false);
+		}
+		_arrowDecal.SetActive(positions.Count > 1);
+		if (positions.Count > 1)
+		{
+			_arrowDecal.transform.position = positions[positions.Count - 1];
+			_arrowDecal.transform.rotation = Quaternion.FromToRotation(Vector3.forward, positions[positions.Count - 1] - positions[positions.Count - 2]);
+		}
+	}
+
 	public override void SetColor(Color color)
 	{
 		_sharedDotMaterial.color = color;

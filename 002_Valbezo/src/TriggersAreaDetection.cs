@@ -64,17 +64,20 @@ public partial class TriggersAreaDetection : PowerAreaDetection
 
     public void StartDetection()
     {
-        throw new NotImplementedException();
+        StartCoroutine(TimedDetection(0f, 0f, null));
     }
 
+    /// <summary>
+    /// Hits everything in the zone with damage when the detection is done.
+    /// </summary>
     public void StartDetection(DamageProperties damage)
     {
-        throw new NotImplementedException();
+        StartCoroutine(TimedDetection(0f, 0f, damage));
     }
 
     public void StartDetection(float delay, float duration)
     {
-        throw new NotImplementedException();
+        StartCoroutine(TimedDetection(delay, duration, null));
     }
 
     /// <summary>
@@ -82,12 +85,72 @@ public partial class TriggersAreaDetection : PowerAreaDetection
     /// </summary>
     public void StartDetection(DamageProperties damage, FireEffect.FireEffectHandler tick, FireEffect userData, float tickInterval)
     {
-        throw new NotImplementedException();
+        StartCoroutine(TickedDetection(damage, tick, userData, tickInterval));
+    }
+
+    /// <summary>
+    /// The zone is watched from after delay for duration seconds and at least _numberOfFrameToDetect frames.
+    /// </summary>
+    private System.Collections.IEnumerator TimedDetection(float delay, float duration, DamageProperties damage)
+    {
+        if (delay > 0f)
+        {
+            yield return new WaitForSeconds(delay);
+        }
+        StartTrigger();
+        if (duration > 0f)
+        {
+            yield return new WaitForSeconds(duration);
+        }
+        int frames = 0;
+        do
+        {
+            yield return null;
+        } while (++frames < _numberOfFrameToDetect);
+        HitAll(damage);
+        StopTrigger();
+        if (detectionDoneEvent != null)
+        {
+            detectionDoneEvent(this);
+        }
+    }
+
+    private System.Collections.IEnumerator TickedDetection(DamageProperties damage, FireEffect.FireEffectHandler tick, FireEffect userData, float tickInterval)
+    {
+        StartTrigger();
+        while (_detecting)
+        {
+            yield return new WaitForSeconds(tickInterval);
+            HitAll(damage);
+            if (hasCollectedHittable != null)
+            {
+                hasCollectedHittable(Detect(), userData);
+            }
+            if (tick != null)
+            {
+                tick(userData);
+            }
+        }
+        if (detectionDoneEvent != null)
+        {
+            detectionDoneEvent(this);
+        }
+    }
+
+    private void HitAll(DamageProperties damage)
+    {
+        if (damage != null)
+        {
+            foreach (Hittable hittable in Detect())
+            {
+                hittable.Hit(damage);
+            }
+        }
     }
 
     public GameObject[] GetDetectedObjects()
     {
-        throw new NotImplementedException();
+        return Detect().ConvertAll(h => h.gameObject).ToArray();
     }
 
     #endregion
@@ -113,7 +176,9 @@ public partial class TriggersAreaDetection : PowerAreaDetection
     /// </summary>
     public override List<Hittable> Detect()
     {
-        return new List<Hittable>(_hittablesInZone.Keys);
+        List<Hittable> detected = new List<Hittable>(_hittablesInZone.Keys);
+        detected.RemoveAll(h => !h || (_rejecteds != null && _rejecteds.Contains(h)));
+        return detected;
     }
 
     /// <summary>
@@ -153,6 +218,9 @@ public partial class TriggersAreaDetection : PowerAreaDetection
     void Awake()
     {
         _collidersList = new List<Collider>(GameObject.FindObjectsOfType<Collider>() as Collider[]);
+        // A zone that is on before its first start already has its maps.
+        _hittablesInZone = new Dictionary<Hittable, HashSet<Collider>>();
+        _hittablesByColliderInZone = new Dictionary<Collider, Hittable>();
     }
 
     public void EnableTrigger(bool enabled)
@@ -166,6 +234,12 @@ public partial class TriggersAreaDetection : PowerAreaDetection
     /// </summary>
     void Update()
     {
+        // A weapon signals its pooled detection to detect once.
+        if (signalDetectionState == ESignalDetectionState.E_ACTIVE)
+        {
+            signalDetectionState = ESignalDetectionState.E_INACTIVE;
+            StartDetection();
+        }
         if (_detecting == true)
         {
             _currentNumberOfFixedUpdate++;
@@ -266,12 +340,24 @@ public partial class TriggersAreaDetection : PowerAreaDetection
             {
                 _hittablesByColliderInZone.Add(collider, hittableEntered);
                 hittableEntered.eventOnObjectDie.Register(HittableHasDied);
-            } else
+            } else if (!_hittablesInZone.ContainsKey(hittableEntered))
             {
                 // ColliderComparer decides when two colliders count as the same in this set.
                 _hittablesInZone.Add(hittableEntered, new HashSet<Collider>(new ColliderComparer()) { collider });
                 _hittablesByColliderInZone.Add(collider, hittableEntered);
                 hittableEntered.eventOnObjectDie.Register(HittableHasDied);
+                // The owner's shared list keeps a hittable from being hit again by its next detections.
+                if (rejectedHittables == null || !rejectedHittables.Contains(hittableEntered))
+                {
+                    if (rejectedHittables != null)
+                    {
+                        rejectedHittables.Add(hittableEntered);
+                    }
+                    if (hittableEnterEvent != null)
+                    {
+                        hittableEnterEvent(this, hittableEntered);
+                    }
+                }
             }
         }
     }

@@ -168,6 +168,7 @@ namespace UnityEngine
         }
         public void Stop() { _startTime = float.NegativeInfinity; }
         public void Pause() { Stop(); }
+        public void UnPause() { PlayClip(clip); }
     }
 
     public class AudioListener : Behaviour

@@ -287,6 +287,7 @@ namespace UnityEngine
                     Call(m, "Start");
                 }
             }
+            Each("FixedUpdate", true);
             Physics.UpdateTriggers();
             Each("Update", true);
             RunInvokes();
