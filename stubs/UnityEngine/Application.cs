@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static string s_pendingLevel;
         internal static readonly List<AsyncOperation> s_loading = new List<AsyncOperation>();
         internal static readonly List<string> s_openedUrls = new List<string>();
-        internal static string s_persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Valbezo");
+        internal static string s_persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Valbezo");
 
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isEditor { get { return false; } }
