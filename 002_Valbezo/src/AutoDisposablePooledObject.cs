@@ -26,12 +26,22 @@ public class AutoDisposablePooledObject : MonoBehaviour
 	// ***********************************************************************************************
 	// Public methods and Accessors
 	// ***********************************************************************************************	
-	public Pool ThePool{ set{}}
+	public Pool ThePool{ set{ thePool = value; }}
 	/// <summary>
 	/// Public and argument-free, so any script or animation event on the object can trigger the
 	/// disposal.
 	/// </summary>
-	public void AutoDispose(){}
+	public void AutoDispose()
+	{
+		if (thePool != null)
+		{
+			thePool.ObjectBackToPool(gameObject);
+		}
+		else
+		{
+			gameObject.SetActive(false);
+		}
+	}
 	
 	// ***********************************************************************************************
 	// Private methods and Accessors

@@ -55,10 +55,10 @@ public class FireEffect : SimpleFx
 		}
 		
 		_totalTimer = new GameplayTimer(fireEffectDuration, TotalTimerHasEnded);
-		_totalTimer.Start();
+		_totalTimer.ResetTimer();
 		
 		_dotTimer = new GameplayLoopTimer(tickInterval, DotTimerHasLooped);
-		_dotTimer.Start();
+		_dotTimer.ResetTimer();
 		
 		_finished = false;
 	}

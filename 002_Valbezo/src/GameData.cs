@@ -28,13 +28,25 @@ public class GameData
         return Boot.GetInstance();
     }
 
+    /// <summary>
+    /// One accessor, kept: it always reaches the scene in progress.
+    /// </summary>
+    private InGameScene.InGameSceneAccessor _inGameSceneAccessor;
+
     public InGameScene.InGameSceneAccessor GetInGameSceneAccessor()
     {
-        throw new NotImplementedException();
+        if (_inGameSceneAccessor == null)
+        {
+            _inGameSceneAccessor = new InGameScene.InGameSceneAccessor();
+        }
+        return _inGameSceneAccessor;
     }
 
+    /// <summary>
+    /// The mission being played: the one MissionVariables was given before the scene loaded.
+    /// </summary>
     public int GetCurrentMission()
     {
-        throw new NotImplementedException();
+        return (int)MissionVariables.Instance.nextMission;
     }
 }

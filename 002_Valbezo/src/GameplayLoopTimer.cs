@@ -24,7 +24,7 @@ public class GameplayLoopTimer : MonoBehaviour
     public bool inTimer { get { return _timerOn; } private set { _timerOn = value; } }
 
     #region Component API
-    protected bool _loop;
+    protected bool _loop = true;
 
     public event TimerEndedHandler loopHandler
     {
@@ -51,15 +51,18 @@ public class GameplayLoopTimer : MonoBehaviour
     /// </summary>
     public static GameplayLoopTimer CreateComponentInGameObject(GameObject go)
     {
-        return go.AddComponent<GameplayLoopTimer>();
+        GameplayLoopTimer timer = go.AddComponent<GameplayLoopTimer>();
+        timer.enabled = true;
+        return timer;
     }
 
     /// <summary>
-    /// Starts from zero with the current length.
+    /// Any other timer (a scene object, a prefab instance) is stepped by its owner (Update, Tick,
+    /// UpdateStep), not by the engine.
     /// </summary>
-    public void Start()
+    private void Awake()
     {
-        ResetTimer();
+        enabled = false;
     }
 
     public void Start(float interval, bool loop)
@@ -92,7 +95,29 @@ public class GameplayLoopTimer : MonoBehaviour
     /// </summary>
     public void UpdateStep(float deltaTime)
     {
-        throw new NotImplementedException();
+        if (_timerOn)
+        {
+            if (_timerTime < _timerDuration)
+            {
+                _timerTime += deltaTime;
+
+                if (_timerTime >= _timerDuration)
+                {
+                    _timerTime = _timerDuration;
+                    // The event fires before _timerOn is cleared, so handlers still see inTimer as
+                    // true.
+                    TimerEndedEvent();
+                    if (_loop)
+                    {
+                        _timerTime = 0;
+                    }
+                    else
+                    {
+                        _timerOn = false;
+                    }
+                }
+            }
+        }
     }
     #endregion
 
@@ -117,26 +142,11 @@ public class GameplayLoopTimer : MonoBehaviour
 
     /// <summary>
     /// Counts up by the shared delta time only while on; on reaching the duration it clamps to it,
-    /// raises the end event, then turns off.
+    /// raises the end event, then starts the next period (or turns off when not looping).
     /// </summary>
     public void Update()
     {
-        if (_timerOn)
-        {
-            if (_timerTime < _timerDuration)
-            {
-                _timerTime += MonoBehaviourHelper.SharedInstance.DeltaTime();
-
-                if (_timerTime >= _timerDuration)
-                {
-                    _timerTime = _timerDuration;
-                    // The event fires before _timerOn is cleared, so handlers still see inTimer as
-                    // true.
-                    TimerEndedEvent();
-                    _timerOn = false;
-                }
-            }
-        }
+        UpdateStep(MonoBehaviourHelper.SharedInstance.DeltaTime());
     }
 
     /// <summary>

@@ -60,15 +60,18 @@ public class GameplayTimer : MonoBehaviour
     /// </summary>
     public static GameplayTimer CreateComponentInGameObject(GameObject go)
     {
-        return go.AddComponent<GameplayTimer>();
+        GameplayTimer timer = go.AddComponent<GameplayTimer>();
+        timer.enabled = true;
+        return timer;
     }
 
     /// <summary>
-    /// Starts from zero with the current length.
+    /// Any other timer (a scene object, a prefab instance) is stepped by its owner (Update, Tick),
+    /// not by the engine.
     /// </summary>
-    public void Start()
+    private void Awake()
     {
-        ResetTimer();
+        enabled = false;
     }
 
     public void Start(float duration)
@@ -114,6 +117,11 @@ public class GameplayTimer : MonoBehaviour
             if (_timerTime < _timerDuration)
             {
                 _timerTime += MonoBehaviourHelper.SharedInstance.DeltaTime();
+
+                if (onTick != null)
+                {
+                    onTick(Mathf.Min(_timerTime / _timerDuration, 1f));
+                }
 
                 if (_timerTime >= _timerDuration)
                 {

@@ -143,7 +143,7 @@ public class InGameScene {
 	/// </summary>
 	public static InGameScene Instance {
 		get {
-			if (_instances == null) {
+			if (_instances == null || _instances.Count == 0) {
 				CreateNewInGameScene();
 			}
 			return _instances[_instances.Count - 1];
@@ -173,6 +173,14 @@ public class InGameScene {
 	public static AssetBundleReader AssetBundleReaderScript { get; set; }
 
 	private static bool _sceneIsReady;
+
+	/// <summary>
+	/// Raises SceneIsReadyEvent once the scene's objects are set up.
+	/// </summary>
+	public void SceneIsReady() {
+		_sceneIsReady = true;
+		SceneIsReadyEvent();
+	}
 
 	/// <summary>
 	/// True once SceneIsReadyEvent has been raised for the scene in progress.

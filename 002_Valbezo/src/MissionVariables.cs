@@ -28,6 +28,11 @@ public class MissionVariables : MonoBehaviour
 
     private static MissionVariables _instance = null;
 
+    public static MissionVariables Instance
+    {
+        get { return _instance; }
+    }
+
     public static event System.Action<AbstractWeapon.EWeaponType, AbstractWeapon.EWeapon> equipmentHasChanged;
     #region Unity
     private void Awake()

@@ -20,11 +20,11 @@ public class MonoBehaviourHelper
     }
 
     /// <summary>
-    /// Game time of the current frame, scaled by the time scale.
+    /// Game time of the current frame, scaled by the time scale; none while the game is paused.
     /// </summary>
     public float DeltaTime()
     {
-        return Time.deltaTime;
+        return InGameScene.Paused ? 0f : Time.deltaTime;
     }
 
     /// <summary>

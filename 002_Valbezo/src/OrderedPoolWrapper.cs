@@ -9,8 +9,13 @@ public class OrderedPoolWrapper
 {
 	public GameObject prefab;
 
+	private Pool _pool;
+
 	public void Init(Action<GameObject> onInstanceCreated)
 	{
-		throw new NotImplementedException();
+		_pool = new GameObject(prefab.name + "Pool").AddComponent<Pool>();
+		_pool.prefab = prefab;
+		_pool.RandomUse = false;
+		_pool.onInstanceCreated = onInstanceCreated;
 	}
 }

@@ -4,10 +4,10 @@ using System;
 /// <summary>
 /// A pooled effect object that can send itself back to its pool.
 /// </summary>
-public class PickupItem : MonoBehaviour
+public class PickupItem : AutoDisposablePooledObject
 {
 	public void Repool()
 	{
-		throw new NotImplementedException();
+		AutoDispose();
 	}
 }

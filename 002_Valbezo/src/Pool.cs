@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -55,34 +56,91 @@ public class Pool : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Every instance the pool made; the inactive ones are free to hand out.
+	/// </summary>
+	private List<GameObject> _instances = new List<GameObject>();
+
 	public GameObject ObjectFromPool()
 	{
-		throw new NotImplementedException();
+		List<GameObject> free = _instances.FindAll(go => go != null && !go.activeSelf);
+		GameObject instance = free.Count == 0 ? Instantiate() : free[_randomUse ? UnityEngine.Random.Range(0, free.Count) : 0];
+		instance.SetActive(true);
+		return instance;
 	}
 
+	/// <summary>
+	/// Takes an instance and returns its child of that name.
+	/// </summary>
 	public GameObject ObjectFromPool(string childName)
 	{
-		throw new NotImplementedException();
+		return ObjectFromPool().transform.Find(childName).gameObject;
 	}
 
+	/// <summary>
+	/// False when the object is not one of this pool's instances.
+	/// </summary>
 	public bool ObjectBackToPool(GameObject go)
 	{
-		throw new NotImplementedException();
+		if (!_instances.Contains(go))
+		{
+			return false;
+		}
+		if (disposeCondition != null)
+		{
+			disposeCondition(go);
+		}
+		else
+		{
+			go.SetActive(false);
+		}
+		return true;
 	}
 
+	/// <summary>
+	/// A new, inactive instance of the prefab under instancePool (or the pool).
+	/// </summary>
 	public GameObject Instantiate()
 	{
-		throw new NotImplementedException();
+		GameObject go = (GameObject)Instantiate(prefab);
+		go.transform.parent = instancePool != null ? instancePool.transform : transform;
+		go.SetActive(false);
+		AutoDisposablePooledObject disposable = go.GetComponentInChildren<AutoDisposablePooledObject>(true);
+		if (disposable != null)
+		{
+			disposable.ThePool = this;
+		}
+		_instances.Add(go);
+		if (onInstanceCreated != null)
+		{
+			onInstanceCreated(go);
+		}
+		if (_instances.Count == 1 && firstInstanceCreated != null)
+		{
+			firstInstanceCreated(go);
+		}
+		return go;
 	}
 
+	/// <summary>
+	/// Forgets the instances and destroys the free ones; those in use live on, and new ones are made
+	/// (with the current onInstanceCreated).
+	/// </summary>
 	public void Repool()
 	{
-		throw new NotImplementedException();
+		foreach (GameObject go in _instances)
+		{
+			if (go != null && !go.activeSelf)
+			{
+				Destroy(go);
+			}
+		}
+		_instances.Clear();
 	}
 
 	public void DisplayFromPool()
 	{
-		throw new NotImplementedException();
+		pooled = ObjectFromPool();
 	}
 
 	/// <summary>
@@ -90,6 +148,11 @@ public class Pool : MonoBehaviour
 	/// </summary>
 	public void Destroy()
 	{
-		throw new NotImplementedException();
+		foreach (GameObject go in _instances)
+		{
+			Destroy(go);
+		}
+		_instances.Clear();
+		Destroy(this);
 	}
 }

@@ -224,7 +224,7 @@ public class SimpleMagazineController : AbstractMagazine
 		{
 			CooldownProgressEvent(percent);
 		};
-		shellCooldown.Start();
+		shellCooldown.ResetTimer();
 	}
 	
 	private void StartMagazineCooldown()

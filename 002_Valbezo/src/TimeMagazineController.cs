@@ -110,7 +110,7 @@ public class TimeMagazineController : AbstractMagazine
 		magazineReloadCooldown.Cancel();
 		magazineReloadCooldown.length = reloadTime;
 		magazineReloadCooldown.onTimerEnd = endMagazineCooldown;
-		magazineReloadCooldown.Start();
+		magazineReloadCooldown.ResetTimer();
 	}
 	
 	/// <summary>

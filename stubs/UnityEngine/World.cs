@@ -22,6 +22,8 @@ namespace UnityEngine
         internal static bool s_inStep;
         static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
         const BindingFlags kAll = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        // Unity calls these messages only on a method without parameters (an overload such as Start(float) is not one).
+        static readonly HashSet<string> s_noArgMessages = new HashSet<string> { "Awake", "Start", "Update", "LateUpdate", "OnEnable", "OnDisable", "OnDestroy", "OnGUI" };
 
         internal static void Reset()
         {
@@ -194,7 +196,7 @@ namespace UnityEngine
                 {
                     foreach (MethodInfo m in t.GetMethods(kAll))
                     {
-                        if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition)
+                        if (m.Name == name && m.GetParameters().Length <= (s_noArgMessages.Contains(name) ? 0 : 1) && !m.IsGenericMethodDefinition)
                         {
                             found = m;
                             break;
