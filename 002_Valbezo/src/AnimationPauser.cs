@@ -48,16 +48,29 @@ public class AnimationPauser : MonoBehaviour
 	// ***********************************************************************************************
 	void OnDestroy ()
 	{
+		if (_registeredOnExitScene)
+		{
+			OnStartExitScene();
+		}
 	}
 	
 	// ***********************************************************************************************
 	void Start ()
 	{
+		_animationComponent = _animationObject.GetComponent<Animation>();
+		InGameScene.PauseEvent += OnPause;
+		InGameScene.ResumeEvent += OnResume;
+		InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+		_registeredOnExitScene = true;
 	}
 	
 	// ***********************************************************************************************
 	void OnStartExitScene ()
 	{
+		InGameScene.PauseEvent -= OnPause;
+		InGameScene.ResumeEvent -= OnResume;
+		InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
+		_registeredOnExitScene = false;
 	}
 
 	/// <summary>
@@ -65,10 +78,20 @@ public class AnimationPauser : MonoBehaviour
 	/// </summary>
 	void OnPause ()
 	{
+		SetSpeed(0f);
 	}
 	
 	void OnResume ()
 	{
+		SetSpeed(1f);
+	}
+
+	void SetSpeed (float speed)
+	{
+		foreach (AnimationState state in _animationComponent)
+		{
+			state.speed = speed;
+		}
 	}
 	
 	// ***********************************************************************************************

@@ -19,6 +19,7 @@ public class AudioManager : MonoBehaviour
     #region Unity
     private void OnDestroy()
     {
+        _accessor.DismissAccessor();
         if (audioSourcePool != null)
         {
             audioSourcePool.Destroy();
@@ -28,6 +29,9 @@ public class AudioManager : MonoBehaviour
 
     private void Awake()
     {
+        _accessor = new InGameScene.InGameSceneAccessor();
+        InGameScene.Instance.AudioManagerInstance = this;
+
         _audioConfigDic = new Dictionary<AudioClip, AudioParam>();
         foreach (AudioConfiguration ac in _audioConfig)
         {
@@ -108,6 +112,22 @@ public class AudioManager : MonoBehaviour
     #endregion
 
     #region AudiManager
+
+    /// <summary>
+    /// Plays the clip at the object's place on a pooled source, at the sound volume times the
+    /// clip's volumeModifier; LateUpdate takes the source back once it has finished.
+    /// </summary>
+    public AudioSource PlaySound(AudioClip clip, Transform t, bool loop)
+    {
+        AudioSource source = audioSourcePool.ObjectFromPool().GetComponent<AudioSource>();
+        AudioParam param;
+        source.transform.position = t.position;
+        source.clip = clip;
+        source.loop = loop;
+        source.volume = _audioConfigDic.TryGetValue(clip, out param) ? _soundVolume * param.volumeModifier : _soundVolume;
+        source.Play();
+        return source;
+    }
 
     private void SetVolumeInternal(float newVolume)
     {

@@ -12,10 +12,13 @@ public class MainLight : MonoBehaviour {
 	}
 
 	void OnDestroy(){
+		_accessor.DismissAccessor();
 	}
 	
 	private static InGameSceneAccessor _accessor = null;
 	void Awake(){
+		_accessor = new InGameSceneAccessor();
+		InGameScene.Instance.MainLightInstance = this;
 	}
 	
 }

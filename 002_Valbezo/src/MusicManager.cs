@@ -12,14 +12,34 @@ public class MusicManager : MonoBehaviour
     #region Unity
     private void OnDestroy()
     {
+        _accessor.DismissAccessor();
     }
 
     private void Awake()
     {
+        _accessor = new InGameScene.InGameSceneAccessor();
+        InGameScene.Instance.MusicManagerInstance = this;
+
+        SetVolumeInternal(ValbezoGame._Settings.IsMusicOn ? 1f : 0f);
+        PlaySong();
     }
 
+    /// <summary>
+    /// When a song ends the next one starts, back to the first after the last.
+    /// </summary>
     private void Update()
     {
+        if (!audio.isPlaying)
+        {
+            songPlaying = (songPlaying + 1) % audioFiles.Length;
+            PlaySong();
+        }
+    }
+
+    private void PlaySong()
+    {
+        audio.clip = audioFiles[songPlaying];
+        audio.Play();
     }
 
     public static void SetVolume(float newVolume)

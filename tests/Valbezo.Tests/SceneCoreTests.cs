@@ -93,5 +93,73 @@ namespace Valbezo.Tests
             Assert.True(pool.ObjectBackToPool(second));
             Assert.False(second.activeSelf);
         }
+
+        static AudioClip Clip(string name, float length)
+        {
+            AudioClip clip = new AudioClip { length = length };
+            clip.name = name;
+            return clip;
+        }
+
+        [Fact]
+        public void SceneAudioRegistersPlaysPooledSoundsAndLoopsThePlaylist()
+        {
+            EngineHost.Reset();
+            InGameScene.HasExitedInGameScene();
+            AudioClip shot = Clip("shot", 0.5f);
+            GameObject scene = new GameObject("Scene");
+            scene.SetActive(false);
+            GameObject sourcePrefab = EngineHost.Prefab("Source");
+            sourcePrefab.AddComponent<AudioSource>();
+            Pool pool = new GameObject("Sources").AddComponent<Pool>();
+            pool.transform.parent = scene.transform;
+            pool.prefab = sourcePrefab;
+            AudioManager sounds = scene.AddComponent<AudioManager>();
+            EngineHost.SetField(sounds, "audioSourcePool", pool);
+            EngineHost.SetField(sounds, "_audioConfig", new List<AudioConfiguration> { new AudioConfiguration { audioClip = shot, audioParam = new AudioParam { volumeModifier = 0.5f } } });
+            scene.AddComponent<AudioSource>();
+            MusicManager music = scene.AddComponent<MusicManager>();
+            music.audioFiles = new[] { Clip("song1", 1f), Clip("song2", 2f) };
+            MainLight sun = new GameObject("Sun").AddComponent<MainLight>();
+            scene.SetActive(true);
+            EngineHost.Step(0.125f);
+
+            AudioSource played = sounds.PlaySound(shot, sun.transform, false);
+            Assert.Equal(0.5f, played.volume);
+            Assert.True(played.isPlaying);
+            Assert.Equal("song1", music.audio.clip.name);
+            Assert.Equal(1f, music.audio.volume);
+            Assert.Same(music, InGameScene.Instance.MusicManagerInstance);
+            Assert.Same(sounds, InGameScene.Instance.AudioManagerInstance);
+            Assert.Same(sun, InGameScene.Instance.MainLightInstance);
+            EngineHost.Run(1f, 0.125f);
+            Assert.False(played.gameObject.activeSelf);
+            Assert.Equal("song2", music.audio.clip.name);
+            Assert.Same(played, sounds.PlaySound(shot, sun.transform, false));
+            EngineHost.Run(2f, 0.125f);
+            Assert.Equal("song1", music.audio.clip.name);
+        }
+
+        [Fact]
+        public void DecorativeAnimationStopsWithTheGameUntilTheSceneExits()
+        {
+            EngineHost.Reset();
+            InGameScene.HasExitedInGameScene();
+            GameObject flag = new GameObject("Flag");
+            Animation animation = flag.AddComponent<Animation>();
+            animation.AddClip(new AnimationClip(), "wave");
+            AnimationPauser pauser = flag.AddComponent<AnimationPauser>();
+            EngineHost.SetField(pauser, "_animationObject", flag);
+            EngineHost.Step(0.125f);
+
+            InGameScene.Pause();
+            Assert.Equal(0f, animation["wave"].speed);
+            InGameScene.Resume();
+            Assert.Equal(1f, animation["wave"].speed);
+            InGameScene.WillExitInGameScene();
+            InGameScene.Pause();
+            Assert.Equal(1f, animation["wave"].speed);
+            InGameScene.HasExitedInGameScene();
+        }
     }
 }
