@@ -86,24 +86,80 @@ public class NavigationManager : MonoBehaviour
     // --------------------------------------------------------------------
     static public void LaunchSwitchStatic(UIPanel Src, UIPanel Dest, ETransitionType type)
     {
+        if (!_bTransitionStarted)
+        {
+            FindObjectOfType<NavigationManager>().LaunchSwitch(Src, Dest, type);
+        }
     }
 
     public static void SetInitialScreen(UIPanel Panel)
     {
+        _currentScreen = Panel;
+        _NavigationHistoric = new Stack<UIPanel>();
+    }
+
+    // The screen shown now, and the one a back navigation returns to (null when there is none).
+    public static UIPanel CurrentScreen
+    {
+        get { return _currentScreen; }
+    }
+
+    public static UIPanel PreviousScreen
+    {
+        get { return (_NavigationHistoric != null && _NavigationHistoric.Count > 0) ? _NavigationHistoric.Peek() : null; }
     }
 
     public void LaunchSwitch(UIPanel Src, UIPanel Dest, ETransitionType type)
     {
+        _bTransitionStarted = true;
+        _Source = Src;
+        _Destination = Dest;
+        _TransitionType = type;
+        _Source.BroadcastMessage("onSwitchStartExit", SendMessageOptions.DontRequireReceiver);
+        if (_TransitionType == ETransitionType.Movement)
+        {
+            ComputeMovement();
+        }
+        else
+        {
+            ComputeFade();
+        }
     }
 
+    private const float kTransitionDuration = 0.5f;
 
     // --------------------------------------------------------------------
+    // The source leaves upwards while the destination comes up from one screen below.
     private void ComputeMovement()
     {
+        _iCamHeight = Screen.height;
+        Vector3 offset = new Vector3(0f, _iCamHeight * _factor, 0f);
+        _SrcTween = TweenPosition.Begin(_Source.gameObject, kTransitionDuration, offset);
+        _Destination.transform.localPosition = -offset;
+        ShowDestination();
+        _DestTween = TweenPosition.Begin(_Destination.gameObject, kTransitionDuration, Vector3.zero);
+        _DestTween.onFinished = FinishTransition;
     }
 
+    // The source fades out, then the destination shows and fades in.
     private void ComputeFade()
     {
+        _SrcTween = TweenAlpha.Begin(_Source.gameObject, kTransitionDuration * 0.5f, 0f);
+        _Destination.alpha = 0f;
+        _DestTween = TweenAlpha.Begin(_Destination.gameObject, kTransitionDuration * 0.5f, 1f);
+        _DestTween.enabled = false;
+        _DestTween.onFinished = FinishTransition;
+        _SrcTween.onFinished = delegate(UITweener tween)
+        {
+            ShowDestination();
+            SecondFadePhase(tween);
+        };
+    }
+
+    private void ShowDestination()
+    {
+        SetActiveState(_Destination.transform, true);
+        _Destination.BroadcastMessage("onSwitchMiddle", SendMessageOptions.DontRequireReceiver);
     }
 
     // Second phase of fading (ex FadeIn with FadeOut + FadIn2 + FadeIn)
@@ -121,17 +177,52 @@ public class NavigationManager : MonoBehaviour
     // when the parent GameObject gets deactivated
     public static void SetActiveState(Transform t, bool state)
     {
+        if (state)
+        {
+            t.gameObject.SetActive(true);
+        }
+        if (t.renderer != null)
+        {
+            foreach (Transform child in t)
+            {
+                SetActiveState(child, state);
+            }
+        }
+        if (!state)
+        {
+            t.gameObject.SetActive(false);
+        }
     }
 
     // --------------------------------------------------------------------
+    // Going to the screen on top of the history is a back navigation: it pops instead of pushing.
     private void FinishTransition(object val)
     {
+        SetActiveState(_Source.transform, false);
+        _Source.alpha = 1f;
+        _Source.transform.localPosition = Vector3.zero;
+        if (_NavigationHistoric == null)
+        {
+            _NavigationHistoric = new Stack<UIPanel>();
+        }
+        if (_NavigationHistoric.Count > 0 && _NavigationHistoric.Peek() == _Destination)
+        {
+            _NavigationHistoric.Pop();
+        }
+        else
+        {
+            _NavigationHistoric.Push(_Source);
+        }
+        _currentScreen = _Destination;
+        _bTransitionStarted = false;
+        _Destination.BroadcastMessage("onSwitchFinished", SendMessageOptions.DontRequireReceiver);
     }
 
     // --------------------------------------------------------------------
     // newstate : true means set Enabled :)
     public void AskForBannerChangeState(EBanner banner, bool newstate)
     {
+        (banner == EBanner.TopBanner ? _topBanner : _botBanner).enabled = newstate;
     }
 
     // --------------------------------------------------------------------
@@ -143,6 +234,28 @@ public class NavigationManager : MonoBehaviour
 
     void Update()
     {
+        if (Application.platform != RuntimePlatform.Android || !Input.GetKeyDown(KeyCode.Escape) || _inQuitPopup)
+        {
+            return;
+        }
+        if (_bTransitionStarted)
+        {
+            NotExitGame();
+        }
+        else if (PreviousScreen != null)
+        {
+            LaunchSwitch(_currentScreen, PreviousScreen, ETransitionType.Movement);
+        }
+        else if (popupConfirm != null)
+        {
+            _inQuitPopup = true;
+            popupConfirm.OnDismiss += delegate { _inQuitPopup = false; };
+            popupConfirm.Show();
+        }
+        else
+        {
+            _backNavigationAndroidHandler();
+        }
     }
 
     // When in transition, return to the menu does not handle exiting game with back button on android

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Valbezo.Tests
+{
+    public class ScreenMessageRecorder : MonoBehaviour
+    {
+        public static List<string> s_log = new List<string>();
+        void onSwitchStartExit() { s_log.Add(name + ":exit"); }
+        void onSwitchMiddle() { s_log.Add(name + ":middle"); }
+        void onSwitchFinished() { s_log.Add(name + ":finished"); }
+    }
+
+    public class NavigationTests
+    {
+        static UIPanel Screen(string name)
+        {
+            UIPanel panel = new GameObject(name).AddComponent<UIPanel>();
+            panel.gameObject.AddComponent<ScreenMessageRecorder>();
+            return panel;
+        }
+
+        [Fact]
+        public void NavigationButtonsSwitchScreensWithMessagesAndGoBackThroughTheHistory()
+        {
+            EngineHost.Reset();
+            ScreenMessageRecorder.s_log.Clear();
+            new GameObject("Navigation").AddComponent<NavigationManager>();
+            UIPanel main = Screen("Main"), map = Screen("Map");
+            map.gameObject.SetActive(false);
+            NavigationManager.SetInitialScreen(main);
+            GameObject toMap = new GameObject("ToMap");
+            toMap.transform.parent = main.transform;
+            EngineHost.SetField(toMap.AddComponent<UINavigation>(), "_destination", map);
+            GameObject back = new GameObject("Back");
+            back.transform.parent = map.transform;
+            EngineHost.SetField(back.AddComponent<UINavigation>(), "_transitionType", ETransitionType.Fade);
+
+            EngineHost.Click(toMap);
+            EngineHost.Click(toMap);
+            EngineHost.Run(1f, 0.05f);
+            Assert.Equal(new[] { "Main:exit", "Map:middle", "Map:finished" }, ScreenMessageRecorder.s_log);
+            Assert.False(main.gameObject.activeSelf);
+            Assert.Equal(Vector3.zero, map.transform.localPosition);
+            Assert.Same(map, NavigationManager.CurrentScreen);
+            Assert.Same(main, NavigationManager.PreviousScreen);
+
+            EngineHost.Click(back);
+            EngineHost.Step(0.1f);
+            Assert.True(map.gameObject.activeSelf);
+            Assert.False(main.gameObject.activeSelf);
+            EngineHost.Run(1f, 0.05f);
+            Assert.True(main.gameObject.activeSelf);
+            Assert.False(map.gameObject.activeSelf);
+            Assert.Equal(1f, main.alpha);
+            Assert.Null(NavigationManager.PreviousScreen);
+            Assert.Equal("Main:finished", ScreenMessageRecorder.s_log[ScreenMessageRecorder.s_log.Count - 1]);
+        }
+    }
+}
