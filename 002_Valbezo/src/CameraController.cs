@@ -56,8 +56,12 @@ public class CameraController : MonoBehaviour
     {
         set
         {
+            _clampInLimits = value;
         }
     }
+
+    // Where the running MoveTo goes.
+    private Vector3 _target;
 
     private bool _registeredOnExitScene = false;
 
@@ -100,40 +104,124 @@ public class CameraController : MonoBehaviour
 
     private void Awake()
     {
+        _instance = this;
+        mainCamera = GetComponentInChildren<Camera>().gameObject;
+        _baseCamRotation = mainCamera.transform.localRotation;
+        _accessor = InGameScene.Instance.accessor;
+        InGameScene.Instance.CameraControllerInstance = this;
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+        InGameScene.PauseEvent += OnPause;
+        InGameScene.ResumeEvent += OnResume;
+        _registeredOnExitScene = true;
     }
 
     void OnPause()
     {
+        enabled = false;
+        if (_animation != null)
+        {
+            _animation.enabled = false;
+        }
     }
 
     void OnResume()
     {
+        enabled = true;
+        if (_animation != null)
+        {
+            _animation.enabled = true;
+        }
     }
 
     private void OnStartExitScene()
     {
+        if (_registeredOnExitScene)
+        {
+            InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
+            InGameScene.PauseEvent -= OnPause;
+            InGameScene.ResumeEvent -= OnResume;
+            _accessor.DismissAccessor();
+            _registeredOnExitScene = false;
+        }
     }
 
     private void OnDestroy()
     {
+        OnStartExitScene();
+        if (_instance == this)
+        {
+            _instance = null;
+        }
     }
 
+    // Past a limit the player may drag _outerMargins further; the camera then springs back
+    // within _smoothTimeSpringClamp.
     private void Start()
     {
-
+        _smoothTime = 0.1f;
+        _smoothTimeSpringClamp = 0.2f;
+        _outerMargins = 0.1f * Mathf.Max(rightLimit - leftLimit, topLimit - botLimit);
     }
 
     private void LateUpdate()
     {
+        switch (_cameraControlState)
+        {
+            case ECameraControlState.E_INPUTS:
+                if (_clampInLimits)
+                {
+                    transform.position = Vector3.Lerp(transform.position, Clamped(0f), Mathf.Clamp01(Time.deltaTime / _smoothTimeSpringClamp));
+                }
+                break;
+            case ECameraControlState.E_MOVE_TO:
+                MoveCamera();
+                break;
+            case ECameraControlState.E_ANIMATION:
+                if (!_animation.isPlaying)
+                {
+                    CallCallback();
+                }
+                break;
+        }
+        ApplyCameraFxs(Time.deltaTime);
     }
 
     #endregion
-    private void MoveCamera()
+    private Vector3 Clamped(float margin)
     {
+        Vector3 position = transform.position;
+        position.x = Mathf.Clamp(position.x, leftLimit - margin, rightLimit + margin);
+        position.z = Mathf.Clamp(position.z, botLimit - margin, topLimit + margin);
+        return position;
     }
 
+    private void MoveCamera()
+    {
+        transform.position = Vector3.Lerp(transform.position, _target, moveToCoefficient);
+        if (Vector3.Distance(transform.position, _target) < 0.01f)
+        {
+            transform.position = _target;
+            _advancement = 1.0f;
+            CallCallback();
+            if (CameraMovedEvent != null)
+            {
+                CameraMovedEvent();
+            }
+        }
+    }
+
+    // A callback may start the next move, so the list is taken before it runs.
     private void CallCallback()
     {
+        _cameraControlState = ECameraControlState.E_INPUTS;
+        _clampInLimits = true;
+        _translating = false;
+        Action callback = _targetingCallback;
+        _targetingCallback = null;
+        if (callback != null)
+        {
+            callback();
+        }
     }
 
     #region API
@@ -166,6 +254,7 @@ public class CameraController : MonoBehaviour
             return;
         }
         _cameraControlState = ECameraControlState.E_MOVE_TO;
+        _target = vTarget;
 
         // Assigning rather than adding drops callbacks left over from an earlier move, including
         // the ones chained above if this call restarts the move.
@@ -179,13 +268,19 @@ public class CameraController : MonoBehaviour
 
     public void PlayCutscene(string animationName, Action callback)
     {
+        _cameraControlState = ECameraControlState.E_ANIMATION;
+        _targetingCallback = callback;
+        _animation.Play(animationName);
     }
     public void PlayCutscene(string animationName)
     {
+        PlayCutscene(animationName, null);
     }
 
     public void StopCutscene()
     {
+        _animation.Stop();
+        CallCallback();
     }
 
     /// <summary>
@@ -193,35 +288,61 @@ public class CameraController : MonoBehaviour
     /// </summary>
     public void MoveTopViewToward(DestinationZone zone)
     {
-        throw new NotImplementedException();
+        MoveTo(zone.transform.position);
     }
 
     /// <summary>
-    /// Plays the rescue cutscene, then raises RescueCameraAnimationEnd.
+    /// Plays the rescue cutscene (the camera animation's default clip), then raises RescueCameraAnimationEnd.
     /// </summary>
     public void AnimationRescueCamera()
     {
-        throw new NotImplementedException();
+        PlayCutscene(_animation.clip.name, delegate
+        {
+            if (RescueCameraAnimationEnd != null)
+            {
+                RescueCameraAnimationEnd();
+            }
+        });
     }
 
     public void Zoom(float ratio)
     {
+        _zoomRatio = Mathf.Clamp01(ratio);
     }
 
     public void Translate(UnityEngine.Vector3 vDisplacement)
     {
+        if (_inputEnabled && _cameraControlState == ECameraControlState.E_INPUTS)
+        {
+            transform.position += vDisplacement;
+            if (_clampInLimits)
+            {
+                transform.position = Clamped(_outerMargins);
+            }
+        }
     }
 
     public void AddAmortizedRandomShake(float scale, float frequency, float duration, float amortizement, float startDuration)
     {
+        _activeCameraFxs.Add(new AmortizedRandomShake(scale, frequency, duration, amortizement, startDuration));
     }
 
     public void AddAmortizedRandomShake(float scale, float frequency, float duration, float amortizement, float startDuration, float cameraDistanceAmortizement, Transform t)
     {
+        _activeCameraFxs.Add(new AmortizedRandomShake(scale, frequency, duration, amortizement, startDuration, cameraDistanceAmortizement, t, false));
     }
 
     #endregion
+    // The camera sits on the rig's point, moved along its view axis by the zoom and in its view
+    // plane by the shakes.
     private void ApplyCameraFxs(float dt)
     {
+        Vector3 offset = Vector3.zero;
+        foreach (CameraFx fx in _activeCameraFxs)
+        {
+            offset += fx.Step(dt, mainCamera.transform.position);
+        }
+        _activeCameraFxs.RemoveAll(fx => fx.IsFinished);
+        mainCamera.transform.localPosition = _baseCamRotation * (Vector3.forward * (_zoomRatio * distanceMaxZoom) + offset);
     }
 }

@@ -10,6 +10,9 @@ abstract public class CameraFx
 {
     public abstract bool IsFinished { get; }
 
+    // Advances the effect by dt and returns its offset in the camera's view plane.
+    public abstract Vector3 Step(float dt, Vector3 cameraPosition);
+
     /// <summary>
     /// Half of the square root of 2, about 0.7071, which is the sine and cosine of 45 degrees.
     /// </summary>
@@ -32,6 +35,7 @@ public class AmortizedRandomShake : CameraFx
     float _duration;
 
     bool _looping;
+    Vector2 _phase;
 
     /// <summary>
     /// Apply amortized shake motion to the camera, during player the specified duration time, with the specified amortization.
@@ -56,6 +60,43 @@ public class AmortizedRandomShake : CameraFx
 
     void Init(float scale, float frequency, float duration, float amortizement, float startDuration, float fadeDistance, Transform t, bool looping)
     {
+        _scale = scale;
+        _duration = duration;
+        _timeRatioFactor = frequency;
+        _totalRatio = duration * frequency;
+        _startEndRatio = startDuration * frequency;
+        _inverseEndStartRatio = _startEndRatio > 0f ? 1f / _startEndRatio : 0f;
+        _inverseEndMinusEndStartRatio = 1f / Mathf.Max(_totalRatio - _startEndRatio, 0.0001f);
+        _amortizement = amortizement;
+        _inverseSquarredCameraFadeDistance = fadeDistance > 0f ? 1f / (fadeDistance * fadeDistance) : 0f;
+        _t = t;
+        _looping = looping;
+        _phase = new Vector2(Random.value, Random.value) * (2f * Mathf.PI);
+        _currentRatio = 0f;
+    }
+
+    // The shake rises during the start, then fades by the amortizement until the end; a looping
+    // shake goes back to the end of its start instead of ending. Far from its source it is weaker.
+    public override Vector3 Step(float dt, Vector3 cameraPosition)
+    {
+        _currentRatio += dt * _timeRatioFactor;
+        if (_looping && _currentRatio >= _totalRatio)
+        {
+            _currentRatio = _startEndRatio;
+        }
+        if (IsFinished)
+        {
+            return Vector3.zero;
+        }
+        float envelope = _currentRatio < _startEndRatio
+            ? _currentRatio * _inverseEndStartRatio
+            : 1f - _amortizement * (_currentRatio - _startEndRatio) * _inverseEndMinusEndStartRatio;
+        if (_t != null)
+        {
+            envelope /= 1f + (cameraPosition - _t.position).sqrMagnitude * _inverseSquarredCameraFadeDistance;
+        }
+        float angle = _currentRatio * 2f * Mathf.PI;
+        return new Vector3(Mathf.Sin(angle + _phase.x), Mathf.Sin(angle * 1.3f + _phase.y), 0f) * (sqrt2By2 * _scale * envelope);
     }
 
     /// <summary>
@@ -71,5 +112,6 @@ public class AmortizedRandomShake : CameraFx
 
     public void StopFx()
     {
+        _looping = false;
     }
 }
