@@ -6,25 +6,51 @@ using UnityEngine;
 /// </summary>
 public abstract class AbstractCharacterController : MonoBehaviour
 {
-    private Character _character;
+    protected Character _character;
     private AnimationState _walkAnimCache;
 
     private void OnDestroy()
     {
+        OnStartExitScene();
     }
 
     private void Awake()
     {
+        _character = GetComponent<Character>();
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+        InGameScene.PauseEvent += OnPause;
+        InGameScene.ResumeEvent += OnResume;
+        _registeredOnExitScene = true;
     }
 
     private bool _registeredOnExitScene = false;
 
     private void OnStartExitScene()
     {
+        if (_registeredOnExitScene)
+        {
+            InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
+            InGameScene.PauseEvent -= OnPause;
+            InGameScene.ResumeEvent -= OnResume;
+            _registeredOnExitScene = false;
+        }
     }
 
+    /// <summary>
+    /// The walk animation runs as fast as the character moved since oldPosition.
+    /// </summary>
     protected void ProcessWalkAnimation(Vector3 oldPosition)
     {
+        Animation anim = _character.CharacterAnimation;
+        if (anim == null || Time.deltaTime <= 0.0f)
+        {
+            return;
+        }
+        _walkAnimCache = anim[_character.walkProperties.CurrentAnimationName];
+        if (_walkAnimCache != null)
+        {
+            _walkAnimCache.speed = Vector3.Distance(oldPosition, transform.position) * _character.walkProperties._timePerMeterFrame / Time.deltaTime;
+        }
     }
 
     public abstract void SpecificOnPause();
@@ -32,9 +58,17 @@ public abstract class AbstractCharacterController : MonoBehaviour
 
     public void OnPause()
     {
+        if (enabled)
+        {
+            SpecificOnPause();
+        }
     }
 
     public void OnResume()
     {
+        if (enabled)
+        {
+            SpecificOnResume();
+        }
     }
 }

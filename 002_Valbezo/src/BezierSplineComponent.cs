@@ -15,12 +15,19 @@ public class BezierSplineComponent : MonoBehaviour {
 
 	private int m_buildnum;
 
+	public BaseSpline Spline {
+		get { return m_spline; }
+	}
+
 	private void OnDrawGizmosSelected(){
+		DrawGizmos(Color.red);
 	}
 	
 	private void OnDrawGizmos(){
+		DrawGizmos(Color.white);
 	}
  
 	private void DrawGizmos(Color color){
+		m_spline.DrawGizmos(color);
 	}
 }

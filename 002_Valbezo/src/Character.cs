@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -28,12 +29,29 @@ public class Character : Hittable
 
     public void FireCharacterEvent(ECharacterEventType eEventType)
     {
+        if (SomethingHappenToThisCharacter != null)
+        {
+            SomethingHappenToThisCharacter(gameObject, eEventType);
+        }
+        if (SomethingHappenToAnyCharacter != null)
+        {
+            SomethingHappenToAnyCharacter(gameObject, eEventType);
+        }
     }
     private ECharacterState characterState;
     public ECharacterState CharacterState
     {
+        get
+        {
+            return characterState;
+        }
         set
         {
+            characterState = value;
+            if (CharacterStateChanged != null)
+            {
+                CharacterStateChanged(gameObject, value);
+            }
         }
     }
 
@@ -145,27 +163,118 @@ public class Character : Hittable
     [SerializeField]
     private GameObject _meshRoot;
 
+    private Animation _animation;
+
+    /// <summary>
+    /// The loot dropped at death: the override when one is set, else the character's own.
+    /// </summary>
     public LootProperties LootProperties
     {
+        get
+        {
+            return _overridenLootProperties != null ? _overridenLootProperties : lootProperties;
+        }
         set
         {
+            _overridenLootProperties = value;
         }
     }
 
     public void ResetLootProperties()
     {
+        _overridenLootProperties = null;
+    }
+
+    public ECharacterClass CharacterClass
+    {
+        get
+        {
+            return characterTypeByClass[characterType];
+        }
+    }
+
+    public Animation CharacterAnimation
+    {
+        get
+        {
+            return _animation;
+        }
+    }
+
+    /// <summary>
+    /// Cross-fades to the clip of that name, when the character's animation has it.
+    /// </summary>
+    public void PlayAnimation(string animationName)
+    {
+        if (_animation != null && animationName != null && _animation[animationName] != null)
+        {
+            _animation.CrossFade(animationName);
+        }
+    }
+
+    public void SetAnimationPaused(bool paused)
+    {
+        if (_animation != null)
+        {
+            foreach (AnimationState state in _animation)
+            {
+                state.speed = paused ? 0.0f : 1.0f;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A comma-separated list of animation names as a list.
+    /// </summary>
+    public static List<string> SplitNames(string names)
+    {
+        return (names ?? "").Split(',').Select(n => n.Trim()).Where(n => n.Length > 0).ToList();
+    }
+
+    public static string PickName(List<string> names)
+    {
+        return names.Count > 0 ? names[Random.Range(0, names.Count)] : null;
     }
 
     private void Awake()
     {
+        HP = GetComponent<HittableProperties>();
+        _animation = GetComponentInChildren<Animation>();
+        controller = new ControllerManager(gameObject);
+        walkProperties.Init(this);
+        shootProperties.Init(this);
+        hitProperties.Init();
+        endGameProperties.Init();
+
+        if (characterTypeByClass == null)
+        {
+            characterTypeByClass = new Dictionary<ECharacterType, ECharacterClass>();
+            foreach (ECharacterType eType in System.Enum.GetValues(typeof(ECharacterType)))
+            {
+                bool vehicle = eType == ECharacterType.E_CHAR_TYPE_TANK || eType == ECharacterType.E_CHAR_TYPE_RED_TANK;
+                characterTypeByClass[eType] = vehicle ? ECharacterClass.E_CHARACTER_CLASS_VEHICLE : ECharacterClass.E_CHARACTER_CLASS_TROOPER;
+            }
+        }
     }
 
+    /// <summary>
+    /// Taken (back) into play: alive with full hit points, no spot, no controller running until
+    /// its spawn point sends it on a path.
+    /// </summary>
     private void OnEnable()
     {
+        Revive(HP.MaxHitPoints);
+        hitProperties.MatchState(1.0f);
+        shootProperties.shootSpot = -1;
+        shootProperties.shootZoneDestination = null;
+        CharacterState = ECharacterState.E_CHARACTER_STATE_IDLE;
+        WaveManager.MissionHasFinishedEvent += PartyOnPlayersDefeat;
+        controller.Start();
     }
 
     private void OnDisable()
     {
+        WaveManager.MissionHasFinishedEvent -= PartyOnPlayersDefeat;
     }
 
     /// <summary>
@@ -173,26 +282,67 @@ public class Character : Hittable
     /// </summary>
     private void PartyOnPlayersDefeat(bool bVictory, WaveManager.MissionDescription missionDescription)
     {
+        if (IsDead)
+        {
+            return;
+        }
+        controller.Get<CharacterControllerEndGame>().victory = !bVictory;
+        controller.Activate(typeof(CharacterControllerEndGame));
     }
 
     public override void SpecificHit(DamageProperties info)
     {
+        HitFX(info, false);
+        PlayAnimation(walkProperties.HitAnimationName(info.ammoType));
+        hitProperties.MatchState(HP.Ratio);
+        HandleCover(info);
     }
 
+    /// <summary>
+    /// DIED first (the wave and the zone let go of it), then the loot roll, then the dying
+    /// controller, which ends with REALLY_DIED.
+    /// </summary>
     public override void SpecificDeath(DamageProperties info)
     {
+        HitFX(info, true);
+        hitProperties.MatchState(0.0f);
+        FireCharacterEvent(ECharacterEventType.E_CHARACTER_EVENT_DIED);
+        TriggerDeathEvent();
+
+        LootProperties loot = LootProperties;
+        if (loot != null && loot.cratePattern != null && Random.value * 100.0f < loot.lootChancePercentage)
+        {
+            GameObject crate = InGameScene.Instance.CrateManagerInstance.Spawn(loot.cratePattern.name, EKind.E_KIND_ENEMY);
+            crate.transform.position = transform.position;
+        }
+
+        controller.Get<CharacterControllerSimpleDeath>().animationName = hitProperties.DeathAnimationName(info.ammoType);
+        controller.Activate(typeof(CharacterControllerSimpleDeath));
     }
 
     private void HitFX(DamageProperties info, bool fatal)
     {
+        GameObject prefab = fatal ? hitProperties.fatalHitPrefab : hitProperties.hitPrefab;
+        if (prefab != null)
+        {
+            Instantiate(prefab, transform.position, transform.rotation);
+        }
     }
 
     private void HandleCover(DamageProperties info)
     {
+        ShootZone zone = shootProperties.shootZoneDestination as ShootZone;
+        if (zone != null && zone.IsCover && CharacterState == ECharacterState.E_CHARACTER_STATE_SHOOTING)
+        {
+            zone.LaunchCoverFeedback();
+        }
     }
 
+    /// <summary>
+    /// Enemies are the only characters; none is played by the player.
+    /// </summary>
     public static bool IsCharacterAPlayer(Character character)
     {
-        throw new System.NotImplementedException();
+        return false;
     }
 }

@@ -17,14 +17,31 @@ public class SpeedProperties
     {
         set
         {
+            _speedRatioFromSuperPowerAnimation = value;
         }
     }
 
     private bool _frozen = false;
     public bool Frozen
     {
+        get
+        {
+            return _frozen;
+        }
         set
         {
+            _frozen = value;
+        }
+    }
+
+    /// <summary>
+    /// Units a second: 0 while frozen, else the speed times the shared ratio.
+    /// </summary>
+    public float Speed
+    {
+        get
+        {
+            return _frozen ? 0.0f : _speed * _speedRatioFromSuperPowerAnimation;
         }
     }
 }
@@ -69,16 +86,42 @@ public class WalkProperties
 
     public void Init(Character character)
     {
+        _character = character;
+        _walkAnimationNamesList = Character.SplitNames(_walkAnimationNames);
+        _currentWalkAnimationName = Character.PickName(_walkAnimationNamesList);
+        InitHitAnimation();
     }
 
+    /// <summary>
+    /// The hit names follow the AmmoType order.
+    /// </summary>
     private void InitHitAnimation()
     {
+        _hitAnimationNamesList = Character.SplitNames(_hitAnimationNames);
+        _hitAnimationNamesDictionary = new Dictionary<AmmoType, string>();
+        for (int i = 0; i < _hitAnimationNamesList.Count; i++)
+        {
+            _hitAnimationNamesDictionary[(AmmoType)i] = _hitAnimationNamesList[i];
+        }
+    }
+
+    public string HitAnimationName(AmmoType ammoType)
+    {
+        string name;
+        _hitAnimationNamesDictionary.TryGetValue(ammoType, out name);
+        return name;
     }
 
     public string CurrentAnimationName
     {
+        get
+        {
+            return _currentWalkAnimationName;
+        }
         set
         {
+            _currentWalkAnimationName = value;
+            _character.PlayAnimation(value);
         }
     }
 }
@@ -142,28 +185,68 @@ public class ShootProperties
 
     public float ShootCooldown
     {
+        get
+        {
+            return _shootCooldown;
+        }
         set
         {
+            _shootCooldown = value;
+        }
+    }
+
+    public DamageProperties Damage { get { return _damage; } }
+    public GameObject ProjectilePrefab { get { return _projectilePrefab; } }
+    public GameObject HitBunkerFxPrefab { get { return _hitBunkerFxPrefab; } }
+    public GameObject FireFxPrefab { get { return _fireFxPrefab; } }
+    public float TimeOffsetSinceAnimationStart { get { return _timeOffsetSinceAnimationStart; } }
+    public float ProjectileSpeed { get { return _projectileSpeed; } }
+
+    public string FireAnimationName
+    {
+        get
+        {
+            return Character.PickName(_fireAnimationNamesList);
         }
     }
 
     private void InitHitAnimation()
     {
+        _hitAnimationNamesList = Character.SplitNames(_hitAnimationNames);
+        _hitAnimationNamesDictionary = new Dictionary<AmmoType, string>();
+        for (int i = 0; i < _hitAnimationNamesList.Count; i++)
+        {
+            _hitAnimationNamesDictionary[(AmmoType)i] = _hitAnimationNamesList[i];
+        }
     }
 
     public string CurrentAnimationName
     {
+        get
+        {
+            return _currentStandAnimationName;
+        }
         set
         {
+            _currentStandAnimationName = value;
+            _character.PlayAnimation(value);
         }
     }
 
+    /// <summary>
+    /// A stand cycle is over: the next one plays a stand animation picked at random.
+    /// </summary>
     public void HasFinishStandCycle()
     {
+        CurrentAnimationName = Character.PickName(_standAnimationNamesList);
     }
 
     public void Init(Character character)
     {
+        _character = character;
+        _fireAnimationNamesList = Character.SplitNames(_fireAnimationNames);
+        _standAnimationNamesList = Character.SplitNames(_standAnimationNames);
+        InitHitAnimation();
     }
 }
 
@@ -215,12 +298,47 @@ public class HitProperties
     private List<string> _deathAnimationNamesList;
     private Dictionary<AmmoType, string> _deathAnimationNamesDictionary;
 
+    /// <summary>
+    /// At or below the ratio the destruction model shows (and its particles play), above it the
+    /// healthy one.
+    /// </summary>
     public void MatchState(float currentHitPointRatio)
     {
+        bool destroyed = currentHitPointRatio <= _hitPointStateRatio;
+        if (_healthyState != null)
+        {
+            _healthyState.SetActive(!destroyed);
+        }
+        if (_destructionState != null)
+        {
+            _destructionState.SetActive(destroyed);
+        }
+        if (destroyed && _particlesToLaunch != null)
+        {
+            foreach (ParticleSystem particles in _particlesToLaunch)
+            {
+                particles.Play();
+            }
+        }
     }
 
+    public string DeathAnimationName(AmmoType ammoType)
+    {
+        string name;
+        return _deathAnimationNamesDictionary.TryGetValue(ammoType, out name) ? name : Character.PickName(_deathAnimationNamesList);
+    }
+
+    /// <summary>
+    /// The death names follow the AmmoType order.
+    /// </summary>
     public void Init()
     {
+        _deathAnimationNamesList = Character.SplitNames(_deathAnimationNames);
+        _deathAnimationNamesDictionary = new Dictionary<AmmoType, string>();
+        for (int i = 0; i < _deathAnimationNamesList.Count; i++)
+        {
+            _deathAnimationNamesDictionary[(AmmoType)i] = _deathAnimationNamesList[i];
+        }
     }
 }
 
@@ -245,7 +363,14 @@ public class EndGameProperties
     private string _rescueTeamAnimationName;
     private List<string> _rescueAnimationNamesList;
 
+    public string VictoryAnimationName { get { return Character.PickName(_victoryAnimationNamesList); } }
+    public string DefeatAnimationName { get { return Character.PickName(_defeatAnimationNamesList); } }
+    public string RescueAnimationName { get { return Character.PickName(_rescueAnimationNamesList); } }
+
     public void Init()
     {
+        _defeatAnimationNamesList = Character.SplitNames(_defeatAnimationName);
+        _victoryAnimationNamesList = Character.SplitNames(_victoryAnimationName);
+        _rescueAnimationNamesList = Character.SplitNames(_rescueTeamAnimationName);
     }
 }

@@ -10,15 +10,19 @@ public class ClimberZone : DestinationZone
 	
 	#region Unity Callback Functions
 	
+	public bool IsCover {
+		get { return isCover; }
+	}
+
 	protected override void ExtraStart()
 	{
-		
 	}
 	
 	#endregion
 
 	private void OnDrawGizmos()
 	{
-
+		Gizmos.color = Color.green;
+		Gizmos.DrawWireCube(transform.position, Vector3.one);
 	}
 }

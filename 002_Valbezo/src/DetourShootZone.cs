@@ -9,23 +9,26 @@ public class DetourShootZone : ShootZone
 	private static InGameScene.InGameSceneAccessor _accessor = null;
 	
 	private void OnDestroy() {
+		InGameScene.Instance.DetourShootZoneList.Remove(this);
 	}
 	
 	protected override void ExtraAwake()
 	{
-		
+		_accessor = InGameScene.Instance.accessor;
 	}
 	
 	
 	private void OnDrawGizmos()
 	{
-		
+		Gizmos.color = Color.yellow;
+		Gizmos.DrawWireCube(transform.position, Vector3.one);
 	}
 	
 	
 	protected override void ExtraStart()
 	{
-		
+		base.ExtraStart();
+		InGameScene.Instance.DetourShootZoneList.Add(this);
 	}
 	#endregion
 

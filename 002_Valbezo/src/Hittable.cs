@@ -61,14 +61,50 @@ public class Hittable : MonoBehaviour
 		return HP.CurrentHitPoints;
 	}
 
+	/// <summary>
+	/// Takes the damage off the hit points; at 0 the object is dead and SpecificDeath runs once,
+	/// otherwise SpecificHit.
+	/// </summary>
 	public void Hit(DamageProperties damages)
 	{
-		throw new NotImplementedException();
+		if (_isDead)
+		{
+			return;
+		}
+
+		HP.Decrease(damages.Amount);
+		if (hitPointHasChanged != null)
+		{
+			hitPointHasChanged(this);
+		}
+		if (HitEvent != null)
+		{
+			HitEvent(this);
+		}
+
+		if (HP.IsEmpty)
+		{
+			_isDead = true;
+			SpecificDeath(damages);
+		}
+		else
+		{
+			SpecificHit(damages);
+		}
 	}
 
 	public void TakeDamagesAndEarnRewards(DamageProperties damages, Vector3 position)
 	{
-		throw new NotImplementedException();
+		Hit(damages);
+	}
+
+	/// <summary>
+	/// Alive again with full hit points (a pooled object taken back into play).
+	/// </summary>
+	protected void Revive(int hitPoints)
+	{
+		_isDead = false;
+		HP.SetHitPoints(hitPoints);
 	}
 
 	public virtual void SpecificHit(DamageProperties info)

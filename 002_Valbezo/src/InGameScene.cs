@@ -211,11 +211,38 @@ public class InGameScene {
 	/// Freezes (or unfreezes) the characters of a type; UNKNOW_CHARACTER means all of them.
 	/// </summary>
 	public static void FreezeWithOverride(bool freeze, Character.ECharacterType eCharacterType) {
-		throw new NotImplementedException();
+		foreach (Character character in UnityEngine.Object.FindObjectsOfType<Character>()) {
+			if (eCharacterType == Character.ECharacterType.UNKNOW_CHARACTER || character.characterType == eCharacterType) {
+				character.speedProperties.Frozen = freeze;
+			}
+		}
 	}
 
+	/// <summary>
+	/// Lifts (or sets) the freeze of every character.
+	/// </summary>
 	public static void Unlock(bool unlock) {
-		throw new NotImplementedException();
+		FreezeWithOverride(!unlock, Character.ECharacterType.UNKNOW_CHARACTER);
+	}
+
+	/// <summary>
+	/// Raises SceneIsReadyEvent, once for the scene in progress.
+	/// </summary>
+	public void SceneIsReady() {
+		if (!_sceneIsReady) {
+			_sceneIsReady = true;
+			SceneIsReadyEvent();
+		}
+	}
+
+	/// <summary>
+	/// The scene is ready when the last destination zone or spawn point that woke up has started.
+	/// </summary>
+	public void DestinationZoneOrSpawnPointHasStarted() {
+		_nbShootZoneAndSpawnPointAwakenButNotStarted--;
+		if (_nbShootZoneAndSpawnPointAwakenButNotStarted == 0) {
+			SceneIsReady();
+		}
 	}
 	
 	public void ActivateFade() {

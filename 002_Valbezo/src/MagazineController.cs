@@ -91,6 +91,10 @@ public class DamageProperties
 	
 	public AmmoType ammoType
 	{
+		get
+		{
+			return _ammoType;
+		}
 		set
 		{
 			_ammoType = value;
@@ -161,6 +165,17 @@ public class DamageProperties
 		get
 		{
 			return _pushForce;
+		}
+	}
+
+	/// <summary>
+	/// The damage one hit does: damageAmount when set, otherwise a random value between min and max.
+	/// </summary>
+	public int Amount
+	{
+		get
+		{
+			return _damageAmount > 0 ? _damageAmount : UnityEngine.Random.Range(_damageMin, _damageMax + 1);
 		}
 	}
 

@@ -10,20 +10,29 @@ public class NoStopShootZone : DestinationZone
 	[SerializeField]
 	private ValbezoPath                              _nextPath;
 	
+	/// <summary>
+	/// The character has fired once from its spot: it lets the spot go and walks on along the next path.
+	/// </summary>
 	public void CharacterLeaveTheShootZone(GameObject character) {
-		
+		Character ch = character.GetComponent<Character>();
+		_availableShootSpots.Add(ch.shootProperties.noStopShootSpot);
+		ch.shootProperties.noStopShootSpot = -1;
+		ch.shootProperties.noStopShootZone = null;
+		ch.controller.Get<CharacterControllerWalking>().Spline = _nextPath;
 	}
 
 	private void OnDrawGizmos()
 	{
-
+		Gizmos.color = Color.blue;
+		Gizmos.DrawWireCube(transform.position, Vector3.one);
 	}
 
 	private void OnDrawGizmosSelected()
 	{
-
+		if (_nextPath != null)
+			Gizmos.DrawLine(transform.position, _nextPath.transform.position);
 	}
 
-	private void Start() {
+	protected override void ExtraStart() {
 	}
 }

@@ -15,24 +15,32 @@ public class ShootZone : DestinationZone
 	/// </summary>
 	public static float currentCoverFeedbackValue;
 
+	public bool IsCover {
+		get { return isCover; }
+	}
+
 	public void RegisterCoverFeedback(CoverFeedback feedback) {
-		
+		_coverFeedbacks.Add(feedback);
 	}
 	
 	#region Unity Callback Functions
 	
 	protected override void ExtraStart()
 	{
-		
+		_coverFeedbacks = new HashSet<CoverFeedback>();
 	}
 
 	public void LaunchCoverFeedback(){
-		
+		foreach (CoverFeedback feedback in _coverFeedbacks)
+		{
+			feedback.LaunchFeedback();
+		}
 	}
 
 	private void OnDrawGizmos()
 	{
-		
+		Gizmos.color = isCover ? Color.blue : Color.red;
+		Gizmos.DrawWireCube(transform.position, Vector3.one);
 	}
 	#endregion
 }

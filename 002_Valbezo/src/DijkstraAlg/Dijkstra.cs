@@ -14,13 +14,38 @@ namespace DijkstraAlg
         private List<int> queue;
 
         /// <summary>
-        /// Only sizes and seeds the tables from the row count of G; s must be below that count or
-        /// the seeding throws.
+        /// Shortest distances from s over G (G[u, v] is the edge weight, infinity when there is no
+        /// edge); path[v] is the vertex before v on the shortest route, -1 when none.
         /// </summary>
         public Dijkstra(ref float[,] G, int s)
         {
             this.queue = new List<int>();
             this.Initialize(s, G.GetLength(0));
+
+            for (int v = 0; v < G.GetLength(0); ++v)
+            {
+                this.queue.Add(v);
+            }
+            while (this.queue.Count > 0)
+            {
+                int u = this.queue[0];
+                foreach (int v in this.queue)
+                {
+                    if (Dijkstra.dist[v] < Dijkstra.dist[u])
+                    {
+                        u = v;
+                    }
+                }
+                this.queue.Remove(u);
+                for (int v = 0; v < G.GetLength(0); ++v)
+                {
+                    if (!float.IsPositiveInfinity(G[u, v]) && Dijkstra.dist[u] + G[u, v] < Dijkstra.dist[v])
+                    {
+                        Dijkstra.dist[v] = Dijkstra.dist[u] + G[u, v];
+                        Dijkstra.path[v] = u;
+                    }
+                }
+            }
         }
 
         private void Initialize(int s, int len)
