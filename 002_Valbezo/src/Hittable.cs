@@ -27,6 +27,11 @@ public class Hittable : MonoBehaviour
 	public Transform bulletBorderTransform;
 
 	public HittableProperties HP;
+
+	/// <summary>
+	/// Points the player scores when this dies.
+	/// </summary>
+	public int points;
 	#endregion
 
 	protected bool _isDead = false;

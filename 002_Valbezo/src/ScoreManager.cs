@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Valbezo.Game;
 
 /// <summary>
 /// Keeps track of points, kill streaks, multipliers, dollars, medals and experience over a mission
@@ -40,6 +41,14 @@ public class ScoreManager : MonoBehaviour
             levelSpriteName = spriteName;
             xpThreshold = upToXp;
             _shopGifts = shopItemGifts;
+        }
+
+        public KeyValuePair<string, int>[] ShopGifts
+        {
+            get
+            {
+                return _shopGifts;
+            }
         }
 
         /// <summary>
@@ -154,6 +163,309 @@ public class ScoreManager : MonoBehaviour
     public static int TotalXp { get; private set; }
 
     public static int LevelIndex { get; private set; }
+
+    const string kTotalXpKey = "TotalXp";
+
+    public int Points
+    {
+        get
+        {
+            return _nbPoints;
+        }
+    }
+
+    public int Multiplier
+    {
+        get
+        {
+            return _currentMultiplicator;
+        }
+    }
+
+    public int NbKilled
+    {
+        get
+        {
+            return _nbKilledThisMission;
+        }
+    }
+
+    /// <summary>
+    /// The rank reached with that much experience, and the experience the next rank needs.
+    /// </summary>
+    public static LevelInfo GetLevelInfo(int xp)
+    {
+        Level[] levels = StaticGameData.levels;
+        int index = 0;
+        while (index + 1 < levels.Length && levels[index + 1].xpThreshold <= xp)
+        {
+            index++;
+        }
+        LevelInfo info = new LevelInfo();
+        info.keyLoc = levels[index].levelKeyLoc;
+        info.spriteName = levels[index].levelSpriteName;
+        info.nextLevelXp = index + 1 < levels.Length ? levels[index + 1].xpThreshold : levels[index].xpThreshold;
+        info.currentXp = xp;
+        info.levelIndex = index;
+        return info;
+    }
+
+    #region Monobehaviour
+    void Awake()
+    {
+        _instance = this;
+        InGameScene.Instance.ScoreManagerInstance = this;
+        _accessor = InGameScene.Instance.accessor;
+        killStreakMentionsByThreshold = new Dictionary<int, string>();
+        foreach (KillStreakMention mention in killStreakMentions)
+        {
+            killStreakMentionsByThreshold[mention.killStreakThreshold] = mention.localizationId;
+        }
+        _currentMultiplicator = 1;
+        TotalXp = ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kTotalXpKey, 0);
+        LevelIndex = GetLevelInfo(TotalXp).levelIndex;
+
+        killStreakTimer.timerEndedEvent += KillStreakHasEnded;
+        multiplierTimer.timerEndedEvent += MultiplierHasEnded;
+        Character.SomethingHappenToAnyCharacter += ACharacterHasDied;
+        Crate.RewardEvent += CrateRewardHasBeenEarned;
+        WaveManager.MissionHasFinishedEvent += MissionHasFinished;
+        WaveManager.ContinueHasBeenUsedEvent += ContinueHasBeenUsed;
+        WaveManager.MissionHasBeenSurrendered += MissionHasBeenSurrendered;
+        WarGoodiesManager.WarGoodyHasBeenEarned += WarGoodyHasBeenEarned;
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+        _registeredOnExitScene = true;
+    }
+
+    void Update()
+    {
+        if (!InGameScene.Paused && !_hasProcessEndMission)
+        {
+            _missionTime += Time.deltaTime;
+        }
+    }
+
+    void OnDestroy()
+    {
+        OnStartExitScene();
+    }
+
+    private void OnStartExitScene()
+    {
+        if (!_registeredOnExitScene)
+        {
+            return;
+        }
+        _registeredOnExitScene = false;
+        killStreakTimer.timerEndedEvent -= KillStreakHasEnded;
+        multiplierTimer.timerEndedEvent -= MultiplierHasEnded;
+        Character.SomethingHappenToAnyCharacter -= ACharacterHasDied;
+        Crate.RewardEvent -= CrateRewardHasBeenEarned;
+        WaveManager.MissionHasFinishedEvent -= MissionHasFinished;
+        WaveManager.ContinueHasBeenUsedEvent -= ContinueHasBeenUsed;
+        WaveManager.MissionHasBeenSurrendered -= MissionHasBeenSurrendered;
+        WarGoodiesManager.WarGoodyHasBeenEarned -= WarGoodyHasBeenEarned;
+        InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
+        _accessor.DismissAccessor();
+        if (_instance == this)
+        {
+            _instance = null;
+        }
+    }
+    #endregion
+
+    #region In mission
+    private void ACharacterHasDied(GameObject character, Character.ECharacterEventType eEventType)
+    {
+        if (eEventType == Character.ECharacterEventType.E_CHARACTER_EVENT_DIED && !_hasProcessEndMission)
+        {
+            HittableHasDied(character.GetComponent<Hittable>());
+        }
+    }
+
+    /// <summary>
+    /// A kill feeds the streak (which raises the multiplier at each threshold) and scores the
+    /// hittable's points times the multiplier.
+    /// </summary>
+    public void HittableHasDied(Hittable deadObject)
+    {
+        _nbKilledThisMission++;
+        _currentKillStreak++;
+        killStreakTimer.ResetTimer();
+
+        string locId;
+        if (killStreakMentionsByThreshold.TryGetValue(_currentKillStreak, out locId) && killStreakMentionHaveBeenEarnedEvent != null)
+        {
+            killStreakMentionHaveBeenEarnedEvent(locId);
+        }
+
+        int step = killStreakThresholds.FindLastIndex(threshold => threshold <= _currentKillStreak);
+        if (step >= 0 && step + 2 > _currentMultiplicator)
+        {
+            SetMultiplier(step + 2);
+            audio.PlayOneShot(_multipliersSounds[step]);
+            multiplierTimer.ResetTimer();
+        }
+
+        _nbPoints += deadObject.points * _currentMultiplicator;
+        if (PointsHaveBeenEarnedEvent != null)
+        {
+            PointsHaveBeenEarnedEvent(deadObject.points, _currentMultiplicator, deadObject);
+        }
+    }
+
+    private void SetMultiplier(int multiplier)
+    {
+        int oldMultiplier = _currentMultiplicator;
+        _currentMultiplicator = multiplier;
+        useMultiplier = multiplier > 1;
+        if (oldMultiplier != multiplier && MultiplierHasChangedEvent != null)
+        {
+            MultiplierHasChangedEvent(oldMultiplier, multiplier);
+        }
+    }
+
+    private void KillStreakHasEnded()
+    {
+        _currentKillStreak = 0;
+    }
+
+    private void MultiplierHasEnded()
+    {
+        SetMultiplier(1);
+    }
+
+    private void CrateRewardHasBeenEarned(Crate sender, CratePattern.ERewardType eRewardType, int amount)
+    {
+        if (eRewardType == CratePattern.ERewardType.E_MONEY)
+        {
+            _nbDollarsInCrate += amount;
+            if (DollarsHaveBeenEarnedEvent != null)
+            {
+                DollarsHaveBeenEarnedEvent(amount, sender);
+            }
+        }
+    }
+
+    private void ContinueHasBeenUsed()
+    {
+        _nbUsedContinues++;
+    }
+
+    private void MissionHasBeenSurrendered()
+    {
+        _missionHasBeenSurrendered = true;
+    }
+
+    private void WarGoodyHasBeenEarned(int collectionIndex, int warGoodyIndex)
+    {
+        _hasEarnedWarGoodyInThisMission = true;
+        _warGoodyCollectionIndex = collectionIndex;
+        _warGoodyIndex = warGoodyIndex;
+    }
+    #endregion
+
+    #region End of mission
+    /// <summary>
+    /// Once a mission: medals against the map's thresholds, high score, bonus dollars and
+    /// experience; everything is saved and handed to the result panel.
+    /// </summary>
+    private void MissionHasFinished(bool bVictory, WaveManager.MissionDescription missionDescription)
+    {
+        if (_hasProcessEndMission)
+        {
+            return;
+        }
+        _hasProcessEndMission = true;
+        UserSettings settings = ValbezoGame._Settings;
+        string mapName = Application.loadedLevelName;
+        bool hard = missionDescription.missionType == WaveManager.EMission.E_MISSION_HARD;
+        bool victory = bVictory && !_missionHasBeenSurrendered;
+        Bunker bunker = _accessor.GetBunkerAccessor();
+
+        StaticGameData.MapInfo mapInfo;
+        StaticGameData.mapInfoByMapName.TryGetValue(mapName, out mapInfo);
+        bool firstWin = false;
+        if (victory && mapInfo != null)
+        {
+            firstWin = !settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "Won_" + mapName, false);
+            settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "Won_" + mapName, true);
+            _hasJustEarnedServiceCross = EarnMedal(mapName, EMedal.E_MEDAL_SERVICE_CROSS, _nbKilledThisMission >= mapInfo.serviceCrossAmount, out _hasEarnedServiceCross);
+            _hasJustEarnedServiceStar = EarnMedal(mapName, EMedal.E_MEDAL_SERVICE_STAR, _nbPoints >= mapInfo.serviceStarAmount, out _hasEarnedServiceStar);
+            _hasJustEarnedSoldierMedal = EarnMedal(mapName, EMedal.E_MEDAL_SOLDIER_MEDAL, bunker.hitPointProperties.CurrentHitPoints >= mapInfo.soldierMedalAmount, out _hasEarnedSoldierMedal);
+        }
+
+        int highScore = settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "HighScore_" + mapName, 0);
+        _isHighScore = _nbPoints > highScore;
+        _highScoreInThisMission = Mathf.Max(highScore, _nbPoints);
+        settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "HighScore_" + mapName, _highScoreInThisMission);
+
+        _nbBonusDollars = (int)(_nbPoints * (hard ? StaticGameData.scoreToDollarBonusFactorHard : StaticGameData.scoreToDollarBonusFactorEasy));
+        _nbAllBonus = _nbBonusDollars + _nbDollarsInCrate;
+        Valbezo.Shop.AddMoney(_nbBonusDollars);
+
+        _nbXpEarned = (int)(_nbPoints * (hard ? StaticGameData.scoreToXpFactorHard : StaticGameData.scoreToXpFactorEasy)) + (firstWin ? mapInfo.additionalXpAtFirstWin : 0);
+        if (_previousLevelInfo == null)
+        {
+            _previousLevelInfo = GetLevelInfo(TotalXp);
+        }
+        TotalXp += _nbXpEarned;
+        LevelIndex = GetLevelInfo(TotalXp).levelIndex;
+        settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kTotalXpKey, TotalXp);
+        for (int level = _previousLevelInfo.levelIndex + 1; level <= LevelIndex; level++)
+        {
+            _hasBeenPromotedThisMission = true;
+            if (StaticGameData.levels[level].ShopGifts != null)
+            {
+                foreach (KeyValuePair<string, int> gift in StaticGameData.levels[level].ShopGifts)
+                {
+                    Valbezo.Shop.Give(gift.Key, gift.Value);
+                }
+            }
+        }
+
+        ShieldManager.Instance.MissionIsOver(bunker.shieldPointProperties.CurrentHitPoints);
+        ValbezoGame.SaveGame();
+
+        ResultPanelBFF resultPanel = (ResultPanelBFF)FindObjectOfType(typeof(ResultPanelBFF));
+        if (resultPanel != null)
+        {
+            resultPanel.setWinState(victory);
+            resultPanel.ScoreCount = _nbPoints;
+            resultPanel.EnemiesCount = _nbKilledThisMission;
+            resultPanel.BunkerStatusCount = bunker.hitPointProperties.CurrentHitPoints;
+            resultPanel.HighScoreCount = _highScoreInThisMission;
+            resultPanel.isHighScore = _isHighScore;
+            resultPanel.MoneyWon = _nbAllBonus;
+            resultPanel.TimeCount = string.Format("{0:00}:{1:00}", (int)_missionTime / 60, (int)_missionTime % 60);
+            if (mapInfo != null)
+            {
+                resultPanel.EnemiesGoal = mapInfo.serviceCrossAmount;
+                resultPanel.ScoreGoal = mapInfo.serviceStarAmount;
+                resultPanel.BunkerStatusGoal = mapInfo.soldierMedalAmount;
+            }
+            resultPanel.JustWonMedal(EMedal.E_MEDAL_SERVICE_CROSS, _hasJustEarnedServiceCross);
+            resultPanel.JustWonMedal(EMedal.E_MEDAL_SERVICE_STAR, _hasJustEarnedServiceStar);
+            resultPanel.JustWonMedal(EMedal.E_MEDAL_SOLDIER_MEDAL, _hasJustEarnedSoldierMedal);
+            resultPanel.SetAlreadyWonMedal(EMedal.E_MEDAL_SERVICE_CROSS, _hasEarnedServiceCross);
+            resultPanel.SetAlreadyWonMedal(EMedal.E_MEDAL_SERVICE_STAR, _hasEarnedServiceStar);
+            resultPanel.SetAlreadyWonMedal(EMedal.E_MEDAL_SOLDIER_MEDAL, _hasEarnedSoldierMedal);
+            resultPanel.SetWarGoodyEarned(_hasEarnedWarGoodyInThisMission, _warGoodyCollectionIndex, _warGoodyIndex);
+        }
+    }
+
+    /// <summary>
+    /// Whether the medal is won for the first time; alreadyWon tells if it is owned now.
+    /// </summary>
+    private bool EarnMedal(string mapName, EMedal medal, bool won, out bool alreadyWon)
+    {
+        string key = "Medal_" + mapName + "_" + medal;
+        bool owned = ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, key, false);
+        alreadyWon = owned || won;
+        ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, key, alreadyWon);
+        return won && !owned;
+    }
+    #endregion
 
     #region Weapons
     /// <summary>

@@ -101,6 +101,15 @@ namespace Valbezo.Game
 			SetValue(env, key, val, val);
 		}
 
+		// The stored value, or defaultValue when the key was never stored.
+		public T GetStoredValue<T>(EEnvDict env, string key, T defaultValue)
+		{
+			Dictionary<string, object> dict;
+			GetEnvironnementDict(env, out dict);
+			object val;
+			return dict.TryGetValue(key, out val) ? (T)val : defaultValue;
+		}
+
 		// Listeners are told only when the stored value differs from the one held.
 		private void SetValue(EEnvDict env, string key, object stored, object val)
 		{
