@@ -57,27 +57,73 @@ public class DailyGiftItemBFF : MonoBehaviour
 	private DailyGiftBFF _dailyGift;
 	private AirSupportManager.EDropType _airSupportGift;
 
+	public DailyGiftBFF DailyGift
+	{
+		get
+		{
+			return _dailyGift;
+		}
+	}
+
+	public AirSupportManager.EDropType AirSupportGift
+	{
+		get
+		{
+			return _airSupportGift;
+		}
+	}
+
 	private void Start()
 	{
+		giftName.text = Localization.instance.Get(dailyGiftName);
 	}
 
 	public void Init()
 	{
+		SetChecked(0);
+		foreach (UISprite sprite in GiftSprites)
+		{
+			sprite.enabled = false;
+		}
 	}
 
 	public void UpdatePreviousDay()
 	{
+		SetChecked(1);
 	}
 
 	public void InitNewGift()
 	{
+		_dailyGift = (DailyGiftBFF)WarGoodiesManager.RandomIndex(dailyGiftPercentage.smallLottery, dailyGiftPercentage.bigLottery, dailyGiftPercentage.dollars, dailyGiftPercentage.airSupport);
+		if (_dailyGift == DailyGiftBFF.E_AIR_SUPPORT)
+		{
+			_airSupportGift = (AirSupportManager.EDropType)WarGoodiesManager.RandomIndex(airSupportPercentage.supplies, airSupportPercentage.fieldRepair, airSupportPercentage.ammoRecovery, airSupportPercentage.areaBombing, airSupportPercentage.incendiaryBombing);
+		}
+		DisplayGift(_dailyGift);
 	}
 
+	/// <summary>
+	/// 0: no mark, 1: the day's gift was taken (check), 2: the day was missed (cross).
+	/// </summary>
 	public void SetChecked(int check)
 	{
+		checkSprite.enabled = check == 1;
+		crossSprite.enabled = check == 2;
 	}
 
 	private void DisplayGift(DailyGiftBFF dailygift)
 	{
+		GiftSprites[dailygift == DailyGiftBFF.E_AIR_SUPPORT ? 3 + (int)_airSupportGift : (int)dailygift].enabled = true;
+	}
+
+	/// <summary>
+	/// The gift kinds in DailyGiftBFF order, the air supports last in EDropType order.
+	/// </summary>
+	private UISprite[] GiftSprites
+	{
+		get
+		{
+			return new UISprite[] { smallLotterySprite, bigLotterySprite, dollars, airSupportSuppliesSprite, airSupportHealthSprite, airSupportAmmoSprite, airSupportExplosiveSprite, airSupportBurningSprite };
+		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using DarkTonic.MasterAudio;
 using UnityEngine;
+using Valbezo;
 
 /// <summary>
 /// [Serializable] lets Unity edit and save this plain class inside the popup's Inspector. Fields
@@ -54,27 +55,95 @@ public class PopupLotteryBFF : AbstractValbezoPopup
     {
         set
         {
+            _dailyGiftName = value;
         }
     }
 
+    /// <summary>
+    /// Dollars a lottery gives: the constant plus a roll of the dice, in steps.
+    /// </summary>
+    public static int LotteryDollars()
+    {
+        return StaticGameData.formulaConstantForLotteryDollarReward + UnityEngine.Random.Range(0, StaticGameData.formulaDiceForLotteryDollarReward / StaticGameData.formulaStepForLotteryDollarReward + 1) * StaticGameData.formulaStepForLotteryDollarReward;
+    }
+
+    /// <summary>
+    /// args[0] is the lottery size (E_SMALL_LOTTERY or E_BIG_LOTTERY); its closed box is shown.
+    /// </summary>
     public override void ShowPopup(object[] args)
     {
+        _dailyGift = (DailyGiftItemBFF.DailyGiftBFF)args[0];
+        _isALottery = true;
+        title.text = _dailyGiftName;
+        description.text = "";
+        foreach (UISprite sprite in GiftSprites)
+        {
+            sprite.enabled = false;
+        }
+        smallLottery.enabled = _dailyGift == DailyGiftItemBFF.DailyGiftBFF.E_SMALL_LOTTERY;
+        bigLottery.enabled = _dailyGift == DailyGiftItemBFF.DailyGiftBFF.E_BIG_LOTTERY;
     }
 
     private void GiveLotteryGift(LotteryGift lotteryGift)
     {
+        switch (lotteryGift)
+        {
+            case LotteryGift.E_DOLLARS:
+                int amount = LotteryDollars();
+                Shop.AddMoney(amount);
+                description.text = amount.ToString();
+                break;
+            case LotteryGift.E_WARGOODIE:
+                WarGoodiesManager.WarGoodyHasBeenEarned += WarGoodyHasBeenEarned;
+                WarGoodiesManager.Instance.GiveAWarGoody();
+                break;
+            default:
+                _airSupportGift = (AirSupportManager.EDropType)lotteryGift;
+                Shop.Give(StaticGameData.airSupportItemNames[(int)_airSupportGift], 1);
+                break;
+        }
     }
 
     private void WarGoodyHasBeenEarned(int collectionIndex, int warGoodyIndex)
     {
+        WarGoodiesManager.WarGoodyHasBeenEarned -= WarGoodyHasBeenEarned;
+        _warGoodiesPopup[collectionIndex].args = new object[] { collectionIndex, warGoodyIndex };
+        _warGoodiesPopup[collectionIndex].gameObject.SetActive(true);
     }
 
+    /// <summary>
+    /// The first click opens the lottery and gives its gift, the next one closes the popup.
+    /// </summary>
     private void OnOpenClick()
     {
+        if (!_isALottery)
+        {
+            OnFinish();
+            return;
+        }
+        _isALottery = false;
+        LotteryProbablity table = _dailyGift == DailyGiftItemBFF.DailyGiftBFF.E_BIG_LOTTERY ? bigLotteryProbability : smallLotteryProbability;
+        LotteryGift lotteryGift = (LotteryGift)WarGoodiesManager.RandomIndex(table.supplies, table.fieldRepair, table.ammoRecovery, table.areaBombing, table.incendiaryBombing, table.dollar, table.wargoodie);
+        smallLottery.enabled = false;
+        bigLottery.enabled = false;
+        GiftSprites[(int)lotteryGift].enabled = true;
+        GiveLotteryGift(lotteryGift);
     }
 
     public override void OnBackActionCalled()
     {
+        OnOpenClick();
+    }
+
+    /// <summary>
+    /// The gift sprites in LotteryGift order.
+    /// </summary>
+    private UISprite[] GiftSprites
+    {
+        get
+        {
+            return new UISprite[] { airSupportSuppliesSprite, airSupportHealthSprite, airSupportAmmoSprite, airSupportExplosiveSprite, airSupportBurningSprite, dollars, warGoodie };
+        }
     }
 
     /// <summary>

@@ -16,11 +16,34 @@ public class RescueTeam : MonoBehaviour
 		[SerializeField]
 		private float _endDuration;
 
-		private GameplayTimer _timer;
+		private GameplayTimer _timer = new GameplayTimer();
 		private bool _arriving;
 		private bool _departing;
 		private float _oldFogDensity;
 		private bool _oldFog;
+
+		public FogInfo()
+		{
+			_timer.onTick = Fade;
+		}
+
+		/// <summary>
+		/// The fog thickens while arriving and thins back while departing, then the old fog returns.
+		/// </summary>
+		private void Fade(float ratio)
+		{
+			RenderSettings.fogDensity = _arriving ? Mathf.Lerp(_oldFogDensity, _fogDensity, ratio) : Mathf.Lerp(_fogDensity, _oldFogDensity, ratio);
+			if (_departing && ratio >= 1f)
+			{
+				RenderSettings.fog = _oldFog;
+				_departing = false;
+			}
+		}
+
+		public void Update()
+		{
+			_timer.Tick();
+		}
 		
 		public void Play()
 		{
@@ -28,6 +51,7 @@ public class RescueTeam : MonoBehaviour
 			// whatever fog is current.
 			_oldFogDensity = RenderSettings.fogDensity;
 			_oldFog = RenderSettings.fog;
+			RenderSettings.fog = true;
 			_timer.Start(_arrivalDuration);
 			
 			_arriving = true;
@@ -53,25 +77,30 @@ public class RescueTeam : MonoBehaviour
 
 	private void OnDestroy()
 	{
+		_accessor.DismissAccessor();
 	}
 
 	private void Awake()
 	{
 		// The static field is reassigned by every instance's Awake.
 		_accessor = InGameScene.Instance.accessor;
+		InGameScene.Instance.RescueTeamInstance = this;
 	}
 
 	private void Update()
 	{
+		_fog.Update();
 	}
 	
 	public void LaunchFx()
 	{
+		playing = true;
 		_fog.Play();
 	}
 	
 	public void StopFx()
 	{
+		playing = false;
 		_fog.Stop();
 	}
 
@@ -80,7 +109,22 @@ public class RescueTeam : MonoBehaviour
 	/// </summary>
 	public static void Hide(bool hide, bool instant = false)
 	{
-		throw new System.NotImplementedException();
+		RescueTeam rescueTeam = InGameScene.Instance.RescueTeamInstance;
+		foreach (Renderer renderer in rescueTeam.GetComponentsInChildren<Renderer>(true))
+		{
+			renderer.enabled = !hide;
+		}
+		if (!instant && hide == rescueTeam.playing)
+		{
+			if (hide)
+			{
+				rescueTeam.StopFx();
+			}
+			else
+			{
+				rescueTeam.LaunchFx();
+			}
+		}
 	}
 	
 	private void DisableXenonRendering( GameObject p )

@@ -128,6 +128,10 @@ public class StaticGameData {
 	public static readonly string airSupportAmmoRecovery = "AirSupport03AmmoRecovery";
 	public static readonly string airSupportAreaBombing = "AirSupport04AreaBombing";
 	public static readonly string airSupportIncendiaryBombing = "AirSupport05IncendiaryBombing";
+	/// <summary>
+	/// The air-support item names in AirSupportManager.EDropType order.
+	/// </summary>
+	public static readonly string[] airSupportItemNames = { airSupportSupplies, airSupportFieldRepair, airSupportAmmoRecovery, airSupportAreaBombing, airSupportIncendiaryBombing };
 	public static readonly string dollars = "Dollars";
 	public static readonly string smallLottery = "SmallLottery";
 	public static readonly string bigLottery = "BigLottery";
