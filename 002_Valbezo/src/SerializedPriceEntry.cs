@@ -72,6 +72,14 @@ public class SerializedPriceEntry : MonoBehaviour
         }
     }
 
+    protected ShopEntry Entry
+    {
+        get
+        {
+            return _entry;
+        }
+    }
+
     void Start()
     {
     }
