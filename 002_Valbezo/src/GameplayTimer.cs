@@ -117,10 +117,6 @@ public class GameplayTimer : MonoBehaviour
             if (_timerTime < _timerDuration)
             {
                 _timerTime += MonoBehaviourHelper.SharedInstance.DeltaTime();
-                if (onTick != null)
-                {
-                    onTick(Mathf.Min(_timerTime / _timerDuration, 1f));
-                }
 
                 if (onTick != null)
                 {

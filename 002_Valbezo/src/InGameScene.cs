@@ -175,14 +175,6 @@ public class InGameScene {
 	private static bool _sceneIsReady;
 
 	/// <summary>
-	/// Raises SceneIsReadyEvent once the scene's objects are set up.
-	/// </summary>
-	public void SceneIsReady() {
-		_sceneIsReady = true;
-		SceneIsReadyEvent();
-	}
-
-	/// <summary>
 	/// True once SceneIsReadyEvent has been raised for the scene in progress.
 	/// </summary>
 	public static bool IsSceneReady {

@@ -243,6 +243,8 @@ public class ScoreManager : MonoBehaviour
         {
             _missionTime += Time.deltaTime;
         }
+        killStreakTimer.Update();
+        multiplierTimer.Update();
     }
 
     void OnDestroy()
