@@ -209,5 +209,59 @@ namespace Valbezo.Tests
             EngineHost.Step(0.05f);
             Assert.False(hint.activeSelf);
         }
+
+        [Fact]
+        public void DraggingAFingerPansTheCamera()
+        {
+            Scene();
+            GameObject rig = new GameObject("CameraRig");
+            rig.SetActive(false);
+            Camera.main.transform.parent = rig.transform;
+            CameraController camera = rig.AddComponent<CameraController>();
+            camera.leftLimit = camera.botLimit = -100f;
+            camera.rightLimit = camera.topLimit = 100f;
+            TouchInputController touch = rig.AddComponent<TouchInputController>();
+            touch.XSpeed = touch.ZSpeed = 0.01f;
+            rig.SetActive(true);
+            EngineHost.Step(0.05f);
+            Frame(0, 100f, 100f, TouchPhase.Began);
+            Frame(0, 200f, 100f, TouchPhase.Moved);
+            Frame(0, 300f, 150f, TouchPhase.Moved);
+            Frame(0, 300f, 150f, TouchPhase.Ended);
+            EngineHost.Step(0.05f);
+            Assert.Equal(new Vector3(-1f, 0f, -0.5f), rig.transform.position);
+
+            // Once the scene is left the camera no longer follows the finger.
+            touch.EnableCameraInputs(false);
+            Frame(0, 100f, 100f, TouchPhase.Began);
+            Frame(0, 300f, 100f, TouchPhase.Moved);
+            Frame(0, 500f, 100f, TouchPhase.Moved);
+            Frame(0, 500f, 100f, TouchPhase.Ended);
+            Assert.Equal(new Vector3(-1f, 0f, -0.5f), rig.transform.position);
+        }
+
+        [Fact]
+        public void AFailedShotShowsTheNoAmmoProjectorAtTheAimPointForAWhile()
+        {
+            EngineHost.Reset();
+            GameObject feedback = new GameObject("NoShootFeedback");
+            feedback.SetActive(false);
+            NoShootFeedback noShoot = feedback.AddComponent<NoShootFeedback>();
+            foreach (string pool in new[] { "_noVisibilityProjector", "_noAmmoProjector" })
+            {
+                Pool projectors = new GameObject(pool).AddComponent<Pool>();
+                projectors.prefab = EngineHost.Prefab(pool + "Projector");
+                EngineHost.SetField(noShoot, pool, projectors);
+            }
+            feedback.SetActive(true);
+            Assert.Same(noShoot, InGameScene.Instance.NoShootFeedbackInstance);
+
+            InGameScene.Instance.NoShootFeedbackInstance.ShowNoAmmo(new Vector3(3f, 0f, 7f));
+            GameObject projector = GameObject.Find("_noAmmoProjectorProjector(Clone)");
+            Assert.True(projector.activeSelf);
+            Assert.Equal(new Vector3(3f, 0f, 7f), projector.transform.position);
+            EngineHost.Run(1.1f, 0.1f);
+            Assert.False(projector.activeSelf);
+        }
     }
 }
