@@ -118,9 +118,13 @@ public partial class TriggersAreaDetection : PowerAreaDetection
     private System.Collections.IEnumerator TickedDetection(DamageProperties damage, FireEffect.FireEffectHandler tick, FireEffect userData, float tickInterval)
     {
         StartTrigger();
-        while (_detecting)
+        while (true)
         {
             yield return new WaitForSeconds(tickInterval);
+            if (!_detecting)
+            {
+                break;
+            }
             HitAll(damage);
             if (hasCollectedHittable != null)
             {
@@ -218,7 +222,8 @@ public partial class TriggersAreaDetection : PowerAreaDetection
     void Awake()
     {
         _collidersList = new List<Collider>(GameObject.FindObjectsOfType<Collider>() as Collider[]);
-        // A zone that is on before its first start already has its maps.
+        // The zone is off until started, so a start sees everything already inside enter.
+        EnableTrigger(false);
         _hittablesInZone = new Dictionary<Hittable, HashSet<Collider>>();
         _hittablesByColliderInZone = new Dictionary<Collider, Hittable>();
     }
