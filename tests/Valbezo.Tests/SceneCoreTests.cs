@@ -105,6 +105,7 @@ namespace Valbezo.Tests
         public void SceneAudioRegistersPlaysPooledSoundsAndLoopsThePlaylist()
         {
             EngineHost.Reset();
+            ValbezoGame.LoadGame();
             InGameScene.HasExitedInGameScene();
             AudioClip shot = Clip("shot", 0.5f);
             GameObject scene = new GameObject("Scene");
