@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -18,25 +17,69 @@ public class Boot : MonoBehaviour
         }
     }
 
+    private static ETactileState _tactileState = ETactileState.E_RUNNING;
+
+    /// <summary>
+    /// Whether touch input is let through.
+    /// </summary>
+    public static ETactileState TactileState
+    {
+        get
+        {
+            return _tactileState;
+        }
+    }
+
     #region Unity
     private void Awake()
     {
         _instance = this;
     }
+
+    /// <summary>
+    /// Goes to the next scene queued in the flow, one a frame.
+    /// </summary>
+    private void Update()
+    {
+        if (_flowSystem.HasNext)
+        {
+            ActivateScene(_flowSystem.Next());
+        }
+    }
     #endregion
 
+    /// <summary>
+    /// The framework lives on its own object, made on first use and kept across scenes.
+    /// </summary>
     public static Boot GetInstance()
     {
+        if (_instance == null)
+        {
+            GameObject go = new GameObject("Boot");
+            DontDestroyOnLoad(go);
+            go.AddComponent<Boot>();
+        }
         return _instance;
     }
 
     public static void SetState(ETactileState state)
     {
-        throw new NotImplementedException();
+        _tactileState = state;
     }
 
+    /// <summary>
+    /// Leaves the scene in progress for the level named after the scene. The fade scene leads to
+    /// InGameScene.nextScene. The old scene's objects are told at once and get a fresh scene
+    /// data until the load ends the frame.
+    /// </summary>
     public void ActivateScene(ESceneList scene)
     {
-        throw new NotImplementedException();
+        if (scene == ESceneList.SCENE_FADE)
+        {
+            scene = InGameScene.nextScene;
+        }
+        InGameScene.WillExitInGameScene();
+        InGameScene.HasExitedInGameScene();
+        Application.LoadLevel(scene.ToString());
     }
 }

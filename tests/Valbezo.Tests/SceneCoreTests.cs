@@ -162,5 +162,29 @@ namespace Valbezo.Tests
             Assert.Equal(1f, animation["wave"].speed);
             InGameScene.HasExitedInGameScene();
         }
+
+        [Fact]
+        public void QueuedSceneLoadsAfterTheExitSignalWithFreshSceneData()
+        {
+            EngineHost.Reset();
+            InGameScene.HasExitedInGameScene();
+            EngineHost.RegisterScene("SCENE_TUTO1_CONCLUSION", () => new GameObject("Sun").AddComponent<MainLight>());
+            new GameObject("OldSun").AddComponent<MainLight>();
+            InGameScene oldScene = InGameScene.Instance;
+            int exits = 0;
+            InGameScene.func onExit = () => exits++;
+            InGameScene.StartExitInGameSceneEvent += onExit;
+            GameData.GetFrameworkInstance().FlowSystem.Queue(ESceneList.SCENE_TUTO1_CONCLUSION);
+            EngineHost.Step(0.125f);
+            InGameScene.StartExitInGameSceneEvent -= onExit;
+
+            Assert.Equal("SCENE_TUTO1_CONCLUSION", Application.loadedLevelName);
+            Assert.Equal(1, exits);
+            Assert.NotSame(oldScene, InGameScene.Instance);
+            Assert.Equal("Sun", InGameScene.Instance.MainLightInstance.name);
+            InGameScene.nextScene = ESceneList.SCENE_LOGO;
+            Boot.GetInstance().ActivateScene(ESceneList.SCENE_FADE);
+            Assert.Equal("SCENE_LOGO", Application.loadedLevelName);
+        }
     }
 }
