@@ -8,6 +8,11 @@ public class AnchorCenterViewport : MonoBehaviour
     
     [SerializeField] private HUDInGameBFFControl _bffControls;
     #region Unity
+    private void Start()
+    {
+        Init();
+    }
+
     public void Init()
     {
         UIAnchor.Side side = GalaxyConfig.inst.InGameModel.MoneyPopupSide;

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The constructor is private, so instances can only be created inside this class. The setter and
-/// SetOverrideVariable have empty bodies.
+/// Build-config variables overridden at run time. The constructor is private, so the one instance
+/// is made here.
 /// </summary>
 public class BuildConfigVariables
 {
@@ -10,18 +10,42 @@ public class BuildConfigVariables
 	
 	private BuildConfigVariables()
 	{
+		_overridedDictionnary = new Dictionary<string, string>();
 	}
 	
 	private static BuildConfigVariables _instance = null;
+
+	public static BuildConfigVariables Instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				_instance = new BuildConfigVariables();
+			}
+			return _instance;
+		}
+	}
 	
+	/// <summary>
+	/// The overriding value, or null when the variable keeps its build value.
+	/// </summary>
 	public string this[string variableName]
 	{
+		get
+		{
+			string variableValue;
+			_overridedDictionnary.TryGetValue(variableName, out variableValue);
+			return variableValue;
+		}
 		set
 		{
+			SetOverrideVariable(variableName, value);
 		}
 	}
 	
 	public void SetOverrideVariable(string variableName, string variableValue)
 	{
+		_overridedDictionnary[variableName] = variableValue;
 	}
 }

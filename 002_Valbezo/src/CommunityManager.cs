@@ -1,4 +1,5 @@
-using System;
+using System.IO;
+using UnityEngine;
 
 /// <summary>
 /// Picks, among its targets, the community manager of the current locale.
@@ -15,7 +16,7 @@ public static class CommunityManager
     {
         get
         {
-            throw new NotImplementedException();
+            return Path.Combine(Application.persistentDataPath, Valbezo.Game.UserSettingsSerialization.kFileName);
         }
     }
 

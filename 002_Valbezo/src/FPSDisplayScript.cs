@@ -12,12 +12,23 @@ public class FPSDisplayScript : MonoBehaviour {
 	public GUIStyle textStyle;
 	
 	// Use this for initialization
-	void Start () { }
+	void Start () {
+		timeA = Time.realtimeSinceStartup;
+	}
  
-	// Update is called once per frame
-	void Update () {}
+	// Update is called once per frame: the frames of each real second are published as lastFPS.
+	void Update () {
+		++fps;
+		if (Time.realtimeSinceStartup - timeA >= 1)
+		{
+			lastFPS = fps;
+			fps = 0;
+			timeA = Time.realtimeSinceStartup;
+		}
+	}
 	
 	void OnGUI()
 	{
+		GUI.Label(new Rect(10, 10, 100, 25), "FPS: " + lastFPS, textStyle);
 	}
 }

@@ -11,18 +11,27 @@ public class FillTween : MonoBehaviour {
 	private UIFilledSprite _sprite;
 	private float _to;
 	
-	// Use this for initialization
-	void Start () {
-        // _sprite is assigned only here, so it stays null for any call made before Unity has run
-        // Start on this component.
+	// Runs when the component is added, so StartFilling can be called at once.
+	void Awake () {
         _sprite = GetComponent<UIFilledSprite>();
 	}
 	
 	public void StartFilling(float fFrom, float fTo, float time)
 	{
+        _sprite.fillAmount = fFrom;
+        _to = fTo;
+        _speed = (fTo - fFrom) / time;
+        run = true;
     }
 	
 	// Update is called once per frame
 	void Update () {
+        if (!run)
+        {
+            return;
+        }
+        float fill = _sprite.fillAmount + _speed * Time.deltaTime;
+        _sprite.fillAmount = _speed >= 0 ? Mathf.Min(fill, _to) : Mathf.Max(fill, _to);
+        run = _sprite.fillAmount != _to;
     }
 }

@@ -8,13 +8,14 @@ public class GalaxyConfig
         public string wpTapSaveEntryKey = "EquippedWeaponTap";
         public string wpLongPressSaveEntryKey = "EquippedWeaponLongPress";
         public string wpDoubleFingerSaveEntryKey = "EquippedWeaponDoubleFinger";
+        public string wpDoubleLongPressSaveEntryKey = "EquippedWeaponDoubleLongPress";
     }
 
     public class GraphicLevelConfig
     {
         public int min;
-        public int max;
-        public int ideal;
+        public int max = 5;
+        public int ideal = 5;
     }
 
     public class AppScreenConfig

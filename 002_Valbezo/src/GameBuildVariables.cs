@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Variables of the running build: the server environment in use.
 /// </summary>
@@ -14,7 +12,12 @@ public static class GameBuildVariables
     {
         get
         {
-            throw new NotImplementedException();
+            string env = BuildConfigVariables.Instance["CurrentEnv"];
+            if (env != null)
+            {
+                return env;
+            }
+            return _explicitlyUsingTestOfferwallServer ? "test" : "production";
         }
     }
 

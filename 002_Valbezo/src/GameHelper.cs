@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 public static class GameHelper
 {
@@ -8,6 +7,6 @@ public static class GameHelper
 	/// </summary>
 	public static Ray GetThrowWallRay(Vector2 screenPosition)
 	{
-		throw new NotImplementedException();
+		return Camera.main.ScreenPointToRay(screenPosition);
 	}
 }

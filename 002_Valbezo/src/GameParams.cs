@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// Game parameters read by name, and the global debug mode.
@@ -7,9 +7,15 @@ public static class GameParams
 {
     private static bool _debugMode = false;
 
+    private static Dictionary<string, string> _values = new Dictionary<string, string>
+    {
+        { "DebugConsoleKeyWordForCategory", "categories" },
+        { "DebugConsoleKeyWordForName", "name" }
+    };
+
     public static string GetValue(string paramName)
     {
-        throw new NotImplementedException();
+        return _values[paramName];
     }
 
     /// <summary>
@@ -19,7 +25,7 @@ public static class GameParams
     {
         get
         {
-            throw new NotImplementedException();
+            return 1f;
         }
     }
 
@@ -27,7 +33,7 @@ public static class GameParams
     {
         get
         {
-            throw new NotImplementedException();
+            return 2f;
         }
     }
 

@@ -15,15 +15,27 @@ public class GameStateManager : MonoBehaviour
 	public class GameState
 	{
 		/// <summary>
+		/// Place of the state's activation in the mission's history; -1 before it is activated.
+		/// </summary>
+		public int order = -1;
+
+		/// <summary>
 		/// Whether this state came after the given one.
 		/// </summary>
 		public bool HasGoneBefore(GameState state, bool inclusive)
 		{
-			throw new NotImplementedException();
+			return state.order >= 0 && (state.order < order || inclusive && state == this);
 		}
 	}
 
 	private static GameStateManager _instance = null;
+
+	/// <summary>
+	/// One state per phase; the current one is a state never activated until a phase is.
+	/// </summary>
+	private static GameState[] _states;
+	private GameState _currentState = new GameState();
+	private int _activations;
 
 	public static GameStateManager Instance
 	{
@@ -33,28 +45,40 @@ public class GameStateManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A new mission starts a new history.
+	/// </summary>
 	private void Awake()
 	{
 		_instance = this;
+		_states = new GameState[Enum.GetValues(typeof(EGameStates)).Length];
+		for (int i = 0; i < _states.Length; i++)
+		{
+			_states[i] = new GameState();
+		}
 	}
 
 	public static GameState GetStateFromEnum(EGameStates eGameState)
 	{
-		throw new NotImplementedException();
+		return _states[(int)eGameState];
 	}
 
 	public GameState GetCurrentGameState()
 	{
-		throw new NotImplementedException();
+		return _currentState;
 	}
 
 	public void ActivateState(EGameStates eGameState)
 	{
-		throw new NotImplementedException();
+		_currentState = GetStateFromEnum(eGameState);
+		_currentState.order = _activations++;
 	}
 
+	/// <summary>
+	/// Cuts short the camera's cutscene.
+	/// </summary>
 	public void SkipCutscene()
 	{
-		throw new NotImplementedException();
+		InGameScene.Instance.CameraControllerInstance.StopCutscene();
 	}
 }

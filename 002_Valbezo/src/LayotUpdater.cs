@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 /// <summary>
 /// Brings the NGUI layout (anchors, panels) up to date on demand.
@@ -17,6 +17,9 @@ public class LayotUpdater
 
     public void ForceNGUILayotUpdate()
     {
-        throw new NotImplementedException();
+        foreach (UIGrid grid in Object.FindObjectsOfType(typeof(UIGrid)))
+        {
+            grid.Reposition();
+        }
     }
 }

@@ -294,6 +294,10 @@ public partial class Loader : MonoBehaviour
                         abData._driver = new LoaderGooglePlay();
                         /* Create all 'Driver' gameObject*/
                     }
+                    else if (Application.platform == RuntimePlatform.Android)
+                    {
+                        abData._driver = new LoaderApkReader();
+                    }
                     else
                     {
                         abData._driver = new LoaderDefault();

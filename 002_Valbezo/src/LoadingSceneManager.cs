@@ -83,8 +83,24 @@ public class LoadingSceneManager : MonoBehaviour
 		TreatLowConfig();
 	}
 	
+	/// <summary>
+	/// Takes the graphic config again (a forced one applies from here) and turns off the fog and
+	/// projectors the preset leaves out.
+	/// </summary>
 	private static void TreatLowConfig()
 	{
+		GraphConfigManagementBFF.GetConfigFromPlatform();
+		if (!GraphConfigManagementBFF.IsEnabled(GraphConfigManagementBFF.BFFGraphElement.Fog))
+		{
+			RenderSettings.fog = false;
+		}
+		if (!GraphConfigManagementBFF.IsEnabled(GraphConfigManagementBFF.BFFGraphElement.ActiveProjector))
+		{
+			foreach (Projector projector in FindObjectsOfType(typeof(Projector)))
+			{
+				projector.enabled = false;
+			}
+		}
 	}
 	
 	private static void ConfigureCameraRenderTexture(){

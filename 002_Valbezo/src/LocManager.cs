@@ -41,7 +41,29 @@ public class LocManager
     {
         bForceLanguage = activate;
         curForcedLanguage = forceLanguage;
+        if (bForceLanguage)
+        {
+            Localization.language = curForcedLanguage.ToString();
+        }
         LoadXml();
+
+        if (EventLanguageHasChangedForGUI != null)
+        {
+            EventLanguageHasChangedForGUI();
+        }
+        if (EventLanguageHasChangedForPreloading != null)
+        {
+            EventLanguageHasChangedForPreloading();
+        }
+    }
+
+    /// <summary>
+    /// The text of a table entry; the key itself when there is none.
+    /// </summary>
+    public static string Get(string key)
+    {
+        string val;
+        return _locMap.TryGetValue(key, out val) ? val : key;
     }
 
     private static void LoadXml()

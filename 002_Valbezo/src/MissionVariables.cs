@@ -56,7 +56,7 @@ public class MissionVariables : MonoBehaviour
         _weaponTapSaveEntryKey = GalaxyConfig.inst.appScreen.wpEquipement.wpTapSaveEntryKey;
         _weaponLongPressSaveEntryKey = GalaxyConfig.inst.appScreen.wpEquipement.wpLongPressSaveEntryKey;
         _weaponDoubleFingerSlideSaveEntryKey = GalaxyConfig.inst.appScreen.wpEquipement.wpDoubleFingerSaveEntryKey;
-        _weaponDoubleLongPressSaveEntryKey = GalaxyConfig.inst.appScreen.wpEquipement.wpDoubleFingerSaveEntryKey;
+        _weaponDoubleLongPressSaveEntryKey = GalaxyConfig.inst.appScreen.wpEquipement.wpDoubleLongPressSaveEntryKey;
 
         // Each saved value is compared to its gesture default. Any difference sets customized and
         // resets the field to that default, but the saved prefs are not rewritten. Example: saved
@@ -156,11 +156,12 @@ public class MissionVariables : MonoBehaviour
 
 
     /// <summary>
-    /// Setter-only static properties. Each one forwards to SetEquippedWeaponByType with its gesture
-    /// type.
+    /// The equipped weapon of each gesture; setting one forwards to SetEquippedWeaponByType with its
+    /// gesture type.
     /// </summary>
     public static AbstractWeapon.EWeapon EquippedDoubleFingerSlideWeapon
     {
+        get { return _instance._eWeaponDoubleFingerSlide; }
         set
         {  SetEquippedWeaponByType(AbstractWeapon.EWeaponType.E_DOUBLEFINGERSLIDE, value); }
     }
@@ -168,18 +169,21 @@ public class MissionVariables : MonoBehaviour
 
     public static AbstractWeapon.EWeapon EquippedDoubleLongPressWeapon
     {
+        get { return _instance._eWeaponDoubleLongPress; }
         set
         { SetEquippedWeaponByType(AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS, value); }
     }
 
     public static AbstractWeapon.EWeapon EquippedLongPressWeapon
     {
+        get { return _instance._eWeaponLongPress; }
         set
         { SetEquippedWeaponByType(AbstractWeapon.EWeaponType.E_LONGPRESS, value); }
     }
 
     public static AbstractWeapon.EWeapon EquippedTapWeapon
     {
+        get { return _instance._eWeaponTap; }
         set { SetEquippedWeaponByType(AbstractWeapon.EWeaponType.E_TAP, value); }
     }
 

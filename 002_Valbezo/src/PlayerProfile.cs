@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using Valbezo.Game;
 
 /// <summary>
 /// The player's profile: the items still tagged as new in the menus.
@@ -8,7 +8,21 @@ public class PlayerProfile
 {
     private static PlayerProfile _instance = new PlayerProfile();
 
+    private const string kNewTagsKey = "NewTags";
+
     private HashSet<string> _newTags = new HashSet<string>();
+
+    /// <summary>
+    /// The profile as last saved.
+    /// </summary>
+    private PlayerProfile()
+    {
+        string saved = ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kNewTagsKey) as string;
+        if (!string.IsNullOrEmpty(saved))
+        {
+            _newTags.UnionWith(saved.Split(','));
+        }
+    }
 
     public static PlayerProfile Instance
     {
@@ -23,8 +37,12 @@ public class PlayerProfile
         _newTags.Remove(tag);
     }
 
+    /// <summary>
+    /// Writes the profile into the save file at once.
+    /// </summary>
     public void Save()
     {
-        throw new NotImplementedException();
+        ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kNewTagsKey, string.Join(",", _newTags));
+        ValbezoGame.SaveGame();
     }
 }

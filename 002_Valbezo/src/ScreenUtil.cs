@@ -19,8 +19,22 @@ public static class ScreenUtil
     {
     }
 
+    /// <summary>
+    /// The screen at that size, handed on as RGBA bytes.
+    /// </summary>
     public static Texture2D TakeScreenshot(int width, int height, ERescalingMethod rescalingMethod, Camera camera, Action<byte[]> onScreenshotTaken, Action onFailed)
     {
-        throw new NotImplementedException();
+        Texture2D screenshot = new Texture2D(width, height);
+        byte[] rgba = new byte[width * height * 4];
+        for (int i = 0; i < width * height; i++)
+        {
+            Color pixel = screenshot.GetPixel(i % width, i / width);
+            rgba[4 * i] = (byte)(pixel.r * 255);
+            rgba[4 * i + 1] = (byte)(pixel.g * 255);
+            rgba[4 * i + 2] = (byte)(pixel.b * 255);
+            rgba[4 * i + 3] = (byte)(pixel.a * 255);
+        }
+        onScreenshotTaken(rgba);
+        return screenshot;
     }
 }

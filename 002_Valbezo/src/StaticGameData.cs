@@ -80,9 +80,15 @@ public class StaticGameData {
 	};
 
 	/// <summary>
-	/// Starts empty. Every mapName above is distinct, which a dictionary keyed by name needs.
+	/// Filled from mapInfos. Every mapName above is distinct, which a dictionary keyed by name needs.
 	/// </summary>
 	public static readonly Dictionary<string, MapInfo> mapInfoByMapName = new Dictionary<string, MapInfo>();
+
+	static StaticGameData() {
+		foreach (MapInfo mapInfo in mapInfos) {
+			mapInfoByMapName.Add(mapInfo.mapName, mapInfo);
+		}
+	}
     
 	/// <summary>
 	/// Each level is a pair of score thresholds, listed in ascending order.

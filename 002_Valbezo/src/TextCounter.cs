@@ -38,23 +38,59 @@ public partial class TextCounter : MonoBehaviour
 
     public void StartCounting(int iFrom, int iTo, float time)
     {
+        StartCounting(iFrom, iTo, time, 0, null);
 	}
 
     public void StartCounting(int iFrom, int iTo, float time, IIntegerFormatter formatter)
     {
+        StartCounting(iFrom, iTo, time, 0, formatter);
     }
 
     public void StartCounting(int iFrom, int iTo, float time, int threshold)
     {
+        StartCounting(iFrom, iTo, time, threshold, null);
     }
 
+    /// <summary>
+    /// Within threshold of the target, the count jumps to it.
+    /// </summary>
     public void StartCounting(int iFrom, int iTo, float time, int threshold, IIntegerFormatter formatter)
     {
+        _current = iFrom;
+        _to = iTo;
+        _speed = (iTo - iFrom) / time;
+        _threshold = threshold;
+        _formatter = formatter;
+        _roll = true;
+        ShowCurrent();
     }
 
     // Update is called once per frame
     void Update()
     {
+        if (!_roll)
+        {
+            return;
+        }
+        _current += _speed * Time.deltaTime;
+        if ((_speed >= 0 ? _current >= _to : _current <= _to) || Mathf.Abs(_to - _current) <= _threshold)
+        {
+            _current = _to;
+            _roll = false;
+            ShowCurrent();
+            if (EndTextCounting != null)
+            {
+                EndTextCounting();
+            }
+            return;
+        }
+        ShowCurrent();
+    }
+
+    void ShowCurrent()
+    {
+        int value = (int)_current;
+        _counterLabel.text = _formatter != null ? _formatter.Format(value) : value.ToString();
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -11,6 +10,14 @@ public static class Utils
     /// </summary>
     public static T FindAChildWithComponent<T>(GameObject go) where T : Component
     {
-        throw new NotImplementedException();
+        for (int i = 0; i < go.transform.childCount; i++)
+        {
+            T component = go.transform.GetChild(i).GetComponent<T>();
+            if (component != null)
+            {
+                return component;
+            }
+        }
+        return null;
     }
 }

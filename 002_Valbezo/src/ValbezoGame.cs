@@ -292,6 +292,9 @@ public partial class ValbezoGame : MonoBehaviour
     /// </summary>
     public void UpdateQuestProgression(int questType, int amount)
     {
-        throw new NotImplementedException();
+        // Kept in the save under "QuestProgression" + the quest type.
+        string key = "QuestProgression" + questType;
+        object progression = _Settings.GetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, key);
+        _Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, key, (progression == null ? 0 : (int)progression) + amount);
     }
 }

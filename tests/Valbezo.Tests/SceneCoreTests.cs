@@ -186,5 +186,165 @@ namespace Valbezo.Tests
             Boot.GetInstance().ActivateScene(ESceneList.SCENE_FADE);
             Assert.Equal("SCENE_LOGO", Application.loadedLevelName);
         }
+
+        [Fact]
+        public void HudNumbersAndBarsCountToTheirTargetAndSignalTheEnd()
+        {
+            EngineHost.Reset();
+            GameObject panel = new GameObject("Result");
+            TextCounter counter = panel.AddComponent<TextCounter>();
+            counter.CounterLabel = panel.AddComponent<UILabel>();
+            panel.AddComponent<UIFilledSprite>();
+            FillTween fill = panel.AddComponent<FillTween>();
+            int ends = 0;
+            counter.EndTextCounting += () => ends++;
+
+            counter.StartCounting(0, 100, 1f, new TextCounter.PercentageFormatter());
+            fill.StartFilling(0f, 1f, 1f);
+            Assert.Equal("0%", panel.GetComponent<UILabel>().text);
+            EngineHost.Run(0.5f, 0.125f);
+            Assert.Equal("50%", panel.GetComponent<UILabel>().text);
+            Assert.Equal(0.5f, panel.GetComponent<UIFilledSprite>().fillAmount);
+            EngineHost.Run(1f, 0.125f);
+            Assert.Equal("100%", panel.GetComponent<UILabel>().text);
+            Assert.Equal(1f, panel.GetComponent<UIFilledSprite>().fillAmount);
+            Assert.Equal(1, ends);
+
+            counter.StartCounting(0, 100, 1f, 30, new TextCounter.TimeFormatter());
+            EngineHost.Run(0.75f, 0.125f);
+            Assert.Equal("01:40", panel.GetComponent<UILabel>().text);
+            Assert.Equal(2, ends);
+        }
+
+        [Fact]
+        public void QuestProgressIsSavedAndShownOnAStatLabel()
+        {
+            EngineHost.Reset();
+            ValbezoGame.LoadGame();
+            ValbezoGame game = new GameObject("Game").AddComponent<ValbezoGame>();
+            game.UpdateQuestProgression((int)Character.EACharacterQuestType.EAEQT_SOLDIER_NAME, 1200);
+            game.UpdateQuestProgression((int)Character.EACharacterQuestType.EAEQT_SOLDIER_NAME, 34);
+            ValbezoGame.SaveGame();
+            ValbezoGame.LoadGame();
+            GameObject label = new GameObject("Kills");
+            label.AddComponent<UILabel>();
+            StatsFormater stat = label.AddComponent<StatsFormater>();
+            EngineHost.SetField(stat, "_saveEntry", "QuestProgression0");
+
+            EngineHost.SetField(stat, "_format", 0);
+            stat.Init();
+            Assert.Equal("1,234", label.GetComponent<UILabel>().text);
+            EngineHost.SetField(stat, "_format", 4);
+            stat.Init();
+            Assert.Equal("1235", label.GetComponent<UILabel>().text);
+        }
+
+        [Fact]
+        public void ForcedLanguageRebuildsTheTableAndTellsTheListeners()
+        {
+            EngineHost.Reset();
+            int told = 0;
+            LocManager.LanguageHasChanged onChange = () => told++;
+            LocManager.EventLanguageHasChangedForGUI += onChange;
+            LocManager.EventLanguageHasChangedForPreloading += onChange;
+
+            LocManager.ForceCurrentLanguage(LocManager.AvailableLanguages.French, true);
+            string french = LocManager.Get("soldier_name");
+            LocManager.ForceCurrentLanguage(LocManager.AvailableLanguages.English, true);
+            LocManager.EventLanguageHasChangedForGUI -= onChange;
+            LocManager.EventLanguageHasChangedForPreloading -= onChange;
+
+            Assert.Equal("Soldat", french);
+            Assert.Equal("Soldier", LocManager.Get("soldier_name"));
+            Assert.Equal(4, told);
+        }
+
+        [Fact]
+        public void ForcedGraphicLevelTakesEffectOnTheNextLevelLoad()
+        {
+            EngineHost.Reset();
+            EngineHost.RegisterScene("Level", () => new GameObject("Shadow").AddComponent<Projector>());
+            GameObject loading = new GameObject("Loading");
+            LoadingSceneManager manager = loading.AddComponent<LoadingSceneManager>();
+            manager._slider = loading.AddComponent<UISlider>();
+            manager._loadingText = loading.AddComponent<UILabel>();
+            RenderSettings.fog = true;
+
+            GalaxyConfig.inst.ForceSetGraphicLevelConfig(0, 5, 0);
+            LoadingSceneManager.StartLoadingLevel("Level");
+            EngineHost.Run(1f, 0.125f);
+            int level = ValbezoGame.graphicLevel;
+            GalaxyConfig.inst.ForceSetGraphicLevelConfig(0, 5, 5);
+            GraphConfigManagementBFF.GetConfigFromPlatform();
+
+            Assert.Equal(0, level);
+            Assert.False(RenderSettings.fog);
+            Assert.False(Object.FindObjectOfType<Projector>().enabled);
+            Assert.True(GraphConfigManagementBFF.IsEnabled(GraphConfigManagementBFF.BFFGraphElement.Fog));
+        }
+
+        [Fact]
+        public void SmallBehavioursAndRunTimeData()
+        {
+            EngineHost.Reset();
+            Camera camera = new GameObject("Camera").AddComponent<Camera>();
+            camera.tag = "MainCamera";
+            camera.transform.position = new Vector3(0f, 0f, -10f);
+            GameObject sign = new GameObject("Sign");
+            sign.AddComponent<LookAtCamera>();
+            FPSDisplayScript fps = sign.AddComponent<FPSDisplayScript>();
+            BuildConfigVariables.Instance["CurrentEnv"] = "staging";
+            string env = GameBuildVariables.CurrentEnv;
+            BuildConfigVariables.Instance.SetOverrideVariable("CurrentEnv", null);
+
+            EngineHost.Run(1.25f, 0.125f);
+
+            Assert.Equal(-1f, sign.transform.forward.z, 3);
+            Assert.InRange(fps.lastFPS, 8, 9);
+            Assert.Equal("staging", env);
+            Assert.Equal("production", GameBuildVariables.CurrentEnv);
+            Assert.Equal(200, StaticGameData.mapInfoByMapName[StaticGameData.achievement01map].additionalXpAtFirstWin);
+        }
+
+        [Fact]
+        public void CharacterSwitchesBetweenItsControllersOneAtATime()
+        {
+            EngineHost.Reset();
+            GameObject soldier = new GameObject("Soldier");
+            CharacterControllerWalking walking = soldier.AddComponent<CharacterControllerWalking>();
+            CharacterControllerShooting shooting = soldier.AddComponent<CharacterControllerShooting>();
+            ControllerManager controller = new ControllerManager(soldier);
+            Assert.False(walking.enabled || shooting.enabled);
+
+            controller.Start();
+            Assert.True(walking.enabled);
+            Assert.Same(shooting, controller.Activate<CharacterControllerShooting>());
+            Assert.False(walking.enabled);
+            Assert.True(shooting.enabled);
+        }
+
+        [Fact]
+        public void EquippedWeaponsAreSavedPerGestureAndKeptAcrossScenes()
+        {
+            EngineHost.Reset();
+            new GameObject("MissionVariables").AddComponent<MissionVariables>();
+            EngineHost.Step(0.125f);
+            List<AbstractWeapon.EWeapon> changes = new List<AbstractWeapon.EWeapon>();
+            System.Action<AbstractWeapon.EWeaponType, AbstractWeapon.EWeapon> onChange = (type, weapon) => changes.Add(weapon);
+            MissionVariables.equipmentHasChanged += onChange;
+
+            MissionVariables.SetCurrentEquippedWeapon(AbstractWeapon.EWeaponType.E_DOUBLEFINGERSLIDE, AbstractWeapon.EWeapon.EP96);
+            MissionVariables.SetCurrentEquippedWeapon(AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS, AbstractWeapon.EWeapon.EM20);
+            MissionVariables.EquippedTapWeapon = AbstractWeapon.EWeapon.E_SHOTGUN;
+            MissionVariables.Instance.nextMission = WaveManager.EMission.E_MISSION_HARD;
+            Application.LoadLevel("Map");
+            MissionVariables.equipmentHasChanged -= onChange;
+
+            Assert.Equal((int)AbstractWeapon.EWeapon.EP96, PlayerPrefs.GetInt("EquippedWeaponDoubleFinger"));
+            Assert.Equal((int)AbstractWeapon.EWeapon.EM20, PlayerPrefs.GetInt("EquippedWeaponDoubleLongPress"));
+            Assert.Equal(AbstractWeapon.EWeapon.EM20, MissionVariables.EquippedDoubleLongPressWeapon);
+            Assert.Equal(new[] { AbstractWeapon.EWeapon.E_SHOTGUN }, changes);
+            Assert.Equal((int)WaveManager.EMission.E_MISSION_HARD, GameData.GetInstance().GetCurrentMission());
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace Schedulers
 {
@@ -7,9 +8,26 @@ namespace Schedulers
 	/// </summary>
 	public class CountDownScheduler
 	{
+		/// <summary>
+		/// Seconds a count-down lasts.
+		/// </summary>
+		private const float kDuration = 3f;
+
+		/// <summary>
+		/// Counts down in game time on an object of that name, kept across scenes until it ends.
+		/// </summary>
 		public CountDownScheduler(string name, Action<float, float> onTick, Action onFinished)
 		{
-			throw new NotImplementedException();
+			GameObject countDownObject = new GameObject(name);
+			UnityEngine.Object.DontDestroyOnLoad(countDownObject);
+			GameplayTimer timer = GameplayTimer.CreateComponentInGameObject(countDownObject);
+			timer.onTick = ratio => onTick(kDuration * (1f - ratio), kDuration);
+			timer.onTimerEnd = () =>
+			{
+				onFinished();
+				UnityEngine.Object.Destroy(countDownObject);
+			};
+			timer.Start(kDuration);
 		}
 	}
 }

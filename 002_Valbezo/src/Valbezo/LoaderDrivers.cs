@@ -11,14 +11,20 @@ namespace Valbezo
         public bool _done { get; private set; }
         public string _assetName { get; private set; }
 
+        /// <summary>
+        /// The store variant: a newer version is downloaded again.
+        /// </summary>
         public IEnumerator Load(string path, int version)
         {
-            throw new System.NotImplementedException();
+            _assetName = Path.GetFileName(path);
+            _download = new WWW(path);
+            yield return _download;
+            _done = _download.error == null;
         }
 
         public void Dispose()
         {
-            throw new System.NotImplementedException();
+            LoaderDefault.Dispose(ref _download);
         }
     }
 
@@ -29,14 +35,20 @@ namespace Valbezo
         public bool _done { get; private set; }
         public string _assetName { get; private set; }
 
+        /// <summary>
+        /// The bundle shipped inside the package, read from its streaming assets.
+        /// </summary>
         public IEnumerator Load(string path, int version)
         {
-            throw new System.NotImplementedException();
+            _assetName = Path.GetFileName(path);
+            _download = new WWW(Path.Combine(Application.streamingAssetsPath, _assetName));
+            yield return _download;
+            _done = _download.error == null;
         }
 
         public void Dispose()
         {
-            throw new System.NotImplementedException();
+            LoaderDefault.Dispose(ref _download);
         }
     }
 
@@ -60,10 +72,18 @@ namespace Valbezo
 
         public void Dispose()
         {
-            if (_download != null)
+            Dispose(ref _download);
+        }
+
+        /// <summary>
+        /// Ends a driver's download, if any.
+        /// </summary>
+        internal static void Dispose(ref WWW download)
+        {
+            if (download != null)
             {
-                _download.Dispose();
-                _download = null;
+                download.Dispose();
+                download = null;
             }
         }
     }
@@ -89,11 +109,7 @@ namespace Valbezo
 
         public void Dispose()
         {
-            if (_download != null)
-            {
-                _download.Dispose();
-                _download = null;
-            }
+            LoaderDefault.Dispose(ref _download);
         }
     }
 }

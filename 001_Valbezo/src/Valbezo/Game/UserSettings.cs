@@ -76,6 +76,14 @@ namespace Valbezo.Game
 			dict = _saveData.GetEnvDict(env);
 		}
 
+		// The stored value, or null when there is none.
+		public object GetStoredValue(EEnvDict env, string key)
+		{
+			object val;
+			_saveData.GetEnvDict(env).TryGetValue(key, out val);
+			return val;
+		}
+
 		public void SetStoredValue(EEnvDict env, string key, string val)
 		{
 			SetValue(env, key, val, val);
