@@ -346,5 +346,28 @@ namespace Valbezo.Tests
             Assert.Equal(new[] { AbstractWeapon.EWeapon.E_SHOTGUN }, changes);
             Assert.Equal((int)WaveManager.EMission.E_MISSION_HARD, GameData.GetInstance().GetCurrentMission());
         }
+
+        [Fact]
+        public void MissionPhasesKeepTheirOrderAndCountDownsTickToTheirEnd()
+        {
+            EngineHost.Reset();
+            GameStateManager states = new GameObject("Mission").AddComponent<GameStateManager>();
+            GameStateManager.GameState preparation = GameStateManager.GetStateFromEnum(GameStateManager.EGameStates.EGS_INGAME_PREPARATION);
+            Assert.False(states.GetCurrentGameState().HasGoneBefore(preparation, true));
+            states.ActivateState(GameStateManager.EGameStates.EGS_INGAME_PREPARATION);
+            Assert.True(states.GetCurrentGameState().HasGoneBefore(preparation, true));
+            Assert.False(states.GetCurrentGameState().HasGoneBefore(preparation, false));
+            states.ActivateState(GameStateManager.EGameStates.EGS_BONUS);
+            Assert.True(states.GetCurrentGameState().HasGoneBefore(preparation, false));
+
+            List<float> left = new List<float>();
+            int finished = 0;
+            new Schedulers.CountDownScheduler("VideoReward", (secondsLeft, total) => left.Add(secondsLeft), () => finished++);
+            EngineHost.Run(3f, 1f);
+            Assert.Equal(new[] { 2f, 1f, 0f }, left.ConvertAll(x => (float)System.Math.Round(x, 3)));
+            Assert.Equal(1, finished);
+            EngineHost.Step(1f);
+            Assert.Null(GameObject.Find("VideoReward"));
+        }
     }
 }
