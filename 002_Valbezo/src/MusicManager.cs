@@ -20,7 +20,7 @@ public class MusicManager : MonoBehaviour
         _accessor = new InGameScene.InGameSceneAccessor();
         InGameScene.Instance.MusicManagerInstance = this;
 
-        SetVolumeInternal(ValbezoGame._Settings.IsMusicOn ? 1f : 0f);
+        ValbezoGame.CheckMusicVolume();
         PlaySong();
     }
 

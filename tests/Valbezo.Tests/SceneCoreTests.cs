@@ -109,6 +109,7 @@ namespace Valbezo.Tests
             InGameScene.HasExitedInGameScene();
             AudioClip shot = Clip("shot", 0.5f);
             GameObject scene = new GameObject("Scene");
+            scene.tag = Tags.AudioMusic;
             scene.SetActive(false);
             GameObject sourcePrefab = EngineHost.Prefab("Source");
             sourcePrefab.AddComponent<AudioSource>();
