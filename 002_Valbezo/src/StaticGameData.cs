@@ -80,7 +80,7 @@ public class StaticGameData {
 	};
 
 	/// <summary>
-	/// Starts empty. Every mapName above is distinct, which a dictionary keyed by name needs.
+	/// Filled from mapInfos. Every mapName above is distinct, which a dictionary keyed by name needs.
 	/// </summary>
 	public static readonly Dictionary<string, MapInfo> mapInfoByMapName = new Dictionary<string, MapInfo>();
 
