@@ -303,5 +303,35 @@ namespace Valbezo.Tests
             Assert.Equal(new Vector3(0f, 0f, 3f), trail.LastPositionOnPath());
             Assert.Equal(Vector3.zero, trail.FirstPositionOnPath());
         }
+
+        // The arc stands in as a straight line through the middle points (the curve class is another area's).
+        public class Line : Abstract2DFunction
+        {
+            Vector3 _from, _to;
+            public override void Init(float startAbscissa, float endAbscissa) { }
+            public override void Init(Vector3[] sources, Vector3[] middles, Vector3[] destinations) { _from = middles[0]; _to = middles[2]; }
+            public override Vector3 ComputePosition(float abscissa) { return Vector3.Lerp(_from, _to, abscissa); }
+            public override Vector3 ComputeVariation(float abscissa) { return _to - _from; }
+        }
+
+        [Fact]
+        public void AParabolicProjectileFollowsItsCurveHitsAtTheEndThenIsPutAway()
+        {
+            EngineHost.Reset();
+            GameObject curve = EngineHost.Prefab("Curve");
+            curve.AddComponent<Line>();
+            PowerProjectileParabolic shell = new GameObject("Shell").AddComponent<PowerProjectileParabolic>();
+            shell.FunctionPrefab = curve.GetComponent<Line>();
+            Vector3 destination = new Vector3(0f, 0f, 10f);
+            shell.Init(1f, Vector3.zero, destination, 4f);
+            shell.StartFx(go => _heard.Add("end"), go => _heard.Add("hit"));
+            EngineHost.Run(0.5f, 0.1f);
+            Assert.Equal(5f, shell.transform.position.z, 3);
+            EngineHost.Run(0.6f, 0.1f);
+            Assert.Equal(new[] { "hit", "end" }, _heard);
+            Assert.Equal(destination, shell.transform.position);
+            Assert.False(shell.gameObject.activeSelf);
+            Assert.Equal(destination, shell.GeometricDestination());
+        }
     }
 }
