@@ -15,6 +15,7 @@ public class FireEffect : SimpleFx
 	public SimpleFx fireFx;
 	
 	private	FireEffectHandler	_tick;
+	private Pool _fxPool;
 
 	private bool	_finished;
 
@@ -38,6 +39,7 @@ public class FireEffect : SimpleFx
 		};
 		
 		fireFx = fx;
+		_fxPool = fxPool;
 		
 		_tick = tick;
 		
@@ -68,6 +70,8 @@ public class FireEffect : SimpleFx
 		_totalTimer.Cancel();
 		_dotTimer.Cancel();
 		
+		// The fire goes out, then its fx goes back to the pool it came from.
+		fireFx.StopFx(go => _fxPool.ObjectBackToPool(go));
 		_finished = true;
 	}
 
