@@ -23,14 +23,42 @@ public class ShopiOS : Valbezo.ShopDriver{
 	[DllImport("__Internal",EntryPoint="ShopiOS_restoreItem")]
 	public static extern bool ShopiOS_restoreItem();
 	
-	static Dictionary<string, string> _PriceInfo;
+	static Dictionary<string, string> _PriceInfo = new Dictionary<string, string>();
+	static Dictionary<string, System.Action<string>> _priceRequests = new Dictionary<string, System.Action<string>>();
+	
+	/// <summary>
+	/// The native store sends "productId|price".
+	/// </summary>
 	public static void setPriceStringForProduct(string sProductId){
+		string[] parts = sProductId.Split('|');
+		_PriceInfo[parts[0]] = parts[1];
+		System.Action<string> priceReceived;
+		if(_priceRequests.TryGetValue(parts[0], out priceReceived)){
+			_priceRequests.Remove(parts[0]);
+			priceReceived(parts[1]);
+		}
 	}
 	
-	public void RestoreItems(){
+	public override bool Initialize(){
+		return ShopiOS_Initialize();
+	}
+	
+	public override void Buy(string inAppName){
+		ShopiOS_buyItem(inAppName);
+	}
+	
+	public override void RestoreItems(){
+		ShopiOS_restoreItem();
 	}
 	
 	public override void GetLocalizedPrice(string inAppName, System.Action<string> priceReceived){
-		throw new System.NotImplementedException();
+		string price;
+		if(_PriceInfo.TryGetValue(inAppName, out price)){
+			priceReceived(price);
+		}else{
+			System.Action<string> waiting;
+			_priceRequests.TryGetValue(inAppName, out waiting);
+			_priceRequests[inAppName] = waiting + priceReceived;
+		}
 	}
 }

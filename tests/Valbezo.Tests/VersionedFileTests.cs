@@ -19,7 +19,8 @@ namespace Valbezo.Tests
             if (xml != null) File.WriteAllText(Path.Combine(_server, "Shop.xml"), xml);
             else File.Delete(Path.Combine(_server, "Shop.xml"));
             _texts.Clear();
-            new VersionedFileManager(t => { _texts.Add(t); return t.StartsWith("<shop"); }, () => { _downloads++; return true; },
+            // The catalogue that ships with the game (read first, before any download) is left out.
+            new VersionedFileManager(t => { if (!t.StartsWith("<?xml")) _texts.Add(t); return t.StartsWith("<shop"); }, () => { _downloads++; return true; },
                 new Uri(_server).AbsoluteUri + "/", "Shop", "xml").RefreshFileAndCheckForDownload();
             EngineHost.Run(0.5f, 0.1f);
         }

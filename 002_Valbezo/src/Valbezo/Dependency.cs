@@ -8,7 +8,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Valbezo;
-using Valbezo.PersistentObject.StateFlags;
 using System.Text.RegularExpressions;
 
 namespace Valbezo
@@ -39,17 +38,17 @@ namespace Valbezo
 
         public override bool IsDependencySatisfied()
         {
-            throw new System.NotImplementedException();
+            return (Shop.kShopData[_itemName] as ShopItem).OwnedCount > 0;
         }
 
         public override bool IsDependencyVirtuallySatisfied(VirtualShopSave virtualSave)
         {
-            throw new System.NotImplementedException();
+            return virtualSave.GetOwnedCount(Shop.kShopData[_itemName] as ShopItem) > 0;
         }
 
         public override bool CheckIntegrity()
         {
-            throw new System.NotImplementedException();
+            return Shop.kShopData.ContainsKey(_itemName) && Shop.kShopData[_itemName] is ShopItem;
         }
 
         public override bool IsGameplayDependency
@@ -70,17 +69,17 @@ namespace Valbezo
 
         public override bool IsDependencySatisfied()
         {
-            throw new System.NotImplementedException();
+            return (Shop.kShopData[_itemName] as ShopItem).OwnedCount == 0;
         }
 
         public override bool IsDependencyVirtuallySatisfied(VirtualShopSave virtualSave)
         {
-            throw new System.NotImplementedException();
+            return virtualSave.GetOwnedCount(Shop.kShopData[_itemName] as ShopItem) == 0;
         }
 
         public override bool CheckIntegrity()
         {
-            throw new System.NotImplementedException();
+            return Shop.kShopData.ContainsKey(_itemName) && Shop.kShopData[_itemName] is ShopItem;
         }
 
         public override bool IsGameplayDependency
@@ -141,21 +140,93 @@ namespace Valbezo
         /// </summary>
         public GameplayDependency(string unParsedDependency)
         {
+            // "saveKey" alone tests a bool; "saveKey op value" compares an int, or a float when
+            // the value has a decimal point.
+            if (_simpleTestExpression == null)
+            {
+                _simpleTestExpression = new Regex(@"^\s*(?<key>[\w.]+)\s*(?:(?<op>>=|<=|==|>|<)\s*(?<value>-?\d+(?<float>\.\d*)?))?\s*$");
+            }
+            Match match = _simpleTestExpression.Match(unParsedDependency);
+            if (!match.Success)
+            {
+                return;
+            }
+            _saveKey = match.Groups["key"].Value;
+            if (!match.Groups["op"].Success)
+            {
+                _eValueType = EValueType.E_VALUE_TYPE_BOOL;
+                _eOperation = EOperation.E_OPERATION_BOOL;
+                return;
+            }
+            int operation = System.Array.IndexOf(new string[] { ">", ">=", "<", "<=", "==" }, match.Groups["op"].Value);
+            if (match.Groups["float"].Success)
+            {
+                _eValueType = EValueType.E_VALUE_TYPE_FLOAT;
+                _eOperation = EOperation.E_OPERATION_FLOAT_GREATER + operation;
+                _floatCompareValue = float.Parse(match.Groups["value"].Value, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            else
+            {
+                _eValueType = EValueType.E_VALUE_TYPE_INT;
+                _eOperation = EOperation.E_OPERATION_INT_GREATER + operation;
+                _intCompareValue = int.Parse(match.Groups["value"].Value);
+            }
         }
 
         public override bool IsDependencySatisfied()
         {
-            throw new System.NotImplementedException();
+            Dictionary<string, object> gameplay;
+            ValbezoGame._Settings.GetEnvironnementDict(Game.EEnvDict.E_ENV_DICT_GAMEPLAY, out gameplay);
+            object value;
+            gameplay.TryGetValue(_saveKey, out value);
+            return Compare(value);
         }
 
         public override bool IsDependencyVirtuallySatisfied(VirtualShopSave virtualSave)
         {
-            throw new System.NotImplementedException();
+            object value;
+            if (!virtualSave.TryGetEntry(Game.EEnvDict.E_ENV_DICT_GAMEPLAY, _saveKey, out value))
+            {
+                return IsDependencySatisfied();
+            }
+            return Compare(value);
         }
 
         public override bool CheckIntegrity()
         {
-            throw new System.NotImplementedException();
+            return _saveKey != null;
+        }
+
+        /// <summary>
+        /// A missing value counts as false, 0 or 0f.
+        /// </summary>
+        bool Compare(object value)
+        {
+            switch (_eValueType)
+            {
+                case EValueType.E_VALUE_TYPE_BOOL:
+                    return value != null && (bool)value;
+                case EValueType.E_VALUE_TYPE_INT:
+                    int intValue = value == null ? 0 : System.Convert.ToInt32(value);
+                    switch (_eOperation)
+                    {
+                        case EOperation.E_OPERATION_INT_GREATER: return intValue > _intCompareValue;
+                        case EOperation.E_OPERATION_INT_GREATER_OR_EQUAL: return intValue >= _intCompareValue;
+                        case EOperation.E_OPERATION_INT_LESS: return intValue < _intCompareValue;
+                        case EOperation.E_OPERATION_INT_LESS_OR_EQUAL: return intValue <= _intCompareValue;
+                        default: return intValue == _intCompareValue;
+                    }
+                default:
+                    float floatValue = value == null ? 0f : System.Convert.ToSingle(value);
+                    switch (_eOperation)
+                    {
+                        case EOperation.E_OPERATION_FLOAT_GREATER: return floatValue > _floatCompareValue;
+                        case EOperation.E_OPERATION_FLOAT_GREATER_OR_EQUAL: return floatValue >= _floatCompareValue;
+                        case EOperation.E_OPERATION_FLOAT_LESS: return floatValue < _floatCompareValue;
+                        case EOperation.E_OPERATION_FLOAT_LESS_OR_EQUAL: return floatValue <= _floatCompareValue;
+                        default: return floatValue == _floatCompareValue;
+                    }
+            }
         }
 
         public override bool IsGameplayDependency
@@ -172,17 +243,17 @@ namespace Valbezo
 
         public override bool IsDependencySatisfied()
         {
-            throw new System.NotImplementedException();
+            return !Shop.kPurchasableAds.NonConsumableAndOwned;
         }
 
         public override bool IsDependencyVirtuallySatisfied(VirtualShopSave virtualSave)
         {
-            throw new System.NotImplementedException();
+            return virtualSave.GetOwnedCount(Shop.kPurchasableAds) == 0;
         }
 
         public override bool CheckIntegrity()
         {
-            throw new System.NotImplementedException();
+            return Shop.kShopData.ContainsKey("PurchasableAds");
         }
 
         public override bool IsGameplayDependency
@@ -215,7 +286,10 @@ namespace Valbezo
 
             public BaseSaveEntry(EBaseSaveElementType eType)
             {
+                _eType = eType;
             }
+
+            public abstract object Value { get; }
         }
 
         private partial class IntSaveEntry : BaseSaveEntry
@@ -226,6 +300,8 @@ namespace Valbezo
             {
                 intValue = value;
             }
+
+            public override object Value { get { return intValue; } }
         }
 
         private partial class FloatSaveEntry : BaseSaveEntry
@@ -236,6 +312,8 @@ namespace Valbezo
             {
                 floatValue = value;
             }
+
+            public override object Value { get { return floatValue; } }
         }
 
         private partial class BoolSaveEntry : BaseSaveEntry
@@ -246,6 +324,8 @@ namespace Valbezo
             {
                 boolValue = value;
             }
+
+            public override object Value { get { return boolValue; } }
         }
 
         /// <summary>
@@ -263,14 +343,47 @@ namespace Valbezo
         /// </summary>
         public void SetEntry(Game.EEnvDict env, string entryName, int entryValue)
         {
+            SetEntry(env, entryName, new IntSaveEntry(entryValue));
         }
 
         public void SetEntry(Game.EEnvDict env, string entryName, float entryValue)
         {
+            SetEntry(env, entryName, new FloatSaveEntry(entryValue));
         }
 
         public void SetEntry(Game.EEnvDict env, string entryName, bool entryValue)
         {
+            SetEntry(env, entryName, new BoolSaveEntry(entryValue));
+        }
+
+        void SetEntry(Game.EEnvDict env, string entryName, BaseSaveEntry entry)
+        {
+            if (!_virtualSave.ContainsKey(env))
+            {
+                _virtualSave[env] = new Dictionary<string, BaseSaveEntry>();
+            }
+            _virtualSave[env][entryName] = entry;
+        }
+
+        public bool TryGetEntry(Game.EEnvDict env, string entryName, out object value)
+        {
+            Dictionary<string, BaseSaveEntry> entries;
+            BaseSaveEntry entry = null;
+            value = null;
+            if (_virtualSave.TryGetValue(env, out entries) && entries.TryGetValue(entryName, out entry))
+            {
+                value = entry.Value;
+            }
+            return entry != null;
+        }
+
+        /// <summary>
+        /// The item's count in this save, else its real count.
+        /// </summary>
+        public int GetOwnedCount(ShopItem item)
+        {
+            object value;
+            return TryGetEntry(Game.EEnvDict.E_ENV_DICT_GAMEPLAY, item.Id, out value) ? (int)value : item.OwnedCount;
         }
     }
 }

@@ -61,14 +61,31 @@ namespace Valbezo
 	
 		/// <summary>
 		/// Private static, so one result is shared by every instance and only EditorTestShop can
-		/// change it; it starts as E_PURCHASED.
+		/// change it; it starts unpaid, so a purchase is cancelled.
 		/// </summary>
-		private static PrivateShopInternalFacade.EPurchaseResult eResult = PrivateShopInternalFacade.EPurchaseResult.SUCCESS;
+		private static PrivateShopInternalFacade.EPurchaseResult eResult = PrivateShopInternalFacade.EPurchaseResult.CANCEL;
 
         /// <summary>
         /// Calling it has no effect, since its body has no statements.
         /// </summary>
-        public void RestoreItems() { }
+        public override void RestoreItems() { }
+
+        public override bool Initialize()
+        {
+            foreach (KeyValuePair<string, string> displayPrice in _displayPrices)
+            {
+                _displayPriceByInAppName[displayPrice.Key] = displayPrice.Value;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Answers at once with eResult.
+        /// </summary>
+        public override void Buy(string inAppName)
+        {
+            PrivateShopInternalFacade.Instance.OnPurchaseCompleted(inAppName, (int)eResult);
+        }
 
         /// <summary>
         /// Answers at once, with null for an in-app it has no price for.

@@ -5,6 +5,18 @@ namespace Valbezo
     /// </summary>
     public interface IShopEntryBuyableWithVirtualMoney
     {
-        PricePromo Promo { set; }
+        PricePromo Promo { get; set; }
+
+        /// <summary>
+        /// The price before the promo.
+        /// </summary>
+        int BasePrice { get; }
+
+        int Price { get; }
+
+        /// <summary>
+        /// Whether it can be bought now, money aside.
+        /// </summary>
+        bool Buyable { get; }
     }
 }

@@ -32,14 +32,58 @@ namespace Valbezo
 		bool _ignoreGameplayDependencies;
 		
 		public ShopItemInfoWithinPack(string itemName,int quantity,bool reducePriceIfAlreadyBought,bool takePromoIntoAccount,bool ignoreGameplayDependencies){
+			_itemName = itemName;
+			_quantity = quantity;
+			_reducePriceIfAlreadyBought = reducePriceIfAlreadyBought;
+			_takePromoIntoAccount = takePromoIntoAccount;
+			_ignoreGameplayDependencies = ignoreGameplayDependencies;
 		}
 		
 		/// <summary>
 		/// Copy constructor, so a line can be duplicated from another ShopItemInfoWithinPack.
 		/// </summary>
-		public ShopItemInfoWithinPack(ShopItemInfoWithinPack copy){
+		public ShopItemInfoWithinPack(ShopItemInfoWithinPack copy):this(copy._itemName, copy._quantity, copy._reducePriceIfAlreadyBought, copy._takePromoIntoAccount, copy._ignoreGameplayDependencies){
 		}
 		
+		public ShopItem Item{
+			get{
+				return Shop.kShopData[_itemName] as ShopItem;
+			}
+		}
+		
+		public int Quantity{
+			get{
+				return _quantity;
+			}
+		}
+		
+		/// <summary>
+		/// What this line adds to a pack's price: nothing for a non-consumable already owned when
+		/// the line says so, else the item's price (promoted or not) for each unit.
+		/// </summary>
+		public int Price{
+			get{
+				if(_reducePriceIfAlreadyBought && Item.NonConsumableAndOwned){
+					return 0;
+				}
+				return (_takePromoIntoAccount ? Item.Price : Item.BasePrice) * _quantity;
+			}
+		}
+		
+		/// <summary>
+		/// Whether the item's dependencies hold once the lines before it are virtually given.
+		/// </summary>
+		public bool VirtuallyGive(VirtualShopSave virtualSave){
+			if(!Item.DependenciesSatisfied(virtualSave, _ignoreGameplayDependencies)){
+				return false;
+			}
+			Item.VirtuallyGive(_quantity, _takePromoIntoAccount, virtualSave);
+			return true;
+		}
+		
+		public void Give(){
+			Item.Give(_quantity, _takePromoIntoAccount);
+		}
 	}
 	
 	/// <summary>
@@ -49,6 +93,59 @@ namespace Valbezo
 	public class ShopItemList:IEnumerable<ShopItemInfoWithinPack>{
 		List<ShopItemInfoWithinPack> _list;
 		public ShopItemList(params ShopItemInfoWithinPack[] infos){
+			_list = new List<ShopItemInfoWithinPack>(infos);
+		}
+		
+		public int Price{
+			get{
+				int price = 0;
+				foreach(ShopItemInfoWithinPack info in _list){
+					price += info.Price;
+				}
+				return price;
+			}
+		}
+		
+		/// <summary>
+		/// Whether every line can be given, each checked after the ones before it.
+		/// </summary>
+		public bool DependenciesSatisfied(){
+			VirtualShopSave virtualSave = new VirtualShopSave();
+			foreach(ShopItemInfoWithinPack info in _list){
+				if(!info.VirtuallyGive(virtualSave)){
+					return false;
+				}
+			}
+			return true;
+		}
+		
+		public bool NonConsumableAndOwned{
+			get{
+				foreach(ShopItemInfoWithinPack info in _list){
+					if(!info.Item.NonConsumableAndOwned){
+						return false;
+					}
+				}
+				return true;
+			}
+		}
+		
+		public void Give(){
+			foreach(ShopItemInfoWithinPack info in _list){
+				info.Give();
+			}
+		}
+		
+		public void AddOwnedCountHandler(Action<ShopItem, int> handler){
+			foreach(ShopItemInfoWithinPack info in _list){
+				info.Item.OwnedCountHasChanged += handler;
+			}
+		}
+		
+		public void RemoveOwnedCountHandler(Action<ShopItem, int> handler){
+			foreach(ShopItemInfoWithinPack info in _list){
+				info.Item.OwnedCountHasChanged -= handler;
+			}
 		}
 		
 		/// <summary>
@@ -126,6 +223,62 @@ namespace Valbezo
 		PromoPeriod(){
 			
 		}
+		
+		/// <summary>
+		/// Reads "every monday", "every 15" (day of month), "every 25/12" (day/month),
+		/// "2026-12-18" (one day) or "2026-12-01 to 2026-12-31"; null when the text is none of them.
+		/// </summary>
+		public static PromoPeriod Parse(string unparsedDate){
+			if(_dateExpression == null){
+				_sDayOfWeekRegex = "(?<dow>[a-z]+day)";
+				_sDayOfMonthRegex = "(?<dom>\\d{1,2})";
+				_sMonthOfYearRegex = "(?:/(?<moy>\\d{1,2}))?";
+				_sRecurringRegex = "every (?:" + _sDayOfWeekRegex + "|" + _sDayOfMonthRegex + _sMonthOfYearRegex + ")";
+				_sStartDayRegex = "(?<start>\\d{4}-\\d{2}-\\d{2})";
+				_sEndDayRegex = "(?: to (?<end>\\d{4}-\\d{2}-\\d{2}))?";
+				_dateExpression = new Regex("^(?:" + _sRecurringRegex + "|" + _sStartDayRegex + _sEndDayRegex + ")$", RegexOptions.IgnoreCase);
+			}
+			Match match = _dateExpression.Match(unparsedDate.Trim());
+			if(!match.Success){
+				return null;
+			}
+			PromoPeriod period = new PromoPeriod();
+			if(match.Groups["dow"].Success){
+				period._ePromoPeriodType = EPromoPeriodType.E_PROMO_PERIOD_TYPE_RECURRING_DAY_OF_WEEK;
+				if(!Enum.TryParse(match.Groups["dow"].Value, true, out period._recurringDayOfWeek)){
+					return null;
+				}
+			}else if(match.Groups["dom"].Success){
+				period._recurringDayOfMonth = int.Parse(match.Groups["dom"].Value);
+				period._ePromoPeriodType = EPromoPeriodType.E_PROMO_PERIOD_TYPE_RECURRING_DAY_OF_MONTH;
+				if(match.Groups["moy"].Success){
+					period._recurringMonthOfYear = int.Parse(match.Groups["moy"].Value);
+					period._ePromoPeriodType = EPromoPeriodType.E_PROMO_PERIOD_TYPE_RECURRING_DAY_OF_YEAR;
+				}
+			}else{
+				period._startDate = DateTime.Parse(match.Groups["start"].Value, System.Globalization.CultureInfo.InvariantCulture);
+				period._endDate = period._startDate;
+				period._ePromoPeriodType = EPromoPeriodType.E_PROMO_PERIOD_TYPE_DAY;
+				if(match.Groups["end"].Success){
+					period._endDate = DateTime.Parse(match.Groups["end"].Value, System.Globalization.CultureInfo.InvariantCulture);
+					period._ePromoPeriodType = EPromoPeriodType.E_PROMO_PERIOD_TYPE_PERIOD;
+				}
+			}
+			return period;
+		}
+		
+		public bool IsActive(DateTime date){
+			switch(_ePromoPeriodType){
+			case EPromoPeriodType.E_PROMO_PERIOD_TYPE_RECURRING_DAY_OF_WEEK:
+				return date.DayOfWeek == _recurringDayOfWeek;
+			case EPromoPeriodType.E_PROMO_PERIOD_TYPE_RECURRING_DAY_OF_MONTH:
+				return date.Day == _recurringDayOfMonth;
+			case EPromoPeriodType.E_PROMO_PERIOD_TYPE_RECURRING_DAY_OF_YEAR:
+				return date.Day == _recurringDayOfMonth && date.Month == _recurringMonthOfYear;
+			default:
+				return date.Date >= _startDate && date.Date <= _endDate;
+			}
+		}
 	
 	}
 	
@@ -144,7 +297,47 @@ namespace Valbezo
 		/// </summary>
 		public abstract int ApplyPromo(int baseValue);
 		public abstract void SetPromo(ShopEntry item);
-		public AbstractPromo(PromoPeriod activationPeriod){}
+		public AbstractPromo(PromoPeriod activationPeriod){
+			_activationPeriod = activationPeriod;
+			_items = new List<ShopEntry>();
+		}
+		
+		public List<ShopEntry> Items{
+			get{
+				return _items;
+			}
+		}
+		
+		public bool IsActive(DateTime date){
+			return _activationPeriod.IsActive(date);
+		}
+		
+		/// <summary>
+		/// Builds a promo from its type ("percent 20": 20 % off the price; "times 2": twice the
+		/// quantity), its date (see PromoPeriod.Parse) and its entries' names; null when the type or
+		/// the date cannot be read.
+		/// </summary>
+		public static AbstractPromo Parse(string unparsedType, string unparsedDate, string unparsedItemNames){
+			if(_promoTypeExpression == null){
+				_promoTypeExpression = new Regex("^\\s*(?<kind>percent|times)\\s*(?<value>\\d+)\\s*$", RegexOptions.IgnoreCase);
+			}
+			Match match = _promoTypeExpression.Match(unparsedType);
+			PromoPeriod period = PromoPeriod.Parse(unparsedDate);
+			if(!match.Success || period == null){
+				return null;
+			}
+			int value = int.Parse(match.Groups["value"].Value);
+			AbstractPromo promo;
+			if(match.Groups["kind"].Value.ToLowerInvariant() == "percent"){
+				promo = new PercentPricePromo(period, value);
+			}else{
+				promo = new MultiplierQuantityPromo(period, value);
+			}
+			promo._unparsedType = unparsedType;
+			promo._unparsedDate = unparsedDate;
+			promo.AddItems(unparsedItemNames);
+			return promo;
+		}
 		
 		#region Private	methods
 		/// <summary>
@@ -154,7 +347,16 @@ namespace Valbezo
 		/// <summary>
 		/// Takes all target names in one unparsed string rather than as a list.
 		/// </summary>
-		void AddItems(string unparsedItemNames){	}
+		void AddItems(string unparsedItemNames){
+			foreach(string itemName in unparsedItemNames.Split(new char[]{',', ';'}, StringSplitOptions.RemoveEmptyEntries)){
+				ShopEntry entry;
+				if(Shop.kShopData.TryGetValue(itemName.Trim(), out entry)){
+					_items.Add(entry);
+				}else{
+					UnityEngine.Debug.LogWarning("Shop: promo on unknown entry " + itemName);
+				}
+			}
+		}
 		#endregion
 	}
 	
@@ -164,7 +366,9 @@ namespace Valbezo
 	/// </summary>
 	public abstract class PricePromo:AbstractPromo{
 		protected PricePromo(PromoPeriod activationPeriod):base(activationPeriod){}
-		public override void SetPromo(ShopEntry item){}
+		public override void SetPromo(ShopEntry item){
+			(item as IShopEntryBuyableWithVirtualMoney).Promo = this;
+		}
 	}
 	
 	/// <summary>
@@ -173,7 +377,9 @@ namespace Valbezo
 	/// </summary>
 	public abstract class QuantityPromo:AbstractPromo{
 		protected QuantityPromo(PromoPeriod activationPeriod):base(activationPeriod){}
-		public override void SetPromo(ShopEntry item){ }
+		public override void SetPromo(ShopEntry item){
+			item.QuantityPromo = this;
+		}
 	}
 
 
@@ -217,10 +423,50 @@ namespace Valbezo
 		/// Takes the money entry and the new amount. Only the amount appears in the event's
 		/// Action&lt;int&gt; signature.
 		/// </summary>
-		void RaiseMoneyHasChangedEvent(ShopEntry moneyItem,int newMoney){}
+		void RaiseMoneyHasChangedEvent(ShopEntry moneyItem,int newMoney){
+			if(moneyHasChangedEvent != null){
+				moneyHasChangedEvent(newMoney);
+			}
+		}
+		
+		internal ShopItem MoneyItem{
+			get{
+				return _shopEntries[_moneyName] as ShopItem;
+			}
+		}
+		
+		public int Money{
+			get{
+				return MoneyItem.OwnedCount;
+			}
+		}
+		
+		/// <summary>
+		/// Adds (or, with a negative amount, takes away) dollars; the count is saved.
+		/// </summary>
+		public void AddMoney(int amount){
+			MoneyItem.SetOwnedCount(Money + amount);
+		}
+		
+		/// <summary>
+		/// The promos active today.
+		/// </summary>
+		public List<AbstractPromo> ActivePromos{
+			get{
+				return _shopPromos.FindAll(promo => promo.IsActive(DateTime.Now));
+			}
+		}
 
 		#region Promos/XML
-		public void RefreshPromos () {	}
+		public void RefreshPromos () {
+			foreach(ShopEntry entry in _shopEntries.Values){
+				entry.QuantityPromo = null;
+				if(entry is IShopEntryBuyableWithVirtualMoney){
+					(entry as IShopEntryBuyableWithVirtualMoney).Promo = null;
+				}
+			}
+			ApplyCurrentPromos();
+		}
 		
 		VersionedFileManager _versionedFileManager;
 		
@@ -228,7 +474,39 @@ namespace Valbezo
 		/// Parses the shop XML text; false when it is not a valid shop.
 		/// </summary>
 		bool LoadShopXml(string xmlText){
-			throw new NotImplementedException();
+			XMLElement root;
+			try{
+				root = XMLElement.Parse(xmlText);
+			}catch(System.Xml.XmlException exception){
+				UnityEngine.Debug.LogWarning("Shop: not a shop file: " + exception.Message);
+				return false;
+			}
+			if(root.Name != "shop"){
+				return false;
+			}
+			_shopEntries = new Dictionary<string, ShopEntry>();
+			_shopItems = new HashSet<ShopItem>();
+			_shopPacks = new HashSet<ShopPack>();
+			_shopInApps = new HashSet<ShopInApp>();
+			_shopPromos = new List<AbstractPromo>();
+			foreach(XMLElement element in root.GetChildren("items")){
+				ParseItems(element);
+			}
+			foreach(XMLElement element in root.GetChildren("inapps")){
+				ParseInApps(element);
+			}
+			foreach(XMLElement element in root.GetChildren("packs")){
+				ParsePacks(element);
+			}
+			foreach(XMLElement element in root.GetChildren("promos")){
+				ParsePromos(element);
+			}
+			foreach(ShopEntry entry in _shopEntries.Values){
+				entry.CheckDependenciesIntegrity();
+			}
+			MoneyItem.OwnedCountHasChanged += RaiseMoneyHasChangedEvent;
+			RefreshPromos();
+			return true;
 		}
 		
 		bool ShopXmlDownloaded(){
@@ -238,18 +516,100 @@ namespace Valbezo
 			return true;
 		}
 
-		void ApplyCurrentPromos () {	}
+		void ApplyCurrentPromos () {
+			foreach(AbstractPromo promo in ActivePromos){
+				foreach(ShopEntry entry in promo.Items){
+					promo.SetPromo(entry);
+				}
+			}
+		}
 
 		/// <summary>
 		/// Each Parse method takes its own XMLElement section, one per kind of store data.
 		/// </summary>
-		void ParseItems (XMLElement itemsElement) {	}
-		void ParseInApps (XMLElement inAppsElement) {	}
-		void ParsePacks (XMLElement packsElement) {	}
-		void ParsePromos (XMLElement promosElement) {	}
-		void LoadDependencies (XMLElement shopBuyableWithMoneyElement, ShopEntry shopEntry) {	}
-		void LoadTags (XMLElement rootElement, ShopEntry shopElement) {	}
-		void AddToTheShop(ShopEntry newShopElement){ }
+		void ParseItems (XMLElement itemsElement) {
+			foreach(XMLElement element in itemsElement.GetChildren("item")){
+				string name = element.GetAttribute("name");
+				bool isMoney = element.GetAttribute("money") == "true";
+				if(isMoney){
+					_moneyName = name;
+				}
+				ShopItem item = new ShopItem(name, int.Parse(element.GetAttribute("price") ?? "0"), element.GetAttribute("consumable") != "false", element.GetAttribute("buyable") != "false", isMoney);
+				LoadDependencies(element, item);
+				LoadTags(element, item);
+				AddToTheShop(item);
+			}
+		}
+		
+		static ShopItemList ParseItemList (XMLElement element) {
+			List<ShopItemInfoWithinPack> infos = new List<ShopItemInfoWithinPack>();
+			foreach(XMLElement line in element.GetChildren("item")){
+				infos.Add(new ShopItemInfoWithinPack(line.GetAttribute("name"), int.Parse(line.GetAttribute("quantity") ?? "1"), line.GetAttribute("reducePriceIfAlreadyBought") == "true", line.GetAttribute("takePromoIntoAccount") == "true", line.GetAttribute("ignoreGameplayDependencies") == "true"));
+			}
+			return new ShopItemList(infos.ToArray());
+		}
+		
+		void ParseInApps (XMLElement inAppsElement) {
+			foreach(XMLElement element in inAppsElement.GetChildren("inapp")){
+				ShopInApp inApp = new ShopInApp(element.GetAttribute("name"), ParseItemList(element));
+				LoadTags(element, inApp);
+				AddToTheShop(inApp);
+			}
+		}
+		
+		void ParsePacks (XMLElement packsElement) {
+			foreach(XMLElement element in packsElement.GetChildren("pack")){
+				ShopPack pack = new ShopPack(element.GetAttribute("name"), ParseItemList(element), float.Parse(element.GetAttribute("ratio") ?? "1", System.Globalization.CultureInfo.InvariantCulture));
+				LoadDependencies(element, pack);
+				LoadTags(element, pack);
+				AddToTheShop(pack);
+			}
+		}
+		
+		void ParsePromos (XMLElement promosElement) {
+			foreach(XMLElement element in promosElement.GetChildren("promo")){
+				AbstractPromo promo = AbstractPromo.Parse(element.GetAttribute("type"), element.GetAttribute("date"), element.GetAttribute("items"));
+				if(promo == null){
+					UnityEngine.Debug.LogWarning("Shop: promo not understood: " + element.GetAttribute("type") + " " + element.GetAttribute("date"));
+				}else{
+					_shopPromos.Add(promo);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// One dependency element each: item="name", noitem="name", gameplay="saveKey >= 3" or ads="true".
+		/// </summary>
+		void LoadDependencies (XMLElement shopBuyableWithMoneyElement, ShopEntry shopEntry) {
+			foreach(XMLElement element in shopBuyableWithMoneyElement.GetChildren("dependency")){
+				if(element.GetAttribute("item") != null){
+					shopEntry.AddDependency(new ItemDependency(element.GetAttribute("item")));
+				}else if(element.GetAttribute("noitem") != null){
+					shopEntry.AddDependency(new NoItemDependency(element.GetAttribute("noitem")));
+				}else if(element.GetAttribute("gameplay") != null){
+					shopEntry.AddDependency(new GameplayDependency(element.GetAttribute("gameplay")));
+				}else if(element.GetAttribute("ads") != null){
+					shopEntry.AddDependency(new AddsDependency());
+				}
+			}
+		}
+		
+		void LoadTags (XMLElement rootElement, ShopEntry shopElement) {
+			foreach(XMLElement element in rootElement.GetChildren("tag")){
+				shopElement.SetTag(element.GetAttribute("name"), element.GetAttribute("value"));
+			}
+		}
+		
+		void AddToTheShop(ShopEntry newShopElement){
+			_shopEntries[newShopElement.Id] = newShopElement;
+			if(newShopElement is ShopItem){
+				_shopItems.Add(newShopElement as ShopItem);
+			}else if(newShopElement is ShopPack){
+				_shopPacks.Add(newShopElement as ShopPack);
+			}else{
+				_shopInApps.Add(newShopElement as ShopInApp);
+			}
+		}
 		
 	
 		void LoadAdditionalLocalization(XMLElement rootElement){
@@ -270,14 +630,22 @@ namespace Valbezo
 		/// <summary>
 		/// One overload restores every non-consumable; the other restores only the named in-app.
 		/// </summary>
-		public void RestoreNonConsumable(){ }
-		public void RestoreNonConsumable(string inAppName){ }
+		public void RestoreNonConsumable(){
+			PrivateShopInternalFacade.Instance.RestoreItems();
+		}
+		public void RestoreNonConsumable(string inAppName){
+			ShopInApp inApp = kShopData[inAppName] as ShopInApp;
+			if(!inApp.NonConsumableAndOwned){
+				inApp.Items.Give();
+			}
+		}
 		
 		#region Statics
 		public static Shop Instance{
 			get{
 				if(_instance == null){
 					_instance = new Shop();
+					_instance.CheckInit();
 				}
 				return _instance;
 			}
@@ -297,27 +665,25 @@ namespace Valbezo
 		/// </summary>
 		public static ShopItem kPurchasableAds{
 			get{
-				if(_purchasableAds == null){
-					_purchasableAds = new ShopItem("PurchasableAds");
-				}
-				return _purchasableAds;
+				return kShopData["PurchasableAds"] as ShopItem;
 			}
 		}
-		static ShopItem _purchasableAds;
 		
+		/// <summary>
+		/// The in-app of 9750 dollars.
+		/// </summary>
 		public static ShopInApp kCoins9750{
 			get{
-				if(_coins9750 == null){
-					_coins9750 = new ShopInApp("Coins9750");
-				}
-				return _coins9750;
+				return kShopData["com.evnoro.solviria.inapp.huge"] as ShopInApp;
 			}
 		}
-		static ShopInApp _coins9750;
 		
+		/// <summary>
+		/// The in-app that gives four times what one dollar buys.
+		/// </summary>
 		public static ShopInApp kIap4From1usd{
 			get{
-				throw new NotImplementedException();
+				return kShopData["com.evnoro.solviria.inapp.x4"] as ShopInApp;
 			}
 		}
 		
@@ -354,6 +720,7 @@ namespace Valbezo
 			}else{
 				_driver = new EditorTestShop();
 			}
+			_enabled = _driver.Initialize();
 		}
 		
 		public void GetLocalizedPrice(string inAppName, Action<string> priceReceived){
@@ -367,7 +734,34 @@ namespace Valbezo
 		/// Receives the result as a plain int, whereas PurchaseCompleted and ShopInApp's handler
 		/// use EPurchaseResult.
 		/// </summary>
-		public void OnPurchaseCompleted(string inAppName, int iResult){}
+		public void OnPurchaseCompleted(string inAppName, int iResult){
+			bool restored = !_buying;
+			_buying = false;
+			EPurchaseResult result = (EPurchaseResult)iResult;
+			if(restored && result == EPurchaseResult.SUCCESS){
+				// The store reports each restored purchase the same way, outside of any purchase.
+				Shop.Instance.RestoreNonConsumable(inAppName);
+			}
+			if(PurchaseCompleted != null){
+				PurchaseCompleted(inAppName, result);
+			}
+		}
+		
+		public bool IsEnabled{
+			get{
+				return _enabled;
+			}
+		}
+		
+		public bool IsBuying{
+			get{
+				return _buying;
+			}
+		}
+		
+		public void RestoreItems(){
+			_driver.RestoreItems();
+		}
 		
 		/// <summary>
 		/// Has a private setter, so only this class changes the money it reports.
@@ -397,21 +791,29 @@ namespace Valbezo
 		}
 		
 		public void Buy(string inAppName){
-			throw new NotImplementedException();
+			if(_buying){
+				CoinsPopupManager.DisplayShopBusyPopup();
+			}else if(!_enabled){
+				CoinsPopupManager.DisplayShopNoShopPopup();
+			}else{
+				_buying = true;
+				_driver.Buy(inAppName);
+			}
 		}
 		
 		/// <summary>
 		/// Grants what the purchased in-app gives.
 		/// </summary>
 		public static void itemPurchaseCompleted(string inAppName){
-			throw new NotImplementedException();
+			(Shop.kShopData[inAppName] as ShopInApp).Items.Give();
 		}
 		
 		/// <summary>
-		/// Hands a purchase receipt to the shop, as the store would.
+		/// Hands a purchase receipt to the shop, as the store would: the store checks it like a
+		/// purchase and answers through OnPurchaseCompleted.
 		/// </summary>
 		public static void setReceipt(string receipt){
-			throw new NotImplementedException();
+			Instance.Buy(receipt);
 		}
 		#endregion
 	}
@@ -461,6 +863,8 @@ namespace Valbezo
 		public ShopEntry (string name, EShopEntryType eType){
 			_name = name;
 			_shopEntryType = eType;
+			_dependencyList = new List<Dependency>();
+			_Tags = new Dictionary<string, string>();
 		}
 		
 		public enum EnumShopEntryState{
@@ -481,20 +885,59 @@ namespace Valbezo
 		
 		public EnumShopEntryState State{
 			get{
-				throw new NotImplementedException();
+				return NonConsumableAndOwned ? EnumShopEntryState.ePurchasedAndApplied : EnumShopEntryState.eNotPurchased;
 			}
 		}
 		
 		public void AddDependency(Dependency dependency){
-		
+			_dependencyList.Add(dependency);
 		}
 		
 		public void CheckDependenciesIntegrity(){
-			
+			foreach(Dependency dependency in _dependencyList){
+				if(!dependency.CheckIntegrity()){
+					UnityEngine.Debug.LogWarning("Shop: " + _name + " has a broken dependency " + dependency);
+				}
+			}
+		}
+		
+		public bool DependenciesSatisfied(){
+			foreach(Dependency dependency in _dependencyList){
+				if(!dependency.IsDependencySatisfied()){
+					return false;
+				}
+			}
+			return true;
+		}
+		
+		public bool DependenciesSatisfied(VirtualShopSave virtualSave, bool ignoreGameplayDependencies){
+			foreach(Dependency dependency in _dependencyList){
+				if(!(ignoreGameplayDependencies && dependency.IsGameplayDependency) && !dependency.IsDependencyVirtuallySatisfied(virtualSave)){
+					return false;
+				}
+			}
+			return true;
+		}
+		
+		/// <summary>
+		/// The tag's value, or null when the entry has no such tag.
+		/// </summary>
+		public string GetTag(string tagName){
+			string value;
+			_Tags.TryGetValue(tagName, out value);
+			return value;
+		}
+		
+		public void SetTag(string tagName, string value){
+			_Tags[tagName] = value;
 		}
 		
 		public QuantityPromo QuantityPromo {
+			get{
+				return _quantityPromo;
+			}
 			set{
+				_quantityPromo = value;
 			}
 		}
 		
@@ -521,21 +964,80 @@ namespace Valbezo
 		protected override event Action<ShopItem, int> OwnedCountHasChangedInternal;
 		
 		public ShopItem(string name):base(name, EShopEntryType.E_SHOP_ELEMENT_TYPE_ITEM){
+			object savedCount;
+			Dictionary<string, object> gameplay;
+			Game.UserSettings.Instance.GetEnvironnementDict(Game.EEnvDict.E_ENV_DICT_GAMEPLAY, out gameplay);
+			if(gameplay.TryGetValue(name, out savedCount)){
+				OwnedCount = (int)savedCount;
+			}
 		}
 		
+		public ShopItem(string name, int basePrice, bool consumable, bool buyable, bool isMoney):this(name){
+			_basePrice = basePrice;
+			_consumable = consumable;
+			_buyable = buyable;
+			_isMoney = isMoney;
+		}
+		
+		public bool Buyable{
+			get{
+				return _buyable && !NonConsumableAndOwned && DependenciesSatisfied();
+			}
+		}
+		
+		/// <summary>
+		/// Spends the price and gives one unit (more under a quantity promo); false, and nothing
+		/// changes, when the item is not buyable or the money is short.
+		/// </summary>
 		public override bool Buy(){
-			throw new NotImplementedException();
+			if(!Buyable || Shop.Instance.Money < Price){
+				return false;
+			}
+			Shop.Instance.AddMoney(-Price);
+			Give(1, true);
+			ValbezoGame.SaveGame();
+			return true;
 		}
 		
 		public override bool NonConsumableAndOwned{
 			get{
-				throw new NotImplementedException();
+				return !_consumable && OwnedCount > 0;
 			}
 		}
 		
 		public PricePromo Promo {
-			set{
+			get{
+				return _promo;
 			}
+			set{
+				_promo = value;
+			}
+		}
+		
+		public int BasePrice{
+			get{
+				return _basePrice;
+			}
+		}
+		
+		public int Price{
+			get{
+				return _promo != null ? _promo.ApplyPromo(_basePrice) : _basePrice;
+			}
+		}
+		
+		/// <summary>
+		/// Adds units, multiplied by the quantity promo when it counts; a non-consumable is owned once.
+		/// </summary>
+		public void Give(int quantity, bool takePromoIntoAccount){
+			SetOwnedCount(CountAfterGive(OwnedCount, quantity, takePromoIntoAccount));
+		}
+		
+		int CountAfterGive(int ownedCount, int quantity, bool takePromoIntoAccount){
+			if(takePromoIntoAccount && QuantityPromo != null){
+				quantity = QuantityPromo.ApplyPromo(quantity);
+			}
+			return _consumable ? ownedCount + quantity : 1;
 		}
 		
 		
@@ -546,6 +1048,7 @@ namespace Valbezo
 		
 		public void SetOwnedCount(int quantity){
 			OwnedCount = quantity;
+			ValbezoGame._Settings.SetStoredValue(Game.EEnvDict.E_ENV_DICT_GAMEPLAY, Id, quantity);
 			if(OwnedCountHasChangedInternal != null){
 				OwnedCountHasChangedInternal(this, quantity);
 			}
@@ -554,7 +1057,7 @@ namespace Valbezo
 		/// Takes a quantity, a promo flag and a VirtualShopSave to record the change in.
 		/// </summary>
 		public void VirtuallyGive(int quantity,bool takePromoIntoAccount,VirtualShopSave virtualSave){
-
+			virtualSave.SetEntry(Game.EEnvDict.E_ENV_DICT_GAMEPLAY, Id, CountAfterGive(virtualSave.GetOwnedCount(this), quantity, takePromoIntoAccount));
 		}
 	}
 
@@ -569,22 +1072,49 @@ namespace Valbezo
 	
 		protected override event Action<ShopItem, int> OwnedCountHasChangedInternal {
 			add{
+				_items.AddOwnedCountHandler(value);
 			}
 			remove{
+				_items.RemoveOwnedCountHandler(value);
 			}
 		}
 		
-		/// <summary>
-		/// Has only a setter: assigning stores the promo in _promo, and nothing outside can read it
-		/// back through this property.
-		/// </summary>
 		public PricePromo Promo{
+			get{
+				return _promo;
+			}
 			set{
 				_promo = value;
 			}
 		}
 		
 		public ShopPack(string name):base(name, EShopEntryType.E_SHOP_ELEMENT_TYPE_PACK){
+		}
+		
+		public ShopPack(string name, ShopItemList items, float basePriceRatio):this(name){
+			_items = items;
+			_basePriceRatio = basePriceRatio;
+		}
+		
+		/// <summary>
+		/// The lines' prices times the pack's ratio, without its own promo.
+		/// </summary>
+		public int BasePrice{
+			get{
+				return (int)(_items.Price * _basePriceRatio);
+			}
+		}
+		
+		public int Price{
+			get{
+				return _promo != null ? _promo.ApplyPromo(BasePrice) : BasePrice;
+			}
+		}
+		
+		public bool Buyable{
+			get{
+				return !NonConsumableAndOwned && DependenciesSatisfied() && _items.DependenciesSatisfied();
+			}
 		}
 		
 		public ShopItemList Items{
@@ -594,12 +1124,18 @@ namespace Valbezo
 		}
 		
 		public override bool Buy(){
-			throw new NotImplementedException();
+			if(!Buyable || Shop.Instance.Money < Price){
+				return false;
+			}
+			Shop.Instance.AddMoney(-Price);
+			_items.Give();
+			ValbezoGame.SaveGame();
+			return true;
 		}
 		
 		public override bool NonConsumableAndOwned{
 			get{
-				throw new NotImplementedException();
+				return _items.NonConsumableAndOwned;
 			}
 		}
 	}
@@ -612,8 +1148,10 @@ namespace Valbezo
 	
 		protected override event Action<ShopItem, int> OwnedCountHasChangedInternal {
 			add{
+				_items.AddOwnedCountHandler(value);
 			}
 			remove{
+				_items.RemoveOwnedCountHandler(value);
 			}
 		}
 		
@@ -623,9 +1161,25 @@ namespace Valbezo
 		/// Its signature matches PrivateShopInternalFacade.PurchaseCompleted, so it can be
 		/// subscribed to that event directly.
 		/// </summary>
-		void OnPurchaseCompleted(string inAppName, PrivateShopInternalFacade.EPurchaseResult result){}
+		void OnPurchaseCompleted(string inAppName, PrivateShopInternalFacade.EPurchaseResult result){
+			if(inAppName != Id){
+				return;
+			}
+			PrivateShopInternalFacade.Instance.PurchaseCompleted -= OnPurchaseCompleted;
+			if(result == PrivateShopInternalFacade.EPurchaseResult.SUCCESS){
+				PrivateShopInternalFacade.itemPurchaseCompleted(Id);
+				ValbezoGame.SaveGame();
+			}
+			if(PurchaseCompleteEvent != null){
+				PurchaseCompleteEvent(this, result);
+			}
+		}
 		
 		public ShopInApp(string name):base(name, EShopEntryType.E_SHOP_ELEMENT_TYPE_IN_APP){
+		}
+		
+		public ShopInApp(string name, ShopItemList items):this(name){
+			_items = items;
 		}
 		
 		public ShopItemList Items{
@@ -639,7 +1193,13 @@ namespace Valbezo
 		/// </summary>
 		public int GetAmount{
 			get{
-				throw new NotImplementedException();
+				int amount = 0;
+				foreach(ShopItemInfoWithinPack info in _items){
+					if(info.Item == Shop.Instance.MoneyItem){
+						amount += info.Quantity;
+					}
+				}
+				return amount;
 			}
 		}
 		
@@ -654,12 +1214,18 @@ namespace Valbezo
 		/// Buys with real money through the store.
 		/// </summary>
 		public override bool Buy(){
-			throw new NotImplementedException();
+			PrivateShopInternalFacade facade = PrivateShopInternalFacade.Instance;
+			bool accepted = facade.IsEnabled && !facade.IsBuying;
+			if(accepted){
+				facade.PurchaseCompleted += OnPurchaseCompleted;
+			}
+			facade.Buy(Id);
+			return accepted;
 		}
 		
 		public override bool NonConsumableAndOwned{
 			get{
-				throw new NotImplementedException();
+				return _items.NonConsumableAndOwned;
 			}
 		}
 	}
