@@ -78,7 +78,7 @@ public class DailyGiftBFF : AbstractValbezoPopup
 				popupLottery.gameObject.SetActive(true);
 				break;
 			case DailyGiftItemBFF.DailyGiftBFF.E_DOLLARS:
-				Shop.AddMoney(PopupLotteryBFF.LotteryDollars());
+				Shop.Instance.AddMoney(PopupLotteryBFF.LotteryDollars());
 				break;
 			default:
 				Shop.Give(StaticGameData.airSupportItemNames[(int)gift.AirSupportGift], 1);

@@ -90,7 +90,7 @@ public class PopupLotteryBFF : AbstractValbezoPopup
         {
             case LotteryGift.E_DOLLARS:
                 int amount = LotteryDollars();
-                Shop.AddMoney(amount);
+                Shop.Instance.AddMoney(amount);
                 description.text = amount.ToString();
                 break;
             case LotteryGift.E_WARGOODIE:

@@ -404,7 +404,7 @@ public class ScoreManager : MonoBehaviour
 
         _nbBonusDollars = (int)(_nbPoints * (hard ? StaticGameData.scoreToDollarBonusFactorHard : StaticGameData.scoreToDollarBonusFactorEasy));
         _nbAllBonus = _nbBonusDollars + _nbDollarsInCrate;
-        Valbezo.Shop.AddMoney(_nbBonusDollars);
+        Valbezo.Shop.Instance.AddMoney(_nbBonusDollars);
 
         _nbXpEarned = (int)(_nbPoints * (hard ? StaticGameData.scoreToXpFactorHard : StaticGameData.scoreToXpFactorEasy)) + (firstWin ? mapInfo.additionalXpAtFirstWin : 0);
         if (_previousLevelInfo == null)
