@@ -52,20 +52,40 @@ public class CoverFeedbackManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// All three lifecycle methods are empty. This component only holds the pool, material, curve
-    /// and peak time set in the Inspector.
-    /// </summary>
+    // Time since the outline was last restarted.
+    private float _outlineTime;
+
     private void OnDestroy()
     {
+        if (_instance == this)
+        {
+            _instance = null;
+            _accessor.DismissAccessor();
+        }
     }
 
     private void Awake()
     {
+        _instance = this;
+        _accessor = InGameScene.Instance.accessor;
+        InGameScene.Instance.CoverFeedbackManagerInstance = this;
     }
 
     private void Start()
     {
+    }
+
+    // The curve runs in units of the peak time; every playing outline shows its current value.
+    public void RestartOutline()
+    {
+        _outlineTime = 0f;
+        ShootZone.currentCoverFeedbackValue = _outlineAnimation.Evaluate(0f);
+    }
+
+    private void Update()
+    {
+        _outlineTime += Time.deltaTime;
+        ShootZone.currentCoverFeedbackValue = _outlineAnimation.Evaluate(_outlineTime / _outlinePeekTime);
     }
 
 }

@@ -36,6 +36,7 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
         // ExtraStart runs before InitMesh, so a subclass hook runs before the outline object
         // exists.
         InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+        _registeredOnExitScene = true;
 
         ExtraStart();
 
@@ -126,7 +127,7 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
                 newOutlineMeshRenderer.castShadows = false;
                 newOutlineMeshRenderer.receiveShadows = false;
 
-                MeshFilter componentToShow = newOutLineGo.AddComponent<MeshFilter>() as MeshFilter;
+                MeshFilter componentToShow = newOutlineMeshFilter;
 
                 // Add show / hide component link
                 MeshesToShow showComponent = _localOutlineObject.AddComponent<MeshesToShow>() as MeshesToShow;
@@ -192,6 +193,7 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
 
     private void OnStartExitScene()
     {
-        _registeredOnExitScene = true;
+        InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
+        _registeredOnExitScene = false;
     }
 }

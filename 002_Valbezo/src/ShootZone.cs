@@ -16,7 +16,10 @@ public class ShootZone : DestinationZone
 	public static float currentCoverFeedbackValue;
 
 	public void RegisterCoverFeedback(CoverFeedback feedback) {
-		
+		if (_coverFeedbacks == null) {
+			_coverFeedbacks = new HashSet<CoverFeedback>();
+		}
+		_coverFeedbacks.Add(feedback);
 	}
 	
 	#region Unity Callback Functions
@@ -27,7 +30,13 @@ public class ShootZone : DestinationZone
 	}
 
 	public void LaunchCoverFeedback(){
-		
+		if (_coverFeedbacks == null) {
+			return;
+		}
+		CoverFeedbackManager.Instance.RestartOutline();
+		foreach (CoverFeedback feedback in _coverFeedbacks) {
+			feedback.LaunchFeedback();
+		}
 	}
 
 	private void OnDrawGizmos()

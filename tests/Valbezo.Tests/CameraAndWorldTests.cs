@@ -67,5 +67,30 @@ namespace Valbezo.Tests
             EngineHost.Run(1f, 0.02f);
             Assert.Equal(new Vector3(0f, 0f, 2.5f), camera.transform.GetChild(0).localPosition);
         }
+
+        [Fact]
+        public void HitInCoverShowsTheOutlineWithTheSharedCurveValueUntilItFallsToZero()
+        {
+            EngineHost.Reset();
+            CoverFeedbackManager manager = new GameObject("CoverFeedbackManager").AddComponent<CoverFeedbackManager>();
+            EngineHost.SetField(manager, "_outlineMaterial", new Material((Shader)null));
+            EngineHost.SetField(manager, "_outlineAnimation", AnimationCurve.Linear(0f, 1f, 1f, 0f));
+            EngineHost.SetField(manager, "_outlinePeekTime", 1f);
+            GameObject zone = new GameObject("ShootZone");
+            zone.AddComponent<ShootZone>();
+            GameObject cover = new GameObject("Cover");
+            cover.transform.parent = zone.transform;
+            EngineHost.SetField(cover.AddComponent<CoverFeedback>(), "_originalMesh", new Mesh());
+            EngineHost.Step(0.02f);
+            Transform outline = cover.transform.GetChild(0);
+            Assert.False(outline.gameObject.activeSelf);
+
+            zone.GetComponent<ShootZone>().LaunchCoverFeedback();
+            EngineHost.Run(0.5f, 0.02f);
+            Assert.True(outline.gameObject.activeSelf);
+            Assert.InRange(outline.GetComponent<MeshRenderer>().material.GetFloat("_OutlineCorrectionFactor"), 0.4f, 0.6f);
+            EngineHost.Run(1f, 0.02f);
+            Assert.False(outline.gameObject.activeSelf);
+        }
     }
 }
