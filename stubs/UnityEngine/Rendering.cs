@@ -51,7 +51,11 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
+    public class SkinnedMeshRenderer : Renderer
+    {
+        public Mesh sharedMesh;
+        public void BakeMesh(Mesh mesh) { mesh.vertices = sharedMesh.vertices; mesh.triangles = sharedMesh.triangles; }
+    }
     public class LineRenderer : Renderer
     {
         [NonSerialized] internal Vector3[] _positions = new Vector3[2];
@@ -114,6 +118,7 @@ namespace UnityEngine
         public void SetColor(string property, Color value) { _properties[property] = value; }
         public float GetFloat(string property) { return Get(property, 0f); }
         public void SetFloat(string property, float value) { _properties[property] = value; }
+        public bool SetPass(int pass) { return true; }
         public Texture GetTexture(string property) { return Get<Texture>(property, null); }
         public void SetTexture(string property, Texture value) { _properties[property] = value; }
         public void SetVector(string property, Vector4 value) { _properties[property] = value; }
