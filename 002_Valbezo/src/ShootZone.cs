@@ -15,6 +15,10 @@ public class ShootZone : DestinationZone
 	/// </summary>
 	public static float currentCoverFeedbackValue;
 
+	public bool IsCover {
+		get { return isCover; }
+	}
+
 	public void RegisterCoverFeedback(CoverFeedback feedback) {
 		if (_coverFeedbacks == null) {
 			_coverFeedbacks = new HashSet<CoverFeedback>();
@@ -24,9 +28,9 @@ public class ShootZone : DestinationZone
 	
 	#region Unity Callback Functions
 	
+	// The cover feedbacks below may start first: RegisterCoverFeedback creates the set.
 	protected override void ExtraStart()
 	{
-		
 	}
 
 	public void LaunchCoverFeedback(){
@@ -41,7 +45,8 @@ public class ShootZone : DestinationZone
 
 	private void OnDrawGizmos()
 	{
-		
+		Gizmos.color = isCover ? Color.blue : Color.red;
+		Gizmos.DrawWireCube(transform.position, Vector3.one);
 	}
 	#endregion
 }

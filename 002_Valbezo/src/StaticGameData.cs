@@ -83,6 +83,12 @@ public class StaticGameData {
 	/// Starts empty. Every mapName above is distinct, which a dictionary keyed by name needs.
 	/// </summary>
 	public static readonly Dictionary<string, MapInfo> mapInfoByMapName = new Dictionary<string, MapInfo>();
+
+	static StaticGameData() {
+		foreach (MapInfo mapInfo in mapInfos) {
+			mapInfoByMapName.Add(mapInfo.mapName, mapInfo);
+		}
+	}
     
 	/// <summary>
 	/// Each level is a pair of score thresholds, listed in ascending order.
@@ -122,6 +128,10 @@ public class StaticGameData {
 	public static readonly string airSupportAmmoRecovery = "AirSupport03AmmoRecovery";
 	public static readonly string airSupportAreaBombing = "AirSupport04AreaBombing";
 	public static readonly string airSupportIncendiaryBombing = "AirSupport05IncendiaryBombing";
+	/// <summary>
+	/// The air-support item names in AirSupportManager.EDropType order.
+	/// </summary>
+	public static readonly string[] airSupportItemNames = { airSupportSupplies, airSupportFieldRepair, airSupportAmmoRecovery, airSupportAreaBombing, airSupportIncendiaryBombing };
 	public static readonly string dollars = "Dollars";
 	public static readonly string smallLottery = "SmallLottery";
 	public static readonly string bigLottery = "BigLottery";
