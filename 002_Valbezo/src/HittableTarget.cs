@@ -17,26 +17,62 @@ public class HittableTarget : Hittable
 	private bool _registeredOnExitScene;
 
 	private void OnDestroy() {
+		OnStartExitScene();
 	}
 
+	// Hidden until activated; each target sways at its own pace.
 	public void Awake() {
+		_randomAnimationSpeed = Random.Range(0.8f, 1.2f);
+		_objectWithAnimation.SetActive(false);
+		_shadowObject.SetActive(false);
+		InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+		InGameScene.PauseEvent += OnPause;
+		InGameScene.ResumeEvent += OnResume;
+		_registeredOnExitScene = true;
 	}
 
 	public void OnStartExitScene() {
+		if (_registeredOnExitScene) {
+			InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
+			InGameScene.PauseEvent -= OnPause;
+			InGameScene.ResumeEvent -= OnResume;
+			_registeredOnExitScene = false;
+		}
 	}
 
 	public void Activate() {
+		_objectWithAnimation.SetActive(true);
+		_shadowObject.SetActive(true);
+		_objectWithAnimation.animation.Play();
+		_animating = true;
+		OnResume();
 	}
 
 	public override void SpecificDeath(DamageProperties info) {
+		_deathFx.StartFx();
+		_objectWithAnimation.SetActive(false);
+		_shadowObject.SetActive(false);
+		_touchable.enabled = false;
+		_animating = false;
+		TriggerDeathEvent();
 	}
 
 	private void Update() {
 	}
 
 	private void OnPause() {
+		SetAnimationSpeed(0f);
 	}
 
 	private void OnResume() {
+		SetAnimationSpeed(_randomAnimationSpeed);
+	}
+
+	private void SetAnimationSpeed(float speed) {
+		if (_animating) {
+			foreach (AnimationState state in _objectWithAnimation.animation) {
+				state.speed = speed;
+			}
+		}
 	}
 }

@@ -26,25 +26,53 @@ public class TargetsHelper : MonoBehaviour
 	#endregion l
 	
 	private void OnDestroy() {
+		_accessor.DismissAccessor();
 	}
 	
 	#region Unity
 	void Awake() {
+		_accessor = InGameScene.Instance.accessor;
+		InGameScene.Instance.TargetsHelperInstance = this;
 	}
 	#endregion
 	
 	#region Actions
 	
+	// A target with a lit pastille at each point; the camera goes to their middle.
 	public void ActivateAndMoveCamera() {
-		
+		_targets = new List<TargetInfo>();
+		Vector3 middle = Vector3.zero;
+		foreach (Vector3 point in GetComponent<EditablePointArray>()) {
+			TargetInfo info = new TargetInfo();
+			info.localTarget = Instantiate(_targetPrefab, point, Quaternion.identity);
+			info.localTarget.Activate();
+			info.localTarget.eventOnObjectDie.Register(TargetDied);
+			info.pastille = SceneDownlight.Pastille.EmitPastille(point, 0);
+			_targets.Add(info);
+			middle += point;
+		}
+		CameraController.Instance.MoveTo(middle / _targets.Count);
 	}
 	
 	private void TargetDied(Hittable obj) {
-		
+		SceneDownlight.Instance.RemovePastilleWithFade(_targets.Find(ti => ti.localTarget == obj).pastille);
+		if (!_targets.Exists(ti => _isTargetAlive(ti))) {
+			Finish();
+		}
 	}
 	
 	public void Finish() {
+		foreach (TargetInfo info in _targets) {
+			if (!info.localTarget.IsDead) {
+				SceneDownlight.Instance.RemovePastille(info.pastille);
+			}
+			Destroy(info.localTarget.gameObject, kRemoveDelay);
+		}
+		_targets.Clear();
 	}
+
+	// Lets the last death effect and pastille fade play out.
+	private const float kRemoveDelay = 1f;
 	#endregion
 
 

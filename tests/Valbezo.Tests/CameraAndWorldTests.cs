@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 namespace Valbezo.Tests
@@ -25,6 +28,32 @@ namespace Valbezo.Tests
             EngineHost.SetField(controller, "_animation", animation);
             rig.SetActive(true);
             return controller;
+        }
+
+        // A component whose serialized lists are empty, as a scene saves them.
+        static T WithEmptyLists<T>(GameObject go) where T : Component
+        {
+            T component = go.AddComponent<T>();
+            foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+            {
+                if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(component) == null)
+                {
+                    f.SetValue(component, Activator.CreateInstance(f.FieldType));
+                }
+            }
+            return component;
+        }
+
+        static int Count(string name)
+        {
+            return Array.FindAll(Object.FindObjectsOfType<Transform>(), t => t.name == name).Length;
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.parent = parent.transform;
+            return child;
         }
 
         [Fact]
@@ -91,6 +120,51 @@ namespace Valbezo.Tests
             Assert.InRange(outline.GetComponent<MeshRenderer>().material.GetFloat("_OutlineCorrectionFactor"), 0.4f, 0.6f);
             EngineHost.Run(1f, 0.02f);
             Assert.False(outline.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void PracticeTargetsAppearLitWithTheCameraOnThemAndGoWhenShot()
+        {
+            EngineHost.Reset();
+            CameraController camera = CameraRig();
+            camera.transform.GetChild(0).gameObject.AddComponent<SceneDownlight>();
+            GameObject prefab = EngineHost.Prefab("Target");
+            HittableTarget target = prefab.AddComponent<HittableTarget>();
+            GameObject body = Child(prefab, "Body");
+            body.AddComponent<Animation>().clip = new AnimationClip { name = "Sway", wrapMode = WrapMode.Loop };
+            EngineHost.SetField(target, "_objectWithAnimation", body);
+            EngineHost.SetField(target, "_shadowObject", Child(prefab, "Shadow"));
+            EngineHost.SetField(target, "_deathFx", WithEmptyLists<SimpleFx>(Child(prefab, "DeathFx")));
+            EngineHost.SetField(target, "_touchable", prefab.AddComponent<BoxCollider>());
+            target.HP = prefab.AddComponent<HittableProperties>();
+            target.HP.MaxHitPoints = 1;
+            target.HP.SetHitPoints(1);
+            GameObject helperObject = new GameObject("Targets");
+            EditablePointArray points = helperObject.AddComponent<EditablePointArray>();
+            EngineHost.SetField(points, "m_Points", new List<Vector3> { new Vector3(2f, 0f, 4f), new Vector3(6f, 0f, 4f) });
+            TargetsHelper helper = helperObject.AddComponent<TargetsHelper>();
+            EngineHost.SetField(helper, "_targetPrefab", target);
+            Assert.Same(helper, InGameScene.Instance.TargetsHelperInstance);
+            EngineHost.Step(0.02f);
+
+            helper.ActivateAndMoveCamera();
+            EngineHost.Run(2f, 0.02f);
+            HittableTarget[] targets = Object.FindObjectsOfType<HittableTarget>();
+            Assert.Equal(2, targets.Length);
+            Assert.True(targets[0].transform.Find("Body").animation.isPlaying);
+            Assert.Equal(new Vector3(4f, 0f, 4f), camera.transform.position);
+            Assert.Equal(2, Count("Pastille"));
+
+            DamageProperties shot = new DamageProperties();
+            shot.damageAmount = 5;
+            targets[0].Hit(shot);
+            Assert.False(targets[0].transform.Find("Body").gameObject.activeSelf);
+            EngineHost.Run(1f, 0.02f);
+            Assert.Equal(1, Count("Pastille"));
+            targets[1].Hit(shot);
+            EngineHost.Run(1.5f, 0.02f);
+            Assert.Equal(0, Count("Pastille"));
+            Assert.Empty(Object.FindObjectsOfType<HittableTarget>());
         }
     }
 }
