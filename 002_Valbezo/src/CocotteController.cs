@@ -21,14 +21,26 @@ public class CocotteController : Hittable
 
     private void OnDestroy()
     {
+        OnStartExitScene();
     }
 
     void Start()
     {
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+        InGameScene.PauseEvent += OnPause;
+        InGameScene.ResumeEvent += OnResume;
+        _registeredOnExitScene = true;
     }
 
+    // Once the feathers have settled the chicken is gone.
     void Update()
     {
+        if (_isPlayingFx && !_featherExplosion.isPlaying)
+        {
+            _isPlayingFx = false;
+            TriggerDeathEvent();
+            gameObject.SetActive(false);
+        }
     }
 
     // --------------
@@ -41,17 +53,38 @@ public class CocotteController : Hittable
 
     public override void SpecificDeath(DamageProperties info)
     {
+        _objectToHide.SetActive(false);
+        _touchable.enabled = false;
+        _featherExplosion.Play();
+        _isPlayingFx = true;
     }
 
     private void OnStartExitScene()
     {
+        if (_registeredOnExitScene)
+        {
+            InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
+            InGameScene.PauseEvent -= OnPause;
+            InGameScene.ResumeEvent -= OnResume;
+            _registeredOnExitScene = false;
+        }
     }
 
     private void OnPause()
     {
+        enabled = false;
+        if (_isPlayingFx)
+        {
+            _featherExplosion.Pause();
+        }
     }
 
     private void OnResume()
     {
+        enabled = true;
+        if (_isPlayingFx)
+        {
+            _featherExplosion.Play();
+        }
     }
 }

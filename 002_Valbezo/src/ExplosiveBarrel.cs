@@ -65,6 +65,7 @@ public class ExplosiveBarrel : Hittable {
 		_localExplosion = (GameObject.Instantiate(_explosionPrefab) as GameObject).GetComponent<SimpleFx>();
 		_localExplosion.fXEndEvent += ExplosionFxHasEnded;
 		_localExplosion.transform.position = transform.position + Vector3.up * _explosionFxOffset;
+		_localExplosion.StartFx();
 		
 		// Detection
 		_localDetector = (GameObject.Instantiate(_areaDetectionPrefab) as GameObject).GetComponent<TriggersAreaDetection>();
@@ -87,6 +88,7 @@ public class ExplosiveBarrel : Hittable {
 		// The napalm starts only after the explosion fx has finished playing.
 		_localNapalm.fXEndEvent += NapalmFxHasEnded;
 		_localNapalm.transform.position = transform.position + Vector3.up * _napalmFxOffset;
+		_localNapalm.StartFx();
 		
 		// Both timers live on the napalm fx object, so they go away with it.
 		_napalmDurationTimer = GameplayTimer.CreateComponentInGameObject(_localNapalm.gameObject);

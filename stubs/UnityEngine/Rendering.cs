@@ -194,12 +194,14 @@ namespace UnityEngine
         public float time;
         [NonSerialized] bool _playing;
         [NonSerialized] bool _paused;
-        public bool isPlaying { get { return _playing && !_paused; } }
+        // A system that does not loop ends once its last particles have lived their lifetime.
+        [NonSerialized] float _startTime;
+        public bool isPlaying { get { return _playing && !_paused && (loop || Time.time - _startTime < duration + startLifetime); } }
         public bool isPaused { get { return _paused; } }
         public bool isStopped { get { return !_playing; } }
         public int particleCount { get { return isPlaying ? 1 : 0; } }
         public void Play() { Play(true); }
-        public void Play(bool withChildren) { ForEach(withChildren, p => { p._playing = true; p._paused = false; }); }
+        public void Play(bool withChildren) { ForEach(withChildren, p => { if (!p._paused) p._startTime = Time.time; p._playing = true; p._paused = false; }); }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { ForEach(withChildren, p => p._playing = false); }
         public void Pause() { Pause(true); }

@@ -166,5 +166,42 @@ namespace Valbezo.Tests
             Assert.Equal(0, Count("Pastille"));
             Assert.Empty(Object.FindObjectsOfType<HittableTarget>());
         }
+
+        [Fact]
+        public void ShotChickenHidesBurstsIntoFeathersThenDiesEvenAcrossAPause()
+        {
+            EngineHost.Reset();
+            GameObject chicken = new GameObject("Cocotte");
+            chicken.SetActive(false);
+            CocotteController cocotte = chicken.AddComponent<CocotteController>();
+            GameObject body = Child(chicken, "Body");
+            ParticleSystem feathers = Child(chicken, "Feathers").AddComponent<ParticleSystem>();
+            feathers.loop = false;
+            feathers.duration = 1f;
+            feathers.startLifetime = 1f;
+            EngineHost.SetField(cocotte, "_featherExplosion", feathers);
+            EngineHost.SetField(cocotte, "_objectToHide", body);
+            EngineHost.SetField(cocotte, "_touchable", chicken.AddComponent<BoxCollider>());
+            cocotte.HP = chicken.AddComponent<HittableProperties>();
+            cocotte.HP.MaxHitPoints = 1;
+            cocotte.HP.SetHitPoints(1);
+            chicken.SetActive(true);
+            bool died = false;
+            cocotte.eventOnObjectDie.Register(h => died = true);
+            EngineHost.Step(0.02f);
+
+            DamageProperties shot = new DamageProperties();
+            shot.damageAmount = 1;
+            cocotte.Hit(shot);
+            Assert.False(body.activeSelf);
+            Assert.True(feathers.isPlaying);
+            InGameScene.Pause();
+            EngineHost.Run(1f, 0.1f);
+            InGameScene.Resume();
+            Assert.True(chicken.activeSelf);
+            EngineHost.Run(2.5f, 0.1f);
+            Assert.True(died);
+            Assert.False(chicken.activeSelf);
+        }
     }
 }
