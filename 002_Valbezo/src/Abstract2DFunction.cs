@@ -39,6 +39,11 @@ public abstract class Abstract2DFunction : MonoBehaviour
 	// ***********************************************************************************************	
 	public void OnDrawGizmosSelected()
 	{
+		Gizmos.color = Color.yellow;
+		for (int i = 0; i < 20; i++)
+		{
+			Gizmos.DrawLine(ComputePosition(i / 20f), ComputePosition((i + 1) / 20f));
+		}
 	}
 
 	// ***********************************************************************************************

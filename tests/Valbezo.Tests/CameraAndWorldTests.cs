@@ -203,5 +203,23 @@ namespace Valbezo.Tests
             Assert.True(died);
             Assert.False(chicken.activeSelf);
         }
+
+        [Fact]
+        public void ParabolicProjectileFliesThroughItsRaisedMiddleToItsTargetFacingItsWay()
+        {
+            EngineHost.Reset();
+            GameObject projectile = new GameObject("Shell");
+            PowerProjectileParabolic shell = WithEmptyLists<PowerProjectileParabolic>(projectile);
+            shell.FunctionPrefab = EngineHost.Prefab("Parabola").AddComponent<Parabol2D>();
+            shell.Init(2f, Vector3.zero, new Vector3(10f, 0f, 0f), 4f);
+            shell.StartFx();
+
+            EngineHost.Run(1f, 0.05f);
+            Assert.True((projectile.transform.position - new Vector3(5f, 4f, 0f)).magnitude < 0.01f);
+            Assert.True((projectile.transform.rotation * Vector3.right - Vector3.right).magnitude < 0.01f);
+            EngineHost.Run(0.5f, 0.05f);
+            Assert.True(projectile.transform.position.y > 2.5f && projectile.transform.position.y < 3.5f);
+            Assert.True((projectile.transform.rotation * Vector3.right).y < 0f);
+        }
     }
 }
