@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System;
 
 /// <summary>
 /// Game parameters read by name, and the global debug mode.
@@ -7,15 +7,9 @@ public static class GameParams
 {
     private static bool _debugMode = false;
 
-    private static Dictionary<string, string> _values = new Dictionary<string, string>
-    {
-        { "DebugConsoleKeyWordForCategory", "categories" },
-        { "DebugConsoleKeyWordForName", "name" }
-    };
-
     public static string GetValue(string paramName)
     {
-        return _values[paramName];
+        throw new NotImplementedException();
     }
 
     /// <summary>
@@ -25,7 +19,7 @@ public static class GameParams
     {
         get
         {
-            return 1f;
+            return 0f;
         }
     }
 
@@ -33,7 +27,7 @@ public static class GameParams
     {
         get
         {
-            return 2f;
+            return 1f;
         }
     }
 
