@@ -31,14 +31,32 @@ public abstract class AbstractValbezoPopup : MonoBehaviour
 
     void OnEnable()
 	{
+        if (clip != null && audio != null)
+        {
+            audio.PlayOneShot(clip);
+        }
 	}
     
     public void OnFinish()
     {
+        if (bDestroyOnFinish)
+        {
+            Destroy(gameObject);
+        }
+        else
+        {
+            gameObject.SetActive(false);
+        }
+        NotificationsManager.OnPopupFinished();
+        if (OnDismiss != null)
+        {
+            OnDismiss();
+        }
     }
 
     protected void Update()
     {
+        UpdateSpecific();
     }
 
     public virtual void ShowPopup(object[] args)
@@ -56,11 +74,13 @@ public abstract class AbstractValbezoPopup : MonoBehaviour
 
     public void Show()
     {
-        throw new NotImplementedException();
+        NotificationsManager.PushLayer(this);
     }
 
+    // The popup's text is its first label
     public void SetNarrativeText(string locId, string debugLogMessage, bool useSpecificLocAccordingToInput)
     {
-        throw new NotImplementedException();
+        Debug.Log(debugLogMessage);
+        Localiser.Instance.UpdateLocalize(GetComponentInChildren<UILabel>(true), locId);
     }
 }

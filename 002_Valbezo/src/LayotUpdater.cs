@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 /// <summary>
 /// Brings the NGUI layout (anchors, panels) up to date on demand.
@@ -17,6 +17,10 @@ public class LayotUpdater
 
     public void ForceNGUILayotUpdate()
     {
-        throw new NotImplementedException();
+        // An anchor placed once is placed again when enabled
+        foreach (UIAnchor anchor in Object.FindObjectsOfType<UIAnchor>())
+        {
+            anchor.enabled = true;
+        }
     }
 }

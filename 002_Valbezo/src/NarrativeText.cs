@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -137,7 +136,14 @@ public class NarrativeText : MonoBehaviour
 
     public void StartAnim()
     {
-        throw new NotImplementedException();
+        if (_isPermanent)
+        {
+            DisplayWithText(_locId);
+        }
+        else
+        {
+            DisplayWithText(_locId, _duration);
+        }
     }
 
 }

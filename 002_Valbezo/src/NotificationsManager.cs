@@ -62,10 +62,45 @@ public class NotificationsManager
     // First pending FloatingText is taking the first
     static public void OnFloatingTextFinished()
     {
+        if (_waitingFloatingTexts != null && _waitingFloatingTexts.Count > 0)
+        {
+            WaitingFloatingText next = _waitingFloatingTexts[0];
+            _waitingFloatingTexts.RemoveAt(0);
+            ShowFloatingText(next.floatingText, next.parent, next.text);
+            return;
+        }
+        _bDisplayingFloatingText = false;
+        if (AllFloatingTextAreFinished != null)
+        {
+            AllFloatingTextAreFinished();
+        }
+    }
+
+    // Shows the text at once, or after the ones already waiting
+    static public void AddFloatingText(SkippableFloatingText floatingText, Transform parent, string text)
+    {
+        if (!_bDisplayingFloatingText)
+        {
+            ShowFloatingText(floatingText, parent, text);
+            return;
+        }
+        if (_waitingFloatingTexts == null)
+        {
+            _waitingFloatingTexts = new List<WaitingFloatingText>();
+        }
+        WaitingFloatingText waiting;
+        waiting.floatingText = floatingText;
+        waiting.parent = parent;
+        waiting.text = text;
+        _waitingFloatingTexts.Add(waiting);
     }
 
     static void ShowFloatingText(SkippableFloatingText floatingText, Transform parent, string text)
     {
+        _bDisplayingFloatingText = true;
+        SkippableFloatingText instance = UnityEngine.Object.Instantiate(floatingText) as SkippableFloatingText;
+        instance.transform.parent = parent;
+        instance.MoveIn(text);
     }
 
     #endregion Floating Text
@@ -78,10 +113,52 @@ public class NotificationsManager
     /// </summary>
     static private void ShowPopup(AbstractValbezoPopup popup, Transform parent, object[] args)
     {
+        if (_activatedpopup == null)
+        {
+            _activatedpopup = new List<AbstractValbezoPopup>();
+        }
+        _bDisplayingPopup = true;
+        _CurrentPopup = popup;
+        DisableColliders();
+        if (parent != null)
+        {
+            popup.transform.parent = parent;
+        }
+        popup.args = args;
+        popup.gameObject.SetActive(true);
+        popup.ShowPopup(args);
+        _activatedpopup.Add(popup);
+    }
+
+    // Shows the popup at once, or after the ones already waiting
+    static public void AddPopup(AbstractValbezoPopup popup, Transform parent, object[] args)
+    {
+        if (!_bDisplayingPopup)
+        {
+            ShowPopup(popup, parent, args);
+            return;
+        }
+        if (_waitingPopup == null)
+        {
+            _waitingPopup = new List<WaitingPopup>();
+        }
+        WaitingPopup waiting;
+        waiting.popup = popup;
+        waiting.parent = parent;
+        waiting.args = args;
+        _waitingPopup.Add(waiting);
     }
 
     static private void DisableColliders()
     {
+        foreach (Collider collider in UnityEngine.Object.FindObjectsOfType<Collider>())
+        {
+            if (collider.enabled && !collider.transform.IsChildOf(_CurrentPopup.transform))
+            {
+                collider.enabled = false;
+                _collidersListDisabled.Add(collider);
+            }
+        }
     }
 
     static private void RestoreColliders()
@@ -97,6 +174,24 @@ public class NotificationsManager
     // First pending popup is taking the first
     static public void OnPopupFinished()
     {
+        if (_activatedpopup != null && _activatedpopup.Count > 0)
+        {
+            _activatedpopup.RemoveAt(0);
+        }
+        RestoreColliders();
+        if (_waitingPopup != null && _waitingPopup.Count > 0)
+        {
+            WaitingPopup next = _waitingPopup[0];
+            _waitingPopup.RemoveAt(0);
+            ShowPopup(next.popup, next.parent, next.args);
+            return;
+        }
+        _bDisplayingPopup = false;
+        _CurrentPopup = null;
+        if (AllPopupAreFinished != null)
+        {
+            AllPopupAreFinished();
+        }
     }
 
     #endregion
@@ -105,9 +200,17 @@ public class NotificationsManager
     // Anchor the next pushed popup is placed under
     static private UIAnchor _anchor = null;
 
+    // Show the shown popups again with their arguments (texts in the new language)
     static public void Init()
     {
-        throw new NotImplementedException();
+        if (_activatedpopup == null)
+        {
+            return;
+        }
+        foreach (AbstractValbezoPopup popup in _activatedpopup)
+        {
+            popup.ShowPopup(popup.args);
+        }
     }
 
     // Close every shown popup and drop the waiting ones
@@ -128,13 +231,13 @@ public class NotificationsManager
 
     static public void PushLayer(AbstractValbezoPopup popup)
     {
-        throw new NotImplementedException();
+        AddPopup(popup, null, popup.args);
     }
 
     // Tell the shown popups that a setting changed
     static public void UpdateNotifications(EPopNotification notification, float value)
     {
-        throw new NotImplementedException();
+        Visit(popupObject => popupObject.SendMessage("OnPopNotification", new object[] { notification, value }, SendMessageOptions.DontRequireReceiver));
     }
 
     // Call visitor on the object of every shown popup

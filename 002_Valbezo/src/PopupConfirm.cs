@@ -15,18 +15,29 @@ public class PopupConfirm : AbstractValbezoPopup
 
     void OnClickNo()
     {
+        OnFinish();
     }
 
+    // The yes button's own message calls the target
     void OnClickYes()
     {
+        OnFinish();
     }
 
+    // args: title key, description key, target, method name
     public override void ShowPopup(object[] args)
     {
+        Localiser.Instance.UpdateLocalize(titleLabel, (string)args[0]);
+        Localiser.Instance.UpdateLocalize(descLabel, (string)args[1]);
+        _target = (GameObject)args[2];
+        _targetFunctionName = (string)args[3];
+        yesButton.target = _target;
+        yesButton.functionName = _targetFunctionName;
     }
 
     public override void OnBackActionCalled()
     {
+        OnClickNo();
     }
 
 }

@@ -15,18 +15,29 @@ public class PopupConfirmExitGame : AbstractValbezoPopup
 
     void OnClickNo()
     {
+        _target.SendMessage(_targetNoFunctionName);
+        OnFinish();
     }
 
     void OnClickYes()
     {
+        _target.SendMessage(_targetYesFunctionName);
+        OnFinish();
     }
 
+    // args: title key, description key, target, yes method name, no method name
     public override void ShowPopup(object[] args)
     {
+        Localiser.Instance.UpdateLocalize(titleLabel, (string)args[0]);
+        Localiser.Instance.UpdateLocalize(descLabel, (string)args[1]);
+        _target = (GameObject)args[2];
+        _targetYesFunctionName = (string)args[3];
+        _targetNoFunctionName = (string)args[4];
     }
 
     public override void OnBackActionCalled()
     {
+        OnClickNo();
     }
 
 }

@@ -26,10 +26,26 @@ public class PopupFreeAirSupportGiftBFF : AbstractValbezoPopup
 
     private void OnClickOK()
     {
+        if (_bClosePopupCalled)
+        {
+            return;
+        }
+        _bClosePopupCalled = true;
+        OnFinish();
     }
 
+    // args: the AirSupportManager.EDropType given; its name is the title key, plus "_DESC" the description key
     public override void ShowPopup(object[] args)
     {
+        AirSupportManager.EDropType dropType = (AirSupportManager.EDropType)args[0];
+        airSupportSupplies.gameObject.SetActive(dropType == AirSupportManager.EDropType.AIR_SUPPORT_SUPPLIES);
+        airSupportHealth.gameObject.SetActive(dropType == AirSupportManager.EDropType.AIR_SUPPORT_FIELD_REPAIR);
+        airSupportAmmo.gameObject.SetActive(dropType == AirSupportManager.EDropType.AIR_SUPPORT_AMMO);
+        airSupportExplosive.gameObject.SetActive(dropType == AirSupportManager.EDropType.AIR_SUPPORT_AREA_BOMBING);
+        airSupportBurn.gameObject.SetActive(dropType == AirSupportManager.EDropType.AIR_SUPPORT_INCENDIARY_BOMBING);
+        Localiser.Instance.UpdateLocalize(titleLabel, dropType.ToString());
+        Localiser.Instance.UpdateLocalize(descLabel, dropType.ToString() + "_DESC");
+        _bClosePopupCalled = false;
     }
 
     public override void UpdateSpecific()
@@ -38,5 +54,6 @@ public class PopupFreeAirSupportGiftBFF : AbstractValbezoPopup
 
     public override void OnBackActionCalled()
     {
+        OnClickOK();
     }
 }

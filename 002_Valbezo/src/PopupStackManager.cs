@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -8,6 +7,8 @@ public class PopupStackManager : MonoBehaviour
 {
     public IGalaxyPopup CreateCustomPopup<T>() where T : Component, IGalaxyPopup
     {
-        throw new NotImplementedException();
+        T popup = new GameObject(typeof(T).Name).AddComponent<T>();
+        popup.transform.parent = transform;
+        return popup;
     }
 }

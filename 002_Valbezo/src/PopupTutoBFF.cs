@@ -72,26 +72,64 @@ public class PopupTutoBFF : AbstractValbezoPopup
 
     private void OnClickOK()
     {
+        if (_bClosePopupCalled)
+        {
+            return;
+        }
+        _bClosePopupCalled = true;
+        InputStateMachine.inputHasChanged -= RefreshInputs;
+        if (!_wasPausedBeforeShowPopup)
+        {
+            InGameScene.Resume();
+        }
+        if (_target != null)
+        {
+            _target.SendMessage(_targetFunctionName);
+        }
+        OnFinish();
     }
 
     public override void UpdateSpecific()
     {
+        _timeAccu += Time.unscaledDeltaTime;
+        if (_timeAccu >= _timeBeforeAllowOk && !_buttonOk.isEnabled)
+        {
+            _buttonOk.isEnabled = true;
+        }
     }
 
     public override void ShowPopup(object[] args)
     {
+        _wasPausedBeforeShowPopup = InGameScene.Paused;
+        InGameScene.Pause();
+        _timeAccu = 0f;
+        _bClosePopupCalled = false;
+        _buttonOk.isEnabled = false;
+        InputStateMachine.inputHasChanged += RefreshInputs;
+        RefreshInputs(InputStateMachine.CurrentInputType, InputStateMachine.CurrentInputType);
     }
 
     private void RefreshInputs(InputStateMachine.EInputType oldInput, InputStateMachine.EInputType newInput)
     {
+        SetActiveIfNotNull(_specificMouseInputChild, newInput == InputStateMachine.EInputType.MOUSE);
+        SetActiveIfNotNull(_specificTouchInputChild, newInput == InputStateMachine.EInputType.TOUCH);
+        SetActiveIfNotNull(_specificPadInputChild, newInput == InputStateMachine.EInputType.PAD);
     }
 
     private void SetActiveIfNotNull(GameObject go, bool active)
     {
+        if (go != null)
+        {
+            go.SetActive(active);
+        }
     }
 
     public override void OnBackActionCalled()
     {
+        if (_buttonOk.isEnabled)
+        {
+            OnClickOK();
+        }
     }
 
     #region Popup shown by path

@@ -5,12 +5,20 @@ using UnityEngine;
 
 public class RaterPopupBFF : AbstractValbezoPopup
 {
+    // Once rated, the player is not asked again
+    public const string kRatedKey = "RaterPopupRated";
+
     void OnClickNo()
     {
+        OnFinish();
     }
 
     void OnClickYes()
     {
+        Valbezo.RateThisApp.Instance.LaunchRateThisApp();
+        PlayerPrefs.SetInt(kRatedKey, 1);
+        PlayerPrefs.Save();
+        OnFinish();
     }
 
     public override void ShowPopup(object[] args)
@@ -19,5 +27,6 @@ public class RaterPopupBFF : AbstractValbezoPopup
 
     public override void OnBackActionCalled()
     {
+        OnClickNo();
     }
 }

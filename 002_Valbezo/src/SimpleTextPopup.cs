@@ -14,14 +14,25 @@ public class SimpleTextPopup : AbstractValbezoPopup
 
     void OnClickOK()
     {
+        if (!_wasPausedBeforeShowPopup)
+        {
+            InGameScene.Resume();
+        }
+        OnFinish();
     }
 
+    // args: title key, description key
     public override void ShowPopup(object[] args)
     {
+        Localiser.Instance.UpdateLocalize(titleLabel, (string)args[0]);
+        Localiser.Instance.UpdateLocalize(descLabel, (string)args[1]);
+        _wasPausedBeforeShowPopup = InGameScene.Paused;
+        InGameScene.Pause();
     }
 
     public override void OnBackActionCalled()
     {
+        OnClickOK();
     }
 
 }

@@ -27,22 +27,41 @@ public class WarGoodyCollectionPopupBFF : AbstractValbezoPopup {
 	#endregion
 
 	#region Base Method
+	// args: collection index, index of the goody just earned, target, method name
 	public override void ShowPopup(object[] args) {
 
 		base.ShowPopup(args);
+		int collectionIndex = (int)args[0];
+		int goodyIndex = (int)args[1];
+		_target = (GameObject)args[2];
+		_targetFunctionName = (string)args[3];
 
+		WarGoodiesManager manager = (WarGoodiesManager)FindObjectOfType(typeof(WarGoodiesManager));
+		int earned = manager.GetWarGoodyCollectionNumber(collectionIndex);
+		WarGoodyMenuItemBFF[] itemArray = GetComponentsInChildren<WarGoodyMenuItemBFF>(true);
+		Array.Sort(itemArray, _itemNameComparison);
+		for (int i = 0; i < itemArray.Length; i++) {
+			// an earned item shows its picture over the locked background; the new one is lit
+			itemArray[i].GetComponentInChildren<UISprite>(true).gameObject.SetActive(i >= earned);
+			itemArray[i].GetComponentInChildren<UILabel>(true).gameObject.SetActive(i == goodyIndex);
+		}
+		_popupdisplayed = true;
 	}
 	#endregion
 	#region Button Calback
 
 	private void OnClickOk() {
-		
+		_popupdisplayed = false;
+		OnFinish();
+		_target.SendMessage(_targetFunctionName);
 	}
 
    #endregion
 	public override void OnBackActionCalled() {
 
+		_popupdisplayed = false;
 		base.OnBackActionCalled();//pop is removed automatically
+		_target.SendMessage(_targetFunctionName);
 		
 	}
 }
