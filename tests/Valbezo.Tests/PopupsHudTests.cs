@@ -168,5 +168,48 @@ namespace Valbezo.Tests
             Assert.Empty(Object.FindObjectsOfType<SkippableFloatingText>());
             Assert.True(allDone);
         }
+
+        [Fact]
+        public void InGameHudFollowsTheMissionEvents()
+        {
+            EngineHost.Reset();
+            GameObject go = new GameObject("HUD");
+            go.SetActive(false);
+            HUDInGameBFFControl hud = go.AddComponent<HUDInGameBFFControl>();
+            GameObject intro = new GameObject("Intro"), warn = new GameObject("Warn"), circle = new GameObject("Circle"), reward = new GameObject("Reward");
+            UILabel money = Widget<UILabel>(null), box = Widget<UILabel>(null), wave = Widget<UILabel>(null), timer = Widget<UILabel>(null);
+            RescueFrameTimer rescue = Widget<RescueFrameTimer>(hud);
+            EngineHost.SetField(rescue, "_timerLabel", timer);
+            object[] fields = { "_moneyBoxAnchor", Widget<UIAnchor>(null), "_moneyBoxSpawnPoint", new GameObject("Spawn").transform, "_moneyBoxLabel", box, "_moneyLabel", money,
+                "_introPopup", intro, "_introWaveLabel", wave, "_reloadWarnTimer", warn, "_reloadManagementCircle", circle, "_reloadReward", reward, "_rescueFrameTimer", rescue };
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                EngineHost.SetField(hud, (string)fields[i], fields[i + 1]);
+            }
+            go.SetActive(true);
+
+            hud.AddMoney(10);
+            hud.AddMoney(20);
+            Assert.Equal("30", money.text);
+            Assert.Equal("+20", box.text);
+            hud.EnableIntroPopup(new Wave());
+            hud.ActivateIntroPopup();
+            Assert.True(intro.activeSelf);
+            Assert.Equal("1", wave.text);
+            hud.RescueFrameTimer.InitTimer(10);
+            EngineHost.Run(3f, 0.1f);
+            Assert.Equal(0f, box.alpha);
+            Assert.False(intro.activeSelf);
+            Assert.Equal("00:07", timer.text);
+
+            hud.EnableReloadWarnTimer();
+            hud.EnableReloadManagementCircle();
+            Assert.True(circle.activeSelf && !warn.activeSelf);
+            hud.EnableReloadReward();
+            Assert.True(reward.activeSelf && !circle.activeSelf);
+            hud.DisablePowerCircleAndRewardAreaTimer();
+            hud.RescueFrameTimer.Hide();
+            Assert.False(reward.activeSelf || rescue.gameObject.activeSelf);
+        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace HUD.InGame
@@ -8,14 +7,45 @@ namespace HUD.InGame
     /// </summary>
     public class HUDInGameBFFControl : MonoBehaviour
     {
+        #region money box
+        // Placed by AnchorCenterViewport; the money boxes appear at its spawn point
+        [SerializeField]
+        private UIAnchor _moneyBoxAnchor;
+        [SerializeField]
+        private Transform _moneyBoxSpawnPoint;
+        [SerializeField]
+        private UILabel _moneyBoxLabel;
+        [SerializeField]
+        private UILabel _moneyLabel;
+        [SerializeField]
+        private float _moneyBoxDuration = 1f;
+        private int _money;
+
         public void AdaptSpawnMoneyBoxPosition()
         {
-            throw new NotImplementedException();
+            _moneyBoxSpawnPoint.parent = _moneyBoxAnchor.transform;
+            _moneyBoxSpawnPoint.localPosition = new Vector3(_moneyBoxAnchor.customOffset.x, _moneyBoxAnchor.customOffset.y, 0f);
         }
+        #endregion
 
         #region mission (WaveManager)
         [SerializeField]
         private RescueFrameTimer _rescueFrameTimer;
+
+        [SerializeField]
+        private GameObject _introPopup;
+        [SerializeField]
+        private UILabel _introWaveLabel;
+        [SerializeField]
+        private float _introPopupDuration = 2f;
+        private int _waveCount;
+
+        [SerializeField]
+        private GameObject _reloadWarnTimer;
+        [SerializeField]
+        private GameObject _reloadManagementCircle;
+        [SerializeField]
+        private GameObject _reloadReward;
 
         public RescueFrameTimer RescueFrameTimer
         {
@@ -27,7 +57,9 @@ namespace HUD.InGame
 
         public void DisablePowerCircleAndRewardAreaTimer()
         {
-            throw new NotImplementedException();
+            _reloadWarnTimer.SetActive(false);
+            _reloadManagementCircle.SetActive(false);
+            _reloadReward.SetActive(false);
         }
 
         /// <summary>
@@ -35,37 +67,55 @@ namespace HUD.InGame
         /// </summary>
         public void EnableIntroPopup()
         {
-            throw new NotImplementedException();
+            _waveCount++;
+            ActivateIntroPopup();
         }
 
         public void EnableIntroPopup(Wave wave)
         {
-            throw new NotImplementedException();
+            EnableIntroPopup();
         }
 
+        // Shows the intro popup again without counting a new wave
         public void ActivateIntroPopup()
         {
-            throw new NotImplementedException();
+            _introWaveLabel.text = _waveCount.ToString();
+            _introPopup.SetActive(true);
+            CancelInvoke("HideIntroPopup");
+            Invoke("HideIntroPopup", _introPopupDuration);
+        }
+
+        void HideIntroPopup()
+        {
+            _introPopup.SetActive(false);
         }
 
         public void EnableReloadWarnTimer()
         {
-            throw new NotImplementedException();
+            _reloadWarnTimer.SetActive(true);
         }
 
         public void EnableReloadManagementCircle()
         {
-            throw new NotImplementedException();
+            _reloadWarnTimer.SetActive(false);
+            _reloadManagementCircle.SetActive(true);
         }
 
         public void EnableReloadReward()
         {
-            throw new NotImplementedException();
+            _reloadManagementCircle.SetActive(false);
+            _reloadReward.SetActive(true);
         }
 
         public void AddMoney(int amount)
         {
-            throw new NotImplementedException();
+            _money += amount;
+            _moneyLabel.text = _money.ToString();
+            _moneyBoxLabel.text = "+" + amount;
+            _moneyBoxLabel.transform.position = _moneyBoxSpawnPoint.position;
+            _moneyBoxLabel.alpha = 1f;
+            _moneyBoxLabel.gameObject.SetActive(true);
+            TweenAlpha.Begin(_moneyBoxLabel.gameObject, _moneyBoxDuration, 0f);
         }
         #endregion
     }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace HUD.InGame
@@ -8,14 +7,32 @@ namespace HUD.InGame
     /// </summary>
     public class RescueFrameTimer : MonoBehaviour
     {
+        [SerializeField]
+        private UILabel _timerLabel;
+        private float _timeLeft;
+        private TextCounter.TimeFormatter _formatter = new TextCounter.TimeFormatter();
+
         public void InitTimer(int seconds)
         {
-            throw new NotImplementedException();
+            _timeLeft = seconds;
+            gameObject.SetActive(true);
+            Refresh();
         }
 
         public void Hide()
         {
-            throw new NotImplementedException();
+            gameObject.SetActive(false);
+        }
+
+        void Update()
+        {
+            _timeLeft = Mathf.Max(0f, _timeLeft - Time.deltaTime);
+            Refresh();
+        }
+
+        void Refresh()
+        {
+            _timerLabel.text = _formatter.Format(Mathf.CeilToInt(_timeLeft));
         }
     }
 }
