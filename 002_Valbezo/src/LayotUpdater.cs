@@ -21,5 +21,10 @@ public class LayotUpdater
         {
             grid.Reposition();
         }
+        // An anchor placed once is placed again when enabled
+        foreach (UIAnchor anchor in Object.FindObjectsOfType<UIAnchor>())
+        {
+            anchor.enabled = true;
+        }
     }
 }
