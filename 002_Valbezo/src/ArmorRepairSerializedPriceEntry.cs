@@ -7,5 +7,6 @@ public class ArmorRepairSerializedPriceEntry : SerializedPriceEntry
 {
 	protected override void ExtraBuyButtonClick()
 	{
+		ShieldManager.Instance.Repair();
 	}
 }

@@ -21,14 +21,34 @@ public class PopupArmorPurchase : AbstractValbezoPopup
 
     private void OnClickOK()
     {
+        if (!_wasPausedBeforeShowPopup)
+        {
+            InGameScene.Resume();
+        }
+        if (fakeBrief != null)
+        {
+            fakeBrief.HasExitedArmorPurchase();
+        }
+        OnFinish();
     }
 
     public override void UpdateSpecific()
     {
+        CheckShieldHp(InGameScene.Instance.BunkerInstance);
     }
 
+    /// <summary>
+    /// The tutorial opens the popup from a fake brief and shows its own part; the player must
+    /// repair before leaving it.
+    /// </summary>
     public override void ShowPopup(object[] args)
     {
+        _wasPausedBeforeShowPopup = InGameScene.Paused;
+        InGameScene.Pause();
+        _isInTuto = fakeBrief != null;
+        _tutoObject.SetActive(_isInTuto);
+        _inAppObject.SetActive(!_isInTuto);
+        CheckShieldHp(InGameScene.Instance.BunkerInstance);
     }
 
     /// <summary>
@@ -39,9 +59,14 @@ public class PopupArmorPurchase : AbstractValbezoPopup
 
     private void CheckShieldHp(Bunker b)
     {
+        _buttonOk.isEnabled = !_isInTuto || ShieldManager.ShieldHp >= ShieldManager.maxBunkerShieldHp;
     }
 
     public override void OnBackActionCalled()
     {
+        if (_buttonOk.isEnabled)
+        {
+            OnClickOK();
+        }
     }
 }

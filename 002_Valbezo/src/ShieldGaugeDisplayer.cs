@@ -25,14 +25,27 @@ public class ShieldGaugeDisplayer : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        _shieldRepairPopupButton.target = gameObject;
+        _shieldRepairPopupButton.functionName = "LaunchPopup";
     }
 
     // Update is called once per frame
     void Update()
     {
+        int hp = ShieldManager.ShieldHp;
+        float max = ShieldManager.maxBunkerShieldHp;
+        _shieldHpGauge.fillAmount = hp / max;
+        _shieldHpGaugeAfterHeal.fillAmount = Mathf.Min(hp + ShieldManager.healAmount, max) / max;
+        foreach (UISprite warning in _shieldWarning)
+        {
+            warning.enabled = hp < max;
+        }
+        System.TimeSpan timeBeforeNextHeal = ShieldManager.TimeBeforeNextHeal;
+        _shieldTimer.text = hp < max ? string.Format("{0:00}:{1:00}", timeBeforeNextHeal.Minutes, timeBeforeNextHeal.Seconds) : "";
     }
 
     private void LaunchPopup()
     {
+        _shieldRepairPopup.gameObject.SetActive(true);
     }
 }
