@@ -7,8 +7,13 @@ public class CardsManager
 {
 	public static readonly CardsManager instance = new CardsManager();
 
+	private bool _cardSelectionActivated;
+
+	/// <summary>
+	/// While the player picks a card the waves wait.
+	/// </summary>
 	public bool IsCardSelectionActivated()
 	{
-		throw new NotImplementedException();
+		return _cardSelectionActivated;
 	}
 }

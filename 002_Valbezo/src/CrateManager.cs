@@ -6,12 +6,17 @@ using UnityEngine;
 /// </summary>
 public class CrateManager : MonoBehaviour
 {
+	void Awake()
+	{
+		InGameScene.Instance.CrateManagerInstance = this;
+	}
+
 	/// <summary>
 	/// Drops a crate of the given id (e.g. "crate_heal") and returns it.
 	/// </summary>
 	public GameObject Spawn(string crateId, Hittable.EKind eKind)
 	{
-		throw new NotImplementedException();
+		return (GameObject)Instantiate(Resources.Load(crateId));
 	}
 
 	/// <summary>

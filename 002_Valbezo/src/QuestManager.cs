@@ -10,6 +10,9 @@ public static class QuestManager
     /// </summary>
     public static void ResumeMissionQuest()
     {
-        throw new NotImplementedException();
+        if (InGameScene.Paused)
+        {
+            InGameScene.Resume();
+        }
     }
 }
