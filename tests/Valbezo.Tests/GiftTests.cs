@@ -1,6 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using Valbezo.Game;
 using UnityEngine;
 using Xunit;
+using Random = UnityEngine.Random;
 
 namespace Valbezo.Tests
 {
@@ -14,7 +18,7 @@ namespace Valbezo.Tests
             WarGoodiesManager goodies = new GameObject("Goodies").AddComponent<WarGoodiesManager>();
             EngineHost.Step(0.1f);
             int[] earned = new int[3];
-            System.Action<int, int> listener = (collection, goody) => earned[collection]++;
+            Action<int, int> listener = (collection, goody) => earned[collection]++;
             WarGoodiesManager.WarGoodyHasBeenEarned += listener;
             Random.seed = 7;
             for (int i = 0; i < 90; i++)
@@ -27,10 +31,73 @@ namespace Valbezo.Tests
             for (int collection = 0; collection < 3; collection++)
             {
                 Assert.InRange(earned[collection], 15, 45);
-                Assert.Equal(System.Math.Min(earned[collection], 24), goodies.GetWarGoodyCollectionNumber(collection));
+                Assert.Equal(Math.Min(earned[collection], 24), goodies.GetWarGoodyCollectionNumber(collection));
             }
             Assert.Equal(0, WarGoodiesManager.RandomIndex(1f, 0f, 0f));
             Assert.Equal(2, WarGoodiesManager.RandomIndex(0f, 0f, 5f));
+        }
+
+        // Every widget field of a popup or gift slot gets its own widget; the popup starts inactive.
+        static T Widget<T>(string name) where T : MonoBehaviour
+        {
+            GameObject go = new GameObject(name);
+            go.SetActive(false);
+            T widget = go.AddComponent<T>();
+            foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (typeof(UIWidget).IsAssignableFrom(field.FieldType))
+                {
+                    field.SetValue(widget, new GameObject(field.Name).AddComponent(field.FieldType));
+                }
+            }
+            return widget;
+        }
+
+        [Fact]
+        public void TheDailyGiftGoesOnTheStreakAndItsLotteryGivesAWarGoody()
+        {
+            EngineHost.Reset();
+            ValbezoGame.LoadGame();
+            ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "DailyGiftDate", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"));
+            ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "DailyGiftDay", 1);
+            new GameObject("Goodies").AddComponent<WarGoodiesManager>();
+            DailyGiftBFF popup = Widget<DailyGiftBFF>("DailyGift");
+            popup.popupLottery = Widget<PopupLotteryBFF>("Lottery");
+            popup.popupLottery.smallLotteryProbability = new LotteryProbablity { wargoodie = 1 };
+            AbstractValbezoPopup[] boards = { Widget<PopupLotteryBFF>("Board0"), Widget<PopupLotteryBFF>("Board1"), Widget<PopupLotteryBFF>("Board2") };
+            EngineHost.SetField(popup.popupLottery, "_warGoodiesPopup", boards);
+            DailyGiftItemBFF[] days = new DailyGiftItemBFF[5];
+            for (int i = 0; i < 5; i++)
+            {
+                days[i] = Widget<DailyGiftItemBFF>("Day" + i);
+                days[i].dailyGiftPercentage = new DailyGiftProbability { smallLottery = 1 };
+                days[i].airSupportPercentage = new AirSupportDailyGiftProbablity();
+                typeof(DailyGiftBFF).GetField("day" + (i + 1)).SetValue(popup, days[i]);
+            }
+            EngineHost.Step(0.1f);
+
+            // Yesterday was the second day: today is the third.
+            popup.ShowPopup(null);
+            Assert.True(days[1].checkSprite.enabled);
+            Assert.False(days[2].checkSprite.enabled);
+            Assert.True(days[2].smallLotterySprite.enabled);
+            Assert.False(days[3].smallLotterySprite.enabled);
+            popup.OnBackActionCalled();
+            Assert.True(popup.popupLottery.gameObject.activeSelf);
+            Assert.Equal(2, ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "DailyGiftDay", 0));
+
+            // The small lottery opens on the first click and its war goody shows the collection's board.
+            popup.popupLottery.ShowPopup(popup.popupLottery.args);
+            Assert.True(popup.popupLottery.smallLottery.enabled);
+            popup.popupLottery.OnBackActionCalled();
+            Assert.True(popup.popupLottery.warGoodie.enabled);
+            Assert.Single(Array.FindAll(boards, board => board.gameObject.activeSelf));
+
+            // After a missed day the streak starts over.
+            ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "DailyGiftDate", DateTime.Now.AddDays(-2).ToString("yyyy-MM-dd"));
+            popup.ShowPopup(null);
+            Assert.False(days[1].checkSprite.enabled);
+            Assert.True(days[0].smallLotterySprite.enabled);
         }
     }
 }
