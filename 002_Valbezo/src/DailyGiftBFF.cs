@@ -78,10 +78,10 @@ public class DailyGiftBFF : AbstractValbezoPopup
 				popupLottery.gameObject.SetActive(true);
 				break;
 			case DailyGiftItemBFF.DailyGiftBFF.E_DOLLARS:
-				Shop.AddMoney(PopupLotteryBFF.LotteryDollars());
+				Shop.Instance.AddMoney(PopupLotteryBFF.LotteryDollars());
 				break;
 			default:
-				Shop.Give(StaticGameData.airSupportItemNames[(int)gift.AirSupportGift], 1);
+				((ShopItem)Shop.kShopData[StaticGameData.airSupportItemNames[(int)gift.AirSupportGift]]).Give(1, false);
 				break;
 		}
 		ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kDateKey, _today);

@@ -90,7 +90,7 @@ public class PopupLotteryBFF : AbstractValbezoPopup
         {
             case LotteryGift.E_DOLLARS:
                 int amount = LotteryDollars();
-                Shop.AddMoney(amount);
+                Shop.Instance.AddMoney(amount);
                 description.text = amount.ToString();
                 break;
             case LotteryGift.E_WARGOODIE:
@@ -99,7 +99,7 @@ public class PopupLotteryBFF : AbstractValbezoPopup
                 break;
             default:
                 _airSupportGift = (AirSupportManager.EDropType)lotteryGift;
-                Shop.Give(StaticGameData.airSupportItemNames[(int)_airSupportGift], 1);
+                ((ShopItem)Shop.kShopData[StaticGameData.airSupportItemNames[(int)_airSupportGift]]).Give(1, false);
                 break;
         }
     }

@@ -210,6 +210,20 @@ public class ScoreManager : MonoBehaviour
         return info;
     }
 
+    static ScoreManager()
+    {
+        LoadXp();
+    }
+
+    /// <summary>
+    /// Experience and rank as saved.
+    /// </summary>
+    private static void LoadXp()
+    {
+        TotalXp = ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kTotalXpKey, 0);
+        LevelIndex = GetLevelInfo(TotalXp).levelIndex;
+    }
+
     #region Monobehaviour
     void Awake()
     {
@@ -222,8 +236,7 @@ public class ScoreManager : MonoBehaviour
             killStreakMentionsByThreshold[mention.killStreakThreshold] = mention.localizationId;
         }
         _currentMultiplicator = 1;
-        TotalXp = ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kTotalXpKey, 0);
-        LevelIndex = GetLevelInfo(TotalXp).levelIndex;
+        LoadXp();
 
         killStreakTimer.timerEndedEvent += KillStreakHasEnded;
         multiplierTimer.timerEndedEvent += MultiplierHasEnded;
@@ -404,7 +417,7 @@ public class ScoreManager : MonoBehaviour
 
         _nbBonusDollars = (int)(_nbPoints * (hard ? StaticGameData.scoreToDollarBonusFactorHard : StaticGameData.scoreToDollarBonusFactorEasy));
         _nbAllBonus = _nbBonusDollars + _nbDollarsInCrate;
-        Valbezo.Shop.AddMoney(_nbBonusDollars);
+        Valbezo.Shop.Instance.AddMoney(_nbBonusDollars);
 
         _nbXpEarned = (int)(_nbPoints * (hard ? StaticGameData.scoreToXpFactorHard : StaticGameData.scoreToXpFactorEasy)) + (firstWin ? mapInfo.additionalXpAtFirstWin : 0);
         if (_previousLevelInfo == null)
@@ -421,7 +434,7 @@ public class ScoreManager : MonoBehaviour
             {
                 foreach (KeyValuePair<string, int> gift in StaticGameData.levels[level].ShopGifts)
                 {
-                    Valbezo.Shop.Give(gift.Key, gift.Value);
+                    ((Valbezo.ShopItem)Valbezo.Shop.kShopData[gift.Key]).Give(gift.Value, false);
                 }
             }
         }

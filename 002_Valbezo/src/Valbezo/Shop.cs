@@ -315,18 +315,6 @@ namespace Valbezo
 		}
 		static ShopInApp _coins9750;
 		
-		/// <summary>
-		/// Adds quantity to the owned count of the named item.
-		/// </summary>
-		public static void Give(string itemName, int quantity){
-			ShopItem item = (ShopItem)kShopData[itemName];
-			item.SetOwnedCount(item.OwnedCount + quantity);
-		}
-		
-		public static void AddMoney(int amount){
-			Give(Instance._moneyName, amount);
-		}
-		
 		public static ShopInApp kIap4From1usd{
 			get{
 				throw new NotImplementedException();
