@@ -81,7 +81,7 @@ public class DailyGiftBFF : AbstractValbezoPopup
 				Shop.Instance.AddMoney(PopupLotteryBFF.LotteryDollars());
 				break;
 			default:
-				Shop.Give(StaticGameData.airSupportItemNames[(int)gift.AirSupportGift], 1);
+				((ShopItem)Shop.kShopData[StaticGameData.airSupportItemNames[(int)gift.AirSupportGift]]).Give(1, false);
 				break;
 		}
 		ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kDateKey, _today);

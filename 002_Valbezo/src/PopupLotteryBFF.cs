@@ -99,7 +99,7 @@ public class PopupLotteryBFF : AbstractValbezoPopup
                 break;
             default:
                 _airSupportGift = (AirSupportManager.EDropType)lotteryGift;
-                Shop.Give(StaticGameData.airSupportItemNames[(int)_airSupportGift], 1);
+                ((ShopItem)Shop.kShopData[StaticGameData.airSupportItemNames[(int)_airSupportGift]]).Give(1, false);
                 break;
         }
     }

@@ -679,14 +679,6 @@ namespace Valbezo
 		}
 		
 		/// <summary>
-		/// Adds quantity to the owned count of the named item.
-		/// </summary>
-		public static void Give(string itemName, int quantity){
-			ShopItem item = (ShopItem)kShopData[itemName];
-			item.SetOwnedCount(item.OwnedCount + quantity);
-		}
-		
-		/// <summary>
 		/// The in-app that gives four times what one dollar buys.
 		/// </summary>
 		public static ShopInApp kIap4From1usd{
