@@ -183,6 +183,8 @@ namespace Valbezo.Tests
             Assert.Equal(1, exits);
             Assert.NotSame(oldScene, InGameScene.Instance);
             Assert.Equal("Sun", InGameScene.Instance.MainLightInstance.name);
+            InGameScene.Instance.SceneIsReady();
+            Assert.True(InGameScene.IsSceneReady);
             InGameScene.nextScene = ESceneList.SCENE_LOGO;
             Boot.GetInstance().ActivateScene(ESceneList.SCENE_FADE);
             Assert.Equal("SCENE_LOGO", Application.loadedLevelName);
@@ -225,7 +227,8 @@ namespace Valbezo.Tests
             ValbezoGame game = new GameObject("Game").AddComponent<ValbezoGame>();
             game.UpdateQuestProgression((int)Character.EACharacterQuestType.EAEQT_SOLDIER_NAME, 1200);
             game.UpdateQuestProgression((int)Character.EACharacterQuestType.EAEQT_SOLDIER_NAME, 34);
-            ValbezoGame.SaveGame();
+            PlayerProfile.Instance.Save();
+            Assert.True(System.IO.File.Exists(CommunityManager.SaveFilename + ".dat"));
             ValbezoGame.LoadGame();
             GameObject label = new GameObject("Kills");
             label.AddComponent<UILabel>();
