@@ -68,9 +68,10 @@ public class Boot : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaves the scene in progress for the level named after the scene. The fade scene leads to
-    /// InGameScene.nextScene. The old scene's objects are told at once and get a fresh scene
-    /// data until the load ends the frame.
+    /// Leaves the scene in progress for the level named after the scene (the in-game scene is the
+    /// level "InGameScene" the Loader brings in). The fade scene leads to InGameScene.nextScene.
+    /// The old scene's objects hear the exit signal at once and, until the load at the end of the
+    /// frame, reach fresh scene data.
     /// </summary>
     public void ActivateScene(ESceneList scene)
     {
@@ -80,6 +81,6 @@ public class Boot : MonoBehaviour
         }
         InGameScene.WillExitInGameScene();
         InGameScene.HasExitedInGameScene();
-        Application.LoadLevel(scene.ToString());
+        Application.LoadLevel(scene == ESceneList.SCENE_IN_GAME ? "InGameScene" : scene.ToString());
     }
 }
