@@ -20,19 +20,25 @@ public class ShootZone : DestinationZone
 	}
 
 	public void RegisterCoverFeedback(CoverFeedback feedback) {
+		if (_coverFeedbacks == null) {
+			_coverFeedbacks = new HashSet<CoverFeedback>();
+		}
 		_coverFeedbacks.Add(feedback);
 	}
 	
 	#region Unity Callback Functions
 	
+	// The cover feedbacks below may start first: RegisterCoverFeedback creates the set.
 	protected override void ExtraStart()
 	{
-		_coverFeedbacks = new HashSet<CoverFeedback>();
 	}
 
 	public void LaunchCoverFeedback(){
-		foreach (CoverFeedback feedback in _coverFeedbacks)
-		{
+		if (_coverFeedbacks == null) {
+			return;
+		}
+		CoverFeedbackManager.Instance.RestartOutline();
+		foreach (CoverFeedback feedback in _coverFeedbacks) {
 			feedback.LaunchFeedback();
 		}
 	}
