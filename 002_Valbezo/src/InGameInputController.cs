@@ -142,6 +142,7 @@ public class InGameInputController : MonoBehaviour
             InputManager.Instance.stateMachine.enteringDoubleDragging.Unregister(OnEnteringDoubleDrag);
 
             InputManager.Instance.stateMachine.leavingDoubleSlideOnPlayableSurface.Unregister(OnLeavingDoubleSlideDrag);
+            InputManager.Instance.stateMachine.leavingDoubleTap.Unregister(OnLeaveDoubleTap);
 
             _registeredOnExitScene = false;
 
@@ -179,6 +180,7 @@ public class InGameInputController : MonoBehaviour
         InputManager.Instance.stateMachine.enteringDoubleDragging.Register(OnEnteringDoubleDrag);
 
         InputManager.Instance.stateMachine.leavingDoubleSlideOnPlayableSurface.Register(OnLeavingDoubleSlideDrag);
+        InputManager.Instance.stateMachine.leavingDoubleTap.Register(OnLeaveDoubleTap);
     }
 
     /// <summary>
@@ -318,6 +320,14 @@ public class InGameInputController : MonoBehaviour
                 break;
             }
         }
+    }
+
+    /// <summary>
+    /// A clean two-finger tap fires the double long press weapon at once.
+    /// </summary>
+    private void OnLeaveDoubleTap(InputStateMachine.InputState sender, InputStateMachine.EInputState fromState, InputStateMachine.EInputStateTransition word, InputStateMachine.EInputState toState)
+    {
+        weaponDoubleLongPressTapEvents.Tap();
     }
 
     /// <summary>

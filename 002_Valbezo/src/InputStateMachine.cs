@@ -88,6 +88,7 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
     public readonly RegistrableEvent<StateTransitionDelegate> leavingDoubleLongPressOneSideContinued = new RegistrableEvent<StateTransitionDelegate>();
     public readonly RegistrableEvent<StateTransitionDelegate> enteringDoubleDragging = new RegistrableEvent<StateTransitionDelegate>();
     public readonly RegistrableEvent<StateTransitionDelegate> leavingDoubleSlideOnPlayableSurface = new RegistrableEvent<StateTransitionDelegate>();
+    public readonly RegistrableEvent<StateTransitionDelegate> leavingDoubleTap = new RegistrableEvent<StateTransitionDelegate>();
     #endregion
 
     #region InputType
@@ -455,6 +456,7 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
         };
         Bind(enteringDoubleDragging, true, EInputState.DOUBLE_DRAG);
         Bind(leavingDoubleSlideOnPlayableSurface, false, EInputState.DOUBLE_DRAG);
+        Bind(leavingDoubleTap, false, EInputState.DOUBLE_TAP);
 
         _possibleInputsrecognizers = new ILowLevelInputRecognizer[] { new TouchLowLevelInputRecognizer(), new MouseLowLevelInputRecognizer() };
         _currentLowLevelTransitions = _possibleInputsrecognizers[_currentInputType == EInputType.TOUCH ? 0 : 1];

@@ -51,6 +51,7 @@ namespace Valbezo.Tests
             Listen("double", _controller.weaponDoubleLongPressEvents);
             _controller.weaponDoubleSlideEvents.move += () => Hear("slide move");
             _controller.weaponDoubleSlideEvents.end += () => _heard.Add("slide end");
+            _controller.weaponDoubleLongPressTapEvents.tap += () => _heard.Add("double tap");
             EngineHost.Step(0.02f);
         }
 
@@ -158,6 +159,11 @@ namespace Valbezo.Tests
             Frame(0, 100f, 300f, TouchPhase.Moved, 1, 200f, 300f, TouchPhase.Moved);
             Frame(0, 100f, 300f, TouchPhase.Ended, 1, 200f, 300f, TouchPhase.Ended);
             Assert.Equal(new[] { "slide move", "slide end" }, _heard);
+
+            _heard.Clear();
+            Frame(0, 100f, 100f, TouchPhase.Began, 1, 200f, 100f, TouchPhase.Began);
+            Frame(0, 100f, 100f, TouchPhase.Ended, 1, 200f, 100f, TouchPhase.Ended);
+            Assert.Equal(new[] { "double tap" }, _heard);
         }
 
         static GameObject Box(string name, string layer, Vector3 position, Vector3 size)
