@@ -151,6 +151,16 @@ public abstract class AbstractWeapon : MonoBehaviour
 	};
 
 	/// <summary>
+	/// An upgrade is owned when the shop item named "<weapon name>_<upgrade>" (as "mortar_E_RANGE_IMPROVED") is owned.
+	/// </summary>
+	public static bool IsUpgradeOwned(EWeapon eWeapon, EUpgradeType eUpgrade)
+	{
+		Valbezo.ShopEntry entry;
+		return Valbezo.Shop.kShopData.TryGetValue(weaponInfoByWeaponType[(int)eWeapon].name + "_" + eUpgrade, out entry)
+			&& entry is Valbezo.ShopItem && ((Valbezo.ShopItem)entry).OwnedCount > 0;
+	}
+
+	/// <summary>
 	/// Static and shared by all weapons. Only the first Awake sets it.
 	/// </summary>
 	private static InGameScene.InGameSceneAccessor _accessor;
@@ -215,13 +225,11 @@ public abstract class AbstractWeapon : MonoBehaviour
 	public abstract AbstractMagazine Magazine { get; }	
 	public virtual void Upgrade(EUpgradeType eUpgrade)
 	{
-		throw new NotImplementedException();
 	}
 	public abstract void EnableInput(bool enable);
 	
 	/// <summary>
-	/// The scene accessor must exist here. If the scene is already ready, no handler is added, and
-	/// enabling inputs is left to other code.
+	/// The scene accessor must exist here. If the scene is already ready, inputs are enabled at once.
 	/// </summary>
 	private void Awake()
 	{
@@ -229,13 +237,20 @@ public abstract class AbstractWeapon : MonoBehaviour
 		if (_accessor == null)
 			_accessor = InGameScene.Instance.accessor;
 
+		InGameScene.StartExitInGameSceneEvent += OnStartExitInGameScene;
+		_registeredOnExitScene = true;
+		Magazine.BulletHasBeenUsed += OnBulletHasBeenUsed;
+
 		// ask to enable inputs on scene ready
 		if (!InGameScene.IsSceneReady)
 			InGameScene.SceneIsReadyEvent += EnableInputsAtSceneIsReady;
+		else
+			EnableInput(true);
 	}
 
 	private void EnableInputsAtSceneIsReady()
 	{
+		InGameScene.SceneIsReadyEvent -= EnableInputsAtSceneIsReady;
 		EnableInput(true);
 	}
 
@@ -245,6 +260,9 @@ public abstract class AbstractWeapon : MonoBehaviour
 	private void OnStartExitInGameScene()
 	{
 		EnableInput(false);
+		if (OnExitScene != null)
+			OnExitScene();
+		InGameScene.StartExitInGameSceneEvent -= OnStartExitInGameScene;
 		_registeredOnExitScene = false;
 	}
 
@@ -253,7 +271,13 @@ public abstract class AbstractWeapon : MonoBehaviour
 	/// </summary>
 	protected void DisplayFeedback(FXManager.powerType feedbackType, Vector3 position)
 	{
-		throw new NotImplementedException();
+		NoShootFeedback feedback = InGameScene.Instance.NoShootFeedbackInstance;
+		if (feedback == null)
+			return;
+		if (feedbackType == FXManager.powerType.NO_AMMO)
+			feedback.ShowNoAmmo(position);
+		else
+			feedback.ShowNoVisibility(position);
 	}
 
 	private void OnBulletHasBeenUsed()

@@ -377,6 +377,12 @@ public class InGameScene {
 		}
 	}
 	
+	public Dictionary<AbstractWeapon.EWeapon, AbstractWeapon> AbstractWeaponDictionary {
+		get {
+			return _abstractWeaponDictionary;
+		}
+	}
+	
 	public InGameInputController InGameInputControllerInstance {
 		get {
 			return _inGameInputControllerInstance;

@@ -18,7 +18,7 @@ public class RangeProperties
 	{
 		get
 		{
-			throw new NotImplementedException();
+			return maxRange;
 		}
 	}
 }

@@ -34,6 +34,10 @@ public class MagazineProperties
 
 	public int maxShells
 	{
+		get
+		{
+			return _maxShells;
+		}
 		set
 		{
 			_maxShells = value;
@@ -42,6 +46,10 @@ public class MagazineProperties
 	}
 	public int currentNbShells
 	{
+		get
+		{
+			return _currentNbShells;
+		}
 		set
 		{
 			_currentNbShells = value;

@@ -1,8 +1,8 @@
 /*
  * A magazine driven by two timers made from GamePlayTimerFactory prefabs in Start. A one-shot
  * shell cooldown refills the magazine when it ends and reports progress on each tick; a looping
- * reload timer runs for reloadTime. Reload refills immediately, restarts the shell cooldown and
- * raises BulletHasBeenUsed. Update ticks both timers only in game, outside menus and transitions,
+ * reload timer gives a shell back every reloadTime. Reload spends a shell, restarts the shell
+ * cooldown and raises BulletHasBeenUsed. Update ticks both timers only in game, outside menus and transitions,
  * and while not loaded. Without a factory both timers stay null and every timer step is skipped.
  */
 using UnityEngine;
@@ -49,8 +49,7 @@ public class SimpleMagazineController : AbstractMagazine
 	
 	
 	/// <summary>
-	/// Cancels and discards the shell timer, after which StartShellCooldown returns at once because
-	/// the timer is null.
+	/// Cancels the shell timer; the next shot starts it with the new length.
 	/// </summary>
 	public float CooldownBetweenTwoShells
 	{
@@ -60,7 +59,6 @@ public class SimpleMagazineController : AbstractMagazine
 			if (shellCooldown != null)
 			{
 				shellCooldown.Cancel();
-				shellCooldown = null;
 			}
         }
     }
@@ -74,7 +72,7 @@ public class SimpleMagazineController : AbstractMagazine
 	#region methods
 	
 	/// <summary>
-	/// Refills the magazine, then cancels and discards both timers.
+	/// Refills the magazine, cancels the shell timer and restarts the reload loop.
 	/// </summary>
 	public void		ResetForUpgrade()
 	{
@@ -83,14 +81,10 @@ public class SimpleMagazineController : AbstractMagazine
 		// Reset cooldown
 		if (shellCooldown != null) {
 			shellCooldown.Cancel();
-			shellCooldown = null;
 		}
 		
 		// Reset reload
-		if (magazineReloadCooldown != null) {
-			magazineReloadCooldown.Cancel();
-			magazineReloadCooldown = null;
-		}
+		StartMagazineCooldown();
 	}
 	
 	public void		ResetShellForUpgrade()
@@ -106,6 +100,7 @@ public class SimpleMagazineController : AbstractMagazine
 		Transform newGameplayTimer;
 		Transform newGameplayLoopTimer;
 		
+		magazineProperties.Reload();
 		if(gptf == null)
 		{
 			return;
@@ -124,6 +119,11 @@ public class SimpleMagazineController : AbstractMagazine
 		newGameplayLoopTimer.transform.parent = gameplayTimers;
 		newGameplayLoopTimer.transform.localPosition = Vector3.zero;
 		magazineReloadCooldown = newGameplayLoopTimer.GetComponent<GameplayLoopTimer>();
+		magazineReloadCooldown.loopHandler += delegate()
+		{
+			magazineProperties.currentNbShells = magazineProperties.currentNbShells + 1;
+		};
+		Crate.RewardEvent += RewardHasBeenEarned;
 		
 		// Initial start
 		StartMagazineCooldown();
@@ -132,6 +132,7 @@ public class SimpleMagazineController : AbstractMagazine
 	
 	public void Destroy()
 	{
+		Crate.RewardEvent -= RewardHasBeenEarned;
 		if(shellCooldown != null)
 		{
 			shellCooldown.Cancel();
@@ -196,7 +197,7 @@ public class SimpleMagazineController : AbstractMagazine
 	
 	public bool IsCurrentShellLoaded()
 	{
-		throw new NotImplementedException();
+		return magazineProperties.currentNbShells > 0;
 	}
 
 	public void UpdateShellCooldownOnly()
@@ -242,11 +243,11 @@ public class SimpleMagazineController : AbstractMagazine
 	}
 	
 	/// <summary>
-	/// Order: refill, restart the shell cooldown, then notify BulletHasBeenUsed listeners.
+	/// Order: spend a shell, restart the shell cooldown, then notify BulletHasBeenUsed listeners.
 	/// </summary>
 	public void Reload()
 	{
-        magazineProperties.Reload();
+        magazineProperties.currentNbShells = magazineProperties.currentNbShells - 1;
         
 		if(shellCooldown != null) 
 		{

@@ -1,5 +1,7 @@
 using UnityEngine;
 using System;
+using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Instantiator handling all assets related for weapons
@@ -53,6 +55,11 @@ public partial class WeaponInstantiator : MonoBehaviour
 
     private static WeaponInstantiator _instance = null;
 
+    /// <summary>
+    /// The weapon instance equipped for each gesture
+    /// </summary>
+    private Dictionary<AbstractWeapon.EWeaponType, AbstractWeapon> _equippedWeapons = new Dictionary<AbstractWeapon.EWeaponType, AbstractWeapon>();
+
     public static WeaponInstantiator Instance
     {
         get
@@ -85,8 +92,92 @@ public partial class WeaponInstantiator : MonoBehaviour
         WeaponWheelData.Instance.weaponHasChangedEvent.Register(ActionModePowerEquipped);
     }
 
+    /// <summary>
+    /// Creates the weapon of each gesture, and marks the exit of the scene
+    /// </summary>
+    private void Start()
+    {
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+        Equip(_tapWeapon, AbstractWeapon.EWeaponType.E_TAP);
+        Equip(_longpressWeapon, AbstractWeapon.EWeaponType.E_LONGPRESS);
+        Equip(_doublelongpressWeapon, AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS);
+        Equip(_doubleslideWeapon, AbstractWeapon.EWeaponType.E_DOUBLEFINGERSLIDE);
+    }
+
+    private void OnStartExitScene()
+    {
+        InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
+        _registeredOnExitScene = true;
+    }
+
     private void ResetEquippedDoubleLongPressWeapon()
     {
+        Equip(_doubleLongPressEquippedWeaponBeforeDedeLaBraise, AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS);
+    }
+
+    private GameObject Prefab(AbstractWeapon.EWeapon eWeapon)
+    {
+        switch (eWeapon)
+        {
+            case AbstractWeapon.EWeapon.E_SIMPLERIFLE: return _simpleRifle;
+            case AbstractWeapon.EWeapon.E_SHOTGUN: return _shotGun;
+            case AbstractWeapon.EWeapon.E_MORTAR: return _mortar;
+            case AbstractWeapon.EWeapon.E_GRENADE: return _grenade;
+            case AbstractWeapon.EWeapon.E_MACHINEGUN: return _machinegun;
+            case AbstractWeapon.EWeapon.E_FLAMETHROWER: return _flamethrower;
+            case AbstractWeapon.EWeapon.E_NAPALM: return _napalm;
+            case AbstractWeapon.EWeapon.E_BOMBTRAIL: return _bombtrail;
+            default: return null;
+        }
+    }
+
+    /// <summary>
+    /// Replaces the weapon of the gesture by a new instance of eWeapon, registered in the scene.
+    /// </summary>
+    private void Equip(AbstractWeapon.EWeapon eWeapon, AbstractWeapon.EWeaponType mode)
+    {
+        AbstractWeapon weapon;
+        if (_equippedWeapons.TryGetValue(mode, out weapon))
+        {
+            if (weapon.Type == eWeapon)
+                return;
+            weapon.EnableInput(false);
+            InGameScene.Instance.AbstractWeaponDictionary.Remove(weapon.Type);
+            Destroy(weapon.gameObject);
+            _equippedWeapons.Remove(mode);
+        }
+
+        switch (mode)
+        {
+            case AbstractWeapon.EWeaponType.E_TAP: _tapWeapon = eWeapon; break;
+            case AbstractWeapon.EWeaponType.E_LONGPRESS: _longpressWeapon = eWeapon; break;
+            case AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS: _doublelongpressWeapon = eWeapon; break;
+            case AbstractWeapon.EWeaponType.E_DOUBLEFINGERSLIDE: _doubleslideWeapon = eWeapon; break;
+        }
+
+        GameObject prefab = Prefab(eWeapon);
+        if (prefab == null)
+            return;
+        weapon = ((GameObject)Instantiate(prefab, transform.position, transform.rotation)).GetComponent<AbstractWeapon>();
+        weapon.transform.parent = transform;
+        _equippedWeapons[mode] = weapon;
+        InGameScene.Instance.AbstractWeaponDictionary[eWeapon] = weapon;
+        StartCoroutine(ApplyOwnedUpgrades(weapon));
+    }
+
+    /// <summary>
+    /// Upgrades the weapon once it has started, with each upgrade the player owns for it.
+    /// </summary>
+    private IEnumerator ApplyOwnedUpgrades(AbstractWeapon weapon)
+    {
+        yield return null;
+        if (weapon == null)
+            yield break;
+        foreach (AbstractWeapon.UpgradeInfo upgrade in AbstractWeapon.weaponInfoByWeaponType[(int)weapon.Type])
+        {
+            if (AbstractWeapon.IsUpgradeOwned(weapon.Type, upgrade.eUpgrade))
+                weapon.Upgrade(upgrade.eUpgrade);
+        }
     }
 
     #region Tutorial
@@ -100,7 +191,9 @@ public partial class WeaponInstantiator : MonoBehaviour
     /// </summary>
     public WeaponTapProjectile GetCurrentProjectile()
     {
-        throw new NotImplementedException();
+        AbstractWeapon weapon;
+        _equippedWeapons.TryGetValue(AbstractWeapon.EWeaponType.E_TAP, out weapon);
+        return weapon as WeaponTapProjectile;
     }
     #endregion
 
@@ -110,11 +203,19 @@ public partial class WeaponInstantiator : MonoBehaviour
     /// </summary>
     public void ActionMode(WeaponWheelData.WheelItem item, AbstractWeapon.EWeaponType mode)
     {
-        throw new NotImplementedException();
+        if (item != null)
+        {
+            Equip(item.originalWeapon.weapon, mode);
+            return;
+        }
+        AbstractWeapon.EWeapon dedeLaBraise = WindowControlWeapon.DedeLaBraise.weapon;
+        if (mode == AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS && _doublelongpressWeapon != dedeLaBraise)
+            _doubleLongPressEquippedWeaponBeforeDedeLaBraise = _doublelongpressWeapon;
+        Equip(dedeLaBraise, mode);
     }
 
     private void ActionModePowerEquipped(WeaponWheelData.WheelItem equippedItem)
     {
-        throw new NotImplementedException();
+        ActionMode(equippedItem, equippedItem.originalWeapon.GetMode());
     }
 }

@@ -123,7 +123,7 @@ public class WeaponRifle : WeaponTapProjectile
 		
 		// Fragments are drawn from the main bullet pool, so their arrival goes through
 		// BulletHasHit exactly like a normal bullet's, including ExtraBulletHasHit.
-		projectile = _bulletPool.Instantiate();
+		projectile = _bulletPool.ObjectFromPool();
 		projectile.transform.parent = transform;
 		projectile.transform.position = start;
 		projectile.transform.localScale = Vector3.one;

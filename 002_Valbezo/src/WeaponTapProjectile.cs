@@ -89,6 +89,7 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	
 	protected override void ExtraOnDestroy()
 	{
+		_magazine.Destroy();
 	}
 
 	public override AbstractMagazine Magazine
@@ -108,7 +109,7 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	/// </summary>
 	private void InitBullet(GameObject go)
 	{
-		go.GetComponentInChildren<Hook>().OnCollision += delegate(GameObject arg0) {
+		go.GetComponentInChildren<Hook>(true).OnCollision += delegate(GameObject arg0) {
 			BulletHasHit(arg0);	
 		};
 	}
@@ -120,6 +121,7 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	private void Start()
 	{
 		_bulletPool.onInstanceCreated += InitBullet;
+		_magazine.Start();
 		ExtraStart();	// Extra init
 	}
 	
@@ -131,6 +133,7 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 		{
 			return;
 		}
+		_magazine.Update();
 	}
 
 
@@ -166,6 +169,9 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 			_registeredOnExitSceneExtra = false;
 		}
 		_inputsEnabled = enable;
+		InGameScene.Instance.InGameInputControllerInstance.weaponTapEvents.tap -= Shoot;
+		if (enable)
+			InGameScene.Instance.InGameInputControllerInstance.weaponTapEvents.tap += Shoot;
 		
 		hc = GetComponent<HittableConfiguration>();
 		if (hc != null)
@@ -173,9 +179,8 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	}
 	
 	/// <summary>
-	/// hittable stays null here, so whether a shot fires depends only on the ground the detector
-	/// found. Without ground it reports E_NO_VISIBILITY at the end of the range and leaves the
-	/// magazine untouched.
+	/// Fires at the hittable the detector finds next to the weapon. Without one it reports
+	/// E_NO_VISIBILITY at the end of the range and leaves the magazine untouched.
 	/// </summary>
 	public void		Shoot()
 	{
@@ -195,7 +200,7 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 			end = ground.cachedTransform.position;
 			isOnHittableGround = true;
 			
-			TryToShoot(hittable, end, isOnHittableGround);
+			TryToShoot(ground, end, isOnHittableGround);
 		}
 		else
 		{
@@ -247,7 +252,7 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 		GameObject projectile;
 		AuraComponent2D aura2D;
 		
-		projectile = _bulletPool.Instantiate();
+		projectile = _bulletPool.ObjectFromPool();
 		// The projectile is parented to the weapon's parent and given the weapon's rotation. It is
 		// placed at start plus the pool instance's position turned into the weapon's orientation,
 		// then moved under BulletManager's transform.
@@ -258,6 +263,7 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 		projectile.transform.parent = BulletManager.getInstance.transform;
 		aura2D = projectile.GetComponent<AuraComponent2D>();
 		if( aura2D != null ) {
+			aura2D.destination = hittable != null ? hittable.gameObject : null;
 			aura2D.StartAnim( start, end );
 			BulletOverride bov = projectile.GetComponent<BulletOverride>();
 			if( bov != null ) {
@@ -294,20 +300,25 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 		GameObject go;
 		
 		go = sender.GetComponent<AuraComponent2D>().destination;
+		sender.GetComponent<AuraComponent2D>().PositionHasArrived -= BulletHasHit;
 		ExtraBulletHasHit(sender, go.transform);
+		Hittable target = go.GetComponentInParent<Hittable>();
+		if (target != null)
+			target.TakeDamagesAndEarnRewards(_damage, sender.transform.position);
 		
-		hitFx = _tapFeedbackPool.Instantiate().GetComponent<Hit>();
+		hitFx = _tapFeedbackPool.ObjectFromPool().GetComponent<Hit>();
 
 		GroundFXHandling(sender.transform.position);
 		hitFx.transform.position = sender.transform.position;
 		hitFx.transform.parent = sender.transform.parent;
+		_bulletPool.ObjectBackToPool(sender);
 	}
 
 	private void GroundFXHandling(Vector3 position)
 	{
 		SimpleFx groundFX;
 		
-		groundFX = _groundHitPool.Instantiate().GetComponent<SimpleFx>();
+		groundFX = _groundHitPool.ObjectFromPool().GetComponent<SimpleFx>();
 		groundFX.gameObject.SetActive( true );
 		groundFX.transform.position = position + 10f * Vector3.up;
 		groundFX.Flip = PickableObject.BooleanRandom();
@@ -321,7 +332,7 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	{
 		SimpleFx fx;
 
-		fx = _shotFxPool.Instantiate().GetComponent<SimpleFx>();
+		fx = _shotFxPool.ObjectFromPool().GetComponent<SimpleFx>();
 		fx.transform.position = gameObject.transform.position;
 		
 		DisplayFeedback(FXManager.powerType.NO_AMMO, position);
@@ -335,7 +346,7 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	{
 		GameObject go;
 
-		go = _tapFeedbackPool.Instantiate();
+		go = _tapFeedbackPool.ObjectFromPool();
 		go.transform.position = pos;
 	}
 

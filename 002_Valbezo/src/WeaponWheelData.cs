@@ -16,6 +16,8 @@ public class WeaponWheelData : MonoBehaviour
 	{
 		public string displayName;
 
+		public AbstractWeapon.EWeapon weapon = AbstractWeapon.EWeapon.E_NONE;
+
 		[SerializeField]
 		private AbstractWeapon.EWeaponType _mode;
 
