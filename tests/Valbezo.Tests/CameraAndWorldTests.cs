@@ -221,5 +221,34 @@ namespace Valbezo.Tests
             Assert.True(projectile.transform.position.y > 2.5f && projectile.transform.position.y < 3.5f);
             Assert.True((projectile.transform.rotation * Vector3.right).y < 0f);
         }
+
+        [Fact]
+        public void RangeRingLaysDotsAtTheRangeAndBlinksThemAlongItsCurve()
+        {
+            EngineHost.Reset();
+            GameObject dot = EngineHost.Prefab("RangeDot");
+            dot.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+            GameObject ring = new GameObject("ShortRange");
+            ring.SetActive(false);
+            RangeFeedback range = ring.AddComponent<RangeFeedback>();
+            EngineHost.SetField(range, "_dotPrefab", dot);
+            EngineHost.SetField(range, "_rangeDistance", 10f);
+            EngineHost.SetField(range, "_blinkingCurve", AnimationCurve.Linear(0f, 0f, 2f, 1f));
+            ring.SetActive(true);
+            EngineHost.Step(0.02f);
+            Transform dots = ring.transform.GetChild(0);
+            Assert.Equal(31, dots.childCount);
+            Assert.Equal(10f, dots.GetChild(7).localPosition.magnitude, 3);
+            Assert.Equal(0f, Vector3.Dot(dots.GetChild(7).forward, dots.GetChild(7).localPosition.normalized), 1);
+            Assert.False(dots.gameObject.activeSelf);
+
+            range.Activated = true;
+            ring.SendMessage("BlinkFeedback");
+            EngineHost.Run(1f, 0.02f);
+            Assert.True(dots.gameObject.activeSelf);
+            Assert.Equal(0.5f, dots.GetChild(0).renderer.sharedMaterial.color.a, 1);
+            EngineHost.Run(2f, 0.02f);
+            Assert.Equal(1f, dots.GetChild(3).renderer.sharedMaterial.color.a, 3);
+        }
     }
 }
