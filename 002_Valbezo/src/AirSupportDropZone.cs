@@ -26,11 +26,13 @@ public class AirSupportDropZone : MonoBehaviour
 
     private void Init()
     {
+        InGameScene.Instance.AirSupportManagerInstance.RegisterDropZone(this);
     }
 
-    // Use this for initialization
+    // The manager has woken by now.
     void Start()
     {
+        Init();
     }
 
     #region editor tools
@@ -39,12 +41,25 @@ public class AirSupportDropZone : MonoBehaviour
     /// </summary>
     private static float _maxDropZoneSize = -10000.0f;
 
+    // The zone is a unit square scaled by its transform; its weight is its surface against the
+    // largest zone's.
     private void OnDrawGizmos()
     {
+        float surface = transform.lossyScale.x * transform.lossyScale.z;
+        _maxDropZoneSize = Mathf.Max(_maxDropZoneSize, surface);
+        calculatedWeightedSurface = surface / _maxDropZoneSize;
+        Color color = dropZoneType == EDropZoneType.E_DROP_ZONE_TYPE_CRATES ? Color.green : Color.red;
+        color.a = 0.2f + 0.6f * calculatedWeightedSurface;
+        Gizmos.color = color;
+        Gizmos.matrix = transform.localToWorldMatrix;
+        Gizmos.DrawCube(Vector3.zero, new Vector3(1f, 0.01f, 1f));
     }
 
     private void OnDrawGizmosSelected()
     {
+        Gizmos.color = Color.white;
+        Gizmos.matrix = transform.localToWorldMatrix;
+        Gizmos.DrawWireCube(Vector3.zero, new Vector3(1f, 0.01f, 1f));
     }
     #endregion
 }

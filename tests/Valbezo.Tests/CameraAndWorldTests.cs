@@ -250,5 +250,29 @@ namespace Valbezo.Tests
             EngineHost.Run(2f, 0.02f);
             Assert.Equal(1f, dots.GetChild(3).renderer.sharedMaterial.color.a, 3);
         }
+
+        [Fact]
+        public void DropZonesRegisterByTypeAndShareDropsByTheirSurface()
+        {
+            EngineHost.Reset();
+            AirSupportManager manager = new GameObject("AirSupport").AddComponent<AirSupportManager>();
+            float[] weights = { 3f, 1f, 1f };
+            for (int i = 0; i < 3; i++)
+            {
+                AirSupportDropZone zone = new GameObject("Zone" + i).AddComponent<AirSupportDropZone>();
+                zone.transform.position = new Vector3(100f * i, 0f, 0f);
+                zone.calculatedWeightedSurface = weights[i];
+                zone.dropZoneType = i < 2 ? AirSupportDropZone.EDropZoneType.E_DROP_ZONE_TYPE_CRATES : AirSupportDropZone.EDropZoneType.E_DROP_ZONE_TYPE_BOMBS;
+            }
+            EngineHost.Step(0.02f);
+
+            int inFirst = 0;
+            for (int i = 0; i < 400; i++)
+            {
+                inFirst += manager.RandomDropPosition(AirSupportDropZone.EDropZoneType.E_DROP_ZONE_TYPE_CRATES).x < 50f ? 1 : 0;
+                Assert.Equal(200f, manager.RandomDropPosition(AirSupportDropZone.EDropZoneType.E_DROP_ZONE_TYPE_BOMBS).x, 0);
+            }
+            Assert.InRange(inFirst, 260, 340);
+        }
     }
 }
