@@ -19,10 +19,13 @@ public class ConstrainedShadowRotation : MonoBehaviour
 	// ***********************************************************************************************
 	void Start ()
 	{
+		target = transform.parent.gameObject;
 	}
 	
+	// The sprite lies flat on the ground and turns only with the target's heading.
 	void Update ()
 	{	
+		transform.rotation = Quaternion.Euler(90f, target.transform.eulerAngles.y, 0f);
 	}
 
 }

@@ -10,5 +10,8 @@ public class TankTurretTargeter : MonoBehaviour
     /// </summary>
     private void LateUpdate()
     {
+        Vector3 toBunker = InGameScene.Instance.BunkerInstance.transform.position - _turret.transform.position;
+        toBunker.y = 0f;
+        _turret.transform.rotation = Quaternion.LookRotation(toBunker);
     }
 }

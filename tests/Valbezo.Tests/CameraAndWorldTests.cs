@@ -274,5 +274,27 @@ namespace Valbezo.Tests
             }
             Assert.InRange(inFirst, 260, 340);
         }
+
+        [Fact]
+        public void TankTurretFacesTheBunkerAndItsShadowStaysFlatOnASlope()
+        {
+            EngineHost.Reset();
+            GameObject bunker = new GameObject("Bunker");
+            bunker.SetActive(false);
+            bunker.transform.position = new Vector3(0f, 0f, 10f);
+            InGameScene.Instance.BunkerInstance = bunker.AddComponent<Bunker>();
+            GameObject tank = new GameObject("Tank");
+            GameObject turret = Child(tank, "Turret");
+            EngineHost.SetField(tank.AddComponent<TankTurretTargeter>(), "_turret", turret);
+            GameObject shadow = Child(tank, "Shadow");
+            shadow.AddComponent<ConstrainedShadowRotation>();
+            tank.transform.position = new Vector3(10f, 2f, 0f);
+            tank.transform.rotation = Quaternion.Euler(10f, 30f, 5f);
+            EngineHost.Step(0.02f);
+
+            Assert.True((turret.transform.forward - new Vector3(-1f, 0f, 1f).normalized).magnitude < 0.001f);
+            Assert.True(Quaternion.Angle(shadow.transform.rotation, Quaternion.Euler(90f, 30f, 0f)) < 0.5f);
+            Assert.True(Mathf.Abs(shadow.transform.forward.y + 1f) < 0.001f);
+        }
     }
 }
