@@ -17,15 +17,23 @@ public class NavigationGraph : MonoBehaviour
     }
 
     /// <summary>
-    /// The key pairs a button with a direction. Dictionary.Add throws when one button gets a second
-    /// neighbour in the same direction.
+    /// The key pairs a button with a direction; the nearest neighbour that way is kept.
     /// </summary>
     private Dictionary<KeyValuePair<BoxCollider, EDirection>, BoxCollider> directions;
     private BoxCollider[] buttons;
+    private BoxCollider _selected;
 
     // Use this for initialization
     private void Start()
     {
+        buttons = gameObject.GetComponentsInChildren<BoxCollider>(false);
+        directions = new Dictionary<KeyValuePair<BoxCollider, EDirection>, BoxCollider>();
+        foreach (BoxCollider button in buttons)
+        {
+            AllDirection(button.transform.position.x, button.transform.position.y, button);
+        }
+        _selected = buttons[0];
+
         // LoadXML does not use its filename argument. It always reads the GUI/menu_xml_test_sample
         // resource.
         LoadXML("jlfjlkej");
@@ -125,39 +133,60 @@ public class NavigationGraph : MonoBehaviour
             {
                 KeyValuePair<BoxCollider, EDirection> kp = new KeyValuePair<BoxCollider, EDirection>();
 
-                // Only exact float equality counts as alignment. With two buttons on the same side
-                // in one column the key repeats, and Add throws.
+                // Only exact float equality counts as alignment.
                 if (x == xCurrent)
                 {
                     if (y > yCurrent)
                     {
                         kp = new KeyValuePair<BoxCollider, EDirection>(buttonCurrent, EDirection.E_TOP);
-                        directions.Add(kp, button);
+                        Link(kp, button);
                     }
                     else
                     {
                         kp = new KeyValuePair<BoxCollider, EDirection>(buttonCurrent, EDirection.E_BOT);
-                        directions.Add(kp, button);
+                        Link(kp, button);
                     }
                 }
                 else if (y == yCurrent)
                 {
-                    if (x > xCurrent)
+                    if (x < xCurrent)
                     {
                         kp = new KeyValuePair<BoxCollider, EDirection>(buttonCurrent, EDirection.E_LEFT);
-                        directions.Add(kp, button);
+                        Link(kp, button);
                     }
                     else
                     {
                         kp = new KeyValuePair<BoxCollider, EDirection>(buttonCurrent, EDirection.E_RIGHT);
-                        directions.Add(kp, button);
+                        Link(kp, button);
                     }
                 }
             }
         }
     }
 
+    private void Link(KeyValuePair<BoxCollider, EDirection> kp, BoxCollider button)
+    {
+        BoxCollider known;
+        Vector3 from = kp.Key.transform.position;
+        if (!directions.TryGetValue(kp, out known) || Vector3.Distance(from, button.transform.position) < Vector3.Distance(from, known.transform.position))
+        {
+            directions[kp] = button;
+        }
+    }
+
+    // The arrow keys move the selection to the neighbour that way, which NGUI learns through OnSelect.
     private void Update()
     {
+        EDirection direction = Input.GetKeyDown(KeyCode.LeftArrow) ? EDirection.E_LEFT
+            : Input.GetKeyDown(KeyCode.RightArrow) ? EDirection.E_RIGHT
+            : Input.GetKeyDown(KeyCode.UpArrow) ? EDirection.E_TOP
+            : Input.GetKeyDown(KeyCode.DownArrow) ? EDirection.E_BOT : EDirection.E_STAY;
+        BoxCollider next;
+        if (direction != EDirection.E_STAY && directions.TryGetValue(new KeyValuePair<BoxCollider, EDirection>(_selected, direction), out next))
+        {
+            _selected.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
+            _selected = next;
+            _selected.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
+        }
     }
 }

@@ -12,6 +12,12 @@ namespace Valbezo.Tests
         void onSwitchFinished() { s_log.Add(name + ":finished"); }
     }
 
+    public class SelectionRecorder : MonoBehaviour
+    {
+        public static string s_selected;
+        void OnSelect(bool selected) { if (selected) s_selected = name; }
+    }
+
     public class NavigationTests
     {
         static UIPanel Screen(string name)
@@ -56,6 +62,34 @@ namespace Valbezo.Tests
             Assert.Equal(1f, main.alpha);
             Assert.Null(NavigationManager.PreviousScreen);
             Assert.Equal("Main:finished", ScreenMessageRecorder.s_log[ScreenMessageRecorder.s_log.Count - 1]);
+        }
+
+        [Fact]
+        public void ArrowKeysMoveTheMenuSelectionToTheNearestButtonThatWay()
+        {
+            EngineHost.Reset();
+            GameObject menu = new GameObject("Menu");
+            menu.SetActive(false);
+            menu.AddComponent<NavigationGraph>();
+            foreach (Vector3 position in new[] { new Vector3(0f, 0f, 0f), new Vector3(2f, 0f, 0f), new Vector3(1f, 0f, 0f), new Vector3(0f, 1f, 0f) })
+            {
+                GameObject button = new GameObject("Button" + position.x + position.y);
+                button.transform.parent = menu.transform;
+                button.transform.position = position;
+                button.AddComponent<BoxCollider>();
+                button.AddComponent<SelectionRecorder>();
+            }
+            menu.SetActive(true);
+            EngineHost.Step(0.02f);
+
+            string[] expected = { "Button10", "Button20", "Button20", "Button10", "Button00", "Button01" };
+            KeyCode[] keys = { KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.LeftArrow, KeyCode.UpArrow };
+            for (int i = 0; i < keys.Length; i++)
+            {
+                EngineHost.Key(keys[i]);
+                EngineHost.Step(0.02f);
+                Assert.Equal(expected[i], SelectionRecorder.s_selected);
+            }
         }
     }
 }
