@@ -6,13 +6,33 @@ using System;
 /// </summary>
 public class IncastStrikeAnimationManager : MonoBehaviour
 {
+	[SerializeField]
+	private Animation _strikeAnimation;
+
+	// The shot waiting for the end of the animation.
+	private Action _onStrike;
+
+	// The strike plays at the target; the weapon fires once it is over.
 	public void PlayTapAnimation(Vector3 target, Action onStrike)
 	{
-		throw new NotImplementedException();
+		_strikeAnimation.transform.position = target;
+		_onStrike = onStrike;
+		_strikeAnimation.Play();
+	}
+
+	private void Update()
+	{
+		if (_onStrike != null && !_strikeAnimation.isPlaying)
+		{
+			Action onStrike = _onStrike;
+			_onStrike = null;
+			onStrike();
+		}
 	}
 
 	public void ResetAnimation()
 	{
-		throw new NotImplementedException();
+		_onStrike = null;
+		_strikeAnimation.Stop();
 	}
 }

@@ -296,5 +296,30 @@ namespace Valbezo.Tests
             Assert.True(Quaternion.Angle(shadow.transform.rotation, Quaternion.Euler(90f, 30f, 0f)) < 0.5f);
             Assert.True(Mathf.Abs(shadow.transform.forward.y + 1f) < 0.001f);
         }
+
+        [Fact]
+        public void TapStrikeFiresWhenItsAnimationEndsAndNotAfterAReset()
+        {
+            EngineHost.Reset();
+            GameObject weapon = new GameObject("TapWeapon");
+            weapon.SetActive(false);
+            Animation strike = Child(weapon, "Strike").AddComponent<Animation>();
+            strike.clip = new AnimationClip { name = "Strike", length = 0.5f };
+            IncastStrikeAnimationManager manager = weapon.AddComponent<IncastStrikeAnimationManager>();
+            EngineHost.SetField(manager, "_strikeAnimation", strike);
+            weapon.SetActive(true);
+            int shots = 0;
+
+            manager.PlayTapAnimation(new Vector3(3f, 0f, 3f), () => shots++);
+            EngineHost.Run(0.3f, 0.1f);
+            Assert.Equal(0, shots);
+            Assert.Equal(new Vector3(3f, 0f, 3f), strike.transform.position);
+            EngineHost.Run(0.5f, 0.1f);
+            Assert.Equal(1, shots);
+            manager.PlayTapAnimation(Vector3.zero, () => shots++);
+            manager.ResetAnimation();
+            EngineHost.Run(1f, 0.1f);
+            Assert.Equal(1, shots);
+        }
     }
 }
