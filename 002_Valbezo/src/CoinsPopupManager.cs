@@ -33,6 +33,7 @@ public class CoinsPopupManager : MonoBehaviour
         // A later Awake replaces the previous instance.
         _instance = this;
         _buyingPopup.gameObject.SetActive(false);
+        PopupBuyingInApp.SetKeyLocs(_shopBusyKeyLoc, _shopSuccessKeyLoc, _shopCancelKeyLoc, _shopErrorKeyLoc);
         // Registers this component as the PocketChange delegate.
         PocketChange.Instance.SetDelegate(this);
     }

@@ -16,17 +16,29 @@ public class GiftItemManager : MonoBehaviour {
     // Use this for initialization
     void Awake()
     {
+        _instance = this;
+        CheckEndedTuto();
     }
 
     public System.Action ShowBrandBoostItem;
 
     private void CheckEndedTuto()
     {
+        _tutoHasEnded = !TutoManager.ShouldLaunchTutoMission1 && !TutoManager.ShouldLaunchTutoMission2;
     }
 
     // -----------------------------------------------------------------------------------------
     public void BackFromInGame()
     {
+        CheckEndedTuto();
+        if (_tutoHasEnded && _shouldDisplayOffer)
+        {
+            _shouldDisplayOffer = false;
+            if (ShowBrandBoostItem != null)
+            {
+                ShowBrandBoostItem();
+            }
+        }
     }
 
     private bool _shouldDisplayOffer = false;

@@ -31,31 +31,91 @@ public class PopupBuyingInApp : AbstractValbezoPopup
     private static string _shopCancelKeyLoc;
     private static string _shopErrorKeyLoc;
 
+    private bool _hasResult;
+
+    /// <summary>
+    /// The texts the CoinsPopupManager of the scene holds.
+    /// </summary>
+    public static void SetKeyLocs(string busyKeyLoc, string successKeyLoc, string cancelKeyLoc, string errorKeyLoc)
+    {
+        _shopBusyKeyLoc = busyKeyLoc;
+        _shopSuccessKeyLoc = successKeyLoc;
+        _shopCancelKeyLoc = cancelKeyLoc;
+        _shopErrorKeyLoc = errorKeyLoc;
+    }
+
     /// <summary>
     /// Overrides the per-frame hook declared by the base popup.
     /// </summary>
     public override void UpdateSpecific()
     {
+        if (_hasResult)
+        {
+            _timerAutoDismiss += Time.deltaTime;
+            if (_timerAutoDismiss >= _autoDismissTime)
+            {
+                _hasResult = false;
+                OnFinish();
+            }
+        }
     }
 
+    /// <summary>
+    /// args[0] is the ShopInApp to buy: the busy text shows until the store answers.
+    /// </summary>
     public override void ShowPopup(object[] args)
     {
+        ShopInApp inApp = args[0] as ShopInApp;
+        _hasResult = false;
+        _timerAutoDismiss = 0f;
+        ChangeText(_shopBusyKeyLoc);
+        _button.gameObject.SetActive(false);
+        _hideOnResult.SetActive(true);
+        inApp.PurchaseCompleteEvent += InAppPurchaseComplete;
+        if (!inApp.Buy())
+        {
+            InAppPurchaseComplete(inApp, PrivateShopInternalFacade.EPurchaseResult.FAILED);
+        }
     }
 
     void InAppPurchaseComplete(Valbezo.ShopInApp arg1, Valbezo.PrivateShopInternalFacade.EPurchaseResult ePurchaseResult)
     {
+        arg1.PurchaseCompleteEvent -= InAppPurchaseComplete;
+        _hideOnResult.SetActive(false);
+        switch (ePurchaseResult)
+        {
+            case PrivateShopInternalFacade.EPurchaseResult.SUCCESS:
+                ChangeText(_shopSuccessKeyLoc);
+                break;
+            case PrivateShopInternalFacade.EPurchaseResult.CANCEL:
+                ChangeText(_shopCancelKeyLoc);
+                break;
+            default:
+                ChangeText(_shopErrorKeyLoc);
+                break;
+        }
+        _button.gameObject.SetActive(true);
+        _hasResult = true;
     }
 
     void ChangeText(string text)
     {
+        _label.text = Localization.Get(text);
     }
 
+    // Closes only once the store has answered.
     public override void OnBackActionCalled()
     {
+        if (_hasResult)
+        {
+            _hasResult = false;
+            OnFinish();
+        }
     }
 
     void OnClick()
     {
+        OnBackActionCalled();
     }
 
     /// <summary>
@@ -63,6 +123,6 @@ public class PopupBuyingInApp : AbstractValbezoPopup
     /// </summary>
     public void Init(ECloseButtonFlags closeButtonFlags, ShopInApp inApp)
     {
-        throw new System.NotImplementedException();
+        args = new object[] { inApp };
     }
 }

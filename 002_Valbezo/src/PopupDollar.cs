@@ -23,22 +23,43 @@ public class PopupDollar : AbstractValbezoPopup
 
     public override void ShowPopup(object[] args)
     {
+        _wasPausedBeforeShowPopup = InGameScene.Paused;
+        if (!_wasPausedBeforeShowPopup)
+        {
+            InGameScene.Pause();
+        }
+        bool storeEnabled = PrivateShopInternalFacade.Instance.IsEnabled;
+        _inAppGameObject.SetActive(storeEnabled);
+        _noInAppGameObject.SetActive(!storeEnabled);
+        _restoreGameObject.SetActive(Application.platform == RuntimePlatform.IPhonePlayer);
+        foreach (DollarPurchaseItem item in GetComponentsInChildren<DollarPurchaseItem>(true))
+        {
+            item.Init(this);
+        }
     }
 
     void OnExit()
     {
+        if (!_wasPausedBeforeShowPopup)
+        {
+            InGameScene.Resume();
+        }
+        OnFinish();
     }
 
     public override void OnBackActionCalled()
     {
+        OnExit();
     }
 
     public void OnPurchaseHasBeenMadeWithinMenu()
     {
+        _purchaseHasBeenMade = true;
     }
 
     private void RestoreClick()
     {
+        Shop.Instance.RestoreNonConsumable();
     }
 
     public void DisableRestoreButton()

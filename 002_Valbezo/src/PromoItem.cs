@@ -66,10 +66,32 @@ public class PromoItem : MonoBehaviour
                      int totalPage,
                      PromoInfo info)
     {
+        ShopEntry entry = Shop.kShopData[info.shopEntryName];
+        GetComponentInChildren<SerializedPriceEntry>(true).ShopEntry = entry;
+        transform.Find("Icon").GetComponent<UISprite>().spriteName = entry.GetTag("icon");
+        InitLabel(transform.Find("Title"), info.title);
+        InitLabel(transform.Find("Subtitle"), info.subtitle);
+        InitLabel(transform.Find("Description"), info.description);
+        foreach (SpriteInfo spriteInfo in info.additionalSprites)
+        {
+            GameObject spriteObject = new GameObject(spriteInfo.spriteName);
+            spriteObject.transform.parent = transform;
+            UISprite sprite = spriteObject.AddComponent<UISprite>();
+            sprite.spriteName = spriteInfo.spriteName;
+            sprite.depth = spriteInfo.spriteDepth;
+        }
+        transform.Find("Page").GetComponent<UILabel>().text = page + "/" + totalPage;
     }
 
+    // A label the info has not set is hidden; the font size scales it.
     private void InitLabel(Transform t,
                            LabelInfo labelInfo)
     {
+        t.gameObject.SetActive(labelInfo != null);
+        if (labelInfo != null)
+        {
+            t.GetComponent<UILabel>().text = Localization.Get(labelInfo.keyLoc);
+            t.localScale = new Vector3(labelInfo.fontSize, labelInfo.fontSize, 1f);
+        }
     }
 }

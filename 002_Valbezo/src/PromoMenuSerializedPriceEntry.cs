@@ -7,5 +7,6 @@ public class PromoMenuSerializedPriceEntry : SerializedPriceEntry
 {
     protected override void ExtraBuyButtonClick()
     {
+        SendMessageUpwards("OnPurchaseHasBeenMadeWithinMenu", SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -74,19 +74,111 @@ public class SerializedPriceEntry : MonoBehaviour
 
     void Start()
     {
+        if (_entry == null)
+        {
+            ShopEntry entry;
+            if (!Shop.kShopData.TryGetValue(_shopEntryName, out entry) && _shopEntryShouldExist)
+            {
+                Debug.LogWarning("SerializedPriceEntry: no shop entry " + _shopEntryName);
+            }
+            _entry = entry;
+        }
+        if (_entry != null)
+        {
+            _entry.OwnedCountHasChanged += OwnedCountHasChanged;
+        }
+        Refresh();
+    }
+
+    void OnDestroy()
+    {
+        if (_entry != null)
+        {
+            _entry.OwnedCountHasChanged -= OwnedCountHasChanged;
+        }
+    }
+
+    // The widgets are the children of these names.
+    void FindWidgets()
+    {
+        _normalPrice = Child("NormalPrice").GetComponent<UILabel>();
+        _promotedOldPrice = Child("PromotedOldPrice").GetComponent<UILabel>();
+        _promotedNewPrice = Child("PromotedNewPrice").GetComponent<UILabel>();
+        _promoLabel = Child("PromoLabel").GetComponent<UILabel>();
+        _ownedCountLabel = Child("OwnedCount").GetComponent<UILabel>();
+        _buyButton = Child("BuyButton").GetComponent<UIButton>();
+        _dollarsSprite = Child("DollarsSprite").GetComponent<UISprite>();
+        _normalPriceContainer = Child("NormalPriceContainer");
+        _promotedPriceContainer = Child("PromotedPriceContainer");
+        _promotedBadge = Child("PromotedBadge");
+        _partiallyOwnedBadge = Child("PartiallyOwnedBadge");
+    }
+
+    GameObject Child(string childName)
+    {
+        foreach (Transform child in GetComponentsInChildren<Transform>(true))
+        {
+            if (child.name == childName)
+            {
+                return child.gameObject;
+            }
+        }
+        return null;
     }
 
     public void Refresh()
     {
+        if (_buyButton == null)
+        {
+            FindWidgets();
+        }
+        IShopEntryBuyableWithVirtualMoney buyable = _entry as IShopEntryBuyableWithVirtualMoney;
+        bool pricePromoted = buyable != null && buyable.Promo != null;
+        _normalPriceContainer.SetActive(!pricePromoted);
+        _promotedPriceContainer.SetActive(pricePromoted);
+        _promotedBadge.SetActive(pricePromoted || _entry.QuantityPromo != null);
+        _promoLabel.text = _entry.QuantityPromo != null ? _2For1KeyLoc : _promoKeyLoc;
+        _dollarsSprite.enabled = buyable != null;
+        _ownedCountLabel.text = _entry is ShopItem ? (_entry as ShopItem).OwnedCount.ToString() : "";
+        _partiallyOwnedBadge.SetActive(_entry is ShopPack && (_entry as ShopPack).Items.PartiallyOwned);
+        if (buyable != null)
+        {
+            _normalPrice.text = buyable.Price.ToString();
+            _promotedOldPrice.text = buyable.BasePrice.ToString();
+            _promotedNewPrice.text = buyable.Price.ToString();
+            _buyButton.isEnabled = buyable.Buyable;
+        }
+        else
+        {
+            (_entry as ShopInApp).LocalizedPrice(price => _normalPrice.text = price);
+            _buyButton.isEnabled = !_entry.NonConsumableAndOwned;
+        }
     }
 
     void OwnedCountHasChanged(ShopEntry item,
                               int newValue)
     {
+        Refresh();
     }
 
+    /// <summary>
+    /// Buys with dollars (too few: the coins popup opens), or an in-app through the store.
+    /// </summary>
     void OnBuyButtonClick()
     {
+        IShopEntryBuyableWithVirtualMoney buyable = _entry as IShopEntryBuyableWithVirtualMoney;
+        if (buyable == null)
+        {
+            CoinsPopupManager.DisplayShopBuyingPopup(_entry as ShopInApp);
+        }
+        else if (Shop.Instance.Money < buyable.Price)
+        {
+            CoinsPopupManager.DisplayCoinsPopup();
+        }
+        else if (_entry.Buy())
+        {
+            ExtraBuyButtonClick();
+        }
     }
 
     /// <summary>

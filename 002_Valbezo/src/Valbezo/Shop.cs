@@ -63,7 +63,7 @@ namespace Valbezo
 		/// </summary>
 		public int Price{
 			get{
-				if(_reducePriceIfAlreadyBought && Item.NonConsumableAndOwned){
+				if(AlreadyOwned){
 					return 0;
 				}
 				return (_takePromoIntoAccount ? Item.Price : Item.BasePrice) * _quantity;
@@ -83,6 +83,15 @@ namespace Valbezo
 		
 		public void Give(){
 			Item.Give(_quantity, _takePromoIntoAccount);
+		}
+		
+		/// <summary>
+		/// The line costs nothing because its item is already owned.
+		/// </summary>
+		public bool AlreadyOwned{
+			get{
+				return _reducePriceIfAlreadyBought && Item.NonConsumableAndOwned;
+			}
 		}
 	}
 	
@@ -117,6 +126,12 @@ namespace Valbezo
 				}
 			}
 			return true;
+		}
+		
+		public bool PartiallyOwned{
+			get{
+				return _list.Exists(info => info.AlreadyOwned);
+			}
 		}
 		
 		public bool NonConsumableAndOwned{
@@ -634,9 +649,11 @@ namespace Valbezo
 			PrivateShopInternalFacade.Instance.RestoreItems();
 		}
 		public void RestoreNonConsumable(string inAppName){
-			ShopInApp inApp = kShopData[inAppName] as ShopInApp;
-			if(!inApp.NonConsumableAndOwned){
-				inApp.Items.Give();
+			// Only what is owned for good comes back; consumables were used up.
+			foreach(ShopItemInfoWithinPack info in (kShopData[inAppName] as ShopInApp).Items){
+				if(!info.Item.Consumable){
+					info.Give();
+				}
 			}
 		}
 		
@@ -982,6 +999,12 @@ namespace Valbezo
 		public bool Buyable{
 			get{
 				return _buyable && !NonConsumableAndOwned && DependenciesSatisfied();
+			}
+		}
+		
+		public bool Consumable{
+			get{
+				return _consumable;
 			}
 		}
 		
