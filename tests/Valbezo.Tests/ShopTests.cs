@@ -52,12 +52,15 @@ namespace Valbezo.Tests
             NewRun(server);
             Assert.Equal(700, Shop.Instance.Money);
             Assert.False(Shop.kShopData.ContainsKey("Medal"));
+            Shop.kShopData["Dollars"].OwnedCountHasChanged += (item, count) => money = count;
             EngineHost.Run(0.5f, 0.1f);
             Shop.shopHasBeenReinitialized -= onReinit;
             Assert.Equal(1, reinitialized);
             Assert.True(Shop.kShopData.ContainsKey("Medal"));
             Assert.False(Shop.kShopData.ContainsKey("PurchasableAds"));
             Assert.Equal(700, Shop.Instance.Money);
+            Shop.Instance.AddMoney(-200);
+            Assert.Equal(500, money);
         }
     
         // A catalogue the player already has on disk (read before the bundled one).
@@ -73,12 +76,12 @@ namespace Valbezo.Tests
         }
 
         // The price widget as its prefab has it: the entry's name, the named children, the buy button's message.
-        static GameObject PriceWidget(string entryName, Transform parent)
+        static GameObject PriceWidget<T>(string entryName, Transform parent) where T : SerializedPriceEntry
         {
             GameObject root = new GameObject("Price");
             root.SetActive(false);
             root.transform.parent = parent;
-            EngineHost.SetField(root.AddComponent<SerializedPriceEntry>(), "_shopEntryName", entryName);
+            EngineHost.SetField(root.AddComponent<T>(), "_shopEntryName", entryName);
             foreach (string name in new[] { "NormalPriceContainer", "PromotedPriceContainer", "PromotedBadge", "PartiallyOwnedBadge", "NormalPrice", "PromotedOldPrice", "PromotedNewPrice", "PromoLabel", "OwnedCount", "BuyButton", "DollarsSprite" })
             {
                 GameObject child = new GameObject(name);
@@ -135,7 +138,7 @@ namespace Valbezo.Tests
             EngineHost.Reset();
             Catalogue("<item name=\"Medkit\" price=\"40\"/></items><promos><promo type=\"percent 25\" date=\"every " + DateTime.Now.DayOfWeek + "\" items=\"Medkit\"/></promos><items>");
             Shop.Instance.AddMoney(100);
-            GameObject widget = PriceWidget("Medkit", null);
+            GameObject widget = PriceWidget<SerializedPriceEntry>("Medkit", null);
             EngineHost.Step(0.1f);
             Assert.True(widget.transform.Find("PromotedPriceContainer").gameObject.activeSelf);
             Assert.False(widget.transform.Find("NormalPriceContainer").gameObject.activeSelf);
@@ -234,6 +237,47 @@ namespace Valbezo.Tests
             Assert.Null(price);
             shopManager.SendMessage("setPriceStringForProduct", "pack.ios|0,99 €");
             Assert.Equal("0,99 €", price);
+        }
+
+        [Fact]
+        public void ThePromoMenuShowsAPagePerPromotedEntryAndRecordsABuyMadeThere()
+        {
+            EngineHost.Reset();
+            Catalogue("<item name=\"Medkit\" price=\"40\"><tag name=\"icon\" value=\"icon_medkit\"/><tag name=\"title\" value=\"T_MEDKIT\"/></item><item name=\"Ammo\" price=\"10\"/></items>"
+                + "<promos><promo type=\"percent 25\" date=\"every " + DateTime.Now.DayOfWeek + "\" items=\"Medkit,Ammo\"/></promos><items>");
+            Shop.Instance.AddMoney(50);
+            GameObject prefab = EngineHost.Prefab("PromoItem");
+            PromoItem promoItem = prefab.AddComponent<PromoItem>();
+            foreach (string name in new[] { "Icon", "Title", "Subtitle", "Description", "Page" })
+            {
+                GameObject child = new GameObject(name);
+                child.transform.parent = prefab.transform;
+                if (name == "Icon") child.AddComponent<UISprite>(); else child.AddComponent<UILabel>();
+            }
+            PriceWidget<PromoMenuSerializedPriceEntry>("", prefab.transform);
+            GameObject screen = new GameObject("PromoMenu");
+            PromoMenuScreen menu = screen.AddComponent<PromoMenuScreen>();
+            GameObject grid = new GameObject("Grid");
+            grid.transform.parent = screen.transform;
+            object[] fields = { "_gridPannel", grid.AddComponent<UIGrid>(), "_promoItemPrefab", promoItem, "_promoItemLength", 300f };
+            for (int i = 0; i < fields.Length; i += 2) EngineHost.SetField(menu, (string)fields[i], fields[i + 1]);
+
+            screen.SendMessage("onSwitchMiddle");
+            EngineHost.Step(0.1f);
+            Assert.Equal(2, grid.transform.childCount);
+            Transform page = grid.transform.GetChild(0);
+            Assert.Equal("1/2", page.Find("Page").GetComponent<UILabel>().text);
+            Assert.Equal("icon_medkit", page.Find("Icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("T_MEDKIT", page.Find("Title").GetComponent<UILabel>().text);
+            Assert.False(page.Find("Subtitle").gameObject.activeSelf);
+            Assert.Equal("30", Text(page.Find("Price").gameObject, "PromotedNewPrice"));
+            EngineHost.Click(page.Find("Price").Find("BuyButton").gameObject);
+            Assert.Equal(20, Shop.Instance.Money);
+            Assert.True((bool)typeof(PromoMenuScreen).GetField("_purchasedMade", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu));
+
+            screen.SendMessage("onSwitchStartExit");
+            EngineHost.Step(0.1f);
+            Assert.Equal(0, grid.transform.childCount);
         }
     }
 }

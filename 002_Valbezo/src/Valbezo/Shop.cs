@@ -499,6 +499,7 @@ namespace Valbezo
 			if(root.Name != "shop"){
 				return false;
 			}
+			Dictionary<string, ShopEntry> previousEntries = _shopEntries;
 			_shopEntries = new Dictionary<string, ShopEntry>();
 			_shopItems = new HashSet<ShopItem>();
 			_shopPacks = new HashSet<ShopPack>();
@@ -519,6 +520,14 @@ namespace Valbezo
 			foreach(ShopEntry entry in _shopEntries.Values){
 				entry.CheckDependenciesIntegrity();
 			}
+			// Who listened to an item of the old catalogue keeps listening to its new version.
+			foreach(ShopItem item in _shopItems){
+				ShopEntry previous = null;
+				if(previousEntries != null && previousEntries.TryGetValue(item.Id, out previous) && previous is ShopItem){
+					item.TakeListenersOf(previous as ShopItem);
+				}
+			}
+			MoneyItem.OwnedCountHasChanged -= RaiseMoneyHasChangedEvent;
 			MoneyItem.OwnedCountHasChanged += RaiseMoneyHasChangedEvent;
 			RefreshPromos();
 			return true;
@@ -1068,6 +1077,10 @@ namespace Valbezo
 		/// Has a private setter, so code outside the class changes the count through SetOwnedCount.
 		/// </summary>
 		public int OwnedCount { private set;get;}
+		
+		internal void TakeListenersOf(ShopItem previous){
+			OwnedCountHasChangedInternal = previous.OwnedCountHasChangedInternal;
+		}
 		
 		public void SetOwnedCount(int quantity){
 			OwnedCount = quantity;
