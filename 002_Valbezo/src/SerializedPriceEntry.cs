@@ -86,8 +86,8 @@ public class SerializedPriceEntry : MonoBehaviour
         if (_entry != null)
         {
             _entry.OwnedCountHasChanged += OwnedCountHasChanged;
+            Refresh();
         }
-        Refresh();
     }
 
     void OnDestroy()
