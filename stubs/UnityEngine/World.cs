@@ -289,6 +289,7 @@ namespace UnityEngine
                     Call(m, "Start");
                 }
             }
+            Each("FixedUpdate", true);
             Physics.UpdateTriggers();
             Each("Update", true);
             RunInvokes();

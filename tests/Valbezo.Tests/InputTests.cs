@@ -51,6 +51,7 @@ namespace Valbezo.Tests
             Listen("double", _controller.weaponDoubleLongPressEvents);
             _controller.weaponDoubleSlideEvents.move += () => Hear("slide move");
             _controller.weaponDoubleSlideEvents.end += () => _heard.Add("slide end");
+            _controller.weaponDoubleLongPressTapEvents.tap += () => _heard.Add("double tap");
             EngineHost.Step(0.02f);
         }
 
@@ -158,6 +159,11 @@ namespace Valbezo.Tests
             Frame(0, 100f, 300f, TouchPhase.Moved, 1, 200f, 300f, TouchPhase.Moved);
             Frame(0, 100f, 300f, TouchPhase.Ended, 1, 200f, 300f, TouchPhase.Ended);
             Assert.Equal(new[] { "slide move", "slide end" }, _heard);
+
+            _heard.Clear();
+            Frame(0, 100f, 100f, TouchPhase.Began, 1, 200f, 100f, TouchPhase.Began);
+            Frame(0, 100f, 100f, TouchPhase.Ended, 1, 200f, 100f, TouchPhase.Ended);
+            Assert.Equal(new[] { "double tap" }, _heard);
         }
 
         static GameObject Box(string name, string layer, Vector3 position, Vector3 size)
@@ -208,6 +214,60 @@ namespace Valbezo.Tests
             EngineHost.Mouse(new Vector2(50f, 50f), true);
             EngineHost.Step(0.05f);
             Assert.False(hint.activeSelf);
+        }
+
+        [Fact]
+        public void DraggingAFingerPansTheCamera()
+        {
+            Scene();
+            GameObject rig = new GameObject("CameraRig");
+            rig.SetActive(false);
+            Camera.main.transform.parent = rig.transform;
+            CameraController camera = rig.AddComponent<CameraController>();
+            camera.leftLimit = camera.botLimit = -100f;
+            camera.rightLimit = camera.topLimit = 100f;
+            TouchInputController touch = rig.AddComponent<TouchInputController>();
+            touch.XSpeed = touch.ZSpeed = 0.01f;
+            rig.SetActive(true);
+            EngineHost.Step(0.05f);
+            Frame(0, 100f, 100f, TouchPhase.Began);
+            Frame(0, 200f, 100f, TouchPhase.Moved);
+            Frame(0, 300f, 150f, TouchPhase.Moved);
+            Frame(0, 300f, 150f, TouchPhase.Ended);
+            EngineHost.Step(0.05f);
+            Assert.Equal(new Vector3(-1f, 0f, -0.5f), rig.transform.position);
+
+            // Once the scene is left the camera no longer follows the finger.
+            touch.EnableCameraInputs(false);
+            Frame(0, 100f, 100f, TouchPhase.Began);
+            Frame(0, 300f, 100f, TouchPhase.Moved);
+            Frame(0, 500f, 100f, TouchPhase.Moved);
+            Frame(0, 500f, 100f, TouchPhase.Ended);
+            Assert.Equal(new Vector3(-1f, 0f, -0.5f), rig.transform.position);
+        }
+
+        [Fact]
+        public void AFailedShotShowsTheNoAmmoProjectorAtTheAimPointForAWhile()
+        {
+            EngineHost.Reset();
+            GameObject feedback = new GameObject("NoShootFeedback");
+            feedback.SetActive(false);
+            NoShootFeedback noShoot = feedback.AddComponent<NoShootFeedback>();
+            foreach (string pool in new[] { "_noVisibilityProjector", "_noAmmoProjector" })
+            {
+                Pool projectors = new GameObject(pool).AddComponent<Pool>();
+                projectors.prefab = EngineHost.Prefab(pool + "Projector");
+                EngineHost.SetField(noShoot, pool, projectors);
+            }
+            feedback.SetActive(true);
+            Assert.Same(noShoot, InGameScene.Instance.NoShootFeedbackInstance);
+
+            InGameScene.Instance.NoShootFeedbackInstance.ShowNoAmmo(new Vector3(3f, 0f, 7f));
+            GameObject projector = GameObject.Find("_noAmmoProjectorProjector(Clone)");
+            Assert.True(projector.activeSelf);
+            Assert.Equal(new Vector3(3f, 0f, 7f), projector.transform.position);
+            EngineHost.Run(1.1f, 0.1f);
+            Assert.False(projector.activeSelf);
         }
     }
 }
