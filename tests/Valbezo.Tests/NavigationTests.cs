@@ -32,7 +32,11 @@ namespace Valbezo.Tests
         {
             EngineHost.Reset();
             ScreenMessageRecorder.s_log.Clear();
-            new GameObject("Navigation").AddComponent<NavigationManager>();
+            NavigationManager navigation = new GameObject("Navigation").AddComponent<NavigationManager>();
+            UIPanel banner = new GameObject("TopBanner").AddComponent<UIPanel>();
+            EngineHost.SetField(navigation, "_topBanner", banner);
+            navigation.AskForBannerChangeState(NavigationManager.EBanner.TopBanner, false);
+            Assert.False(banner.enabled);
             UIPanel main = Screen("Main"), map = Screen("Map");
             map.gameObject.SetActive(false);
             NavigationManager.SetInitialScreen(main);
