@@ -321,5 +321,46 @@ namespace Valbezo.Tests
             EngineHost.Run(1f, 0.1f);
             Assert.Equal(1, shots);
         }
+
+        [Fact]
+        public void ShotBarrelHidesExplodesLeavesNapalmThenDiesAndGoes()
+        {
+            EngineHost.Reset();
+            GameObject explosion = EngineHost.Prefab("Explosion");
+            WithEmptyLists<SimpleFx>(explosion);
+            GameObject napalm = EngineHost.Prefab("Napalm");
+            WithEmptyLists<SimpleFx>(napalm);
+            GameObject area = EngineHost.Prefab("Area");
+            area.AddComponent<SphereCollider>().isTrigger = true;
+            area.AddComponent<TriggersAreaDetection>();
+            GameObject barrelObject = new GameObject("Barrel");
+            barrelObject.SetActive(false);
+            ExplosiveBarrel barrel = barrelObject.AddComponent<ExplosiveBarrel>();
+            GameObject body = Child(barrelObject, "Body");
+            EngineHost.SetField(barrel, "_barrel", body);
+            EngineHost.SetField(barrel, "_touchable", barrelObject.AddComponent<BoxCollider>());
+            EngineHost.SetField(barrel, "_explosionPrefab", explosion);
+            EngineHost.SetField(barrel, "_napalmPrefab", napalm);
+            EngineHost.SetField(barrel, "_areaDetectionPrefab", area);
+            EngineHost.SetField(barrel, "_napalmDuration", 1f);
+            EngineHost.SetField(barrel, "_napalmTickInterval", 0.25f);
+            barrel.HP = barrelObject.AddComponent<HittableProperties>();
+            barrel.HP.MaxHitPoints = 1;
+            barrel.HP.SetHitPoints(1);
+            barrelObject.SetActive(true);
+            bool died = false;
+            barrel.eventOnObjectDie.Register(h => died = true);
+            EngineHost.Step(0.02f);
+
+            DamageProperties shot = new DamageProperties();
+            shot.damageAmount = 1;
+            barrel.Hit(shot);
+            Assert.False(body.activeSelf);
+            EngineHost.Run(2f, 0.05f);
+            Assert.True(died);
+            Assert.True(barrel == null);
+            Assert.Equal(0, Count("Explosion(Clone)"));
+            Assert.Empty(Object.FindObjectsOfType<TriggersAreaDetection>());
+        }
     }
 }
