@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// The player's profile: the items still tagged as new in the menus.
@@ -18,6 +19,23 @@ public class PlayerProfile
         }
     }
 
+    private const string kNewTagsKey = "PlayerProfileNewTags";
+
+    private PlayerProfile()
+    {
+        _newTags.UnionWith(PlayerPrefs.GetString(kNewTagsKey, string.Empty).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+    }
+
+    public void AddNewTag(string tag)
+    {
+        _newTags.Add(tag);
+    }
+
+    public bool HasNewTag(string tag)
+    {
+        return _newTags.Contains(tag);
+    }
+
     public void RemoveNewTag(string tag)
     {
         _newTags.Remove(tag);
@@ -25,6 +43,7 @@ public class PlayerProfile
 
     public void Save()
     {
-        throw new NotImplementedException();
+        PlayerPrefs.SetString(kNewTagsKey, string.Join(",", _newTags));
+        PlayerPrefs.Save();
     }
 }

@@ -9,13 +9,26 @@ public class TabButtonBFF : MonoBehaviour
 
     public TabButtonBFF.EButtonState State
     {
+        get
+        {
+            return _state;
+        }
         set
         {
+            _state = value;
+            // greyed when disabled; only a clickable tab takes touches
+            GetComponent<UIButton>().isEnabled = _state != EButtonState.E_DISABLED;
+            GetComponent<Collider>().enabled = _state == EButtonState.E_CLICKABLE;
         }
     }
 
+    // The UINavigation beside it switches to the tab's screen
     public void OnClick()
     {
+        if (_state == EButtonState.E_CLICKABLE)
+        {
+            TabManagerBFF.Instance.SetCurrentTabButton(this);
+        }
     }
 
     public enum EButtonState

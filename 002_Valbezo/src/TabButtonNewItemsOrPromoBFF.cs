@@ -18,14 +18,26 @@ public class TabButtonNewItemsOrPromoBFF : MonoBehaviour
 
     public void VisitMenu()
     {
+        PlayerProfile.Instance.RemoveNewTag(_menu);
+        PlayerProfile.Instance.Save();
+        Refresh();
     }
 
     private void OnEnable()
     {
+        foreach (string itemName in _shopItems)
+        {
+            ((Valbezo.ShopItem)Valbezo.Shop.kShopData[itemName]).OwnedCountHasChanged += OwnedCountHasChanged;
+        }
+        Refresh();
     }
 
     private void OnDisable()
     {
+        foreach (string itemName in _shopItems)
+        {
+            ((Valbezo.ShopItem)Valbezo.Shop.kShopData[itemName]).OwnedCountHasChanged -= OwnedCountHasChanged;
+        }
     }
 
     /// <summary>
@@ -34,9 +46,17 @@ public class TabButtonNewItemsOrPromoBFF : MonoBehaviour
     /// </summary>
     private void OwnedCountHasChanged(Valbezo.ShopItem sender, int newCount)
     {
+        Refresh();
     }
 
+    // New items show their badge until the menu is visited
     public void Refresh()
     {
+        bool newItem = false;
+        foreach (string itemName in _shopItems)
+        {
+            newItem |= PlayerProfile.Instance.HasNewTag(itemName);
+        }
+        _displayedSpriteNewItem.gameObject.SetActive(newItem && PlayerProfile.Instance.HasNewTag(_menu));
     }
 }

@@ -6,6 +6,7 @@
  * an error string and a result object. ManageXp receives a ScoreManager.LevelInfo, and
  * MoneyHasChanged receives the new amount.
  */
+using System.Collections.Generic;
 using UnityEngine;
 using Valbezo;
 using Valbezo.Debug;
@@ -60,20 +61,45 @@ public class TopBannerScreenEvents : MonoBehaviour
     /// </summary>
     private static TopBannerScreenEvents _instance = null;
 
+    // The XP bar fills at this speed (whole bars a second), once round for each rank gained
+    [SerializeField]
+    private float _xpFillSpeed = 1f;
+    private ScoreManager.LevelInfo _levelInfo;
+    private int _xpRanksToFill;
+    private bool _bXpAnimating;
+
     void Awake()
     {
+        _instance = this;
     }
 
     void RelaunchAds()
     {
+        if (Shop.kPurchasableAds.State != ShopEntry.EnumShopEntryState.ePurchasedAndApplied)
+        {
+            Ads.Instance.ShowBanner("TopBanner");
+        }
     }
     
     void OnEnable()
     {
+        Shop.Instance.moneyHasChangedEvent += MoneyHasChanged;
+        CheckName(false);
+        if (_bannerAds != null)
+        {
+            _bannerAdsInstance = (GameObject)Instantiate(_bannerAds);
+            _bannerAdsInstance.transform.parent = transform;
+        }
+        RelaunchAds();
     }
 
     void OnDisable()
     {
+        Shop.Instance.moneyHasChangedEvent -= MoneyHasChanged;
+        if (_bannerAdsInstance != null)
+        {
+            Destroy(_bannerAdsInstance);
+        }
     }
 
     /// <summary>
@@ -87,8 +113,11 @@ public class TopBannerScreenEvents : MonoBehaviour
     /// </summary>
     static private bool _NameAsked = false;
 
+    // The offer button swings back and forth
     public void MoveEnvelope()
     {
+        TweenPosition swing = TweenPosition.Begin(offerButton.gameObject, 0.5f, offerButton.transform.localPosition + new Vector3(0f, 10f, 0f));
+        swing.style = UITweener.Style.PingPong;
     }
 
     /// <summary>
@@ -96,53 +125,122 @@ public class TopBannerScreenEvents : MonoBehaviour
     /// </summary>
     static public void CheckName(bool forceRecheck)
     {
+        if (!_NameAsked || forceRecheck)
+        {
+            _NameAsked = true;
+            if (FB.IsLoggedIn)
+            {
+                FB.API("/me", Facebook.HttpMethod.GET, result => facebookLoginGetMeAnswer(result.Error, result.Text));
+            }
+        }
+        RefreshName();
+    }
+
+    static void RefreshName()
+    {
+        if (_instance != null && _instance._profileName != null)
+        {
+            _instance._profileName.text = _sProfileNameFromFacebook ?? _sProfileNameFromGoogle ?? string.Empty;
+        }
     }
 
     static public void ResetGoogleName()
     {
+        _sProfileNameFromGoogle = null;
+        _NameAsked = false;
+        RefreshName();
     }
 
     static public void ResetFacebookName()
     {
+        _sProfileNameFromFacebook = null;
+        _NameAsked = false;
+        RefreshName();
     }
 
     static private void facebookLoginGetMeAnswer(string error, object result)
     {
+        if (string.IsNullOrEmpty(error))
+        {
+            Dictionary<string, object> me = Facebook.MiniJSON.Json.Deserialize((string)result) as Dictionary<string, object>;
+            _sProfileNameFromFacebook = (string)me["name"];
+        }
+        RefreshName();
     }
 
     public void EnablePromosOffers(bool enable)
     {
+        _promosEnable = enable;
+        _freeEnable = enable && !_bHideOfferWall;
+        _promoButton.gameObject.SetActive(_promosEnable);
+        offerButton.gameObject.SetActive(_freeEnable);
     }
 
     public void SetInPromoMenu(bool inPromoMenu)
     {
+        _promoButton.gameObject.SetActive(_promosEnable && !inPromoMenu);
     }
 
     void Update()
     {
+        if (_bXpAnimating)
+        {
+            XpBarAnimation();
+        }
     }
 
     public void ManageXp(ScoreManager.LevelInfo currentLevelInfo)
     {
+        _xpRanksToFill = _levelInfo != null ? currentLevelInfo.levelIndex - _levelInfo.levelIndex : 0;
+        _xpWon.text = "+" + (currentLevelInfo.currentXp - (_levelInfo != null && _xpRanksToFill == 0 ? _levelInfo.currentXp : 0));
+        _levelInfo = currentLevelInfo;
+        _xpLevelThreshold.text = currentLevelInfo.nextLevelXp.ToString();
     }
 
     void XpBarAnimation()
     {
+        _xpBar.fillAmount += _xpFillSpeed * Time.unscaledDeltaTime;
+        if (_xpRanksToFill > 0 && _xpBar.fillAmount >= 1f)
+        {
+            _xpRanksToFill--;
+            _xpBar.fillAmount = 0f;
+        }
+        else if (_xpRanksToFill <= 0 && _xpBar.fillAmount >= XpFill())
+        {
+            EndXpUpdate();
+        }
+    }
+
+    float XpFill()
+    {
+        return (float)_levelInfo.currentXp / _levelInfo.nextLevelXp;
     }
 
     public void DisplayXPAnimation()
     {
+        _bXpAnimating = true;
     }
 
     void EndXpUpdate()
     {
+        _bXpAnimating = false;
+        _xpBar.fillAmount = XpFill();
+        Localiser.Instance.UpdateLocalize(labelGrade, _levelInfo.keyLoc);
+        _gradeSprite.spriteName = _levelInfo.spriteName;
+        _xpStats.text = _levelInfo.currentXp + "/" + _levelInfo.nextLevelXp;
+        if (XpAnimationFinished != null)
+        {
+            XpAnimationFinished();
+        }
     }
 
     void MoneyHasChanged(int newMoney)
     {
+        _LabelMoney.text = newMoney.ToString();
     }
 
     void CashClick()
     {
+        NotificationsManager.AddPopup(popupDollar, refAnchorForPopup.transform, null);
     }
 }

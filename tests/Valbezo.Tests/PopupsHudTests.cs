@@ -12,11 +12,16 @@ namespace Valbezo.Tests
             GameObject go = new GameObject(typeof(T).Name);
             go.SetActive(false);
             T popup = go.AddComponent<T>();
+            Set(popup, fields);
+            return popup;
+        }
+
+        static void Set(Object target, object[] fields)
+        {
             for (int i = 0; i < fields.Length; i += 2)
             {
-                EngineHost.SetField(popup, (string)fields[i], fields[i + 1]);
+                EngineHost.SetField(target, (string)fields[i], fields[i + 1]);
             }
-            return popup;
         }
 
         static GameObject Button(Component popup, string handler)
@@ -149,10 +154,7 @@ namespace Valbezo.Tests
             SkippableFloatingText text = prefab.AddComponent<SkippableFloatingText>();
             EngineHost.SetField(text, "_text", Widget<UILabel>(text));
             object[] durations = { "_moveInDuration", 0.5f, "_durationBeforeFade", 1f, "_fadeDuration", 0.5f, "_moveOutDuration", 0.5f };
-            for (int i = 0; i < durations.Length; i += 2)
-            {
-                EngineHost.SetField(text, (string)durations[i], durations[i + 1]);
-            }
+            Set(text, durations);
             bool allDone = false;
             NotificationsManager.AllFloatingTextAreFinished += () => allDone = true;
             NotificationsManager.AddFloatingText(text, null, "FIRST");
@@ -182,10 +184,7 @@ namespace Valbezo.Tests
             EngineHost.SetField(rescue, "_timerLabel", timer);
             object[] fields = { "_moneyBoxAnchor", Widget<UIAnchor>(null), "_moneyBoxSpawnPoint", new GameObject("Spawn").transform, "_moneyBoxLabel", box, "_moneyLabel", money,
                 "_introPopup", intro, "_introWaveLabel", wave, "_reloadWarnTimer", warn, "_reloadManagementCircle", circle, "_reloadReward", reward, "_rescueFrameTimer", rescue };
-            for (int i = 0; i < fields.Length; i += 2)
-            {
-                EngineHost.SetField(hud, (string)fields[i], fields[i + 1]);
-            }
+            Set(hud, fields);
             go.SetActive(true);
 
             hud.AddMoney(10);
@@ -210,6 +209,88 @@ namespace Valbezo.Tests
             hud.DisablePowerCircleAndRewardAreaTimer();
             hud.RescueFrameTimer.Hide();
             Assert.False(reward.activeSelf || rescue.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TopBannerAnimatesTheXpBarOverARankUpAndOpensTheCashPopup()
+        {
+            EngineHost.Reset();
+            GameObject go = new GameObject("TopBanner");
+            go.SetActive(false);
+            TopBannerScreenEvents banner = go.AddComponent<TopBannerScreenEvents>();
+            UIFilledSprite bar = Widget<UIFilledSprite>(null);
+            UISprite grade = Widget<UISprite>(null);
+            SimpleTextPopup cash = Popup<SimpleTextPopup>("titleLabel", Widget<UILabel>(null), "descLabel", Widget<UILabel>(null));
+            object[] fields = { "_xpBar", bar, "_gradeSprite", grade, "_xpStats", Widget<UILabel>(null), "_xpLevelThreshold", Widget<UILabel>(null), "_xpWon", Widget<UILabel>(null),
+                "labelGrade", Widget<UILabel>(null), "popupDollar", cash, "refAnchorForPopup", Widget<UIAnchor>(null) };
+            Set(banner, fields);
+            go.SetActive(true);
+            int finished = 0;
+            banner.XpAnimationFinished += () => finished++;
+            banner.ManageXp(new ScoreManager.LevelInfo { keyLoc = "PRIVATE", spriteName = "rank0", currentXp = 50, nextLevelXp = 100, levelIndex = 0 });
+            banner.DisplayXPAnimation();
+            EngineHost.Run(1f, 0.1f);
+            Assert.Equal(0.5f, bar.fillAmount, 3);
+            banner.ManageXp(new ScoreManager.LevelInfo { keyLoc = "CORPORAL", spriteName = "rank1", currentXp = 25, nextLevelXp = 200, levelIndex = 1 });
+            banner.DisplayXPAnimation();
+            EngineHost.Run(0.5f, 0.1f);
+            Assert.Equal(1, finished);
+            EngineHost.Run(1f, 0.1f);
+            Assert.Equal(2, finished);
+            Assert.Equal(0.125f, bar.fillAmount, 3);
+            Assert.Equal("rank1", grade.spriteName);
+            Assert.Equal("CORPORAL", banner.labelGrade.text);
+
+            cash.args = new object[] { "CASH", "BUY" };
+            banner.SendMessage("CashClick");
+            Assert.True(cash.gameObject.activeSelf);
+            cash.OnBackActionCalled();
+        }
+
+        [Fact]
+        public void TabBarKeepsOneCurrentTabAndPageDotsFollowThePanel()
+        {
+            EngineHost.Reset();
+            GameObject bar = new GameObject("TabBar");
+            TabManagerBFF tabs = bar.AddComponent<TabManagerBFF>();
+            TabButtonBFF[] buttons = new TabButtonBFF[3];
+            string[] names = { "Map", "Armory", "Shop" };
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject tab = new GameObject(names[i]);
+                tab.transform.parent = bar.transform;
+                tab.AddComponent<BoxCollider>();
+                tab.AddComponent<UIButton>();
+                buttons[i] = tab.AddComponent<TabButtonBFF>();
+            }
+            EngineHost.Step(0.1f);
+            tabs.SetCurrentTabButton("Map");
+            tabs.DisableTabButtonByName("Shop");
+            EngineHost.Click(buttons[1].gameObject);
+            Assert.Equal(TabButtonBFF.EButtonState.E_CLICKABLE, buttons[0].State);
+            Assert.Equal(TabButtonBFF.EButtonState.E_CURRENT, buttons[1].State);
+            EngineHost.Click(buttons[2].gameObject);
+            Assert.False(buttons[2].GetComponent<BoxCollider>().enabled);
+            Assert.Equal(TabButtonBFF.EButtonState.E_CURRENT, buttons[1].State);
+
+            UIPanel panel = new GameObject("Pages").AddComponent<UIPanel>();
+            UIGrid pages = Widget<UIGrid>(panel);
+            pages.cellWidth = 400f;
+            for (int i = 0; i < 3; i++)
+            {
+                new GameObject("Page" + i).transform.parent = pages.transform;
+            }
+            SlidingPanelPagedButtons dots = new GameObject("Dots").AddComponent<SlidingPanelPagedButtons>();
+            EngineHost.SetField(dots, "_refPanelForDots", panel);
+            EngineHost.SetField(dots, "_horizontalSpacing", 20f);
+            EngineHost.Step(0.1f);
+            UISprite[] sprites = dots.GetComponentsInChildren<UISprite>();
+            Assert.Equal(3, sprites.Length);
+            Assert.Equal(1f, sprites[0].alpha);
+            panel.clipRange = new Vector4(790f, 0f, 400f, 300f);
+            EngineHost.Step(0.1f);
+            Assert.Equal(0.5f, sprites[0].alpha);
+            Assert.Equal(1f, sprites[2].alpha);
         }
     }
 }
