@@ -17,6 +17,10 @@ public class LayotUpdater
 
     public void ForceNGUILayotUpdate()
     {
+        foreach (UIGrid grid in Object.FindObjectsOfType(typeof(UIGrid)))
+        {
+            grid.Reposition();
+        }
         // An anchor placed once is placed again when enabled
         foreach (UIAnchor anchor in Object.FindObjectsOfType<UIAnchor>())
         {

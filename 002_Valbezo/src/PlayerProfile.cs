@@ -1,6 +1,5 @@
-using System;
 using System.Collections.Generic;
-using UnityEngine;
+using Valbezo.Game;
 
 /// <summary>
 /// The player's profile: the items still tagged as new in the menus.
@@ -9,7 +8,21 @@ public class PlayerProfile
 {
     private static PlayerProfile _instance = new PlayerProfile();
 
+    private const string kNewTagsKey = "NewTags";
+
     private HashSet<string> _newTags = new HashSet<string>();
+
+    /// <summary>
+    /// The profile as last saved.
+    /// </summary>
+    private PlayerProfile()
+    {
+        string saved = ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kNewTagsKey) as string;
+        if (!string.IsNullOrEmpty(saved))
+        {
+            _newTags.UnionWith(saved.Split(','));
+        }
+    }
 
     public static PlayerProfile Instance
     {
@@ -17,13 +30,6 @@ public class PlayerProfile
         {
             return _instance;
         }
-    }
-
-    private const string kNewTagsKey = "PlayerProfileNewTags";
-
-    private PlayerProfile()
-    {
-        _newTags.UnionWith(PlayerPrefs.GetString(kNewTagsKey, string.Empty).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
     }
 
     public void AddNewTag(string tag)
@@ -41,9 +47,12 @@ public class PlayerProfile
         _newTags.Remove(tag);
     }
 
+    /// <summary>
+    /// Writes the profile into the save file at once.
+    /// </summary>
     public void Save()
     {
-        PlayerPrefs.SetString(kNewTagsKey, string.Join(",", _newTags));
-        PlayerPrefs.Save();
+        ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kNewTagsKey, string.Join(",", _newTags));
+        ValbezoGame.SaveGame();
     }
 }

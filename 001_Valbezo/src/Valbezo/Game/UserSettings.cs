@@ -76,6 +76,14 @@ namespace Valbezo.Game
 			dict = _saveData.GetEnvDict(env);
 		}
 
+		// The stored value, or null when there is none.
+		public object GetStoredValue(EEnvDict env, string key)
+		{
+			object val;
+			_saveData.GetEnvDict(env).TryGetValue(key, out val);
+			return val;
+		}
+
 		public void SetStoredValue(EEnvDict env, string key, string val)
 		{
 			SetValue(env, key, val, val);
@@ -99,6 +107,15 @@ namespace Valbezo.Game
 		public void SetStoredValue(EEnvDict env, string key, bool val)
 		{
 			SetValue(env, key, val, val);
+		}
+
+		// The stored value, or defaultValue when the key was never stored.
+		public T GetStoredValue<T>(EEnvDict env, string key, T defaultValue)
+		{
+			Dictionary<string, object> dict;
+			GetEnvironnementDict(env, out dict);
+			object val;
+			return dict.TryGetValue(key, out val) ? (T)val : defaultValue;
 		}
 
 		// Listeners are told only when the stored value differs from the one held.

@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+
+namespace Valbezo.Tests
+{
+    public class CameraAndWorldTests
+    {
+        // The in-game camera rig as the scene holds it: the controller on the rig, the camera a child.
+        static CameraController CameraRig()
+        {
+            GameObject rig = new GameObject("CameraRig");
+            rig.SetActive(false);
+            GameObject cam = new GameObject("Main Camera");
+            cam.transform.parent = rig.transform;
+            cam.AddComponent<Camera>();
+            Animation animation = rig.AddComponent<Animation>();
+            animation.clip = new AnimationClip { name = "Rescue", length = 2f };
+            CameraController controller = rig.AddComponent<CameraController>();
+            controller.leftLimit = -10f;
+            controller.rightLimit = 10f;
+            controller.botLimit = -10f;
+            controller.topLimit = 10f;
+            controller.distanceMaxZoom = 5f;
+            EngineHost.SetField(controller, "_animation", animation);
+            rig.SetActive(true);
+            return controller;
+        }
+
+        // A component whose serialized lists are empty, as a scene saves them.
+        static T WithEmptyLists<T>(GameObject go) where T : Component
+        {
+            T component = go.AddComponent<T>();
+            foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+            {
+                if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(component) == null)
+                {
+                    f.SetValue(component, Activator.CreateInstance(f.FieldType));
+                }
+            }
+            return component;
+        }
+
+        static int Count(string name)
+        {
+            return Array.FindAll(Object.FindObjectsOfType<Transform>(), t => t.name == name).Length;
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.parent = parent.transform;
+            return child;
+        }
+
+        [Fact]
+        public void CameraPansInsideSoftLimitsZoomsGlidesWithChainedCallbacksPlaysCutscenesAndShakes()
+        {
+            EngineHost.Reset();
+            CameraController camera = CameraRig();
+            Assert.Same(camera, CameraController.Instance);
+            Assert.Same(camera, InGameScene.Instance.CameraControllerInstance);
+            EngineHost.Step(0.02f);
+
+            camera.Translate(new Vector3(50f, 0f, 0f));
+            Assert.Equal(12f, camera.transform.position.x, 3);
+            EngineHost.Run(2f, 0.02f);
+            Assert.Equal(10f, camera.transform.position.x, 2);
+
+            camera.Zoom(0.5f);
+            EngineHost.Step(0.02f);
+            Assert.Equal(2.5f, camera.transform.GetChild(0).localPosition.z, 3);
+
+            List<string> calls = new List<string>();
+            camera.MoveTo(new Vector3(8f, 0f, 0f), () => calls.Add("first"));
+            camera.MoveTo(new Vector3(-5f, 0f, 0f), () => calls.Add("second"));
+            camera.Translate(new Vector3(-100f, 0f, 0f));
+            EngineHost.Run(2f, 0.02f);
+            Assert.Equal(new[] { "first", "second" }, calls);
+            Assert.Equal(8f, camera.transform.position.x, 2);
+
+            bool rescued = false;
+            camera.RescueCameraAnimationEnd += () => rescued = true;
+            camera.AnimationRescueCamera();
+            EngineHost.Run(1f, 0.1f);
+            Assert.False(rescued);
+            EngineHost.Run(1.5f, 0.1f);
+            Assert.True(rescued);
+
+            camera.AddAmortizedRandomShake(1f, 10f, 1f, 1f, 0.1f);
+            EngineHost.Run(0.5f, 0.02f);
+            Assert.NotEqual(0f, camera.transform.GetChild(0).localPosition.x);
+            EngineHost.Run(1f, 0.02f);
+            Assert.Equal(new Vector3(0f, 0f, 2.5f), camera.transform.GetChild(0).localPosition);
+        }
+
+        [Fact]
+        public void HitInCoverShowsTheOutlineWithTheSharedCurveValueUntilItFallsToZero()
+        {
+            EngineHost.Reset();
+            CoverFeedbackManager manager = new GameObject("CoverFeedbackManager").AddComponent<CoverFeedbackManager>();
+            EngineHost.SetField(manager, "_outlineMaterial", new Material((Shader)null));
+            EngineHost.SetField(manager, "_outlineAnimation", AnimationCurve.Linear(0f, 1f, 1f, 0f));
+            EngineHost.SetField(manager, "_outlinePeekTime", 1f);
+            GameObject zone = new GameObject("ShootZone");
+            zone.AddComponent<ShootZone>();
+            GameObject cover = new GameObject("Cover");
+            cover.transform.parent = zone.transform;
+            EngineHost.SetField(cover.AddComponent<CoverFeedback>(), "_originalMesh", new Mesh());
+            EngineHost.Step(0.02f);
+            Transform outline = cover.transform.GetChild(0);
+            Assert.False(outline.gameObject.activeSelf);
+
+            zone.GetComponent<ShootZone>().LaunchCoverFeedback();
+            EngineHost.Run(0.5f, 0.02f);
+            Assert.True(outline.gameObject.activeSelf);
+            Assert.InRange(outline.GetComponent<MeshRenderer>().material.GetFloat("_OutlineCorrectionFactor"), 0.4f, 0.6f);
+            EngineHost.Run(1f, 0.02f);
+            Assert.False(outline.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void PracticeTargetsAppearLitWithTheCameraOnThemAndGoWhenShot()
+        {
+            EngineHost.Reset();
+            CameraController camera = CameraRig();
+            camera.transform.GetChild(0).gameObject.AddComponent<SceneDownlight>();
+            GameObject prefab = EngineHost.Prefab("Target");
+            HittableTarget target = prefab.AddComponent<HittableTarget>();
+            GameObject body = Child(prefab, "Body");
+            body.AddComponent<Animation>().clip = new AnimationClip { name = "Sway", wrapMode = WrapMode.Loop };
+            EngineHost.SetField(target, "_objectWithAnimation", body);
+            EngineHost.SetField(target, "_shadowObject", Child(prefab, "Shadow"));
+            EngineHost.SetField(target, "_deathFx", WithEmptyLists<SimpleFx>(Child(prefab, "DeathFx")));
+            EngineHost.SetField(target, "_touchable", prefab.AddComponent<BoxCollider>());
+            target.HP = prefab.AddComponent<HittableProperties>();
+            target.HP.MaxHitPoints = 1;
+            target.HP.SetHitPoints(1);
+            GameObject helperObject = new GameObject("Targets");
+            EditablePointArray points = helperObject.AddComponent<EditablePointArray>();
+            EngineHost.SetField(points, "m_Points", new List<Vector3> { new Vector3(2f, 0f, 4f), new Vector3(6f, 0f, 4f) });
+            TargetsHelper helper = helperObject.AddComponent<TargetsHelper>();
+            EngineHost.SetField(helper, "_targetPrefab", target);
+            Assert.Same(helper, InGameScene.Instance.TargetsHelperInstance);
+            EngineHost.Step(0.02f);
+
+            helper.ActivateAndMoveCamera();
+            EngineHost.Run(2f, 0.02f);
+            HittableTarget[] targets = Object.FindObjectsOfType<HittableTarget>();
+            Assert.Equal(2, targets.Length);
+            Assert.True(targets[0].transform.Find("Body").animation.isPlaying);
+            Assert.Equal(new Vector3(4f, 0f, 4f), camera.transform.position);
+            Assert.Equal(2, Count("Pastille"));
+
+            DamageProperties shot = new DamageProperties();
+            shot.damageAmount = 5;
+            targets[0].Hit(shot);
+            Assert.False(targets[0].transform.Find("Body").gameObject.activeSelf);
+            EngineHost.Run(1f, 0.02f);
+            Assert.Equal(1, Count("Pastille"));
+            targets[1].Hit(shot);
+            EngineHost.Run(1.5f, 0.02f);
+            Assert.Equal(0, Count("Pastille"));
+            Assert.Empty(Object.FindObjectsOfType<HittableTarget>());
+        }
+
+        [Fact]
+        public void ShotChickenHidesBurstsIntoFeathersThenDiesEvenAcrossAPause()
+        {
+            EngineHost.Reset();
+            GameObject chicken = new GameObject("Cocotte");
+            chicken.SetActive(false);
+            CocotteController cocotte = chicken.AddComponent<CocotteController>();
+            GameObject body = Child(chicken, "Body");
+            ParticleSystem feathers = Child(chicken, "Feathers").AddComponent<ParticleSystem>();
+            feathers.loop = false;
+            feathers.duration = 1f;
+            feathers.startLifetime = 1f;
+            EngineHost.SetField(cocotte, "_featherExplosion", feathers);
+            EngineHost.SetField(cocotte, "_objectToHide", body);
+            EngineHost.SetField(cocotte, "_touchable", chicken.AddComponent<BoxCollider>());
+            cocotte.HP = chicken.AddComponent<HittableProperties>();
+            cocotte.HP.MaxHitPoints = 1;
+            cocotte.HP.SetHitPoints(1);
+            chicken.SetActive(true);
+            bool died = false;
+            cocotte.eventOnObjectDie.Register(h => died = true);
+            EngineHost.Step(0.02f);
+
+            DamageProperties shot = new DamageProperties();
+            shot.damageAmount = 1;
+            cocotte.Hit(shot);
+            Assert.False(body.activeSelf);
+            Assert.True(feathers.isPlaying);
+            InGameScene.Pause();
+            EngineHost.Run(1f, 0.1f);
+            InGameScene.Resume();
+            Assert.True(chicken.activeSelf);
+            EngineHost.Run(2.5f, 0.1f);
+            Assert.True(died);
+            Assert.False(chicken.activeSelf);
+        }
+
+        [Fact]
+        public void ParabolicProjectileFliesThroughItsRaisedMiddleToItsTargetFacingItsWay()
+        {
+            EngineHost.Reset();
+            GameObject projectile = new GameObject("Shell");
+            PowerProjectileParabolic shell = WithEmptyLists<PowerProjectileParabolic>(projectile);
+            shell.FunctionPrefab = EngineHost.Prefab("Parabola").AddComponent<Parabol2D>();
+            shell.Init(2f, Vector3.zero, new Vector3(10f, 0f, 0f), 4f);
+            shell.StartFx();
+
+            EngineHost.Run(1f, 0.05f);
+            Assert.True((projectile.transform.position - new Vector3(5f, 4f, 0f)).magnitude < 0.01f);
+            Assert.True((projectile.transform.rotation * Vector3.right - Vector3.right).magnitude < 0.01f);
+            EngineHost.Run(0.5f, 0.05f);
+            Assert.True(projectile.transform.position.y > 2.5f && projectile.transform.position.y < 3.5f);
+            Assert.True((projectile.transform.rotation * Vector3.right).y < 0f);
+        }
+    }
+}
