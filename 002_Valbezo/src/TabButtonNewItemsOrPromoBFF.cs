@@ -49,14 +49,18 @@ public class TabButtonNewItemsOrPromoBFF : MonoBehaviour
         Refresh();
     }
 
-    // New items show their badge until the menu is visited
+    // New items show their badge until the menu is visited; items on promotion show the promo badge
     public void Refresh()
     {
         bool newItem = false;
+        bool promo = false;
         foreach (string itemName in _shopItems)
         {
             newItem |= PlayerProfile.Instance.HasNewTag(itemName);
+            Valbezo.IShopEntryBuyableWithVirtualMoney entry = Valbezo.Shop.kShopData[itemName] as Valbezo.IShopEntryBuyableWithVirtualMoney;
+            promo |= entry != null && entry.Promo != null;
         }
         _displayedSpriteNewItem.gameObject.SetActive(newItem && PlayerProfile.Instance.HasNewTag(_menu));
+        _displayedSpritePromo.gameObject.SetActive(promo);
     }
 }

@@ -84,6 +84,9 @@ public class TopBannerScreenEvents : MonoBehaviour
     void OnEnable()
     {
         Shop.Instance.moneyHasChangedEvent += MoneyHasChanged;
+        MoneyHasChanged(Shop.Instance.Money);
+        _levelInfo = ScoreManager.GetLevelInfo(ScoreManager.TotalXp);
+        ShowXp();
         CheckName(false);
         if (_bannerAds != null)
         {
@@ -191,8 +194,8 @@ public class TopBannerScreenEvents : MonoBehaviour
 
     public void ManageXp(ScoreManager.LevelInfo currentLevelInfo)
     {
-        _xpRanksToFill = _levelInfo != null ? currentLevelInfo.levelIndex - _levelInfo.levelIndex : 0;
-        _xpWon.text = "+" + (currentLevelInfo.currentXp - (_levelInfo != null && _xpRanksToFill == 0 ? _levelInfo.currentXp : 0));
+        _xpRanksToFill = currentLevelInfo.levelIndex - _levelInfo.levelIndex;
+        _xpWon.text = "+" + (currentLevelInfo.currentXp - _levelInfo.currentXp);
         _levelInfo = currentLevelInfo;
         _xpLevelThreshold.text = currentLevelInfo.nextLevelXp.ToString();
     }
@@ -211,9 +214,11 @@ public class TopBannerScreenEvents : MonoBehaviour
         }
     }
 
+    // The part of the rank's XP already gained
     float XpFill()
     {
-        return (float)_levelInfo.currentXp / _levelInfo.nextLevelXp;
+        int rankXp = StaticGameData.levels[_levelInfo.levelIndex].xpThreshold;
+        return (float)(_levelInfo.currentXp - rankXp) / Mathf.Max(1, _levelInfo.nextLevelXp - rankXp);
     }
 
     public void DisplayXPAnimation()
@@ -224,14 +229,19 @@ public class TopBannerScreenEvents : MonoBehaviour
     void EndXpUpdate()
     {
         _bXpAnimating = false;
-        _xpBar.fillAmount = XpFill();
-        Localiser.Instance.UpdateLocalize(labelGrade, _levelInfo.keyLoc);
-        _gradeSprite.spriteName = _levelInfo.spriteName;
-        _xpStats.text = _levelInfo.currentXp + "/" + _levelInfo.nextLevelXp;
+        ShowXp();
         if (XpAnimationFinished != null)
         {
             XpAnimationFinished();
         }
+    }
+
+    void ShowXp()
+    {
+        _xpBar.fillAmount = XpFill();
+        Localiser.Instance.UpdateLocalize(labelGrade, _levelInfo.keyLoc);
+        _gradeSprite.spriteName = _levelInfo.spriteName;
+        _xpStats.text = _levelInfo.currentXp + "/" + _levelInfo.nextLevelXp;
     }
 
     void MoneyHasChanged(int newMoney)

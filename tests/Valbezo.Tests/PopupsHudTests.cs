@@ -222,24 +222,26 @@ namespace Valbezo.Tests
             UISprite grade = Widget<UISprite>(null);
             SimpleTextPopup cash = Popup<SimpleTextPopup>("titleLabel", Widget<UILabel>(null), "descLabel", Widget<UILabel>(null));
             object[] fields = { "_xpBar", bar, "_gradeSprite", grade, "_xpStats", Widget<UILabel>(null), "_xpLevelThreshold", Widget<UILabel>(null), "_xpWon", Widget<UILabel>(null),
-                "labelGrade", Widget<UILabel>(null), "popupDollar", cash, "refAnchorForPopup", Widget<UIAnchor>(null) };
+                "labelGrade", Widget<UILabel>(null), "popupDollar", cash, "refAnchorForPopup", Widget<UIAnchor>(null), "_LabelMoney", Widget<UILabel>(null) };
             Set(banner, fields);
             go.SetActive(true);
             int finished = 0;
             banner.XpAnimationFinished += () => finished++;
-            banner.ManageXp(new ScoreManager.LevelInfo { keyLoc = "PRIVATE", spriteName = "rank0", currentXp = 50, nextLevelXp = 100, levelIndex = 0 });
+            Assert.Equal(0f, bar.fillAmount);
+            Shop.Instance.AddMoney(250);
+            Assert.Equal(Shop.Instance.Money.ToString(), banner._LabelMoney.text);
+            banner.ManageXp(ScoreManager.GetLevelInfo(1750));
             banner.DisplayXPAnimation();
             EngineHost.Run(1f, 0.1f);
             Assert.Equal(0.5f, bar.fillAmount, 3);
-            banner.ManageXp(new ScoreManager.LevelInfo { keyLoc = "CORPORAL", spriteName = "rank1", currentXp = 25, nextLevelXp = 200, levelIndex = 1 });
+            banner.ManageXp(ScoreManager.GetLevelInfo(5875));
             banner.DisplayXPAnimation();
             EngineHost.Run(0.5f, 0.1f);
             Assert.Equal(1, finished);
             EngineHost.Run(1f, 0.1f);
             Assert.Equal(2, finished);
-            Assert.Equal(0.125f, bar.fillAmount, 3);
-            Assert.Equal("rank1", grade.spriteName);
-            Assert.Equal("CORPORAL", banner.labelGrade.text);
+            Assert.Equal(0.25f, bar.fillAmount, 3);
+            Assert.Equal("+4125", ((UILabel)fields[9]).text);
 
             cash.args = new object[] { "CASH", "BUY" };
             banner.SendMessage("CashClick");
@@ -273,6 +275,19 @@ namespace Valbezo.Tests
             Assert.False(buttons[2].GetComponent<BoxCollider>().enabled);
             Assert.Equal(TabButtonBFF.EButtonState.E_CURRENT, buttons[1].State);
 
+            buttons[1].gameObject.SetActive(false);
+            UISprite newBadge = Widget<UISprite>(null), promoBadge = Widget<UISprite>(null);
+            TabButtonNewItemsOrPromoBFF badges = buttons[1].gameObject.AddComponent<TabButtonNewItemsOrPromoBFF>();
+            Set(badges, new object[] { "_shopItems", new System.Collections.Generic.List<string> { "CoinsDoubler" }, "_menu", "ARMORY",
+                "_displayedSpriteNewItem", newBadge, "_displayedSpritePromo", promoBadge });
+            PlayerProfile.Instance.AddNewTag("CoinsDoubler");
+            PlayerProfile.Instance.AddNewTag("ARMORY");
+            buttons[1].gameObject.SetActive(true);
+            Assert.True(newBadge.gameObject.activeSelf);
+            Assert.False(promoBadge.gameObject.activeSelf);
+            badges.VisitMenu();
+            Assert.False(newBadge.gameObject.activeSelf);
+
             UIPanel panel = new GameObject("Pages").AddComponent<UIPanel>();
             UIGrid pages = Widget<UIGrid>(panel);
             pages.cellWidth = 400f;
@@ -291,6 +306,35 @@ namespace Valbezo.Tests
             EngineHost.Step(0.1f);
             Assert.Equal(0.5f, sprites[0].alpha);
             Assert.Equal(1f, sprites[2].alpha);
+        }
+
+        [Fact]
+        public void NarrativeTextFadesInAtOnceOrAfterItsDelayAndHides()
+        {
+            EngineHost.Reset();
+            GameObject go = new GameObject("Narrative");
+            go.SetActive(false);
+            NarrativeText narrative = go.AddComponent<NarrativeText>();
+            UILabel label = Widget<UILabel>(narrative);
+            Set(narrative, new object[] { "_label", label });
+            go.SetActive(true);
+            narrative.SetIsPermanent(true);
+            narrative.SetText("TUTO_DEFEND");
+            narrative.StartAnim();
+            EngineHost.Run(1.1f, 0.1f);
+            Assert.Equal("TUTO_DEFEND", label.text);
+            Assert.Equal(1f, label.alpha);
+
+            label.alpha = 0f;
+            narrative.SetIsPermanent(false);
+            narrative.SetDuration(2f);
+            narrative.StartAnim();
+            EngineHost.Run(1f, 0.1f);
+            Assert.Equal(0f, label.alpha);
+            EngineHost.Run(2.2f, 0.1f);
+            Assert.Equal(1f, label.alpha);
+            narrative.Hide();
+            Assert.False(go.activeSelf);
         }
     }
 }
