@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using DarkTonic.MasterAudio;
 using UnityEngine;
@@ -26,6 +25,11 @@ public class PopupTutoBFF : AbstractValbezoPopup
         public void SetData(string id, object data)
         {
             _data[id] = data;
+        }
+
+        public object GetData(string id)
+        {
+            return _data[id];
         }
     }
 
@@ -133,11 +137,21 @@ public class PopupTutoBFF : AbstractValbezoPopup
     }
 
     #region Popup shown by path
+    // The manager that shows popups by path: an inactive holder, never shown itself
+    private static PopupTutoBFF _instance;
+    private PopupTutoBFF _shownPopup;
+
     public static PopupTutoBFF Instance
     {
         get
         {
-            throw new NotImplementedException();
+            if (_instance == null)
+            {
+                GameObject holder = new GameObject("PopupTutoBFF");
+                holder.SetActive(false);
+                _instance = holder.AddComponent<PopupTutoBFF>();
+            }
+            return _instance;
         }
     }
 
@@ -149,14 +163,24 @@ public class PopupTutoBFF : AbstractValbezoPopup
         }
     }
 
+    // Every popup is modal and placed from the middle of the screen
     public void ShowPopup(string path, EAnchor anchor, float x, float y, string callbackName, GameObject target, bool modal)
     {
-        throw new NotImplementedException();
+        GameObject shown = (GameObject)Instantiate(UnityEngine.Resources.Load(path));
+        shown.SetActive(false);
+        _shownPopup = shown.GetComponent<PopupTutoBFF>();
+        _shownPopup._target = target;
+        _shownPopup._targetFunctionName = callbackName;
+        _shownPopup.bDestroyOnFinish = true;
+        shown.transform.localPosition = new Vector3(x, y, 0f);
+        NotificationsManager.AddPopup(_shownPopup, null, null);
     }
 
+    // The content popup's text goes into the shown popup
     public void RefreshData()
     {
-        throw new NotImplementedException();
+        Component content = (Component)_resources.GetData(CONTENT_ID);
+        _shownPopup.GetComponentInChildren<UILabel>(true).text = content.GetComponentInChildren<UILabel>(true).text;
     }
     #endregion
 }

@@ -143,6 +143,24 @@ namespace Valbezo.Tests
             EngineHost.Click(ok);
             Assert.True(dismissed && !InGameScene.Paused);
             Assert.Equal("Done", caller.called);
+
+            // shown by path, its text taken from a content popup
+            GameObject prefab = EngineHost.Prefab(PopupRessourceConstants.POPUP_TUTORIAL_BFF_PATH);
+            PopupTutoBFF card = prefab.AddComponent<PopupTutoBFF>();
+            Widget<UILabel>(card);
+            EngineHost.SetField(card, "_buttonOk", Button(card, "OnClickOK").AddComponent<UIButton>());
+            SimpleTextPopup content = Popup<SimpleTextPopup>();
+            Widget<UILabel>(content).text = "AUTO_FIRE";
+            PopupTutoBFF.Instance.ShowPopup(PopupRessourceConstants.POPUP_TUTORIAL_BFF_PATH, PopupTutoBFF.EAnchor.E_MIDDLE, 0f, 0f, "Done", caller.gameObject, true);
+            PopupTutoBFF.Instance.Resources.SetData(PopupTutoBFF.CONTENT_ID, content);
+            PopupTutoBFF.Instance.RefreshData();
+            PopupTutoBFF shown = System.Array.Find(Object.FindObjectsOfType<PopupTutoBFF>(), p => p.gameObject.activeSelf);
+            Assert.Equal("AUTO_FIRE", shown.GetComponentInChildren<UILabel>().text);
+            EngineHost.Step(0.1f);
+            EngineHost.Click(shown.GetComponentInChildren<UIButton>().gameObject);
+            EngineHost.Step(0.1f);
+            Assert.Equal("DoneDone", caller.called);
+            Assert.False(shown);
         }
 
         [Fact]
