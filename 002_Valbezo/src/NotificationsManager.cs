@@ -200,16 +200,16 @@ public class NotificationsManager
     // Anchor the next pushed popup is placed under
     static private UIAnchor _anchor = null;
 
-    // Show the shown popups again with their arguments (texts in the new language)
+    // Ready the queues (they start null)
     static public void Init()
     {
+        if (_waitingPopup == null)
+        {
+            _waitingPopup = new List<WaitingPopup>();
+        }
         if (_activatedpopup == null)
         {
-            return;
-        }
-        foreach (AbstractValbezoPopup popup in _activatedpopup)
-        {
-            popup.ShowPopup(popup.args);
+            _activatedpopup = new List<AbstractValbezoPopup>();
         }
     }
 
