@@ -354,5 +354,24 @@ namespace Valbezo.Tests
             narrative.Hide();
             Assert.False(go.activeSelf);
         }
+
+        [Fact]
+        public void AdBannerSpaceShrinksTheHudCameraWhileTheBannerShows()
+        {
+            EngineHost.Reset();
+            Camera hud = new GameObject("HUDCamera").AddComponent<Camera>();
+            TopBannerAdsBFF space = Widget<TopBannerAdsBFF>(hud);
+            FakeAds ads = new FakeAds();
+            ads.ShowBanner("TopBanner");
+            EngineHost.Step(0.1f);
+            Assert.Equal(0.9f, hud.rect.height, 3);
+            ads.HideBanner();
+            EngineHost.Step(0.1f);
+            Assert.Equal(1f, hud.rect.height, 3);
+            ads.ShowBanner("TopBanner");
+            EngineHost.Step(0.1f);
+            space.gameObject.SetActive(false);
+            Assert.Equal(1f, hud.rect.height, 3);
+        }
     }
 }
