@@ -115,7 +115,7 @@ public class ShieldManager : MonoBehaviour
     private void OnShopReinit()
     {
         ShopEntry armorRepair;
-        if (Shop.kShopData != null && Shop.kShopData.TryGetValue(kArmorRepairEntryName, out armorRepair))
+        if (Shop.kShopData.TryGetValue(kArmorRepairEntryName, out armorRepair))
         {
             armorRepair.AddDependency(new DamagedShieldDependency());
         }

@@ -46,7 +46,7 @@ namespace Valbezo.Tests
         [Fact]
         public void KillsScoreWithTheStreakMultiplierUntilTheTimersRunOut()
         {
-            EngineHost.Reset();
+            LeaveLastMission();
             ScoreManager score = ScoreScene();
             Assert.Same(score, InGameScene.Instance.ScoreManagerInstance);
             List<string> heard = new List<string>();
@@ -69,6 +69,88 @@ namespace Valbezo.Tests
             Assert.Equal(600, score.Points);
             Assert.Equal(4, score.NbKilled);
             Assert.Equal(new[] { "points 100 x1", "multiplier 1>2", "points 100 x2", "KS_TRIPLE", "points 100 x2", "multiplier 2>1", "points 100 x1" }, heard);
+        }
+
+        // A fresh run's shop, its server a folder of this machine.
+        internal static void FreshShop()
+        {
+            typeof(Shop).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            Shop.ServerUrl = new Uri(System.IO.Directory.CreateTempSubdirectory("valbezo-shop").FullName).AbsoluteUri + "/";
+        }
+
+        // The last test's mission is left first: its score object lets go of the mission events.
+        static void LeaveLastMission()
+        {
+            EngineHost.Reset();
+            InGameScene.WillExitInGameScene();
+            InGameScene.HasExitedInGameScene();
+        }
+
+        // A mission on a map of the table: the score object, a bunker with 50 HP and 20 shield, the shield keeper.
+        static ScoreManager MissionOn(string map)
+        {
+            ScoreManager score = null;
+            EngineHost.RegisterScene(map, () =>
+            {
+                Bunker bunker = new GameObject("Bunker").AddComponent<Bunker>();
+                bunker.hitPointProperties = bunker.gameObject.AddComponent<HittableProperties>();
+                bunker.shieldPointProperties = bunker.gameObject.AddComponent<HittableProperties>();
+                EngineHost.SetField(bunker.hitPointProperties, "_currentHitPoints", 50);
+                EngineHost.SetField(bunker.shieldPointProperties, "_currentHitPoints", 20);
+                InGameScene.Instance.BunkerInstance = bunker;
+                new GameObject("Shield").AddComponent<ShieldManager>();
+                score = ScoreScene();
+            });
+            Application.LoadLevel(map);
+            return score;
+        }
+
+        static void MissionHasFinished(bool victory)
+        {
+            WaveManager.MissionDescription mission = new WaveManager.MissionDescription();
+            mission.missionType = WaveManager.EMission.E_MISSION_EASY;
+            ((WaveManager.MissionHasFinished)typeof(WaveManager).GetField("MissionHasFinishedEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))(victory, mission);
+        }
+
+        static int Saved(string key)
+        {
+            return ValbezoGame._Settings.GetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, key, -1);
+        }
+
+        [Fact]
+        public void AWonMissionEarnsMedalsHighScoreXpAndRankAndTheyAreSaved()
+        {
+            LeaveLastMission();
+            ValbezoGame.LoadGame();
+            ValbezoGame._Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, "TotalXp", 3460);
+            ValbezoGame.SaveGame();
+            FreshShop();
+            ScoreManager score = MissionOn("Valbezo Lake P1");
+            score.HittableHasDied(Enemy(1000));
+            score.HittableHasDied(Enemy(1000));
+            MissionHasFinished(true);
+            MissionHasFinished(true);
+
+            // 3000 points; first win on this map: 50 XP, which reaches the second rank.
+            ValbezoGame.LoadGame();
+            Assert.Equal(3000, Saved("HighScore_Valbezo Lake P1"));
+            Assert.Equal(75, Shop.Instance.Money);
+            Assert.Equal(3510, Saved("TotalXp"));
+            Assert.Equal(1, ScoreManager.LevelIndex);
+            Assert.Equal(20, ShieldManager.ShieldHp);
+            Assert.True(ValbezoGame._Settings.GetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, "Medal_Valbezo Lake P1_E_MEDAL_SOLDIER_MEDAL", false));
+            ScoreManager.LevelInfo rank = ScoreManager.GetLevelInfo(ScoreManager.TotalXp);
+            Assert.Equal(13000, rank.nextLevelXp);
+
+            // A second, lower win: no new high score, no first-win XP again; a lost mission earns no medal.
+            score = MissionOn("Valbezo Lake P1");
+            score.HittableHasDied(Enemy(1000));
+            MissionHasFinished(true);
+            Assert.Equal(3000, Saved("HighScore_Valbezo Lake P1"));
+            Assert.Equal(3510, ScoreManager.TotalXp);
+            score = MissionOn("Valbezo Chopper Coast P1");
+            MissionHasFinished(false);
+            Assert.False(ValbezoGame._Settings.GetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, "Won_Valbezo Chopper Coast P1", false));
         }
     }
 }

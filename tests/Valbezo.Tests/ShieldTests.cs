@@ -16,10 +16,12 @@ namespace Valbezo.Tests
             ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "LastBunkerShieldDate", DateTime.Now.AddMinutes(-9).Ticks.ToString());
             ValbezoGame.SaveGame();
             ValbezoGame.LoadGame();
+            ScoreTests.FreshShop();
 
             new GameObject("Shield").AddComponent<ShieldManager>();
             EngineHost.Step(0.1f);
             Assert.Equal(52, ShieldManager.ShieldHp);
+            Assert.True(Shop.kShopData["ArmorRepair"].DependenciesSatisfied());
             Assert.InRange(ShieldManager.TimeBeforeNextHeal.TotalMinutes, 2.9, 3.0);
 
             ShieldManager.Instance.MissionIsOver(99);
@@ -28,6 +30,7 @@ namespace Valbezo.Tests
             ShieldManager.Instance.Repair();
             Assert.Equal(100, ShieldManager.ShieldHp);
             Assert.Equal(TimeSpan.Zero, ShieldManager.TimeBeforeNextHeal);
+            Assert.False(Shop.kShopData["ArmorRepair"].DependenciesSatisfied());
         }
 
         [Fact]
@@ -36,6 +39,7 @@ namespace Valbezo.Tests
             EngineHost.Reset();
             ValbezoGame.LoadGame();
             ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "LastBunkerShieldHp", 40);
+            ScoreTests.FreshShop();
             new GameObject("Shield").AddComponent<ShieldManager>();
             GameObject popupObject = new GameObject("ArmorPopup");
             popupObject.SetActive(false);
