@@ -93,11 +93,71 @@ namespace Valbezo.Tests
             Assert.True(popup.popupLottery.warGoodie.enabled);
             Assert.Single(Array.FindAll(boards, board => board.gameObject.activeSelf));
 
+            // A lottery of supplies gives one more air support of that kind.
+            ScoreTests.FreshShop();
+            ShopItem supplies = (ShopItem)Shop.kShopData[StaticGameData.airSupportSupplies];
+            popup.popupLottery.smallLotteryProbability = new LotteryProbablity { supplies = 1 };
+            popup.popupLottery.ShowPopup(popup.popupLottery.args);
+            popup.popupLottery.OnBackActionCalled();
+            Assert.Equal(1, supplies.OwnedCount);
+            Assert.True(popup.popupLottery.airSupportSuppliesSprite.enabled);
+
             // After a missed day the streak starts over.
             ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "DailyGiftDate", DateTime.Now.AddDays(-2).ToString("yyyy-MM-dd"));
             popup.ShowPopup(null);
             Assert.False(days[1].checkSprite.enabled);
             Assert.True(days[0].smallLotterySprite.enabled);
+        }
+
+        class Caller : MonoBehaviour
+        {
+            public List<string> calls = new List<string>();
+            void Finished() { calls.Add("Finished"); }
+            void Ok() { calls.Add("Ok"); }
+        }
+
+        // The entries sold at 20 % off.
+        static int Reduced()
+        {
+            int reduced = 0;
+            foreach (ShopEntry entry in Shop.kShopData.Values)
+            {
+                IShopEntryBuyableWithVirtualMoney buyable = entry as IShopEntryBuyableWithVirtualMoney;
+                if (buyable != null && buyable.Price != buyable.BasePrice)
+                {
+                    Assert.Equal(buyable.BasePrice * 80 / 100, buyable.Price);
+                    reduced++;
+                }
+            }
+            return reduced;
+        }
+
+        [Fact]
+        public void TheLevelUpPopupOffersOneEntryAtAPromoPriceUntilItCloses()
+        {
+            EngineHost.Reset();
+            ValbezoGame.LoadGame();
+            ScoreTests.FreshShop();
+            foreach (ShopEntry entry in Shop.kShopData.Values)
+            {
+                if (entry is IShopEntryBuyableWithVirtualMoney)
+                {
+                    ((IShopEntryBuyableWithVirtualMoney)entry).Promo = null;
+                }
+            }
+            PopupLevelUpPromo popup = Widget<PopupLevelUpPromo>("LevelUp");
+            EngineHost.SetField(popup, "_promoItem", new GameObject("Promo").AddComponent<PromoItem>());
+            Caller caller = new GameObject("ResultPanel").AddComponent<Caller>();
+
+            popup.ShowPopup(new object[] { caller.gameObject, "Finished", "Ok", true });
+            Assert.Equal(1, Reduced());
+            popup.OnBackActionCalled();
+            Assert.Equal(0, Reduced());
+
+            popup.ShowPopup(new object[] { caller.gameObject, "Finished", "Ok", false });
+            popup.SendMessage("OnClickOk");
+            Assert.Equal(0, Reduced());
+            Assert.Equal(new[] { "Finished", "Ok" }, caller.calls);
         }
     }
 }
