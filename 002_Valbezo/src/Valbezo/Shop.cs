@@ -63,7 +63,7 @@ namespace Valbezo
 		/// </summary>
 		public int Price{
 			get{
-				if(_reducePriceIfAlreadyBought && Item.NonConsumableAndOwned){
+				if(AlreadyOwned){
 					return 0;
 				}
 				return (_takePromoIntoAccount ? Item.Price : Item.BasePrice) * _quantity;
@@ -83,6 +83,15 @@ namespace Valbezo
 		
 		public void Give(){
 			Item.Give(_quantity, _takePromoIntoAccount);
+		}
+		
+		/// <summary>
+		/// The line costs nothing because its item is already owned.
+		/// </summary>
+		public bool AlreadyOwned{
+			get{
+				return _reducePriceIfAlreadyBought && Item.NonConsumableAndOwned;
+			}
 		}
 	}
 	
@@ -117,6 +126,12 @@ namespace Valbezo
 				}
 			}
 			return true;
+		}
+		
+		public bool PartiallyOwned{
+			get{
+				return _list.Exists(info => info.AlreadyOwned);
+			}
 		}
 		
 		public bool NonConsumableAndOwned{
@@ -484,6 +499,7 @@ namespace Valbezo
 			if(root.Name != "shop"){
 				return false;
 			}
+			Dictionary<string, ShopEntry> previousEntries = _shopEntries;
 			_shopEntries = new Dictionary<string, ShopEntry>();
 			_shopItems = new HashSet<ShopItem>();
 			_shopPacks = new HashSet<ShopPack>();
@@ -504,6 +520,14 @@ namespace Valbezo
 			foreach(ShopEntry entry in _shopEntries.Values){
 				entry.CheckDependenciesIntegrity();
 			}
+			// Who listened to an item of the old catalogue keeps listening to its new version.
+			foreach(ShopItem item in _shopItems){
+				ShopEntry previous = null;
+				if(previousEntries != null && previousEntries.TryGetValue(item.Id, out previous) && previous is ShopItem){
+					item.TakeListenersOf(previous as ShopItem);
+				}
+			}
+			MoneyItem.OwnedCountHasChanged -= RaiseMoneyHasChangedEvent;
 			MoneyItem.OwnedCountHasChanged += RaiseMoneyHasChangedEvent;
 			RefreshPromos();
 			return true;
@@ -634,9 +658,11 @@ namespace Valbezo
 			PrivateShopInternalFacade.Instance.RestoreItems();
 		}
 		public void RestoreNonConsumable(string inAppName){
-			ShopInApp inApp = kShopData[inAppName] as ShopInApp;
-			if(!inApp.NonConsumableAndOwned){
-				inApp.Items.Give();
+			// Only what is owned for good comes back; consumables were used up.
+			foreach(ShopItemInfoWithinPack info in (kShopData[inAppName] as ShopInApp).Items){
+				if(!info.Item.Consumable){
+					info.Give();
+				}
 			}
 		}
 		
@@ -985,6 +1011,12 @@ namespace Valbezo
 			}
 		}
 		
+		public bool Consumable{
+			get{
+				return _consumable;
+			}
+		}
+		
 		/// <summary>
 		/// Spends the price and gives one unit (more under a quantity promo); false, and nothing
 		/// changes, when the item is not buyable or the money is short.
@@ -1045,6 +1077,10 @@ namespace Valbezo
 		/// Has a private setter, so code outside the class changes the count through SetOwnedCount.
 		/// </summary>
 		public int OwnedCount { private set;get;}
+		
+		internal void TakeListenersOf(ShopItem previous){
+			OwnedCountHasChangedInternal = previous.OwnedCountHasChangedInternal;
+		}
 		
 		public void SetOwnedCount(int quantity){
 			OwnedCount = quantity;
