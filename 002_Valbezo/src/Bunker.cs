@@ -88,15 +88,28 @@ public class Bunker : MonoBehaviour
     /// </summary>
     public DestroyableObjects GetDestroyableObjectsAccessor()
     {
-        throw new NotImplementedException();
+        return GetComponentInChildren<DestroyableObjects>(true);
     }
 
     /// <summary>
-    /// Tells the destination zones and spawn points that the bunker is set, so they rebuild their shoot zones.
+    /// Tells the destination zones and spawn points that the bunker is set, so they rebuild their
+    /// shoot zones: the path graph is built anew when the paths start.
     /// </summary>
     public static void BunkerInitiatedEvent()
     {
-        throw new NotImplementedException();
+        ValbezoPath.ResetDijkstra();
+    }
+
+    /// <summary>
+    /// A random point on the bunker for a projectile to hit: a height above the base, on a circle
+    /// whose radius goes from the base radius to the top one.
+    /// </summary>
+    public Vector3 RandomHitPosition()
+    {
+        float heightRatio = UnityEngine.Random.value;
+        float radius = Mathf.Lerp(_radiusHitPosition, _topRadiusHitPosition, heightRatio);
+        float angle = UnityEngine.Random.Range(0.0f, 2.0f * Mathf.PI);
+        return transform.position + new Vector3(Mathf.Cos(angle) * radius, _baseHeightHitPosition + heightRatio * _heightHitPosition, Mathf.Sin(angle) * radius);
     }
 
     private static InGameScene.InGameSceneAccessor _accessor = null;
@@ -104,42 +117,97 @@ public class Bunker : MonoBehaviour
     #region Monobehaviour
     void OnDestroy()
     {
+        OnStartExitScene();
     }
 
     private void Awake()
     {
+        _accessor = InGameScene.Instance.accessor;
+        InGameScene.Instance.BunkerInstance = this;
+        hitPointProperties.Init(this);
+        shieldPointProperties.Init(this);
+        Crate.RewardEvent += HealBunker;
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+        InGameScene.PauseEvent += OnPause;
+        InGameScene.ResumeEvent += OnResume;
+        _registeredOnExitScene = true;
+        MatchStateWithCurrentHp();
     }
 
     private void OnStartExitScene()
     {
+        if (_registeredOnExitScene)
+        {
+            Crate.RewardEvent -= HealBunker;
+            InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
+            InGameScene.PauseEvent -= OnPause;
+            InGameScene.ResumeEvent -= OnResume;
+            _registeredOnExitScene = false;
+        }
     }
 
     #endregion
+    /// <summary>
+    /// The shield takes the damage first; what it cannot take goes to the hit points.
+    /// </summary>
     public void Hit(DamageProperties damages)
     {
+        int remainder = shieldPointProperties.Decrease(damages.Amount);
+        if (remainder > 0)
+        {
+            DamageProperties lifeDamages = new DamageProperties();
+            lifeDamages.damageAmount = remainder;
+            HitLife(lifeDamages);
+        }
     }
 
     public void HitLife(DamageProperties damages)
     {
+        if (!IsAlive)
+        {
+            return;
+        }
+        hitPointProperties.Decrease(damages.Amount);
+        MatchStateWithCurrentHp();
+        if (!IsAlive)
+        {
+            audio.PlayOneShot(UnityEngine.Random.value < 0.5f ? destructionClip1 : destructionClip2);
+            RaiseOnHittableDiedEvent();
+        }
     }
 
     #region HP management
     public void Heal(int amount)
     {
+        hitPointProperties.Increase(amount);
+        shieldPointProperties.Increase((int)(amount * _healEfficiencyOnShield));
+        MatchStateWithCurrentHp();
     }
 
     public void ResurectWithRatio(float maxHpRatio)
     {
+        Resurect((int)(maxHpRatio * hitPointProperties.MaxHitPoints));
     }
 
     public void Resurect(int amount)
     {
+        hitPointProperties.SetHitPoints(amount);
+        MatchStateWithCurrentHp();
     }
     #endregion
 
     #region HP state visualization
+    /// <summary>
+    /// Above the healthy threshold the healthy model shows (state 1), above the damaged one the
+    /// damaged model (2), else the critical one (3).
+    /// </summary>
     private void MatchStateWithCurrentHp()
     {
+        float percentage = hitPointProperties.Ratio * 100.0f;
+        currentState = percentage > healthyThresholdPercentage ? 1 : (percentage > damagedThresholdPercentage ? 2 : 3);
+        healthyBunker.SetActive(currentState == 1);
+        damagedBunker.SetActive(currentState == 2);
+        criticalBunker.SetActive(currentState == 3);
     }
 
     #endregion
@@ -149,10 +217,22 @@ public class Bunker : MonoBehaviour
     /// </summary>
     private void HealBunker(Crate sender, CratePattern.ERewardType eRewardType, int amount)
     {
+        if (eRewardType == CratePattern.ERewardType.E_HEALTH)
+        {
+            Heal(amount);
+        }
     }
 
     private void RaiseOnHittableDiedEvent()
     {
+        if (onHittableDiedEvent != null)
+        {
+            onHittableDiedEvent(this);
+        }
+        if (onHittableDiedGlobalEvent != null)
+        {
+            onHittableDiedGlobalEvent(this);
+        }
     }
 
     /// <summary>
@@ -160,6 +240,14 @@ public class Bunker : MonoBehaviour
     /// </summary>
     public void RaiseHitPointHasChangedEvent() // to be called by HittableProperties when HP changes or ShieldHP changes
     {
+        if (HitPointHasChanged != null)
+        {
+            HitPointHasChanged(this);
+        }
+        if (OnBunkerHitPointsChange != null)
+        {
+            OnBunkerHitPointsChange(this);
+        }
     }
 
     #region editor tools
@@ -168,10 +256,20 @@ public class Bunker : MonoBehaviour
     /// </summary>
     private void OnDrawGizmosSelected()
     {
+        Gizmos.color = Color.red;
+        DrawCircle(transform.position + Vector3.up * _baseHeightHitPosition, _radiusHitPosition);
+        DrawCircle(transform.position + Vector3.up * (_baseHeightHitPosition + _heightHitPosition), _topRadiusHitPosition);
     }
 
     private void DrawCircle(Vector3 center, float radius)
     {
+        const int kSegments = 32;
+        for (int i = 0; i < kSegments; i++)
+        {
+            float a0 = i * 2.0f * Mathf.PI / kSegments;
+            float a1 = (i + 1) * 2.0f * Mathf.PI / kSegments;
+            Gizmos.DrawLine(center + new Vector3(Mathf.Cos(a0), 0.0f, Mathf.Sin(a0)) * radius, center + new Vector3(Mathf.Cos(a1), 0.0f, Mathf.Sin(a1)) * radius);
+        }
     }
     #endregion
 
@@ -181,14 +279,26 @@ public class Bunker : MonoBehaviour
     /// </summary>
     public void PlayFireFX()
     {
+        foreach (ParticleSystem particles in GetComponentsInChildren<ParticleSystem>())
+        {
+            particles.Play();
+        }
     }
     #endregion
 
     public void OnPause()
     {
+        foreach (ParticleSystem particles in GetComponentsInChildren<ParticleSystem>())
+        {
+            particles.Pause();
+        }
     }
 
     public void OnResume()
     {
+        foreach (ParticleSystem particles in GetComponentsInChildren<ParticleSystem>())
+        {
+            particles.Play();
+        }
     }
 }

@@ -7,8 +7,10 @@ public class CardsManager
 {
 	public static readonly CardsManager instance = new CardsManager();
 
+	private bool _cardSelectionActivated = false;
+
 	public bool IsCardSelectionActivated()
 	{
-		throw new NotImplementedException();
+		return _cardSelectionActivated;
 	}
 }

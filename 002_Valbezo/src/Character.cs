@@ -264,6 +264,7 @@ public class Character : Hittable
     private void OnEnable()
     {
         Revive(HP.MaxHitPoints);
+        ResetLootProperties();
         hitProperties.MatchState(1.0f);
         shootProperties.shootSpot = -1;
         shootProperties.shootZoneDestination = null;

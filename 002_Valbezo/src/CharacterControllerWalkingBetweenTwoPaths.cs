@@ -18,15 +18,23 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
     float m_coeffFromToDirectionRotation;
     float m_coeffDirectionToDestinationRotation;
 
+    private Vector3 m_Start;
+    private Vector3 m_Destination;
+
     public float MappingLength
     {
         set
         {
+            m_fInvertMappingLength = 1.0f / value;
         }
     }
 
+    /// <summary>
+    /// After a climb the walk to the same spot starts again from where the climb left the character.
+    /// </summary>
     public void InitAfterClimbing()
     {
+        Init(m_Destination, m_DestinationRotation * Vector3.forward, 1.0f / m_fInvertMappingLength);
     }
 
     /// <summary>
@@ -34,6 +42,17 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
     /// </summary>
     public void Init(Vector3 destination, Vector3 directionAtDestination, float mappingLength)
     {
+        m_Start = transform.position;
+        m_Destination = destination;
+        m_fLength = Vector3.Distance(m_Start, destination);
+        m_fInvertLength = 1.0f / m_fLength;
+        MappingLength = mappingLength;
+        m_ComingFromRotation = transform.rotation;
+        m_DirectionRotation = m_fLength > 0.0f ? Quaternion.LookRotation(destination - m_Start) : transform.rotation;
+        m_DestinationRotation = Quaternion.LookRotation(directionAtDestination);
+        m_coeffFromToDirectionRotation = 0.0f;
+        m_coeffDirectionToDestinationRotation = 0.0f;
+        m_fWalkedDistance = 0.0f;
     }
 
     /// <summary>
@@ -48,6 +67,7 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
 
     private void OnEnable()
     {
+        _character.CharacterState = Character.ECharacterState.E_CHARACTER_STATE_WALKING;
     }
 
     private void OnDisable()
@@ -60,21 +80,48 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
 
     void Update()
     {
+        if (InGameScene.Paused)
+        {
+            return;
+        }
+        GoOnNextPath();
     }
 
+    /// <summary>
+    /// One step toward the spot; the first half of the way turns toward the travel direction, the
+    /// second half toward the facing at the spot.
+    /// </summary>
     private void GoOnNextPath()
     {
+        Vector3 oldPosition = transform.position;
+        m_fWalkedDistance += _character.speedProperties.Speed * Time.deltaTime;
+        float t = m_fLength > 0.0f ? Mathf.Clamp01(m_fWalkedDistance * m_fInvertLength) : 1.0f;
+        transform.position = Vector3.Lerp(m_Start, m_Destination, t);
+
+        m_coeffFromToDirectionRotation = Mathf.Clamp01(t * 2.0f);
+        m_coeffDirectionToDestinationRotation = Mathf.Clamp01(t * 2.0f - 1.0f);
+        transform.rotation = Quaternion.Slerp(Quaternion.Slerp(m_ComingFromRotation, m_DirectionRotation, m_coeffFromToDirectionRotation), m_DestinationRotation, m_coeffDirectionToDestinationRotation);
+        ProcessWalkAnimation(oldPosition);
+
+        if (t >= 1.0f)
+        {
+            FinishGoOnNextPath();
+        }
     }
 
     private void FinishGoOnNextPath()
     {
+        transform.rotation = m_DestinationRotation;
+        _character.controller.Activate(typeof(CharacterControllerShooting));
     }
 
     public override void SpecificOnPause()
     {
+        _character.SetAnimationPaused(true);
     }
 
     public override void SpecificOnResume()
     {
+        _character.SetAnimationPaused(false);
     }
 }

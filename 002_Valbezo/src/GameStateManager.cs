@@ -15,13 +15,26 @@ public class GameStateManager : MonoBehaviour
 	public class GameState
 	{
 		/// <summary>
+		/// Place of the phase in the mission; -1 before the first one.
+		/// </summary>
+		private readonly int _order;
+
+		public GameState(int order)
+		{
+			_order = order;
+		}
+
+		/// <summary>
 		/// Whether this state came after the given one.
 		/// </summary>
 		public bool HasGoneBefore(GameState state, bool inclusive)
 		{
-			throw new NotImplementedException();
+			return _order > state._order || (inclusive && _order == state._order);
 		}
 	}
+
+	private static readonly GameState[] _states = { new GameState((int)EGameStates.EGS_INGAME_PREPARATION), new GameState((int)EGameStates.EGS_BONUS) };
+	private GameState _currentState = new GameState(-1);
 
 	private static GameStateManager _instance = null;
 
@@ -40,21 +53,27 @@ public class GameStateManager : MonoBehaviour
 
 	public static GameState GetStateFromEnum(EGameStates eGameState)
 	{
-		throw new NotImplementedException();
+		return _states[(int)eGameState];
 	}
 
 	public GameState GetCurrentGameState()
 	{
-		throw new NotImplementedException();
+		return _currentState;
 	}
 
 	public void ActivateState(EGameStates eGameState)
 	{
-		throw new NotImplementedException();
+		_currentState = GetStateFromEnum(eGameState);
 	}
 
+	/// <summary>
+	/// The intro cutscene is skipped: the mission goes straight to its preparation.
+	/// </summary>
 	public void SkipCutscene()
 	{
-		throw new NotImplementedException();
+		if (!_currentState.HasGoneBefore(GetStateFromEnum(EGameStates.EGS_INGAME_PREPARATION), true))
+		{
+			ActivateState(EGameStates.EGS_INGAME_PREPARATION);
+		}
 	}
 }

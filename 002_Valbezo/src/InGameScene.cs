@@ -143,7 +143,7 @@ public class InGameScene {
 	/// </summary>
 	public static InGameScene Instance {
 		get {
-			if (_instances == null) {
+			if (_instances == null || _instances.Count == 0) {
 				CreateNewInGameScene();
 			}
 			return _instances[_instances.Count - 1];

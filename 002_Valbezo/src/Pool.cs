@@ -30,6 +30,13 @@ public class Pool : MonoBehaviour
 
 	public event Action<GameObject> firstInstanceCreated;
 
+	/// <summary>
+	/// Called on each instance handed out, after it is active again.
+	/// </summary>
+	public Action<GameObject> onInstanceTaken;
+
+	private readonly System.Collections.Generic.List<GameObject> _instances = new System.Collections.Generic.List<GameObject>();
+
 	private bool _randomUse = true;
 
 	public bool RandomUse
@@ -55,9 +62,22 @@ public class Pool : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// An inactive instance (a new one when all are in use), made active.
+	/// </summary>
 	public GameObject ObjectFromPool()
 	{
-		throw new NotImplementedException();
+		GameObject go = _instances.Find(instance => !instance.activeSelf);
+		if (go == null)
+		{
+			go = Instantiate();
+		}
+		go.SetActive(true);
+		if (onInstanceTaken != null)
+		{
+			onInstanceTaken(go);
+		}
+		return go;
 	}
 
 	public GameObject ObjectFromPool(string childName)
@@ -67,17 +87,38 @@ public class Pool : MonoBehaviour
 
 	public bool ObjectBackToPool(GameObject go)
 	{
-		throw new NotImplementedException();
+		go.SetActive(false);
+		return true;
 	}
 
+	/// <summary>
+	/// A new inactive instance of the prefab, kept by the pool.
+	/// </summary>
 	public GameObject Instantiate()
 	{
-		throw new NotImplementedException();
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		go.SetActive(false);
+		_instances.Add(go);
+		if (onInstanceCreated != null)
+		{
+			onInstanceCreated(go);
+		}
+		if (_instances.Count == 1 && firstInstanceCreated != null)
+		{
+			firstInstanceCreated(go);
+		}
+		return go;
 	}
 
+	/// <summary>
+	/// Takes every instance back.
+	/// </summary>
 	public void Repool()
 	{
-		throw new NotImplementedException();
+		foreach (GameObject go in _instances)
+		{
+			ObjectBackToPool(go);
+		}
 	}
 
 	public void DisplayFromPool()

@@ -292,6 +292,10 @@ public partial class ValbezoGame : MonoBehaviour
     /// </summary>
     public void UpdateQuestProgression(int questType, int amount)
     {
-        throw new NotImplementedException();
+        int progression;
+        _questProgressions.TryGetValue(questType, out progression);
+        _questProgressions[questType] = progression + amount;
     }
+
+    private readonly System.Collections.Generic.Dictionary<int, int> _questProgressions = new System.Collections.Generic.Dictionary<int, int>();
 }

@@ -139,7 +139,10 @@ public class Wave
 		this._preferedSDestinationZoneOrder		= new List<DestinationZone.EDestinationZoneType>(copy._preferedSDestinationZoneOrder);
 		this._preferedSpawnPointOrder			= new List<SpawnPoint.ESpawnPointType>(copy._preferedSpawnPointOrder);
 		if (template != null)
-			this._preferedSpawnPointOrder		= template.preferedSpawnPointOrder;
+		{
+			this._preferedSpawnPointOrder		= new List<SpawnPoint.ESpawnPointType>(template.preferedSpawnPointOrder);
+			this._preferedSDestinationZoneOrder	= new List<DestinationZone.EDestinationZoneType>(template.preferedDestinationZoneOrder);
+		}
 
 		this._lootOverrideType					= copy._lootOverrideType;
 		this._overridenLootPattern				= copy._overridenLootPattern;
@@ -149,7 +152,8 @@ public class Wave
 
 	public Wave()
 	{
-
+		this._preferedSDestinationZoneOrder		= new List<DestinationZone.EDestinationZoneType>();
+		this._preferedSpawnPointOrder			= new List<SpawnPoint.ESpawnPointType>();
 	}
 
 	public Wave(ref WaveConstructor constructor)
@@ -174,9 +178,9 @@ public class Wave
 	{
 		this.virtualCurrentNumberOfSpawnedUnits = 0;
 
-		// A delay becomes an absolute time: 2 s started at Time.time 10 gives 12. Because it uses
-		// +=, calling Start twice shifts it again.
-		this.fNextSpawnTime						+= Time.time;
+		// The delay before the first spawn becomes an absolute time: 2 s started at Time.time 10
+		// gives 12, however often the wave is started.
+		this.fNextSpawnTime						= this._timeBetweenWaves + Time.time;
 		this.fWaveTimer							= 0.0f;
 		this.numberOfActiveEnemiesInThisWave	= 0;
 		this.bFinished							= false;
@@ -188,8 +192,50 @@ public class Wave
 		Wave.completeOrderList<SpawnPoint.ESpawnPointType>(ref this._preferedSpawnPointOrder);
 	}
 
+	public	Character.ECharacterType				CharacterType				{ get { return this._characterType; } }
+	public	Character.ECharacterClass				CharacterClass				{ get { return this._characterClass; } }
+	public	List<DestinationZone.EDestinationZoneType>	PreferedDestinationZoneOrder	{ get { return this._preferedSDestinationZoneOrder; } }
+	public	List<SpawnPoint.ESpawnPointType>		PreferedSpawnPointOrder		{ get { return this._preferedSpawnPointOrder; } }
+	public	ELootOverrideType						LootOverrideType			{ get { return this._lootOverrideType; } }
+	public	int										TotalNumberOfUnits			{ get { return this._totalNumberOfUnits; } }
+	public	int										NumberOfActiveEnemies		{ get { return this.numberOfActiveEnemiesInThisWave; } }
+	public	bool									IsFinished					{ get { return this.bFinished; } }
+
+	/// <summary>
+	/// The loot the override gives (built once from the overriden pattern and chance).
+	/// </summary>
+	public	LootProperties	OverridenLootProperties
+	{
+		get
+		{
+			if (this._overridenLootProperties == null)
+				this._overridenLootProperties	= new LootProperties(this._overridenLootPattern, this._overridenLootChance);
+			return this._overridenLootProperties;
+		}
+	}
+
+	/// <summary>
+	/// Fires TriggerEvent of a MANUAL wave, once.
+	/// </summary>
+	public	void	TriggerManually()
+	{
+		if (!this.bTrigger)
+		{
+			this.bTrigger						= true;
+			this.FireTriggerNextWaveEvent();
+		}
+	}
+
 	public	void	Update()
 	{
+		// One rank is asked for every fTimeBetween seconds until every unit is spawned.
+		if (this.virtualCurrentNumberOfSpawnedUnits < this._totalNumberOfUnits && Time.time >= this.fNextSpawnTime)
+		{
+			this.fNextSpawnTime					+= this.fTimeBetween;
+			if (this.WaveSpawnEvent != null)
+				this.WaveSpawnEvent(this, Mathf.Min(this.numberOfCharInARank, this._totalNumberOfUnits - this.virtualCurrentNumberOfSpawnedUnits));
+		}
+
 		if (this.virtualCurrentNumberOfSpawnedUnits >= this._totalNumberOfUnits)
 		{
 			// A wave with 0 units finishes on its first Update.
@@ -272,36 +318,45 @@ public class Wave
 		++this.virtualCurrentNumberOfSpawnedUnits;
 		++this.numberOfActiveEnemiesInThisWave;
 
-		if (this.WaveSpawnEvent != null)
-			this.WaveSpawnEvent(this, this.numberOfCharInARank);
+		if (this.CharacterIsSpawnedAt != null)
+			this.CharacterIsSpawnedAt(this.currentSpawnPoint, ch);
 	}
 
 	public	string	GetName()
 	{
-		throw new NotImplementedException();
-	}
-
-	public	void	CrateSpawnDelayIsReached(string crateName)
-	{
-		throw new NotImplementedException();
+		return string.Format("{0} {1}/{2} ({3})", this._characterType, this.virtualCurrentNumberOfSpawnedUnits, this._totalNumberOfUnits, this._nextWaveCondition);
 	}
 
 	/// <summary>
-	/// Whether the wave takes the spawn point that just became available.
+	/// The time for the crates has come: the wave spawns nobody more and ends with the units already out.
+	/// </summary>
+	public	void	CrateSpawnDelayIsReached(string crateName)
+	{
+		this._totalNumberOfUnits				= this.virtualCurrentNumberOfSpawnedUnits;
+	}
+
+	/// <summary>
+	/// Whether the wave takes the spawn point that just became available: a launched wave that
+	/// has none yet takes it, when its type is among the preferred ones.
 	/// </summary>
 	public	bool	characterSpawnDone(SpawnPoint sp)
 	{
-		throw new NotImplementedException();
+		if (this.currentSpawnPoint != null || !this._preferedSpawnPointOrder.Contains(sp.Type))
+			return false;
+		sp.SpawnWave(this);
+		return true;
 	}
 
 	public	void	OnDrawGizmos()
 	{
-		throw new NotImplementedException();
+		if (this.currentSpawnPoint != null && this.zone != null)
+			Gizmos.DrawLine(this.currentSpawnPoint.transform.position, this.zone.transform.position);
 	}
 
 	public	void	OnDrawGizmosSelected()
 	{
-		throw new NotImplementedException();
+		if (this.zone != null)
+			Gizmos.DrawWireCube(this.zone.transform.position, Vector3.one);
 	}
 
 	#region private methods
@@ -319,8 +374,10 @@ public class Wave
         Character.ECharacterEventType eEventType
     )
     {
-		// Any character event, whatever its type, lowers the count. It is clamped at 0, so extra
-		// events cannot make it negative.
+		// Only the death lowers the count (REALLY_DIED follows it for the same character).
+		if (eEventType != Character.ECharacterEventType.E_CHARACTER_EVENT_DIED)
+			return;
+		go.GetComponent<Character>().SomethingHappenToThisCharacter -= this.SomethingHappenedToACharacterOfThisWave;
 		if(this.numberOfActiveEnemiesInThisWave>0)
 		{
 			--this.numberOfActiveEnemiesInThisWave;

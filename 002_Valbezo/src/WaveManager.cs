@@ -70,9 +70,29 @@ public partial class WaveManager : MonoBehaviour
             }
         }
 
+        /// <summary>
+        /// Each time an instance is taken from the pool it gets the mission's overrides again.
+        /// </summary>
         public void PoolGetterFunction(GameObject go)
         {
-
+            Character character = go.GetComponent<Character>();
+            if (useStartHpOverride)
+            {
+                character.HP.MaxHitPoints = startHpOverride;
+                character.HP.SetHitPoints(startHpOverride);
+            }
+            if (useLootOverride)
+            {
+                character.LootProperties = lootPropertiesOverride;
+            }
+            if (useSpeedOverride)
+            {
+                character.speedProperties = speedPropertiesOverride;
+            }
+            if (useShootCooldownOverride)
+            {
+                character.shootProperties.ShootCooldown = shootCooldownOverride;
+            }
         }
     }
     [SerializeField]
@@ -246,6 +266,8 @@ public partial class WaveManager : MonoBehaviour
 
     void Awake()
     {
+        _instance = this;
+        InGameScene.Instance.WaveManagerInstance = this;
         _poolManager = GetComponent<CharacterPoolManager>();
 
         // notify destinationZone and spawnPoint for shootZone recreation
@@ -262,6 +284,10 @@ public partial class WaveManager : MonoBehaviour
         _poolManager.CreatePoolFor(EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER), 0); // cause everyone to come back home
 
         InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
+        Bunker.OnBunkerHitPointsChange -= BunkerHitPointsChanged;
+        SpawnPoint.spawnPointIsAvailableEvent -= SpawnPointIsAvailable;
+        Character.SomethingHappenToAnyCharacter -= ACharacterHasDied;
+        Crate.RewardEvent -= ACrateRewardHasBeenEarned;
         _registeredOnExitScene = false;
     }
 
@@ -286,7 +312,8 @@ public partial class WaveManager : MonoBehaviour
 
         //load all missions
         _currentMission = LoadCurrentMission();
-        _useSponsoredWaves = _currentMission.victoryCondition != EVictoryCondition.E_VICTORY_CONDITION_TIME;
+        _poolManager.AddOverridableCharacterAttributes(CharacterOverridedAttributes, _currentMission.missionType);
+        _useSponsoredWaves = _currentMission.victoryCondition == EVictoryCondition.E_VICTORY_CONDITION_TIME;
         _isWaitingForManualNexWave = _currentMission.victoryCondition != EVictoryCondition.E_VICTORY_CONDITION_TIME;
 
 		//case of the rescue team end timer
@@ -320,6 +347,7 @@ public partial class WaveManager : MonoBehaviour
         };
 
         _freezeAfterContinue.timerEndedEvent += ContinueFreezeHasEnded;
+        _rescueTeamTimer.timerEndedEvent += HandleRescueTeamEndTimer;
     }
 
     void Update()
@@ -334,7 +362,7 @@ public partial class WaveManager : MonoBehaviour
             _timeAccuBeforeSceneIsReady += Time.deltaTime;
             if (_timeAccuBeforeSceneIsReady >= 5.0f)
             {
-                if (_sceneIsReady)
+                if (_sceneIsReady || InGameScene.IsSceneReady)
                 {
                     if (SceneIsReadyEvent != null)
                     {
@@ -393,9 +421,11 @@ public partial class WaveManager : MonoBehaviour
 										}
 
                                         HandleVictoryOrGameOver(true);
+                                        return;
 									}
 								}
-								else if (!_isWaitingForManualNexWave)
+								// the waves go on while the last one runs
+								if (!_isWaitingForManualNexWave)
 								{
 									float currentTime = Time.realtimeSinceStartup;
 									float deltaTime = currentTime - _previousFrameTime;
@@ -455,7 +485,7 @@ public partial class WaveManager : MonoBehaviour
 
     private void BunkerHitPointsChanged(Bunker obj)
     {
-        if (!_bunkerIsAlive)
+        if (!_bunkerIsAlive || _hasAlreadyHandleVictoryOrGameOver)
         {
             return;
         }
@@ -463,20 +493,7 @@ public partial class WaveManager : MonoBehaviour
         if (!obj.IsAlive)
         {
             _bunkerIsAlive = false;
-
-            if (_activeWaves.Count == 0 && spawnPoints.ContainsKey(SpawnPoint.ESpawnPointType.E_SPAWN_POINT_TYPE_NONE))
-            {
-                foreach (SpawnPoint elem in spawnPoints[SpawnPoint.ESpawnPointType.E_SPAWN_POINT_TYPE_NONE])
-                {
-                    //all the spawn points are idle
-                    if (elem.HasEnemyAndIsNotInWait1() || elem.HasEnemyAndIsNotInWait2())
-                    {
-                        return;
-                    }
-                }
-
-                HandleVictoryOrGameOver(false);
-            }
+            HandleVictoryOrGameOver(false);
         }
     }
 
@@ -516,7 +533,7 @@ public partial class WaveManager : MonoBehaviour
         {
             _rescueTeamTimer.Stop();
             _rescueTeamTimerEnd = true;
-            _cameraAnimationEnd = false;
+            _cameraAnimationEnd = !victory; // only a victory plays the rescue camera
 
             if (RescueTeamHasStartedEvent != null)
             {
@@ -604,11 +621,22 @@ public partial class WaveManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The mission goes on after a defeat: the waves stay frozen for a while, then the enemies
+    /// take up what they were doing.
+    /// </summary>
     public void Continue()
     {
-        _freezeAfterContinue.StartTimer();
+        _freezeAfterContinue.ResetTimer();
         _continueHasBeenUsedDuringThisMission = true;
         _isWaitingForManualNexWave = false;
+        _hasAlreadyHandleVictoryOrGameOver = false;
+        _bunkerIsAlive = true;
+
+        if (ContinueHasBeenUsedEvent != null)
+        {
+            ContinueHasBeenUsedEvent();
+        }
     }
 
     private void ContinueFreezeHasEnded()
@@ -625,12 +653,14 @@ public partial class WaveManager : MonoBehaviour
         {
             _previousFrameTime = Time.realtimeSinceStartup;
             _firstWaveHasBeenLaunched = true;
+            _isWaitingForManualNexWave = false;
 
             int count = _waveList.Count;
             for (int i = 0; i < count; i++)
             {
                 Wave w = _waveList.First.Value;
                 w.Start();
+                DispatchWave(w);
                 w.TriggerEvent += LaunchNextWave;
 
                 if (w._nextWaveCondition == Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_NOT_ANYONE_LEFT)
@@ -675,6 +705,7 @@ public partial class WaveManager : MonoBehaviour
         _toBeAddedWaves.Add(newWave);
         newWave._timeBetweenWaves = 0.0f;
         newWave.Start();
+        DispatchWave(newWave);
         newWave.TriggerEvent += LaunchNextWave;
 
         if (newWave._nextWaveCondition == Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_NOT_ANYONE_LEFT)
@@ -792,8 +823,38 @@ public partial class WaveManager : MonoBehaviour
         }
     }
     
+    /// <summary>
+    /// A launched wave takes an idle spawn point of the first type it prefers that has one;
+    /// without one it waits until a spawn point becomes available.
+    /// </summary>
+    private void DispatchWave(Wave wave)
+    {
+        foreach (SpawnPoint.ESpawnPointType eType in wave.PreferedSpawnPointOrder)
+        {
+            if (spawnPoints.ContainsKey(eType))
+            {
+                foreach (SpawnPoint sp in spawnPoints[eType])
+                {
+                    if (!sp.HasEnemyAndIsNotInWait1())
+                    {
+                        sp.SpawnWave(wave);
+                        return;
+                    }
+                }
+            }
+        }
+    }
+
     private void SpawnPointIsAvailable(SpawnPoint sp)
     {
+        foreach (Wave wave in _waveList)
+        {
+            if (wave.characterSpawnDone(sp)) // a launched wave waiting for a spawn point takes this one
+            {
+                return;
+            }
+        }
+
         if (_lastWaveHasBeenLaunched)
         {
             spawnPoints[SpawnPoint.ESpawnPointType.E_SPAWN_POINT_TYPE_NONE].Remove(sp);
@@ -810,8 +871,13 @@ public partial class WaveManager : MonoBehaviour
         }
     }
 
-    private void AddPatternCategoryListToTheWaveList(List<WavePatternCategory> patternCategoryList)
+    /// <summary>
+    /// _patterns[key][i] holds the waves of the i-th category; _patterns[key][Count] the first wave
+    /// of each category.
+    /// </summary>
+    private void AddPatternCategoryListToTheWaveList(List<WavePatternCategory> patternCategoryList, string key)
     {
+        _patterns[key] = new List<List<Wave>>();
         foreach (WavePatternCategory wavePattern in patternCategoryList)
         {
             //each shoot zone take 2 waves
@@ -820,7 +886,8 @@ public partial class WaveManager : MonoBehaviour
             foreach (WaveConstructor waveConstructor in pattern.waveList)
             {
                 WaveConstructor constructor = waveConstructor;
-                Wave wave = new Wave(ref constructor);
+                Wave wave = new Wave(new Wave(ref constructor), wavePattern.spawnAndDestinationTemplate, wavePattern.characterType);
+                wave._posInPattern = _patterns[key].Count;
                 waveList1.Add(wave);
 
                 //the tutorial doesn't apply the death count
@@ -848,15 +915,27 @@ public partial class WaveManager : MonoBehaviour
                 _patterns[wavePattern.category + "Reverse"] = new List<List<Wave>>();
             }
             _patterns[wavePattern.category + "Reverse"].Add(waveList2);
+            _patterns[key].Add(waveList1);
         }
+        _patterns[key].Add(_patterns[key].ConvertAll(waveList => waveList[0]));
     }
 
     private void LoadAllPatternsNeededForTheCurrentMission()
     {
-        foreach (MissionDescription missionDesc in missions)
+        AddPatternCategoryListToTheWaveList(_currentMission.startWavePatternCategories, "start");
+        AddPatternCategoryListToTheWaveList(_currentMission.loopWavePatternCategories, "loop");
+
+        _activeWaves = new HashSet<Wave>();
+        _waveList = new LinkedList<Wave>();
+        _waitingWaveList = new LinkedList<Wave>();
+        _toBeRemovedWaves = new List<Wave>();
+        _toBeAddedWaves = new List<Wave>();
+        for (int i = 0; i < _currentMission.startWavePatternCategories.Count; i++)
         {
-            AddPatternCategoryListToTheWaveList(missionDesc.startWavePatternCategories);
-            AddPatternCategoryListToTheWaveList(missionDesc.loopWavePatternCategories);
+            foreach (Wave wave in _patterns["start"][i])
+            {
+                _waveList.AddLast(wave); // the start waves, launched by LaunchWave
+            }
         }
 
         //load the pattern of the game
@@ -910,17 +989,15 @@ public partial class WaveManager : MonoBehaviour
 
         if (_currentMission.missionType != EMission.E_MISSION_TUTO) // if the mission isn't a tuto mission
         {
-            _activeWaves = new HashSet<Wave>();
-            _waveList = new LinkedList<Wave>();
-            _waitingWaveList = new LinkedList<Wave>();
-            _toBeRemovedWaves = new List<Wave>();
-            _toBeAddedWaves = new List<Wave>();
+            HashSet<Wave> wavesSeen = new HashSet<Wave>(); // a wave stands in several lists: it is hooked once
             foreach (List<List<Wave>> waveList in _patterns.Values)
             {
                 foreach (List<Wave> curList in waveList)
                 {
                     foreach (Wave curWave in curList)
                     {
+                        if (!wavesSeen.Add(curWave))
+                            continue;
                         if(AMissionIsInProgressOrStarted())
                         {
                             curWave.CharacterIsSpawnedAt += CharacterIsSpawnAtSpawnPoint;
@@ -948,17 +1025,21 @@ public partial class WaveManager : MonoBehaviour
     /// </summary>
     private MissionDescription LoadCurrentMission()
     {
-        throw new NotImplementedException();
+        EMission eMission = FindObjectOfType<MissionVariables>().nextMission;
+        return missions.Find(mission => mission.missionType == eMission);
     }
 
     private bool AMissionIsInProgressOrStarted()
     {
-        throw new NotImplementedException();
+        return _currentMission != null && !_hasAlreadyHandleVictoryOrGameOver;
     }
 
     private void CharacterIsSpawnAtSpawnPoint(SpawnPoint sp, Character character)
     {
-        throw new NotImplementedException();
+        if (showDebugLogForNoSpawnReason)
+        {
+            Debug.Log("[WaveManager] " + character.name + " spawned at " + sp.name);
+        }
     }
 
     public MissionDescription GetMissionDescription()
@@ -971,17 +1052,48 @@ public partial class WaveManager : MonoBehaviour
     /// </summary>
     public void Next()
     {
-        throw new NotImplementedException();
+        _isWaitingForManualNexWave = false;
+        if (!_firstWaveHasBeenLaunched)
+        {
+            LaunchWave();
+            return;
+        }
+
+        foreach (Wave wave in _waveList)
+        {
+            if (wave._nextWaveCondition == Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_MANUAL && !wave.IsFinished)
+            {
+                wave.TriggerManually();
+                return;
+            }
+        }
     }
 
+    /// <summary>
+    /// Seconds left before the scene is ready and the waves may come.
+    /// </summary>
     public float GetTimeBeforeFirstWave()
     {
-        throw new NotImplementedException();
+        return Mathf.Max(0.0f, 5.0f - _timeAccuBeforeSceneIsReady);
     }
 
+    /// <summary>
+    /// The enemies in play, plus those the running waves have still to spawn when asked.
+    /// </summary>
     public int GetCurrentNumberOfEnemies(bool countWaitingOnes)
     {
-        throw new NotImplementedException();
+        HashSet<Wave> waves = new HashSet<Wave>(_waveList);
+        waves.UnionWith(_activeWaves);
+        int count = 0;
+        foreach (Wave wave in waves)
+        {
+            count += wave.NumberOfActiveEnemies;
+            if (countWaitingOnes && !wave.IsFinished)
+            {
+                count += wave.TotalNumberOfUnits - wave.NumberOfActiveEnemies;
+            }
+        }
+        return count;
     }
 
     /// <summary>
@@ -989,12 +1101,15 @@ public partial class WaveManager : MonoBehaviour
     /// </summary>
     public bool EndIsNigh()
     {
-        throw new NotImplementedException();
+        return _lastWaveHasBeenLaunched;
     }
 
+    /// <summary>
+    /// The task of the mission is done: the waves are dropped and the mission ends (see Update).
+    /// </summary>
     public void TaskComplete()
     {
-        throw new NotImplementedException();
+        _victory = true;
     }
 
     public void StartAirSupport()
@@ -1007,7 +1122,23 @@ public partial class WaveManager : MonoBehaviour
     /// </summary>
     public void StartAirSupportAtRandomTime(float minTime, float maxTime, bool repeat)
     {
-        throw new NotImplementedException();
+        _airSupportRepeat = repeat;
+        _airSupportMinTime = minTime;
+        _airSupportMaxTime = maxTime;
+        Invoke("StartAirSupportAndRepeat", UnityEngine.Random.Range(minTime, maxTime));
+    }
+
+    private bool _airSupportRepeat;
+    private float _airSupportMinTime;
+    private float _airSupportMaxTime;
+
+    private void StartAirSupportAndRepeat()
+    {
+        StartAirSupport();
+        if (_airSupportRepeat)
+        {
+            StartAirSupportAtRandomTime(_airSupportMinTime, _airSupportMaxTime, true);
+        }
     }
 
     public void registerADestinationZone(DestinationZone dz)
@@ -1024,6 +1155,7 @@ public partial class WaveManager : MonoBehaviour
 
         spawnPoints[sp.Type].Add(sp);
 
+        SpawnPoint.spawnPointIsAvailableEvent -= SpawnPointIsAvailable;
         SpawnPoint.spawnPointIsAvailableEvent += SpawnPointIsAvailable;
     }
     
@@ -1031,7 +1163,7 @@ public partial class WaveManager : MonoBehaviour
     {
         if (eEventType == Character.ECharacterEventType.E_CHARACTER_EVENT_DIED)
         {
-            ValbezoGameAccessor._Instance.UpdateQuestProgression((int)Character.EACharacterQuestType.EAEQT_SOLDIER_NAME, 1);
+            ValbezoGameAccessor.Send(game => game.UpdateQuestProgression((int)Character.EACharacterQuestType.EAEQT_SOLDIER_NAME, 1));
         }
     }
 
@@ -1060,6 +1192,7 @@ public partial class WaveManager : MonoBehaviour
     static float gizmoSphereSize = 0;
     void OnDrawGizmos()
     {
+        gizmoSphereSize = 0; // each drawing grows the spheres from the start again
         if (_waveList != null)
         {
             if (_activeWaves != null)

@@ -73,8 +73,11 @@ namespace Valbezo
 		private void OnAchievementUnlocked(int achievementId) {
 		}
 
+		/// <summary>
+		/// A won mission may earn achievements: they are synchronized with the service.
+		/// </summary>
 		public void SetMissionVictory(WaveManager.MissionDescription mission) {
-			throw new NotImplementedException();
+			UnlockAllAchievementsIfEligible();
 		}
 
 		public void UnlockAllAchievementsIfEligible() {

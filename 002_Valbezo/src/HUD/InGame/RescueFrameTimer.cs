@@ -15,7 +15,7 @@ namespace HUD.InGame
 
         public void Hide()
         {
-            throw new NotImplementedException();
+            gameObject.SetActive(false);
         }
     }
 }
