@@ -11,9 +11,12 @@ public class BezierSplinePartialTest : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake () {
+		m_iter = m_spline.Spline.GetIterator();
 	}
 	
 	// Update is called once per frame
 	void Update () {
+		m_iter.Advance(m_speed * Time.deltaTime);
+		transform.position = m_iter.GetPosition();
 	}
 }

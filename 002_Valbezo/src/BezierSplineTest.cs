@@ -13,9 +13,12 @@ public class BezierSplineTest : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake () {
+		m_iter = m_spline.Spline.GetIterator();
 	}
 	
 	// Update is called once per frame
 	void Update () {
+		m_iter.Advance(m_speed * Time.deltaTime);
+		transform.position = m_iter.GetPosition();
 	}
 }

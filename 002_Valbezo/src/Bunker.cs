@@ -203,7 +203,7 @@ public class Bunker : MonoBehaviour
     /// </summary>
     private void MatchStateWithCurrentHp()
     {
-        float percentage = hitPointProperties.Ratio * 100.0f;
+        int percentage = hitPointProperties.CurrentHitPoints * 100 / hitPointProperties.MaxHitPoints;
         currentState = percentage > healthyThresholdPercentage ? 1 : (percentage > damagedThresholdPercentage ? 2 : 3);
         healthyBunker.SetActive(currentState == 1);
         damagedBunker.SetActive(currentState == 2);

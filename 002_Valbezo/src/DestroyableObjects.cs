@@ -13,6 +13,18 @@ public class DestroyableObjects : MonoBehaviour
 	/// </summary>
 	public DestroyableObjects summonBridge(Vector2 position, Vector2 size, float duration)
 	{
-		throw new NotImplementedException();
+		transform.position = new Vector3(position.x, transform.position.y, position.y);
+		transform.localScale = new Vector3(size.x, transform.localScale.y, size.y);
+		gameObject.SetActive(true);
+		Invoke("BridgeHasAppeared", duration);
+		return this;
+	}
+
+	private void BridgeHasAppeared()
+	{
+		if (OnMoveToFinishedEvent != null)
+		{
+			OnMoveToFinishedEvent();
+		}
 	}
 }

@@ -5,8 +5,12 @@ using System;
 /// </summary>
 public class ObserverHandler
 {
+	/// <summary>
+	/// The map the enemies' routes are worked out on is built anew when the paths of the next
+	/// mission start.
+	/// </summary>
 	public void RecreateMap()
 	{
-		throw new NotImplementedException();
+		ValbezoPath.ResetDijkstra();
 	}
 }

@@ -6,6 +6,7 @@ public class TankSimpleFXStarter : MonoBehaviour
 
     void Awake()
     {
+        GetComponent<Character>().CharacterStateChanged += HandleCharacterStateChanged;
     }
 
     /// <summary>
@@ -14,5 +15,12 @@ public class TankSimpleFXStarter : MonoBehaviour
     /// </summary>
     void HandleCharacterStateChanged(GameObject character, Character.ECharacterState eState)
     {
+        foreach (ParticleSystem dust in GetComponentsInChildren<ParticleSystem>())
+        {
+            if (eState == Character.ECharacterState.E_CHARACTER_STATE_WALKING)
+                dust.Play();
+            else
+                dust.Stop();
+        }
     }
 }

@@ -26,24 +26,45 @@ public class TargetsHelper : MonoBehaviour
 	#endregion l
 	
 	private void OnDestroy() {
+		InGameScene.Instance.TargetsHelperInstance = null;
 	}
 	
 	#region Unity
 	void Awake() {
+		_accessor = InGameScene.Instance.accessor;
+		InGameScene.Instance.TargetsHelperInstance = this;
 	}
 	#endregion
 	
 	#region Actions
 	
+	/// <summary>
+	/// A target at each point, shown and watched until it dies; the camera goes to them.
+	/// </summary>
 	public void ActivateAndMoveCamera() {
-		
+		_targets = new List<TargetInfo>();
+		foreach (Vector3 point in GetComponent<EditablePointArray>()) {
+			TargetInfo info = new TargetInfo();
+			info.localTarget = (HittableTarget)Instantiate(_targetPrefab, point, Quaternion.identity);
+			info.localTarget.Activate();
+			info.localTarget.eventOnObjectDie.Register(TargetDied);
+			_targets.Add(info);
+		}
+		CameraController.Instance.MoveTo(transform.position);
 	}
 	
 	private void TargetDied(Hittable obj) {
-		
+		obj.eventOnObjectDie.Unregister(TargetDied);
+		if (!_targets.Exists(ti => _isTargetAlive(ti))) {
+			Debug.Log("[TargetsHelper] every target is down");
+		}
 	}
 	
 	public void Finish() {
+		foreach (TargetInfo info in _targets) {
+			Destroy(info.localTarget.gameObject);
+		}
+		_targets.Clear();
 	}
 	#endregion
 

@@ -15,9 +15,12 @@ public class UniSplineTest : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake () {
+		m_iter = m_spline.Spline.GetIterator();
 	}
 	
 	// Update is called once per frame
 	void Update () {
+		m_iter.Advance(m_speed * Time.deltaTime);
+		transform.position = m_iter.GetPosition();
 	}
 }

@@ -14,15 +14,25 @@ public class VictoryFlag : MonoBehaviour
 
     void OnDestroy()
     {
+        OnStartExitScene();
     }
 
     // Use this for initialization
     void Awake()
     {
+        WaveManager.MissionHasFinishedEvent += MissionHasFinishedEvent;
+        InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+        _registeredOnExitScene = true;
     }
 
     private void OnStartExitScene()
     {
+        if (_registeredOnExitScene)
+        {
+            WaveManager.MissionHasFinishedEvent -= MissionHasFinishedEvent;
+            InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
+            _registeredOnExitScene = false;
+        }
     }
 
     /// <summary>
@@ -30,6 +40,8 @@ public class VictoryFlag : MonoBehaviour
     /// </summary>
     private void MissionHasFinishedEvent(bool bVictory, WaveManager.MissionDescription missionDescription)
     {
+        _normalFlag.SetActive(bVictory);
+        _russianFlag.SetActive(!bVictory);
     }
 
 }

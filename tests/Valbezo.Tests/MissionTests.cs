@@ -109,22 +109,35 @@ namespace Valbezo.Tests
             bunker.damagedThresholdPercentage = 30;
             bunkerObject.SetActive(true);
 
-            GameObject zoneObject = Inactive("Zone");
-            EngineHost.SetField(zoneObject.AddComponent<EditablePointArray>(), "m_Points", new List<Vector3> { new Vector3(1, 0, 5) });
-            ShootZone zone = zoneObject.AddComponent<ShootZone>();
-            zoneObject.SetActive(true);
+            ShootZone zone = Zone(new Vector3(1, 0, 5));
 
-            GameObject pathObject = Inactive("Path");
-            EngineHost.SetField(pathObject.AddComponent<UniSplineComponent>(), "m_spline", Set(new UniSpline(), "m_points", new List<Vector3> { new Vector3(0, 0, 26), new Vector3(0, 0, 6) }));
-            ValbezoPath path = pathObject.AddComponent<ValbezoPath>();
-            EngineHost.SetField(path, "m_NextPaths", new ValbezoPath[0]);
-            EngineHost.SetField(path, "m_ShootZones", new DestinationZone[] { zone });
-            pathObject.SetActive(true);
+            ValbezoPath path = Path(new Vector3(0, 0, 26), new Vector3(0, 0, 6), new ValbezoPath[0], zone);
 
             GameObject spawnObject = Inactive("SpawnPoint");
             EngineHost.SetField(spawnObject.AddComponent<SpawnPoint>(), "path", path);
             spawnObject.SetActive(true);
             return bunker;
+        }
+
+        // A straight path between two points, leading to the next paths and to the zones.
+        static ValbezoPath Path(Vector3 from, Vector3 to, ValbezoPath[] next, params DestinationZone[] zones)
+        {
+            GameObject pathObject = Inactive("Path");
+            EngineHost.SetField(pathObject.AddComponent<UniSplineComponent>(), "m_spline", Set(new UniSpline(), "m_points", new List<Vector3> { from, to }));
+            ValbezoPath path = pathObject.AddComponent<ValbezoPath>();
+            EngineHost.SetField(path, "m_NextPaths", next);
+            EngineHost.SetField(path, "m_ShootZones", zones);
+            pathObject.SetActive(true);
+            return path;
+        }
+
+        static ShootZone Zone(params Vector3[] spots)
+        {
+            GameObject zoneObject = Inactive("Zone");
+            EngineHost.SetField(zoneObject.AddComponent<EditablePointArray>(), "m_Points", new List<Vector3>(spots));
+            ShootZone zone = zoneObject.AddComponent<ShootZone>();
+            zoneObject.SetActive(true);
+            return zone;
         }
 
         static List<Character> Enemies()
@@ -179,12 +192,142 @@ namespace Valbezo.Tests
                 Assert.False(victory);
                 Assert.False(bunker.IsAlive);
                 Assert.True(Enemies()[0].controller.ActiveController is CharacterControllerEndGame);
+
+                // a continue: the bunker is repaired, and after the freeze the enemy shoots again; then a surrender
+                bunker.Resurect(30);
+                WaveManager.Instance.Continue();
+                RunUntil(() => Enemies()[0].controller.ActiveController is CharacterControllerShooting, 3f);
+                victory = null;
+                WaveManager.Instance.SurrenderMission();
+                Assert.False(victory);
             }
             finally
             {
                 WaveManager.MissionHasFinishedEvent -= finished;
                 InGameScene.WillExitInGameScene();
             }
+        }
+
+        static Character Trooper()
+        {
+            return WaveManager.Instance.GetComponent<CharacterPoolManager>().GetCharacter(Character.ECharacterType.E_CHAR_TYPE_TROOPER);
+        }
+
+        [Fact]
+        public void AWaveAsksForOneRankAtATimeAndEndsOnceWhenItsEnemiesAreDead()
+        {
+            MissionScene(1000);
+            WaveConstructor constructor = Wave(3, global::Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_FINISHED);
+            constructor.template.numberOfCharInARank = 2;
+            Wave wave = new Wave(ref constructor);
+            List<int> ranks = new List<int>();
+            int ends = 0, triggers = 0;
+            wave.WaveSpawnEvent += (w, n) => { ranks.Add(n); for (int i = 0; i < n; i++) w.ActuallySpawnACharacter(Trooper()); };
+            wave.WaveEndEvent += w => ends++;
+            wave.TriggerEvent += w => triggers++;
+            wave.Start();
+            for (int frame = 0; frame < 25; frame++)
+            {
+                wave.Update();
+                EngineHost.Step(0.1f);
+            }
+            Assert.Equal(new List<int> { 2, 1 }, ranks);
+            foreach (Character enemy in Enemies())
+            {
+                enemy.FireCharacterEvent(Character.ECharacterEventType.E_CHARACTER_EVENT_DIED);
+                enemy.FireCharacterEvent(Character.ECharacterEventType.E_CHARACTER_EVENT_REALLY_DIED);
+                Assert.Equal(0, ends);
+                wave.Update();
+            }
+            wave.Update();
+            Assert.Equal(1, ends);
+            Assert.Equal(1, triggers);
+        }
+
+        [Fact]
+        public void PoolsGiveTheMissionsOverridesAndTakeTheDeadBack()
+        {
+            MissionScene(1000);
+            WaveManager.OverridableCharacterAttributes easy = new WaveManager.OverridableCharacterAttributes();
+            easy.useStartHpOverride = true;
+            easy.startHpOverride = 50;
+            WaveManager.OverridableCharacterAttributes hard = new WaveManager.OverridableCharacterAttributes();
+            hard.overrideForMission = WaveManager.EMission.E_MISSION_HARD;
+            hard.useStartHpOverride = true;
+            hard.startHpOverride = 5;
+            EngineHost.SetField(WaveManager.Instance, "CharacterOverridedAttributes", new List<WaveManager.OverridableCharacterAttributes> { hard, easy });
+            EngineHost.Step(0.1f);
+            Character enemy = Trooper();
+            Assert.Equal(50, enemy.HP.CurrentHitPoints);
+            enemy.FireCharacterEvent(Character.ECharacterEventType.E_CHARACTER_EVENT_REALLY_DIED);
+            Assert.False(enemy.gameObject.activeSelf);
+            Assert.Same(enemy, Trooper());
+            Assert.Equal(50, enemy.HP.CurrentHitPoints);
+        }
+
+        [Fact]
+        public void EachSpotHoldsOneCharacterUntilItDies()
+        {
+            MissionScene(1000);
+            ShootZone zone = Zone(new Vector3(0, 0, 0), new Vector3(2, 0, 0));
+            EngineHost.Step(0.1f);
+            Character first = Trooper(), second = Trooper();
+            zone.ReserveASpot(first.gameObject);
+            zone.ReserveASpot(second.gameObject);
+            Assert.Equal(1, first.shootProperties.shootSpot + second.shootProperties.shootSpot);
+            Assert.Equal(0, zone.FreeSpotCount);
+            first.FireCharacterEvent(Character.ECharacterEventType.E_CHARACTER_EVENT_DIED);
+            Assert.Equal(-1, first.shootProperties.shootSpot);
+            Assert.Equal(1, zone.FreeSpotCount);
+        }
+
+        [Fact]
+        public void EnemiesTakeTheShortestRouteToTheirZoneAndWaitWhenItIsDestroyed()
+        {
+            MissionScene(1000);
+            ShootZone far = Zone(new Vector3(10, 0, 10), new Vector3(10, 0, 10));
+            ValbezoPath toZone = Path(new Vector3(0, 0, 10), new Vector3(9, 0, 10), new ValbezoPath[0], far);
+            ValbezoPath deadEnd = Path(new Vector3(0, 0, 10), new Vector3(-9, 0, 10), new ValbezoPath[0]);
+            ValbezoPath start = Path(new Vector3(0, 0, 20), new Vector3(0, 0, 10), new[] { deadEnd, toZone });
+            EngineHost.Step(0.1f);
+            Character enemy = Trooper();
+            far.ReserveASpot(enemy.gameObject);
+            enemy.controller.Get<CharacterControllerWalking>().Spline = start;
+            RunUntil(() => enemy.CharacterState == Character.ECharacterState.E_CHARACTER_STATE_SHOOTING, 10f);
+            Assert.Equal(new Vector3(10, 0, 10), enemy.transform.position);
+
+            toZone.DestroyThisPath();
+            Character blocked = Trooper();
+            far.ReserveASpot(blocked.gameObject);
+            blocked.controller.Get<CharacterControllerWalking>().Spline = start;
+            EngineHost.Run(6f, 0.1f);
+            Assert.Equal(Character.ECharacterState.E_CHARACTER_STATE_WALKING, blocked.CharacterState);
+            Assert.Equal(new Vector3(0, 0, 10), blocked.transform.position);
+        }
+
+        [Fact]
+        public void TheShieldTakesHitsFirstThenTheBunkerShowsItsDamageAndDiesOnce()
+        {
+            Bunker bunker = MissionScene(100);
+            EngineHost.SetField(bunker.shieldPointProperties, "_maxHitPoints", 20);
+            bunker.shieldPointProperties.Init(bunker);
+            int deaths = 0;
+            bunker.onHittableDiedEvent += b => deaths++;
+            DamageProperties damage = new DamageProperties();
+            damage.damageAmount = 30;
+            bunker.Hit(damage);
+            Assert.Equal(0, bunker.shieldPointProperties.CurrentHitPoints);
+            Assert.Equal(90, bunker.hitPointProperties.CurrentHitPoints);
+            Assert.NotNull(GameObject.Find("healthyBunker"));
+            bunker.Hit(damage);
+            Assert.NotNull(GameObject.Find("damagedBunker"));
+            Assert.Null(GameObject.Find("healthyBunker"));
+            bunker.Hit(damage);
+            Assert.NotNull(GameObject.Find("criticalBunker"));
+            bunker.Hit(damage);
+            bunker.Hit(damage);
+            Assert.False(bunker.IsAlive);
+            Assert.Equal(1, deaths);
         }
     }
 }
