@@ -100,10 +100,14 @@ public class CharacterPoolManager : MonoBehaviour
 	/// Sizes the pool of a character type; UNKNOW_CHARACTER with 0 recalls every character.
 	/// </summary>
 	public void CreatePoolFor(Character.ECharacterType eCharacterType, int count) {
+		if (eCharacterType == Character.ECharacterType.UNKNOW_CHARACTER) {
+			foreach (Character character in FindObjectsOfType<Character>()) {
+				DeactivateCharacter(character.gameObject);
+			}
+			return;
+		}
 		foreach (KeyValuePair<Character.ECharacterType, CharacterPool> entry in Pools) {
-			if (eCharacterType == Character.ECharacterType.UNKNOW_CHARACTER) {
-				entry.Value.characterPool.Repool();
-			} else if (entry.Key == eCharacterType) {
+			if (entry.Key == eCharacterType) {
 				for (int i = 0; i < count; i++) {
 					entry.Value.characterPool.Instantiate();
 				}

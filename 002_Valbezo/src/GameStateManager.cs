@@ -15,28 +15,27 @@ public class GameStateManager : MonoBehaviour
 	public class GameState
 	{
 		/// <summary>
-		/// Place of the phase in the mission; -1 before the first one.
+		/// Place of the state's activation in the mission's history; -1 before it is activated.
 		/// </summary>
-		private readonly int _order;
-
-		public GameState(int order)
-		{
-			_order = order;
-		}
+		public int order = -1;
 
 		/// <summary>
 		/// Whether this state came after the given one.
 		/// </summary>
 		public bool HasGoneBefore(GameState state, bool inclusive)
 		{
-			return _order > state._order || (inclusive && _order == state._order);
+			return state.order >= 0 && (state.order < order || inclusive && state == this);
 		}
 	}
 
-	private static readonly GameState[] _states = { new GameState((int)EGameStates.EGS_INGAME_PREPARATION), new GameState((int)EGameStates.EGS_BONUS) };
-	private GameState _currentState = new GameState(-1);
-
 	private static GameStateManager _instance = null;
+
+	/// <summary>
+	/// One state per phase; the current one is a state never activated until a phase is.
+	/// </summary>
+	private static GameState[] _states;
+	private GameState _currentState = new GameState();
+	private int _activations;
 
 	public static GameStateManager Instance
 	{
@@ -46,9 +45,17 @@ public class GameStateManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A new mission starts a new history.
+	/// </summary>
 	private void Awake()
 	{
 		_instance = this;
+		_states = new GameState[Enum.GetValues(typeof(EGameStates)).Length];
+		for (int i = 0; i < _states.Length; i++)
+		{
+			_states[i] = new GameState();
+		}
 	}
 
 	public static GameState GetStateFromEnum(EGameStates eGameState)
@@ -64,16 +71,14 @@ public class GameStateManager : MonoBehaviour
 	public void ActivateState(EGameStates eGameState)
 	{
 		_currentState = GetStateFromEnum(eGameState);
+		_currentState.order = _activations++;
 	}
 
 	/// <summary>
-	/// The intro cutscene is skipped: the mission goes straight to its preparation.
+	/// Cuts short the camera's cutscene.
 	/// </summary>
 	public void SkipCutscene()
 	{
-		if (!_currentState.HasGoneBefore(GetStateFromEnum(EGameStates.EGS_INGAME_PREPARATION), true))
-		{
-			ActivateState(EGameStates.EGS_INGAME_PREPARATION);
-		}
+		InGameScene.Instance.CameraControllerInstance.StopCutscene();
 	}
 }

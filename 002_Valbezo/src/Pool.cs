@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -31,11 +32,9 @@ public class Pool : MonoBehaviour
 	public event Action<GameObject> firstInstanceCreated;
 
 	/// <summary>
-	/// Called on each instance handed out, after it is active again.
+	/// Called on each instance handed out, once it is active again.
 	/// </summary>
 	public Action<GameObject> onInstanceTaken;
-
-	private readonly System.Collections.Generic.List<GameObject> _instances = new System.Collections.Generic.List<GameObject>();
 
 	private bool _randomUse = true;
 
@@ -63,41 +62,63 @@ public class Pool : MonoBehaviour
 	}
 
 	/// <summary>
-	/// An inactive instance (a new one when all are in use), made active.
+	/// Every instance the pool made; the inactive ones are free to hand out.
 	/// </summary>
+	private List<GameObject> _instances = new List<GameObject>();
+
 	public GameObject ObjectFromPool()
 	{
-		GameObject go = _instances.Find(instance => !instance.activeSelf);
-		if (go == null)
-		{
-			go = Instantiate();
-		}
-		go.SetActive(true);
+		List<GameObject> free = _instances.FindAll(go => go != null && !go.activeSelf);
+		GameObject instance = free.Count == 0 ? Instantiate() : free[_randomUse ? UnityEngine.Random.Range(0, free.Count) : 0];
+		instance.SetActive(true);
 		if (onInstanceTaken != null)
 		{
-			onInstanceTaken(go);
+			onInstanceTaken(instance);
 		}
-		return go;
+		return instance;
 	}
 
+	/// <summary>
+	/// Takes an instance and returns its child of that name.
+	/// </summary>
 	public GameObject ObjectFromPool(string childName)
 	{
-		throw new NotImplementedException();
+		return ObjectFromPool().transform.Find(childName).gameObject;
 	}
 
+	/// <summary>
+	/// False when the object is not one of this pool's instances.
+	/// </summary>
 	public bool ObjectBackToPool(GameObject go)
 	{
-		go.SetActive(false);
+		if (!_instances.Contains(go))
+		{
+			return false;
+		}
+		if (disposeCondition != null)
+		{
+			disposeCondition(go);
+		}
+		else
+		{
+			go.SetActive(false);
+		}
 		return true;
 	}
 
 	/// <summary>
-	/// A new inactive instance of the prefab, kept by the pool.
+	/// A new, inactive instance of the prefab under instancePool (or the pool).
 	/// </summary>
 	public GameObject Instantiate()
 	{
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		GameObject go = (GameObject)Instantiate(prefab);
+		go.transform.parent = instancePool != null ? instancePool.transform : transform;
 		go.SetActive(false);
+		AutoDisposablePooledObject disposable = go.GetComponentInChildren<AutoDisposablePooledObject>(true);
+		if (disposable != null)
+		{
+			disposable.ThePool = this;
+		}
 		_instances.Add(go);
 		if (onInstanceCreated != null)
 		{
@@ -111,19 +132,24 @@ public class Pool : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Takes every instance back.
+	/// Forgets the instances and destroys the free ones; those in use live on, and new ones are made
+	/// (with the current onInstanceCreated).
 	/// </summary>
 	public void Repool()
 	{
 		foreach (GameObject go in _instances)
 		{
-			ObjectBackToPool(go);
+			if (go != null && !go.activeSelf)
+			{
+				Destroy(go);
+			}
 		}
+		_instances.Clear();
 	}
 
 	public void DisplayFromPool()
 	{
-		throw new NotImplementedException();
+		pooled = ObjectFromPool();
 	}
 
 	/// <summary>
@@ -131,6 +157,11 @@ public class Pool : MonoBehaviour
 	/// </summary>
 	public void Destroy()
 	{
-		throw new NotImplementedException();
+		foreach (GameObject go in _instances)
+		{
+			Destroy(go);
+		}
+		_instances.Clear();
+		Destroy(this);
 	}
 }

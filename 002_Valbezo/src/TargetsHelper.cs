@@ -26,7 +26,7 @@ public class TargetsHelper : MonoBehaviour
 	#endregion l
 	
 	private void OnDestroy() {
-		InGameScene.Instance.TargetsHelperInstance = null;
+		_accessor.DismissAccessor();
 	}
 	
 	#region Unity
@@ -38,34 +38,41 @@ public class TargetsHelper : MonoBehaviour
 	
 	#region Actions
 	
-	/// <summary>
-	/// A target at each point, shown and watched until it dies; the camera goes to them.
-	/// </summary>
+	// A target with a lit pastille at each point; the camera goes to their middle.
 	public void ActivateAndMoveCamera() {
 		_targets = new List<TargetInfo>();
+		Vector3 middle = Vector3.zero;
 		foreach (Vector3 point in GetComponent<EditablePointArray>()) {
 			TargetInfo info = new TargetInfo();
-			info.localTarget = (HittableTarget)Instantiate(_targetPrefab, point, Quaternion.identity);
+			info.localTarget = Instantiate(_targetPrefab, point, Quaternion.identity);
 			info.localTarget.Activate();
 			info.localTarget.eventOnObjectDie.Register(TargetDied);
+			info.pastille = SceneDownlight.Pastille.EmitPastille(point, 0);
 			_targets.Add(info);
+			middle += point;
 		}
-		CameraController.Instance.MoveTo(transform.position);
+		CameraController.Instance.MoveTo(middle / _targets.Count);
 	}
 	
 	private void TargetDied(Hittable obj) {
-		obj.eventOnObjectDie.Unregister(TargetDied);
+		SceneDownlight.Instance.RemovePastilleWithFade(_targets.Find(ti => ti.localTarget == obj).pastille);
 		if (!_targets.Exists(ti => _isTargetAlive(ti))) {
-			Debug.Log("[TargetsHelper] every target is down");
+			Finish();
 		}
 	}
 	
 	public void Finish() {
 		foreach (TargetInfo info in _targets) {
-			Destroy(info.localTarget.gameObject);
+			if (!info.localTarget.IsDead) {
+				SceneDownlight.Instance.RemovePastille(info.pastille);
+			}
+			Destroy(info.localTarget.gameObject, kRemoveDelay);
 		}
 		_targets.Clear();
 	}
+
+	// Lets the last death effect and pastille fade play out.
+	private const float kRemoveDelay = 1f;
 	#endregion
 
 

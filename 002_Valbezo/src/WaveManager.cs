@@ -1163,7 +1163,7 @@ public partial class WaveManager : MonoBehaviour
     {
         if (eEventType == Character.ECharacterEventType.E_CHARACTER_EVENT_DIED)
         {
-            ValbezoGameAccessor.Send(game => game.UpdateQuestProgression((int)Character.EACharacterQuestType.EAEQT_SOLDIER_NAME, 1));
+            ValbezoGameAccessor._Instance.UpdateQuestProgression((int)Character.EACharacterQuestType.EAEQT_SOLDIER_NAME, 1);
         }
     }
 

@@ -74,6 +74,9 @@ namespace Valbezo.Tests
             GameObject ui = new GameObject("UIRoot");
             EngineHost.SetField(ui.AddComponent<HUDInGameBFFControl>(), "_rescueFrameTimer", new GameObject("RescueFrame").AddComponent<RescueFrameTimer>());
             InGameScene.InGameSceneAccessor.Init(ui);
+            ValbezoGame.LoadGame();
+            if (ValbezoGameAccessor._Instance == null)
+                ValbezoGameAccessor.Init(Inactive("Game").AddComponent<ValbezoGame>());
             new GameObject("MissionVariables").AddComponent<MissionVariables>();
 
             GameObject managers = Inactive("WaveManager");
