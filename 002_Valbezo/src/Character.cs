@@ -231,6 +231,19 @@ public class Character : Hittable
         return (names ?? "").Split(',').Select(n => n.Trim()).Where(n => n.Length > 0).ToList();
     }
 
+    /// <summary>
+    /// The names in AmmoType order, keyed by ammo type.
+    /// </summary>
+    public static Dictionary<AmmoType, string> NamesByAmmoType(List<string> names)
+    {
+        Dictionary<AmmoType, string> byAmmoType = new Dictionary<AmmoType, string>();
+        for (int i = 0; i < names.Count; i++)
+        {
+            byAmmoType[(AmmoType)i] = names[i];
+        }
+        return byAmmoType;
+    }
+
     public static string PickName(List<string> names)
     {
         return names.Count > 0 ? names[Random.Range(0, names.Count)] : null;
@@ -268,6 +281,8 @@ public class Character : Hittable
         hitProperties.MatchState(1.0f);
         shootProperties.shootSpot = -1;
         shootProperties.shootZoneDestination = null;
+        shootProperties.noStopShootSpot = -1;
+        shootProperties.noStopShootZone = null;
         CharacterState = ECharacterState.E_CHARACTER_STATE_IDLE;
         WaveManager.MissionHasFinishedEvent += PartyOnPlayersDefeat;
         controller.Start();

@@ -98,11 +98,7 @@ public class WalkProperties
     private void InitHitAnimation()
     {
         _hitAnimationNamesList = Character.SplitNames(_hitAnimationNames);
-        _hitAnimationNamesDictionary = new Dictionary<AmmoType, string>();
-        for (int i = 0; i < _hitAnimationNamesList.Count; i++)
-        {
-            _hitAnimationNamesDictionary[(AmmoType)i] = _hitAnimationNamesList[i];
-        }
+        _hitAnimationNamesDictionary = Character.NamesByAmmoType(_hitAnimationNamesList);
     }
 
     public string HitAnimationName(AmmoType ammoType)
@@ -213,11 +209,7 @@ public class ShootProperties
     private void InitHitAnimation()
     {
         _hitAnimationNamesList = Character.SplitNames(_hitAnimationNames);
-        _hitAnimationNamesDictionary = new Dictionary<AmmoType, string>();
-        for (int i = 0; i < _hitAnimationNamesList.Count; i++)
-        {
-            _hitAnimationNamesDictionary[(AmmoType)i] = _hitAnimationNamesList[i];
-        }
+        _hitAnimationNamesDictionary = Character.NamesByAmmoType(_hitAnimationNamesList);
     }
 
     public string CurrentAnimationName
@@ -334,11 +326,7 @@ public class HitProperties
     public void Init()
     {
         _deathAnimationNamesList = Character.SplitNames(_deathAnimationNames);
-        _deathAnimationNamesDictionary = new Dictionary<AmmoType, string>();
-        for (int i = 0; i < _deathAnimationNamesList.Count; i++)
-        {
-            _deathAnimationNamesDictionary[(AmmoType)i] = _deathAnimationNamesList[i];
-        }
+        _deathAnimationNamesDictionary = Character.NamesByAmmoType(_deathAnimationNamesList);
     }
 }
 

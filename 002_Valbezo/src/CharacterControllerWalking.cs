@@ -113,6 +113,15 @@ public class CharacterControllerWalking : AbstractCharacterController
     /// </summary>
     private void GoToNextPath()
     {
+        NoStopShootZone noStop = _CurValbezoSpline.NoStopShootZone;
+        if (noStop != null && _character.shootProperties.noStopShootZone == null && noStop.FreeSpotCount > 0)
+        {
+            // on the way, a spot to fire once from
+            noStop.ReserveANoStopSpot(_character);
+            GoToDestinationZone(noStop);
+            return;
+        }
+
         DestinationZone destination = _character.shootProperties.shootZoneDestination;
         if (System.Array.IndexOf(_CurValbezoSpline.ShootZones, destination) >= 0)
         {
@@ -129,7 +138,7 @@ public class CharacterControllerWalking : AbstractCharacterController
 
     private void GoToDestinationZone(DestinationZone destZone)
     {
-        Vector3 spot = destZone.SpotPosition(_character.shootProperties.shootSpot);
+        Vector3 spot = destZone.SpotPosition(destZone == _character.shootProperties.noStopShootZone ? _character.shootProperties.noStopShootSpot : _character.shootProperties.shootSpot);
         Vector3 bunkerPosition = InGameScene.Instance.BunkerInstance.transform.position;
         CharacterControllerWalkingBetweenTwoPaths walkToSpot = _character.controller.Get<CharacterControllerWalkingBetweenTwoPaths>();
         walkToSpot.Init(spot, new Vector3(bunkerPosition.x - spot.x, 0.0f, bunkerPosition.z - spot.z), Vector3.Distance(transform.position, spot));

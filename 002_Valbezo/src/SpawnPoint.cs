@@ -194,13 +194,13 @@ public class SpawnPoint : MonoBehaviour
 				}
 			}
 			if (zone == null) {
-				NotSpawned(WaveManager.ENotSpawnedCause.E_NOT_SPAWNED_CAUSE_NO_SHOOTZONE);
+				sender.NothingSpawned(WaveManager.ENotSpawnedCause.E_NOT_SPAWNED_CAUSE_NO_SHOOTZONE);
 				return;
 			}
 
 			Character character = poolManager.GetCharacter(sender.CharacterType);
 			if (character == null) {
-				NotSpawned(WaveManager.ENotSpawnedCause.E_NOT_SPAWNED_CAUSE_EMPTY_POOL);
+				sender.NothingSpawned(WaveManager.ENotSpawnedCause.E_NOT_SPAWNED_CAUSE_EMPTY_POOL);
 				return;
 			}
 			int index = randomGuyIndex++;
@@ -208,10 +208,6 @@ public class SpawnPoint : MonoBehaviour
 		}
 	}
 
-	private void NotSpawned(WaveManager.ENotSpawnedCause because) {
-		Debug.Log("[SpawnPoint] " + name + " spawns nobody: " + because);
-	}
-	
 	private void SpawnOneCharacter(GameObject character, float fPathOffset, DestinationZone sz, bool bFirstCharOfTheWave, bool bLastCharOfTheWave, bool bIsTheRandomGuy) {
 		Character ch = character.GetComponent<Character>();
 		Wave.ELootOverrideType lootOverride = currentWave.LootOverrideType;

@@ -322,6 +322,15 @@ public class Wave
 			this.CharacterIsSpawnedAt(this.currentSpawnPoint, ch);
 	}
 
+	/// <summary>
+	/// The spawn point could not spawn the rank asked for.
+	/// </summary>
+	public	void	NothingSpawned(WaveManager.ENotSpawnedCause because)
+	{
+		if (this.NothingHasBeenSpawned != null)
+			this.NothingHasBeenSpawned(this, because);
+	}
+
 	public	string	GetName()
 	{
 		return string.Format("{0} {1}/{2} ({3})", this._characterType, this.virtualCurrentNumberOfSpawnedUnits, this._totalNumberOfUnits, this._nextWaveCondition);

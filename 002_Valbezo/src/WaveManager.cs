@@ -1284,6 +1284,11 @@ public partial class WaveManager : MonoBehaviour
 
     public void characterNotSpawned(object sender, ENotSpawnedCause because)
     {
+        if (showDebugLogForNoSpawnReason)
+        {
+            Debug.Log("[WaveManager] " + (sender as Wave).GetName() + " spawned nobody: " + because);
+        }
+
         if (!sender.Equals(null))
         {
             if ((sender as Wave).isStarter) // in tuto mission, it's all the time a starter

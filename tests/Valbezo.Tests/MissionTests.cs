@@ -136,9 +136,16 @@ namespace Valbezo.Tests
 
         static ShootZone Zone(params Vector3[] spots)
         {
+            return Zone<ShootZone>(null, spots);
+        }
+
+        static T Zone<T>(ValbezoPath nextPath, params Vector3[] spots) where T : DestinationZone
+        {
             GameObject zoneObject = Inactive("Zone");
             EngineHost.SetField(zoneObject.AddComponent<EditablePointArray>(), "m_Points", new List<Vector3>(spots));
-            ShootZone zone = zoneObject.AddComponent<ShootZone>();
+            T zone = zoneObject.AddComponent<T>();
+            if (nextPath != null)
+                EngineHost.SetField(zone, "_nextPath", nextPath);
             zoneObject.SetActive(true);
             return zone;
         }
@@ -306,6 +313,27 @@ namespace Valbezo.Tests
             EngineHost.Run(6f, 0.1f);
             Assert.Equal(Character.ECharacterState.E_CHARACTER_STATE_WALKING, blocked.CharacterState);
             Assert.Equal(new Vector3(0, 0, 10), blocked.transform.position);
+        }
+
+        [Fact]
+        public void OnTheWayAnEnemyFiresOnceFromANoStopSpotThenWalksOn()
+        {
+            Bunker bunker = MissionScene(1000);
+            ShootZone zone = Zone(new Vector3(0, 0, 4));
+            ValbezoPath last = Path(new Vector3(0, 0, 10), new Vector3(0, 0, 5), new ValbezoPath[0], zone);
+            ValbezoPath first = Path(new Vector3(0, 0, 20), new Vector3(0, 0, 10), new[] { last });
+            NoStopShootZone noStop = Zone<NoStopShootZone>(last, new Vector3(3, 0, 10));
+            EngineHost.SetField(first, "m_NoStopShootZones", noStop);
+            EngineHost.Step(0.1f);
+            Character enemy = Trooper();
+            zone.ReserveASpot(enemy.gameObject);
+            enemy.controller.Get<CharacterControllerWalking>().Spline = first;
+            RunUntil(() => enemy.CharacterState == Character.ECharacterState.E_CHARACTER_STATE_SHOOTING, 10f);
+            Assert.Equal(new Vector3(3, 0, 10), enemy.transform.position);
+            RunUntil(() => enemy.CharacterState == Character.ECharacterState.E_CHARACTER_STATE_WALKING, 3f);
+            Assert.Equal(1, noStop.FreeSpotCount);
+            RunUntil(() => enemy.transform.position == new Vector3(0, 0, 4), 10f);
+            Assert.True(bunker.hitPointProperties.CurrentHitPoints < 1000);
         }
 
         [Fact]
