@@ -31,6 +31,11 @@ public class Pool : MonoBehaviour
 
 	public event Action<GameObject> firstInstanceCreated;
 
+	/// <summary>
+	/// Called on each instance handed out, once it is active again.
+	/// </summary>
+	public Action<GameObject> onInstanceTaken;
+
 	private bool _randomUse = true;
 
 	public bool RandomUse
@@ -66,6 +71,10 @@ public class Pool : MonoBehaviour
 		List<GameObject> free = _instances.FindAll(go => go != null && !go.activeSelf);
 		GameObject instance = free.Count == 0 ? Instantiate() : free[_randomUse ? UnityEngine.Random.Range(0, free.Count) : 0];
 		instance.SetActive(true);
+		if (onInstanceTaken != null)
+		{
+			onInstanceTaken(instance);
+		}
 		return instance;
 	}
 
