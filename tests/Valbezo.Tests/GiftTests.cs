@@ -146,11 +146,20 @@ namespace Valbezo.Tests
                 }
             }
             PopupLevelUpPromo popup = Widget<PopupLevelUpPromo>("LevelUp");
-            EngineHost.SetField(popup, "_promoItem", new GameObject("Promo").AddComponent<PromoItem>());
+            GameObject promo = new GameObject("Promo");
+            foreach (string name in new[] { "Icon", "Title", "Subtitle", "Description", "Page" })
+            {
+                GameObject child = new GameObject(name);
+                child.transform.parent = promo.transform;
+                if (name == "Icon") child.AddComponent<UISprite>(); else child.AddComponent<UILabel>();
+            }
+            GameObject price = ShopTests.PriceWidget<SerializedPriceEntry>("", promo.transform);
+            EngineHost.SetField(popup, "_promoItem", promo.AddComponent<PromoItem>());
             Caller caller = new GameObject("ResultPanel").AddComponent<Caller>();
 
             popup.ShowPopup(new object[] { caller.gameObject, "Finished", "Ok", true });
             Assert.Equal(1, Reduced());
+            Assert.True(price.transform.Find("PromotedPriceContainer").gameObject.activeSelf);
             popup.OnBackActionCalled();
             Assert.Equal(0, Reduced());
 

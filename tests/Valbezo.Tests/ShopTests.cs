@@ -76,7 +76,7 @@ namespace Valbezo.Tests
         }
 
         // The price widget as its prefab has it: the entry's name, the named children, the buy button's message.
-        static GameObject PriceWidget<T>(string entryName, Transform parent) where T : SerializedPriceEntry
+        internal static GameObject PriceWidget<T>(string entryName, Transform parent) where T : SerializedPriceEntry
         {
             GameObject root = new GameObject("Price");
             root.SetActive(false);
