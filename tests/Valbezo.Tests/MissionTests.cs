@@ -223,6 +223,15 @@ namespace Valbezo.Tests
             return WaveManager.Instance.GetComponent<CharacterPoolManager>().GetCharacter(Character.ECharacterType.E_CHAR_TYPE_TROOPER);
         }
 
+        // A trooper sent along the path to a spot of the zone.
+        static Character SendEnemy(DestinationZone zone, ValbezoPath path)
+        {
+            Character enemy = Trooper();
+            zone.ReserveASpot(enemy.gameObject);
+            enemy.controller.Get<CharacterControllerWalking>().Spline = path;
+            return enemy;
+        }
+
         [Fact]
         public void AWaveAsksForOneRankAtATimeAndEndsOnceWhenItsEnemiesAreDead()
         {
@@ -300,16 +309,12 @@ namespace Valbezo.Tests
             ValbezoPath deadEnd = Path(new Vector3(0, 0, 10), new Vector3(-9, 0, 10), new ValbezoPath[0]);
             ValbezoPath start = Path(new Vector3(0, 0, 20), new Vector3(0, 0, 10), new[] { deadEnd, toZone });
             EngineHost.Step(0.1f);
-            Character enemy = Trooper();
-            far.ReserveASpot(enemy.gameObject);
-            enemy.controller.Get<CharacterControllerWalking>().Spline = start;
+            Character enemy = SendEnemy(far, start);
             RunUntil(() => enemy.CharacterState == Character.ECharacterState.E_CHARACTER_STATE_SHOOTING, 10f);
             Assert.Equal(new Vector3(10, 0, 10), enemy.transform.position);
 
             toZone.DestroyThisPath();
-            Character blocked = Trooper();
-            far.ReserveASpot(blocked.gameObject);
-            blocked.controller.Get<CharacterControllerWalking>().Spline = start;
+            Character blocked = SendEnemy(far, start);
             EngineHost.Run(6f, 0.1f);
             Assert.Equal(Character.ECharacterState.E_CHARACTER_STATE_WALKING, blocked.CharacterState);
             Assert.Equal(new Vector3(0, 0, 10), blocked.transform.position);
@@ -325,9 +330,7 @@ namespace Valbezo.Tests
             NoStopShootZone noStop = Zone<NoStopShootZone>(last, new Vector3(3, 0, 10));
             EngineHost.SetField(first, "m_NoStopShootZones", noStop);
             EngineHost.Step(0.1f);
-            Character enemy = Trooper();
-            zone.ReserveASpot(enemy.gameObject);
-            enemy.controller.Get<CharacterControllerWalking>().Spline = first;
+            Character enemy = SendEnemy(zone, first);
             RunUntil(() => enemy.CharacterState == Character.ECharacterState.E_CHARACTER_STATE_SHOOTING, 10f);
             Assert.Equal(new Vector3(3, 0, 10), enemy.transform.position);
             RunUntil(() => enemy.CharacterState == Character.ECharacterState.E_CHARACTER_STATE_WALKING, 3f);
