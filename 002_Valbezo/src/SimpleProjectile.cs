@@ -120,6 +120,8 @@ public class SimpleProjectile : AbstractProjectileFx
                     _fakeTransformTarget.parent = _transformTarget;
                 _moving = false;
             }
+            transform.position += vectorTemp.normalized * _speed * Time.deltaTime;
+            // A game sped up past the normal time scale adds its share of the move.
             float scaleMultiplier =
                 MonoBehaviourHelper.Remap(TimeManager.Instance.GameTimeScale, GameParams.TimeScaleMin, GameParams.TimeScaleMax);
             transform.position += vectorTemp.normalized * _speed * Time.deltaTime * scaleMultiplier;

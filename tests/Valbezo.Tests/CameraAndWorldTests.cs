@@ -221,5 +221,105 @@ namespace Valbezo.Tests
             Assert.True(projectile.transform.position.y > 2.5f && projectile.transform.position.y < 3.5f);
             Assert.True((projectile.transform.rotation * Vector3.right).y < 0f);
         }
+
+        [Fact]
+        public void RangeRingLaysDotsAtTheRangeAndBlinksThemAlongItsCurve()
+        {
+            EngineHost.Reset();
+            GameObject dot = EngineHost.Prefab("RangeDot");
+            dot.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+            GameObject ring = new GameObject("ShortRange");
+            ring.SetActive(false);
+            RangeFeedback range = ring.AddComponent<RangeFeedback>();
+            EngineHost.SetField(range, "_dotPrefab", dot);
+            EngineHost.SetField(range, "_rangeDistance", 10f);
+            EngineHost.SetField(range, "_blinkingCurve", AnimationCurve.Linear(0f, 0f, 2f, 1f));
+            ring.SetActive(true);
+            EngineHost.Step(0.02f);
+            Transform dots = ring.transform.GetChild(0);
+            Assert.Equal(31, dots.childCount);
+            Assert.Equal(10f, dots.GetChild(7).localPosition.magnitude, 3);
+            Assert.Equal(0f, Vector3.Dot(dots.GetChild(7).forward, dots.GetChild(7).localPosition.normalized), 1);
+            Assert.False(dots.gameObject.activeSelf);
+
+            range.Activated = true;
+            ring.SendMessage("BlinkFeedback");
+            EngineHost.Run(1f, 0.02f);
+            Assert.True(dots.gameObject.activeSelf);
+            Assert.Equal(0.5f, dots.GetChild(0).renderer.sharedMaterial.color.a, 1);
+            EngineHost.Run(2f, 0.02f);
+            Assert.Equal(1f, dots.GetChild(3).renderer.sharedMaterial.color.a, 3);
+        }
+
+        [Fact]
+        public void DropZonesRegisterByTypeAndShareDropsByTheirSurface()
+        {
+            EngineHost.Reset();
+            AirSupportManager manager = new GameObject("AirSupport").AddComponent<AirSupportManager>();
+            float[] weights = { 3f, 1f, 1f };
+            for (int i = 0; i < 3; i++)
+            {
+                AirSupportDropZone zone = new GameObject("Zone" + i).AddComponent<AirSupportDropZone>();
+                zone.transform.position = new Vector3(100f * i, 0f, 0f);
+                zone.calculatedWeightedSurface = weights[i];
+                zone.dropZoneType = i < 2 ? AirSupportDropZone.EDropZoneType.E_DROP_ZONE_TYPE_CRATES : AirSupportDropZone.EDropZoneType.E_DROP_ZONE_TYPE_BOMBS;
+            }
+            EngineHost.Step(0.02f);
+
+            int inFirst = 0;
+            for (int i = 0; i < 400; i++)
+            {
+                inFirst += manager.RandomDropPosition(AirSupportDropZone.EDropZoneType.E_DROP_ZONE_TYPE_CRATES).x < 50f ? 1 : 0;
+                Assert.Equal(200f, manager.RandomDropPosition(AirSupportDropZone.EDropZoneType.E_DROP_ZONE_TYPE_BOMBS).x, 0);
+            }
+            Assert.InRange(inFirst, 260, 340);
+        }
+
+        [Fact]
+        public void TankTurretFacesTheBunkerAndItsShadowStaysFlatOnASlope()
+        {
+            EngineHost.Reset();
+            GameObject bunker = new GameObject("Bunker");
+            bunker.SetActive(false);
+            bunker.transform.position = new Vector3(0f, 0f, 10f);
+            InGameScene.Instance.BunkerInstance = bunker.AddComponent<Bunker>();
+            GameObject tank = new GameObject("Tank");
+            GameObject turret = Child(tank, "Turret");
+            EngineHost.SetField(tank.AddComponent<TankTurretTargeter>(), "_turret", turret);
+            GameObject shadow = Child(tank, "Shadow");
+            shadow.AddComponent<ConstrainedShadowRotation>();
+            tank.transform.position = new Vector3(10f, 2f, 0f);
+            tank.transform.rotation = Quaternion.Euler(10f, 30f, 5f);
+            EngineHost.Step(0.02f);
+
+            Assert.True((turret.transform.forward - new Vector3(-1f, 0f, 1f).normalized).magnitude < 0.001f);
+            Assert.True(Quaternion.Angle(shadow.transform.rotation, Quaternion.Euler(90f, 30f, 0f)) < 0.5f);
+            Assert.True(Mathf.Abs(shadow.transform.forward.y + 1f) < 0.001f);
+        }
+
+        [Fact]
+        public void TapStrikeFiresWhenItsAnimationEndsAndNotAfterAReset()
+        {
+            EngineHost.Reset();
+            GameObject weapon = new GameObject("TapWeapon");
+            weapon.SetActive(false);
+            Animation strike = Child(weapon, "Strike").AddComponent<Animation>();
+            strike.clip = new AnimationClip { name = "Strike", length = 0.5f };
+            IncastStrikeAnimationManager manager = weapon.AddComponent<IncastStrikeAnimationManager>();
+            EngineHost.SetField(manager, "_strikeAnimation", strike);
+            weapon.SetActive(true);
+            int shots = 0;
+
+            manager.PlayTapAnimation(new Vector3(3f, 0f, 3f), () => shots++);
+            EngineHost.Run(0.3f, 0.1f);
+            Assert.Equal(0, shots);
+            Assert.Equal(new Vector3(3f, 0f, 3f), strike.transform.position);
+            EngineHost.Run(0.5f, 0.1f);
+            Assert.Equal(1, shots);
+            manager.PlayTapAnimation(Vector3.zero, () => shots++);
+            manager.ResetAnimation();
+            EngineHost.Run(1f, 0.1f);
+            Assert.Equal(1, shots);
+        }
     }
 }
