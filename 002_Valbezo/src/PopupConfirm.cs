@@ -24,13 +24,17 @@ public class PopupConfirm : AbstractValbezoPopup
         OnFinish();
     }
 
-    // args: title key, description key, target, method name
+    // args (optional): title key, description key, target, method name
     public override void ShowPopup(object[] args)
     {
-        Localiser.Instance.UpdateLocalize(titleLabel, (string)args[0]);
-        Localiser.Instance.UpdateLocalize(descLabel, (string)args[1]);
-        _target = (GameObject)args[2];
-        _targetFunctionName = (string)args[3];
+        // Without args the labels, target and method names stay as the Inspector set them
+        if (args != null)
+        {
+            Localiser.Instance.UpdateLocalize(titleLabel, (string)args[0]);
+            Localiser.Instance.UpdateLocalize(descLabel, (string)args[1]);
+            _target = (GameObject)args[2];
+            _targetFunctionName = (string)args[3];
+        }
         yesButton.target = _target;
         yesButton.functionName = _targetFunctionName;
     }

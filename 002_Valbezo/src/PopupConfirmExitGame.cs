@@ -25,14 +25,18 @@ public class PopupConfirmExitGame : AbstractValbezoPopup
         OnFinish();
     }
 
-    // args: title key, description key, target, yes method name, no method name
+    // args (optional): title key, description key, target, yes method name, no method name
     public override void ShowPopup(object[] args)
     {
-        Localiser.Instance.UpdateLocalize(titleLabel, (string)args[0]);
-        Localiser.Instance.UpdateLocalize(descLabel, (string)args[1]);
-        _target = (GameObject)args[2];
-        _targetYesFunctionName = (string)args[3];
-        _targetNoFunctionName = (string)args[4];
+        // Without args the labels, target and method names stay as the Inspector set them
+        if (args != null)
+        {
+            Localiser.Instance.UpdateLocalize(titleLabel, (string)args[0]);
+            Localiser.Instance.UpdateLocalize(descLabel, (string)args[1]);
+            _target = (GameObject)args[2];
+            _targetYesFunctionName = (string)args[3];
+            _targetNoFunctionName = (string)args[4];
+        }
     }
 
     public override void OnBackActionCalled()

@@ -98,7 +98,8 @@ namespace Valbezo.Tests
             Assert.False(confirm.gameObject.activeSelf);
 
             PopupConfirmExitGame exit = Popup<PopupConfirmExitGame>("titleLabel", Widget<UILabel>(null), "descLabel", Widget<UILabel>(null));
-            exit.args = new object[] { "T", "D", caller.gameObject, "Quit", "Stay" };
+            exit._target = caller.gameObject;
+            exit._targetNoFunctionName = "Stay";
             exit.Show();
             exit.OnBackActionCalled();
             Assert.Equal("DoneStay", caller.called);
