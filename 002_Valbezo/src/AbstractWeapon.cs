@@ -183,6 +183,11 @@ public abstract class AbstractWeapon : MonoBehaviour
 	/// </summary>
 	protected List<Hittable> rejectedHittables = new List<Hittable>();
 
+	/// <summary>
+	/// The controller whose gesture events the weapon listens to while its inputs are on.
+	/// </summary>
+	protected InGameInputController _inputController;
+
 	protected Transform cachedTransform
 	{
 		get

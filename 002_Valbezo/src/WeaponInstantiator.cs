@@ -173,10 +173,10 @@ public partial class WeaponInstantiator : MonoBehaviour
         yield return null;
         if (weapon == null)
             yield break;
-        foreach (AbstractWeapon.UpgradeInfo upgrade in AbstractWeapon.weaponInfoByWeaponType[(int)weapon.Type])
+        foreach (AbstractWeapon.EUpgradeType eUpgrade in Enum.GetValues(typeof(AbstractWeapon.EUpgradeType)))
         {
-            if (AbstractWeapon.IsUpgradeOwned(weapon.Type, upgrade.eUpgrade))
-                weapon.Upgrade(upgrade.eUpgrade);
+            if (AbstractWeapon.IsUpgradeOwned(weapon.Type, eUpgrade))
+                weapon.Upgrade(eUpgrade);
         }
     }
 

@@ -169,9 +169,11 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 			_registeredOnExitSceneExtra = false;
 		}
 		_inputsEnabled = enable;
-		InGameScene.Instance.InGameInputControllerInstance.weaponTapEvents.tap -= Shoot;
+		if (_inputController != null)
+			_inputController.weaponTapEvents.tap -= Shoot;
+		_inputController = InGameScene.Instance.InGameInputControllerInstance;
 		if (enable)
-			InGameScene.Instance.InGameInputControllerInstance.weaponTapEvents.tap += Shoot;
+			_inputController.weaponTapEvents.tap += Shoot;
 		
 		hc = GetComponent<HittableConfiguration>();
 		if (hc != null)

@@ -13,6 +13,8 @@ namespace Valbezo.Tests
         WeaponInstantiator Mission(params object[] weapons)
         {
             InGameScene.HasExitedInGameScene();
+            // Only this scene's score hears the deaths (earlier tests' objects never left the static event).
+            typeof(Character).GetField("SomethingHappenToAnyCharacter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             _score = ScoreTests.ScoreScene();
             GameObject camera = new GameObject("Camera");
             camera.tag = "MainCamera";
@@ -38,7 +40,6 @@ namespace Valbezo.Tests
             }
             go.SetActive(true);
             EngineHost.Step(0.02f);
-            InGameScene.Instance.SceneIsReady();
             return instantiator;
         }
 
@@ -91,6 +92,10 @@ namespace Valbezo.Tests
             EngineHost.SetField(weapon, "_tapFeedbackPool", Pool("TapHit", typeof(Hit)));
             EngineHost.SetField(weapon, "_groundHitPool", Pool("GroundHit", typeof(SimpleFx)));
             EngineHost.SetField(weapon, "_shotFxPool", Pool("Shot", typeof(SimpleFx)));
+            EngineHost.SetField(weapon, "_piercingBulletPool", bullets);
+            EngineHost.SetField(weapon, "_fragmentationPool", Pool("Fragment"));
+            EngineHost.SetField(weapon, "_upgradedDamageFxPool", Pool("DamageFx"));
+            EngineHost.SetField(weapon, "_upgradedNumberOfShells", 5);
             return rifle;
         }
 
@@ -113,10 +118,13 @@ namespace Valbezo.Tests
             return enemy;
         }
 
-        // Destroyed weapons let go of the scene's signals.
+        // Destroyed objects let go of the scene's static signals.
         static void Exit()
         {
-            Object.Destroy(GameObject.Find("Weapons"));
+            foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>())
+            {
+                Object.Destroy(behaviour.gameObject);
+            }
             EngineHost.Step(0.02f);
         }
 
@@ -138,6 +146,9 @@ namespace Valbezo.Tests
             List<WeaponTapProjectile.ENoShootCause> shots = new List<WeaponTapProjectile.ENoShootCause>();
             rifle.tapShoot = shots.Add;
             Tap();
+            Assert.Empty(shots);
+            InGameScene.Instance.SceneIsReady();
+            Tap();
             Assert.Equal(new[] { WeaponTapProjectile.ENoShootCause.E_NO_VISIBILITY }, shots);
 
             Character enemy = Enemy(new Vector3(0f, 0f, 5f));
@@ -147,6 +158,47 @@ namespace Valbezo.Tests
             Assert.True(enemy.IsDead);
             Assert.Equal(50, _score.Points);
             Assert.Equal(1, rifle.Magazine.magazineProperties.currentNbShells);
+
+            Exit();
+        }
+
+        [Fact]
+        public void EachShotSpendsAShellUntilTheMagazineIsEmptyThenItRefills()
+        {
+            EngineHost.Reset();
+            WeaponRifle rifle = (WeaponRifle)Mission("_tapWeapon", AbstractWeapon.EWeapon.E_SIMPLERIFLE, "_simpleRifle", Rifle()).GetCurrentProjectile();
+            InGameScene.Instance.SceneIsReady();
+            Character enemy = Enemy(new Vector3(0f, 0f, 5f));
+            enemy.HP.MaxHitPoints = 1000;
+            enemy.gameObject.SetActive(false);
+            enemy.gameObject.SetActive(true);
+            List<string> heard = new List<string>();
+            rifle.tapShoot = cause => heard.Add(cause.ToString());
+            rifle.Magazine.magazineProperties.bulletCountChanged += (current, max) => heard.Add(current + "/" + max);
+            System.Action<AbstractWeapon.EWeapon> used = weapon => heard.Add("used " + weapon);
+            AbstractWeapon.weaponUsedAmmo += used;
+            Tap();
+            Tap();
+            Tap();
+            EngineHost.Run(1.1f, 0.1f);
+            AbstractWeapon.weaponUsedAmmo -= used;
+            Assert.Equal(new[] { "2/2", "E_NONE", "1/2", "used E_SIMPLERIFLE", "E_NONE", "0/2", "used E_SIMPLERIFLE", "E_NO_AMMO", "2/2" }, heard);
+            Assert.Equal(800, enemy.GetCurrentTotalLife());
+            Exit();
+        }
+
+        [Fact]
+        public void OwnedUpgradesAreAppliedWhenTheWeaponIsCreated()
+        {
+            EngineHost.Reset();
+            const string kUpgrade = "simpleRifle_E_FRAGMENTATION_BULLET";
+            ShopItem upgrade = new ShopItem(kUpgrade);
+            upgrade.SetOwnedCount(1);
+            Shop.kShopData[kUpgrade] = upgrade;
+            WeaponRifle rifle = (WeaponRifle)Mission("_tapWeapon", AbstractWeapon.EWeapon.E_SIMPLERIFLE, "_simpleRifle", Rifle()).GetCurrentProjectile();
+            EngineHost.Step(0.02f);
+            Shop.kShopData.Remove(kUpgrade);
+            Assert.Equal(5, rifle.Magazine.magazineProperties.maxShells);
             Exit();
         }
     }
