@@ -26,6 +26,7 @@ public class DebugConsole : MonoBehaviour
     public float _spaceBetweenButtonsVertical = 5f;
 
     private static string sMessagePopup = null;
+    private static float sPopupYPos;
 
     [SerializeField]
     private bool _show = false;
@@ -94,6 +95,7 @@ public class DebugConsole : MonoBehaviour
     {
         ComputeSize();
         ResetGUI();
+        CommandFunctorFactory.Instance.RegisterCommands(gameObject);
     }
     
     /// <summary>
@@ -113,14 +115,14 @@ public class DebugConsole : MonoBehaviour
         {
             if (j.keys[i] == GameParams.GetValue("DebugConsoleKeyWordForCategory"))
             {
-                _currentList = (IList)j.list[i];
+                _currentList = ((JSONObject)j.list[i]).list;
                 for (int k = 0; k < _currentList.Count; ++k)
                 {
                     JSONObject category = (JSONObject)_currentList[k];
-                    if (category.keys[i] == GameParams.GetValue("DebugConsoleKeyWordForName"))
+                    if (category.keys[0] == GameParams.GetValue("DebugConsoleKeyWordForName"))
                     {
                         Dictionary<string, object> categoryObject = new Dictionary<string, object>();
-                        string catName = (string)category.list[0];
+                        string catName = ((JSONObject)category.list[0]).str;
                         // Capitalises the first letter and adds an ellipsis; catName must not be
                         // empty. A name matching a CommandProperties.EType value gets a DEBUG
                         // prefix.
@@ -135,15 +137,13 @@ public class DebugConsole : MonoBehaviour
                         }
 
                         categoryObject.Add(catNameDisplay, null);
-                        JSONObject commandsObject = (JSONObject)category.list[k + 1];
+                        JSONObject commandsObject = (JSONObject)category.list[1];
                         if (commandsObject.type == JSONObject.Type.OBJECT)
                         {
                             Dictionary<string, object> commandDict = new Dictionary<string, object>();
                             for (int l = 0; l < commandsObject.list.Count; ++l)
                             {
-                                // Names and their argument objects sit in consecutive slots, so
-                                // each pass consumes a name and its value.
-                                string commandName = (string)commandsObject.list[l];
+                                string commandName = commandsObject.keys[l];
                                 if(commandName[0] == '_')
                                 {
                                     continue;
@@ -152,7 +152,7 @@ public class DebugConsole : MonoBehaviour
                                 // A duplicate command name in one category throws here.
                                 commandDict.Add(commandName, null);
 
-                                JSONObject commandObject = (JSONObject)commandsObject.list[l + 1];
+                                JSONObject commandObject = (JSONObject)commandsObject.list[l];
                                 if (commandObject.type == JSONObject.Type.OBJECT)
                                 {
                                     List<object> argList = new List<object>();
@@ -183,15 +183,12 @@ public class DebugConsole : MonoBehaviour
                                     commandDict[commandName] = argList;
 
                                 }
-                                ++l;
                             }
                             categoryObject[catNameDisplay] = commandDict;
                         }
 
-                        // Keyed by the raw name while the inner dictionary uses the display name;
-                        // a duplicate category name throws.
-                        _categoryDict.Add((string)category.list[0], categoryObject);
-                        ++k;
+                        // Keyed by the display name shown on its button; a duplicate category name throws.
+                        _categoryDict.Add(catNameDisplay, categoryObject[catNameDisplay]);
                     }
                 }
             }
@@ -200,6 +197,7 @@ public class DebugConsole : MonoBehaviour
         // Shows at most one page: with 15 rows and 6 columns, 90 buttons.
         _maxIndex = Mathf.Min(_maxRows * _maxColumns, _categoryDict.Count);
         _depth = 0;
+        ComputeNextButton();
     }
 
     /// <summary>
@@ -293,7 +291,7 @@ public class DebugConsole : MonoBehaviour
         float itemHeight = textSize.y;
         float itemWidth = textSize.x;
 
-        _xPos = xPos * 5;
+        xPos = xPos * 5;
 
         // Going back lowers the depth, clears the pending command and rebuilds the tree.
         if (GUI.Button(new Rect(xPos, yPos, itemWidth, itemHeight), "Retour"))
@@ -358,6 +356,10 @@ public class DebugConsole : MonoBehaviour
             _commandName = null;
             _commandArgs = null;
         }
+        else
+        {
+            LogMessage("Unknown command : " + _commandName);
+        }
     }
 
     private void OnButtonClicked(int i)
@@ -382,9 +384,6 @@ public class DebugConsole : MonoBehaviour
                     if (_categoryDict.TryGetValue(_commandName, out temp))
                     {
                         _commandDict = (Dictionary<string, object>)temp;
-                        _argList = (List<object>)_commandDict[_commandName];
-
-                        _argList.Clear();
 
                         ComputeNextButton();
                     }
@@ -398,6 +397,7 @@ public class DebugConsole : MonoBehaviour
                     if (_commandDict.TryGetValue(_commandName, out temp))
                     {
                         _argList = (List<object>)temp;
+                        _commandArgs = _argList == null ? null : _argList.ToArray();
 
                         LaunchCommand();
                     }
@@ -415,19 +415,19 @@ public class DebugConsole : MonoBehaviour
         if (sMessagePopup != null)
         {
             GUIStyle fontStyle = new GUIStyle();
-            fontStyle.normal.textColor = new Color(1.0f, 1.0f,1.0f, _yPos % Screen.height);
+            fontStyle.normal.textColor = new Color(1.0f, 1.0f,1.0f, sPopupYPos % Screen.height);
             fontStyle.fontStyle = FontStyle.Bold;
             fontStyle.fontSize = 12;
             fontStyle.alignment = TextAnchor.MiddleCenter;
-            GUI.Label(new Rect(0, _yPos, Screen.width, Screen.height), sMessagePopup, fontStyle);
+            GUI.Label(new Rect(0, sPopupYPos, Screen.width, Screen.height), sMessagePopup, fontStyle);
 
-	        if (float.Equals(_yPos, Screen.height / 5))
+	        if (float.Equals(sPopupYPos, Screen.height / 5))
 	        {
 		        sMessagePopup = null;
 	        }
 	        else
 	        {
-		        _yPos += 1 % Screen.height;
+		        sPopupYPos -= 1 % Screen.height;
 	        }
         }
 
@@ -464,7 +464,7 @@ public class DebugConsole : MonoBehaviour
                 }
                 else
                 {
-                    xPos += _marginHorizontal;
+                    xPos += itemWidth + _spaceBetweenButtonsHorizontal;
                 }
             }
 
@@ -533,8 +533,13 @@ public class DebugConsole : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Shows the message on screen; it rises from a third of the height to a fifth, then clears.
+    /// </summary>
     public static void ShowDebugPopup(string message)
     {
+        sMessagePopup = message;
+        sPopupYPos = Screen.height / 3;
     }
 
     /// <summary>
@@ -542,6 +547,7 @@ public class DebugConsole : MonoBehaviour
     /// </summary>
     public static void LogMessage(string message)
     {
-        throw new NotImplementedException();
+        debug.Log(message);
+        ShowDebugPopup(message);
     }
 }

@@ -105,7 +105,7 @@ public class DebugConsoleUtils : MonoBehaviour
         }
     }
 
-    public void ToggleBorderIcons()
+    public void ToggleBorderIcons(object[] args)
     {
     }
 
@@ -125,7 +125,7 @@ public class DebugConsoleUtils : MonoBehaviour
         }
     }
 
-    public void ShowGraphicInfo()
+    public void ShowGraphicInfo(object[] args)
     {
         debug.Log("FPS: " + ValbezoGame.currentFPS + "      Level: " + ValbezoGame.graphicLevel);
         debug.Log(GalaxyConfig.inst.appScreen.graphics + "");
@@ -161,7 +161,7 @@ public class DebugConsoleUtils : MonoBehaviour
         }
     }
 
-    private void GetLocaleCountry()
+    public void GetLocaleCountry(object[] args)
     {
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Reflection;
+using UnityEngine;
 
 namespace Valbezo.Debug
 {
@@ -9,6 +11,9 @@ namespace Valbezo.Debug
     public class CommandFunctorFactory
     {
         private static CommandFunctorFactory _instance = null;
+
+        // The object whose components hold the commands: public methods taking (object[] args).
+        private GameObject _commandsHolder;
 
         public static CommandFunctorFactory Instance
         {
@@ -22,9 +27,29 @@ namespace Valbezo.Debug
             }
         }
 
+        public void RegisterCommands(GameObject commandsHolder)
+        {
+            _commandsHolder = commandsHolder;
+        }
+
+        /// <summary>
+        /// Null when no command component has a method of that name.
+        /// </summary>
         public object Create(string commandName)
         {
-            throw new NotImplementedException();
+            if (_commandsHolder == null)
+            {
+                return null;
+            }
+            foreach (MonoBehaviour commands in _commandsHolder.GetComponentsInChildren<MonoBehaviour>())
+            {
+                MethodInfo method = commands.GetType().GetMethod(commandName, new Type[] { typeof(object[]) });
+                if (method != null)
+                {
+                    return new CommandFunctor(commands, method);
+                }
+            }
+            return null;
         }
     }
 }

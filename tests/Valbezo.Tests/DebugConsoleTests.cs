@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class DebugConsoleTests
+{
+    static StringWriter s_output;
+
+    // The console as the scene holds it: the command components beside it, opened with the backquote key.
+    static GameObject OpenConsole(string commandsJson = null)
+    {
+        GameObject go = new GameObject("DebugConsole");
+        go.SetActive(false);
+        DebugConsole console = go.AddComponent<DebugConsole>();
+        EngineHost.SetField(console, "textStyle", new GUIStyle());
+        EngineHost.SetField(console, "_consoleCommandsJson", commandsJson == null ? Resources.Load<TextAsset>("DebugConsole/DebugConsoleCommands") : new TextAsset(commandsJson));
+        foreach (Type commands in new[] { typeof(DebugConsoleCheats), typeof(DebugConsoleShop), typeof(DebugConsoleUtils), typeof(DebugConsoleBusiness), typeof(DebugConsoleFacebook), typeof(DebugConsoleGameCenter), typeof(DebugConsoleLeaks) })
+        {
+            go.AddComponent(commands);
+        }
+        go.SetActive(true);
+        EngineHost.Key(KeyCode.BackQuote);
+        EngineHost.Step(0.02f);
+        return go;
+    }
+
+    // Clicks the buttons one frame each and returns what the console printed meanwhile.
+    static string Type(params string[] buttons)
+    {
+        TextWriter previous = Console.Out;
+        s_output = new StringWriter();
+        Console.SetOut(s_output);
+        foreach (string button in buttons)
+        {
+            EngineHost.ClickGUI(button);
+            EngineHost.Step(0.02f);
+        }
+        Console.SetOut(previous);
+        return s_output.ToString();
+    }
+
+    [Fact]
+    public void ConsoleRunsACommandOfACategoryAndAnswersUnknownCommandsAndWrongArguments()
+    {
+        EngineHost.Reset();
+        OpenConsole();
+        InGameScene.ResourceGameAccessor.setNumResource(ResourceGame.kCoin, 42);
+        Assert.Contains("Coins: 42", Type("Utils...", "DisplayValues"));
+        Assert.Contains("Credits:", Type("Retour", "Utils...", "DisplayValues"));
+        Assert.DoesNotContain("Credits:", Type("Sortir", "DisplayValues"));
+
+        EngineHost.Reset();
+        OpenConsole("{\"categories\": [{\"name\": \"utils\", \"commands\": {\"Teleport\": {}, \"ForceGraphicConfig\": {\"min\": \"1\"}}}]}");
+        string output = Type("Utils...", "Teleport", "ForceGraphicConfig");
+        Assert.Contains("Unknown command : Teleport", output);
+        Assert.Contains("ForceGraphicConfig take 3 args", output);
+    }
+}
