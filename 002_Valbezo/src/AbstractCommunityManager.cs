@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Social-network settings for one locale.
 /// </summary>
@@ -15,9 +13,12 @@ public abstract class AbstractCommunityManager
     /// </summary>
     public bool IsInCommunityCasual { get; private set; }
 
+    /// <summary>
+    /// Back to the default community: the player is moved to the casual one again after signing in.
+    /// </summary>
     public virtual void ResetSNSSetting()
     {
-        throw new NotImplementedException();
+        IsInCommunityCasual = false;
     }
 
     public virtual void MoveToCommunityCasual()

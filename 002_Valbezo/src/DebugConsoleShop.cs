@@ -20,7 +20,10 @@ public class DebugConsoleShop : MonoBehaviour
     }
     public void OnPurchaseCompleted(string sItemId, PrivateShopInternalFacade.EPurchaseResult eResult)
 	{
-	ShopItem item = Shop.kShopData[sItemId] as ShopItem;
+	// A debug receipt is no entry of the shop.
+	ShopEntry entry;
+	Shop.kShopData.TryGetValue(sItemId, out entry);
+	ShopItem item = entry as ShopItem;
 	if (item is ShopEntry)
 	{
 	// For a ShopEntry, sets the default resource type to 5000 and saves. This happens before the
@@ -35,6 +38,8 @@ public class DebugConsoleShop : MonoBehaviour
 
 	public void ShopInit(object[] args)
 	{
+        PrivateShopInternalFacade.activateAccessor();
+        DebugConsole.LogMessage("ShopInit: enabled " + PrivateShopInternalFacade.Instance.IsEnabled);
 	}
 
 	public void ShopBuy(object[] args)
@@ -55,10 +60,12 @@ public class DebugConsoleShop : MonoBehaviour
 
 	public void ShopGetItemPrice(object[] args)
 	{
+        Shop.kIap4From1usd.LocalizedPrice(price => DebugConsole.LogMessage("ShopGetItemPrice: " + Shop.kIap4From1usd.Id + " : " + price));
 	}
 
 	public void ShopIsEnabled(object[] args)
 	{
+        DebugConsole.LogMessage("ShopIsEnabled: " + PrivateShopInternalFacade.Instance.IsEnabled);
 	}
 
 	public void RestoreItems(object[] args)

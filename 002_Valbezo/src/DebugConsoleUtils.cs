@@ -127,6 +127,7 @@ public class DebugConsoleUtils : MonoBehaviour
 
     public void ShowGraphicInfo(object[] args)
     {
+        _bShowGraphInfo = !_bShowGraphInfo;
         debug.Log("FPS: " + ValbezoGame.currentFPS + "      Level: " + ValbezoGame.graphicLevel);
         debug.Log(GalaxyConfig.inst.appScreen.graphics + "");
     }
@@ -163,5 +164,6 @@ public class DebugConsoleUtils : MonoBehaviour
 
     public void GetLocaleCountry(object[] args)
     {
+        DebugConsole.LogMessage("Locale: " + System.Globalization.CultureInfo.CurrentCulture.Name + " Country: " + System.Globalization.RegionInfo.CurrentRegion.Name);
     }
 }

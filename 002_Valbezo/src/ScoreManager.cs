@@ -164,7 +164,7 @@ public class ScoreManager : MonoBehaviour
 
     public static int LevelIndex { get; private set; }
 
-    const string kTotalXpKey = "TotalXp";
+    public const string kTotalXpKey = "TotalXp";
 
     public int Points
     {
@@ -218,7 +218,7 @@ public class ScoreManager : MonoBehaviour
     /// <summary>
     /// Experience and rank as saved.
     /// </summary>
-    private static void LoadXp()
+    public static void LoadXp()
     {
         TotalXp = ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kTotalXpKey, 0);
         LevelIndex = GetLevelInfo(TotalXp).levelIndex;

@@ -56,4 +56,48 @@ public class DebugConsoleTests
         Assert.Contains("Unknown command : Teleport", output);
         Assert.Contains("ForceGraphicConfig take 3 args", output);
     }
+
+    [Fact]
+    public void CheatsGiveMoneyAndGradeAndAnswerMissingArguments()
+    {
+        EngineHost.Reset();
+        OpenConsole();
+        int money = Valbezo.Shop.Instance.Money;
+        Assert.Contains("Money: " + (money + 10000), Type("DEBUG Cheats...", "FreeMoney"));
+        Assert.Contains("Grade 3, XP " + StaticGameData.levels[3].xpThreshold, Type("SetGrade"));
+        Assert.Equal(3, ScoreManager.LevelIndex);
+
+        EngineHost.Reset();
+        OpenConsole("{\"categories\": [{\"name\": \"cheats\", \"commands\": {\"FreeMoney\": {}}}]}");
+        Assert.Contains("FreeMoney takes 1 arg (amount)", Type("DEBUG Cheats...", "FreeMoney"));
+    }
+
+    [Fact]
+    public void ShopCommandsReachTheUnpaidStore()
+    {
+        EngineHost.Reset();
+        OpenConsole();
+        int money = Valbezo.Shop.Instance.Money;
+        string output = Type("Shop...", "ShopIsEnabled", "ShopGetItemPrice", "ShopBuy", "FreeMoneyShop");
+        Assert.Contains("ShopIsEnabled: True", output);
+        Assert.Contains("ShopGetItemPrice: com.evnoro.solviria.inapp.x4 : 7.99 €", output);
+        Assert.Contains("completed com.evnoro.solviria.inapp.x4 : CANCEL", output);
+        Assert.Contains("completed A60Coin : CANCEL", output);
+        Assert.Equal(money, Valbezo.Shop.Instance.Money);
+    }
+
+    [Fact]
+    public void UtilitiesSwitchLanguageAndResolution()
+    {
+        EngineHost.Reset();
+        OpenConsole();
+        Screen.SetResolution(1136, 640, true);
+        string output = Type("Utils...", "SwitchLang", "SetResolution", "GetLocaleCountry", "ForceGraphicConfig");
+        Assert.Equal(CommunityManagerFr.USER_LOCALE, Localization.language);
+        Assert.Same(CommunityManagerFr.GetInstance(), CommunityManager.GetInstance());
+        Assert.DoesNotContain("Exception", output);
+        Assert.Equal(960, Screen.width);
+        Assert.Contains("Country: ", output);
+        Assert.Contains("min=0 max=2 ideal=1", output);
+    }
 }
