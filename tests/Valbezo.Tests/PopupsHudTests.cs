@@ -98,7 +98,8 @@ namespace Valbezo.Tests
             Assert.False(confirm.gameObject.activeSelf);
 
             PopupConfirmExitGame exit = Popup<PopupConfirmExitGame>("titleLabel", Widget<UILabel>(null), "descLabel", Widget<UILabel>(null));
-            exit.args = new object[] { "T", "D", caller.gameObject, "Quit", "Stay" };
+            exit._target = caller.gameObject;
+            exit._targetNoFunctionName = "Stay";
             exit.Show();
             exit.OnBackActionCalled();
             Assert.Equal("DoneStay", caller.called);
@@ -353,6 +354,25 @@ namespace Valbezo.Tests
             Assert.Equal(1f, label.alpha);
             narrative.Hide();
             Assert.False(go.activeSelf);
+        }
+
+        [Fact]
+        public void AdBannerSpaceShrinksTheHudCameraWhileTheBannerShows()
+        {
+            EngineHost.Reset();
+            Camera hud = new GameObject("HUDCamera").AddComponent<Camera>();
+            TopBannerAdsBFF space = Widget<TopBannerAdsBFF>(hud);
+            FakeAds ads = new FakeAds();
+            ads.ShowBanner("TopBanner");
+            EngineHost.Step(0.1f);
+            Assert.Equal(0.9f, hud.rect.height, 3);
+            ads.HideBanner();
+            EngineHost.Step(0.1f);
+            Assert.Equal(1f, hud.rect.height, 3);
+            ads.ShowBanner("TopBanner");
+            EngineHost.Step(0.1f);
+            space.gameObject.SetActive(false);
+            Assert.Equal(1f, hud.rect.height, 3);
         }
     }
 }
