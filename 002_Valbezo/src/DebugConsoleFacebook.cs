@@ -52,6 +52,7 @@ public class DebugConsoleFacebook : MonoBehaviour {
 
 	public void FacebookGraphRequest(object[] args)
 	{
+        FacebookSocial.GraphRequest("/me", completionHandler);
 	}
  
 	public void FacebookWebDialogFeed(object[] args)

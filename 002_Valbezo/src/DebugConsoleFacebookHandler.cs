@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Facebook web dialogs opened from the debug console.
 /// </summary>
@@ -7,11 +5,16 @@ public static class DebugConsoleFacebookHandler
 {
     public static void WebDialogFeed(string caption, string link, string description)
     {
-        throw new NotImplementedException();
+        FB.Feed(link: link, linkCaption: caption, linkDescription: description, callback: ShowResult);
     }
 
     public static void WebDialogAppRequest(string message, string link, string title)
     {
-        throw new NotImplementedException();
+        FB.AppRequest(message, data: link, title: title, callback: ShowResult);
+    }
+
+    private static void ShowResult(FBResult result)
+    {
+        DebugConsole.LogMessage(result.Error != null ? "Facebook dialog failed: " + result.Error : "Facebook dialog done: " + result.Text);
     }
 }

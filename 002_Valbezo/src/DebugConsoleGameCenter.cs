@@ -28,11 +28,9 @@ public class DebugConsoleGameCenter : MonoBehaviour
         });
 	}
 
-	/// <summary>
-	/// The body is empty, so the command is accepted but does nothing.
-	/// </summary>
 	public void SignOut(object[] args)
 	{
+		UserGameCenter.Instance.SignOut();
 	}
 
 	public void GetPlayerName(object[] args)

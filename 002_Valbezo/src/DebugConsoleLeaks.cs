@@ -7,7 +7,7 @@ using UnityEngine;
 /// returns assets and hidden objects that are not in the open scene.
 /// </summary>
 public class DebugConsoleLeaks : MonoBehaviour {
-	public void ListLoadedTextures(object[] args)
+	public static void ListLoadedTextures(object[] args)
 	{
 		debug.Log("Begin Textures ||||");
 		Object[] textures =  Resources.FindObjectsOfTypeAll(typeof(Texture));
@@ -17,7 +17,7 @@ public class DebugConsoleLeaks : MonoBehaviour {
 		debug.Log("End Textures |||| " + textures.Length);
 	}
 	
-	public void UnloadAtlas(object[] args)
+	public static void UnloadAtlas(object[] args)
 	{
 		// Logs the atlas count and then each atlas name. Nothing is unloaded here.
 		UIAtlas[] atlasses = (UIAtlas[]) Resources.FindObjectsOfTypeAll(typeof(UIAtlas));
@@ -26,7 +26,7 @@ public class DebugConsoleLeaks : MonoBehaviour {
 			debug.Log(atlas.name);
 	}
 	
-	public void ListLoadedAudio(object[] args)
+	public static void ListLoadedAudio(object[] args)
 	{
 		debug.Log("Begin Audio clip ||||");
 		Object[] lstAudio =  Resources.FindObjectsOfTypeAll(typeof(AudioClip));
@@ -36,7 +36,7 @@ public class DebugConsoleLeaks : MonoBehaviour {
 		debug.Log("End Audio clip |||| " + lstAudio.Length);
 	}
 	
-	public void ListLoadedGameObjects(object[] args)
+	public static void ListLoadedGameObjects(object[] args)
 	{
 		debug.Log("Begin Wee ||||");
 		Object[] lstGameObject =  Resources.FindObjectsOfTypeAll (typeof (GameObject));

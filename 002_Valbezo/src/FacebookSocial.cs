@@ -1,30 +1,56 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// The game's Facebook session: sign-in and page likes.
 /// </summary>
 public static class FacebookSocial
 {
+    private static Action<string> _initComplete;
+
     public static void startInstance()
     {
-        throw new NotImplementedException();
+        FB.Init(OnInitComplete);
+    }
+
+    private static void OnInitComplete()
+    {
+        if (_initComplete != null)
+        {
+            _initComplete(FB.UserId);
+        }
     }
 
     /// <summary>
-    /// The delegate is called once the Facebook SDK is initialized.
+    /// The delegate is called once the Facebook SDK is initialized (at once when it already is).
     /// </summary>
     public static void setInitCompleteDeleg(Action<string> initComplete)
     {
-        throw new NotImplementedException();
+        _initComplete = initComplete;
+        if (FB.IsInitialized)
+        {
+            OnInitComplete();
+        }
     }
 
     public static void Login(Action<bool> loginDone)
     {
-        throw new NotImplementedException();
+        FB.Login("public_profile,publish_actions", result => loginDone(result.Error == null && FB.IsLoggedIn));
     }
 
+    /// <summary>
+    /// Opens the page, where the player likes it.
+    /// </summary>
     public static void LikePage(string pageName)
     {
-        throw new NotImplementedException();
+        Application.OpenURL("https://www.facebook.com/" + pageName);
+    }
+
+    /// <summary>
+    /// Calls back with the error, or null and the answer read as a JSON tree.
+    /// </summary>
+    public static void GraphRequest(string query, Action<string, object> completion)
+    {
+        FB.API(query, Facebook.HttpMethod.GET, result => completion(result.Error, result.Error == null ? Facebook.MiniJSON.Json.Deserialize(result.Text) : null));
     }
 }

@@ -53,6 +53,17 @@ public static class FB
             callback(IsLoggedIn ? new FBResult("{}", null) : new FBResult(null, "Not logged in"));
         }
     }
+
+    // The feed and app-request dialogs answer like the graph: only a logged-in player gets through.
+    public static void Feed(string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", FacebookDelegate callback = null)
+    {
+        API("/me/feed", Facebook.HttpMethod.POST, callback);
+    }
+
+    public static void AppRequest(string message, string data = "", string title = "", FacebookDelegate callback = null)
+    {
+        API("/me/apprequests", Facebook.HttpMethod.POST, callback);
+    }
 }
 
 namespace Facebook

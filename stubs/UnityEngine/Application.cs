@@ -173,7 +173,8 @@ namespace UnityEngine
         }
         public static Object Load(string path, Type type) { Object o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
         public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-        public static Object[] FindObjectsOfTypeAll(Type type) { return World.Find(type, true).ToArray(); }
+        // As Unity, an array of the asked type, so callers may cast it.
+        public static Object[] FindObjectsOfTypeAll(Type type) { List<Object> found = World.Find(type, true); Object[] typed = (Object[])Array.CreateInstance(type, found.Count); found.CopyTo(typed); return typed; }
         public static T[] FindObjectsOfTypeAll<T>() where T : Object { return World.Find(typeof(T), true).ConvertAll(o => (T)o).ToArray(); }
         public static void UnloadAsset(Object asset) { }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }

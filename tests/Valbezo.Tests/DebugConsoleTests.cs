@@ -100,4 +100,56 @@ public class DebugConsoleTests
         Assert.Contains("Country: ", output);
         Assert.Contains("min=0 max=2 ideal=1", output);
     }
+
+    [Fact]
+    public void FacebookCommandsGoThroughTheSignedOutService()
+    {
+        EngineHost.Reset();
+        OpenConsole();
+        string output = Type("Facebook...", "FacebookInit", "FacebookSession", "FacebookGraphRequest", "FacebookWebDialogFeed");
+        Assert.Contains("Facebook is initialized", output);
+        Assert.Empty(EngineHost.OpenedUrls);
+        Assert.Contains("failed to get a non empty dictionary", output);
+        Assert.Contains("Facebook dialog failed: Not logged in", output);
+
+        FB.IsLoggedIn = true;
+        output = Type("FacebookSession", "FacebookWebDialogAppRequest");
+        FB.IsLoggedIn = false;
+        Assert.Contains("https://www.facebook.com/ValbezoGame", EngineHost.OpenedUrls);
+        Assert.Contains("Facebook dialog done", output);
+    }
+
+    [Fact]
+    public void SdkCommandsAnswerThatNoAdIsServed()
+    {
+        EngineHost.Reset();
+        OpenConsole();
+        string output = Type("Business...", "FlurryAds", "MoPubAds", "MillenialMediaAds", "PocketChange", "AdsBanners", "AdsRater", "DeleteAllLocalNotifications");
+        Assert.Contains("Flurry ad result : False", output);
+        Assert.Contains("Millenial Media fullscreen result : False", output);
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void GameCenterCommandsSignInAndOut()
+    {
+        EngineHost.Reset();
+        OpenConsole();
+        string output = Type("Gamecenter...", "SignIn", "SignOut");
+        Assert.Contains("UGCR_", output);
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void LeakCommandsListWhatIsLoaded()
+    {
+        EngineHost.Reset();
+        new GameObject("Atlas").AddComponent<UIAtlas>();
+        OpenConsole();
+        new GameObject("Leaks").AddComponent<DetectLeaks>();
+        string output = Type("DEBUG Leaks...", "ListLoadedGameObjects", "UnloadAtlas", "ListLoadedTextures", "ListLoadedAudio");
+        Assert.Contains("End Wee |||| 3", output);
+        Assert.Contains("Atlasse List : 1", output);
+        Assert.Contains("Atlasse List : 1", Type("Atlases"));
+    }
 }
