@@ -58,8 +58,18 @@ public class DebugConsoleCheats : UnityEngine.MonoBehaviour
         LogMessage("Money: " + Shop.Instance.Money);
     }
 
+    /// <summary>
+    /// Gives every weapon of the mission all the upgrades its weapon info lists.
+    /// </summary>
     public void UpgradeAllWeapons(object[] args)
     {
+        foreach (AbstractWeapon weapon in FindObjectsOfType(typeof(AbstractWeapon)))
+        {
+            foreach (AbstractWeapon.UpgradeInfo upgrade in AbstractWeapon.weaponInfoByWeaponType[(int)weapon.Type])
+            {
+                weapon.Upgrade(upgrade.eUpgrade);
+            }
+        }
     }
 
     static bool MissingArgs(object[] args, int count, string usage)
