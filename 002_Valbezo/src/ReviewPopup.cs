@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -8,6 +7,6 @@ public class ReviewPopup : MonoBehaviour, IGalaxyPopup
 {
     public void Init()
     {
-        throw new NotImplementedException();
+        Valbezo.RateThisApp.Instance.LaunchRateThisApp();
     }
 }

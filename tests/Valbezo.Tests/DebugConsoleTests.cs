@@ -87,12 +87,14 @@ public class DebugConsoleTests
     }
 
     [Fact]
-    public void UtilitiesSwitchLanguageAndResolution()
+    public void UtilitiesSwitchLanguageAndResolutionAndAskForAReview()
     {
         EngineHost.Reset();
-        OpenConsole();
+        PopupStackManager popups = new GameObject("Popups").AddComponent<PopupStackManager>();
+        EngineHost.SetField(OpenConsole().GetComponent<DebugConsoleUtils>(), "PopupParent", popups);
         Screen.SetResolution(1136, 640, true);
-        string output = Type("Utils...", "SwitchLang", "SetResolution", "GetLocaleCountry", "ForceGraphicConfig");
+        string output = Type("Utils...", "SwitchLang", "SetResolution", "GetLocaleCountry", "ForceGraphicConfig", "AskForPopup");
+        Assert.NotNull(popups.transform.Find("ReviewPopup"));
         Assert.Equal(CommunityManagerFr.USER_LOCALE, Localization.language);
         Assert.Same(CommunityManagerFr.GetInstance(), CommunityManager.GetInstance());
         Assert.DoesNotContain("Exception", output);
