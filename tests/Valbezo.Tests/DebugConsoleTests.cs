@@ -66,6 +66,10 @@ public class DebugConsoleTests
         Assert.Contains("Money: " + (money + 10000), Type("DEBUG Cheats...", "FreeMoney"));
         Assert.Contains("Grade 3, XP " + StaticGameData.levels[3].xpThreshold, Type("SetGrade"));
         Assert.Equal(3, ScoreManager.LevelIndex);
+        // Other tests start from no experience and the money they find.
+        ValbezoGame._Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, ScoreManager.kTotalXpKey, 0);
+        ScoreManager.LoadXp();
+        Valbezo.Shop.Instance.AddMoney(-10000);
 
         EngineHost.Reset();
         OpenConsole("{\"categories\": [{\"name\": \"cheats\", \"commands\": {\"FreeMoney\": {}}}]}");
@@ -90,12 +94,14 @@ public class DebugConsoleTests
     public void UtilitiesSwitchLanguageAndResolutionAndAskForAReview()
     {
         EngineHost.Reset();
+        string language = Localization.language;
         PopupStackManager popups = new GameObject("Popups").AddComponent<PopupStackManager>();
         EngineHost.SetField(OpenConsole().GetComponent<DebugConsoleUtils>(), "PopupParent", popups);
         Screen.SetResolution(1136, 640, true);
         string output = Type("Utils...", "SwitchLang", "SetResolution", "GetLocaleCountry", "ForceGraphicConfig", "AskForPopup");
         Assert.NotNull(popups.transform.Find("ReviewPopup"));
         Assert.Equal(CommunityManagerFr.USER_LOCALE, Localization.language);
+        Localization.language = language;
         Assert.Same(CommunityManagerFr.GetInstance(), CommunityManager.GetInstance());
         Assert.DoesNotContain("Exception", output);
         Assert.Equal(960, Screen.width);
