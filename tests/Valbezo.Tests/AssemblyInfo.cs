@@ -8,12 +8,13 @@ using Xunit.Sdk;
 
 namespace Valbezo.Tests
 {
-    // A popup left open by one test must not keep the next one paused.
+    // A popup left open by one test must not keep the next one paused, nor earned XP show in the next.
     public class GameStaticsResetAttribute : BeforeAfterTestAttribute
     {
         public override void Before(MethodInfo methodUnderTest)
         {
             InGameScene.Paused = false;
+            typeof(ScoreManager).GetProperty("TotalXp").SetValue(null, 0);
         }
     }
 }
