@@ -6,8 +6,17 @@ using Xunit;
 
 namespace Valbezo.Tests
 {
-    public class MissionTests
+    public class MissionTests : System.IDisposable
     {
+        // The mission scene gives the game a quest holder while the test runs: the one before comes back after.
+        readonly ValbezoGame _gameBefore = ValbezoGameAccessor._Instance;
+
+        public void Dispose()
+        {
+            InGameScene.WillExitInGameScene();
+            typeof(ValbezoGameAccessor).GetProperty("_Instance").SetValue(null, _gameBefore);
+        }
+
         // A serialized field of a plain [Serializable] class (EngineHost.SetField takes engine objects).
         static T Set<T>(T target, string name, object value)
         {
@@ -75,8 +84,7 @@ namespace Valbezo.Tests
             EngineHost.SetField(ui.AddComponent<HUDInGameBFFControl>(), "_rescueFrameTimer", new GameObject("RescueFrame").AddComponent<RescueFrameTimer>());
             InGameScene.InGameSceneAccessor.Init(ui);
             ValbezoGame.LoadGame();
-            if (ValbezoGameAccessor._Instance == null)
-                ValbezoGameAccessor.Init(Inactive("Game").AddComponent<ValbezoGame>());
+            ValbezoGameAccessor.Init(Inactive("Game").AddComponent<ValbezoGame>());
             new GameObject("MissionVariables").AddComponent<MissionVariables>();
 
             GameObject managers = Inactive("WaveManager");
@@ -214,7 +222,6 @@ namespace Valbezo.Tests
             finally
             {
                 WaveManager.MissionHasFinishedEvent -= finished;
-                InGameScene.WillExitInGameScene();
             }
         }
 
