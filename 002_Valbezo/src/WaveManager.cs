@@ -319,7 +319,8 @@ public partial class WaveManager : MonoBehaviour
 		//case of the rescue team end timer
 		if (_currentMission.victoryCondition == EVictoryCondition.E_VICTORY_CONDITION_TIME)
 		{
-            _rescueTeamTimer.timerTime = _currentMission.victoryConditionAmount;
+            _rescueTeamTimer.TimerDuration = _currentMission.victoryConditionAmount;
+            _rescueTeamTimer.ResetTimer();
 			RescueTeam.Hide(true);
 			InGameScene.Instance.HudInGameInstance.RescueFrameTimer.InitTimer(_currentMission.victoryConditionAmount);
 		}
@@ -563,10 +564,24 @@ public partial class WaveManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The rescue countdown of a TIME mission is over: the rescue team comes, the mission is won.
+    /// </summary>
     void HandleRescueTeamEndTimer()
     {
+        if (!_useSponsoredWaves)
+        {
+            return;
+        }
         _rescueTeamTimerEnd = true;
-        HandleRescueTeamEndTimerOrCameraAnimationEnd();
+        if (!_hasAlreadyHandleVictoryOrGameOver)
+        {
+            HandleVictoryOrGameOver(true);
+        }
+        else
+        {
+            HandleRescueTeamEndTimerOrCameraAnimationEnd();
+        }
     }
 
     void HandleCameraAnimationEnd()

@@ -68,7 +68,7 @@ namespace Valbezo.Tests
 
         // The mission scene: a bunker, one spawn point whose path (20 m) leads to a shooting zone of one
         // spot, a pool of troopers, and a mission of one start wave then one final wave of a trooper each.
-        static Bunker MissionScene(int bunkerHitPoints)
+        static Bunker MissionScene(int bunkerHitPoints, WaveManager.EVictoryCondition victoryCondition = WaveManager.EVictoryCondition.E_VICTORY_CONDITION_END_START_WAVE, int victoryAmount = 1)
         {
             EngineHost.Reset();
             InGameScene.WillExitInGameScene();
@@ -81,7 +81,9 @@ namespace Valbezo.Tests
             EngineHost.RegisterResource("FinalPattern", final);
 
             GameObject ui = new GameObject("UIRoot");
-            EngineHost.SetField(ui.AddComponent<HUDInGameBFFControl>(), "_rescueFrameTimer", new GameObject("RescueFrame").AddComponent<RescueFrameTimer>());
+            RescueFrameTimer rescueFrame = new GameObject("RescueFrame").AddComponent<RescueFrameTimer>();
+            EngineHost.SetField(rescueFrame, "_timerLabel", rescueFrame.gameObject.AddComponent<UILabel>());
+            EngineHost.SetField(ui.AddComponent<HUDInGameBFFControl>(), "_rescueFrameTimer", rescueFrame);
             InGameScene.InGameSceneAccessor.Init(ui);
             ValbezoGame.LoadGame();
             ValbezoGameAccessor.Init(Inactive("Game").AddComponent<ValbezoGame>());
@@ -103,8 +105,8 @@ namespace Valbezo.Tests
             WaveManager.MissionDescription mission = new WaveManager.MissionDescription();
             mission.startWavePatternCategories = new List<WaveManager.WavePatternCategory> { new WaveManager.WavePatternCategory("StartPattern", false) };
             mission.loopWavePatternCategories = new List<WaveManager.WavePatternCategory> { new WaveManager.WavePatternCategory("FinalPattern", false) };
-            mission.victoryCondition = WaveManager.EVictoryCondition.E_VICTORY_CONDITION_END_START_WAVE;
-            mission.victoryConditionAmount = 1;
+            mission.victoryCondition = victoryCondition;
+            mission.victoryConditionAmount = victoryAmount;
             waveManager.missions = new List<WaveManager.MissionDescription> { mission };
             managers.SetActive(true);
 
@@ -344,6 +346,38 @@ namespace Valbezo.Tests
             Assert.Equal(1, noStop.FreeSpotCount);
             RunUntil(() => enemy.transform.position == new Vector3(0, 0, 4), 10f);
             Assert.True(bunker.hitPointProperties.CurrentHitPoints < 1000);
+        }
+
+        [Fact]
+        public void ATimeMissionIsWonWhenTheRescueTeamComesAtTheEndOfTheCountdown()
+        {
+            MissionScene(1000, WaveManager.EVictoryCondition.E_VICTORY_CONDITION_TIME, 3);
+            RescueTeam rescueTeam = RescueTeamTests.RescueScene();
+            GameObject rig = Inactive("CameraRig");
+            new GameObject("Main Camera").AddComponent<Camera>().transform.parent = rig.transform;
+            Animation animation = rig.AddComponent<Animation>();
+            animation.clip = new AnimationClip { name = "Rescue", length = 2f };
+            EngineHost.SetField(rig.AddComponent<CameraController>(), "_animation", animation);
+            rig.SetActive(true);
+            InGameScene.Instance.RescueTeamInstance = rescueTeam;
+            bool? victory = null;
+            WaveManager.MissionHasFinished finished = (v, d) => victory = v;
+            WaveManager.MissionHasFinishedEvent += finished;
+            try
+            {
+                EngineHost.Step(0.1f);
+                Assert.True(GameObject.Find("RescueFrame").activeSelf);
+                Assert.False(rescueTeam.GetComponentInChildren<Renderer>().enabled);
+                EngineHost.Run(7f, 0.1f);
+                Assert.Null(victory);
+                RunUntil(() => victory != null, 4f);
+                Assert.True(victory);
+                Assert.True(rescueTeam.GetComponentInChildren<Renderer>().enabled);
+            }
+            finally
+            {
+                WaveManager.MissionHasFinishedEvent -= finished;
+            }
         }
 
         [Fact]
