@@ -14,6 +14,7 @@ namespace Valbezo.Tests
         public void Dispose()
         {
             InGameScene.WillExitInGameScene();
+            InGameScene.HasExitedInGameScene();
             typeof(ValbezoGameAccessor).GetProperty("_Instance").SetValue(null, _gameBefore);
         }
 
