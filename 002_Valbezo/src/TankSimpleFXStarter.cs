@@ -18,9 +18,13 @@ public class TankSimpleFXStarter : MonoBehaviour
         foreach (ParticleSystem dust in GetComponentsInChildren<ParticleSystem>())
         {
             if (eState == Character.ECharacterState.E_CHARACTER_STATE_WALKING)
+            {
                 dust.Play();
+            }
             else
+            {
                 dust.Stop();
+            }
         }
     }
 }
