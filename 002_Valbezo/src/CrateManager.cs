@@ -20,10 +20,10 @@ public class CrateManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Also drops the bonus crates a CratePattern (by name) lists.
+	/// Also drops the crate of a CratePattern (by name), as a loot drop does.
 	/// </summary>
 	public void AlsoSpawnBonusFromPattern(string patternName)
 	{
-		throw new NotImplementedException();
+		Spawn(patternName, Hittable.EKind.E_KIND_ENVIRONMENT);
 	}
 }

@@ -8,8 +8,13 @@ using Random = UnityEngine.Random;
 
 namespace Valbezo.Tests
 {
-    public class GiftTests
+    public class GiftTests : System.IDisposable
     {
+        public void Dispose()
+        {
+            ScoreTests.LeaveMission();
+        }
+
         [Fact]
         public void WarGoodiesAreDrawnByWeightAndCountedPerCollectionUpToTheMaximum()
         {

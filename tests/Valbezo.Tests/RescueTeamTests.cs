@@ -3,8 +3,13 @@ using Xunit;
 
 namespace Valbezo.Tests
 {
-    public class RescueTeamTests
+    public class RescueTeamTests : System.IDisposable
     {
+        public void Dispose()
+        {
+            ScoreTests.LeaveMission();
+        }
+
         // The scene's rescue team: fog 0.5 in 2 s, back in 1 s; one visible soldier.
         internal static RescueTeam RescueScene()
         {
@@ -73,9 +78,6 @@ namespace Valbezo.Tests
             Assert.True(buy.isEnabled);
             EngineHost.Run(1f, 0.25f);
             Assert.Equal(0.1f, RenderSettings.fogDensity, 3);
-            // Leaving the mission, the price entry stops listening to the rescue events.
-            InGameScene.WillExitInGameScene();
-            InGameScene.HasExitedInGameScene();
         }
     }
 }

@@ -6,8 +6,24 @@ using Xunit;
 
 namespace Valbezo.Tests
 {
-    public class ScoreTests
+    public class ScoreTests : IDisposable
     {
+        public void Dispose()
+        {
+            LeaveMission();
+        }
+
+        // The mission is left and its objects destroyed, so none of them hears the next tests' events.
+        internal static void LeaveMission()
+        {
+            InGameScene.WillExitInGameScene();
+            foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+            {
+                UnityEngine.Object.DestroyImmediate(go);
+            }
+            InGameScene.HasExitedInGameScene();
+        }
+
         // The in-game score object: streak window 2 s, multiplier 5 s, x2 from a streak of 2, a mention at 3.
         internal static ScoreManager ScoreScene()
         {
@@ -46,13 +62,14 @@ namespace Valbezo.Tests
         [Fact]
         public void KillsScoreWithTheStreakMultiplierUntilTheTimersRunOut()
         {
-            LeaveLastMission();
+            EngineHost.Reset();
             ScoreManager score = ScoreScene();
             Assert.Same(score, InGameScene.Instance.ScoreManagerInstance);
             List<string> heard = new List<string>();
             score.PointsHaveBeenEarnedEvent += (points, multiplier, dead) => heard.Add("points " + points + " x" + multiplier);
             score.MultiplierHasChangedEvent += (from, to) => heard.Add("multiplier " + from + ">" + to);
             score.killStreakMentionHaveBeenEarnedEvent += locId => heard.Add(locId);
+            score.DollarsHaveBeenEarnedEvent += (dollars, crate) => heard.Add("dollars " + dollars);
             Hittable enemy = Enemy(100);
 
             score.HittableHasDied(enemy);
@@ -68,7 +85,11 @@ namespace Valbezo.Tests
             score.HittableHasDied(enemy);
             Assert.Equal(600, score.Points);
             Assert.Equal(4, score.NbKilled);
-            Assert.Equal(new[] { "points 100 x1", "multiplier 1>2", "points 100 x2", "KS_TRIPLE", "points 100 x2", "multiplier 2>1", "points 100 x1" }, heard);
+            // A shot crate of dollars (a crate of ammo is not the score's business).
+            Crate.RewardHandler crateReward = (Crate.RewardHandler)typeof(Crate).GetField("RewardEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            crateReward(new GameObject("Crate").AddComponent<Crate>(), CratePattern.ERewardType.E_AMMO, 3);
+            crateReward(null, CratePattern.ERewardType.E_MONEY, 50);
+            Assert.Equal(new[] { "points 100 x1", "multiplier 1>2", "points 100 x2", "KS_TRIPLE", "points 100 x2", "multiplier 2>1", "points 100 x1", "dollars 50" }, heard);
         }
 
         // A fresh run's shop, its server a folder of this machine.
@@ -76,14 +97,6 @@ namespace Valbezo.Tests
         {
             typeof(Shop).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             Shop.ServerUrl = new Uri(System.IO.Directory.CreateTempSubdirectory("valbezo-shop").FullName).AbsoluteUri + "/";
-        }
-
-        // The last test's mission is left first: its score object lets go of the mission events.
-        static void LeaveLastMission()
-        {
-            EngineHost.Reset();
-            InGameScene.WillExitInGameScene();
-            InGameScene.HasExitedInGameScene();
         }
 
         // A mission on a map of the table: the score object, a bunker with 50 HP and 20 shield, the shield keeper.
@@ -120,7 +133,7 @@ namespace Valbezo.Tests
         [Fact]
         public void AWonMissionEarnsMedalsHighScoreXpAndRankAndTheyAreSaved()
         {
-            LeaveLastMission();
+            EngineHost.Reset();
             ValbezoGame.LoadGame();
             ValbezoGame._Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, "TotalXp", 3460);
             ValbezoGame.SaveGame();

@@ -5,8 +5,13 @@ using Xunit;
 
 namespace Valbezo.Tests
 {
-    public class ShieldTests
+    public class ShieldTests : System.IDisposable
     {
+        public void Dispose()
+        {
+            ScoreTests.LeaveMission();
+        }
+
         [Fact]
         public void TheShieldKeepsItsHpBetweenRunsAndHealsOneHpEveryFourMinutes()
         {
