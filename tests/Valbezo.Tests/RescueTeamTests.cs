@@ -33,6 +33,7 @@ namespace Valbezo.Tests
         public void TheRescueTeamShowsWithItsFogAndHidesAsTheFogClears()
         {
             EngineHost.Reset();
+            ScoreTests.LeaveMission();
             RescueTeam rescueTeam = RescueScene();
             Assert.Same(rescueTeam, InGameScene.Instance.RescueTeamInstance);
             RescueTeam.Hide(true, true);
@@ -58,6 +59,7 @@ namespace Valbezo.Tests
         public void ABoughtRescueTeamIsCalledAtOnceAndItsButtonWaitsForTheRescueToFinish()
         {
             EngineHost.Reset();
+            ScoreTests.LeaveMission();
             ValbezoGame.LoadGame();
             ScoreTests.FreshShop();
             Shop.Instance.AddMoney(600);

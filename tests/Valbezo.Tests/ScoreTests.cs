@@ -63,6 +63,7 @@ namespace Valbezo.Tests
         public void KillsScoreWithTheStreakMultiplierUntilTheTimersRunOut()
         {
             EngineHost.Reset();
+            ScoreTests.LeaveMission();
             ScoreManager score = ScoreScene();
             Assert.Same(score, InGameScene.Instance.ScoreManagerInstance);
             List<string> heard = new List<string>();
@@ -134,6 +135,7 @@ namespace Valbezo.Tests
         public void AWonMissionEarnsMedalsHighScoreXpAndRankAndTheyAreSaved()
         {
             EngineHost.Reset();
+            ScoreTests.LeaveMission();
             ValbezoGame.LoadGame();
             ValbezoGame._Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, "TotalXp", 3460);
             ValbezoGame.SaveGame();

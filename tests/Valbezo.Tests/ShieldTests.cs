@@ -16,6 +16,7 @@ namespace Valbezo.Tests
         public void TheShieldKeepsItsHpBetweenRunsAndHealsOneHpEveryFourMinutes()
         {
             EngineHost.Reset();
+            ScoreTests.LeaveMission();
             ValbezoGame.LoadGame();
             ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "LastBunkerShieldHp", 50);
             ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "LastBunkerShieldDate", DateTime.Now.AddMinutes(-9).Ticks.ToString());
@@ -42,6 +43,7 @@ namespace Valbezo.Tests
         public void TheGaugeShowsTheShieldAndTheTutorialPopupWaitsForTheRepair()
         {
             EngineHost.Reset();
+            ScoreTests.LeaveMission();
             ValbezoGame.LoadGame();
             ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "LastBunkerShieldHp", 40);
             ScoreTests.FreshShop();
