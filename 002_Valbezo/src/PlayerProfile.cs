@@ -32,6 +32,16 @@ public class PlayerProfile
         }
     }
 
+    public void AddNewTag(string tag)
+    {
+        _newTags.Add(tag);
+    }
+
+    public bool HasNewTag(string tag)
+    {
+        return _newTags.Contains(tag);
+    }
+
     public void RemoveNewTag(string tag)
     {
         _newTags.Remove(tag);
