@@ -22,6 +22,9 @@ namespace Valbezo.Tests
                 UnityEngine.Object.DestroyImmediate(go);
             }
             InGameScene.HasExitedInGameScene();
+            // The next test is a new run with its own save: the experience kept in statics starts over.
+            typeof(ScoreManager).GetProperty("TotalXp").SetValue(null, 0);
+            typeof(ScoreManager).GetProperty("LevelIndex").SetValue(null, 0);
         }
 
         // The in-game score object: streak window 2 s, multiplier 5 s, x2 from a streak of 2, a mention at 3.
