@@ -5,8 +5,30 @@ using System;
 /// </summary>
 public struct LevelResultInfo
 {
+	public bool victory;
+	public int levelIndex;
+	public int stars;
+	public int kills;
+	public int deaths;
+	public int score;
+	public int coins;
+	public bool firstTime;
+	public int bonus;
+	public int attempts;
+
 	public static LevelResultInfo GetEndMissionStruct(bool victory, int levelIndex, int stars, int kills, int deaths, int score, int coins, bool firstTime, int bonus, int attempts)
 	{
-		throw new NotImplementedException();
+		LevelResultInfo info;
+		info.victory = victory;
+		info.levelIndex = levelIndex;
+		info.stars = stars;
+		info.kills = kills;
+		info.deaths = deaths;
+		info.score = score;
+		info.coins = coins;
+		info.firstTime = firstTime;
+		info.bonus = bonus;
+		info.attempts = attempts;
+		return info;
 	}
 }

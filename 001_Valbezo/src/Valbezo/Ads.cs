@@ -102,6 +102,7 @@ namespace Valbezo
         /// </summary>
         public Ads()
         {
+            _bAutoCache = true;
         }
 
         #endregion
@@ -134,7 +135,15 @@ namespace Valbezo
 
             _bDisplayingBanner = false;
             _bAdsEnabled = true;
+            _currentCacheInterstitialIndice = 0;
+            _currentShowInterstitialIndice = 0;
+            _currentShowOfferIndice = 0;
+            _currentCacheOfferIndice = 0;
+            _isAlreadyCachingInterstitial = _isAlreadyShowingInterstitial = _isAlreadyShowingOffer = _isAlreadyCachingOffer = _isAlreadyCheckingCoinsOnAds = false;
+            CacheInterstitial(kSplashLocation, null);
         }
+
+        const string kSplashLocation = "splash";
 
         /// <summary>
         /// Shows the splash interstitial.
@@ -142,6 +151,14 @@ namespace Valbezo
         /// <param name="completionAction">Completion action.</param>
         public void ShowSplashInterstitial(Action<bool> completionAction)
         {
+            if (_bAdsEnabled)
+            {
+                _splashInterstitialProvider.ShowInterstitial(kSplashLocation, completionAction);
+            }
+            else
+            {
+                Complete(completionAction, false);
+            }
         }
 
         /// <summary>
@@ -151,6 +168,14 @@ namespace Valbezo
         /// <param name="completionAction">Completion action.</param>
     	public void CacheInterstitial(string sLocation, Action<bool> completionAction)
     	{
+            if (_isAlreadyCachingInterstitial)
+            {
+                Complete(completionAction, false);
+                return;
+            }
+            _isAlreadyCachingInterstitial = true;
+            _startCacheInterstitialIndice = _currentCacheInterstitialIndice;
+            CacheInterstitialPrivate(sLocation, completionAction);
     	}
 
         /// <summary>
@@ -160,6 +185,21 @@ namespace Valbezo
         /// <param name="completionAction">Completion action.</param>
     	public void ShowInterstitial(string sLocation, Action<bool> completionAction)
     	{
+            if (!_bAdsEnabled || _isAlreadyShowingInterstitial)
+            {
+                Complete(completionAction, false);
+                return;
+            }
+            _isAlreadyShowingInterstitial = true;
+            _startShowInterstitialIndice = _currentShowInterstitialIndice;
+            ShowInterstitialPrivate(sLocation, result =>
+            {
+                if (_bAutoCache)
+                {
+                    CacheInterstitial(sLocation, null);
+                }
+                Complete(completionAction, result);
+            });
     	}
 
     	#region Banner methods
@@ -200,6 +240,29 @@ namespace Valbezo
         /// <param name="completionAction">Completion action.</param>
         public void ShowRewardedAds(ERewardedAdsType type, bool autoFallbackOnOtherType, System.Action<bool> completionAction)
         {
+            if (_isAlreadyShowingOffer)
+            {
+                Complete(completionAction, false);
+                return;
+            }
+            _isAlreadyShowingOffer = true;
+            _startShowOfferIndice = _currentShowOfferIndice;
+            CallProviderShowReward(type, result =>
+            {
+                if (!result && autoFallbackOnOtherType)
+                {
+                    _startShowOfferIndice = _currentShowOfferIndice;
+                    ERewardedAdsType otherType = type == ERewardedAdsType.Video ? ERewardedAdsType.OfferWall : ERewardedAdsType.Video;
+                    CallProviderShowReward(otherType, otherResult =>
+                    {
+                        _isAlreadyShowingOffer = false;
+                        Complete(completionAction, otherResult);
+                    });
+                    return;
+                }
+                _isAlreadyShowingOffer = false;
+                Complete(completionAction, result);
+            });
         }
 
         /// <summary>
@@ -207,6 +270,14 @@ namespace Valbezo
         /// </summary>
         public void CacheOffer(ERewardedAdsType type, System.Action<bool> completionAction)
         {
+            if (_isAlreadyCachingOffer)
+            {
+                Complete(completionAction, false);
+                return;
+            }
+            _isAlreadyCachingOffer = true;
+            _startCacheOfferIndice = _currentCacheOfferIndice;
+            CacheOfferPrivate(type, completionAction);
         }
 
         /// <summary>
@@ -216,6 +287,14 @@ namespace Valbezo
         /// <param name="completionAction">Completion action.</param>
         public void CheckRewardedCoinsOnAds(ERewardedAdsType type, System.Action<List<OfferData>> completionAction)
         {
+            if (_isAlreadyCheckingCoinsOnAds)
+            {
+                return;
+            }
+            _isAlreadyCheckingCoinsOnAds = true;
+            serverCoinsAvailableForPlayerList = new List<OfferData>();
+            _currentCheckCoinsIndice = 0;
+            CheckRewardedCoinsOnAdsPrivate(type, completionAction);
         }
 
         /// <summary>
@@ -224,6 +303,10 @@ namespace Valbezo
         /// <param name="list">List.</param>
         public void SpendRewardCoins(List<OfferData> list)
         {
+            foreach (OfferData offer in list)
+            {
+                offer.Provider.SpendCoins(offer.Context, offer.Amount);
+            }
         }
 
         #endregion
@@ -301,14 +384,23 @@ namespace Valbezo
             }
         }
 
+        /// <summary>
+        /// The interstitial after a mission, at the location named after the provider and the result.
+        /// </summary>
         public void ShowInterstitials(EAdProvider provider, LevelResultInfo levelResult)
         {
-            throw new NotImplementedException();
+            if (IsAdDisplayable(provider))
+            {
+                ShowInterstitial(provider + (levelResult.victory ? "Victory" : "Defeat"), null);
+            }
         }
 
         public void ShowOffer(EAdProvider provider)
         {
-            throw new NotImplementedException();
+            if (provider != kNoProvider)
+            {
+                ShowRewardedAds(ERewardedAdsType.OfferWall, true, null);
+            }
         }
 
         #endregion
@@ -323,18 +415,93 @@ namespace Valbezo
         /// <param name="completionAction">Completion action.</param>
     	void CacheInterstitialPrivate(string sLocation, System.Action<bool> completionAction)
     	{
+            TryProviders(_interstitialProviders, _currentCacheInterstitialIndice, _startCacheInterstitialIndice,
+                (provider, result) => provider.CacheInterstitial(sLocation, result),
+                (indice, result) =>
+                {
+                    _currentCacheInterstitialIndice = indice;
+                    _isAlreadyCachingInterstitial = false;
+                    Complete(completionAction, result);
+                });
     	}
     	void ShowInterstitialPrivate(string sLocation, System.Action<bool> completionAction)
     	{
+            TryProviders(_interstitialProviders, _currentShowInterstitialIndice, _startShowInterstitialIndice,
+                (provider, result) => provider.ShowInterstitial(sLocation, result),
+                (indice, result) =>
+                {
+                    _currentShowInterstitialIndice = indice;
+                    _isAlreadyShowingInterstitial = false;
+                    completionAction(result);
+                });
     	}
         void CallProviderShowReward(ERewardedAdsType type, System.Action<bool> completionAction)
         {
+            TryProviders(_offerProviders, _currentShowOfferIndice, _startShowOfferIndice,
+                (provider, result) =>
+                {
+                    ShowRewardDelegate showReward = type == ERewardedAdsType.Video ? (ShowRewardDelegate)provider.ShowOffer : provider.ShowOfferwall;
+                    showReward(result);
+                },
+                (indice, result) =>
+                {
+                    _currentShowOfferIndice = indice;
+                    completionAction(result);
+                });
         }
         void CacheOfferPrivate(ERewardedAdsType type, System.Action<bool> completionAction)
         {
+            TryProviders(_offerProviders, _currentCacheOfferIndice, _startCacheOfferIndice,
+                (provider, result) => provider.CacheOffer(result),
+                (indice, result) =>
+                {
+                    _currentCacheOfferIndice = indice;
+                    _isAlreadyCachingOffer = false;
+                    Complete(completionAction, result);
+                });
         }
         void CheckRewardedCoinsOnAdsPrivate(ERewardedAdsType type, System.Action<List<OfferData>> completionAction)
         {
+            if (_currentCheckCoinsIndice == _offerProviders.Count)
+            {
+                _isAlreadyCheckingCoinsOnAds = false;
+                completionAction(serverCoinsAvailableForPlayerList);
+                return;
+            }
+            _offerProviders[_currentCheckCoinsIndice].CheckOfferwallCoins(offer =>
+            {
+                serverCoinsAvailableForPlayerList.Add(offer);
+                _currentCheckCoinsIndice++;
+                CheckRewardedCoinsOnAdsPrivate(type, completionAction);
+            });
+        }
+
+        /// <summary>
+        /// Asks the providers in turn from indice, wrapping around, until one answers true or the
+        /// turn is back at start; done gets the indice to keep and the answer.
+        /// </summary>
+        static void TryProviders<T>(List<T> providers, int indice, int start, Action<T, Action<bool>> call, Action<int, bool> done)
+        {
+            call(providers[indice], result =>
+            {
+                int next = (indice + 1) % providers.Count;
+                if (!result && next != start)
+                {
+                    TryProviders(providers, next, start, call, done);
+                }
+                else
+                {
+                    done(result ? indice : next, result);
+                }
+            });
+        }
+
+        static void Complete(Action<bool> completionAction, bool result)
+        {
+            if (completionAction != null)
+            {
+                completionAction(result);
+            }
         }
 
         /// <summary>

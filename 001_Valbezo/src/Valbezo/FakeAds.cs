@@ -138,6 +138,11 @@ namespace Valbezo
 		#region Interstitial
 		public void CacheInterstitial(string sLocation, Action<bool> completionAction)
 		{
+			_isInterstitialCached = true;
+			if (completionAction != null)
+			{
+				completionAction(true);
+			}
     	}
     	
     	public void ShowInterstitial(string sLocation, Action<bool> completionAction)

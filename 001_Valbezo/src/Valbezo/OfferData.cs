@@ -21,5 +21,9 @@ namespace Valbezo
 			provider = inProvider;
 			context = inContext;
 		}
+
+		public int Amount { get { return amount; } }
+		public IAdsOfferProvider Provider { get { return provider; } }
+		public string Context { get { return context; } }
 	}
 }
