@@ -73,6 +73,9 @@ public class NavigationManager : MonoBehaviour
     /// </summary>
     static private Stack<UIPanel> _NavigationHistoric;
 
+    // Told the source and the destination of every finished switch
+    public static event Action<UIPanel, UIPanel> onSwitchFinishedEvent;
+
     private System.Action _backNavigationAndroidHandler;
     /// <summary>
     /// Unity creates MonoBehaviours itself; this constructor seeds the back handler so it holds
@@ -215,6 +218,10 @@ public class NavigationManager : MonoBehaviour
         }
         _currentScreen = _Destination;
         _bTransitionStarted = false;
+        if (onSwitchFinishedEvent != null)
+        {
+            onSwitchFinishedEvent(_Source, _Destination);
+        }
         _Destination.BroadcastMessage("onSwitchFinished", SendMessageOptions.DontRequireReceiver);
     }
 

@@ -1,0 +1,155 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Valbezo.Tests
+{
+    public class PlatformServicesTests
+    {
+        static FakeAds InitAds()
+        {
+            Ads.Instance.InitAllAds();
+            return Object.FindObjectOfType<FakeAdsManager>()._driver;
+        }
+
+        static void Switch(UIPanel source, UIPanel destination)
+        {
+            NavigationManager.LaunchSwitchStatic(source, destination, ETransitionType.Movement);
+            EngineHost.Run(1f, 0.1f);
+        }
+
+        [Fact]
+        public void InterstitialShowsWhenARuleCountsItsMenusAfterTheTutorialAndNotTwiceWithinTheDelay()
+        {
+            EngineHost.Reset();
+            FakeAds ads = InitAds();
+            new GameObject("Navigation").AddComponent<NavigationManager>();
+            UIPanel main = new GameObject("Main").AddComponent<UIPanel>(), map = new GameObject("Map").AddComponent<UIPanel>();
+            NavigationManager.SetInitialScreen(main);
+            GameObject managerObject = new GameObject("Interstitials");
+            managerObject.SetActive(false);
+            InterstitialCondition rule = new InterstitialCondition { sourceMenu = main, destinationMenu = map, countMenuBetweenAds = 2, interstitialName = "Map" };
+            EngineHost.SetField(managerObject.AddComponent<InterstitialManager>(), "_interstitialAdsConditions", new List<InterstitialCondition> { rule });
+            GameData.GetInstance().launchTutoMission1 = true;
+            managerObject.SetActive(true);
+
+            // Tutorial not done: the rule counts, no ad.
+            Switch(main, map); Switch(map, main); Switch(main, map);
+            Assert.False(ads._bShowInterstitial);
+
+            GameData.GetInstance().launchTutoMission1 = false;
+            managerObject.GetComponent<InterstitialManager>().BackFromInGame();
+            Assert.True(ads._bShowInterstitial);
+            bool? shown = null;
+            Ads.Instance.ShowInterstitial("Other", result => shown = result);
+            Assert.False(shown);
+            EngineHost.ClickGUI("Close fake interstitial");
+            EngineHost.Step(0.1f);
+            Assert.False(ads._bShowInterstitial);
+
+            // Two more menus, but within 300 s of the last ad.
+            Switch(map, main); Switch(main, map); Switch(map, main); Switch(main, map);
+            Assert.False(ads._bShowInterstitial);
+
+            // A direct call is shown and its callback told once the ad is closed.
+            Ads.Instance.ShowSplashInterstitial(result => shown = result);
+            EngineHost.ClickGUI("Close fake interstitial");
+            EngineHost.Step(0.1f);
+            Assert.True(shown);
+            Ads.DisableAds();
+            Ads.Instance.ShowInterstitial("Map", result => shown = result);
+            Assert.False(shown);
+            Assert.False(ads._bShowInterstitial);
+        }
+
+        // An interstitial provider that has no ad, and one that has, counting their calls.
+        class CountingProvider : IAdsInterstialProvider
+        {
+            public bool hasAd;
+            public int calls;
+            public void CacheInterstitial(string sLocation, System.Action<bool> completionAction) { calls++; completionAction(hasAd); }
+            public void ShowInterstitial(string sLocation, System.Action<bool> completionAction) { calls++; completionAction(hasAd); }
+        }
+
+        [Fact]
+        public void InterstitialProvidersAreTriedInTurnUntilOneHasAnAd()
+        {
+            EngineHost.Reset();
+            InitAds();
+            CountingProvider empty = new CountingProvider(), full = new CountingProvider { hasAd = true };
+            typeof(Ads).GetField("_interstitialProviders", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(Ads.Instance, new List<IAdsInterstialProvider> { empty, full });
+            bool? shown = null;
+
+            // The empty one is asked, then the next; the ad after it is cached from the start again.
+            Ads.Instance.ShowInterstitial("Menu", result => shown = result);
+            Assert.True(shown);
+            Assert.Equal(2, empty.calls);
+            Assert.Equal(2, full.calls);
+
+            // The next show starts at the provider that had one; with none left, the turn wraps and fails.
+            Ads.Instance.ShowInterstitial("Menu", result => shown = result);
+            Assert.Equal(2, empty.calls);
+            full.hasAd = false;
+            Ads.Instance.ShowInterstitial("Menu", result => shown = result);
+            Assert.False(shown);
+            Assert.Equal(4, empty.calls);
+        }
+
+        // The shop as loaded, with its money item.
+        static ShopItem Money()
+        {
+            ShopItem money = new ShopItem("Money");
+            typeof(Shop).GetField("_moneyName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Shop.Instance, "Money");
+            typeof(Shop).GetField("_shopEntries", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(Shop.Instance, new Dictionary<string, ShopEntry> { { "Money", money } });
+            return money;
+        }
+
+        static GameObject Button(GameObject target, string functionName)
+        {
+            UIButtonMessage button = new GameObject(functionName).AddComponent<UIButtonMessage>();
+            button.target = target;
+            button.functionName = functionName;
+            return button.gameObject;
+        }
+
+        [Fact]
+        public void FreeCoinsButtonShowsTheTutorialOnceThenTheOfferWallAndPaysTheBalanceOnce()
+        {
+            EngineHost.Reset();
+            FakeAds ads = InitAds();
+            ShopItem money = Money();
+            money.SetOwnedCount(100);
+            GameObject freeCoins = new GameObject("FreeCoins"), shown = new GameObject("FreeCoinsShown");
+            freeCoins.SetActive(false);
+            shown.SetActive(false);
+            WatchVideo watchVideo = freeCoins.AddComponent<WatchVideo>();
+            EngineHost.SetField(watchVideo, "_offerWall", true);
+            EngineHost.SetField(watchVideo, "_tutoFree", new GameObject("TutoFree").AddComponent<PopupConfirm>());
+            EngineHost.SetField(watchVideo, "_toBeSetInactiveIfNoFreeCoins", shown);
+            freeCoins.SetActive(true);
+            Assert.True(shown.activeSelf);
+
+            // First use: the tutorial, not the ad; its OK button goes on to the offer wall.
+            EngineHost.Click(Button(freeCoins, "OnWatchVideoClick"));
+            Assert.False(ads._isOfferDisplayedWall);
+            EngineHost.Click(Button(freeCoins, "OnTutoOkClick"));
+            Assert.True(ads._isOfferDisplayedWall);
+
+            // The player earned 25 on the wall: given once the wall closes, then spent on the provider.
+            ads._currentReward = 25;
+            EngineHost.ClickGUI("Close fake offer wall");
+            EngineHost.Step(0.1f);
+            Assert.Equal(125, money.OwnedCount);
+            Assert.Equal(0, ads._currentReward);
+
+            // Next time straight to the wall; nothing owed, nothing given.
+            EngineHost.Click(Button(freeCoins, "OnWatchVideoClick"));
+            EngineHost.ClickGUI("Close fake offer wall");
+            EngineHost.Step(0.1f);
+            Assert.Equal(125, money.OwnedCount);
+        }
+    }
+}
