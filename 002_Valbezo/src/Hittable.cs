@@ -40,6 +40,8 @@ public class Hittable : MonoBehaviour
 	public readonly RegistrableEvent<Action<Hittable>> eventOnObjectDie = new RegistrableEvent<Action<Hittable>>();
 	public event Action<Hittable> hitPointHasChanged;
 	public event Action<Hittable> HitEvent;
+	// Told when any hittable dies
+	public static event Action<Hittable> onAnyHittableDied;
 
 	public bool IsDead
 	{
@@ -126,6 +128,10 @@ public class Hittable : MonoBehaviour
 		if (handlers != null)
 		{
 			handlers(this);
+		}
+		if (onAnyHittableDied != null)
+		{
+			onAnyHittableDied(this);
 		}
 	}
 }

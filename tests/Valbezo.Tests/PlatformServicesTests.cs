@@ -151,5 +151,48 @@ namespace Valbezo.Tests
             EngineHost.Step(0.1f);
             Assert.Equal(125, money.OwnedCount);
         }
+
+        class RecordingAnalytics : AnalyticsDriver
+        {
+            public List<string> events = new List<string>();
+            public void LogEvent(string sEventName, Dictionary<string, string> oDict) { events.Add(sEventName + " " + Analytics.FlattenParameters(oDict)); }
+        }
+
+        static RecordingAnalytics RecordAnalytics()
+        {
+            RecordingAnalytics analytics = new RecordingAnalytics();
+            typeof(Analytics).GetField("_driver", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Analytics.Instance, analytics);
+            return analytics;
+        }
+
+        // Raises a static event as its owner does.
+        static void Raise(System.Type owner, string name, params object[] args)
+        {
+            ((System.Delegate)owner.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).DynamicInvoke(args);
+        }
+
+        [Fact]
+        public void StatsSpySendsAnEventEveryStepKeepsTheRestSavedAndReportsTheMissionResult()
+        {
+            EngineHost.Reset();
+            RecordingAnalytics analytics = RecordAnalytics();
+            PlayerPrefs.SetInt("Spy_AmmoUsed_E_MORTAR_Total", 45);
+            PlayerPrefs.SetInt("Spy_AmmoUsed_E_MORTAR_Remainder", 45);
+            new GameObject("Spy").AddComponent<InGameAnalyticsSpy>();
+            EngineHost.Step(0.1f);
+
+            for (int i = 0; i < 7; i++)
+            {
+                Raise(typeof(AbstractWeapon), "weaponUsedAmmo", AbstractWeapon.EWeapon.E_MORTAR);
+            }
+            typeof(Hittable).GetMethod("TriggerDeathEvent", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new GameObject("Box").AddComponent<Hittable>(), null);
+            Raise(typeof(WaveManager), "MissionHasFinishedEvent", true, new WaveManager.MissionDescription());
+            InGameScene.WillExitInGameScene();
+            InGameScene.WillExitInGameScene();
+
+            Assert.Equal(new[] { "MissionResult victory=True;mission=" + default(WaveManager.EMission), "AmmoUsed_E_MORTAR count=50;total=52" }, analytics.events);
+            Assert.Equal(2, PlayerPrefs.GetInt("Spy_AmmoUsed_E_MORTAR_Remainder"));
+            Assert.Equal(1, PlayerPrefs.GetInt("Spy_Died_OTHER_Total"));
+        }
     }
 }

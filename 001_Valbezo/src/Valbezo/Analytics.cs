@@ -18,6 +18,14 @@ namespace Valbezo
 		#region Initialization
 		private Analytics()
 		{
+			if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer)
+			{
+				_driver = new AnalyticsDriverFlurryiOS();
+			}
+			else
+			{
+				_driver = new AnalyticsDriverDebug();
+			}
 		}
 
 		public static Analytics Instance
@@ -37,6 +45,18 @@ namespace Valbezo
 		// log an event
 		public void LogEvent(string sEventName, Dictionary<string, string> oDict)
 		{
+			_driver.LogEvent(sEventName, oDict);
+		}
+
+		// The parameters as one string: key=value pairs separated by ';'
+		public static string FlattenParameters(Dictionary<string, string> oDict)
+		{
+			List<string> pairs = new List<string>();
+			foreach (KeyValuePair<string, string> pair in oDict)
+			{
+				pairs.Add(pair.Key + "=" + pair.Value);
+			}
+			return string.Join(";", pairs.ToArray());
 		}
 
 		// log that a screen was shown

@@ -45,6 +45,7 @@ namespace Valbezo
 
 		public void LogEvent(string sEventName, Dictionary<string, string> oDict)
         {
+			FlurryAnalytics_LogEvent(sEventName, Analytics.FlattenParameters(oDict));
         }
 
         #endregion 
