@@ -194,5 +194,39 @@ namespace Valbezo.Tests
             Assert.Equal(2, PlayerPrefs.GetInt("Spy_AmmoUsed_E_MORTAR_Remainder"));
             Assert.Equal(1, PlayerPrefs.GetInt("Spy_Died_OTHER_Total"));
         }
+
+        [Fact]
+        public void GameCenterSendsAchievementsWonSignedOutAtSignInAndRanksASubmittedScore()
+        {
+            EngineHost.Reset();
+            RecordingAnalytics analytics = RecordAnalytics();
+            UserGameCenter center = UserGameCenter.Instance;
+            center.SignOut();
+            center.Initialize();
+            EUserGameCenterResult result = EUserGameCenterResult.UGCR_NotAvailableOS;
+            center.SubmitRanking(1, 5, r => result = r);
+            Assert.Equal(EUserGameCenterResult.UGCR_ServiceUnavailable, result);
+
+            // Won while signed out: kept on the device, sent once signed in.
+            center.UnlockAchievements((int)EAchievementsBFF.E_ACHIEVEMENT_MISSION_HARD);
+            Assert.Empty(analytics.events);
+            center.SignIn(r => result = r);
+            Assert.Equal(EUserGameCenterResult.UGCR_OK, result);
+            Assert.Equal("DebugPlayer", center.GetPlayerName());
+            Assert.Equal(new[] { "AchievementUnlocked achievement=E_ACHIEVEMENT_MISSION_HARD" }, analytics.events);
+            center.SignIn(r => result = r);
+            Assert.Single(analytics.events);
+
+            // The best score heads its board; a later lower one takes its rank below.
+            center.SubmitRanking(1, 1000000, r => result = r);
+            List<KeyValuePair<string, long>> rows = null;
+            center.ReadLeaderboard(1, 1, 20, r => rows = r);
+            Assert.Equal(20, rows.Count);
+            Assert.Equal(new KeyValuePair<string, long>("DebugPlayer", 1000000), rows[0]);
+            center.SubmitRanking(1, -1, r => result = r);
+            center.ReadLeaderboard(1, 41, 20, r => rows = r);
+            Assert.Equal(new KeyValuePair<string, long>("DebugPlayer", -1), rows[rows.Count - 1]);
+            Assert.Equal(11, rows.Count);
+        }
     }
 }

@@ -1,6 +1,9 @@
+using System;
+
 namespace Valbezo
 {
 	public interface IUserAchievementWriter
 	{
+		void UnlockAchievement(int achievementId, Action<EUserGameCenterResult> completionCallback);
 	}
 }

@@ -2,5 +2,6 @@ namespace Valbezo
 {
 	public interface IUserAchievementsReader
 	{
+		bool IsAchievementUnlocked(int achievementId);
 	}
 }

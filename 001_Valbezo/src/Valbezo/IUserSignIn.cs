@@ -6,5 +6,7 @@ namespace Valbezo
 	{
 		void SignIn(Action<EUserGameCenterResult> completionCallback);
 		void SignOut();
+		bool IsSignedIn { get; }
+		string PlayerName { get; }
 	}
 }

@@ -2,5 +2,9 @@ namespace Valbezo
 {
 	public interface IUserSystemUI
 	{
+		void ShowGameCenterUI();
+		void ShowAchievementsUI();
+		void ShowAllLeaderboardsUI();
+		void ShowLeaderboardsUI(uint leaderboardId);
 	}
 }

@@ -109,14 +109,26 @@ namespace Valbezo
 		#region method
 		public void ShowGameCenterUI()
 		{
+			if (_systemUI != null)
+			{
+				_systemUI.ShowGameCenterUI();
+			}
 		}
 
 		public void ShowAchievementsUI()
 		{
+			if (_systemUI != null)
+			{
+				_systemUI.ShowAchievementsUI();
+			}
 		}
 
 		public void ShowAllLeaderboardsUI()
 		{
+			if (_systemUI != null)
+			{
+				_systemUI.ShowAllLeaderboardsUI();
+			}
 		}
 
 		/// <summary>
@@ -125,85 +137,157 @@ namespace Valbezo
 		/// </summary>
 		public void ShowLeaderboardsUI(uint leaderboardId)
 		{
+			if (_systemUI != null)
+			{
+				_systemUI.ShowLeaderboardsUI(leaderboardId);
+			}
 		}
 
+		/// <summary>
+		/// Kept on this device first, so an achievement won while signed out reaches the service
+		/// at the next sign-in.
+		/// </summary>
 		public void UnlockAchievements(int achievementId)
 		{
+			UnityEngine.PlayerPrefs.SetInt(kAchievementKey + achievementId, 1);
+			UnityEngine.PlayerPrefs.Save();
+			if (_achievementWriter == null || !IsSignedIn())
+			{
+				return;
+			}
+			_achievementWriter.UnlockAchievement(achievementId, result =>
+			{
+				if (result == EUserGameCenterResult.UGCR_OK && onAchievementUnlocked != null)
+				{
+					onAchievementUnlocked(achievementId);
+				}
+			});
 		}
+
+		const string kAchievementKey = "UserGameCenterAchievement";
 
 		/// <summary>
 		/// Static event: handlers stay referenced until they are removed.
 		/// </summary>
 		static public event Action<int> onAchievementUnlocked;
 
+		// Sends the achievements won on this device that the service does not have yet
 		internal void SynchronizeAchievements()
 		{
+			if (_achievementReader == null || _gameConfig == null)
+			{
+				return;
+			}
+			for (int id = 0; id < _gameConfig.AchievementIds.Length; id++)
+			{
+				if (UnityEngine.PlayerPrefs.GetInt(kAchievementKey + id, 0) == 1 && !_achievementReader.IsAchievementUnlocked(id))
+				{
+					UnlockAchievements(id);
+				}
+			}
 		}
 
 	    public void SubmitRanking(uint leaderboardId, long score, System.Action<EUserGameCenterResult> completionCallback)
     	{
+			if (_rankingWriter == null)
+			{
+				completionCallback(EUserGameCenterResult.UGCR_ServiceUnavailable);
+				return;
+			}
+			_rankingWriter.SubmitRanking(leaderboardId, score, completionCallback);
     	}
+
+		public void ReadLeaderboard(uint leaderboardId, uint firstRank, uint count, Action<System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, long>>> completionCallback)
+		{
+			if (_rankingReader != null)
+			{
+				_rankingReader.ReadLeaderboard(leaderboardId, firstRank, count, completionCallback);
+			}
+		}
     	#endregion
 
 		#region Debug console commands
+		const uint kDebugId = 0;
+
 		public void Initialize()
 		{
-			throw new NotImplementedException();
+			UserGameCenterBFF.Instance.startInstance();
 		}
 
 		public bool IsSignedIn()
 		{
-			throw new NotImplementedException();
+			return _userSignIn != null && _userSignIn.IsSignedIn;
 		}
 
 		public string GetPlayerName()
 		{
-			throw new NotImplementedException();
+			return _userSignIn != null ? _userSignIn.PlayerName : null;
 		}
 
 		public void ShowAchievementsUI(Action<EUserGameCenterResult> completionCallback)
 		{
-			throw new NotImplementedException();
+			ShowAchievementsUI();
+			completionCallback(SystemUIResult);
 		}
 
 		public void ShowAllLeaderboardsUI(Action<EUserGameCenterResult> completionCallback)
 		{
-			throw new NotImplementedException();
+			ShowAllLeaderboardsUI();
+			completionCallback(SystemUIResult);
+		}
+
+		EUserGameCenterResult SystemUIResult
+		{
+			get { return _systemUI != null ? EUserGameCenterResult.UGCR_OK : EUserGameCenterResult.UGCR_ServiceUnavailable; }
 		}
 
 		public void ShowLeaderboardsUI()
 		{
-			throw new NotImplementedException();
+			ShowLeaderboardsUI(kDebugId);
 		}
 
 		public void UnlockAchievements()
 		{
-			throw new NotImplementedException();
+			UnlockAchievements((int)kDebugId);
 		}
 
 		public void ReadLeaderboard()
 		{
-			throw new NotImplementedException();
+			if (_rankingReader != null)
+			{
+				_rankingReader.ReadLeaderboard(kDebugId, 1, 20, rows => UnityEngine.Debug.Log("ReadLeaderboard: " + rows.Count + " rows"));
+			}
 		}
 
 		public bool IsAchievementUnlocked()
 		{
-			throw new NotImplementedException();
+			return _achievementReader != null && _achievementReader.IsAchievementUnlocked((int)kDebugId);
 		}
 
 		public void SubmitRanking()
 		{
-			throw new NotImplementedException();
+			SubmitRanking(kDebugId, 1000, result => UnityEngine.Debug.Log("SubmitRanking: " + result));
 		}
 
 		public void WhisperSynchronizeProgress()
 		{
-			throw new NotImplementedException();
+			SynchronizeAchievements();
 		}
 
+		// Keeps on this device the achievements the service has
 		public void WhisperRestoreProgress()
 		{
-			throw new NotImplementedException();
+			if (_achievementReader == null || _gameConfig == null)
+			{
+				return;
+			}
+			for (int id = 0; id < _gameConfig.AchievementIds.Length; id++)
+			{
+				if (_achievementReader.IsAchievementUnlocked(id))
+				{
+					UnityEngine.PlayerPrefs.SetInt(kAchievementKey + id, 1);
+				}
+			}
 		}
 		#endregion
 	}

@@ -10,6 +10,11 @@ namespace Valbezo
 
 		public UserGameCenterFakeAchievements(string[] achievements)
 		{
+			_achievements = achievements;
+			_achievementsAreUnlocked = new bool[achievements.Length];
 		}
+
+		public string[] AchievementIds { get { return _achievements; } }
+		public string[] LeaderboardIds { get { return new string[0]; } }
 	}
 }

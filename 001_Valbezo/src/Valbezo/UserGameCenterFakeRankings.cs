@@ -25,6 +25,24 @@ namespace Valbezo
 		// Constructor
 		public UserGameCenterFakeRankings(int count)
 		{
+			if (_r == null)
+			{
+				_r = new Random();
+			}
+			LeaderboardScores = new List<List<KeyValuePair<string, long>>>();
+			for (int i = 0; i < count; i++)
+			{
+				List<KeyValuePair<string, long>> rows = new List<KeyValuePair<string, long>>();
+				for (int row = 0; row < kFakeRows; row++)
+				{
+					rows.Add(new KeyValuePair<string, long>("Player" + row, _r.Next(0, 100000)));
+				}
+				rows.Sort((a, b) => b.Value.CompareTo(a.Value));
+				LeaderboardScores.Add(rows);
+			}
 		}
+
+		// Rows of each fake leaderboard
+		const int kFakeRows = 50;
 	}
 }

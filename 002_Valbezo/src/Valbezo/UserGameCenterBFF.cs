@@ -21,8 +21,13 @@ namespace Valbezo
 		#endregion
 
 		public UserGameCenterBFF() {
-
+			_achievementsStringCorrespondanceiOS = new string[] { "ios.mission.easy", "ios.mission.hard", "ios.mission.tuto" };
+			_achievementsStringCorrespondance = new string[] { "mission_easy", "mission_hard", "mission_tuto" };
+			_leaderboardStringCorrespondance = new string[] { "campaign", "elite", "survival" };
 		}
+
+		public string[] AchievementIds { get { return Application.platform == RuntimePlatform.IPhonePlayer ? _achievementsStringCorrespondanceiOS : _achievementsStringCorrespondance; } }
+		public string[] LeaderboardIds { get { return _leaderboardStringCorrespondance; } }
 		
 		#region ProjectSpecificUserGameCenter #3 Singleton
 
@@ -44,6 +49,7 @@ namespace Valbezo
 		#region ProjectSpecificUserGameCenter #Init
 		
 		public void Initialize(System.Action<EUserGameCenterResult> completionCallback) {
+			UserGameCenter.onAchievementUnlocked -= OnAchievementUnlocked;
 			UserGameCenter.onAchievementUnlocked += OnAchievementUnlocked;
 			UserGameCenter.Instance.Initialize(this, completionCallback);
 		}
@@ -67,14 +73,18 @@ namespace Valbezo
 		#region PlayerStreak #5 Record
 		
 		public void UnlockAchievements(EAchievementsBFF achievementId) {
+			UserGameCenter.Instance.UnlockAchievements((int)achievementId);
 		}
 		
 
 		private void OnAchievementUnlocked(int achievementId) {
+			System.Collections.Generic.Dictionary<string, string> parameters = new System.Collections.Generic.Dictionary<string, string>();
+			parameters["achievement"] = ((EAchievementsBFF)achievementId).ToString();
+			Analytics.Instance.LogEvent("AchievementUnlocked", parameters);
 		}
 
 		public void SetMissionVictory(WaveManager.MissionDescription mission) {
-			throw new NotImplementedException();
+			UnlockAchievements((EAchievementsBFF)(int)mission.missionType);
 		}
 
 		public void UnlockAllAchievementsIfEligible() {
