@@ -99,6 +99,7 @@ public class BurstlyIOS : IAdsInterstialProvider, IAdsBannerProvider, IAdsOfferP
 	/// </summary>
 	BurstlyIOS()
 	{
+		BurstlySDK_Initialize();
     }
 	
 	#endregion
@@ -107,10 +108,12 @@ public class BurstlyIOS : IAdsInterstialProvider, IAdsBannerProvider, IAdsOfferP
 	#region IAdsProvider implementation
 	public void ShowBanner(string sLocation)
 	{
+		BurstlySDK_ShowBanner();
     }
 
 	public void HideBanner()
 	{
+		BurstlySDK_HideBanner();
     }
 
 	#endregion // End Region: Banner methods
@@ -121,35 +124,51 @@ public class BurstlyIOS : IAdsInterstialProvider, IAdsBannerProvider, IAdsOfferP
 
 	public void CheckOfferwallCoins(System.Action<OfferData> completionAction)
 	{
+		_curCallbackForBalance = completionAction;
+		BurstlySDK_AskForBalance();
     }
 
 	static void OnBalanceObtained(int nbCoins)
 	{
+		System.Action<OfferData> callback = _curCallbackForBalance;
+		_curCallbackForBalance = null;
+		callback(new OfferData(nbCoins, null, _instance, kOfferContext));
     }
 
+	const string kOfferContext = "Burstly";
+
+	// The plugin prepares its offers by itself
 	public void OfferInitialize()
 	{
     }
 
 	public void CacheOffer(System.Action<bool> completionAction)
 	{
+		completionAction(BurstlySDK_IsOfferAvailable());
     }
 
 	public void ShowOffer(System.Action<bool> completionAction)
 	{
+		_curCallbackToCheckCoins = completionAction;
+		BurstlySDK_ShowOffer();
     }
 
 	public void ShowOfferwall(System.Action<bool> completionAction)
 	{
+		ShowOffer(completionAction);
     }
 	
 	// Must be called to return the amount of money used to upgrade something
 	public void SpendCoins(string context, int amount)
 	{
+		BurstlySDK_SpendCoins(context, amount);
     }
 	
 	static void OnOfferWallClosed()
 	{
+		System.Action<bool> callback = _curCallbackToCheckCoins;
+		_curCallbackToCheckCoins = null;
+		callback(true);
     }
 
 	#endregion // IAdsProvider implementation
@@ -158,18 +177,33 @@ public class BurstlyIOS : IAdsInterstialProvider, IAdsBannerProvider, IAdsOfferP
 	#region IAdsProvider implementation
 	public void CacheInterstitial(string sLocation, System.Action<bool> completionAction)
 	{
+		_curCallbackForInterstCache = completionAction;
+		BurstlySDK_CacheInterstitial();
     }
 
 	public void ShowInterstitial(string sLocation, System.Action<bool> completionAction)
 	{
+		if (!BurstlySDK_IsInterstitialCached())
+		{
+			completionAction(false);
+			return;
+		}
+		_curCallBackForInterstDisplay = completionAction;
+		BurstlySDK_ShowInterstitial();
     }
 	
 	static void OnCacheResult(bool res)
 	{
+		System.Action<bool> callback = _curCallbackForInterstCache;
+		_curCallbackForInterstCache = null;
+		callback(res);
     }
 	
 	static void OnDisplayResult(bool res)
 	{
+		System.Action<bool> callback = _curCallBackForInterstDisplay;
+		_curCallBackForInterstDisplay = null;
+		callback(res);
     }
     #endregion // id IAdsProvider implementation
 	#endregion // Interstitial

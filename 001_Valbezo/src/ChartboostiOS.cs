@@ -48,22 +48,40 @@ public class ChartboostiOS : ChartboostDriver
 	#region Ads call
 	public void Initialize()
 	{
+		Chartboost_Initialize();
     }
 
+	// The plugin has no call to close a shown ad; the back button leaves it to the native side
 	public void OnBackPressed()
 	{
     }
 
 	public void ShowInterstitial(string sLocation, System.Action<bool> completionAction)
 	{
+		if (!Chartboost_IsCached(sLocation))
+		{
+			completionAction(false);
+			return;
+		}
+		_curCallBackForInterstDisplay = completionAction;
+		Chartboost_ShowInterstitial(sLocation);
     }
 
+	// The plugin reports no caching result: asked at once whether it has one
 	public void CacheInterstitial(string sLocation, System.Action<bool> completionAction)
 	{
+		Chartboost_CacheInterstitial(sLocation);
+		completionAction(Chartboost_IsCached(sLocation));
     }
 
 	static void OnDisplayResult(bool res)
 	{
+		System.Action<bool> callback = _curCallBackForInterstDisplay;
+		_curCallBackForInterstDisplay = null;
+		if (callback != null)
+		{
+			callback(res);
+		}
     }
 
 	#endregion

@@ -91,6 +91,7 @@ public class TermsCOPPAiOS : TermsCOPPADriver
 
 	static void SetLastResultString(string res)
 	{
+		_lastResult = res;
 	}
 
 	static void OnNeedVerification()

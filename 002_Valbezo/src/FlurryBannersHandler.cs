@@ -5,8 +5,12 @@ using System;
 /// </summary>
 public static class FlurryBannersHandler
 {
+    // The game's one banner, at the Flurry location
     public static void createBanner(int width, int height, HorizontalAlignment horizontalAlignment, VerticalAlignment verticalAlignment, bool show)
     {
-        throw new NotImplementedException();
+        if (show)
+        {
+            Valbezo.Ads.Instance.ShowBanner("Flurry");
+        }
     }
 }

@@ -5,13 +5,17 @@ using System;
 /// </summary>
 public static class MillenialMediaAdsDebugFacade
 {
+    static string s_accountId;
+
     public static void setupMMAccount(string accountId)
     {
-        throw new NotImplementedException();
+        s_accountId = accountId;
     }
 
+    // No Millennial Media driver is built in: no fullscreen ad is shown
     public static void requestFullscreen(string apid, MMAdOptions options, string fallbackApid, Action<bool> onDone)
     {
-        throw new NotImplementedException();
+        UnityEngine.Debug.Log("Millennial Media: no driver for account " + s_accountId);
+        onDone(false);
     }
 }

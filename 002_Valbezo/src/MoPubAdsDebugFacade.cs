@@ -5,8 +5,13 @@ using System;
 /// </summary>
 public static class MoPubAdsDebugFacade
 {
+    // No MoPub driver is built in: the caller is told the ads are not activated
     public static void Activate(MoPubSetting setting, Action<bool> onActivated)
     {
-        throw new NotImplementedException();
+        UnityEngine.Debug.Log("MoPub: no driver for banner " + setting.bannerID);
+        if (onActivated != null)
+        {
+            onActivated(false);
+        }
     }
 }

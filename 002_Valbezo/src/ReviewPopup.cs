@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Valbezo;
 
 /// <summary>
 /// Asks the player to review the game on the store.
@@ -8,6 +9,6 @@ public class ReviewPopup : MonoBehaviour, IGalaxyPopup
 {
     public void Init()
     {
-        throw new NotImplementedException();
+        RateThisApp.Instance.LaunchRateThisApp();
     }
 }

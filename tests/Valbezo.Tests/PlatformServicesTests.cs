@@ -228,5 +228,23 @@ namespace Valbezo.Tests
             Assert.Equal(new KeyValuePair<string, long>("DebugPlayer", -1), rows[rows.Count - 1]);
             Assert.Equal(11, rows.Count);
         }
+
+        [Fact]
+        public void ConsoleCommandsOpenTheStorePageAndCancelTheScheduledNotifications()
+        {
+            EngineHost.Reset();
+            BuildConfigVariables.Instance[RateThisApp.kRateUrlVariable] = "market://details?id=valbezo";
+            typeof(RateThisApp).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            DebugConsoleBusiness console = new GameObject("Console").AddComponent<DebugConsoleBusiness>();
+            console.AdsRater(null);
+            Assert.Equal("market://details?id=valbezo", EngineHost.OpenedUrls[EngineHost.OpenedUrls.Count - 1]);
+
+            LocalNotificationDriverDebug notifications = (LocalNotificationDriverDebug)typeof(LocalNotification)
+                .GetField("_driver", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LocalNotification.Instance);
+            LocalNotification.Instance.CreateNotification("Gift", "Your gift is ready", System.DateTime.Now.AddHours(1), "icon", "sound");
+            Assert.Single(notifications.pendingNotifications);
+            console.DeleteAllLocalNotifications(null);
+            Assert.Empty(notifications.pendingNotifications);
+        }
     }
 }

@@ -18,6 +18,10 @@ namespace Valbezo
 		/// </summary>
 		public Chartboost()
 		{
+			if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer)
+			{
+				_driver = new ChartboostiOS();
+			}
 		}
 
 		public static Chartboost Instance
@@ -35,24 +39,49 @@ namespace Valbezo
 		#region IAdsInterstialProvider implementation	
 		public void Initialize()
 		{
+			if (_driver != null)
+			{
+				_driver.Initialize();
+			}
 		}
 		public void OnBackPressed()
 		{
+			if (_driver != null)
+			{
+				_driver.OnBackPressed();
+			}
 		}
 
 		public void ShowInterstitial(string sLocation, Action<bool> completionAction)
 		{
+			if (_driver != null)
+			{
+				_driver.ShowInterstitial(sLocation, completionAction);
+			}
+			else
+			{
+				completionAction(false);
+			}
     	}
 
 		public void CacheInterstitial(string sLocation, Action<bool> completionAction)
 		{
+			if (_driver != null)
+			{
+				_driver.CacheInterstitial(sLocation, completionAction);
+			}
+			else
+			{
+				completionAction(false);
+			}
     	}
 
 		#endregion
 
+		// No driver serves the more-apps page: the caller is told none was shown
 		public void ShowMoreApp(Action<bool> completionAction)
 		{
-			throw new NotImplementedException();
+			completionAction(false);
 		}
 	}
 }

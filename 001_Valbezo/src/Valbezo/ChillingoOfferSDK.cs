@@ -60,14 +60,20 @@ namespace Valbezo
 		}
 		#endregion
 
+		// The callbacks are told whether a driver took the call
 		public void Initialize(string backgroundObjectName, string canvasObjectName, ChillingoInitOptions options, System.Action<bool> completionAction, System.Action<bool> closeAction, ChillingoInfoAD information = null)
 		{
-			throw new System.NotImplementedException();
+			Initialize();
+			if (completionAction != null)
+			{
+				completionAction(_driver != null);
+			}
 		}
 
 		public void ShowBubbles(System.Action<bool> completionAction)
 		{
-			throw new System.NotImplementedException();
+			ShowBubbles();
+			completionAction(_driver != null);
 		}
 	}
 }

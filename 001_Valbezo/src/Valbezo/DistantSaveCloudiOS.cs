@@ -32,18 +32,22 @@ namespace Valbezo
 		
 		public void Initialize()
 		{
+			DistantSaveCloud_Initialize();
 		}
 		
 		public void CheckAccess()
 		{
+			DistantSaveCloud_CheckAccess();
 		}
 		
 		public void GetDistantSave()
 		{
+			DistantSaveCloud_GetDistantSave();
 		}
 		
 		public void SendDistantSave()
 		{
+			DistantSaveCloud_SendDistantSave();
 		}
 		#endregion 
 	}

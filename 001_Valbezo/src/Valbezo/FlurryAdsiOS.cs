@@ -58,14 +58,17 @@ namespace Valbezo
 		/// </summary>
 		FlurryAdsiOS()
 		{
+			FlurryAds_Initialize();
 		}
 
 		#endregion
 
 		#region IAdsOfferProvider implementation
 
+		// The coins come with OnCoinsGet, when the native side reports them
 		public void CheckOfferwallCoins(System.Action<OfferData> completionAction)
 		{
+			_curCallback = completionAction;
 		}
 
 		// Get's called to check for new offer    	
@@ -75,14 +78,18 @@ namespace Valbezo
 
 		public void CacheOffer(System.Action<bool> completionAction)
 		{
+			completionAction(FlurryAds_IsOfferAvailable());
 		}
 
 		public void ShowOffer(System.Action<bool> completionAction)
 		{
+			_curCallbackToCheckCoins = completionAction;
+			FlurryAds_ShowOffer();
 		}
 				
 		public void ShowOfferwall(System.Action<bool> completionAction)
 		{
+			ShowOffer(completionAction);
 		}
 		
 		/// <summary>
@@ -90,6 +97,18 @@ namespace Valbezo
 		/// </summary>
 		static void OnCoinsGet(int n)
 		{
+			System.Action<bool> shown = _curCallbackToCheckCoins;
+			_curCallbackToCheckCoins = null;
+			if (shown != null)
+			{
+				shown(true);
+			}
+			if (_curCallback != null)
+			{
+				System.Action<OfferData> callback = _curCallback;
+				_curCallback = null;
+				callback(new OfferData(n, null, _instance, "Flurry"));
+			}
 		}
 		
 

@@ -22,7 +22,7 @@ namespace Valbezo
 
 		public void Show(System.Action<bool> completionAction)
 		{
-			throw new System.NotImplementedException();
+			Chartboost.Instance.ShowMoreApp(completionAction);
 		}
 	}
 }

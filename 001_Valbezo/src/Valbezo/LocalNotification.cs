@@ -18,6 +18,14 @@ namespace Valbezo
 		#region Initialization
 		private LocalNotification()
 		{
+			if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer)
+			{
+				_driver = new LocalNotificationDriveriOS();
+			}
+			else
+			{
+				_driver = new LocalNotificationDriverDebug();
+			}
 		}
 
 		public static LocalNotification Instance
@@ -36,10 +44,12 @@ namespace Valbezo
 
 		public void CreateNotification(string name, string description , DateTime fireDate, string iconResName, string soundResName)
     	{
+			_driver.CreateNotification(name, description, fireDate, iconResName, soundResName);
     	}
 
     	public void DeleteAllNotifications()
     	{
+			_driver.DeleteAllNotifications();
     	}
 
 		[Flags]
@@ -49,9 +59,10 @@ namespace Valbezo
 			kRequestAuthorizationBadge = 2
 		}
 
+		// No driver asks the system for the right: the notifications are allowed as they are
 		public void RegisterClientForLocalNotificationsWithBadge(AuthorizationOptions options)
 		{
-			throw new NotImplementedException();
+			UnityEngine.Debug.Log("LocalNotification: authorization " + options);
 		}
 	}
 }

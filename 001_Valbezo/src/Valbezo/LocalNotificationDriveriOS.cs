@@ -26,10 +26,12 @@ namespace Valbezo
 		#region Public method
 		public void CreateNotification (string name, string description , DateTime fireDate, string iconResName, string soundResName)
     	{
+			LocalNotification_CreateNotification(name, description, (int)(fireDate - DateTime.Now).TotalSeconds, iconResName, soundResName);
     	}
 
     	public void DeleteAllNotifications()
     	{
+			LocalNotification_DeleteAllNotifications();
     	}
 
         #endregion 

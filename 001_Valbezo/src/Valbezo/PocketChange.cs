@@ -50,14 +50,26 @@ namespace Valbezo
 
 		public void OpenShop()
 		{
+			if (_driver != null)
+			{
+				_driver.OpenShop();
+			}
 		}
 
 		public void DisplayReward()
 		{
+			if (_driver != null)
+			{
+				_driver.DisplayReward();
+			}
 		}
 
 		public void RewardTokens()
 		{
+			if (_driver != null)
+			{
+				_driver.RewardTokens();
+			}
 		}
 		#endregion // Initialization
 	}

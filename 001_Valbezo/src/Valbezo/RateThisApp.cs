@@ -15,7 +15,11 @@ namespace Valbezo
 		/// </summary>
 		private RateThisApp()
 		{
+			_rateUrl = BuildConfigVariables.Instance[kRateUrlVariable];
 		}
+
+		// The build-config variable holding the store page of the game
+		public const string kRateUrlVariable = "RateUrl";
 
 		public static RateThisApp Instance
 		{
@@ -32,6 +36,7 @@ namespace Valbezo
 
 		public void LaunchRateThisApp()
 		{
+			UnityEngine.Application.OpenURL(_rateUrl);
 		}
 	}
 }
