@@ -165,10 +165,16 @@ namespace Valbezo.Tests
             return analytics;
         }
 
-        // Raises a static event as its owner does.
+        // Raises a static event as its owner does, to the spy only (earlier tests' objects stay subscribed).
         static void Raise(System.Type owner, string name, params object[] args)
         {
-            ((System.Delegate)owner.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).DynamicInvoke(args);
+            foreach (System.Delegate handler in ((System.Delegate)owner.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).GetInvocationList())
+            {
+                if (handler.Target is InGameAnalyticsSpy)
+                {
+                    handler.DynamicInvoke(args);
+                }
+            }
         }
 
         [Fact]
