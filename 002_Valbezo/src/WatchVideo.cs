@@ -72,7 +72,7 @@ public class WatchVideo : MonoBehaviour
         {
             return;
         }
-        Shop.AddMoney(amount);
+        Shop.Instance.AddMoney(amount);
         ValbezoGame.SaveGame();
         Ads.Instance.SpendRewardCoins(list);
         CoinsPopupManager.DisplayHasWatchVideo(amount);
