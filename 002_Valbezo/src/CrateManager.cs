@@ -6,19 +6,24 @@ using UnityEngine;
 /// </summary>
 public class CrateManager : MonoBehaviour
 {
+	void Awake()
+	{
+		InGameScene.Instance.CrateManagerInstance = this;
+	}
+
 	/// <summary>
 	/// Drops a crate of the given id (e.g. "crate_heal") and returns it.
 	/// </summary>
 	public GameObject Spawn(string crateId, Hittable.EKind eKind)
 	{
-		throw new NotImplementedException();
+		return (GameObject)Instantiate(Resources.Load(crateId));
 	}
 
 	/// <summary>
-	/// Also drops the bonus crates a CratePattern (by name) lists.
+	/// Also drops the crate of a CratePattern (by name), as a loot drop does.
 	/// </summary>
 	public void AlsoSpawnBonusFromPattern(string patternName)
 	{
-		throw new NotImplementedException();
+		Spawn(patternName, Hittable.EKind.E_KIND_ENVIRONMENT);
 	}
 }

@@ -51,7 +51,11 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
+    public class SkinnedMeshRenderer : Renderer
+    {
+        public Mesh sharedMesh;
+        public void BakeMesh(Mesh mesh) { mesh.vertices = sharedMesh.vertices; mesh.triangles = sharedMesh.triangles; }
+    }
     public class LineRenderer : Renderer
     {
         [NonSerialized] internal Vector3[] _positions = new Vector3[2];
@@ -114,6 +118,7 @@ namespace UnityEngine
         public void SetColor(string property, Color value) { _properties[property] = value; }
         public float GetFloat(string property) { return Get(property, 0f); }
         public void SetFloat(string property, float value) { _properties[property] = value; }
+        public bool SetPass(int pass) { return true; }
         public Texture GetTexture(string property) { return Get<Texture>(property, null); }
         public void SetTexture(string property, Texture value) { _properties[property] = value; }
         public void SetVector(string property, Vector4 value) { _properties[property] = value; }
@@ -189,12 +194,14 @@ namespace UnityEngine
         public float time;
         [NonSerialized] bool _playing;
         [NonSerialized] bool _paused;
-        public bool isPlaying { get { return _playing && !_paused; } }
+        // A system that does not loop ends once its last particles have lived their lifetime.
+        [NonSerialized] float _startTime;
+        public bool isPlaying { get { return _playing && !_paused && (loop || Time.time - _startTime < duration + startLifetime); } }
         public bool isPaused { get { return _paused; } }
         public bool isStopped { get { return !_playing; } }
         public int particleCount { get { return isPlaying ? 1 : 0; } }
         public void Play() { Play(true); }
-        public void Play(bool withChildren) { ForEach(withChildren, p => { p._playing = true; p._paused = false; }); }
+        public void Play(bool withChildren) { ForEach(withChildren, p => { if (!p._paused) p._startTime = Time.time; p._playing = true; p._paused = false; }); }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { ForEach(withChildren, p => p._playing = false); }
         public void Pause() { Pause(true); }

@@ -97,16 +97,6 @@ namespace Valbezo.Tests
             Assert.Equal(4, empty.calls);
         }
 
-        // The shop as loaded, with its money item.
-        static ShopItem Money()
-        {
-            ShopItem money = new ShopItem("Money");
-            typeof(Shop).GetField("_moneyName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Shop.Instance, "Money");
-            typeof(Shop).GetField("_shopEntries", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(Shop.Instance, new Dictionary<string, ShopEntry> { { "Money", money } });
-            return money;
-        }
-
         static GameObject Button(GameObject target, string functionName)
         {
             UIButtonMessage button = new GameObject(functionName).AddComponent<UIButtonMessage>();
@@ -120,8 +110,7 @@ namespace Valbezo.Tests
         {
             EngineHost.Reset();
             FakeAds ads = InitAds();
-            ShopItem money = Money();
-            money.SetOwnedCount(100);
+            int money = Shop.Instance.Money;
             GameObject freeCoins = new GameObject("FreeCoins"), shown = new GameObject("FreeCoinsShown");
             freeCoins.SetActive(false);
             shown.SetActive(false);
@@ -142,14 +131,14 @@ namespace Valbezo.Tests
             ads._currentReward = 25;
             EngineHost.ClickGUI("Close fake offer wall");
             EngineHost.Step(0.1f);
-            Assert.Equal(125, money.OwnedCount);
+            Assert.Equal(money + 25, Shop.Instance.Money);
             Assert.Equal(0, ads._currentReward);
 
             // Next time straight to the wall; nothing owed, nothing given.
             EngineHost.Click(Button(freeCoins, "OnWatchVideoClick"));
             EngineHost.ClickGUI("Close fake offer wall");
             EngineHost.Step(0.1f);
-            Assert.Equal(125, money.OwnedCount);
+            Assert.Equal(money + 25, Shop.Instance.Money);
         }
 
         class RecordingAnalytics : AnalyticsDriver

@@ -83,8 +83,12 @@ namespace Valbezo
 			Analytics.Instance.LogEvent("AchievementUnlocked", parameters);
 		}
 
+		/// <summary>
+		/// A won mission may earn achievements: they are synchronized with the service.
+		/// </summary>
 		public void SetMissionVictory(WaveManager.MissionDescription mission) {
 			UnlockAchievements((EAchievementsBFF)(int)mission.missionType);
+			UnlockAllAchievementsIfEligible();
 		}
 
 		public void UnlockAllAchievementsIfEligible() {
