@@ -1,3 +1,5 @@
+using System;
+
 /// <summary>
 /// What a finished level reports to the ads, so an interstitial can be picked after a mission.
 /// </summary>
@@ -16,7 +18,7 @@ public struct LevelResultInfo
 
 	public static LevelResultInfo GetEndMissionStruct(bool victory, int levelIndex, int stars, int kills, int deaths, int score, int coins, bool firstTime, int bonus, int attempts)
 	{
-		LevelResultInfo info = new LevelResultInfo();
+		LevelResultInfo info;
 		info.victory = victory;
 		info.levelIndex = levelIndex;
 		info.stars = stars;

@@ -1,21 +1,21 @@
 using System;
 
 /// <summary>
-/// Millennial Media ads, reached from the debug console. No Millennial Media SDK is built in, so no
-/// ad is served.
+/// Millennial Media ads, reached from the debug console.
 /// </summary>
 public static class MillenialMediaAdsDebugFacade
 {
-    private static string _accountId;
+    static string s_accountId;
 
     public static void setupMMAccount(string accountId)
     {
-        _accountId = accountId;
+        s_accountId = accountId;
     }
 
+    // No Millennial Media driver is built in: no fullscreen ad is shown
     public static void requestFullscreen(string apid, MMAdOptions options, string fallbackApid, Action<bool> onDone)
     {
-        debug.Log("Millennial Media account " + _accountId + ": no fullscreen ad for " + apid + " within " + options.TimeOutInSeconds + " s");
+        UnityEngine.Debug.Log("Millennial Media: no driver for account " + s_accountId);
         onDone(false);
     }
 }

@@ -1,13 +1,14 @@
 using System;
 
 /// <summary>
-/// MoPub ads, reached from the debug console. No MoPub SDK is built in, so nothing is activated.
+/// MoPub ads, reached from the debug console.
 /// </summary>
 public static class MoPubAdsDebugFacade
 {
+    // No MoPub driver is built in: the caller is told the ads are not activated
     public static void Activate(MoPubSetting setting, Action<bool> onActivated)
     {
-        debug.Log("MoPub not available for banner " + setting.bannerID + ", interstitial " + setting.interstitialID + ", more apps " + setting.moreAppsID);
+        UnityEngine.Debug.Log("MoPub: no driver for banner " + setting.bannerID);
         if (onActivated != null)
         {
             onActivated(false);

@@ -1,4 +1,6 @@
+using System;
 using UnityEngine;
+using Valbezo;
 
 /// <summary>
 /// Asks the player to review the game on the store.
@@ -7,6 +9,6 @@ public class ReviewPopup : MonoBehaviour, IGalaxyPopup
 {
     public void Init()
     {
-        Valbezo.RateThisApp.Instance.LaunchRateThisApp();
+        RateThisApp.Instance.LaunchRateThisApp();
     }
 }
