@@ -132,19 +132,23 @@ public class DebugConsoleTests
     {
         EngineHost.Reset();
         OpenConsole();
-        string output = Type("Business...", "FlurryAds", "MoPubAds", "MillenialMediaAds", "PocketChange", "AdsBanners", "AdsRater", "DeleteAllLocalNotifications");
+        string output = Type("Business...", "Chartboost", "GetMoreGames", "Chillingo", "TermsChillingo", "FlurryAds", "MoPubAds", "MillenialMediaAds", "PocketChange",
+            "AdsBanners", "AdsInterstitials", "AdsRater", "CreateLocalNotifications", "DeleteAllLocalNotifications");
+        Assert.Contains("Chartboost more apps result : False", output);
         Assert.Contains("Flurry ad result : False", output);
         Assert.Contains("Millenial Media fullscreen result : False", output);
         Assert.DoesNotContain("Exception", output);
     }
 
     [Fact]
-    public void GameCenterCommandsSignInAndOut()
+    public void GameCenterCommandsReachTheDebugService()
     {
         EngineHost.Reset();
         OpenConsole();
-        string output = Type("Gamecenter...", "SignIn", "SignOut");
-        Assert.Contains("UGCR_", output);
+        string output = Type("Gamecenter...", "Initialize", "SignIn", "IsSignedIn", "GetPlayerName", "SignOut", "ShowGameCenterUI", "ShowAchievementsUI", "ShowAllLeaderboardsUI",
+            "ShowLeaderboardsUI", "UnlockAchievements", "ReadLeaderboard", "IsAchievementUnlocked", "SubmitRanking", "WhisperSynchronizeProgress", "WhisperRestoreProgress");
+        Assert.Contains("UGCR_OK", output);
+        Assert.Contains("ReadLeaderboard: 20 rows", output);
         Assert.DoesNotContain("Exception", output);
     }
 
