@@ -5,12 +5,18 @@ using Xunit;
 
 namespace Valbezo.Tests
 {
-    public class ShieldTests
+    public class ShieldTests : System.IDisposable
     {
+        public void Dispose()
+        {
+            ScoreTests.LeaveMission();
+        }
+
         [Fact]
         public void TheShieldKeepsItsHpBetweenRunsAndHealsOneHpEveryFourMinutes()
         {
             EngineHost.Reset();
+            ScoreTests.LeaveMission();
             ValbezoGame.LoadGame();
             ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "LastBunkerShieldHp", 50);
             ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "LastBunkerShieldDate", DateTime.Now.AddMinutes(-9).Ticks.ToString());
@@ -37,6 +43,7 @@ namespace Valbezo.Tests
         public void TheGaugeShowsTheShieldAndTheTutorialPopupWaitsForTheRepair()
         {
             EngineHost.Reset();
+            ScoreTests.LeaveMission();
             ValbezoGame.LoadGame();
             ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "LastBunkerShieldHp", 40);
             ScoreTests.FreshShop();
