@@ -123,7 +123,6 @@ public class SimpleMagazineController : AbstractMagazine
 		{
 			magazineProperties.currentNbShells = magazineProperties.currentNbShells + 1;
 		};
-		Crate.RewardEvent += RewardHasBeenEarned;
 		
 		// Initial start
 		StartMagazineCooldown();
@@ -132,7 +131,6 @@ public class SimpleMagazineController : AbstractMagazine
 	
 	public void Destroy()
 	{
-		Crate.RewardEvent -= RewardHasBeenEarned;
 		if(shellCooldown != null)
 		{
 			shellCooldown.Cancel();

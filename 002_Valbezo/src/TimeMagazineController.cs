@@ -2,7 +2,8 @@
  * A magazine driven by one one-shot reload timer. Each start sets its length to reloadTime; when
  * it ends the magazine refills and, with autoReload, the timer starts again. Update ticks it only
  * while the magazine is not loaded and adds frame time to _localTimer, which every restart zeroes.
- * Reload restarts the timer, refills at once and raises BulletHasBeenUsed.
+ * Reload restarts the timer, spends a shell and raises BulletHasBeenUsed; the reload progress is
+ * reported through CooldownProgress.
  */
 using UnityEngine;
 
@@ -49,6 +50,7 @@ public class TimeMagazineController : AbstractMagazine
 		Transform gameplayTimers;
 		Transform newGameplayLoopTimer;
 		
+		magazineProperties.Reload();
 		if(gptf == null)
 		{
 			return;
@@ -81,6 +83,7 @@ public class TimeMagazineController : AbstractMagazine
 		{
 			magazineReloadCooldown.Tick();
 			_localTimer += Time.deltaTime;
+			CooldownProgressEvent(_localTimer / reloadTime);
 		}
 	}
 
@@ -129,7 +132,7 @@ public class TimeMagazineController : AbstractMagazine
 	public void Reload()
 	{
 		StartMagazineCooldown();
-        magazineProperties.Reload();
+        magazineProperties.currentNbShells = magazineProperties.currentNbShells - 1;
 
         BulletHasBeenUsedEvent();
     }

@@ -121,6 +121,10 @@ namespace Valbezo.Tests
         // Destroyed objects let go of the scene's static signals.
         static void Exit()
         {
+            // The player goes back to the mouse (the input type is static).
+            EngineHost.Mouse(Vector2.one, true);
+            EngineHost.Step(0.02f);
+            EngineHost.Mouse(Vector2.one, false);
             foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 Object.Destroy(behaviour.gameObject);
