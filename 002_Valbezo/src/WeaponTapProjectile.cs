@@ -273,6 +273,7 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 			}
 			aura2D.PositionHasArrived += BulletHasHit;
 		}
+		ExtraShoot(start, end, hittable);
 		// Success is reported before piercing and tracking are configured on the projectile.
 		tapShoot(ENoShootCause.E_NONE);
 
