@@ -192,6 +192,23 @@ namespace Valbezo.Tests
         }
 
         [Fact]
+        public void ChoosingAWeaponOnTheWheelEquipsItForItsGesture()
+        {
+            EngineHost.Reset();
+            WeaponInstantiator weapons = Mission("_tapWeapon", AbstractWeapon.EWeapon.E_NONE, "_simpleRifle", Rifle());
+            Assert.Null(weapons.GetCurrentProjectile());
+            WeaponWheelData.WheelItem item = new WeaponWheelData.WheelItem();
+            item.originalWeapon = new WeaponWheelData.WeaponItem();
+            item.originalWeapon.weapon = AbstractWeapon.EWeapon.E_SIMPLERIFLE;
+            WeaponWheelData.Instance.weaponHasChangedEvent.Handlers(item);
+            WeaponTapProjectile rifle = weapons.GetCurrentProjectile();
+            Assert.Same(rifle, InGameScene.Instance.AbstractWeaponDictionary[AbstractWeapon.EWeapon.E_SIMPLERIFLE]);
+            WeaponWheelData.Instance.weaponHasChangedEvent.Handlers(item);
+            Assert.Same(rifle, weapons.GetCurrentProjectile());
+            Exit();
+        }
+
+        [Fact]
         public void OwnedUpgradesAreAppliedWhenTheWeaponIsCreated()
         {
             EngineHost.Reset();
