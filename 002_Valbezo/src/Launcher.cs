@@ -34,8 +34,13 @@ public class Launcher : MonoBehaviour
 		_instance = this;
 	}
 
+	/// <summary>
+	/// Takes the helicopter held under the launcher and places it at position.
+	/// </summary>
 	public void getHelico(Vector3 position)
 	{
-		throw new NotImplementedException();
+		_helico = GetComponentInChildren<Helico>(true);
+		if (_helico != null)
+			_helico.transform.position = position;
 	}
 }
