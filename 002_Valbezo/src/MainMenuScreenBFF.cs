@@ -65,13 +65,15 @@ public class MainMenuScreenBFF : MonoBehaviour
     private static bool _hasAlreadySeenMainScreen;
 
     /// <summary>
-    /// These properties are write-only: callers can set the values but cannot read them back
-    /// through the property.
+    /// The debug toggles; the map reads the missions one.
     /// </summary>
-    private bool UnlockAllMissions
+    public bool UnlockAllMissions
     {
+        get { return _bUnlockAllMissions; }
         set
         {
+            _bUnlockAllMissions = value;
+            ShowToggle(_unlockAllMissions, value);
         }
     }
 
@@ -79,6 +81,15 @@ public class MainMenuScreenBFF : MonoBehaviour
     {
         set
         {
+            _bUnlockAllWeapons = value;
+            ShowToggle(_unlockAllWeapons, value);
+            if (value)
+            {
+                foreach (AbstractWeapon.WeaponInfo weaponInfo in AbstractWeapon.weaponInfoByWeaponType)
+                {
+                    ((Valbezo.ShopItem)Valbezo.Shop.kShopData[weaponInfo.name]).SetOwnedCount(1);
+                }
+            }
         }
     }
 
@@ -86,11 +97,21 @@ public class MainMenuScreenBFF : MonoBehaviour
     {
         set
         {
+            _bEnableTuto = value;
+            ShowToggle(_enableTuto, value);
+            if (value)
+            {
+                GameData.GetInstance().launchTutoMission1 = true;
+                GameData.GetInstance().launchTutoMission2 = true;
+                GameData.GetInstance().displayTutoUpgradingTank = true;
+                TutoMenuManagerBFF.MenuTutoDone = false;
+            }
         }
     }
 
     private void RefreshXboxButtons()
     {
+        windowsXboxPanel.gameObject.SetActive(Application.platform == RuntimePlatform.MetroPlayerX86);
     }
 
     private void Awake()
@@ -99,77 +120,151 @@ public class MainMenuScreenBFF : MonoBehaviour
 
     private void Start()
     {
+        _unlockAllMissions.SetActive(Debug.isDebugBuild);
+        _unlockAllWeapons.SetActive(Debug.isDebugBuild);
+        _enableTuto.SetActive(Debug.isDebugBuild);
+        RefreshXboxButtons();
+        HandleGameCenterButtons();
     }
 
     private void OnUnlockAllMissionsClick()
     {
+        UnlockAllMissions = !_bUnlockAllMissions;
     }
 
     private void OnUnlockAllWeaponsClick()
     {
+        UnlockAllWeapons = !_bUnlockAllWeapons;
     }
 
     private void OnEnableTutoClick()
     {
+        EnableTuto = !_bEnableTuto;
     }
 
     private void OnXboxClick()
     {
+        NavigationManager.LaunchSwitchStatic(NavigationManager.CurrentScreen, windowsXboxPanel, ETransitionType.Fade);
     }
 
     private void OnXboxLoginClick()
     {
+        Valbezo.UserGameCenter.Instance.SignIn(OnGameCenterResult);
     }
 
     private void OnGoToAchievements()
     {
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            Valbezo.UserGameCenter.Instance.ShowAchievementsUI();
+        }
+        else
+        {
+            NavigationManager.LaunchSwitchStatic(NavigationManager.CurrentScreen, achievementsPanel, ETransitionType.Movement);
+        }
     }
 
     private void OnGoToLeaderboards()
     {
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            Valbezo.UserGameCenter.Instance.ShowAllLeaderboardsUI();
+        }
+        else
+        {
+            NavigationManager.LaunchSwitchStatic(NavigationManager.CurrentScreen, leaderboardsPanel, ETransitionType.Movement);
+        }
     }
 
     private void OnEnable()
     {
+        Valbezo.TermsCOPPA.OnCriteriaMetEvent += OnTermsCriteriaMet;
+        // Back from a mission: straight to the map.
+        if (fromMissions)
+        {
+            GoToMapOrGame(null);
+        }
     }
 
     private void OnDisable()
     {
+        Valbezo.TermsCOPPA.OnCriteriaMetEvent -= OnTermsCriteriaMet;
     }
 
     private void OnTermsCriteriaMet()
     {
+        HandleGameCenterButtons();
     }
 
     private void GoToMapOrGame(GameObject titleMenu)
     {
+        if (TutoManager.ShouldLaunchTutoMission1)
+        {
+            MissionVariables.Instance.nextMap = StaticGameData.mapInfos[0].mapName;
+            MissionVariables.Instance.nextMission = WaveManager.EMission.E_MISSION_EASY;
+            LoadingSceneManager.StartLoadingLevel(MissionVariables.Instance.nextMap);
+        }
+        else
+        {
+            NavigationManager.LaunchSwitchStatic(NavigationManager.CurrentScreen, mapPanel, ETransitionType.Movement);
+        }
     }
 
     private void onSwitchStartExit()
     {
+        socialBar.gameObject.SetActive(false);
+        fromMissions = false;
     }
 
     public void onGoogleLoginClick()
     {
+        Valbezo.UserGameCenter.Instance.SignIn(result => OnLoginResult(result == Valbezo.EUserGameCenterResult.UGCR_OK));
     }
 
     public void HandleGameCenterButtons()
     {
+        bool signedIn = Valbezo.UserGameCenter.Instance.IsSignedIn();
+        achievementsBtn.SetActive(signedIn);
+        leaderboardsBtn.SetActive(signedIn);
+        panelGooglePlus.SetActive(Application.platform == RuntimePlatform.Android && !signedIn);
     }
 
     private void onSwitchMiddle()
     {
+        Valbezo.Analytics.Instance.SendView("menu/mainMenu");
+        socialBar.gameObject.SetActive(true);
+        HandleGameCenterButtons();
     }
 
     private void onSwitchFinished()
     {
+        _hasAlreadySeenMainScreen = true;
     }
 
     private static void OnLoginResult(bool res)
     {
+        if (res)
+        {
+            TopBannerScreenEvents.CheckName(true);
+            MainMenuScreenBFF mainMenu = FindObjectOfType<MainMenuScreenBFF>();
+            mainMenu.panelGooglePlusAchievementsLabel.text = Localization.Get("T_ACHIEVEMENTS");
+            mainMenu.panelGooglePlusLeaderboradsLabel.text = Localization.Get("T_LEADERBOARDS");
+            mainMenu.HandleGameCenterButtons();
+        }
     }
 
     private void OnGameCenterResult(Valbezo.EUserGameCenterResult result)
     {
+        HandleGameCenterButtons();
+        if (result == Valbezo.EUserGameCenterResult.UGCR_ServiceUnavailable)
+        {
+            NotificationsManager.AddPopup(panelGoogleRegisterPopup, null, null);
+        }
+    }
+
+    // A debug toggle shows its check mark while on.
+    private static void ShowToggle(GameObject toggle, bool on)
+    {
+        toggle.GetComponentInChildren<UISprite>(true).enabled = on;
     }
 }

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using Valbezo.Game;
 
 /// <summary>
-/// The player's profile: the items still tagged as new in the menus.
+/// The player's profile: the items still tagged as new in the menus, and the campaign progression
+/// (kept in the save under the keys the end of a mission writes).
 /// </summary>
 public class PlayerProfile
 {
@@ -45,4 +46,43 @@ public class PlayerProfile
         ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kNewTagsKey, string.Join(",", _newTags));
         ValbezoGame.SaveGame();
     }
+
+    #region Progression
+    public bool IsMapFinished(string mapName)
+    {
+        return ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "Won_" + mapName, false);
+    }
+
+    public bool IsMedalWon(string mapName, ScoreManager.EMedal medal)
+    {
+        return ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "Medal_" + mapName + "_" + medal, false);
+    }
+
+    public int HighScore(string mapName)
+    {
+        return ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "HighScore_" + mapName, 0);
+    }
+
+    // The hard mode of a map opens once the map is won.
+    public bool IsHardModeUnlocked(string mapName)
+    {
+        return IsMapFinished(mapName);
+    }
+
+    // The first campaign map not won yet (the last one when all are).
+    public string CurrentMission
+    {
+        get
+        {
+            foreach (StaticGameData.MapInfo mapInfo in StaticGameData.mapInfos)
+            {
+                if (!IsMapFinished(mapInfo.mapName))
+                {
+                    return mapInfo.mapName;
+                }
+            }
+            return StaticGameData.mapInfos[StaticGameData.mapInfos.Length - 1].mapName;
+        }
+    }
+    #endregion
 }

@@ -23,21 +23,45 @@ public class SocialBarBFF : MonoBehaviour
 
     private void Start()
     {
+        if (ValbezoGame.IsInitializationDone)
+        {
+            PlaceButtons();
+        }
+        else
+        {
+            ValbezoGame.onInitializationDone += onValbezoGameInitialized;
+        }
     }
 
     private void onValbezoGameInitialized()
     {
+        ValbezoGame.onInitializationDone -= onValbezoGameInitialized;
+        PlaceButtons();
     }
 
     private void PlaceButtons()
     {
+        // The reward wall is an Android service; the visible buttons stack downwards.
+        pocketChangeButton.gameObject.SetActive(Application.platform == RuntimePlatform.Android);
+        float y = firstYPosition;
+        foreach (UIButton button in new UIButton[] { optionsButton, facebookButton, gmgButton, pocketChangeButton })
+        {
+            if (button.gameObject.activeSelf)
+            {
+                Vector3 position = button.transform.localPosition;
+                button.transform.localPosition = new Vector3(position.x, y, position.z);
+                y -= spaceBetweenButtons;
+            }
+        }
     }
 
     private void OnGetMoreGameClick()
     {
+        Valbezo.GetMoreGames.Instance.Show(null);
     }
 
     private void OnPocketChangeClick()
     {
+        Valbezo.PocketChange.Instance.OpenShop();
     }
 }

@@ -14,5 +14,16 @@ public class SplashPanelBFF : MonoBehaviour
 
     public void OnEnable()
     {
+        if (!_bSplashScreenDisplayed)
+        {
+            _bSplashScreenDisplayed = true;
+            return;
+        }
+        // Seen once in this run already: straight to the next screen.
+        gameObject.SetActive(false);
+        NavigationManager.SetActiveState(_GoDirectlyToThatPanel.transform, true);
+        NavigationManager.SetInitialScreen(_GoDirectlyToThatPanel);
+        _GoDirectlyToThatPanel.BroadcastMessage("onSwitchMiddle", SendMessageOptions.DontRequireReceiver);
+        _GoDirectlyToThatPanel.BroadcastMessage("onSwitchFinished", SendMessageOptions.DontRequireReceiver);
     }
 }

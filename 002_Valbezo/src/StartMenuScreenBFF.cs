@@ -7,5 +7,6 @@ public class StartMenuScreenBFF : MonoBehaviour
 {
     private void onSwitchFinished()
     {
+        Valbezo.Analytics.Instance.SendView("menu/startMenu");
     }
 }

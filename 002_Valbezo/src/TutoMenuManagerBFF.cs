@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Valbezo.Game;
 
 public class TutoMenuManagerBFF : MonoBehaviour
 {
@@ -31,28 +32,83 @@ public class TutoMenuManagerBFF : MonoBehaviour
     /// </summary>
     private List<UIPanel> _currentPanel;
 
+    private bool _bActive;
+
+    private const string kMenuTutoDoneKey = "MenuTutoDone";
+
+    /// <summary>
+    /// Saved: the menu tutorial ran to its end.
+    /// </summary>
+    public static bool MenuTutoDone
+    {
+        get { return ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kMenuTutoDoneKey, false); }
+        set { ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, kMenuTutoDoneKey, value); }
+    }
+
+    // The panel lists in ETuto order.
+    private List<UIPanel>[] AllSteps
+    {
+        get { return new List<UIPanel>[] { _panelTutoMap, _panelTutoBrief, _panelTutoMapToWeapon, _panelTutoWeapon, _panelTutoUpgrade, _panelTutoBackToMapFromUpgrade }; }
+    }
+
+    private static void ShowPanels(List<UIPanel> panels, bool show)
+    {
+        foreach (UIPanel panel in panels)
+        {
+            panel.gameObject.SetActive(show);
+        }
+    }
+
     private void Awake()
     {
+        _instance = this;
+        foreach (List<UIPanel> panels in AllSteps)
+        {
+            ShowPanels(panels, false);
+        }
     }
 
     private void Start()
     {
+        if (!MenuTutoDone && !TutoManager.ShouldLaunchTutoMission1)
+        {
+            Activate();
+        }
     }
 
     private void OnDestroy()
     {
+        _instance = null;
     }
 
     public void Activate()
     {
+        _bActive = true;
     }
 
     public void DisplayTuto(ETuto eTuto)
     {
+        if (!_bActive)
+        {
+            return;
+        }
+        if (_currentPanel != null)
+        {
+            ShowPanels(_currentPanel, false);
+        }
+        _currentPanel = AllSteps[(int)eTuto];
+        ShowPanels(_currentPanel, true);
     }
 
     public void HideTuto(ETuto eTuto)
     {
+        ShowPanels(AllSteps[(int)eTuto], false);
+        if (_bActive && eTuto == ETuto.E_BACK_TO_MAP)
+        {
+            _bActive = false;
+            MenuTutoDone = true;
+            ValbezoGame.SaveGame();
+        }
     }
 
     /// <summary>
