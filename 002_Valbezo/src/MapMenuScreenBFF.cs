@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using DarkTonic.MasterAudio;
 using UnityEngine;
@@ -130,7 +131,7 @@ public class MapMenuScreenBFF : MonoBehaviour
         }
         // Won maps are finished, the first one not won is the current one, the rest stay closed.
         bool currentFound = false;
-        foreach (UIMapTileBFF tile in GetComponentsInChildren<UIMapTileBFF>(true))
+        foreach (UIMapTileBFF tile in Tiles)
         {
             if (PlayerProfile.Instance.IsMapFinished(tile.LevelName))
             {
@@ -146,7 +147,7 @@ public class MapMenuScreenBFF : MonoBehaviour
 
     private void EnableAllMissions(UIMapTileBFF.EMapTileState state)
     {
-        foreach (UIMapTileBFF tile in GetComponentsInChildren<UIMapTileBFF>(true))
+        foreach (UIMapTileBFF tile in Tiles)
         {
             tile.CurrentState = state;
         }
@@ -198,9 +199,9 @@ public class MapMenuScreenBFF : MonoBehaviour
 
     private void EnableScreen()
     {
-        foreach (Collider tileCollider in GetComponentsInChildren<Collider>(true))
+        foreach (UIMapTileBFF tile in Tiles)
         {
-            tileCollider.enabled = true;
+            tile.collider.enabled = true;
         }
     }
 
@@ -262,6 +263,17 @@ public class MapMenuScreenBFF : MonoBehaviour
     {
         Vector3 position = StartPanel.transform.localPosition;
         StartPanel.transform.localPosition = new Vector3(x, position.y, position.z);
+    }
+
+    // The tiles of both maps, in campaign order.
+    private UIMapTileBFF[] Tiles
+    {
+        get
+        {
+            List<UIMapTileBFF> tiles = new List<UIMapTileBFF>(_europeMap.GetComponentsInChildren<UIMapTileBFF>(true));
+            tiles.AddRange(_russianMap.GetComponentsInChildren<UIMapTileBFF>(true));
+            return tiles.ToArray();
+        }
     }
 
     private static void SizeTiles(UIPanel mapPanel, int size)

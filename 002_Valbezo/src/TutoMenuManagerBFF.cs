@@ -34,6 +34,11 @@ public class TutoMenuManagerBFF : MonoBehaviour
 
     private bool _bActive;
 
+    public static TutoMenuManagerBFF Instance
+    {
+        get { return _instance; }
+    }
+
     private const string kMenuTutoDoneKey = "MenuTutoDone";
 
     /// <summary>

@@ -20,4 +20,19 @@ public static class Utils
         }
         return null;
     }
+
+    /// <summary>
+    /// The component T of the descendant of root named name (inactive ones included), or null.
+    /// </summary>
+    public static T FindInChildren<T>(Component root, string name) where T : Component
+    {
+        foreach (T component in root.GetComponentsInChildren<T>(true))
+        {
+            if (component.name == name)
+            {
+                return component;
+            }
+        }
+        return null;
+    }
 }

@@ -29,6 +29,9 @@ namespace Valbezo
 		/// </summary>
 		private EUserGameCenterResult	_driverInitializationReturnedValue = EUserGameCenterResult.UGCR_ServiceUnavailable;
 
+		// The last sign-in succeeded and no sign-out followed.
+		private bool _bSignedIn;
+
 		/// <summary>
 		/// Singleton Access
 		/// </summary>
@@ -88,6 +91,7 @@ namespace Valbezo
 
 			_userSignIn.SignIn(result =>
 			{
+				_bSignedIn = result == EUserGameCenterResult.UGCR_OK;
 				if (result == EUserGameCenterResult.UGCR_OK)
 				{
 					SynchronizeAchievements();
@@ -98,6 +102,7 @@ namespace Valbezo
     	
 	    public void SignOut()
 		{
+			_bSignedIn = false;
 			if (_userSignIn != null)
 			{
 				_userSignIn.SignOut();
@@ -153,7 +158,7 @@ namespace Valbezo
 
 		public bool IsSignedIn()
 		{
-			throw new NotImplementedException();
+			return _bSignedIn;
 		}
 
 		public string GetPlayerName()

@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Valbezo.Game;
+using Xunit;
+
+namespace Valbezo.Tests
+{
+    public class MenusTests
+    {
+        static Transform s_root;
+        static readonly string[] s_maps = { StaticGameData.mapInfos[0].mapName, StaticGameData.mapInfos[1].mapName, StaticGameData.mapInfos[2].mapName };
+
+        // A widget under parent (or the scene root) with its serialized fields.
+        static T W<T>(Component parent, string name, params object[] fields) where T : Component
+        {
+            GameObject go = new GameObject(name);
+            go.transform.parent = parent != null ? parent.transform : s_root;
+            T component = go.AddComponent<T>();
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                EngineHost.SetField(component, (string)fields[i], fields[i + 1]);
+            }
+            return component;
+        }
+
+        static GameObject Button(Component parent, Component target, string function)
+        {
+            return W<UIButtonMessage>(parent, function, "target", target.gameObject, "functionName", function).gameObject;
+        }
+
+        static void Save(string key, object value)
+        {
+            Dictionary<string, object> gameplay;
+            ValbezoGame._Settings.GetEnvironnementDict(EEnvDict.E_ENV_DICT_GAMEPLAY, out gameplay);
+            gameplay[key] = value;
+        }
+
+        // A fresh save, an inactive scene root, the navigation and the mission variables.
+        static void Scene()
+        {
+            EngineHost.Reset();
+            ValbezoGame.LoadGame();
+            s_root = new GameObject("Menus").transform;
+            s_root.gameObject.SetActive(false);
+            W<NavigationManager>(null, "Navigation");
+            W<MissionVariables>(null, "MissionVariables");
+        }
+
+        static TutoMenuManagerBFF TutoMenu()
+        {
+            TutoMenuManagerBFF tuto = W<TutoMenuManagerBFF>(null, "TutoMenu");
+            foreach (string list in new[] { "_panelTutoMap", "_panelTutoBrief", "_panelTutoMapToWeapon", "_panelTutoWeapon", "_panelTutoUpgrade", "_panelTutoBackToMapFromUpgrade" })
+            {
+                EngineHost.SetField(tuto, list, new List<UIPanel> { W<UIPanel>(tuto, list) });
+            }
+            return tuto;
+        }
+
+        [Fact]
+        public void SplashMainMenuMapAndBriefLeadIntoTheMission()
+        {
+            Scene();
+            GameData.GetInstance().launchTutoMission1 = false;
+            GameData.GetInstance().displayTutoUpgradingTank = false;
+            Save("Won_" + s_maps[0], true);
+            Save("HighScore_" + s_maps[0], 1234);
+            Save("Medal_" + s_maps[0] + "_E_MEDAL_SERVICE_STAR", true);
+            Save("DailyGiftDate", DateTime.Now.ToString("yyyy-MM-dd"));
+            bool missionLoaded = false;
+            EngineHost.RegisterScene(s_maps[0], () => missionLoaded = true);
+            W<LoadingSceneManager>(null, "Loading", "_slider", W<UISlider>(null, "Slider"), "_loadingText", W<UILabel>(null, "Percent"));
+
+            UIPanel main = W<UIPanel>(null, "Main"), map = W<UIPanel>(null, "Map"), brief = W<UIPanel>(null, "Brief");
+            SocialBarBFF social = W<SocialBarBFF>(main, "Social", "optionsButton", W<UIButton>(main, "Options"), "facebookButton", W<UIButton>(main, "Facebook"),
+                "gmgButton", W<UIButton>(main, "Gmg"), "pocketChangeButton", W<UIButton>(main, "PocketChange"), "firstYPosition", 100f, "spaceBetweenButtons", 40f);
+            object[] mainFields = { "mapPanel", map, "socialBar", social, "windowsXboxPanel", W<UIPanel>(main, "Xbox") };
+            MainMenuScreenBFF mainMenu = W<MainMenuScreenBFF>(main, "MainMenu", mainFields);
+            foreach (string toggle in new[] { "_unlockAllMissions", "_unlockAllWeapons", "_enableTuto", "achievementsBtn", "leaderboardsBtn", "panelGooglePlus" })
+            {
+                EngineHost.SetField(mainMenu, toggle, W<UISprite>(main, toggle).gameObject);
+            }
+            GameObject play = Button(main, mainMenu, "GoToMapOrGame");
+
+            BriefPanelBFF briefing = W<BriefPanelBFF>(brief, "Briefing", "playButton", W<UIButton>(brief, "Play"), "_armorTutoArrow", W<UIPanel>(brief, "Arrow"),
+                "surrenderButton", new GameObject("Surrender"), "continueButton", new GameObject("Continue"),
+                "easyButton", W<UIButton>(brief, "Easy").gameObject, "hardButton", W<UIButton>(brief, "Hard").gameObject);
+            foreach (string label in new[] { "mapTitle", "highScoreCount", "missionTitle", "missionGoal", "missionDesc" })
+            {
+                EngineHost.SetField(briefing, label, W<UILabel>(brief, label));
+            }
+            foreach (string medal in new[] { "ServiceCross", "ServiceStar", "SoldierMedal" })
+            {
+                W<UISlicedSprite>(briefing, medal);
+                W<UISlicedSprite>(briefing, medal + "No");
+            }
+
+            UIPanel europe = W<UIPanel>(map, "Europe");
+            UIMapTileBFF[] tiles = new UIMapTileBFF[3];
+            for (int i = 0; i < 3; i++)
+            {
+                tiles[i] = W<UIMapTileBFF>(europe, "Tile" + i, "LevelName", s_maps[i]);
+                W<UISprite>(tiles[i], "Sprite");
+                tiles[i].gameObject.AddComponent<BoxCollider>();
+                tiles[i].tweenTarget = tiles[i].transform.GetChild(0).gameObject;
+            }
+            MapMenuScreenBFF mapMenu = W<MapMenuScreenBFF>(map, "MapMenu", "StartPanel", W<UIPanel>(map, "Start"), "MainMenuPanel", main, "briefingScreen", brief,
+                "dailyGift", W<DailyGiftBFF>(map, "DailyGift"), "_europeMap", europe, "_russianMap", W<UIPanel>(map, "Russia"), "socialBar", social, "_tutoMenuManager", TutoMenu());
+            GameObject start = Button(map, mapMenu, "onStartGame");
+            GameObject hard = Button(brief, briefing, "OnHardClick");
+            GameObject go = Button(brief, briefing, "onStartGame");
+
+            SplashPanelBFF splash = W<SplashPanelBFF>(null, "Splash", "_GoDirectlyToThatPanel", main);
+            map.gameObject.SetActive(false);
+            brief.gameObject.SetActive(false);
+            main.gameObject.SetActive(false);
+            s_root.gameObject.SetActive(true);
+            EngineHost.Step(0.1f);
+            // Shown once a run: enabled again, the splash hands over to the main menu at once.
+            splash.gameObject.SetActive(false);
+            splash.gameObject.SetActive(true);
+            Assert.False(splash.gameObject.activeSelf);
+            Assert.True(main.gameObject.activeSelf);
+            Assert.Same(main, NavigationManager.CurrentScreen);
+            Assert.True(social.gameObject.activeSelf);
+
+            EngineHost.Click(play);
+            EngineHost.Run(1f, 0.1f);
+            Assert.Same(map, NavigationManager.CurrentScreen);
+            Assert.False(social.gameObject.activeSelf);
+            // Won, current (selected on arrival) and closed tiles; a closed tile does not answer.
+            Assert.Equal(new[] { UIMapTileBFF.EMapTileState.Finished, UIMapTileBFF.EMapTileState.CurrentSelected, UIMapTileBFF.EMapTileState.Closed },
+                Array.ConvertAll(tiles, tile => tile.CurrentState));
+            Assert.Equal(Color.grey, tiles[2].GetComponentInChildren<UISprite>().color);
+            EngineHost.Click(tiles[2].gameObject);
+            Assert.Equal(s_maps[1], MissionVariables.Instance.nextMap);
+            EngineHost.Click(tiles[0].gameObject);
+            Assert.Equal(s_maps[0], MissionVariables.Instance.nextMap);
+            Assert.Equal(UIMapTileBFF.EMapTileState.Current, tiles[1].CurrentState);
+            Assert.Equal(UIMapTileBFF.EMapTileState.Selected, tiles[0].CurrentState);
+
+            EngineHost.Click(start);
+            EngineHost.Run(1f, 0.1f);
+            Assert.Same(brief, NavigationManager.CurrentScreen);
+            Assert.Equal("1234", briefing.highScoreCount.text);
+            Assert.True(global::Utils.FindInChildren<UISlicedSprite>(brief, "ServiceStar").enabled);
+            Assert.False(global::Utils.FindInChildren<UISlicedSprite>(brief, "ServiceStarNo").enabled);
+            Assert.False(global::Utils.FindInChildren<UISlicedSprite>(brief, "ServiceCross").enabled);
+            Assert.True(briefing.hardButton.activeSelf);
+            EngineHost.Click(hard);
+            Assert.Equal(WaveManager.EMission.E_MISSION_HARD, MissionVariables.Instance.nextMission);
+
+            EngineHost.Click(go);
+            EngineHost.Run(1f, 0.1f);
+            Assert.True(missionLoaded);
+            Assert.Equal(s_maps[0], Application.loadedLevelName);
+        }
+    }
+}
