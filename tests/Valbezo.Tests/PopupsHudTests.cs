@@ -12,11 +12,16 @@ namespace Valbezo.Tests
             GameObject go = new GameObject(typeof(T).Name);
             go.SetActive(false);
             T popup = go.AddComponent<T>();
+            Set(popup, fields);
+            return popup;
+        }
+
+        static void Set(Object target, object[] fields)
+        {
             for (int i = 0; i < fields.Length; i += 2)
             {
-                EngineHost.SetField(popup, (string)fields[i], fields[i + 1]);
+                EngineHost.SetField(target, (string)fields[i], fields[i + 1]);
             }
-            return popup;
         }
 
         static GameObject Button(Component popup, string handler)
@@ -138,6 +143,24 @@ namespace Valbezo.Tests
             EngineHost.Click(ok);
             Assert.True(dismissed && !InGameScene.Paused);
             Assert.Equal("Done", caller.called);
+
+            // shown by path, its text taken from a content popup
+            GameObject prefab = EngineHost.Prefab(PopupRessourceConstants.POPUP_TUTORIAL_BFF_PATH);
+            PopupTutoBFF card = prefab.AddComponent<PopupTutoBFF>();
+            Widget<UILabel>(card);
+            EngineHost.SetField(card, "_buttonOk", Button(card, "OnClickOK").AddComponent<UIButton>());
+            SimpleTextPopup content = Popup<SimpleTextPopup>();
+            Widget<UILabel>(content).text = "AUTO_FIRE";
+            PopupTutoBFF.Instance.ShowPopup(PopupRessourceConstants.POPUP_TUTORIAL_BFF_PATH, PopupTutoBFF.EAnchor.E_MIDDLE, 0f, 0f, "Done", caller.gameObject, true);
+            PopupTutoBFF.Instance.Resources.SetData(PopupTutoBFF.CONTENT_ID, content);
+            PopupTutoBFF.Instance.RefreshData();
+            PopupTutoBFF shown = System.Array.Find(Object.FindObjectsOfType<PopupTutoBFF>(), p => p.gameObject.activeSelf);
+            Assert.Equal("AUTO_FIRE", shown.GetComponentInChildren<UILabel>().text);
+            EngineHost.Step(0.1f);
+            EngineHost.Click(shown.GetComponentInChildren<UIButton>().gameObject);
+            EngineHost.Step(0.1f);
+            Assert.Equal("DoneDone", caller.called);
+            Assert.False(shown);
         }
 
         [Fact]
@@ -149,10 +172,7 @@ namespace Valbezo.Tests
             SkippableFloatingText text = prefab.AddComponent<SkippableFloatingText>();
             EngineHost.SetField(text, "_text", Widget<UILabel>(text));
             object[] durations = { "_moveInDuration", 0.5f, "_durationBeforeFade", 1f, "_fadeDuration", 0.5f, "_moveOutDuration", 0.5f };
-            for (int i = 0; i < durations.Length; i += 2)
-            {
-                EngineHost.SetField(text, (string)durations[i], durations[i + 1]);
-            }
+            Set(text, durations);
             bool allDone = false;
             NotificationsManager.AllFloatingTextAreFinished += () => allDone = true;
             NotificationsManager.AddFloatingText(text, null, "FIRST");
@@ -182,10 +202,7 @@ namespace Valbezo.Tests
             EngineHost.SetField(rescue, "_timerLabel", timer);
             object[] fields = { "_moneyBoxAnchor", Widget<UIAnchor>(null), "_moneyBoxSpawnPoint", new GameObject("Spawn").transform, "_moneyBoxLabel", box, "_moneyLabel", money,
                 "_introPopup", intro, "_introWaveLabel", wave, "_reloadWarnTimer", warn, "_reloadManagementCircle", circle, "_reloadReward", reward, "_rescueFrameTimer", rescue };
-            for (int i = 0; i < fields.Length; i += 2)
-            {
-                EngineHost.SetField(hud, (string)fields[i], fields[i + 1]);
-            }
+            Set(hud, fields);
             go.SetActive(true);
 
             hud.AddMoney(10);
@@ -210,6 +227,132 @@ namespace Valbezo.Tests
             hud.DisablePowerCircleAndRewardAreaTimer();
             hud.RescueFrameTimer.Hide();
             Assert.False(reward.activeSelf || rescue.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TopBannerAnimatesTheXpBarOverARankUpAndOpensTheCashPopup()
+        {
+            EngineHost.Reset();
+            GameObject go = new GameObject("TopBanner");
+            go.SetActive(false);
+            TopBannerScreenEvents banner = go.AddComponent<TopBannerScreenEvents>();
+            UIFilledSprite bar = Widget<UIFilledSprite>(null);
+            UISprite grade = Widget<UISprite>(null);
+            SimpleTextPopup cash = Popup<SimpleTextPopup>("titleLabel", Widget<UILabel>(null), "descLabel", Widget<UILabel>(null));
+            object[] fields = { "_xpBar", bar, "_gradeSprite", grade, "_xpStats", Widget<UILabel>(null), "_xpLevelThreshold", Widget<UILabel>(null), "_xpWon", Widget<UILabel>(null),
+                "labelGrade", Widget<UILabel>(null), "popupDollar", cash, "refAnchorForPopup", Widget<UIAnchor>(null), "_LabelMoney", Widget<UILabel>(null) };
+            Set(banner, fields);
+            go.SetActive(true);
+            int finished = 0;
+            banner.XpAnimationFinished += () => finished++;
+            Assert.Equal(0f, bar.fillAmount);
+            Shop.Instance.AddMoney(250);
+            Assert.Equal(Shop.Instance.Money.ToString(), banner._LabelMoney.text);
+            banner.ManageXp(ScoreManager.GetLevelInfo(1750));
+            banner.DisplayXPAnimation();
+            EngineHost.Run(1f, 0.1f);
+            Assert.Equal(0.5f, bar.fillAmount, 3);
+            banner.ManageXp(ScoreManager.GetLevelInfo(5875));
+            banner.DisplayXPAnimation();
+            EngineHost.Run(0.5f, 0.1f);
+            Assert.Equal(1, finished);
+            EngineHost.Run(1f, 0.1f);
+            Assert.Equal(2, finished);
+            Assert.Equal(0.25f, bar.fillAmount, 3);
+            Assert.Equal("+4125", ((UILabel)fields[9]).text);
+
+            cash.args = new object[] { "CASH", "BUY" };
+            banner.SendMessage("CashClick");
+            Assert.True(cash.gameObject.activeSelf);
+            cash.OnBackActionCalled();
+        }
+
+        [Fact]
+        public void TabBarKeepsOneCurrentTabAndPageDotsFollowThePanel()
+        {
+            EngineHost.Reset();
+            GameObject bar = new GameObject("TabBar");
+            TabManagerBFF tabs = bar.AddComponent<TabManagerBFF>();
+            TabButtonBFF[] buttons = new TabButtonBFF[3];
+            string[] names = { "Map", "Armory", "Shop" };
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject tab = new GameObject(names[i]);
+                tab.transform.parent = bar.transform;
+                tab.AddComponent<BoxCollider>();
+                tab.AddComponent<UIButton>();
+                buttons[i] = tab.AddComponent<TabButtonBFF>();
+            }
+            EngineHost.Step(0.1f);
+            tabs.SetCurrentTabButton("Map");
+            tabs.DisableTabButtonByName("Shop");
+            EngineHost.Click(buttons[1].gameObject);
+            Assert.Equal(TabButtonBFF.EButtonState.E_CLICKABLE, buttons[0].State);
+            Assert.Equal(TabButtonBFF.EButtonState.E_CURRENT, buttons[1].State);
+            EngineHost.Click(buttons[2].gameObject);
+            Assert.False(buttons[2].GetComponent<BoxCollider>().enabled);
+            Assert.Equal(TabButtonBFF.EButtonState.E_CURRENT, buttons[1].State);
+
+            buttons[1].gameObject.SetActive(false);
+            UISprite newBadge = Widget<UISprite>(null), promoBadge = Widget<UISprite>(null);
+            TabButtonNewItemsOrPromoBFF badges = buttons[1].gameObject.AddComponent<TabButtonNewItemsOrPromoBFF>();
+            Set(badges, new object[] { "_shopItems", new System.Collections.Generic.List<string> { "CoinsDoubler" }, "_menu", "ARMORY",
+                "_displayedSpriteNewItem", newBadge, "_displayedSpritePromo", promoBadge });
+            PlayerProfile.Instance.AddNewTag("CoinsDoubler");
+            PlayerProfile.Instance.AddNewTag("ARMORY");
+            buttons[1].gameObject.SetActive(true);
+            Assert.True(newBadge.gameObject.activeSelf);
+            Assert.False(promoBadge.gameObject.activeSelf);
+            badges.VisitMenu();
+            Assert.False(newBadge.gameObject.activeSelf);
+
+            UIPanel panel = new GameObject("Pages").AddComponent<UIPanel>();
+            UIGrid pages = Widget<UIGrid>(panel);
+            pages.cellWidth = 400f;
+            for (int i = 0; i < 3; i++)
+            {
+                new GameObject("Page" + i).transform.parent = pages.transform;
+            }
+            SlidingPanelPagedButtons dots = new GameObject("Dots").AddComponent<SlidingPanelPagedButtons>();
+            EngineHost.SetField(dots, "_refPanelForDots", panel);
+            EngineHost.SetField(dots, "_horizontalSpacing", 20f);
+            EngineHost.Step(0.1f);
+            UISprite[] sprites = dots.GetComponentsInChildren<UISprite>();
+            Assert.Equal(3, sprites.Length);
+            Assert.Equal(1f, sprites[0].alpha);
+            panel.clipRange = new Vector4(790f, 0f, 400f, 300f);
+            EngineHost.Step(0.1f);
+            Assert.Equal(0.5f, sprites[0].alpha);
+            Assert.Equal(1f, sprites[2].alpha);
+        }
+
+        [Fact]
+        public void NarrativeTextFadesInAtOnceOrAfterItsDelayAndHides()
+        {
+            EngineHost.Reset();
+            GameObject go = new GameObject("Narrative");
+            go.SetActive(false);
+            NarrativeText narrative = go.AddComponent<NarrativeText>();
+            UILabel label = Widget<UILabel>(narrative);
+            Set(narrative, new object[] { "_label", label });
+            go.SetActive(true);
+            narrative.SetIsPermanent(true);
+            narrative.SetText("TUTO_DEFEND");
+            narrative.StartAnim();
+            EngineHost.Run(1.1f, 0.1f);
+            Assert.Equal("TUTO_DEFEND", label.text);
+            Assert.Equal(1f, label.alpha);
+
+            label.alpha = 0f;
+            narrative.SetIsPermanent(false);
+            narrative.SetDuration(2f);
+            narrative.StartAnim();
+            EngineHost.Run(1f, 0.1f);
+            Assert.Equal(0f, label.alpha);
+            EngineHost.Run(2.2f, 0.1f);
+            Assert.Equal(1f, label.alpha);
+            narrative.Hide();
+            Assert.False(go.activeSelf);
         }
     }
 }
