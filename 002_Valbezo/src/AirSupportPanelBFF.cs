@@ -14,9 +14,24 @@ public class AirSupportPanelBFF : MonoBehaviour
 
 	private void onSwitchMiddle()
 	{
+		Init();
+		foreach (AirSupportItemBFF item in GetComponentsInChildren<AirSupportItemBFF>(true))
+		{
+			item.Refresh();
+		}
+		Valbezo.Analytics.Instance.SendView("menu/airSupportMenu");
 	}
 
 	public void Init()
 	{
+		if (_hasBeenInitiliazed)
+		{
+			return;
+		}
+		_hasBeenInitiliazed = true;
+		foreach (AirSupportItemBFF item in GetComponentsInChildren<AirSupportItemBFF>(true))
+		{
+			item.Init();
+		}
 	}
 }

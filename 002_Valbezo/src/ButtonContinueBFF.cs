@@ -9,5 +9,11 @@ public class ButtonContinueBFF : MonoBehaviour
 
 	private void OnEnable()
 	{
+		// Shown when the armory was opened from the briefing: it leads back to the mission.
+		_bIsVisible = NavigationManager.CurrentScreen != null && NavigationManager.CurrentScreen.GetComponentInChildren<BriefPanelBFF>(true) != null;
+		foreach (Transform child in transform)
+		{
+			child.gameObject.SetActive(_bIsVisible);
+		}
 	}
 }

@@ -57,6 +57,11 @@ public class PlayerProfile
         ValbezoGame.SaveGame();
     }
 
+    public override string ToString()
+    {
+        return "PlayerProfile new tags: " + string.Join(",", _newTags);
+    }
+
     #region Progression
     public bool IsMapFinished(string mapName)
     {

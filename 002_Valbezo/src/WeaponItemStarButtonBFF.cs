@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class WeaponItemStarButtonBFF : MonoBehaviour {
@@ -11,7 +12,13 @@ public class WeaponItemStarButtonBFF : MonoBehaviour {
 	
 	#region init
 	public void Init() {
-
+		List<UISprite> stars = new List<UISprite>();
+		List<UISprite> emptyStars = new List<UISprite>();
+		foreach (UISprite star in GetComponentsInChildren<UISprite>(true)) {
+			(star.name.StartsWith("Empty") ? emptyStars : stars).Add(star);
+		}
+		_starUpgradeArray = stars.ToArray();
+		_emptyStarUpgradeArray = emptyStars.ToArray();
 	}
 	
 	#region Refresh
@@ -20,7 +27,10 @@ public class WeaponItemStarButtonBFF : MonoBehaviour {
 	/// Shows the given upgrade level as stars on the row.
 	/// </summary>
 	public void SetWeaponLevel(int level) {
-		
+		for (int i = 0; i < _starUpgradeArray.Length; i++) {
+			_starUpgradeArray[i].enabled = i < level;
+			_emptyStarUpgradeArray[i].enabled = i >= level;
+		}
 	}
 	
 	#endregion

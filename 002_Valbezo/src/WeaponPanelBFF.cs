@@ -22,7 +22,7 @@ public class WeaponPanelBFF : MonoBehaviour
 	
 	private void ShowBrandBoostItem()
 	{
-
+		_brandBoostSprite.gameObject.SetActive(true);
 	}
 	
 	void CallbackToNewItem(string itemName)
@@ -37,11 +37,18 @@ public class WeaponPanelBFF : MonoBehaviour
 
 	private void onSwitchMiddle()
 	{
-		
+		Init();
+		foreach (WeaponItemBFF item in GetComponentsInChildren<WeaponItemBFF>(true))
+		{
+			item.InitOrRefresh();
+		}
+		_tutoMenuManager.DisplayTuto(TutoMenuManagerBFF.ETuto.E_WEAPON_TO_UPGRADE);
+		Valbezo.Analytics.Instance.SendView("menu/weaponMenu");
 	}
 	
 	void onSwitchStartExit()
 	{
+		_tutoMenuManager.HideTuto(TutoMenuManagerBFF.ETuto.E_WEAPON_TO_UPGRADE);
 		// The tutorial item's new tag is cleared and saved right away, so leaving this screen
 		// keeps the change.
 		PlayerProfile.Instance.RemoveNewTag(__.UI_TUTORIAL_ITEM);
@@ -50,9 +57,18 @@ public class WeaponPanelBFF : MonoBehaviour
 	}
 
 	public void Init() {
-
+		if (bInitialised)
+		{
+			return;
+		}
+		bInitialised = true;
+		foreach (WeaponItemBFF item in GetComponentsInChildren<WeaponItemBFF>(true))
+		{
+			item.weaponScreenEvents = this;
+			item.upgradePanel = upgradePanel;
+		}
 	}
 	void Start() {
-
+		Init();
 	}
 }

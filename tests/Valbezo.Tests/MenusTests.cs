@@ -47,6 +47,38 @@ namespace Valbezo.Tests
             W<MissionVariables>(null, "MissionVariables");
         }
 
+        // A fresh shop with money, from the bundled catalogue.
+        static void Shop(int money)
+        {
+            foreach (Type type in new[] { typeof(Valbezo.Shop), typeof(PrivateShopInternalFacade) })
+            {
+                type.GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            }
+            Valbezo.Shop.ServerUrl = new Uri(System.IO.Directory.CreateTempSubdirectory("valbezo-menus").FullName).AbsoluteUri + "/";
+            Valbezo.Shop.Instance.AddMoney(money);
+        }
+
+        // Children found by name: labels, sprites, a price and a button sending function to target.
+        static void Row(Component row, string function, string[] labels, string[] sprites)
+        {
+            if (function != null)
+            {
+                SerializedPriceEntry price = W<SerializedPriceEntry>(row, "Price");
+                Array.ForEach(new[] { "NormalPrice", "PromotedOldPrice", "PromotedNewPrice", "PromoLabel", "OwnedCount" }, name => W<UILabel>(price, name));
+                Array.ForEach(new[] { "NormalPriceContainer", "PromotedPriceContainer", "PromotedBadge", "PartiallyOwnedBadge" }, name => W<UIWidget>(price, name));
+                W<UIButton>(price, "BuyButton");
+                W<UISprite>(price, "DollarsSprite");
+                Button(W<UIButton>(row, "ActionButton"), row, function);
+            }
+            Array.ForEach(labels, name => W<UILabel>(row, name));
+            Array.ForEach(sprites, name => W<UISprite>(row, name));
+        }
+
+        static string Text(Component row, string name)
+        {
+            return global::Utils.FindInChildren<UILabel>(row, name).text;
+        }
+
         static TutoMenuManagerBFF TutoMenu()
         {
             TutoMenuManagerBFF tuto = W<TutoMenuManagerBFF>(null, "TutoMenu");
@@ -154,6 +186,82 @@ namespace Valbezo.Tests
             EngineHost.Run(1f, 0.1f);
             Assert.True(missionLoaded);
             Assert.Equal(s_maps[0], Application.loadedLevelName);
+        }
+    
+        [Fact]
+        public void ArmoryBuysEquipsAndUpgradesWeaponsAndTheAirSupportShopSellsCrates()
+        {
+            Scene();
+            Shop(10000);
+            UIPanel map = W<UIPanel>(null, "Map"), armory = W<UIPanel>(null, "Armory"), upgrades = W<UIPanel>(null, "Upgrades"), air = W<UIPanel>(null, "Air");
+            UpgradeScreenBFF upgradeScreen = upgrades.gameObject.AddComponent<UpgradeScreenBFF>();
+            EngineHost.SetField(upgradeScreen, "_titleLabel", W<UILabel>(upgrades, "Title"));
+            UpgradeScreenItemBFF[] upgradeRows = new UpgradeScreenItemBFF[4];
+            for (int i = 0; i < 4; i++)
+            {
+                UpgradeScreenItemBFF row = upgradeRows[i] = W<UpgradeScreenItemBFF>(upgradeScreen, "Upgrade" + i);
+                EngineHost.SetField(row, "_buttonLabel", W<UILabel>(row, "ButtonLabel"));
+                EngineHost.SetField(row, "_pricePanel", W<UIPanel>(row, "PricePanel"));
+                W<UIPanel>(row, "Unlocked");
+                Row(row, "ActionButtonClick", new[] { "Title", "Desc" }, new[] { "Star", "UpgradeSprite", "Background" });
+                Row(W<UpgradeItemLockedBFF>(row, "Locked"), null, new[] { "Collection", "RemainingInCollection", "UnlockAt", "RemainingItem" }, new string[0]);
+            }
+            WeaponPanelBFF panel = W<WeaponPanelBFF>(armory, "Weapons", "upgradePanel", upgradeScreen, "_tutoMenuManager", TutoMenu());
+            WeaponItemBFF[] weapons = new WeaponItemBFF[2];
+            AbstractWeapon.EWeapon[] kinds = { AbstractWeapon.EWeapon.E_MACHINEGUN, AbstractWeapon.EWeapon.E_GRENADE };
+            for (int i = 0; i < 2; i++)
+            {
+                WeaponItemBFF row = weapons[i] = W<WeaponItemBFF>(panel, "Weapon" + i, "eWeapon", kinds[i], "parentPanel", armory);
+                Row(row, "ActionButtonClick", new[] { "Title", "BuyButtonLabel" }, new[] { "WeaponSprite", "Background", "CheckBox" });
+                Row(W<WeaponItemLockedBFF>(row, "Locked"), null, new[] { "RankLabel", "RemainingRankNumberLabel" }, new string[0]);
+                Row(W<WeaponItemStarButtonBFF>(row, "Stars"), null, new string[0], new[] { "Star1", "Star2", "Star3", "Empty1", "Empty2", "Empty3" });
+            }
+            AirSupportItemBFF crate = W<AirSupportItemBFF>(W<AirSupportPanelBFF>(air, "AirSupport"), "Supplies", "airSupportName", StaticGameData.airSupportSupplies,
+                "_labelNormalPrice", W<UILabel>(air, "LabelNormalPrice"), "_spriteDollar", W<UISprite>(air, "Dollar"));
+            Row(crate, "ActionButtonClick", new[] { "BuyLabel" }, new[] { "Crate" });
+            Row(W<WeaponItemLockedBFF>(crate, "Locked"), null, new[] { "RankLabel", "RemainingRankNumberLabel" }, new string[0]);
+            foreach (UIPanel screen in new[] { armory, upgrades, air })
+            {
+                screen.gameObject.SetActive(false);
+            }
+            s_root.gameObject.SetActive(true);
+            EngineHost.Step(0.1f);
+            NavigationManager.SetInitialScreen(map);
+            NavigationManager.LaunchSwitchStatic(map, armory, ETransitionType.Fade);
+            EngineHost.Run(1f, 0.1f);
+
+            // The grenade waits for rank 2; the machine gun is bought, equipped, then upgraded.
+            Assert.Equal(new[] { "T_BUY", "T_LOCKED" }, Array.ConvertAll(weapons, row => Text(row, "BuyButtonLabel")));
+            Assert.Equal(StaticGameData.levels[2].levelKeyLoc, Text(weapons[1], "RankLabel"));
+            Assert.Equal("2", Text(weapons[1], "RemainingRankNumberLabel"));
+            GameObject action = weapons[0].transform.Find("ActionButton").GetChild(0).gameObject;
+            EngineHost.Click(action);
+            Assert.Equal(8500, Valbezo.Shop.Instance.Money);
+            Assert.Equal("T_EQUIP", Text(weapons[0], "BuyButtonLabel"));
+            EngineHost.Click(action);
+            Assert.Equal(AbstractWeapon.EWeapon.E_MACHINEGUN, MissionVariables.EquippedLongPressWeapon);
+            Assert.True(global::Utils.FindInChildren<UISprite>(weapons[0], "CheckBox").enabled);
+            Assert.Equal("T_UPGRADE", Text(weapons[0], "BuyButtonLabel"));
+
+            EngineHost.Click(action);
+            EngineHost.Run(1f, 0.1f);
+            Assert.Same(upgrades, NavigationManager.CurrentScreen);
+            Assert.Equal("machinegun", upgradeScreen.GetComponentInChildren<UILabel>().text);
+            Assert.False(upgradeRows[3].gameObject.activeSelf);
+            EngineHost.Click(upgradeRows[0].transform.Find("ActionButton").GetChild(0).gameObject);
+            Assert.Equal(8000, Valbezo.Shop.Instance.Money);
+            Assert.True(global::Utils.FindInChildren<UISprite>(upgradeRows[0], "Star").enabled);
+            Assert.Equal("T_UPGRADED", Text(upgradeRows[0], "ButtonLabel"));
+            Assert.False(upgradeRows[0].transform.Find("ActionButton").GetComponent<UIButton>().isEnabled);
+            Assert.Equal(new[] { true, false, false }, Array.ConvertAll(weapons[0].GetComponentsInChildren<UISprite>(true), sprite => sprite.enabled).AsSpan(3, 3).ToArray());
+
+            NavigationManager.LaunchSwitchStatic(upgrades, air, ETransitionType.Fade);
+            EngineHost.Run(1f, 0.1f);
+            Assert.Equal("250", Text(air, "LabelNormalPrice"));
+            EngineHost.Click(crate.transform.Find("ActionButton").GetChild(0).gameObject);
+            Assert.Equal(7750, Valbezo.Shop.Instance.Money);
+            Assert.Equal(1, ((ShopItem)Valbezo.Shop.kShopData[StaticGameData.airSupportSupplies]).OwnedCount);
+            Assert.Equal("T_BUY", Text(crate, "BuyLabel"));
         }
     }
 }

@@ -173,6 +173,17 @@ namespace Valbezo
             }
         }
 
+        // The saved value tested and the int it is compared with (a rank is tested on the experience).
+        public string SaveKey
+        {
+            get { return _saveKey; }
+        }
+
+        public int IntCompareValue
+        {
+            get { return _intCompareValue; }
+        }
+
         public override bool IsDependencySatisfied()
         {
             Dictionary<string, object> gameplay;

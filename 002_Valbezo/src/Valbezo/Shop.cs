@@ -915,6 +915,10 @@ namespace Valbezo
 			}
 		}
 		
+		public List<Dependency> Dependencies{
+			get{ return _dependencyList; }
+		}
+
 		public void AddDependency(Dependency dependency){
 			_dependencyList.Add(dependency);
 		}
