@@ -129,6 +129,7 @@ public class ResultPanelBFF : MonoBehaviour
     {
         set
         {
+            _missionTitle = value;
         }
     }
 
@@ -136,6 +137,7 @@ public class ResultPanelBFF : MonoBehaviour
     {
         set
         {
+            _shareButton = value;
         }
     }
 
@@ -143,6 +145,7 @@ public class ResultPanelBFF : MonoBehaviour
     {
         set
         {
+            _missionDifficulty = value;
         }
     }
 
@@ -150,6 +153,7 @@ public class ResultPanelBFF : MonoBehaviour
     {
         set
         {
+            _bunkerStatusCount = value;
         }
     }
 
@@ -157,6 +161,9 @@ public class ResultPanelBFF : MonoBehaviour
     {
         set
         {
+            Init();
+            _bunkerStatusGoal = value;
+            _bunkerStatusGoalLabel.text = value.ToString();
         }
     }
 
@@ -164,6 +171,9 @@ public class ResultPanelBFF : MonoBehaviour
     {
         set
         {
+            Init();
+            _enemiesGoal = value;
+            _enemiesGoalLabel.text = value.ToString();
         }
     }
 
@@ -171,6 +181,9 @@ public class ResultPanelBFF : MonoBehaviour
     {
         set
         {
+            Init();
+            _scoreGoal = value;
+            _scoreGoalLabel.text = value.ToString();
         }
     }
 
@@ -178,6 +191,7 @@ public class ResultPanelBFF : MonoBehaviour
     {
         set
         {
+            _enemiesCount = value;
         }
     }
 
@@ -185,6 +199,9 @@ public class ResultPanelBFF : MonoBehaviour
     {
         set
         {
+            Init();
+            _highScoreCount = value;
+            _highScoreCountLabel.text = value.ToString();
         }
     }
 
@@ -192,6 +209,7 @@ public class ResultPanelBFF : MonoBehaviour
     {
         set
         {
+            _isHighScore = value;
         }
     }
 
@@ -199,6 +217,7 @@ public class ResultPanelBFF : MonoBehaviour
     {
         set
         {
+            _moneyWon = value;
         }
     }
 
@@ -206,6 +225,7 @@ public class ResultPanelBFF : MonoBehaviour
     {
         set
         {
+            _scoreCount = value;
         }
     }
 
@@ -213,43 +233,137 @@ public class ResultPanelBFF : MonoBehaviour
     {
         set
         {
+            Init();
+            _timeCountD.text = value;
         }
     }
 
     private void Start()
     {
+        Init();
     }
 
     public void Init()
     {
+        if (_alreadyInit)
+        {
+            return;
+        }
+        _alreadyInit = true;
+        _bunkerStatusCountLabel = Label("BunkerStatusCount");
+        _enemiesCountLabel = Label("EnemiesCount");
+        _scoreCountLabel = Label("ScoreCount");
+        _moneyWonLabel = Label("MoneyWon");
+        _highScoreCountLabel = Label("HighScoreCount");
+        _timeCountD = Label("TimeCount");
+        _bunkerStatusGoalLabel = Label("BunkerStatusGoal");
+        _enemiesGoalLabel = Label("EnemiesGoal");
+        _scoreGoalLabel = Label("ScoreGoal");
+        _goldBonus = Sprite("GoldBonus");
+        _x2 = Sprite("X2");
+        _spriteTitle = Sprite("SpriteTitle");
+        _serviceCross = Sprite("ServiceCross");
+        _serviceCrossNo = Sprite("ServiceCrossNo");
+        _serviceStar = Sprite("ServiceStar");
+        _serviceStarNo = Sprite("ServiceStarNo");
+        _soldierMedal = Sprite("SoldierMedal");
+        _soldierMedalNo = Sprite("SoldierMedalNo");
+        _actionButton = Utils.FindInChildren<UIButton>(this, "ActionButton");
+        _buyButton = Utils.FindInChildren<UIButton>(this, "BuyButton");
+        _navigationButton = Utils.FindInChildren<UIButton>(this, "NavigationButton");
+        _shareButton = Utils.FindInChildren<UIButton>(this, "ShareButton");
+        // The counted labels roll their numbers up.
+        foreach (UILabel counted in new UILabel[] { _bunkerStatusCountLabel, _enemiesCountLabel, _scoreCountLabel, _moneyWonLabel })
+        {
+            counted.gameObject.AddComponent<TextCounter>().CounterLabel = counted;
+        }
+        WaveManager.MissionHasReallyFinishedEvent += OnMissionHasReallyFinished;
+        _topBanner = FindObjectOfType<TopBannerScreenEvents>();
+        _topBanner.XpAnimationFinished += FinishedTopBannerXpAnimation;
+        _hasSubscribed = true;
+        EnableMedalButtons(false);
     }
 
     private void OnDisable()
     {
+        if (_hasSubscribed)
+        {
+            _topBanner.XpAnimationFinished -= FinishedTopBannerXpAnimation;
+            ((Valbezo.ShopItem)Valbezo.Shop.kShopData[kCoinsDoubler]).OwnedCountHasChanged -= OnBuyCoinsDoubler;
+        }
+        WaveManager.MissionHasReallyFinishedEvent -= OnMissionHasReallyFinished;
+        _alreadyInit = false;
+        _hasSubscribed = false;
+        _animationIsFinished = false;
     }
 
     public void setWinState(bool victory)
     {
+        Init();
+        _win = victory;
+        _spriteTitle.spriteName = victory ? "victory" : "defeat";
+        audio.PlayOneShot(victory ? _victoryAudioClip : _defeatAudioClip);
+        _actionButton.GetComponentInChildren<UILabel>().text = Localization.Get(victory ? "T_CONTINUE" : "T_RETRY");
+        _dollarBoxFree.gameObject.SetActive(victory);
+        ActOnShareButton();
     }
 
     public void ActOnShareButton()
     {
+        _shareButton.gameObject.SetActive(FB.IsLoggedIn);
     }
 
     public void JustWonMedal(ScoreManager.EMedal medal, bool won)
     {
+        switch (medal)
+        {
+            case ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS:
+                _justWonServiceCross = won;
+                break;
+            case ScoreManager.EMedal.E_MEDAL_SERVICE_STAR:
+                _justWonServiceStar = won;
+                break;
+            default:
+                _justWonSoldierMedal = won;
+                break;
+        }
     }
 
     public void SetAlreadyWonMedal(ScoreManager.EMedal medal, bool won)
     {
+        Init();
+        switch (medal)
+        {
+            case ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS:
+                _serviceCrossWon = won;
+                break;
+            case ScoreManager.EMedal.E_MEDAL_SERVICE_STAR:
+                _serviceStarWon = won;
+                break;
+            default:
+                _soldierMedalWon = won;
+                break;
+        }
+        _serviceCross.enabled = _serviceCrossWon;
+        _serviceCrossNo.enabled = !_serviceCrossWon;
+        _serviceStar.enabled = _serviceStarWon;
+        _serviceStarNo.enabled = !_serviceStarWon;
+        _soldierMedal.enabled = _soldierMedalWon;
+        _soldierMedalNo.enabled = !_soldierMedalWon;
     }
 
     public void SetWarGoodyEarned(bool won, int collectionIndex, int warGoodyIndex)
     {
+        _justWonWarGoody = won;
+        _wonWarGoodyCollectionIndex = collectionIndex;
+        _wonWarGoodyIndex = warGoodyIndex;
     }
 
     public void StartMenuAnimation()
     {
+        Init();
+        EnableButtons(false);
+        StartCountingBunkerStatus();
     }
 
     /// <summary>
@@ -257,117 +371,281 @@ public class ResultPanelBFF : MonoBehaviour
     /// </summary>
     private void DisplayBernardLaGachettePopup()
     {
+        ShowCharacterOnce(_bernardLaGachettePopup, "machinegun", OnBernardLaGachettePopupOkClick);
     }
 
     private void OnBernardLaGachettePopupOkClick()
     {
+        DisplayDedeLaBraisePopup();
     }
 
     private void DisplayDedeLaBraisePopup()
     {
+        ShowCharacterOnce(_dedeLaBraisePopup, "flamethrower", OnDedeLaBraisePopupOkClick);
     }
 
     private void OnDedeLaBraisePopupOkClick()
     {
+        FinishedAnimation();
     }
 
     private void DisplayWarGoodyPopup()
     {
+        if (_justWonWarGoody && _wonWarGoodyCollectionIndex < _warGoodiesPopup.Length)
+        {
+            NotificationsManager.AddPopup(_warGoodiesPopup[_wonWarGoodyCollectionIndex], null, new object[] { _wonWarGoodyCollectionIndex, _wonWarGoodyIndex, gameObject, "OnWarGoodyPopupOkClick" });
+        }
+        else
+        {
+            OnWarGoodyPopupOkClick();
+        }
     }
 
     private void OnWarGoodyPopupOkClick()
     {
+        DisplayBernardLaGachettePopup();
     }
 
     private void StartCountingBunkerStatus()
     {
+        Count(_bunkerStatusCountLabel, _bunkerStatusCount, _justWonSoldierMedal ? (TextCounter.EndTextCountingEvent)DisplaySoldierMedalWonPopup : StartCountingEnemies);
     }
 
     private void OnBuyCoinsDoubler(Valbezo.ShopItem item, int count)
     {
+        Valbezo.Shop.Instance.AddMoney(_moneyWon);
+        ShowDoubledMoney();
     }
 
     private void InitCoinsDoubler()
     {
+        Valbezo.ShopItem doubler = (Valbezo.ShopItem)Valbezo.Shop.kShopData[kCoinsDoubler];
+        _buyButton.GetComponentInChildren<SerializedPriceEntry>(true).ShopEntry = doubler;
+        _buyButton.gameObject.SetActive(doubler.OwnedCount == 0);
+        doubler.OwnedCountHasChanged += OnBuyCoinsDoubler;
     }
 
     private void DisplaySoldierMedalWonPopup()
     {
+        ShowMedal(_newMedalPopup, ScoreManager.EMedal.E_MEDAL_SOLDIER_MEDAL, true, "OnSoldierMedalPopupOkClick");
     }
 
     private void OnSoldierMedalPopupOkClick()
     {
+        StartCountingEnemies();
     }
 
     private void StartCountingEnemies()
     {
+        Count(_enemiesCountLabel, _enemiesCount, _justWonServiceCross ? (TextCounter.EndTextCountingEvent)DisplayServiceCrossWonPopup : StartCountingScore);
     }
 
     private void DisplayServiceCrossWonPopup()
     {
+        ShowMedal(_newMedalPopup, ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS, true, "OnServiceCrosslPopupOkClick");
     }
 
     private void OnServiceCrosslPopupOkClick()
     {
+        StartCountingScore();
     }
 
     private void StartCountingScore()
     {
+        _betterScore.SetActive(_isHighScore);
+        Count(_scoreCountLabel, _scoreCount, _justWonServiceStar ? (TextCounter.EndTextCountingEvent)DisplayServiceStarWonPopup : DisplayMoneyWon);
     }
 
     private void OnServiceStarlPopupOkClick()
     {
+        DisplayMoneyWon();
     }
 
     private void DisplayServiceStarWonPopup()
     {
+        ShowMedal(_newMedalPopup, ScoreManager.EMedal.E_MEDAL_SERVICE_STAR, true, "OnServiceStarlPopupOkClick");
     }
 
     public void OnServiceCrossClick()
     {
+        ShowMedal(_medalPopup, ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS, _serviceCrossWon, null);
     }
 
     public void OnServiceStarClick()
     {
+        ShowMedal(_medalPopup, ScoreManager.EMedal.E_MEDAL_SERVICE_STAR, _serviceStarWon, null);
     }
 
     public void OnSoldierMedalClick()
     {
+        ShowMedal(_medalPopup, ScoreManager.EMedal.E_MEDAL_SOLDIER_MEDAL, _soldierMedalWon, null);
     }
 
     private void DisplayMoneyWon()
     {
+        // With the coins doubler the bonus is paid twice.
+        bool doubled = ((Valbezo.ShopItem)Valbezo.Shop.kShopData[kCoinsDoubler]).OwnedCount > 0;
+        if (doubled)
+        {
+            Valbezo.Shop.Instance.AddMoney(_moneyWon);
+        }
+        _goldBonus.enabled = doubled;
+        _x2.enabled = doubled;
+        Count(_moneyWonLabel, doubled ? _moneyWon * 2 : _moneyWon, AnimateTopBannerXp);
+        InitCoinsDoubler();
     }
 
     private void AnimateTopBannerXp()
     {
+        _topBanner.ManageXp(ScoreManager.GetLevelInfo(ScoreManager.TotalXp));
+        _topBanner.DisplayXPAnimation();
     }
 
     private void EnableButtons(bool enable)
     {
+        _actionButton.isEnabled = enable;
+        _navigationButton.isEnabled = enable;
+        _shareButton.isEnabled = enable;
     }
 
     private void FinishedTopBannerXpAnimation()
     {
+        int rank = ScoreManager.LevelIndex;
+        if (ScoreManager.getInstance.HasBeenPromotedThisMission && rank < _levelUpPopups.Length)
+        {
+            ShowThen(_levelUpPopups[rank], DisplayWarGoodyPopup);
+        }
+        else
+        {
+            DisplayWarGoodyPopup();
+        }
     }
 
     private void FinishedAnimation()
     {
+        _animationIsFinished = true;
+        EnableButtons(true);
+        EnableMedalButtons(true);
+        if (_win && PlayerPrefs.GetInt(RaterPopupBFF.kRatedKey, 0) == 0)
+        {
+            NotificationsManager.AddPopup(_raterPopup, null, null);
+        }
+        else if (!_win && !_alreadySeenRetryPopup)
+        {
+            _alreadySeenRetryPopup = true;
+            NotificationsManager.AddPopup(_retryPromo, null, new object[] { gameObject, "ActOnShareButton", "OnActionClick", false });
+        }
     }
 
     private void Update()
     {
+        // A tap rolls the remaining counts at once.
+        if (!_animationIsFinished && Input.GetMouseButtonDown(0))
+        {
+            countingTime = kSkippedCountingTime;
+        }
     }
 
     private void OnShareScoreClick()
     {
+        FB.API("me/feed?message=" + System.Uri.EscapeDataString(string.Format(Localization.Get("T_SHARE_SCORE"), _scoreCount)), Facebook.HttpMethod.POST, null);
     }
 
     private void OnActionClick()
     {
+        if (_win)
+        {
+            ToMenuClick();
+            return;
+        }
+        _retry = true;
+        LoadingSceneManager.StartLoadingLevel(Application.loadedLevelName);
     }
 
     private void ToMenuClick()
     {
+        MainMenuScreenBFF.fromMissions = true;
+        LoadingSceneManager.StartLoadingLevel(ValbezoGame.CurrentScene);
+    }
+
+    // The mission is over (its end sequence played): the results roll.
+    private void OnMissionHasReallyFinished(bool bVictory, WaveManager.MissionDescription missionDescription)
+    {
+        StartMenuAnimation();
+    }
+
+    private const string kCoinsDoubler = "CoinsDoubler";
+    private const float kSkippedCountingTime = 0.01f;
+
+    private UILabel Label(string childName)
+    {
+        return Utils.FindInChildren<UILabel>(this, childName);
+    }
+
+    private UISprite Sprite(string childName)
+    {
+        return Utils.FindInChildren<UISprite>(this, childName);
+    }
+
+    private void EnableMedalButtons(bool enable)
+    {
+        serviceStarButton.enabled = enable;
+        serviceCrossButton.enabled = enable;
+        soldierMedalButton.enabled = enable;
+    }
+
+    // Rolls the label from 0 to value, then goes on once.
+    private void Count(UILabel label, int value, TextCounter.EndTextCountingEvent next)
+    {
+        TextCounter counter = label.GetComponent<TextCounter>();
+        TextCounter.EndTextCountingEvent once = null;
+        once = delegate
+        {
+            counter.EndTextCounting -= once;
+            next();
+        };
+        counter.EndTextCounting += once;
+        counter.StartCounting(0, value, countingTime);
+    }
+
+    private void ShowDoubledMoney()
+    {
+        _buyButton.gameObject.SetActive(false);
+        _goldBonus.enabled = true;
+        _x2.enabled = true;
+        _moneyWonLabel.text = (_moneyWon * 2).ToString();
+    }
+
+    private void ShowMedal(AbstractValbezoPopup popup, ScoreManager.EMedal medal, bool won, string callback)
+    {
+        StaticGameData.MapInfo mapInfo = StaticGameData.mapInfoByMapName[Application.loadedLevelName];
+        int[] goals = { mapInfo.serviceCrossAmount, mapInfo.serviceStarAmount, mapInfo.soldierMedalAmount };
+        NotificationsManager.AddPopup(popup, null, new object[] { medal.ToString(), won, callback != null ? gameObject : null, callback, string.Format(Localization.Get("T_GOAL_" + medal), goals[(int)medal]) });
+    }
+
+    private void ShowThen(AbstractValbezoPopup popup, System.Action next)
+    {
+        System.Action once = null;
+        once = delegate
+        {
+            popup.OnDismiss -= once;
+            next();
+        };
+        popup.OnDismiss += once;
+        NotificationsManager.AddPopup(popup, null, null);
+    }
+
+    // A character introduces the weapon once it can be bought.
+    private void ShowCharacterOnce(AbstractValbezoPopup popup, string weaponName, System.Action next)
+    {
+        string seenKey = "CharacterSeen_" + weaponName;
+        Valbezo.ShopItem weapon = (Valbezo.ShopItem)Valbezo.Shop.kShopData[weaponName];
+        if (PlayerPrefs.GetInt(seenKey, 0) == 1 || weapon.OwnedCount > 0 || !weapon.DependenciesSatisfied())
+        {
+            next();
+            return;
+        }
+        PlayerPrefs.SetInt(seenKey, 1);
+        ShowThen(popup, next);
     }
 }

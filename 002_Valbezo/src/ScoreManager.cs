@@ -182,6 +182,15 @@ public class ScoreManager : MonoBehaviour
         }
     }
 
+    // The player reached a new rank at the end of this mission.
+    public bool HasBeenPromotedThisMission
+    {
+        get
+        {
+            return _hasBeenPromotedThisMission;
+        }
+    }
+
     public int NbKilled
     {
         get

@@ -6,8 +6,34 @@ using Xunit;
 
 namespace Valbezo.Tests
 {
-    public class MenusTests
+    // A popup that keeps what it was shown with; OK calls its target back like the game's popups.
+    public class RecordingPopup : AbstractValbezoPopup
     {
+        public static List<string> s_shown = new List<string>();
+
+        public override void ShowPopup(object[] args)
+        {
+            s_shown.Add(name + (args != null && args.Length > 0 ? " " + args[0] : ""));
+        }
+
+        public void Ok()
+        {
+            if (args != null && args.Length > 3 && args[2] != null)
+            {
+                ((GameObject)args[2]).SendMessage((string)args[3]);
+            }
+            OnFinish();
+        }
+    }
+
+    public class MenusTests : IDisposable
+    {
+        // The popups left open close, so the next test starts with an empty popup queue.
+        public void Dispose()
+        {
+            NotificationsManager.Clear();
+        }
+
         static Transform s_root;
         static readonly string[] s_maps = { StaticGameData.mapInfos[0].mapName, StaticGameData.mapInfos[1].mapName, StaticGameData.mapInfos[2].mapName };
 
@@ -262,6 +288,84 @@ namespace Valbezo.Tests
             Assert.Equal(7750, Valbezo.Shop.Instance.Money);
             Assert.Equal(1, ((ShopItem)Valbezo.Shop.kShopData[StaticGameData.airSupportSupplies]).OwnedCount);
             Assert.Equal("T_BUY", Text(crate, "BuyLabel"));
+        }
+    
+        [Fact]
+        public void ResultsCountUpShowTheNewMedalTheXpAndTheDoublerThenGoBackToTheMenu()
+        {
+            Scene();
+            Shop(0);
+            RecordingPopup.s_shown.Clear();
+            EngineHost.RegisterScene(s_maps[1], () => { });
+            Application.LoadLevel(s_maps[1]);
+            ScoreTests.ScoreScene();
+            s_root = new GameObject("Game").transform;
+            s_root.gameObject.SetActive(false);
+            W<LoadingSceneManager>(null, "Loading", "_slider", W<UISlider>(null, "Slider"), "_loadingText", W<UILabel>(null, "Percent"));
+            TopBannerScreenEvents banner = W<TopBannerScreenEvents>(null, "TopBanner", "_xpBar", W<UIFilledSprite>(null, "XpBar"), "_gradeSprite", W<UISprite>(null, "Grade"),
+                "_xpStats", W<UILabel>(null, "XpStats"), "_xpLevelThreshold", W<UILabel>(null, "XpThreshold"), "_xpWon", W<UILabel>(null, "XpWon"),
+                "labelGrade", W<UILabel>(null, "LabelGrade"), "refAnchorForPopup", W<UIAnchor>(null, "Anchor"), "_LabelMoney", W<UILabel>(null, "Money"));
+            Func<string, RecordingPopup> popup = name => W<RecordingPopup>(null, name);
+            ResultPanelBFF results = W<ResultPanelBFF>(null, "Results", "_newMedalPopup", popup("NewMedal"), "_bernardLaGachettePopup", popup("Bernard"),
+                "_dedeLaBraisePopup", popup("Dede"), "_raterPopup", popup("Rater"), "_levelUpPopups", new AbstractValbezoPopup[0], "_warGoodiesPopup", new AbstractValbezoPopup[0],
+                "_betterScore", new GameObject("Better"), "countingTime", 0.5f, "_dollarBoxFree", W<UIPanel>(null, "DollarBox"), "_victoryAudioClip", new AudioClip());
+            results.gameObject.AddComponent<AudioSource>();
+            foreach (string medal in new[] { "serviceStarButton", "serviceCrossButton", "soldierMedalButton" })
+            {
+                EngineHost.SetField(results, medal, W<BoxCollider>(results, medal));
+            }
+            Row(results, null, new[] { "BunkerStatusCount", "EnemiesCount", "ScoreCount", "MoneyWon", "HighScoreCount", "TimeCount", "BunkerStatusGoal", "EnemiesGoal", "ScoreGoal" },
+                new[] { "GoldBonus", "X2", "SpriteTitle", "ServiceCross", "ServiceCrossNo", "ServiceStar", "ServiceStarNo", "SoldierMedal", "SoldierMedalNo" });
+            W<UILabel>(W<UIButton>(results, "ActionButton"), "Label");
+            UIButton buy = W<UIButton>(results, "BuyButton");
+            Row(buy, "-", new string[0], new string[0]);
+            EngineHost.SetField(buy.GetComponentInChildren<SerializedPriceEntry>(true), "_shopEntryName", "CoinsDoubler");
+            GameObject toMenu = Button(W<UIButton>(results, "NavigationButton"), results, "ToMenuClick");
+            W<UIButton>(results, "ShareButton");
+            s_root.gameObject.SetActive(true);
+
+            // As the end of the mission fills it: a victory, a medal won just now.
+            results.setWinState(true);
+            results.BunkerStatusCount = 30;
+            results.EnemiesCount = 40;
+            results.ScoreCount = 1200;
+            results.isHighScore = true;
+            results.MoneyWon = 300;
+            results.EnemiesGoal = 0;
+            results.JustWonMedal(ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS, true);
+            results.SetAlreadyWonMedal(ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS, true);
+            Assert.True(results.GetComponent<AudioSource>().isPlaying);
+            Assert.Equal("T_CONTINUE", Text(results.transform.Find("ActionButton"), "Label"));
+            results.StartMenuAnimation();
+            Assert.False(toMenu.transform.parent.GetComponent<UIButton>().isEnabled);
+            EngineHost.Run(1.2f, 0.1f);
+            Assert.Equal("30", Text(results, "BunkerStatusCount"));
+            Assert.Equal("40", Text(results, "EnemiesCount"));
+            Assert.Equal(new[] { "NewMedal E_MEDAL_SERVICE_CROSS" }, RecordingPopup.s_shown);
+
+            // OK on the medal: the score and the money roll, the XP bar runs, then the machine gun's
+            // character, the rater, and the buttons.
+            results.transform.parent.Find("NewMedal").GetComponent<RecordingPopup>().Ok();
+            EngineHost.Run(3f, 0.1f);
+            Assert.Equal("1200", Text(results, "ScoreCount"));
+            Assert.True(GameObject.Find("Better").activeSelf);
+            Assert.Equal("300", Text(results, "MoneyWon"));
+            Assert.Equal(new[] { "NewMedal E_MEDAL_SERVICE_CROSS", "Bernard" }, RecordingPopup.s_shown);
+            results.transform.parent.Find("Bernard").GetComponent<RecordingPopup>().Ok();
+            Assert.Equal("Rater", RecordingPopup.s_shown[2]);
+            Assert.True(toMenu.transform.parent.GetComponent<UIButton>().isEnabled);
+
+            // Buying the coins doubler pays the bonus again.
+            ((ShopItem)Valbezo.Shop.kShopData["CoinsDoubler"]).SetOwnedCount(1);
+            Assert.Equal(300, Valbezo.Shop.Instance.Money);
+            Assert.Equal("600", Text(results, "MoneyWon"));
+            Assert.True(global::Utils.FindInChildren<UISprite>(results, "X2").enabled);
+
+            EngineHost.RegisterScene(ValbezoGame.CurrentScene, () => { });
+            EngineHost.Click(toMenu);
+            EngineHost.Run(0.5f, 0.1f);
+            Assert.True(MainMenuScreenBFF.fromMissions);
+            Assert.Equal(ValbezoGame.CurrentScene, Application.loadedLevelName);
         }
     }
 }
