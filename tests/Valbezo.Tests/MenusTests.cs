@@ -367,5 +367,56 @@ namespace Valbezo.Tests
             Assert.True(MainMenuScreenBFF.fromMissions);
             Assert.Equal(ValbezoGame.CurrentScene, Application.loadedLevelName);
         }
+    
+        [Fact]
+        public void OptionsApplyAndSaveTheVolumesQualityHudModeAndNotificationsAndTheCreditsRoll()
+        {
+            Scene();
+            AudioSource music = W<AudioSource>(null, "Music");
+            music.tag = Tags.AudioMusic;
+            EngineHost.SetField(music.gameObject.AddComponent<MusicManager>(), "audioFiles", new[] { new AudioClip() });
+            AudioManager sounds = W<AudioManager>(null, "Sounds", "_audioConfig", new List<AudioConfiguration>(), "audioSourcePool", W<Pool>(null, "Pool"));
+            sounds.tag = Tags.AudioSources;
+            UIPanel options = W<UIPanel>(null, "Options");
+            object[] fields = { "MusicSlide", W<UISlider>(options, "Music"), "SoundSlide", W<UISlider>(options, "Sound"), "_QualitySlide", W<UISlider>(options, "Quality"),
+                "HUDOrientControlText", W<UILabel>(options, "Hud"), "_QualityText", W<UILabel>(options, "QualityText"), "_plusMinusDelta", 0.25f,
+                "_androidNotificationLabel", W<UILabel>(W<UIButton>(options, "Notify"), "NotifyLabel"), "_supportAndAboutButtonLabel", W<UILabel>(options, "About") };
+            OptionsScreenEvents screen = W<OptionsScreenEvents>(options, "Screen", fields);
+            GameObject[] buttons = Array.ConvertAll(new[] { "OnMusicMinusClick", "OnSoundOffClick", "OnQualityMinusClick", "onClickHudControl", "OnNotificationClick" }, f => Button(options, screen, f));
+            CreditsMenu credits = W<CreditsMenu>(null, "Credits", "_creditsPanel", W<UIPanel>(null, "CreditsPanel", "clipRange", new Vector4(0f, 0f, 1300f, 400f)),
+                "_fontSizeName", 20f, "_fontSizeTitle", 40f, "_movingTime", 10f);
+            options.gameObject.SetActive(false);
+            credits.gameObject.SetActive(false);
+            s_root.gameObject.SetActive(true);
+            UIPanel main = W<UIPanel>(null, "Main");
+            ValbezoGame.graphicLevel = 3;
+            NavigationManager.SetInitialScreen(main);
+            NavigationManager.LaunchSwitchStatic(main, options, ETransitionType.Fade);
+            EngineHost.Run(1f, 0.1f);
+
+            Array.ForEach(buttons, EngineHost.Click);
+            Assert.Equal(0.75f, music.volume);
+            Assert.Equal(2, ValbezoGame.graphicLevel);
+            Assert.Equal("T_QUALITY_2", Text(options, "QualityText"));
+            Assert.Equal("T_HUD_LEFT", Text(options, "Hud"));
+            Assert.Equal("T_OFF", Text(options, "NotifyLabel"));
+            Assert.False(options.transform.Find("Notify").gameObject.activeSelf);
+            options.gameObject.SetActive(false);
+            ValbezoGame.LoadGame();
+            Assert.Equal(0f, ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_SETTINGS, "SoundVolume", 1f));
+            Assert.Equal(0.75f, ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_SETTINGS, "MusicVolume", 1f));
+            EngineHost.Click(buttons[1]);
+
+            // Credits: one row a line of the data file, rolling up from one panel height below.
+            credits.gameObject.SetActive(true);
+            EngineHost.Step(0.1f);
+            Transform content = credits.transform.parent.Find("CreditsPanel/CreditsContent");
+            Assert.Equal(8, content.childCount);
+            Assert.Equal("Valbezo", content.GetChild(0).GetComponent<UILabel>().text);
+            Assert.Equal(40f, content.GetChild(0).localScale.x);
+            Assert.Equal(-300f, content.GetChild(3).localPosition.y);
+            EngineHost.Run(1f, 0.1f);
+            Assert.True(content.localPosition.y > -400f);
+        }
     }
 }
