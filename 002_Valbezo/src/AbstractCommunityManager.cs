@@ -15,9 +15,10 @@ public abstract class AbstractCommunityManager
     /// </summary>
     public bool IsInCommunityCasual { get; private set; }
 
+    // Back out of the community the sign-in moved the player to.
     public virtual void ResetSNSSetting()
     {
-        throw new NotImplementedException();
+        IsInCommunityCasual = false;
     }
 
     public virtual void MoveToCommunityCasual()

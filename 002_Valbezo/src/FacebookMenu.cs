@@ -76,6 +76,10 @@ public class FacebookMenu : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
+        _isIOS = Application.platform == RuntimePlatform.IPhonePlayer;
+        _isValbezoPageLiked = IsLiked(ValbezoID);
+        _isAMAPageLiked = IsLiked(AMAID);
+        _isHOGPageLiked = IsLiked(HOGID);
     }
      /// <summary>
      /// Unity calls Start once, after Awake and before this component's first Update.
@@ -88,19 +92,29 @@ public class FacebookMenu : MonoBehaviour
     // Use this for facebook to be activated within the appmenu
     public void InitializeFacebook()
     {
+        FacebookSocial.setInitCompleteDeleg(userId => Init());
+        FacebookSocial.startInstance();
     }
 
     // This function is here because I didn't find a way to have a signal from animation on iphone
     void onSwitchMiddle()
     {
+        if (!FB.IsInitialized)
+        {
+            InitializeFacebook();
+        }
+        updateUI();
+        Analytics.Instance.SendView("menu/facebookMenu");
     }
 
     void OnDestroy()
     {
+        FacebookSocial.setInitCompleteDeleg(null);
     }
 
     void OnEnable()
     {
+        updateUI();
     }
 
     /// <summary>
@@ -108,49 +122,131 @@ public class FacebookMenu : MonoBehaviour
     /// </summary>
     void OnApplicationPause(bool bPause)
     {
+        // Back from the page: is it liked now?
+        if (!bPause && _isAskingLike)
+        {
+            _isAskingLike = false;
+            FB.API("me/likes/" + _askedPage, Facebook.HttpMethod.GET, result => LikesConfirmation(result.Error == null && result.Text.Contains(_askedPage)));
+        }
     }
 
     void Init()
     {
+        _isLoginSucceeded = FB.IsLoggedIn;
+        updateUI();
     }
 
     void GiveBonusMoneyOnce(string page)
     {
+        if (IsLiked(page))
+        {
+            return;
+        }
+        Shop.Instance.AddMoney(GivenBonusDollar);
+        ValbezoGame._Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, kLikedKey + page, true);
+        ValbezoGame.SaveGame();
     }
 
     void OnConnectClick()
     {
+        if (_isLoginSucceeded)
+        {
+            NotificationsManager.AddPopup(popupConfirm, null, new object[] { "T_FB_LOGOUT_TITLE", "T_FB_LOGOUT_DESC", gameObject, "YesConfirm" });
+        }
+        else
+        {
+            FacebookSocial.Login(success =>
+            {
+                if (success)
+                {
+                    OnFacebookLogin();
+                }
+            });
+        }
     }
 
     void YesConfirm()
     {
+        FB.Logout();
+        OnFacebookLogout();
     }
 
     void OnHOGLikeClick()
     {
+        AskLike(HOGID);
     }
 
     void OnAMALikeClick()
     {
+        AskLike(AMAID);
     }
 
     void OnValbezoLikeClick()
     {
+        AskLike(ValbezoID);
     }
 
     void updateUI()
     {
+        _connectButton.GetComponentInChildren<UILabel>().text = Localization.Get(_isLoginSucceeded ? "T_FB_LOGOUT" : "T_FB_CONNECT");
+        _connectButton.isEnabled = true;
+        _likeDescription.text = Localization.Get(_isLoginSucceeded ? "T_FB_LIKE_DESC" : "T_FB_CONNECT_DESC");
+        _HOGLikeAmount.text = _AMALikeAmount.text = _ValbezoLikeAmount.text = GivenBonusDollar.ToString();
+        ShowPage(_HOGLike, _HOGLikeAmount, _HOGLikeAmountCoins, _isHOGPageLiked);
+        ShowPage(_AMALike, _AMALikeAmount, _AMALikeAmountCoins, _isAMAPageLiked);
+        ShowPage(_ValbezoLike, _ValbezoLikeAmount, _ValbezoLikeAmountCoins, _isValbezoPageLiked);
     }
 
     void LikesConfirmation(bool success)
     {
+        if (success)
+        {
+            GiveBonusMoneyOnce(_askedPage);
+            _isValbezoPageLiked = IsLiked(ValbezoID);
+            _isAMAPageLiked = IsLiked(AMAID);
+            _isHOGPageLiked = IsLiked(HOGID);
+        }
+        updateUI();
     }
 
     void OnFacebookLogin()
     {
+        _isLoginSucceeded = true;
+        _isloggedOut = false;
+        updateUI();
+        TopBannerScreenEvents.CheckName(true);
     }
 
     void OnFacebookLogout()
     {
+        _isLoginSucceeded = false;
+        _isloggedOut = true;
+        TopBannerScreenEvents.ResetFacebookName();
+        updateUI();
+    }
+
+    // A liked page was paid its bonus; both are kept in the save.
+    const string kLikedKey = "FacebookLiked_";
+
+    private string _askedPage;
+
+    bool IsLiked(string page)
+    {
+        return ValbezoGame._Settings.GetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, kLikedKey + page, false);
+    }
+
+    void AskLike(string page)
+    {
+        _askedPage = page;
+        _isAskingLike = true;
+        FacebookSocial.LikePage(page);
+    }
+
+    // A liked page shows its like sprite; the others show the bonus they pay.
+    static void ShowPage(UISprite like, UILabel amount, UISprite coins, bool liked)
+    {
+        like.enabled = liked;
+        amount.enabled = !liked;
+        coins.enabled = !liked;
     }
 }

@@ -5,9 +5,18 @@ using System;
 /// </summary>
 public static class FacebookSocial
 {
+    private static Action<string> _initComplete;
+
+    // Starts the SDK; the init-complete delegate hears the user id.
     public static void startInstance()
     {
-        throw new NotImplementedException();
+        FB.Init(delegate
+        {
+            if (_initComplete != null)
+            {
+                _initComplete(FB.UserId);
+            }
+        });
     }
 
     /// <summary>
@@ -15,16 +24,23 @@ public static class FacebookSocial
     /// </summary>
     public static void setInitCompleteDeleg(Action<string> initComplete)
     {
-        throw new NotImplementedException();
+        _initComplete = initComplete;
     }
 
     public static void Login(Action<bool> loginDone)
     {
-        throw new NotImplementedException();
+        FB.Login("public_profile,user_likes,publish_actions", result => loginDone(result.Error == null));
     }
 
+    // The page opens in the browser, where the player likes it.
     public static void LikePage(string pageName)
     {
-        throw new NotImplementedException();
+        UnityEngine.Application.OpenURL("https://www.facebook.com/" + pageName);
+    }
+
+    // Posts the message on the player's wall.
+    public static void Share(string message)
+    {
+        FB.API("me/feed?message=" + Uri.EscapeDataString(message), Facebook.HttpMethod.POST, null);
     }
 }

@@ -548,7 +548,7 @@ public class ResultPanelBFF : MonoBehaviour
 
     private void OnShareScoreClick()
     {
-        FB.API("me/feed?message=" + System.Uri.EscapeDataString(string.Format(Localization.Get("T_SHARE_SCORE"), _scoreCount)), Facebook.HttpMethod.POST, null);
+        FacebookSocial.Share(string.Format(Localization.Get("T_SHARE_SCORE"), _scoreCount));
     }
 
     private void OnActionClick()

@@ -10,9 +10,12 @@ public class SharePromotionBFF : MonoBehaviour
 
     private void OnEnable()
     {
+        GetComponentInChildren<UILabel>(true).text = Localization.Get(_rankKeyLoc);
+        GetComponentInChildren<UIButton>(true).gameObject.SetActive(FB.IsLoggedIn);
     }
 
     private void OnShareClick()
     {
+        FacebookSocial.Share(string.Format(Localization.Get("T_SHARE_PROMOTION"), Localization.Get(_rankKeyLoc)));
     }
 }

@@ -14,19 +14,20 @@ public class WarGoodiesMenuBFF : MonoBehaviour {
 	#region Unity Callback
 	
 	void Awake() {
-
+		_instance = this;
 	}
 	
 	#region UIMiddleNavigationControllerBFF
 	void onSwitchMiddle() {
-		
+		Refresh();
+		Valbezo.Analytics.Instance.SendView("menu/warGoodiesMenu");
 	}
 	
 	#endregion
 	
 	
 	void OnEnable() {
-
+		Refresh();
 	}
 	
 	void OnDisable() {
@@ -36,6 +37,8 @@ public class WarGoodiesMenuBFF : MonoBehaviour {
 	
 	
 	public void Refresh() {
-		
+		foreach (WarGoodiesPageBFF page in GetComponentsInChildren<WarGoodiesPageBFF>(true)) {
+			page.Init();
+		}
 	}
 }

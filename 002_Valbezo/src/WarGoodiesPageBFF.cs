@@ -26,6 +26,9 @@ public class WarGoodiesPageBFF : MonoBehaviour {
 		int count = 0;
 		foreach (WarGoodyMenuItemBFF item in itemArray) {
 			UILabel achievementRank = item.GetComponentInChildren<UILabel>(true);
+			// Locked until earned: no rank shown, the lock background on.
+			achievementRank.enabled = false;
+			item.GetComponentInChildren<UISprite>(true).enabled = true;
 	  	}
 		
 		if(count<numberWarGoody)
@@ -34,7 +37,11 @@ public class WarGoodiesPageBFF : MonoBehaviour {
 			foreach(WarGoodyMenuItemBFF item in itemArray){
 				UILabel achievementRank = item.GetComponentInChildren<UILabel>(true);
 				UISprite lockedBackground=item.GetComponentInChildren<UISprite>(true);
-	
+				if (count < numberWarGoody) {
+					achievementRank.enabled = true;
+					lockedBackground.enabled = false;
+					count++;
+				}
 			}
 		}
 	}

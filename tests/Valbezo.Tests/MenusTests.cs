@@ -32,6 +32,7 @@ namespace Valbezo.Tests
         public void Dispose()
         {
             NotificationsManager.Clear();
+            FB.IsLoggedIn = false;
         }
 
         static Transform s_root;
@@ -417,6 +418,73 @@ namespace Valbezo.Tests
             Assert.Equal(-300f, content.GetChild(3).localPosition.y);
             EngineHost.Run(1f, 0.1f);
             Assert.True(content.localPosition.y > -400f);
+        }
+    
+        [Fact]
+        public void FacebookLikesPayOnceWarGoodiesShowTheEarnedOnesAndARankPromotionIsShared()
+        {
+            Scene();
+            Shop(0);
+            Save("WarGoodies_" + StaticGameData.warGoodyCollections[0].Name, 2);
+            UIPanel main = W<UIPanel>(null, "Main"), facebook = W<UIPanel>(null, "Facebook");
+            RecordingPopup confirm = W<RecordingPopup>(null, "Confirm");
+            FacebookMenu menu = W<FacebookMenu>(facebook, "FacebookMenu", "GivenBonusDollar", 500, "popupConfirm", confirm, "_likeDescription", W<UILabel>(facebook, "Desc"));
+            foreach (string page in new[] { "_HOG", "_AMA", "_Valbezo" })
+            {
+                EngineHost.SetField(menu, page + "Like", W<UISprite>(menu, page + "Like"));
+                EngineHost.SetField(menu, page + "LikeAmount", W<UILabel>(menu, page + "LikeAmount"));
+                EngineHost.SetField(menu, page + "LikeAmountCoins", W<UISprite>(menu, page + "LikeAmountCoins"));
+            }
+            UIButton connectButton = W<UIButton>(facebook, "Connect");
+            EngineHost.SetField(menu, "_connectButton", connectButton);
+            W<UILabel>(connectButton, "ConnectLabel");
+            GameObject connect = Button(connectButton, menu, "OnConnectClick");
+            GameObject like = Button(facebook, menu, "OnValbezoLikeClick");
+            W<WarGoodiesManager>(null, "WarGoodies");
+            WarGoodiesPageBFF goodies = W<WarGoodiesPageBFF>(W<WarGoodiesMenuBFF>(null, "WarGoodiesMenu"), "Page");
+            foreach (string item in new[] { "B", "A", "C" })
+            {
+                WarGoodyMenuItemBFF goody = W<WarGoodyMenuItemBFF>(goodies, item);
+                W<UILabel>(goody, "Rank");
+                W<UISprite>(goody, "Lock");
+            }
+            SharePromotionBFF promotion = W<SharePromotionBFF>(null, "Promotion", "_rankKeyLoc", "RANK_2");
+            W<UILabel>(promotion, "Rank");
+            GameObject share = Button(W<UIButton>(promotion, "Share"), promotion, "OnShareClick");
+            facebook.gameObject.SetActive(false);
+            promotion.gameObject.SetActive(false);
+            s_root.gameObject.SetActive(true);
+            NavigationManager.SetInitialScreen(main);
+            NavigationManager.LaunchSwitchStatic(main, facebook, ETransitionType.Fade);
+            EngineHost.Run(1f, 0.1f);
+
+            // The player accepts the sign-in; liking a page pays its bonus once.
+            Assert.Equal("T_FB_CONNECT", Text(connectButton, "ConnectLabel"));
+            FB.IsLoggedIn = true;
+            EngineHost.Click(connect);
+            Assert.Equal("T_FB_LOGOUT", Text(connectButton, "ConnectLabel"));
+            EngineHost.Click(like);
+            Assert.StartsWith("https://www.facebook.com/", EngineHost.OpenedUrls[EngineHost.OpenedUrls.Count - 1]);
+            menu.SendMessage("LikesConfirmation", true);
+            menu.SendMessage("LikesConfirmation", true);
+            Assert.Equal(500, Valbezo.Shop.Instance.Money);
+            Assert.True(global::Utils.FindInChildren<UISprite>(menu, "_ValbezoLike").enabled);
+            Assert.False(global::Utils.FindInChildren<UISprite>(menu, "_ValbezoLikeAmountCoins").enabled);
+            Assert.True(global::Utils.FindInChildren<UISprite>(menu, "_HOGLikeAmountCoins").enabled);
+            EngineHost.Click(connect);
+            Assert.Equal("Confirm T_FB_LOGOUT_TITLE", RecordingPopup.s_shown[RecordingPopup.s_shown.Count - 1]);
+            confirm.Ok();
+            Assert.Equal("T_FB_CONNECT", Text(connectButton, "ConnectLabel"));
+            Assert.False(FB.IsLoggedIn);
+
+            // Two goodies of the collection earned: the first two by name are unlocked.
+            Assert.Equal(new[] { false, false, true }, Array.ConvertAll(new[] { "A", "B", "C" }, item => goodies.transform.Find(item).GetComponentInChildren<UISprite>().enabled));
+            Assert.True(goodies.transform.Find("A").GetComponentInChildren<UILabel>().enabled);
+
+            FB.IsLoggedIn = true;
+            promotion.gameObject.SetActive(true);
+            Assert.Equal("RANK_2", Text(promotion, "Rank"));
+            Assert.True(share.transform.parent.gameObject.activeSelf);
         }
     }
 }
