@@ -45,6 +45,8 @@ public class LeaderboardsScreen : MonoBehaviour
 
     public void setTitle(Valbezo.ELeaderboardsBFF diff)
     {
+        _difficulty = diff;
+        _Title.text = Localization.Get("T_LEADERBOARD_" + diff.ToString().ToUpper());
     }
 
     void updateDatas()

@@ -99,5 +99,40 @@ public class PlayerProfile
             return StaticGameData.mapInfos[StaticGameData.mapInfos.Length - 1].mapName;
         }
     }
+
+    // The totals over every mission played, kept under these gameplay keys (stat labels name them too).
+    public const string kTotalTimePlayedKey = "TotalTimePlayed";
+    public const string kTotalScoreKey = "TotalScore";
+    public const string kTotalKillsKey = "TotalKills";
+    public const string kTotalDollarsKey = "TotalDollars";
+
+    public int Total(string totalKey)
+    {
+        return ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, totalKey, 0);
+    }
+
+    public void AddMissionTotals(int seconds, int score, int kills, int dollars)
+    {
+        string[] keys = { kTotalTimePlayedKey, kTotalScoreKey, kTotalKillsKey, kTotalDollarsKey };
+        int[] amounts = { seconds, score, kills, dollars };
+        for (int i = 0; i < keys.Length; i++)
+        {
+            ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, keys[i], Total(keys[i]) + amounts[i]);
+        }
+    }
+
+    // The share of the campaign's maps won, in percent.
+    public int ProgressionPercent
+    {
+        get
+        {
+            int finished = 0;
+            foreach (StaticGameData.MapInfo mapInfo in StaticGameData.mapInfos)
+            {
+                finished += IsMapFinished(mapInfo.mapName) ? 1 : 0;
+            }
+            return finished * 100 / StaticGameData.mapInfos.Length;
+        }
+    }
     #endregion
 }

@@ -449,6 +449,7 @@ public class ScoreManager : MonoBehaviour
         }
 
         ShieldManager.Instance.MissionIsOver(bunker.shieldPointProperties.CurrentHitPoints);
+        PlayerProfile.Instance.AddMissionTotals((int)_missionTime, _nbPoints, _nbKilledThisMission, _nbAllBonus);
         ValbezoGame.SaveGame();
 
         ResultPanelBFF resultPanel = (ResultPanelBFF)FindObjectOfType(typeof(ResultPanelBFF));

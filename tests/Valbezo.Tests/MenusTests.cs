@@ -163,8 +163,9 @@ namespace Valbezo.Tests
                 tiles[i].gameObject.AddComponent<BoxCollider>();
                 tiles[i].tweenTarget = tiles[i].transform.GetChild(0).gameObject;
             }
+            TutoMenuManagerBFF tuto = TutoMenu();
             MapMenuScreenBFF mapMenu = W<MapMenuScreenBFF>(map, "MapMenu", "StartPanel", W<UIPanel>(map, "Start"), "MainMenuPanel", main, "briefingScreen", brief,
-                "dailyGift", W<DailyGiftBFF>(map, "DailyGift"), "_europeMap", europe, "_russianMap", W<UIPanel>(map, "Russia"), "socialBar", social, "_tutoMenuManager", TutoMenu());
+                "dailyGift", W<DailyGiftBFF>(map, "DailyGift"), "_europeMap", europe, "_russianMap", W<UIPanel>(map, "Russia"), "socialBar", social, "_tutoMenuManager", tuto);
             GameObject start = Button(map, mapMenu, "onStartGame");
             GameObject hard = Button(brief, briefing, "OnHardClick");
             GameObject go = Button(brief, briefing, "onStartGame");
@@ -187,6 +188,7 @@ namespace Valbezo.Tests
             EngineHost.Run(1f, 0.1f);
             Assert.Same(map, NavigationManager.CurrentScreen);
             Assert.False(social.gameObject.activeSelf);
+            Assert.True(tuto.transform.Find("_panelTutoMap").gameObject.activeSelf);
             // Won, current (selected on arrival) and closed tiles; a closed tile does not answer.
             Assert.Equal(new[] { UIMapTileBFF.EMapTileState.Finished, UIMapTileBFF.EMapTileState.CurrentSelected, UIMapTileBFF.EMapTileState.Closed },
                 Array.ConvertAll(tiles, tile => tile.CurrentState));
@@ -201,6 +203,8 @@ namespace Valbezo.Tests
             EngineHost.Click(start);
             EngineHost.Run(1f, 0.1f);
             Assert.Same(brief, NavigationManager.CurrentScreen);
+            Assert.False(tuto.transform.Find("_panelTutoMap").gameObject.activeSelf);
+            Assert.True(tuto.transform.Find("_panelTutoBrief").gameObject.activeSelf);
             Assert.Equal("1234", briefing.highScoreCount.text);
             Assert.True(global::Utils.FindInChildren<UISlicedSprite>(brief, "ServiceStar").enabled);
             Assert.False(global::Utils.FindInChildren<UISlicedSprite>(brief, "ServiceStarNo").enabled);
@@ -485,6 +489,38 @@ namespace Valbezo.Tests
             promotion.gameObject.SetActive(true);
             Assert.Equal("RANK_2", Text(promotion, "Rank"));
             Assert.True(share.transform.parent.gameObject.activeSelf);
+        }
+    
+        [Fact]
+        public void ProfileOpensTheChosenLeaderboardAndTheStatsShowTheSavedTotals()
+        {
+            Scene();
+            PlayerProfile.Instance.AddMissionTotals(125, 4000, 30, 250);
+            PlayerProfile.Instance.AddMissionTotals(60, 1000, 12, 50);
+            Save("Won_" + s_maps[0], true);
+            UIPanel profile = W<UIPanel>(null, "Profile"), boards = W<UIPanel>(null, "Boards"), stats = W<UIPanel>(null, "Stats");
+            LeaderboardsScreen leaderboards = boards.gameObject.AddComponent<LeaderboardsScreen>();
+            EngineHost.SetField(leaderboards, "_Title", W<UILabel>(boards, "Title"));
+            ProfileScreenBFF screen = W<ProfileScreenBFF>(profile, "ProfileScreen", "_leaderboardsScreen", leaderboards, "_statsButton", new GameObject("StatsButton"),
+                "_deactivateOnAndroid", new List<GameObject>(), "_deactivateOnAndroidKeyLoc", new List<string>());
+            GameObject elite = Button(profile, screen, "OnOpenLeaderboardElite");
+            string[] totals = { "_totalTimePlayed", "_totalScore", "_totalSoldiersKilled", "_dollarWon", "_progression" };
+            TotalStatsBFF total = W<TotalStatsBFF>(stats, "Totals");
+            Array.ForEach(totals, label => EngineHost.SetField(total, label, W<UILabel>(total, label)));
+            boards.gameObject.SetActive(false);
+            stats.gameObject.SetActive(false);
+            s_root.gameObject.SetActive(true);
+            NavigationManager.SetInitialScreen(profile);
+
+            EngineHost.Click(elite);
+            EngineHost.Run(1f, 0.1f);
+            Assert.Same(boards, NavigationManager.CurrentScreen);
+            Assert.Equal("T_LEADERBOARD_ELITE", Text(boards, "Title"));
+
+            stats.gameObject.SetActive(true);
+            EngineHost.Step(0.1f);
+            Assert.Equal(new[] { new TextCounter.TimeFormatter().Format(185), "5000", "42", "300", (100 / StaticGameData.mapInfos.Length) + "%" },
+                Array.ConvertAll(totals, label => Text(total, label)));
         }
     }
 }
