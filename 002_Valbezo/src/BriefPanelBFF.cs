@@ -49,7 +49,11 @@ public class BriefPanelBFF : MonoBehaviour
 			playButton.isEnabled = false;
 			NotificationsManager.AddPopup(armorTutoPopup, null, null);
 		}
-		TutoMenuManagerBFF.Instance.DisplayTuto(TutoMenuManagerBFF.ETuto.E_BRIEF);
+		// The menu tutorial lives in the menus; a mission shows the brief without it.
+		if (TutoMenuManagerBFF.Instance != null)
+		{
+			TutoMenuManagerBFF.Instance.DisplayTuto(TutoMenuManagerBFF.ETuto.E_BRIEF);
+		}
 	}
 
 	private void onSwitchMiddle()

@@ -68,6 +68,7 @@ namespace Valbezo.Tests
         {
             EngineHost.Reset();
             ValbezoGame.LoadGame();
+            MainMenuScreenBFF.fromMissions = false;
             s_root = new GameObject("Menus").transform;
             s_root.gameObject.SetActive(false);
             W<NavigationManager>(null, "Navigation");
