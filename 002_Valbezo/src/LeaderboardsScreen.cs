@@ -26,6 +26,17 @@ public class LeaderboardsScreen : MonoBehaviour
 
     private GameObject _loading;
 
+    // The rows of the page read last.
+    private System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, long>> _pageRows;
+
+    // The loading mark exists before the screen is first shown.
+    void Awake()
+    {
+        _loading = new GameObject("Loading");
+        _loading.transform.parent = transform;
+        _loading.SetActive(false);
+    }
+
     /// <summary>
     /// Paging is one-based, since the first page to load starts at 1; iSize holds the page size,
     /// 20.
@@ -40,6 +51,23 @@ public class LeaderboardsScreen : MonoBehaviour
 
     void OnGameCenterResult(Valbezo.EUserGameCenterResult result)
     {
+        showLoading(false);
+        if (result != EUserGameCenterResult.UGCR_OK)
+        {
+            _Title.text = Localization.Get("T_LEADERBOARD_ERROR");
+            return;
+        }
+        // One row a player: rank, name, score.
+        for (int i = 0; i < _pageRows.Count; i++)
+        {
+            GameObject row = (GameObject)Instantiate(_LeaderboardsMenuPrefab);
+            row.transform.parent = _UIGrid.transform;
+            UILabel[] labels = row.GetComponentsInChildren<UILabel>(true);
+            labels[0].text = ((nextPageToLoad - 1) * iSize + i + 1).ToString();
+            labels[1].text = _pageRows[i].Key;
+            labels[2].text = _pageRows[i].Value.ToString();
+        }
+        _UIGrid.Reposition();
     }
     #endregion
 
@@ -51,14 +79,23 @@ public class LeaderboardsScreen : MonoBehaviour
 
     void updateDatas()
     {
+        showLoading(true);
+        UserGameCenter.Instance.ReadLeaderboard((uint)_difficulty, (uint)((nextPageToLoad - 1) * iSize + 1), (uint)iSize, rows =>
+        {
+            _pageRows = rows;
+            OnGameCenterResult(EUserGameCenterResult.UGCR_OK);
+        });
     }
 
     void showLoading(bool b)
     {
+        _loading.SetActive(b);
     }
 
     void loadMoreDatas()
     {
+        nextPageToLoad++;
+        updateDatas();
     }
 
     // -------- EVENTS ------------
@@ -68,26 +105,36 @@ public class LeaderboardsScreen : MonoBehaviour
 
     void ChangeLeaderboard(Valbezo.ELeaderboardsBFF newDifficulty)
     {
-
+        setTitle(newDifficulty);
+        foreach (Transform row in _UIGrid.transform)
+        {
+            Destroy(row.gameObject);
+        }
+        nextPageToLoad = 1;
+        updateDatas();
     }
 
     void OnOpenLeaderboardCampaign()
     {
+        ChangeLeaderboard(ELeaderboardsBFF.Campaign);
     }
 
     void OnOpenLeaderboardElite()
     {
+        ChangeLeaderboard(ELeaderboardsBFF.Elite);
     }
 
 
     void OnOpenLeaderboardSurvival()
     {
+        ChangeLeaderboard(ELeaderboardsBFF.Survival);
     }
 
     // This function is here because I didn't find a way to have a signal from animation on iphone
     void onSwitchMiddle()
     {
-
+        ChangeLeaderboard(_difficulty);
+        Analytics.Instance.SendView("menu/leaderboardsMenu");
     }
 
     // Use this for initialization

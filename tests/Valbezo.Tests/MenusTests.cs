@@ -501,7 +501,15 @@ namespace Valbezo.Tests
             Save("Won_" + s_maps[0], true);
             UIPanel profile = W<UIPanel>(null, "Profile"), boards = W<UIPanel>(null, "Boards"), stats = W<UIPanel>(null, "Stats");
             LeaderboardsScreen leaderboards = boards.gameObject.AddComponent<LeaderboardsScreen>();
+            GameObject rowPrefab = EngineHost.Prefab("Row");
+            foreach (string label in new[] { "Rank", "Name", "Score" })
+            {
+                new GameObject(label).AddComponent<UILabel>().transform.parent = rowPrefab.transform;
+            }
             EngineHost.SetField(leaderboards, "_Title", W<UILabel>(boards, "Title"));
+            EngineHost.SetField(leaderboards, "_UIGrid", W<UIGrid>(boards, "Grid"));
+            EngineHost.SetField(leaderboards, "_LeaderboardsMenuPrefab", rowPrefab);
+            Valbezo.UserGameCenter.Instance.Initialize();
             ProfileScreenBFF screen = W<ProfileScreenBFF>(profile, "ProfileScreen", "_leaderboardsScreen", leaderboards, "_statsButton", new GameObject("StatsButton"),
                 "_deactivateOnAndroid", new List<GameObject>(), "_deactivateOnAndroidKeyLoc", new List<string>());
             GameObject elite = Button(profile, screen, "OnOpenLeaderboardElite");
@@ -517,6 +525,10 @@ namespace Valbezo.Tests
             EngineHost.Run(1f, 0.1f);
             Assert.Same(boards, NavigationManager.CurrentScreen);
             Assert.Equal("T_LEADERBOARD_ELITE", Text(boards, "Title"));
+            // The first page of the board, 20 players from rank 1.
+            Transform grid = boards.transform.Find("Grid");
+            Assert.Equal(20, grid.childCount);
+            Assert.Equal("1", grid.GetChild(0).GetComponentInChildren<UILabel>().text);
 
             stats.gameObject.SetActive(true);
             EngineHost.Step(0.1f);
