@@ -344,12 +344,7 @@ public class ResultPanelBFF : MonoBehaviour
                 _soldierMedalWon = won;
                 break;
         }
-        _serviceCross.enabled = _serviceCrossWon;
-        _serviceCrossNo.enabled = !_serviceCrossWon;
-        _serviceStar.enabled = _serviceStarWon;
-        _serviceStarNo.enabled = !_serviceStarWon;
-        _soldierMedal.enabled = _soldierMedalWon;
-        _soldierMedalNo.enabled = !_soldierMedalWon;
+        Utils.ShowMedals(new UISprite[] { _serviceCross, _serviceStar, _soldierMedal }, new UISprite[] { _serviceCrossNo, _serviceStarNo, _soldierMedalNo }, new bool[] { _serviceCrossWon, _serviceStarWon, _soldierMedalWon });
     }
 
     public void SetWarGoodyEarned(bool won, int collectionIndex, int warGoodyIndex)

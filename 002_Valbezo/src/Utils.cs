@@ -35,4 +35,16 @@ public static class Utils
         }
         return null;
     }
+
+    /// <summary>
+    /// Each medal shows its sprite when won, its "No" sprite otherwise (both in EMedal order).
+    /// </summary>
+    public static void ShowMedals(UISprite[] medals, UISprite[] notWonMedals, bool[] won)
+    {
+        for (int i = 0; i < medals.Length; i++)
+        {
+            medals[i].enabled = won[i];
+            notWonMedals[i].enabled = !won[i];
+        }
+    }
 }
