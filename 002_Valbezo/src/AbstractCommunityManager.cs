@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Social-network settings for one locale.
 /// </summary>
@@ -15,7 +13,9 @@ public abstract class AbstractCommunityManager
     /// </summary>
     public bool IsInCommunityCasual { get; private set; }
 
-    // Back out of the community the sign-in moved the player to.
+    /// <summary>
+    /// Back to the default community: the player is moved to the casual one again after signing in.
+    /// </summary>
     public virtual void ResetSNSSetting()
     {
         IsInCommunityCasual = false;

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// The game's Facebook session: sign-in and page likes.
@@ -7,38 +8,55 @@ public static class FacebookSocial
 {
     private static Action<string> _initComplete;
 
-    // Starts the SDK; the init-complete delegate hears the user id.
     public static void startInstance()
     {
-        FB.Init(delegate
+        FB.Init(OnInitComplete);
+    }
+
+    private static void OnInitComplete()
+    {
+        if (_initComplete != null)
         {
-            if (_initComplete != null)
-            {
-                _initComplete(FB.UserId);
-            }
-        });
+            _initComplete(FB.UserId);
+        }
     }
 
     /// <summary>
-    /// The delegate is called once the Facebook SDK is initialized.
+    /// The delegate is called once the Facebook SDK is initialized (at once when it already is).
     /// </summary>
     public static void setInitCompleteDeleg(Action<string> initComplete)
     {
         _initComplete = initComplete;
+        if (FB.IsInitialized)
+        {
+            OnInitComplete();
+        }
     }
 
     public static void Login(Action<bool> loginDone)
     {
-        FB.Login("public_profile,user_likes,publish_actions", result => loginDone(result.Error == null));
+        FB.Login("public_profile,publish_actions", result => loginDone(result.Error == null && FB.IsLoggedIn));
     }
 
-    // The page opens in the browser, where the player likes it.
+    /// <summary>
+    /// Opens the page, where the player likes it.
+    /// </summary>
     public static void LikePage(string pageName)
     {
-        UnityEngine.Application.OpenURL("https://www.facebook.com/" + pageName);
+        Application.OpenURL("https://www.facebook.com/" + pageName);
     }
 
-    // Posts the message on the player's wall.
+    /// <summary>
+    /// Calls back with the error, or null and the answer read as a JSON tree.
+    /// </summary>
+    public static void GraphRequest(string query, Action<string, object> completion)
+    {
+        FB.API(query, Facebook.HttpMethod.GET, result => completion(result.Error, result.Error == null ? Facebook.MiniJSON.Json.Deserialize(result.Text) : null));
+    }
+
+    /// <summary>
+    /// Posts the message on the player's wall.
+    /// </summary>
     public static void Share(string message)
     {
         FB.API("me/feed?message=" + Uri.EscapeDataString(message), Facebook.HttpMethod.POST, null);
