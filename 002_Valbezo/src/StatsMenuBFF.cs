@@ -7,9 +7,15 @@ public class StatsMenuBFF : MonoBehaviour
 {
     private void OnEnable()
     {
+        foreach (StatsFormater stat in GetComponentsInChildren<StatsFormater>(true))
+        {
+            stat.Init();
+        }
     }
 
     private void onSwitchMiddle()
     {
+        OnEnable();
+        Valbezo.Analytics.Instance.SendView("menu/statsMenu");
     }
 }
