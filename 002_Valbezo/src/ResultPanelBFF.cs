@@ -365,6 +365,11 @@ public class ResultPanelBFF : MonoBehaviour
 
     private void OnActionClick()
     {
+        // A tutorial mission's result screen hands on to its tutorial (its conclusion scene).
+        if (InGameScene.Instance.TutoManagerInstance != null)
+        {
+            InGameScene.Instance.TutoManagerInstance.ResultScreenAction();
+        }
     }
 
     private void ToMenuClick()

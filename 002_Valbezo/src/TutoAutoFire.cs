@@ -22,17 +22,18 @@ public class TutoAutoFire : TutoManager
 
     protected override void ExtraDestroy()
 	{
-
+		this.OnStartExitScene();
 	}
 
 	protected override void ExtraStart()
 	{
-		
+		InGameScene.SceneIsReadyEvent += this.SceneIsReady;
 	}
 
 	private void SceneIsReady()
 	{
-		
+		if (!_autoFire)
+			this.Wait(this._timeBeforePopupTutoAutoFire, this.DisplayAutoFirePopup);
 	}
 
 
@@ -63,10 +64,16 @@ public class TutoAutoFire : TutoManager
 		LSJAVA.preLogIOS("TutoAutoFire#PopupDisplayed");
 
 		// Autofire is turned on only once the popup has been displayed.
+		_autoFire = true;
 		InGameInputController.overrideAutoFire(true);
     }
 
     private void OnStartExitScene() {
-		
+		this.HideNarrativeText();
+		if (!this._autoFireRegisteredOnExitScene)
+		{
+			this._autoFireRegisteredOnExitScene = true;
+			InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
+		}
 	}
 }

@@ -30,13 +30,14 @@ public class TutoDedeLaBraise : TutoManager
 
 	protected override void ExtraDestroy()
 	{
+		this.OnStartExitScene();
 	}
 
 	protected override void ExtraStart()
 	{
 		InGameScene.SceneIsReadyEvent		       += this.SceneIsReady;
-		InGameScene.OnSceneIsStarted	       += this.SceneIsStarted;
-		InGameScene.PauseEvent	               += this.OnlyOnStartExitScene;
+		WaveManager.SceneIsReadyEvent	       += this.SceneIsStarted;
+		InGameScene.StartExitInGameSceneEvent   += this.OnlyOnStartExitScene;
 		CameraController.Instance.CameraMovedEvent +=	OnCameraHasMoved;
 
 		this._countNotAnyoneLeft                  =  0;
@@ -56,7 +57,7 @@ public class TutoDedeLaBraise : TutoManager
 
 	private void SceneIsStarted()
 	{
-		if (!_dedeLaBraise)
+		if (_dedeLaBraise)
 			GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().Next();
 	}
 
@@ -149,9 +150,9 @@ public class TutoDedeLaBraise : TutoManager
 		{
 			this._dedeLaBraiseRegisteredOnExitScene = true;
 			InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
-			InGameScene.OnSceneIsStarted -= this.SceneIsStarted;
+			WaveManager.SceneIsReadyEvent -= this.SceneIsStarted;
 
-			InGameScene.PauseEvent -= this.OnlyOnStartExitScene;
+			InGameScene.StartExitInGameSceneEvent -= this.OnlyOnStartExitScene;
 			CameraController.Instance.CameraMovedEvent -= OnCameraHasMoved;
 		}
 	}
@@ -162,9 +163,9 @@ public class TutoDedeLaBraise : TutoManager
 		{
 			this._dedeLaBraiseRegisteredOnExitScene = true;
 			InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
-			InGameScene.OnSceneIsStarted -= this.SceneIsStarted;
+			WaveManager.SceneIsReadyEvent -= this.SceneIsStarted;
 
-			InGameScene.PauseEvent -= this.OnlyOnStartExitScene;
+			InGameScene.StartExitInGameSceneEvent -= this.OnlyOnStartExitScene;
 			CameraController.Instance.CameraMovedEvent -= OnCameraHasMoved;
 		}
 	}

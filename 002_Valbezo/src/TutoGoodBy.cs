@@ -10,7 +10,16 @@ public class TutoGoodBy : TutoManager
 
 	protected override void ExtraStart()
 	{
-		InGameScene.SceneIsReadyEvent += this.SceneIsReady;
+		// Opened once the waves would start, the scene may be ready already.
+		if (InGameScene.IsSceneReady)
+			this.SceneIsReady();
+		else
+			InGameScene.SceneIsReadyEvent += this.SceneIsReady;
+	}
+
+	protected override void ExtraDestroy()
+	{
+		InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
 	}
 
 	private void SceneIsReady()

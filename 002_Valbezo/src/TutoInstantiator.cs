@@ -49,12 +49,36 @@ public class TutoInstantiator : MonoBehaviour
 
     private void OnDestroy()
     {
+        if (WaveManager.Instance != null && WaveManager.Instance.tutoInstantiator == this)
+            WaveManager.Instance.tutoInstantiator = null;
+        WaveManager.SceneIsReadyEvent -= this.LaunchWaves;
     }
     private void Awake()
     {
         // Each instance overwrites the WaveManager reference in Awake, so the last one to wake is
         // used.
         WaveManager.Instance.tutoInstantiator = this;
+        InGameScene.Instance.TutoInstantiatorInstance = this;
+    }
+
+    private void Start()
+    {
+        // A pending training mission opens its tutorial, which starts the waves itself. Else the
+        // forced tutorial opens now, to hear the scene get ready, and the waves wait for the wave
+        // manager's start.
+        if (TutoManager.ShouldLaunchTutoMission1)
+            Instantiate(_tutoFirstMissionPrefab);
+        else if (TutoManager.ShouldLaunchTutoMission2)
+            Instantiate(_tutoSecondMissionPrefab);
+        else if (_forceTuto)
+            LaunchWaveOrNextTuto(false);
+        else
+            WaveManager.SceneIsReadyEvent += this.LaunchWaves;
+    }
+
+    private void LaunchWaves()
+    {
+        LaunchWaveOrNextTuto(false);
     }
 
     public void LaunchWaveOrNextTuto(bool fromBaseTuto)

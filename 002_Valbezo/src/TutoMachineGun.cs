@@ -35,6 +35,11 @@ public class TutoMachineGun : TutoManager
 		InGameScene.SceneIsReadyEvent += this.SceneIsReady;
     }
 
+	protected override void ExtraDestroy()
+	{
+		this.OnlyOnStartExitScene();
+	}
+
 	private void SceneIsReady()
 	{
 		if (!_bernardLaGachette)

@@ -79,6 +79,8 @@ public abstract class TutoManager : MonoBehaviour
 
 	private void Awake()
 	{
+		// The current tutorial, which the result screen hands its action to.
+		InGameScene.Instance.TutoManagerInstance = this;
 	}
 
 	// Use this for initialization
@@ -136,9 +138,9 @@ public abstract class TutoManager : MonoBehaviour
 		{
 			if (this.shouldHideNarrativeAtPause)
 			{
-				this._localNarrativeText.gameObject.SetActive(false);
 				// Remembers what pause hid, so resume only re-shows text that pause actually hid.
-				this._wasDisplayingNarrative = true;
+				this._wasDisplayingNarrative = this._localNarrativeText.gameObject.activeSelf;
+				this._localNarrativeText.gameObject.SetActive(false);
 			}
 		}
 	}
@@ -199,7 +201,8 @@ public abstract class TutoManager : MonoBehaviour
 	protected void DisplayPopup(AbstractValbezoPopup popup, System.Action popupDismissedCallback)
 	{
 		// There is a single dismiss slot: a second popup shown before the first is dismissed takes
-		// over the callback. The OnDismiss handler is added on every call.
+		// over the callback. The OnDismiss handler is added once however often the popup is shown.
+		popup.OnDismiss -= this.PopupHasDisapeared;
 		popup.OnDismiss += this.PopupHasDisapeared;
 		this._popupDismissedCallback = popupDismissedCallback;
 		popup.Show();

@@ -1,0 +1,115 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Valbezo.Tests
+{
+    public class TutorialsTests
+    {
+        const BindingFlags kAny = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        // The mission scene of MissionTests (a bunker, a spawn point, a pool of troopers, two waves) with a camera
+        // rig and the scene's highlighter, or a bare scene.
+        static void Scene(bool mission)
+        {
+            if (mission)
+                typeof(MissionTests).GetMethod("MissionScene", kAny).Invoke(null, new object[] { 1000 });
+            else
+            {
+                EngineHost.Reset();
+                InGameScene.WillExitInGameScene();
+                InGameScene.HasExitedInGameScene();
+            }
+            NotificationsManager.Clear();
+            Boot.SetState(ETactileState.E_RUNNING);
+            GameObject rig = new GameObject("CameraRig");
+            new GameObject("Camera").AddComponent<Camera>().transform.parent = rig.transform;
+            rig.AddComponent<CameraController>();
+            new GameObject("Downlight").AddComponent<SceneDownlight>();
+        }
+
+        // A tutorial (or any component) as the scene holds it: its fields set, a narrative text info made from a
+        // loc id, a popup made from its name.
+        static T Add<T>(GameObject go, params object[] fields) where T : Component
+        {
+            go.SetActive(false);
+            T component = go.AddComponent<T>();
+            if (component is TutoManager)
+            {
+                GameObject narrative = new GameObject("NarrativeText");
+                narrative.SetActive(false);
+                UILabel label = new GameObject("Label").AddComponent<UILabel>();
+                label.transform.parent = narrative.transform;
+                EngineHost.SetField(narrative.AddComponent<NarrativeText>(), "_label", label);
+                EngineHost.SetField(component, "_narrativeTextPrefab", narrative.GetComponent<NarrativeText>());
+            }
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                FieldInfo field = typeof(T).GetField((string)fields[i], kAny);
+                object value = fields[i + 1];
+                if (value is string && typeof(PopupTutoBFF).IsAssignableFrom(field.FieldType))
+                    value = Popup((string)value);
+                else if (value is string && field.FieldType != typeof(string))
+                {
+                    object info = System.Activator.CreateInstance(field.FieldType);
+                    field.FieldType.GetField("locId").SetValue(info, value);
+                    value = info;
+                }
+                EngineHost.SetField(component, (string)fields[i], value);
+            }
+            go.SetActive(true);
+            return component;
+        }
+
+        static PopupTutoBFF Popup(string name)
+        {
+            PopupTutoBFF popup = Add<PopupTutoBFF>(new GameObject(name));
+            GameObject ok = new GameObject("Ok");
+            ok.transform.parent = popup.transform;
+            ok.AddComponent<BoxCollider>();
+            UIButtonMessage message = ok.AddComponent<UIButtonMessage>();
+            message.target = popup.gameObject;
+            message.functionName = "OnClickOK";
+            EngineHost.SetField(popup, "_buttonOk", ok.AddComponent<UIButton>());
+            popup.gameObject.SetActive(false);
+            return popup;
+        }
+
+        // The popup shown now (by name), dismissed with its OK button.
+        static string Dismiss()
+        {
+            EngineHost.Step(0.1f);
+            PopupTutoBFF shown = System.Array.Find(Object.FindObjectsOfType<PopupTutoBFF>(), p => p.gameObject.activeSelf);
+            EngineHost.Click(shown.GetComponentInChildren<UIButton>().gameObject);
+            return shown.name;
+        }
+
+        // The narrative text on screen.
+        static string Said(TutoManager tuto)
+        {
+            NarrativeText text = (NarrativeText)typeof(TutoManager).GetField("_localNarrativeText", kAny).GetValue(tuto);
+            return text != null && text.gameObject.activeSelf ? text.GetComponentInChildren<UILabel>(true).text : null;
+        }
+
+        [Fact]
+        public void GoodByShowsItsTextTenSecondsHidesItDuringPauseThenGoesBackToTheLogo()
+        {
+            Scene(false);
+            TutoGoodBy tuto = Add<TutoGoodBy>(new GameObject("TutoGoodBy"), "_narrativeTextGoodBy", "TUTO_GOOD_BY");
+            EngineHost.Step(0.1f);
+            Assert.Equal(tuto, InGameScene.Instance.TutoManagerInstance);
+            InGameScene.Instance.SceneIsReady();
+            Assert.Equal("TUTO_GOOD_BY", Said(tuto));
+
+            tuto.shouldHideNarrativeAtPause = true;
+            InGameScene.Pause();
+            Assert.Null(Said(tuto));
+            InGameScene.Resume();
+            Assert.Equal("TUTO_GOOD_BY", Said(tuto));
+            EngineHost.Run(9.5f, 0.1f);
+            Assert.Equal("TUTO_GOOD_BY", Said(tuto));
+            EngineHost.Run(1f, 0.1f);
+            Assert.Equal("SCENE_LOGO", Application.loadedLevelName);
+        }
+    }
+}
