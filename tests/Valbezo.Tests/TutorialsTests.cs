@@ -111,5 +111,67 @@ namespace Valbezo.Tests
             EngineHost.Run(1f, 0.1f);
             Assert.Equal("SCENE_LOGO", Application.loadedLevelName);
         }
+
+        [Fact]
+        public void MachineGunShowsBernardOnceThenTheGunUntilItStopsAndFadesToThePendingTrainingOrTheGame()
+        {
+            GameData.GetInstance().launchTutoMission1 = true;
+            foreach (string next in new[] { "SCENE_TUTO_INTRO", "InGameScene" })
+            {
+                Scene(false);
+                Add<WeaponWheelData>(new GameObject("Wheel"));
+                UISlider cooling = new GameObject("Cooling").AddComponent<UISlider>();
+                Add<WeaponInstantiator>(new GameObject("Weapons"), "textureCooling", cooling);
+                TutoMachineGun tuto = Add<TutoMachineGun>(new GameObject("TutoMachineGun"), "_timeBeforePopupBernarLaGachette", 1f,
+                    "_popupBernardLaGachette", "BERNARD", "_timeBeforePopupTutoMachineGun", 1f, "_popupTutoMachineGun", "MACHINE_GUN",
+                    "_narrativeTextMachineGun", "TUTO_MG", "_narrativeTextDragMachineGun", "TUTO_DRAG", "_narrativeTextMachineGunStopped", "TUTO_STOPPED",
+                    "_timeBeforeFirstWaveOrGoodBy", 2f);
+                EngineHost.Step(0.1f);
+                InGameScene.Instance.SceneIsReady();
+                EngineHost.Run(1.1f, 0.1f);
+                if (next == "SCENE_TUTO_INTRO")
+                {
+                    Assert.Equal("BERNARD", Dismiss());
+                    EngineHost.Run(1.1f, 0.1f);
+                }
+                Assert.Equal("MACHINE_GUN", Dismiss());
+                Assert.Equal("TUTO_MG", Said(tuto));
+                EngineHost.Run(1.1f, 0.1f);
+                Assert.Equal("TUTO_DRAG", Said(tuto));
+                cooling.value = 0f;
+                EngineHost.Step(0.1f);
+                Assert.Equal("TUTO_STOPPED", Said(tuto));
+                EngineHost.Run(2.1f, 0.1f);
+                Assert.Equal(next, Application.loadedLevelName);
+                GameData.GetInstance().launchTutoMission1 = false;
+            }
+        }
+
+        static PopupTutoBFF Labelled(string name)
+        {
+            PopupTutoBFF popup = Popup(name);
+            new GameObject("Label").AddComponent<UILabel>().transform.parent = popup.transform;
+            return popup;
+        }
+
+        [Fact]
+        public void AutoFireShowsItsCardAfterTheDelayAndTurnsAutoFireOnOnceSeen()
+        {
+            Scene(false);
+            EngineHost.RegisterResource(PopupRessourceConstants.POPUP_TUTORIAL_BFF_PATH, Labelled("CARD").gameObject);
+            TutoAutoFire tuto = Add<TutoAutoFire>(new GameObject("TutoAutoFire"), "_popupTutoAutoFire", Labelled("CONTENT"), "_narrativeText", "TUTO_AUTO_FIRE");
+            FieldInfo autoFire = typeof(InGameInputController).GetField("_autoFireOverridden", kAny);
+            EngineHost.Step(0.1f);
+            InGameScene.Instance.SceneIsReady();
+            EngineHost.Run(3.9f, 0.1f);
+            Assert.Null(System.Array.Find(Object.FindObjectsOfType<PopupTutoBFF>(), p => p.gameObject.activeSelf));
+            EngineHost.Run(0.2f, 0.1f);
+            PopupTutoBFF card = System.Array.Find(Object.FindObjectsOfType<PopupTutoBFF>(), p => p.gameObject.activeSelf);
+            Assert.Equal("TUTO_AUTO_FIRE", card.GetComponentInChildren<UILabel>().text);
+            Assert.False((bool)autoFire.GetValue(null));
+            Dismiss();
+            Assert.True((bool)autoFire.GetValue(null));
+            autoFire.SetValue(null, false);
+        }
     }
 }
