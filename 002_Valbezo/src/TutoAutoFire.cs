@@ -27,7 +27,7 @@ public class TutoAutoFire : TutoManager
 
 	protected override void ExtraStart()
 	{
-		InGameScene.SceneIsReadyEvent += this.SceneIsReady;
+		this.WhenSceneIsReady(this.SceneIsReady);
 	}
 
 	private void SceneIsReady()

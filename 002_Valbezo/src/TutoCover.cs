@@ -36,7 +36,7 @@ public class TutoCover : TutoManager
 	
 	protected override void ExtraStart()
 	{
-		InGameScene.SceneIsReadyEvent += this.SceneIsReady;
+		this.WhenSceneIsReady(this.SceneIsReady);
 	}
 
 	protected override void ExtraDestroy()

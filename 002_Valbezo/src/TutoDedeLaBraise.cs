@@ -35,7 +35,7 @@ public class TutoDedeLaBraise : TutoManager
 
 	protected override void ExtraStart()
 	{
-		InGameScene.SceneIsReadyEvent		       += this.SceneIsReady;
+		this.WhenSceneIsReady(this.SceneIsReady);
 		WaveManager.SceneIsReadyEvent	       += this.SceneIsStarted;
 		InGameScene.StartExitInGameSceneEvent   += this.OnlyOnStartExitScene;
 		CameraController.Instance.CameraMovedEvent +=	OnCameraHasMoved;

@@ -78,7 +78,7 @@ public class TutoFirstMission : TutoManager
 	protected override void ExtraStart()
 	{
 		// Beginning
-		InGameScene.SceneIsReadyEvent += this.SceneIsReady;
+		this.WhenSceneIsReady(this.SceneIsReady);
 	}
 
 	private void SceneIsReady()

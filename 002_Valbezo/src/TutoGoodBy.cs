@@ -10,11 +10,7 @@ public class TutoGoodBy : TutoManager
 
 	protected override void ExtraStart()
 	{
-		// Opened once the waves would start, the scene may be ready already.
-		if (InGameScene.IsSceneReady)
-			this.SceneIsReady();
-		else
-			InGameScene.SceneIsReadyEvent += this.SceneIsReady;
+		this.WhenSceneIsReady(this.SceneIsReady);
 	}
 
 	protected override void ExtraDestroy()

@@ -32,7 +32,7 @@ public class TutoMachineGun : TutoManager
 
     protected override void ExtraStart()
     {
-		InGameScene.SceneIsReadyEvent += this.SceneIsReady;
+		this.WhenSceneIsReady(this.SceneIsReady);
     }
 
 	protected override void ExtraDestroy()

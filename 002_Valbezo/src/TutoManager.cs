@@ -166,6 +166,18 @@ public abstract class TutoManager : MonoBehaviour
 		InGameScene.ResumeEvent -= this.OnResume;
 	}
 
+	/// <summary>
+	/// A tutorial made after the scene got ready (opened later, or started after the spawn points)
+	/// takes its ready step at once.
+	/// </summary>
+	protected void WhenSceneIsReady(InGameScene.func sceneIsReady)
+	{
+		if (InGameScene.IsSceneReady)
+			sceneIsReady();
+		else
+			InGameScene.SceneIsReadyEvent += sceneIsReady;
+	}
+
 	protected virtual void ExtraStart()
     {
     }

@@ -98,7 +98,7 @@ public class TutoSecondMission : TutoManager
 
 	protected override void ExtraStart()
 	{
-		InGameScene.SceneIsReadyEvent   += this.SceneIsReady;
+		this.WhenSceneIsReady(this.SceneIsReady);
 	}
 
 	private void HideNarrative(bool bVictory, WaveManager.MissionDescription missionDescription)

@@ -91,7 +91,7 @@ public class TutoThirdMission : TutoManager
 	{
         // The bunker life ratio is set at start, before the scene is ready.
         GameData.GetInstance().GetInGameSceneAccessor().GetBunkerAccessor().ResurectWithRatio(this._bunkerStartHitPointRatio);
-		InGameScene.SceneIsReadyEvent   += this.SceneIsReady;
+		this.WhenSceneIsReady(this.SceneIsReady);
 	}
 
 	private void SceneIsReady()

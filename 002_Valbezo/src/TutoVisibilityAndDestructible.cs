@@ -52,7 +52,7 @@ public class TutoVisibilityAndDestructible : TutoManager
 
 	protected override void ExtraStart()
 	{
-		InGameScene.SceneIsReadyEvent   += this.SceneIsReady;
+		this.WhenSceneIsReady(this.SceneIsReady);
 	}
 
 	private void SceneIsReady()

@@ -173,5 +173,42 @@ namespace Valbezo.Tests
             Assert.True((bool)autoFire.GetValue(null));
             autoFire.SetValue(null, false);
         }
+
+        static void RunUntil(System.Func<bool> condition, float seconds)
+        {
+            for (float t = 0; t < seconds && !condition(); t += 0.1f)
+                EngineHost.Step(0.1f);
+            Assert.True(condition());
+        }
+
+        static bool Shown(string popup)
+        {
+            return System.Array.Exists(Object.FindObjectsOfType<PopupTutoBFF>(), p => p.gameObject.activeSelf && p.name == popup);
+        }
+
+        [Fact]
+        public void CoverWaitsForTheWavesTheInstantiatorStartsThenHighlightsTheFirstSoldierAndExplainsCover()
+        {
+            Scene(true);
+            Add<TutoInstantiator>(new GameObject("TutoInstantiator"));
+            TutoCover tuto = Add<TutoCover>(new GameObject("TutoCover"), "_timeBeforeCoverPopup", 1f, "_popupTutoCover", "COVER",
+                "_narrativeTextCover", "TUTO_COVER", "_highlightedZoneSize", 3f, "_timeBeforeRemovingHighlight", 2f, "_timeBeforeLaunchingFirstWave", 1f);
+            System.Collections.Generic.HashSet<GameObject> highlighted = (System.Collections.Generic.HashSet<GameObject>)typeof(SceneDownlight).GetField("_highlightedObjects", kAny).GetValue(SceneDownlight.Instance);
+            EngineHost.Run(4.5f, 0.1f);
+            Assert.True(InGameScene.IsSceneReady);
+            Assert.Empty(Object.FindObjectsOfType<Character>());
+            RunUntil(() => Object.FindObjectsOfType<Character>().Length == 1, 3f);
+            Character soldier = Object.FindObjectOfType<Character>();
+            RunUntil(() => Shown("COVER"), 3f);
+            Assert.Contains(soldier.gameObject, highlighted);
+            Assert.Equal(soldier.transform.position.x, CameraController.Instance.transform.position.x, 1);
+            Dismiss();
+            Assert.Equal("TUTO_COVER", Said(tuto));
+            EngineHost.Run(2.1f, 0.1f);
+            Assert.Empty(highlighted);
+            EngineHost.Run(1f, 0.1f);
+            Assert.Null(Said(tuto));
+            InGameScene.WillExitInGameScene();
+        }
     }
 }
