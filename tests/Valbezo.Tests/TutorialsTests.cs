@@ -210,5 +210,44 @@ namespace Valbezo.Tests
             Assert.Null(Said(tuto));
             InGameScene.WillExitInGameScene();
         }
+
+        [Fact]
+        public void DedeLaBraiseHoldsTheFirstWaveOnceAndCameraMovesCallAirSupportThenEndTheTask()
+        {
+            DamageProperties kill = new DamageProperties();
+            kill.damageAmount = 100;
+            bool? victory = null;
+            WaveManager.MissionHasFinished finished = (v, d) => victory = v;
+            WaveManager.MissionHasFinishedEvent += finished;
+            foreach (bool firstTime in new[] { true, false })
+            {
+                Scene(true);
+                TutoDedeLaBraise prefab = Add<TutoDedeLaBraise>(EngineHost.Prefab("TutoDedeLaBraise"), "_timeBeforePopupTutoDedeLaBraise", 1f,
+                    "_popupTutoDedeLaBraise", Popup("DEDE"), "_popupTutoAirSupportIncoming", Popup("AIR_SUPPORT"));
+                Add<WindowControlWeapon>(new GameObject("Window"), "_tutoDedeLaBraisePrefab", prefab);
+                Add<TutoInstantiator>(new GameObject("TutoInstantiator"), "_forceTuto", true);
+                EngineHost.Run(5.5f, 0.1f);
+                Assert.Equal(!firstTime, Object.FindObjectsOfType<Character>().Length > 0);
+                if (firstTime)
+                {
+                    RunUntil(() => Shown("DEDE"), 1f);
+                    Assert.Equal(ETactileState.E_LOCK, Boot.TactileState);
+                    Dismiss();
+                    Assert.Equal(ETactileState.E_RUNNING, Boot.TactileState);
+                    RunUntil(() => Object.FindObjectsOfType<Character>().Length == 1, 3f);
+                }
+            }
+            CameraController.Instance.MoveTo(new Vector3(0, 0, 10));
+            RunUntil(() => Shown("AIR_SUPPORT"), 3f);
+            Dismiss();
+            Object.FindObjectOfType<Character>().Hit(kill);
+            RunUntil(() => WaveManager.Instance.EndIsNigh(), 5f);
+            Assert.Null(victory);
+            CameraController.Instance.MoveTo(new Vector3(0, 0, 20));
+            RunUntil(() => victory != null, 5f);
+            Assert.True(victory);
+            WaveManager.MissionHasFinishedEvent -= finished;
+            InGameScene.WillExitInGameScene();
+        }
     }
 }
