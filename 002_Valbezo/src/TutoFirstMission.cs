@@ -75,6 +75,13 @@ public class TutoFirstMission : TutoManager
 	/// <summary>
 	/// The only entry point; every later step is chained from SceneIsReady.
 	/// </summary>
+	protected override void ExtraDestroy()
+	{
+		InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
+		WaveManager.MissionHasFinishedEvent -= this.HandleMissionHasFinished;
+		WaveManager.MissionHasFinishedEvent -= this.HideNarrativeVictory;
+	}
+
 	protected override void ExtraStart()
 	{
 		// Beginning

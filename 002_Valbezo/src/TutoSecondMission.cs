@@ -96,6 +96,12 @@ public class TutoSecondMission : TutoManager
         }
     }
 
+	protected override void ExtraDestroy()
+	{
+		InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
+		InGameScene.BunkerDied -= this.HideNarrative;
+	}
+
 	protected override void ExtraStart()
 	{
 		this.WhenSceneIsReady(this.SceneIsReady);

@@ -87,6 +87,11 @@ public class TutoThirdMission : TutoManager
 		}
 	}
 
+	protected override void ExtraDestroy()
+	{
+		InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
+	}
+
     protected override void ExtraStart()
 	{
         // The bunker life ratio is set at start, before the scene is ready.

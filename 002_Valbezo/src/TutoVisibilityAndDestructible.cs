@@ -50,6 +50,11 @@ public class TutoVisibilityAndDestructible : TutoManager
 		GameData.GetFrameworkInstance().FlowSystem.Queue(ESceneList.SCENE_TUTO1_CONCLUSION);
 	}
 
+	protected override void ExtraDestroy()
+	{
+		InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
+	}
+
 	protected override void ExtraStart()
 	{
 		this.WhenSceneIsReady(this.SceneIsReady);

@@ -249,5 +249,17 @@ namespace Valbezo.Tests
             WaveManager.MissionHasFinishedEvent -= finished;
             InGameScene.WillExitInGameScene();
         }
+
+        [Fact]
+        public void TheResultScreenOfATrainingMissionLeadsToItsConclusion()
+        {
+            Scene(false);
+            Add<TutoVisibilityAndDestructible>(new GameObject("TutoVisibilityAndDestructible"));
+            ResultPanelBFF result = Add<ResultPanelBFF>(new GameObject("ResultPanel"));
+            EngineHost.Step(0.1f);
+            result.SendMessage("OnActionClick");
+            EngineHost.Step(0.1f);
+            Assert.Equal("SCENE_TUTO1_CONCLUSION", Application.loadedLevelName);
+        }
     }
 }
