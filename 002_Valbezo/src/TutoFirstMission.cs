@@ -241,7 +241,11 @@ public class TutoFirstMission : TutoManager
 	private void HandleMissionHasFinished(bool bVictory, WaveManager.MissionDescription missionDescription)
 	{
 		if (bVictory)
+		{
+			// The first training mission is done: it is not launched again.
+			ShouldLaunchTutoMission1 = false;
 			this.Wait(1, DisplayNarrativeVictory);
+		}
 	}
 	
 	private void DisplayNarrativeVictory()

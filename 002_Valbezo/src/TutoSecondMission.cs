@@ -281,6 +281,7 @@ public class TutoSecondMission : TutoManager
 	{
 		this.DisplayNarrativeText(this._narrativeTextLastEnnemies, "200 150 100");
         // The last text stays 10 s before the conclusion scene is queued.
+        ShouldLaunchTutoMission2 = false;
         this.Wait(10f, ()=> GameData.GetFrameworkInstance().FlowSystem.Queue(ESceneList.SCENE_TUTO2_CONCLUSION));
     }
 

@@ -64,6 +64,8 @@ public class TutoThirdMission : TutoManager
 			if(GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().GetCurrentNumberOfEnemies(false) == 0)
 			{
 				this._waitingAirSupport = false;
+				// The next one to come out is the tank.
+				GameData.GetInstance().GetInGameSceneAccessor().GetBuildingsInfectionAccessor().OnSpawnCharacterEvent += this.TankHasSpawn;
 				this.Wait(1.0f, this.DisplayNarrativeTank);
 			}
 		}
@@ -71,7 +73,6 @@ public class TutoThirdMission : TutoManager
 		{
 			// While the tank lives, its marker follows it each frame. When the tank or the marker
 			// is gone, or life is 0, removal is scheduled once.
-			if(this._theTank != null)
             {
                 if((this._theTank == null)   || 
                     (this._thePastilleUnderTheTank == null) || 
@@ -90,6 +91,7 @@ public class TutoThirdMission : TutoManager
 	protected override void ExtraDestroy()
 	{
 		InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
+		SpawnPoint.characterIsSpawned -= this.TankHasSpawn;
 	}
 
     protected override void ExtraStart()
@@ -149,7 +151,16 @@ public class TutoThirdMission : TutoManager
 
 	private void DisplayTankPopup()
 	{
-		this.DisplayPopup(this._popupTutoTank, this.DisplayNarrativeTank);
+		this.DisplayPopup(this._popupTutoTank, this.DisplayNarrativeShootTank);
+	}
+
+	private void DisplayNarrativeShootTank()
+	{
+		this.DisplayNarrativeText(this._narrativeTextShootTank, "shoot the tank");
+		SceneDownlight.Instance.SetRadius(this._tankHighlightedZoneSize);
+		SceneDownlight.Instance.SetIsAlwaysActive(true);
+		this._thePastilleUnderTheTank = SceneDownlight.Pastille.EmitPastille(this._theTank.transform.position, 0);
+		this._tankIsHighlighted = true;
 	}
 
 	private void DisplayNarrativeTank()
@@ -173,9 +184,8 @@ public class TutoThirdMission : TutoManager
 	private void RemoveTankHighLight()
 	{
 		InGameScene.SceneIsReadyEvent  -= this.SceneIsReady;
-		this._theTank.GetComponent<SceneDownlight>().SetIsAlwaysActive(false);
+		SceneDownlight.Instance.SetIsAlwaysActive(false);
 
-		Destroy(this._thePastilleUnderTheTank.gameObject);
 		this.RemoveHighLight();
 	}
 	

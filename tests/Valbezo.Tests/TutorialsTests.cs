@@ -10,10 +10,11 @@ namespace Valbezo.Tests
 
         // The mission scene of MissionTests (a bunker, a spawn point, a pool of troopers, two waves) with a camera
         // rig and the scene's highlighter, or a bare scene.
-        static void Scene(bool mission)
+        static Bunker Scene(bool mission)
         {
+            Bunker bunker = null;
             if (mission)
-                typeof(MissionTests).GetMethod("MissionScene", kAny).Invoke(null, new object[] { 1000 });
+                bunker = (Bunker)typeof(MissionTests).GetMethod("MissionScene", kAny).Invoke(null, new object[] { 1000 });
             else
             {
                 EngineHost.Reset();
@@ -26,6 +27,7 @@ namespace Valbezo.Tests
             new GameObject("Camera").AddComponent<Camera>().transform.parent = rig.transform;
             rig.AddComponent<CameraController>();
             new GameObject("Downlight").AddComponent<SceneDownlight>();
+            return bunker;
         }
 
         // A tutorial (or any component) as the scene holds it: its fields set, a narrative text info made from a
@@ -260,6 +262,22 @@ namespace Valbezo.Tests
             result.SendMessage("OnActionClick");
             EngineHost.Step(0.1f);
             Assert.Equal("SCENE_TUTO1_CONCLUSION", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void ThirdMissionStartsTheBunkerDamagedThenAirSupportThenTheTankOnceNoEnemyIsLeft()
+        {
+            Bunker bunker = Scene(true);
+            TutoThirdMission tuto = Add<TutoThirdMission>(new GameObject("TutoThirdMission"), "_bunkerStartHitPointRatio", 0.5f, "_popupTutoAirSupport", "AIR",
+                "_narrativeTextAirSupport", "TUTO_AIR", "_narrativeTextTank", "TUTO_TANK", "_timeToWaitBeforeMoveToTank", 10f);
+            EngineHost.Step(0.1f);
+            Assert.Equal(500, bunker.hitPointProperties.CurrentHitPoints);
+            RunUntil(() => Shown("AIR"), 1.5f);
+            Dismiss();
+            Assert.Equal("TUTO_AIR", Said(tuto));
+            EngineHost.Run(1.1f, 0.1f);
+            Assert.Equal("TUTO_TANK", Said(tuto));
+            InGameScene.WillExitInGameScene();
         }
     }
 }
