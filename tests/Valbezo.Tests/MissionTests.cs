@@ -6,8 +6,18 @@ using Xunit;
 
 namespace Valbezo.Tests
 {
-    public class MissionTests
+    public class MissionTests : System.IDisposable
     {
+        // The mission scene gives the game a quest holder while the test runs: the one before comes back after.
+        readonly ValbezoGame _gameBefore = ValbezoGameAccessor._Instance;
+
+        public void Dispose()
+        {
+            InGameScene.WillExitInGameScene();
+            InGameScene.HasExitedInGameScene();
+            typeof(ValbezoGameAccessor).GetProperty("_Instance").SetValue(null, _gameBefore);
+        }
+
         // A serialized field of a plain [Serializable] class (EngineHost.SetField takes engine objects).
         static T Set<T>(T target, string name, object value)
         {
@@ -59,7 +69,7 @@ namespace Valbezo.Tests
 
         // The mission scene: a bunker, one spawn point whose path (20 m) leads to a shooting zone of one
         // spot, a pool of troopers, and a mission of one start wave then one final wave of a trooper each.
-        static Bunker MissionScene(int bunkerHitPoints)
+        static Bunker MissionScene(int bunkerHitPoints, WaveManager.EVictoryCondition victoryCondition = WaveManager.EVictoryCondition.E_VICTORY_CONDITION_END_START_WAVE, int victoryAmount = 1)
         {
             EngineHost.Reset();
             InGameScene.WillExitInGameScene();
@@ -72,11 +82,12 @@ namespace Valbezo.Tests
             EngineHost.RegisterResource("FinalPattern", final);
 
             GameObject ui = new GameObject("UIRoot");
-            EngineHost.SetField(ui.AddComponent<HUDInGameBFFControl>(), "_rescueFrameTimer", new GameObject("RescueFrame").AddComponent<RescueFrameTimer>());
+            RescueFrameTimer rescueFrame = new GameObject("RescueFrame").AddComponent<RescueFrameTimer>();
+            EngineHost.SetField(rescueFrame, "_timerLabel", rescueFrame.gameObject.AddComponent<UILabel>());
+            EngineHost.SetField(ui.AddComponent<HUDInGameBFFControl>(), "_rescueFrameTimer", rescueFrame);
             InGameScene.InGameSceneAccessor.Init(ui);
             ValbezoGame.LoadGame();
-            if (ValbezoGameAccessor._Instance == null)
-                ValbezoGameAccessor.Init(Inactive("Game").AddComponent<ValbezoGame>());
+            ValbezoGameAccessor.Init(Inactive("Game").AddComponent<ValbezoGame>());
             new GameObject("MissionVariables").AddComponent<MissionVariables>();
 
             GameObject managers = Inactive("WaveManager");
@@ -95,8 +106,8 @@ namespace Valbezo.Tests
             WaveManager.MissionDescription mission = new WaveManager.MissionDescription();
             mission.startWavePatternCategories = new List<WaveManager.WavePatternCategory> { new WaveManager.WavePatternCategory("StartPattern", false) };
             mission.loopWavePatternCategories = new List<WaveManager.WavePatternCategory> { new WaveManager.WavePatternCategory("FinalPattern", false) };
-            mission.victoryCondition = WaveManager.EVictoryCondition.E_VICTORY_CONDITION_END_START_WAVE;
-            mission.victoryConditionAmount = 1;
+            mission.victoryCondition = victoryCondition;
+            mission.victoryConditionAmount = victoryAmount;
             waveManager.missions = new List<WaveManager.MissionDescription> { mission };
             managers.SetActive(true);
 
@@ -214,7 +225,6 @@ namespace Valbezo.Tests
             finally
             {
                 WaveManager.MissionHasFinishedEvent -= finished;
-                InGameScene.WillExitInGameScene();
             }
         }
 
@@ -337,6 +347,38 @@ namespace Valbezo.Tests
             Assert.Equal(1, noStop.FreeSpotCount);
             RunUntil(() => enemy.transform.position == new Vector3(0, 0, 4), 10f);
             Assert.True(bunker.hitPointProperties.CurrentHitPoints < 1000);
+        }
+
+        [Fact]
+        public void ATimeMissionIsWonWhenTheRescueTeamComesAtTheEndOfTheCountdown()
+        {
+            MissionScene(1000, WaveManager.EVictoryCondition.E_VICTORY_CONDITION_TIME, 3);
+            RescueTeam rescueTeam = RescueTeamTests.RescueScene();
+            GameObject rig = Inactive("CameraRig");
+            new GameObject("Main Camera").AddComponent<Camera>().transform.parent = rig.transform;
+            Animation animation = rig.AddComponent<Animation>();
+            animation.clip = new AnimationClip { name = "Rescue", length = 2f };
+            EngineHost.SetField(rig.AddComponent<CameraController>(), "_animation", animation);
+            rig.SetActive(true);
+            InGameScene.Instance.RescueTeamInstance = rescueTeam;
+            bool? victory = null;
+            WaveManager.MissionHasFinished finished = (v, d) => victory = v;
+            WaveManager.MissionHasFinishedEvent += finished;
+            try
+            {
+                EngineHost.Step(0.1f);
+                Assert.True(GameObject.Find("RescueFrame").activeSelf);
+                Assert.False(rescueTeam.GetComponentInChildren<Renderer>().enabled);
+                EngineHost.Run(7f, 0.1f);
+                Assert.Null(victory);
+                RunUntil(() => victory != null, 4f);
+                Assert.True(victory);
+                Assert.True(rescueTeam.GetComponentInChildren<Renderer>().enabled);
+            }
+            finally
+            {
+                WaveManager.MissionHasFinishedEvent -= finished;
+            }
         }
 
         [Fact]
