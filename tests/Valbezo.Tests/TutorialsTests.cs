@@ -14,7 +14,10 @@ namespace Valbezo.Tests
         {
             Bunker bunker = null;
             if (mission)
-                bunker = (Bunker)typeof(MissionTests).GetMethod("MissionScene", kAny).Invoke(null, new object[] { 1000 });
+            {
+                MethodInfo scene = typeof(MissionTests).GetMethod("MissionScene", kAny);
+                bunker = (Bunker)scene.Invoke(null, System.Array.ConvertAll(scene.GetParameters(), p => p.HasDefaultValue ? p.DefaultValue : 1000));
+            }
             else
             {
                 EngineHost.Reset();
