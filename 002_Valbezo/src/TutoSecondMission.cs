@@ -104,6 +104,7 @@ public class TutoSecondMission : TutoManager
 
 	protected override void ExtraStart()
 	{
+		GameData.GetInstance().GetInGameSceneAccessor().GetBunkerAccessor().ResurectWithRatio(this._bunkerStartHitPointRatio);
 		this.WhenSceneIsReady(this.SceneIsReady);
 	}
 
@@ -141,6 +142,12 @@ public class TutoSecondMission : TutoManager
 
 	private void WaitForAllTargetsToBeKilled()
 	{
+		// The napalm practice targets come from the prefab, one per entry.
+		foreach (TargetInfo info in this._targets)
+		{
+			info.localTarget = Instantiate(this._targetPrefab);
+			info.localTarget.Activate();
+		}
 		this._waitingTargetsToDie = true;
 	}
 

@@ -742,6 +742,10 @@ public partial class WaveManager : MonoBehaviour
             _toBeRemovedWaves.Remove(sender);
         }
         Debug.Log("WaveIsRemoved : " + sender.GetName());
+        if (OnWaveEndEvent != null)
+        {
+            OnWaveEndEvent(sender);
+        }
 
         if (sender.testSortie == null)
             Debug.LogError("pute");
