@@ -101,9 +101,9 @@ public class TutoVisibilityAndDestructible : TutoManager
 
     private void AttemptToShootTheCrate(WeaponTapProjectile.ENoShootCause eNoShootCause)
     {
-        // On eNoHit the text is shown again and the handler keeps listening. Any other cause
-        // removes the marker and waits for the crate to be consumed.
-        if (eNoShootCause == WeaponTapProjectile.ENoShootCause.E_NO_VISIBILITY)
+        // On any shot not fired the text is shown again and the handler keeps listening. A fired
+        // shot removes the marker and waits for the crate to be consumed.
+        if (eNoShootCause != WeaponTapProjectile.ENoShootCause.E_NONE)
         {
 			this.DisplayNarrativeText(this._narrativeTextVisibility, "Full visibility");
 		}
