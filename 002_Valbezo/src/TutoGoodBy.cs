@@ -10,7 +10,12 @@ public class TutoGoodBy : TutoManager
 
 	protected override void ExtraStart()
 	{
-		InGameScene.SceneIsReadyEvent += this.SceneIsReady;
+		this.WhenSceneIsReady(this.SceneIsReady);
+	}
+
+	protected override void ExtraDestroy()
+	{
+		InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
 	}
 
 	private void SceneIsReady()

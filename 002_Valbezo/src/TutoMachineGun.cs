@@ -32,8 +32,13 @@ public class TutoMachineGun : TutoManager
 
     protected override void ExtraStart()
     {
-		InGameScene.SceneIsReadyEvent += this.SceneIsReady;
+		this.WhenSceneIsReady(this.SceneIsReady);
     }
+
+	protected override void ExtraDestroy()
+	{
+		this.OnlyOnStartExitScene();
+	}
 
 	private void SceneIsReady()
 	{

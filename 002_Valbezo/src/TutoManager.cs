@@ -79,6 +79,8 @@ public abstract class TutoManager : MonoBehaviour
 
 	private void Awake()
 	{
+		// The current tutorial, which the result screen hands its action to.
+		InGameScene.Instance.TutoManagerInstance = this;
 	}
 
 	// Use this for initialization
@@ -136,9 +138,9 @@ public abstract class TutoManager : MonoBehaviour
 		{
 			if (this.shouldHideNarrativeAtPause)
 			{
-				this._localNarrativeText.gameObject.SetActive(false);
 				// Remembers what pause hid, so resume only re-shows text that pause actually hid.
-				this._wasDisplayingNarrative = true;
+				this._wasDisplayingNarrative = this._localNarrativeText.gameObject.activeSelf;
+				this._localNarrativeText.gameObject.SetActive(false);
 			}
 		}
 	}
@@ -162,6 +164,18 @@ public abstract class TutoManager : MonoBehaviour
 		this.ExtraDestroy();
 		InGameScene.PauseEvent -= this.OnPause;
 		InGameScene.ResumeEvent -= this.OnResume;
+	}
+
+	/// <summary>
+	/// A tutorial made after the scene got ready (opened later, or started after the spawn points)
+	/// takes its ready step at once.
+	/// </summary>
+	protected void WhenSceneIsReady(InGameScene.func sceneIsReady)
+	{
+		if (InGameScene.IsSceneReady)
+			sceneIsReady();
+		else
+			InGameScene.SceneIsReadyEvent += sceneIsReady;
 	}
 
 	protected virtual void ExtraStart()
@@ -199,7 +213,8 @@ public abstract class TutoManager : MonoBehaviour
 	protected void DisplayPopup(AbstractValbezoPopup popup, System.Action popupDismissedCallback)
 	{
 		// There is a single dismiss slot: a second popup shown before the first is dismissed takes
-		// over the callback. The OnDismiss handler is added on every call.
+		// over the callback. The OnDismiss handler is added once however often the popup is shown.
+		popup.OnDismiss -= this.PopupHasDisapeared;
 		popup.OnDismiss += this.PopupHasDisapeared;
 		this._popupDismissedCallback = popupDismissedCallback;
 		popup.Show();

@@ -96,9 +96,16 @@ public class TutoSecondMission : TutoManager
         }
     }
 
+	protected override void ExtraDestroy()
+	{
+		InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
+		InGameScene.BunkerDied -= this.HideNarrative;
+	}
+
 	protected override void ExtraStart()
 	{
-		InGameScene.SceneIsReadyEvent   += this.SceneIsReady;
+		GameData.GetInstance().GetInGameSceneAccessor().GetBunkerAccessor().ResurectWithRatio(this._bunkerStartHitPointRatio);
+		this.WhenSceneIsReady(this.SceneIsReady);
 	}
 
 	private void HideNarrative(bool bVictory, WaveManager.MissionDescription missionDescription)
@@ -135,6 +142,12 @@ public class TutoSecondMission : TutoManager
 
 	private void WaitForAllTargetsToBeKilled()
 	{
+		// The napalm practice targets come from the prefab, one per entry.
+		foreach (TargetInfo info in this._targets)
+		{
+			info.localTarget = Instantiate(this._targetPrefab);
+			info.localTarget.Activate();
+		}
 		this._waitingTargetsToDie = true;
 	}
 
@@ -275,6 +288,7 @@ public class TutoSecondMission : TutoManager
 	{
 		this.DisplayNarrativeText(this._narrativeTextLastEnnemies, "200 150 100");
         // The last text stays 10 s before the conclusion scene is queued.
+        ShouldLaunchTutoMission2 = false;
         this.Wait(10f, ()=> GameData.GetFrameworkInstance().FlowSystem.Queue(ESceneList.SCENE_TUTO2_CONCLUSION));
     }
 
