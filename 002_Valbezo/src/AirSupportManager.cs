@@ -15,6 +15,12 @@ public class AirSupportManager : MonoBehaviour
 		AIR_SUPPORT_INCENDIARY_BOMBING
 	}
 
+	/// <summary>
+	/// The crate a supplies drop brings, loaded by the pattern's name as a loot crate is.
+	/// </summary>
+	[SerializeField]
+	private CratePattern _suppliesCratePattern;
+
 	private Dictionary<AirSupportDropZone.EDropZoneType, List<AirSupportDropZone>> _dropZones = new Dictionary<AirSupportDropZone.EDropZoneType, List<AirSupportDropZone>>();
 
 	void Awake()
@@ -54,5 +60,14 @@ public class AirSupportManager : MonoBehaviour
 			}
 		}
 		return picked.transform.TransformPoint(new Vector3(Random.Range(-0.5f, 0.5f), 0f, Random.Range(-0.5f, 0.5f)));
+	}
+
+	/// <summary>
+	/// Drops the supplies of an air support at a random point of the crate zones.
+	/// </summary>
+	public void DropSupplies()
+	{
+		GameObject crate = InGameScene.Instance.CrateManagerInstance.Spawn(_suppliesCratePattern.name, Hittable.EKind.E_KIND_ENVIRONMENT);
+		crate.transform.position = RandomDropPosition(AirSupportDropZone.EDropZoneType.E_DROP_ZONE_TYPE_CRATES);
 	}
 }

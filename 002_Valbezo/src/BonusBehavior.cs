@@ -6,4 +6,14 @@ using System;
 public class BonusBehavior : HittableDestructible
 {
 	public event Action<Hittable> OnConsumedEvent;
+
+	public override void SpecificDeath(DamageProperties info)
+	{
+		GetComponent<Crate>().GiveReward();
+		if (OnConsumedEvent != null)
+		{
+			OnConsumedEvent(this);
+		}
+		base.SpecificDeath(info);
+	}
 }

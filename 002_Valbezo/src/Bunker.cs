@@ -126,6 +126,7 @@ public class Bunker : MonoBehaviour
         InGameScene.Instance.BunkerInstance = this;
         hitPointProperties.Init(this);
         shieldPointProperties.Init(this);
+        shieldPointProperties.SetHitPoints(ShieldManager.ShieldHp); // the shield kept between missions
         Crate.RewardEvent += HealBunker;
         InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
         InGameScene.PauseEvent += OnPause;

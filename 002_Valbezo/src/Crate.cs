@@ -15,11 +15,28 @@ public class Crate : MonoBehaviour
 	[SerializeField]
 	private CratePattern.CrateCategory _category;
 
+	[SerializeField]
+	private CratePattern.ERewardType _rewardType;
+
+	[SerializeField]
+	private int _amount;
+
 	public CratePattern.CrateCategory Category
 	{
 		get
 		{
 			return _category;
+		}
+	}
+
+	/// <summary>
+	/// The crate has been shot: its reward goes to the listeners.
+	/// </summary>
+	public void GiveReward()
+	{
+		if (RewardEvent != null)
+		{
+			RewardEvent(this, _rewardType, _amount);
 		}
 	}
 }

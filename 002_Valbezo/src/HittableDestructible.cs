@@ -16,4 +16,10 @@ public class HittableDestructible : Hittable
 			eventOnObjectDie.Unregister(value);
 		}
 	}
+
+	public override void SpecificDeath(DamageProperties info)
+	{
+		TriggerDeathEvent();
+		Destroy(gameObject);
+	}
 }
