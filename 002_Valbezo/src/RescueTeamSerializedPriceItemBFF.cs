@@ -77,5 +77,6 @@ public class RescueTeamSerializedPriceItemBFF : SerializedPriceEntry
         rescueTeam.SetOwnedCount(rescueTeam.OwnedCount - 1);
         InGameScene.Instance.RescueTeamInstance.LaunchFx();
         GetComponentInChildren<UIButton>().isEnabled = false;
+        WaveManager.Instance.StartRescueTeam();
     }
 }

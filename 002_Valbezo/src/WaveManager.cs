@@ -584,6 +584,18 @@ public partial class WaveManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A rescue team called in the mission comes now: the mission is won as at the end of a rescue countdown.
+    /// </summary>
+    public void StartRescueTeam()
+    {
+        if (!_hasAlreadyHandleVictoryOrGameOver)
+        {
+            _useSponsoredWaves = true;
+            HandleVictoryOrGameOver(true);
+        }
+    }
+
     void HandleCameraAnimationEnd()
     {
         CameraController.Instance.RescueCameraAnimationEnd -= HandleCameraAnimationEnd;
@@ -1127,9 +1139,12 @@ public partial class WaveManager : MonoBehaviour
         _victory = true;
     }
 
+    /// <summary>
+    /// Calls in the mission's air support now: its supplies are dropped in a crate zone.
+    /// </summary>
     public void StartAirSupport()
     {
-        throw new NotImplementedException();
+        InGameScene.Instance.AirSupportManagerInstance.DropSupplies();
     }
 
     /// <summary>

@@ -69,7 +69,8 @@ namespace Valbezo.Tests
 
         // The mission scene: a bunker, one spawn point whose path (20 m) leads to a shooting zone of one
         // spot, a pool of troopers, and a mission of one start wave then one final wave of a trooper each.
-        static Bunker MissionScene(int bunkerHitPoints, WaveManager.EVictoryCondition victoryCondition = WaveManager.EVictoryCondition.E_VICTORY_CONDITION_END_START_WAVE, int victoryAmount = 1)
+        // The shield kept from the missions before has shieldHitPoints.
+        internal static Bunker MissionScene(int bunkerHitPoints, WaveManager.EVictoryCondition victoryCondition = WaveManager.EVictoryCondition.E_VICTORY_CONDITION_END_START_WAVE, int victoryAmount = 1, int shieldHitPoints = 0)
         {
             EngineHost.Reset();
             InGameScene.WillExitInGameScene();
@@ -87,6 +88,9 @@ namespace Valbezo.Tests
             EngineHost.SetField(ui.AddComponent<HUDInGameBFFControl>(), "_rescueFrameTimer", rescueFrame);
             InGameScene.InGameSceneAccessor.Init(ui);
             ValbezoGame.LoadGame();
+            ValbezoGame._Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, "LastBunkerShieldHp", shieldHitPoints);
+            new GameObject("Shield").AddComponent<ShieldManager>();
+            EngineHost.Step(0f);
             ValbezoGameAccessor.Init(Inactive("Game").AddComponent<ValbezoGame>());
             new GameObject("MissionVariables").AddComponent<MissionVariables>();
 
@@ -117,6 +121,7 @@ namespace Valbezo.Tests
             EngineHost.SetField(bunker, "hitPointProperties", bunkerObject.AddComponent<HittableProperties>());
             EngineHost.SetField(bunker.hitPointProperties, "_maxHitPoints", bunkerHitPoints);
             EngineHost.SetField(bunker, "shieldPointProperties", bunkerObject.AddComponent<HittableProperties>());
+            EngineHost.SetField(bunker.shieldPointProperties, "_maxHitPoints", ShieldManager.maxBunkerShieldHp);
             foreach (string model in new[] { "healthyBunker", "damagedBunker", "criticalBunker" })
                 EngineHost.SetField(bunker, model, new GameObject(model));
             bunker.healthyThresholdPercentage = 60;
@@ -349,18 +354,23 @@ namespace Valbezo.Tests
             Assert.True(bunker.hitPointProperties.CurrentHitPoints < 1000);
         }
 
-        [Fact]
-        public void ATimeMissionIsWonWhenTheRescueTeamComesAtTheEndOfTheCountdown()
+        // The camera, with a rescue cutscene of 2 s.
+        internal static void CameraRig()
         {
-            MissionScene(1000, WaveManager.EVictoryCondition.E_VICTORY_CONDITION_TIME, 3);
-            RescueTeam rescueTeam = RescueTeamTests.RescueScene();
             GameObject rig = Inactive("CameraRig");
             new GameObject("Main Camera").AddComponent<Camera>().transform.parent = rig.transform;
             Animation animation = rig.AddComponent<Animation>();
             animation.clip = new AnimationClip { name = "Rescue", length = 2f };
             EngineHost.SetField(rig.AddComponent<CameraController>(), "_animation", animation);
             rig.SetActive(true);
-            InGameScene.Instance.RescueTeamInstance = rescueTeam;
+        }
+
+        [Fact]
+        public void ATimeMissionIsWonWhenTheRescueTeamComesAtTheEndOfTheCountdown()
+        {
+            MissionScene(1000, WaveManager.EVictoryCondition.E_VICTORY_CONDITION_TIME, 3);
+            RescueTeam rescueTeam = RescueTeamTests.RescueScene();
+            CameraRig();
             bool? victory = null;
             WaveManager.MissionHasFinished finished = (v, d) => victory = v;
             WaveManager.MissionHasFinishedEvent += finished;
@@ -404,6 +414,72 @@ namespace Valbezo.Tests
             bunker.Hit(damage);
             Assert.False(bunker.IsAlive);
             Assert.Equal(1, deaths);
+        }
+
+        [Fact]
+        public void AnAirSupportDropsACrateWhoseShotHealsTheBunkerThatKeptItsShield()
+        {
+            Bunker bunker = MissionScene(1000, shieldHitPoints: 40);
+            Assert.Equal(40, bunker.shieldPointProperties.CurrentHitPoints);
+            GameObject supplies = EngineHost.Prefab("Supplies");
+            supplies.AddComponent<BonusBehavior>().HP = supplies.AddComponent<HittableProperties>();
+            Crate crate = supplies.AddComponent<Crate>();
+            EngineHost.SetField(crate, "_rewardType", CratePattern.ERewardType.E_HEALTH);
+            EngineHost.SetField(crate, "_amount", 50);
+            CratePattern pattern = ScriptableObject.CreateInstance<CratePattern>();
+            pattern.name = "Supplies";
+            GameObject air = Inactive("AirSupport");
+            air.AddComponent<CrateManager>();
+            EngineHost.SetField(air.AddComponent<AirSupportManager>(), "_suppliesCratePattern", pattern);
+            air.SetActive(true);
+            AirSupportDropZone zone = new GameObject("DropZone").AddComponent<AirSupportDropZone>();
+            zone.transform.position = new Vector3(0, 0, 15);
+            zone.calculatedWeightedSurface = 1f;
+            EngineHost.Step(0.1f);
+
+            WaveManager.Instance.StartAirSupportAtRandomTime(1f, 2f, false);
+            EngineHost.Run(0.8f, 0.1f);
+            Assert.Null(Object.FindObjectOfType<Crate>());
+            RunUntil(() => Object.FindObjectOfType<Crate>() != null, 1.5f);
+            Assert.InRange(Object.FindObjectOfType<Crate>().transform.position.z, 14.5f, 15.5f);
+            DamageProperties damage = new DamageProperties();
+            damage.damageAmount = 100;
+            bunker.HitLife(damage);
+            Object.FindObjectOfType<BonusBehavior>().Hit(damage);
+            Assert.Equal(950, bunker.hitPointProperties.CurrentHitPoints);
+            EngineHost.Step(0.1f);
+            Assert.Null(Object.FindObjectOfType<Crate>());
+        }
+
+        [Fact]
+        public void ARescueTeamBoughtInAMissionWinsItAndItsButtonComesBackWithTheRescue()
+        {
+            MissionScene(1000);
+            ScoreTests.FreshShop();
+            Shop.Instance.AddMoney(600);
+            RescueTeam rescueTeam = RescueTeamTests.RescueScene();
+            CameraRig();
+            GameObject price = ShopTests.PriceWidget<RescueTeamSerializedPriceItemBFF>("RescueTeam", null);
+            bool? victory = null;
+            WaveManager.MissionHasFinished finished = (v, d) => victory = v;
+            WaveManager.MissionHasFinishedEvent += finished;
+            try
+            {
+                EngineHost.Step(0.1f);
+                UIButton buy = price.GetComponentInChildren<UIButton>();
+                EngineHost.Click(buy.gameObject);
+                Assert.Equal(0, ((ShopItem)Shop.kShopData["RescueTeam"]).OwnedCount);
+                Assert.True(Shop.Instance.Money < 600);
+                Assert.True(rescueTeam.GetComponentInChildren<Renderer>().enabled);
+                Assert.Null(victory);
+                RunUntil(() => victory != null, 3f);
+                Assert.True(victory);
+                Assert.True(buy.isEnabled);
+            }
+            finally
+            {
+                WaveManager.MissionHasFinishedEvent -= finished;
+            }
         }
     }
 }

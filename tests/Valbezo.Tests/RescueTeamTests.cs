@@ -54,32 +54,5 @@ namespace Valbezo.Tests
             Assert.Equal(0.1f, RenderSettings.fogDensity, 3);
             Assert.False(RenderSettings.fog);
         }
-
-        [Fact]
-        public void ABoughtRescueTeamIsCalledAtOnceAndItsButtonWaitsForTheRescueToFinish()
-        {
-            EngineHost.Reset();
-            ScoreTests.LeaveMission();
-            ValbezoGame.LoadGame();
-            ScoreTests.FreshShop();
-            Shop.Instance.AddMoney(600);
-            RescueTeam rescueTeam = RescueScene();
-            GameObject price = ShopTests.PriceWidget<RescueTeamSerializedPriceItemBFF>("RescueTeam", null);
-            EngineHost.Step(0.1f);
-            UIButton buy = price.GetComponentInChildren<UIButton>();
-
-            EngineHost.Click(buy.gameObject);
-            Assert.Equal(0, ((ShopItem)Shop.kShopData["RescueTeam"]).OwnedCount);
-            Assert.True(Shop.Instance.Money < 600);
-            Assert.False(buy.isEnabled);
-            EngineHost.Run(2f, 0.25f);
-            Assert.Equal(0.5f, RenderSettings.fogDensity, 3);
-
-            WaveManager.MissionDescription mission = new WaveManager.MissionDescription();
-            ((WaveManager.MissionHasFinished)typeof(WaveManager).GetField("RescueTeamHasFinishedEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))(true, mission);
-            Assert.True(buy.isEnabled);
-            EngineHost.Run(1f, 0.25f);
-            Assert.Equal(0.1f, RenderSettings.fogDensity, 3);
-        }
     }
 }
