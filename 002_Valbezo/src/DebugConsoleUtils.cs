@@ -105,7 +105,7 @@ public class DebugConsoleUtils : MonoBehaviour
         }
     }
 
-    public void ToggleBorderIcons()
+    public void ToggleBorderIcons(object[] args)
     {
     }
 
@@ -125,8 +125,9 @@ public class DebugConsoleUtils : MonoBehaviour
         }
     }
 
-    public void ShowGraphicInfo()
+    public void ShowGraphicInfo(object[] args)
     {
+        _bShowGraphInfo = !_bShowGraphInfo;
         debug.Log("FPS: " + ValbezoGame.currentFPS + "      Level: " + ValbezoGame.graphicLevel);
         debug.Log(GalaxyConfig.inst.appScreen.graphics + "");
     }
@@ -161,7 +162,8 @@ public class DebugConsoleUtils : MonoBehaviour
         }
     }
 
-    private void GetLocaleCountry()
+    public void GetLocaleCountry(object[] args)
     {
+        DebugConsole.LogMessage("Locale: " + System.Globalization.CultureInfo.CurrentCulture.Name + " Country: " + System.Globalization.RegionInfo.CurrentRegion.Name);
     }
 }
