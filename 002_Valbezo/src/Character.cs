@@ -193,6 +193,14 @@ public class Character : Hittable
         }
     }
 
+    public GameObject BonesRoot
+    {
+        get
+        {
+            return _bonesRoot;
+        }
+    }
+
     public Animation CharacterAnimation
     {
         get

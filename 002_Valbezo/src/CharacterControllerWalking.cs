@@ -143,6 +143,10 @@ public class CharacterControllerWalking : AbstractCharacterController
         CharacterControllerWalkingBetweenTwoPaths walkToSpot = _character.controller.Get<CharacterControllerWalkingBetweenTwoPaths>();
         walkToSpot.Init(spot, new Vector3(bunkerPosition.x - spot.x, 0.0f, bunkerPosition.z - spot.z), Vector3.Distance(transform.position, spot));
         _character.controller.Activate(typeof(CharacterControllerWalkingBetweenTwoPaths));
+        if (destZone is ClimberZone)
+        {
+            walkToSpot.StartClimbing();
+        }
     }
     private void ResetCurSpline()
     {

@@ -34,7 +34,18 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
     /// </summary>
     public void InitAfterClimbing()
     {
+        _climbing = false;
+        _character.walkProperties.CurrentAnimationName = _character.walkProperties.CurrentAnimationName;
         Init(m_Destination, m_DestinationRotation * Vector3.forward, 1.0f / m_fInvertMappingLength);
+    }
+
+    /// <summary>
+    /// The character climbs first (ClimbAnimationObserver carries it) and walks on once the climb is over.
+    /// </summary>
+    public void StartClimbing()
+    {
+        _climbing = true;
+        _character.PlayAnimation(ClimbAnimationObserver.kClimbAnimationName);
     }
 
     /// <summary>
@@ -64,6 +75,7 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
     private float m_fInvertMappingLength;
 
     private float m_fWalkedDistance;
+    private bool _climbing;
 
     private void OnEnable()
     {
@@ -80,7 +92,7 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
 
     void Update()
     {
-        if (InGameScene.Paused)
+        if (InGameScene.Paused || _climbing)
         {
             return;
         }

@@ -481,5 +481,31 @@ namespace Valbezo.Tests
                 WaveManager.MissionHasFinishedEvent -= finished;
             }
         }
+
+        [Fact]
+        public void AClimberIsCarriedUpByItsClimbThenWalksToItsSpotAndShoots()
+        {
+            MissionScene(1000);
+            GameObject prefab = (GameObject)Resources.Load("Trooper");
+            GameObject bones = EngineHost.Prefab("Bones");
+            bones.transform.parent = prefab.transform;
+            bones.AddComponent<Animation>().AddClip(new AnimationClip { name = "climb", length = 1f }, "climb");
+            EngineHost.SetField(prefab.GetComponent<Character>(), "_bonesRoot", bones);
+            prefab.AddComponent<ClimbAnimationObserver>();
+            ClimberZone wall = Zone<ClimberZone>(null, new Vector3(0, 3, 1));
+            ValbezoPath path = Path(new Vector3(0, 0, 10), new Vector3(0, 0, 2), new ValbezoPath[0], wall);
+            EngineHost.Step(0.1f);
+            Character enemy = SendEnemy(wall, path);
+            RunUntil(() => enemy.CharacterAnimation.IsPlaying("climb"), 5f);
+            Vector3 foot = enemy.transform.position;
+            // the climb animation lifts the bones 3 m
+            enemy.BonesRoot.transform.localPosition = new Vector3(0, 3, 0);
+            EngineHost.Step(0.1f);
+            Assert.Equal(foot + new Vector3(0, 3, 0), enemy.transform.position);
+            Assert.Equal(Vector3.zero, enemy.BonesRoot.transform.localPosition);
+            Assert.Equal(Character.ECharacterState.E_CHARACTER_STATE_WALKING, enemy.CharacterState);
+            RunUntil(() => enemy.CharacterState == Character.ECharacterState.E_CHARACTER_STATE_SHOOTING, 3f);
+            Assert.Equal(new Vector3(0, 3, 1), enemy.transform.position);
+        }
     }
 }
