@@ -507,5 +507,20 @@ namespace Valbezo.Tests
             RunUntil(() => enemy.CharacterState == Character.ECharacterState.E_CHARACTER_STATE_SHOOTING, 3f);
             Assert.Equal(new Vector3(0, 3, 1), enemy.transform.position);
         }
+
+        [Fact]
+        public void ALowGraphicsPresetStripsTheSoldiersSecondMesh()
+        {
+            EngineHost.Reset();
+            foreach (int level in new[] { 3, 4, 5 })
+            {
+                GalaxyConfig.inst.ForceSetGraphicLevelConfig(0, 5, level);
+                GraphConfigManagementBFF.GetConfigFromPlatform();
+                GameObject secondMesh = new GameObject("SecondMesh");
+                secondMesh.AddComponent<Soldier_LowConfig>();
+                EngineHost.Step(0.1f);
+                Assert.Equal(level > 3, secondMesh.activeSelf);
+            }
+        }
     }
 }
