@@ -34,8 +34,10 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
     /// </summary>
     public void InitAfterClimbing()
     {
-        _climbing = false;
-        _character.walkProperties.CurrentAnimationName = _character.walkProperties.CurrentAnimationName;
+        if (_climbing)
+        {
+            _character.walkProperties.CurrentAnimationName = _character.walkProperties.CurrentAnimationName;
+        }
         Init(m_Destination, m_DestinationRotation * Vector3.forward, 1.0f / m_fInvertMappingLength);
     }
 
@@ -64,6 +66,7 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
         m_coeffFromToDirectionRotation = 0.0f;
         m_coeffDirectionToDestinationRotation = 0.0f;
         m_fWalkedDistance = 0.0f;
+        _climbing = false;
     }
 
     /// <summary>
@@ -82,8 +85,12 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
         _character.CharacterState = Character.ECharacterState.E_CHARACTER_STATE_WALKING;
     }
 
+    /// <summary>
+    /// A climb cut short (death, end of the mission) is over.
+    /// </summary>
     private void OnDisable()
     {
+        _climbing = false;
     }
 
     private void PathHasBeenDestroyedCallback(ValbezoPath destroyedNode)
