@@ -53,4 +53,12 @@ public static class FacebookSocial
     {
         FB.API(query, Facebook.HttpMethod.GET, result => completion(result.Error, result.Error == null ? Facebook.MiniJSON.Json.Deserialize(result.Text) : null));
     }
+
+    /// <summary>
+    /// Posts the message on the player's wall.
+    /// </summary>
+    public static void Share(string message)
+    {
+        FB.API("me/feed?message=" + Uri.EscapeDataString(message), Facebook.HttpMethod.POST, null);
+    }
 }

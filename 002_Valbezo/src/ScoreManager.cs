@@ -182,6 +182,15 @@ public class ScoreManager : MonoBehaviour
         }
     }
 
+    // The player reached a new rank at the end of this mission.
+    public bool HasBeenPromotedThisMission
+    {
+        get
+        {
+            return _hasBeenPromotedThisMission;
+        }
+    }
+
     public int NbKilled
     {
         get
@@ -440,6 +449,7 @@ public class ScoreManager : MonoBehaviour
         }
 
         ShieldManager.Instance.MissionIsOver(bunker.shieldPointProperties.CurrentHitPoints);
+        PlayerProfile.Instance.AddMissionTotals((int)_missionTime, _nbPoints, _nbKilledThisMission, _nbAllBonus);
         ValbezoGame.SaveGame();
 
         ResultPanelBFF resultPanel = (ResultPanelBFF)FindObjectOfType(typeof(ResultPanelBFF));

@@ -21,5 +21,11 @@ public class TotalStatsBFF : MonoBehaviour
     /// </summary>
     private void Start()
     {
+        PlayerProfile profile = PlayerProfile.Instance;
+        _totalTimePlayed.text = new TextCounter.TimeFormatter().Format(profile.Total(PlayerProfile.kTotalTimePlayedKey));
+        _totalScore.text = profile.Total(PlayerProfile.kTotalScoreKey).ToString();
+        _totalSoldiersKilled.text = profile.Total(PlayerProfile.kTotalKillsKey).ToString();
+        _dollarWon.text = profile.Total(PlayerProfile.kTotalDollarsKey).ToString();
+        _progression.text = new TextCounter.PercentageFormatter().Format(profile.ProgressionPercent);
     }
 }

@@ -20,4 +20,31 @@ public static class Utils
         }
         return null;
     }
+
+    /// <summary>
+    /// The component T of the descendant of root named name (inactive ones included), or null.
+    /// </summary>
+    public static T FindInChildren<T>(Component root, string name) where T : Component
+    {
+        foreach (T component in root.GetComponentsInChildren<T>(true))
+        {
+            if (component.name == name)
+            {
+                return component;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Each medal shows its sprite when won, its "No" sprite otherwise (both in EMedal order).
+    /// </summary>
+    public static void ShowMedals(UISprite[] medals, UISprite[] notWonMedals, bool[] won)
+    {
+        for (int i = 0; i < medals.Length; i++)
+        {
+            medals[i].enabled = won[i];
+            notWonMedals[i].enabled = !won[i];
+        }
+    }
 }
