@@ -262,6 +262,9 @@ public partial class WaveManager : MonoBehaviour
     {
         InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
         Bunker.OnBunkerHitPointsChange -= BunkerHitPointsChanged;
+        SpawnPoint.spawnPointIsAvailableEvent -= SpawnPointIsAvailable;
+        Character.SomethingHappenToAnyCharacter -= ACharacterHasDied;
+        Crate.RewardEvent -= ACrateRewardHasBeenEarned;
     }
 
     void Awake()

@@ -8,11 +8,14 @@ using Xunit.Sdk;
 
 namespace Valbezo.Tests
 {
-    // A popup left open by one test must not keep the next one paused, nor earned XP show in the next.
+    // The last test's scene is left as the game leaves one, so its objects let go of the static events;
+    // a popup left open must not keep the next test paused, nor earned XP show in the next.
     public class GameStaticsResetAttribute : BeforeAfterTestAttribute
     {
         public override void Before(MethodInfo methodUnderTest)
         {
+            InGameScene.WillExitInGameScene();
+            InGameScene.HasExitedInGameScene();
             InGameScene.Paused = false;
             typeof(ScoreManager).GetProperty("TotalXp").SetValue(null, 0);
         }
