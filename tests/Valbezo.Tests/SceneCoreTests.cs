@@ -374,5 +374,27 @@ namespace Valbezo.Tests
             EngineHost.Step(1f);
             Assert.Null(GameObject.Find("VideoReward"));
         }
+
+        [Fact]
+        public void MoneyPopupAnchorTakesTheConfiguredSideAndTheHudMoneyBoxesFollowIt()
+        {
+            EngineHost.Reset();
+            HUD.InGame.HUDInGameBFFControl hud = new GameObject("HUD").AddComponent<HUD.InGame.HUDInGameBFFControl>();
+            GameObject anchorObject = new GameObject("MoneyAnchor");
+            UIAnchor anchor = anchorObject.AddComponent<UIAnchor>();
+            Transform spawn = new GameObject("Spawn").transform;
+            EngineHost.SetField(hud, "_moneyBoxAnchor", anchor);
+            EngineHost.SetField(hud, "_moneyBoxSpawnPoint", spawn);
+            GalaxyConfig.inst.InGameModel.MoneyPopupSide = UIAnchor.Side.TopRight;
+            GalaxyConfig.inst.InGameModel.MoneyPopupOffsetXPosition = -40f;
+            EngineHost.SetField(anchorObject.AddComponent<AnchorCenterViewport>(), "_bffControls", hud);
+            EngineHost.Step(0.1f);
+            GalaxyConfig.inst.InGameModel.MoneyPopupSide = UIAnchor.Side.Bottom;
+            GalaxyConfig.inst.InGameModel.MoneyPopupOffsetXPosition = 0f;
+
+            Assert.Equal(UIAnchor.Side.TopRight, anchor.side);
+            Assert.Same(anchor.transform, spawn.parent);
+            Assert.Equal(-40f, spawn.localPosition.x);
+        }
     }
 }
