@@ -21,6 +21,7 @@ public class PlatformBrigeiOS : Valbezo.IPlatformBridge
 
    	static void ReceiveResult(string sRes)
     {
+		_sCurrentResult = sRes;
     }
 
     #region Constructor
@@ -31,4 +32,21 @@ public class PlatformBrigeiOS : Valbezo.IPlatformBridge
 		UnityEngine.Debug.Log("Plugin_isEnabled(\"Game Center\") = " + Plugin_isEnabled("Game Center"));
     }
 	#endregion
+
+	public bool IsPluginEnabled(string sPluginName)
+	{
+		return Plugin_isEnabled(sPluginName);
+	}
+
+	// The native side answers through ReceiveResult
+	public string GetBuildConfigVariable(string variableName)
+	{
+		Plugin_GetBuildConfigVariable(variableName);
+		return _sCurrentResult;
+	}
+
+	public bool ContainsBuildConfigVariable(string variableName)
+	{
+		return Plugin_ContainsBuildConfigVariable(variableName);
+	}
 }

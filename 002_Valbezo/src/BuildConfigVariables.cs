@@ -28,14 +28,17 @@ public class BuildConfigVariables
 	}
 	
 	/// <summary>
-	/// The overriding value, or null when the variable keeps its build value.
+	/// The overriding value, else the build's own value (null when the build has none).
 	/// </summary>
 	public string this[string variableName]
 	{
 		get
 		{
 			string variableValue;
-			_overridedDictionnary.TryGetValue(variableName, out variableValue);
+			if (!_overridedDictionnary.TryGetValue(variableName, out variableValue))
+			{
+				variableValue = Valbezo.PlatformBridge.Instance.GetBuildConfigVariable(variableName);
+			}
 			return variableValue;
 		}
 		set

@@ -15,7 +15,7 @@ public class GalaxyConfig
     {
         public int min;
         public int max = 5;
-        public int ideal = 5;
+        public int ideal = (int)Valbezo.PlatformBridge.Instance.GraphConfigUsed;
     }
 
     public class AppScreenConfig

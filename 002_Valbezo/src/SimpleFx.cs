@@ -182,11 +182,45 @@ public partial class SimpleFx : AbstractStoppableFx {
         protected abstract bool IsGoodInternal(string sGameObjectName);
 
         /// <summary>
-        /// Whether the element has what it drives; an element that has not is left out of the effect.
+        /// Whether the graphic config in use is within the element's bounds and the element has what it
+        /// drives; an element that is not good is left out of the effect.
         /// </summary>
         public bool IsGood(string sGameObjectName)
         {
+            Valbezo.ConfigList config = Valbezo.PlatformBridge.Instance.GraphConfigUsed;
+            // A maximum left at or under the minimum sets no upper bound
+            if (config < _minimumConfigRequirement || (config >= _maximumConfigRequirement && _maximumConfigRequirement > _minimumConfigRequirement))
+            {
+                Component target = RequirementTarget;
+                if (target != null && _notGoodBehavior != ERequirementTooHighBehavior.NONE)
+                {
+                    if (_notGoodBehavior == ERequirementTooHighBehavior.DESTROY_GAME_OBJECT)
+                    {
+                        UnityEngine.Object.Destroy(target.gameObject);
+                    }
+                    if (_notGoodBehavior == ERequirementTooHighBehavior.DESTROY_CHILDREN || _notGoodBehavior == ERequirementTooHighBehavior.DESTROY_CHILDREN_AND_COMPONENT)
+                    {
+                        foreach (Transform child in target.transform)
+                        {
+                            UnityEngine.Object.Destroy(child.gameObject);
+                        }
+                    }
+                    if (_notGoodBehavior == ERequirementTooHighBehavior.DESTROY_COMPONENT || _notGoodBehavior == ERequirementTooHighBehavior.DESTROY_CHILDREN_AND_COMPONENT)
+                    {
+                        UnityEngine.Object.Destroy(target);
+                    }
+                }
+                return false;
+            }
             return IsGoodInternal(sGameObjectName);
+        }
+
+        /// <summary>
+        /// What the behaviour for a config out of bounds acts on; null when the element drives no object.
+        /// </summary>
+        protected virtual Component RequirementTarget
+        {
+            get { return null; }
         }
 
         public abstract void Play(Transform t, bool loop);
@@ -241,6 +275,11 @@ public partial class SimpleFx : AbstractStoppableFx {
             return _particleSytem != null;
         }
 
+        protected override Component RequirementTarget
+        {
+            get { return _particleSytem; }
+        }
+
         public override bool Update()
         {
             return _particleSytem != null && _particleSytem.IsAlive();
@@ -289,6 +328,11 @@ public partial class SimpleFx : AbstractStoppableFx {
         protected override bool IsGoodInternal(string sGameObjectName)
         {
             return _animationObject != null && _randomAnimationToPlay.Count > 0;
+        }
+
+        protected override Component RequirementTarget
+        {
+            get { return _animationObject; }
         }
 
         public override bool Update()
@@ -504,6 +548,11 @@ public partial class SimpleFx : AbstractStoppableFx {
         protected override bool IsGoodInternal(string sGameObjectName)
         {
             return _go != null;
+        }
+
+        protected override Component RequirementTarget
+        {
+            get { return _go != null ? _go.transform : null; }
         }
 
         public override bool Update()

@@ -241,5 +241,50 @@ namespace Valbezo.Tests
             console.DeleteAllLocalNotifications(null);
             Assert.Empty(notifications.pendingNotifications);
         }
+        [Fact]
+        public void TheBridgeReadsTheBuildConfigAndPicksTheGraphicConfigThatPresetsAndEffectsFollow()
+        {
+            EngineHost.Reset();
+            EngineHost.RegisterResource("BuildConfig", new TextAsset("<BuildConfig><Variable name=\"Channel\" value=\"store\"/><Plugin name=\"Game Center\" enabled=\"true\"/></BuildConfig>"));
+            string processors = "<GraphicProcessors><Entry name=\"Stand-in renderer\" config=\"Low\"/></GraphicProcessors></GraphicConfig>";
+            EngineHost.RegisterResource("GraphicConfig", new TextAsset("<GraphicConfig><Devices><Entry name=\"Desktop\" config=\"Normal\"/></Devices>" + processors));
+            FieldInfo instance = typeof(PlatformBridge).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            instance.SetValue(null, null);
+            Assert.Equal(ConfigList.Normal, PlatformBridge.Instance.GraphConfigUsed);
+            Assert.Equal("store", BuildConfigVariables.Instance["Channel"]);
+            Assert.True(PlatformBridge.Instance.IsPluginEnabled("Game Center"));
+            Assert.False(PlatformBridge.Instance.ContainsBuildConfigVariable("RateUrl"));
+            EngineHost.RegisterResource("GraphicConfig", new TextAsset("<GraphicConfig><Devices/>" + processors));
+            Assert.Equal(ConfigList.Low, new PlatformBridge().GraphConfigUsed);
+
+            // Switching the config switches the presets; an effect element above it is dropped, its object destroyed.
+            PlatformBridge.Instance.GraphConfigUsed = ConfigList.Low;
+            Assert.Equal(1, ValbezoGame.graphicLevel);
+            Assert.False(GraphConfigManagementBFF.IsEnabled(GraphConfigManagementBFF.BFFGraphElement.Fog));
+            GameObject smoke = new GameObject("Smoke"), decal = new GameObject("Decal");
+            smoke.SetActive(false);
+            SimpleFx fx = smoke.AddComponent<SimpleFx>();
+            System.Type kind = typeof(SimpleFx).GetNestedType("StaticFxElement", BindingFlags.NonPublic);
+            object element = System.Activator.CreateInstance(kind, true);
+            BindingFlags field = BindingFlags.NonPublic | BindingFlags.Instance;
+            kind.GetField("_go", field).SetValue(element, decal);
+            kind.BaseType.GetField("_minimumConfigRequirement", field).SetValue(element, ConfigList.Normal);
+            FieldInfo behaviour = kind.BaseType.GetField("_notGoodBehavior", field);
+            behaviour.SetValue(element, System.Enum.Parse(behaviour.FieldType, "DESTROY_GAME_OBJECT"));
+            foreach (string list in new[] { "_particleSystemsAtStart", "_animationsAtStart", "_soundsAtStart", "_cameraShakeAtStart", "_staticElementAtStart" })
+            {
+                System.Collections.IList elements = (System.Collections.IList)System.Activator.CreateInstance(typeof(SimpleFx).GetField(list, field).FieldType);
+                if (list == "_staticElementAtStart")
+                {
+                    elements.Add(element);
+                }
+                EngineHost.SetField(fx, list, elements);
+            }
+            smoke.SetActive(true);
+            EngineHost.Step(0.1f);
+            Assert.True(decal == null);
+            instance.SetValue(null, null);
+            GalaxyConfig.inst.ForceSetGraphicLevelConfig(0, 5, 5);
+        }
     }
 }
