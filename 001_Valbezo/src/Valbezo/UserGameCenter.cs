@@ -49,11 +49,18 @@ namespace Valbezo
 
 		#region Initialization
 		/// <summary>
-		/// The debug driver is the only one written so far, so every platform gets it.
+		/// Game Center on the iOS player; the debug driver elsewhere.
 		/// </summary>
 		public void CreateDriver()
 		{
-			_driver = new UserGameCenterDebug();
+			if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer)
+			{
+				_driver = new UserGameCenteriOS();
+			}
+			else
+			{
+				_driver = new UserGameCenterDebug();
+			}
 
 			_achievementReader = _driver as IUserAchievementsReader;
 			_achievementWriter = _driver as IUserAchievementWriter;
