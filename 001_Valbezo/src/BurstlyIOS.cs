@@ -88,6 +88,14 @@ public class BurstlyIOS : IAdsInterstialProvider, IAdsBannerProvider, IAdsOfferP
 	[DllImport ("__Internal")]
 	public static extern void BurstlySDK_ShowInterstitial();
 
+	// The native side reports through these
+	delegate void IntCallback(int n);
+	delegate void VoidCallback();
+	delegate void BoolCallback(bool res);
+
+	[DllImport ("__Internal")]
+	static extern void BurstlySDK_SetCallbacks(IntCallback onBalanceObtained, VoidCallback onOfferWallClosed, BoolCallback onCacheResult, BoolCallback onDisplayResult);
+
     #endregion
 	#endregion
 	
@@ -99,6 +107,7 @@ public class BurstlyIOS : IAdsInterstialProvider, IAdsBannerProvider, IAdsOfferP
 	/// </summary>
 	BurstlyIOS()
 	{
+		BurstlySDK_SetCallbacks(OnBalanceObtained, OnOfferWallClosed, OnCacheResult, OnDisplayResult);
 		BurstlySDK_Initialize();
     }
 	
@@ -128,6 +137,7 @@ public class BurstlyIOS : IAdsInterstialProvider, IAdsBannerProvider, IAdsOfferP
 		BurstlySDK_AskForBalance();
     }
 
+	[AOT.MonoPInvokeCallback(typeof(IntCallback))]
 	static void OnBalanceObtained(int nbCoins)
 	{
 		System.Action<OfferData> callback = _curCallbackForBalance;
@@ -164,6 +174,7 @@ public class BurstlyIOS : IAdsInterstialProvider, IAdsBannerProvider, IAdsOfferP
 		BurstlySDK_SpendCoins(context, amount);
     }
 	
+	[AOT.MonoPInvokeCallback(typeof(VoidCallback))]
 	static void OnOfferWallClosed()
 	{
 		System.Action<bool> callback = _curCallbackToCheckCoins;
@@ -192,6 +203,7 @@ public class BurstlyIOS : IAdsInterstialProvider, IAdsBannerProvider, IAdsOfferP
 		BurstlySDK_ShowInterstitial();
     }
 	
+	[AOT.MonoPInvokeCallback(typeof(BoolCallback))]
 	static void OnCacheResult(bool res)
 	{
 		System.Action<bool> callback = _curCallbackForInterstCache;
@@ -199,6 +211,7 @@ public class BurstlyIOS : IAdsInterstialProvider, IAdsBannerProvider, IAdsOfferP
 		callback(res);
     }
 	
+	[AOT.MonoPInvokeCallback(typeof(BoolCallback))]
 	static void OnDisplayResult(bool res)
 	{
 		System.Action<bool> callback = _curCallBackForInterstDisplay;

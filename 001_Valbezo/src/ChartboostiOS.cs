@@ -32,6 +32,12 @@ public class ChartboostiOS : ChartboostDriver
 	[DllImport ("__Internal")]
 	private static extern bool Chartboost_IsCached(string sLocation);
 
+	// The native side reports through these
+	delegate void BoolCallback(bool res);
+
+	[DllImport ("__Internal")]
+	private static extern void Chartboost_SetCallbacks(BoolCallback onDisplayResult);
+
 	#endregion
 
 	#region Constructor
@@ -41,6 +47,7 @@ public class ChartboostiOS : ChartboostDriver
 	/// </summary>
 	public ChartboostiOS()
 	{
+		Chartboost_SetCallbacks(OnDisplayResult);
     }
 
 	#endregion
@@ -74,6 +81,7 @@ public class ChartboostiOS : ChartboostDriver
 		completionAction(Chartboost_IsCached(sLocation));
     }
 
+	[AOT.MonoPInvokeCallback(typeof(BoolCallback))]
 	static void OnDisplayResult(bool res)
 	{
 		System.Action<bool> callback = _curCallBackForInterstDisplay;

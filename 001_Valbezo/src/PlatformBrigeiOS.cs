@@ -17,8 +17,15 @@ public class PlatformBrigeiOS : Valbezo.IPlatformBridge
 
 	[DllImport ("__Internal")]
 	public static extern bool Plugin_ContainsBuildConfigVariable(string variableName);
+
+	// The native side reports through this
+	delegate void StringCallback(string sRes);
+
+	[DllImport ("__Internal")]
+	static extern void Plugin_SetResultCallback(StringCallback receiveResult);
 	#endregion
 
+	[AOT.MonoPInvokeCallback(typeof(StringCallback))]
    	static void ReceiveResult(string sRes)
     {
 		_sCurrentResult = sRes;
@@ -27,8 +34,9 @@ public class PlatformBrigeiOS : Valbezo.IPlatformBridge
     #region Constructor
 	public PlatformBrigeiOS()
     {
-		// This native call runs during construction, so building this object outside the iOS
+		// These native calls run during construction, so building this object outside the iOS
 		// player throws.
+		Plugin_SetResultCallback(ReceiveResult);
 		UnityEngine.Debug.Log("Plugin_isEnabled(\"Game Center\") = " + Plugin_isEnabled("Game Center"));
     }
 	#endregion

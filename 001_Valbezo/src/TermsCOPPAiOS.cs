@@ -43,6 +43,14 @@ public class TermsCOPPAiOS : TermsCOPPADriver
 
 	[DllImport ("__Internal")]
 	private static extern void ShowTermsChillingo_iOS();
+
+	// The native side reports through these
+	delegate void StringCallback(string res);
+	delegate void VoidCallback();
+	delegate void BoolCallback(bool res);
+
+	[DllImport ("__Internal")]
+	private static extern void TermsChillingo_SetCallbacks_iOS(StringCallback setLastResultString, VoidCallback onNeedVerification, BoolCallback onCriteriaMet);
 	#endregion
 
 	#region Constructor
@@ -58,6 +66,7 @@ public class TermsCOPPAiOS : TermsCOPPADriver
 		_OnCriteriaMetcallBack = OnCriteriaMetFct;
 		if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
+			TermsChillingo_SetCallbacks_iOS(SetLastResultString, OnNeedVerification, OnCriteriaMet);
 			InitTermsChillingo_iOS();
 		}
 		else
@@ -89,16 +98,19 @@ public class TermsCOPPAiOS : TermsCOPPADriver
 		}
 	}
 
+	[AOT.MonoPInvokeCallback(typeof(StringCallback))]
 	static void SetLastResultString(string res)
 	{
 		_lastResult = res;
 	}
 
+	[AOT.MonoPInvokeCallback(typeof(VoidCallback))]
 	static void OnNeedVerification()
 	{
 		_NeedToOpenCallBack();
 	}
 
+	[AOT.MonoPInvokeCallback(typeof(BoolCallback))]
 	static void OnCriteriaMet(bool res)
 	{
 		_bIsAgeCriteriaMet = res;

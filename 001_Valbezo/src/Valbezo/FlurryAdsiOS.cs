@@ -41,6 +41,12 @@ namespace Valbezo
 		[DllImport ("__Internal")]
 		public static extern void FlurryAds_Initialize();
 
+		// The native side reports through this
+		delegate void IntCallback(int n);
+
+		[DllImport ("__Internal")]
+		static extern void FlurryAds_SetCallbacks(IntCallback onCoinsGet);
+
 		[DllImport ("__Internal")]
 		public static extern bool FlurryAds_IsOfferAvailable();
 
@@ -58,6 +64,7 @@ namespace Valbezo
 		/// </summary>
 		FlurryAdsiOS()
 		{
+			FlurryAds_SetCallbacks(OnCoinsGet);
 			FlurryAds_Initialize();
 		}
 
@@ -95,6 +102,7 @@ namespace Valbezo
 		/// <summary>
 		/// The native side reports a plain int coin count here.
 		/// </summary>
+		[AOT.MonoPInvokeCallback(typeof(IntCallback))]
 		static void OnCoinsGet(int n)
 		{
 			System.Action<bool> shown = _curCallbackToCheckCoins;
