@@ -34,7 +34,20 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
     /// </summary>
     public void InitAfterClimbing()
     {
+        if (_climbing)
+        {
+            _character.walkProperties.CurrentAnimationName = _character.walkProperties.CurrentAnimationName;
+        }
         Init(m_Destination, m_DestinationRotation * Vector3.forward, 1.0f / m_fInvertMappingLength);
+    }
+
+    /// <summary>
+    /// The character climbs first (ClimbAnimationObserver carries it) and walks on once the climb is over.
+    /// </summary>
+    public void StartClimbing()
+    {
+        _climbing = true;
+        _character.PlayAnimation(ClimbAnimationObserver.kClimbAnimationName);
     }
 
     /// <summary>
@@ -53,6 +66,7 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
         m_coeffFromToDirectionRotation = 0.0f;
         m_coeffDirectionToDestinationRotation = 0.0f;
         m_fWalkedDistance = 0.0f;
+        _climbing = false;
     }
 
     /// <summary>
@@ -64,14 +78,19 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
     private float m_fInvertMappingLength;
 
     private float m_fWalkedDistance;
+    private bool _climbing;
 
     private void OnEnable()
     {
         _character.CharacterState = Character.ECharacterState.E_CHARACTER_STATE_WALKING;
     }
 
+    /// <summary>
+    /// A climb cut short (death, end of the mission) is over.
+    /// </summary>
     private void OnDisable()
     {
+        _climbing = false;
     }
 
     private void PathHasBeenDestroyedCallback(ValbezoPath destroyedNode)
@@ -80,7 +99,7 @@ public class CharacterControllerWalkingBetweenTwoPaths : AbstractCharacterContro
 
     void Update()
     {
-        if (InGameScene.Paused)
+        if (InGameScene.Paused || _climbing)
         {
             return;
         }

@@ -20,6 +20,18 @@ public class ProfileScreenBFF : MonoBehaviour
 
     private void onSwitchMiddle()
     {
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            for (int i = 0; i < _deactivateOnAndroid.Count; i++)
+            {
+                _deactivateOnAndroid[i].SetActive(false);
+                if (i < _deactivateOnAndroidKeyLoc.Count)
+                {
+                    _deactivateOnAndroid[i].GetComponentInChildren<UILabel>(true).text = Localization.Get(_deactivateOnAndroidKeyLoc[i]);
+                }
+            }
+        }
+        Valbezo.Analytics.Instance.SendView("menu/profileMenu");
     }
 
     public void HandleGameCenterButtons()
@@ -28,10 +40,19 @@ public class ProfileScreenBFF : MonoBehaviour
 
     private void onSwitchFinished()
     {
+        _statsButton.SetActive(true);
     }
 
     private void OnOpenAchievements()
     {
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            Valbezo.UserGameCenter.Instance.ShowAchievementsUI();
+        }
+        else
+        {
+            NavigationManager.LaunchSwitchStatic(NavigationManager.CurrentScreen, _achievementsScreen.GetComponent<UIPanel>(), ETransitionType.Movement);
+        }
     }
 
     /// <summary>
@@ -39,17 +60,22 @@ public class ProfileScreenBFF : MonoBehaviour
     /// </summary>
     private void OpenCustomLeaderboard(Valbezo.ELeaderboardsBFF leaderboard)
     {
+        _leaderboardsScreen.setTitle(leaderboard);
+        NavigationManager.LaunchSwitchStatic(NavigationManager.CurrentScreen, _leaderboardsScreen.GetComponent<UIPanel>(), ETransitionType.Movement);
     }
 
     private void OnOpenLeaderboardCampaign()
     {
+        OpenCustomLeaderboard(Valbezo.ELeaderboardsBFF.Campaign);
     }
 
     private void OnOpenLeaderboardElite()
     {
+        OpenCustomLeaderboard(Valbezo.ELeaderboardsBFF.Elite);
     }
 
     private void OnOpenLeaderboardSurvival()
     {
+        OpenCustomLeaderboard(Valbezo.ELeaderboardsBFF.Survival);
     }
 }

@@ -75,10 +75,17 @@ public class TutoFirstMission : TutoManager
 	/// <summary>
 	/// The only entry point; every later step is chained from SceneIsReady.
 	/// </summary>
+	protected override void ExtraDestroy()
+	{
+		InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
+		WaveManager.MissionHasFinishedEvent -= this.HandleMissionHasFinished;
+		WaveManager.MissionHasFinishedEvent -= this.HideNarrativeVictory;
+	}
+
 	protected override void ExtraStart()
 	{
 		// Beginning
-		InGameScene.SceneIsReadyEvent += this.SceneIsReady;
+		this.WhenSceneIsReady(this.SceneIsReady);
 	}
 
 	private void SceneIsReady()
@@ -234,7 +241,11 @@ public class TutoFirstMission : TutoManager
 	private void HandleMissionHasFinished(bool bVictory, WaveManager.MissionDescription missionDescription)
 	{
 		if (bVictory)
+		{
+			// The first training mission is done: it is not launched again.
+			ShouldLaunchTutoMission1 = false;
 			this.Wait(1, DisplayNarrativeVictory);
+		}
 	}
 	
 	private void DisplayNarrativeVictory()
