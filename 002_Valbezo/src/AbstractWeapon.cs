@@ -188,6 +188,14 @@ public abstract class AbstractWeapon : MonoBehaviour
 	/// </summary>
 	protected InGameInputController _inputController;
 
+	/// <summary>
+	/// The ground point under the gesture, at the distance the cursor's ground raycast found.
+	/// </summary>
+	protected static Vector3 GesturePointOnGround()
+	{
+		return Camera.main.ScreenPointToRay(InputManager.Instance.GesturePosition).GetPoint(InGameCursor.Instance.RaycastedGroundDistance);
+	}
+
 	protected Transform cachedTransform
 	{
 		get

@@ -40,6 +40,7 @@ public class WeaponMachineGun : WeaponSlideZone
 
 	protected override void ExtraStart()
 	{
+		_bulletPool.onInstanceCreated += InitBullet;
 	}
 
 	/// <summary>
@@ -82,7 +83,7 @@ public class WeaponMachineGun : WeaponSlideZone
 		if (_damage.hasVisual)
 		{
 			Vector3 start = _shootingPoint.position;
-			AbstractProjectileFx localBullet = _bulletPool.ObjectFromPool("Fx").GetComponent<AbstractProjectileFx>();
+			AbstractProjectileFx localBullet = _bulletPool.ObjectFromPool().GetComponent<AbstractProjectileFx>();
 
 			// determine which map to use wrt. upgrades
 			AbstractProjectileFx.MapContainerIdsEnum mapId = AbstractProjectileFx.MapContainerIdsEnum.DEFAULT;
@@ -109,14 +110,24 @@ public class WeaponMachineGun : WeaponSlideZone
 	
 	// overrides ExtraUpdate ===================================================
 
+	/// <summary>
+	/// The detection follows the aimed point; the bullets damage what it holds.
+	/// </summary>
 	protected override void ExtraUpdate(Vector3 target)
 	{
+		if (_localDetection == null)
+		{
+			_localDetection = ((GameObject)Instantiate(_detectionPrefab)).GetComponent<TriggersAreaDetection>();
+			_localDetection.StartTrigger();
+		}
+		_localDetection.transform.position = target;
 	}
 
 	// overrides ExtraLoadingOver ==============================================
 	
 	protected override void ExtraLoadingOver()
 	{
+		((SimpleFx)Instantiate(_AcceleratedSoundFx)).StartFx(SoundFxHasEnded);
 	}
 
 	// overrides ExtraPowerEnd =================================================
@@ -129,6 +140,14 @@ public class WeaponMachineGun : WeaponSlideZone
 	
 	private void BulletHasHitHelper(GameObject bullet)
 	{
+		foreach (Hittable hittable in _localDetection.Detect())
+		{
+			hittable.Hit(_damage);
+			if (_explosive)
+			{
+				hittable.Hit(_explosionDamage);
+			}
+		}
 	}
 
 	private void GroundFXHandling(Vector3 position)
@@ -141,6 +160,7 @@ public class WeaponMachineGun : WeaponSlideZone
 	
 	private void SoundFxHasEnded(GameObject fx)
 	{
+		Destroy(fx);
 	}
 	
 	// events callbacks ========================================================

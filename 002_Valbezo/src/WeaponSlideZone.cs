@@ -175,6 +175,9 @@ public abstract class WeaponSlideZone : AbstractWeapon
 				}
 			};
 		}
+
+		_magazine.Start();
+		ExtraStart();
 	}
 	
 	
@@ -323,6 +326,26 @@ public abstract class WeaponSlideZone : AbstractWeapon
 			_registeredOnExitSceneExtra = false;
 		}
 		_inputsEnabled = enable;		
+		InGameInputController.LoadingThenSlidingEvents events;
+		if (_inputController != null)
+		{
+			events = _inputController.weaponDoubleLongPressEvents;
+			events.begin -= OnPowerBegin;
+			events.finishLoading -= OnPowerLoaded;
+			events.move -= OnPowerMoving;
+			events.end -= FeedbackPowerEnded;
+			events.cancel -= FeedbackPowerLoadingCancelled;
+		}
+		_inputController = InGameScene.Instance.InGameInputControllerInstance;
+		if (enable)
+		{
+			events = _inputController.weaponDoubleLongPressEvents;
+			events.begin += OnPowerBegin;
+			events.finishLoading += OnPowerLoaded;
+			events.move += OnPowerMoving;
+			events.end += FeedbackPowerEnded;
+			events.cancel += FeedbackPowerLoadingCancelled;
+		}
 		
 		hc = GetComponent<HittableConfiguration>();
 		if (hc != null)
@@ -334,8 +357,17 @@ public abstract class WeaponSlideZone : AbstractWeapon
 		_currContext = EInGameInputContext.E_POWER_LONG_PRESS_LOADED;
 	}
 	
+	/// <summary>
+	/// Aims at the ground under the finger, and shoots there while a shell is loaded.
+	/// </summary>
 	private void	PowerMove()
 	{
+		Vector3 target = GesturePointOnGround();
+		ExtraUpdate(target);
+		if (_magazine.IsCurrentShellLoaded())
+		{
+			ProcessShooting(target);
+		}
 	}
 	
 	private void	EndDrag()
@@ -391,6 +423,7 @@ public abstract class WeaponSlideZone : AbstractWeapon
 			{
 				doubleLongPressShoot();
 			}
+			ExtraPowerEnd();
 		}
 		else
 		{	// User just made a long press but not enough to fire !
@@ -477,7 +510,7 @@ public abstract class WeaponSlideZone : AbstractWeapon
 		if(_localLongPressLoadingFeedback)
 		{
 			_localMovingFeedback = _localLongPressLoadingFeedback.GetComponent<SimpleFx>();
-			_localSoundFx = _localSoundFx.GetComponent<SimpleFx>();			
+			_localSoundFx = _localLongPressLoadingFeedback.GetComponent<SimpleFx>();			
 		}else{
 			_localMovingFeedback = _movingFeedbackPrefab.pool.Instantiate().GetComponent<SimpleFx>();
 			_localSoundFx = _soundFxPrefab.pool.Instantiate().GetComponent<SimpleFx>();
@@ -567,6 +600,22 @@ public abstract class WeaponSlideZone : AbstractWeapon
 
 	}
 
+	private float	OnPowerBegin()
+	{
+		FeedbackPowerLoading(GesturePointOnGround());
+		return _longpressLoadingDelay;
+	}
+
+	private void	OnPowerLoaded()
+	{
+		FeedbackPowerLoaded(GesturePointOnGround());
+	}
+
+	private void	OnPowerMoving()
+	{
+		FeedbackPowerMoving(GesturePointOnGround());
+	}
+
 	private void	FeedbackPowerEnded()
 	{
 		PowerEnd();
@@ -595,16 +644,31 @@ public abstract class WeaponSlideZone : AbstractWeapon
 	}
 	private void stopAndRepoolFx(GameObject fx)
 	{
+		SimpleFx simpleFx = fx.GetComponent<SimpleFx>();
+		simpleFx.StopFx(go => simpleFx.pool.ObjectBackToPool(go));
 	}
 
+	/// <summary>
+	/// Applies the upgrade when the player owns it.
+	/// </summary>
 	private void SetUpgradeValue(EUpgradeType eUpgrade)
 	{
-		throw new NotImplementedException();
+		if (IsUpgradeOwned(Type, eUpgrade))
+		{
+			Upgrade(eUpgrade);
+		}
 	}
 
 	private void playAnim(string animationName, bool play)
 	{
-		throw new NotImplementedException();
+		if (play)
+		{
+			animation.Play(animationName);
+		}
+		else
+		{
+			animation.Stop(animationName);
+		}
 	}
 
 	/// <summary>
@@ -612,12 +676,21 @@ public abstract class WeaponSlideZone : AbstractWeapon
 	/// </summary>
 	private void SetFeedback(ref GameObject localFx, GameObject prefab, ref Vector3 position)
 	{
-		throw new NotImplementedException();
+		if (localFx == null)
+		{
+			localFx = (GameObject)Instantiate(prefab);
+		}
+		localFx.transform.position = position;
+		localFx.SetActive(true);
 	}
 
+	/// <summary>
+	/// Same, with the feedback's collider taking the drag or not.
+	/// </summary>
 	private void SetFeedback(ref GameObject localFx, GameObject prefab, ref Vector3 position, bool enableInput)
 	{
-		throw new NotImplementedException();
+		SetFeedback(ref localFx, prefab, ref position);
+		EnableCollider(ref localFx, enableInput);
 	}
 
 	private void DestroyFx(ref GameObject localFx)

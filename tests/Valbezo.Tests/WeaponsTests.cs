@@ -10,7 +10,7 @@ namespace Valbezo.Tests
         ScoreManager _score;
 
         // A mission scene as it holds the weapons: input, score, timers, bullets, and the instantiator with the weapon prefabs.
-        WeaponInstantiator Mission(params object[] weapons)
+        internal WeaponInstantiator Mission(params object[] weapons)
         {
             InGameScene.HasExitedInGameScene();
             // Only this scene's score hears the deaths (earlier tests' objects never left the static event).
@@ -43,7 +43,7 @@ namespace Valbezo.Tests
             return instantiator;
         }
 
-        static Pool Pool(string name, params System.Type[] components)
+        internal static Pool Pool(string name, params System.Type[] components)
         {
             GameObject prefab = EngineHost.Prefab(name);
             foreach (System.Type type in components)
@@ -64,7 +64,7 @@ namespace Valbezo.Tests
             return pool;
         }
 
-        static void Area(GameObject go, float size)
+        internal static void Area(GameObject go, float size)
         {
             BoxCollider box = go.AddComponent<BoxCollider>();
             box.isTrigger = true;
@@ -99,7 +99,7 @@ namespace Valbezo.Tests
             return rifle;
         }
 
-        static Character Enemy(Vector3 at)
+        internal static Character Enemy(Vector3 at)
         {
             GameObject go = new GameObject("Zombie");
             go.SetActive(false);
@@ -119,7 +119,7 @@ namespace Valbezo.Tests
         }
 
         // Destroyed objects let go of the scene's static signals.
-        static void Exit()
+        internal static void Exit()
         {
             // The player goes back to the mouse (the input type is static).
             EngineHost.Mouse(Vector2.one, true);
