@@ -7,4 +7,9 @@ public class TimeLimitedMoveController : MonoBehaviour
 {
 	public float speed;
 	public Vector3 destination;
+
+	private void Update()
+	{
+		transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
+	}
 }

@@ -13,7 +13,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 	#region parameters
 	
 	/// <summary>
-	/// Drives Update: DoubleSlideMove sets HELICO_MOVE_IN, DoubleSlideEnd sets FIRING, LaunchBullet
+	/// Drives Update: DoubleSlideMove sets AIMING, DoubleSlideEnd sets FIRING, LaunchBullet
 	/// sets HELICO_MOVE_OUT after the last bomb, and NONE follows arrival, short slides and scene
 	/// exit.
 	/// </summary>
@@ -184,6 +184,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		tlmc = go.GetComponent<TimeLimitedMoveController>();
 		tlmc.speed = _bulletSpeed;
 		tlmc.destination.y = _bulletDropAltitude;
+		go.GetComponent<TrailBombManager>().hasLanded = Explosion;
 		if(_bulletDropAltitudeInit == 0f)
 		{
 			_bulletDropAltitudeInit = _bulletDropAltitude;
@@ -208,6 +209,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		td = go.transform.FindChild("detector").GetComponent<TriggersAreaDetection>();
 		if(td != null)
 			td.signalDetectionState = TriggersAreaDetection.ESignalDetectionState.E_ACTIVE;
+		td.detectionDoneEvent += ExplosionDetectionDone;
 		// Resize the detector
 		bc = go.transform.FindChild("detector").GetComponent<BoxCollider>();
 		if(bc != null)
@@ -222,7 +224,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 	
 	protected override void ExtraOnDestroy()
 	{
-		// Nothing.
+		_magazine.Destroy();
 	}
 
 	public override AbstractMagazine Magazine
@@ -245,6 +247,9 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		_explosionDetectionPool.onInstanceCreated += InitExplosionDetectionPool;
 		
 		_explosionPool.onInstanceCreated += InitExplosionDetection;
+		ChangeExplosionPool(_explosionPool);
+		
+		_trailFeedback = (TrailFeedback)Instantiate(_trailProjectorPrefab);
 		
 		
 		// Magazine
@@ -312,6 +317,8 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 				}
 				
 				_launchBulletTimer.Tick();
+				// The helicopter flies the trail towards its arrival point.
+				_helico.transform.position = Vector3.MoveTowards(_helico.transform.position, _trailFeedback.path[4], _helicoSpeed * Time.deltaTime);
 				
 				break;
 				
@@ -352,6 +359,22 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 			_registeredOnExitSceneExtra = false;
 		}
 		_inputsEnabled = enable;
+		InGameInputController.SlidingEvents events;
+		if (_inputController != null)
+		{
+			events = _inputController.weaponDoubleSlideEvents;
+			events.move -= DoubleSlideMove;
+			events.end -= DoubleSlideEnd;
+			events.cancel -= DoubleSlideCancel;
+		}
+		_inputController = InGameScene.Instance.InGameInputControllerInstance;
+		if (enable)
+		{
+			events = _inputController.weaponDoubleSlideEvents;
+			events.move += DoubleSlideMove;
+			events.end += DoubleSlideEnd;
+			events.cancel += DoubleSlideCancel;
+		}
 	}
 	
 	#endregion
@@ -376,7 +399,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		Vector3 departurePoint;
 		Vector3 arrivalPoint;
 		
-		_trailFeedback.AddPoint(cachedTransform.position);
+		_trailFeedback.AddPoint(GesturePointOnGround());
 		
 		if(_trailFeedback.Length() >= _minimumSlideDistance)
 		{
@@ -385,7 +408,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 				doubleSlideShoot();
 			}
 			
-			_currentState = EPowerState.E_POWER_STATE_HELICO_MOVE_IN;
+			_currentState = EPowerState.E_POWER_STATE_AIMING;
 			
 			// Trails whose processed part is still under the minimum are processed over the
 			// minimum; otherwise over the excess, so a minimum of 10 with 14 processed processes
@@ -460,6 +483,11 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		_progress = 0;
 		_trailFeedback.Clear();
 		Input.multiTouchEnabled = _inputsEnabled;
+		// Only a trail long enough calls the run, and only with a shell in the magazine.
+		if(_currentState != EPowerState.E_POWER_STATE_AIMING || _magazine.magazineProperties.currentNbShells < 1)
+		{
+			return;
+		}
 		
 		// Starting count is one plus the processed length over 82.5% of the spacing, rounded up:
 		// length 33 with spacing 4 gives 1 + ceil(10) = 11.
@@ -498,6 +526,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		}
 		
 		_currentState = EPowerState.E_POWER_STATE_FIRING;
+		_magazine.Reload();
 		
 		_helico = helico.gameObject;
 		_helicoFxStopped = false;
@@ -536,6 +565,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		// The first bomb drops immediately; the loop timer, ticked from Update during FIRING,
 		// drops the rest every _timeBetweenTwoBullets.
 		_launchBulletTimer = new GameplayLoopTimer(_timeBetweenTwoBullets, LaunchBullet);
+		_launchBulletTimer.Start(_timeBetweenTwoBullets, true);
 		LaunchBullet();			// The first bullet does not wait
 		_helicoSpeed = _bulletSpeed;
 		// Total approach distance is the processed length plus one spacing per gap between bombs.
@@ -630,8 +660,9 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 	{
 		GameObject projectile;
 		
-		projectile = _bombsPool.Instantiate();
+		projectile = _bombsPool.ObjectFromPool();
 		projectile.GetComponent<TimeLimitedMoveController>().destination.x = _helico.transform.position.x;
+		projectile.GetComponent<TimeLimitedMoveController>().destination.z = end.z;
 		projectile.transform.position = start;
 		ExtraShoot(start, end, hittable);
 	}
@@ -644,7 +675,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 	{
 		Weapon_TrailDrop_Bomb projectile;
 		
-		projectile = _explosionPool.Instantiate().GetComponent<Weapon_TrailDrop_Bomb>();
+		projectile = _explosionPool.ObjectFromPool().GetComponent<Weapon_TrailDrop_Bomb>();
 		
 		projectile.transform.position = position;
 		projectile.transform.localScale = Vector3.one;
@@ -657,7 +688,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 	{
 		SimpleFx explosionFX;
 		
-		explosionFX = _explosionPool.Instantiate().GetComponent<SimpleFx>();
+		explosionFX = _explosionPool.ObjectFromPool().GetComponent<SimpleFx>();
 		
 		explosionFX.transform.position = position + 10f * Vector3.up;
 		explosionFX.transform.eulerAngles = new Vector3(270, 0, 0);
@@ -679,11 +710,13 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 	/// </summary>
 	private Vector3 applyIntelDistorderToDirection(Vector3 direction)
 	{
-		throw new System.NotImplementedException();
+		// No mission of this game carries an intel disorder: the direction is kept.
+		return direction;
 	}
 	
 	/// <summary>
-	/// Repools every Arrow found on a detected object or, failing that, on one of its parents.
+	/// Damages every detected hittable and repools every Arrow found on a detected object or, failing
+	/// that, on one of its parents; then the explosion is over.
 	/// </summary>
 	private void	ExplosionDetectionDone(TriggersAreaDetection sender)
 	{
@@ -695,6 +728,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		{
 			Arrow arrow;
 			
+			target.GetComponent<Hittable>().Hit(_explosionDamage);
 			arrow = target.GetComponent<Arrow>();
 			if(arrow == null)
 			{
@@ -705,6 +739,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 				arrow.Repool();
 			}
 		}
+		sender.GetComponentInParent<Weapon_TrailDrop_Bomb>().HasArrived();
 	}
 	
 	

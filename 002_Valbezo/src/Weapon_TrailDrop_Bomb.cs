@@ -7,4 +7,10 @@ using System;
 public class Weapon_TrailDrop_Bomb : MonoBehaviour
 {
 	public event Action<GameObject> OnHasArrived;
+
+	public void HasArrived()
+	{
+		if (OnHasArrived != null)
+			OnHasArrived(gameObject);
+	}
 }

@@ -98,5 +98,58 @@ namespace Valbezo.Tests
             Assert.True(enemy.IsDead);
             WeaponsTests.Exit();
         }
+    
+
+        [Fact]
+        public void ATwoFingerTrailCallsTheHelicopterWhoseBombsKillTheEnemyOnIt()
+        {
+            EngineHost.Reset();
+            GameObject prefab = Prefab("BombTrail", typeof(BoxCollider));
+            WeaponBombTrail weapon = prefab.AddComponent<WeaponBombTrail>();
+            TimeMagazineController magazine = new TimeMagazineController { magazineProperties = new MagazineProperties() };
+            magazine.magazineProperties.maxShells = 1;
+            EngineHost.SetField(weapon, "_magazine", magazine);
+            DamageProperties damage = new DamageProperties();
+            damage.damageAmount = 100;
+            EngineHost.SetField(weapon, "_explosionDamage", damage);
+            object[] values = { "_explosionRadius", 0.5f, "_minimumSlideDistance", 8f, "_bulletSpacing", 4f, "_timeBetweenTwoBullets", 0.1f, "_bulletSpeed", 50f };
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                EngineHost.SetField(weapon, (string)values[i], values[i + 1]);
+            }
+            EngineHost.SetField(weapon, "_bombsPool", WeaponsTests.Pool("Bomb", typeof(TimeLimitedMoveController)));
+            Pool explosions = WeaponsTests.Pool("Explosion", typeof(SimpleFx), typeof(Weapon_TrailDrop_Bomb));
+            GameObject detector = new GameObject("detector");
+            WeaponsTests.Area(detector, 1f);
+            detector.AddComponent<TriggersAreaDetection>();
+            detector.transform.parent = explosions.prefab.transform;
+            EngineHost.SetField(weapon, "_explosionPool", explosions);
+            EngineHost.SetField(weapon, "_explosionDetectionPool", WeaponsTests.Pool("ExplosionDetection"));
+            TrailProjector trail = Prefab("Trail").AddComponent<TrailProjector>();
+            EngineHost.SetField(trail, "_dotProjectorObject", Prefab("Dot", typeof(Projector)));
+            EngineHost.SetField(trail, "_arrowProjectorObject", Prefab("Arrow", typeof(Projector)));
+            EngineHost.SetField(weapon, "_trailProjectorPrefab", trail);
+            GameObject launcher = new GameObject("Launcher");
+            launcher.AddComponent<Launcher>();
+            Helico helico = new GameObject("Helico").AddComponent<Helico>();
+            helico.helicoRotorFeedback = Fx();
+            helico.transform.parent = new GameObject("Helicos").transform;
+            helico.transform.parent.parent = launcher.transform;
+            Mission("_doubleslideWeapon", AbstractWeapon.EWeapon.E_BOMBTRAIL, "_bombtrail", prefab);
+
+            Character enemy = WeaponsTests.Enemy(new Vector3(0f, 0f, 10f));
+            Fingers(100f, TouchPhase.Began);
+            foreach (float y in new[] { 150f, 250f, 420f })
+            {
+                Fingers(y, TouchPhase.Moved);
+            }
+            Fingers(420f, TouchPhase.Ended);
+            // The run spends the power's shell; the helicopter flies the trail and its bombs land on the enemy.
+            Assert.Equal(0, InGameScene.Instance.AbstractWeaponDictionary[AbstractWeapon.EWeapon.E_BOMBTRAIL].Magazine.magazineProperties.currentNbShells);
+            EngineHost.Run(1f, 0.05f);
+            Assert.Equal(10.9f, helico.transform.position.z, 1);
+            Assert.True(enemy.IsDead);
+            WeaponsTests.Exit();
+        }
     }
 }
