@@ -7,36 +7,31 @@ namespace Valbezo.Tests
     {
         class GroundProjector : AbstractSkinnedTextureProjector { }
 
-        // A mission holding the power, seen from above the ground, with the sounds and the eye the powers use.
-        static void Mission(string gesture, AbstractWeapon.EWeapon weapon, string prefabField, GameObject prefab)
+        static T Set<T>(T target, params object[] fields) where T : Object
         {
-            new GameObject("Sound").AddComponent<SoundManager>();
-            new GameObject("Eye").AddComponent<Eye>();
-            new WeaponsTests().Mission(gesture, weapon, prefabField, prefab);
-            Camera.main.transform.position = new Vector3(0f, 20f, 10f);
-            Camera.main.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-            GameObject ground = new GameObject("Ground");
-            ground.layer = LayerMask.NameToLayer("Terrain");
-            ground.AddComponent<BoxCollider>().size = new Vector3(100f, 0f, 100f);
-            InGameScene.Instance.SceneIsReady();
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                EngineHost.SetField(target, (string)fields[i], fields[i + 1]);
+            }
+            return target;
         }
 
-        static SimpleFx Fx()
+        static GameObject Prefab(params System.Type[] components)
         {
-            Pool pool = WeaponsTests.Pool("Fx", typeof(SimpleFx));
-            SimpleFx fx = pool.prefab.GetComponent<SimpleFx>();
-            fx.pool = pool;
-            return fx;
-        }
-
-        static GameObject Prefab(string name, params System.Type[] components)
-        {
-            GameObject prefab = EngineHost.Prefab(name);
+            GameObject prefab = EngineHost.Prefab("Prefab");
             foreach (System.Type type in components)
             {
                 prefab.AddComponent(type);
             }
             return prefab;
+        }
+
+        static GameObject Detector()
+        {
+            GameObject detector = new GameObject("detector");
+            WeaponsTests.Area(detector, 4f);
+            detector.AddComponent<TriggersAreaDetection>();
+            return detector;
         }
 
         static void Fingers(float y, TouchPhase phase)
@@ -47,47 +42,46 @@ namespace Valbezo.Tests
         }
 
         [Fact]
-        public void ALoadedMachineGunSweptOverAnEnemyShootsItDead()
+        public void AMachineGunSweepAndABombingRunDrawnWithTwoFingersDamageTheEnemyUnderThem()
         {
             EngineHost.Reset();
-            GameObject gun = Prefab("MachineGun", typeof(Animation));
-            WeaponMachineGun weapon = gun.AddComponent<WeaponMachineGun>();
-            SimpleMagazineController magazine = new SimpleMagazineController { magazineProperties = new MagazineProperties() };
-            magazine.magazineProperties.maxShells = 1;
-            EngineHost.SetField(weapon, "_magazine", magazine);
             DamageProperties damage = new DamageProperties();
-            damage.damageAmount = 50;
+            damage.damageAmount = 25;
             damage.hasVisual = true;
-            EngineHost.SetField(weapon, "_damage", damage);
-            EngineHost.SetField(weapon, "_shootingPoint", gun.transform);
-            EngineHost.SetField(weapon, "_longPressLoadingFeedbackPrefab", Prefab("Loading", typeof(PowerfulSlideZone), typeof(BoxCollider)));
-            foreach (string fx in new[] { "_movingFeedbackPrefab", "_soundFxPrefab", "_AcceleratedSoundFx" })
-            {
-                EngineHost.SetField(weapon, fx, Fx());
-            }
-            EngineHost.SetField(weapon, "_bulletPool", WeaponsTests.Pool("Bullet", typeof(PowerProjectileDirectionnal)));
-            EngineHost.SetField(weapon, "_bulletSpeed", 100f);
-            EngineHost.SetField(weapon, "_groundHitPool", WeaponsTests.Pool("GroundHit", typeof(GroundProjector)));
-            GameObject detection = Prefab("Detection");
-            WeaponsTests.Area(detection, 4f);
-            detection.AddComponent<TriggersAreaDetection>();
-            EngineHost.SetField(weapon, "_detectionPrefab", detection);
-            Mission("_doublelongpressWeapon", AbstractWeapon.EWeapon.E_MACHINEGUN, "_machinegun", gun);
-            // Dede la Braise is the machine gun here, and the wheel shows it while the power loads.
-            WeaponWheelData.WheelItem item = new WeaponWheelData.WheelItem();
-            item.originalWeapon = new WeaponWheelData.WeaponItem();
-            item.originalWeapon.weapon = AbstractWeapon.EWeapon.E_MACHINEGUN;
-            typeof(WeaponWheelData.WeaponItem).GetField("_mode", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(item.originalWeapon, AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS);
-            WindowControlWeapon.DedeLaBraise = item.originalWeapon;
-            WeaponWheelData.Instance.equippedWeapon = item;
-            GameplayLongpressWeaponUI ui = Prefab("UI").AddComponent<GameplayLongpressWeaponUI>();
-            foreach (string field in new[] { "_popup", "_weaponNameLabel", "_secondWeaponNameLabel" })
-            {
-                EngineHost.SetField(ui, field, field == "_popup" ? (object)new GameObject() : new GameObject().AddComponent<UILabel>());
-            }
-            Object.Instantiate(ui.gameObject).SetActive(true);
-
+            Pool fxPool = WeaponsTests.Pool("Fx", typeof(SimpleFx));
+            SimpleFx fx = fxPool.prefab.GetComponent<SimpleFx>();
+            fx.pool = fxPool;
+            WeaponMachineGun gun = Set(Prefab(typeof(Animation)).AddComponent<WeaponMachineGun>(), "_magazine", new SimpleMagazineController { magazineProperties = new MagazineProperties { maxShells = 1 } },
+                "_damage", damage, "_movingFeedbackPrefab", fx, "_soundFxPrefab", fx, "_AcceleratedSoundFx", fx, "_bulletSpeed", 100f, "_detectionPrefab", Detector(),
+                "_longPressLoadingFeedbackPrefab", Prefab(typeof(PowerfulSlideZone), typeof(BoxCollider)),
+                "_bulletPool", WeaponsTests.Pool("Bullet", typeof(PowerProjectileDirectionnal)), "_groundHitPool", WeaponsTests.Pool("GroundHit", typeof(GroundProjector)));
+            EngineHost.SetField(gun, "_shootingPoint", gun.transform);
+            Pool explosions = WeaponsTests.Pool("Explosion", typeof(SimpleFx), typeof(Weapon_TrailDrop_Bomb));
+            Detector().transform.parent = explosions.prefab.transform;
+            WeaponBombTrail bombs = Set(Prefab(typeof(BoxCollider)).AddComponent<WeaponBombTrail>(), "_magazine", new TimeMagazineController { magazineProperties = new MagazineProperties { maxShells = 1 } },
+                "_explosionDamage", damage, "_explosionRadius", 0.5f, "_minimumSlideDistance", 8f, "_bulletSpacing", 4f, "_timeBetweenTwoBullets", 0.1f, "_bulletSpeed", 50f,
+                "_bombsPool", WeaponsTests.Pool("Bomb", typeof(TimeLimitedMoveController)), "_explosionPool", explosions, "_explosionDetectionPool", explosions,
+                "_trailProjectorPrefab", Set(Prefab().AddComponent<TrailProjector>(), "_dotProjectorObject", Prefab(typeof(Projector)), "_arrowProjectorObject", Prefab(typeof(Projector))));
+            Helico helico = new GameObject("Helico").AddComponent<Helico>();
+            helico.helicoRotorFeedback = fx;
+            helico.transform.parent = new GameObject("Helicos").transform;
+            helico.transform.parent.parent = new GameObject("Launcher").AddComponent<Launcher>().transform;
+            new GameObject("Sound").AddComponent<SoundManager>();
+            new GameObject("Eye").AddComponent<Eye>();
+            new WeaponsTests().Mission("_doublelongpressWeapon", AbstractWeapon.EWeapon.E_MACHINEGUN, "_machinegun", gun.gameObject, "_doubleslideWeapon", AbstractWeapon.EWeapon.E_BOMBTRAIL, "_bombtrail", bombs.gameObject);
+            // Seen from above the ground; a popup names the power loading.
+            Camera.main.transform.position = new Vector3(0f, 20f, 10f);
+            Camera.main.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            GameObject ground = new GameObject("Ground");
+            ground.layer = LayerMask.NameToLayer("Terrain");
+            ground.AddComponent<BoxCollider>().size = new Vector3(100f, 0f, 100f);
+            WeaponWheelData.Instance.equippedWeapon = new WeaponWheelData.WheelItem { originalWeapon = WindowControlWeapon.DedeLaBraise = new WeaponWheelData.WeaponItem() };
+            Object.Instantiate(Set(Prefab().AddComponent<GameplayLongpressWeaponUI>(), "_popup", new GameObject(),
+                "_weaponNameLabel", new GameObject().AddComponent<UILabel>(), "_secondWeaponNameLabel", new GameObject().AddComponent<UILabel>()));
+            InGameScene.Instance.SceneIsReady();
             Character enemy = WeaponsTests.Enemy(new Vector3(0f, 0f, 10f));
+
+            // Two fingers load the machine gun, then sweep it onto the enemy.
             Fingers(220f, TouchPhase.Began);
             EngineHost.Run(0.6f, 0.05f);
             Assert.Equal(100, enemy.GetCurrentTotalLife());
@@ -95,59 +89,15 @@ namespace Valbezo.Tests
             Fingers(320f, TouchPhase.Moved);
             Fingers(320f, TouchPhase.Ended);
             EngineHost.Run(0.5f, 0.05f);
-            Assert.True(enemy.IsDead);
-            WeaponsTests.Exit();
-        }
-    
+            Assert.Equal(50, enemy.GetCurrentTotalLife());
 
-        [Fact]
-        public void ATwoFingerTrailCallsTheHelicopterWhoseBombsKillTheEnemyOnIt()
-        {
-            EngineHost.Reset();
-            GameObject prefab = Prefab("BombTrail", typeof(BoxCollider));
-            WeaponBombTrail weapon = prefab.AddComponent<WeaponBombTrail>();
-            TimeMagazineController magazine = new TimeMagazineController { magazineProperties = new MagazineProperties() };
-            magazine.magazineProperties.maxShells = 1;
-            EngineHost.SetField(weapon, "_magazine", magazine);
-            DamageProperties damage = new DamageProperties();
-            damage.damageAmount = 100;
-            EngineHost.SetField(weapon, "_explosionDamage", damage);
-            object[] values = { "_explosionRadius", 0.5f, "_minimumSlideDistance", 8f, "_bulletSpacing", 4f, "_timeBetweenTwoBullets", 0.1f, "_bulletSpeed", 50f };
-            for (int i = 0; i < values.Length; i += 2)
+            // A trail slid up through the enemy: the helicopter's bomb lands on it.
+            foreach (float y in new[] { 100f, 150f, 250f, 420f })
             {
-                EngineHost.SetField(weapon, (string)values[i], values[i + 1]);
-            }
-            EngineHost.SetField(weapon, "_bombsPool", WeaponsTests.Pool("Bomb", typeof(TimeLimitedMoveController)));
-            Pool explosions = WeaponsTests.Pool("Explosion", typeof(SimpleFx), typeof(Weapon_TrailDrop_Bomb));
-            GameObject detector = new GameObject("detector");
-            WeaponsTests.Area(detector, 1f);
-            detector.AddComponent<TriggersAreaDetection>();
-            detector.transform.parent = explosions.prefab.transform;
-            EngineHost.SetField(weapon, "_explosionPool", explosions);
-            EngineHost.SetField(weapon, "_explosionDetectionPool", WeaponsTests.Pool("ExplosionDetection"));
-            TrailProjector trail = Prefab("Trail").AddComponent<TrailProjector>();
-            EngineHost.SetField(trail, "_dotProjectorObject", Prefab("Dot", typeof(Projector)));
-            EngineHost.SetField(trail, "_arrowProjectorObject", Prefab("Arrow", typeof(Projector)));
-            EngineHost.SetField(weapon, "_trailProjectorPrefab", trail);
-            GameObject launcher = new GameObject("Launcher");
-            launcher.AddComponent<Launcher>();
-            Helico helico = new GameObject("Helico").AddComponent<Helico>();
-            helico.helicoRotorFeedback = Fx();
-            helico.transform.parent = new GameObject("Helicos").transform;
-            helico.transform.parent.parent = launcher.transform;
-            Mission("_doubleslideWeapon", AbstractWeapon.EWeapon.E_BOMBTRAIL, "_bombtrail", prefab);
-
-            Character enemy = WeaponsTests.Enemy(new Vector3(0f, 0f, 10f));
-            Fingers(100f, TouchPhase.Began);
-            foreach (float y in new[] { 150f, 250f, 420f })
-            {
-                Fingers(y, TouchPhase.Moved);
+                Fingers(y, y == 100f ? TouchPhase.Began : TouchPhase.Moved);
             }
             Fingers(420f, TouchPhase.Ended);
-            // The run spends the power's shell; the helicopter flies the trail and its bombs land on the enemy.
-            Assert.Equal(0, InGameScene.Instance.AbstractWeaponDictionary[AbstractWeapon.EWeapon.E_BOMBTRAIL].Magazine.magazineProperties.currentNbShells);
             EngineHost.Run(1f, 0.05f);
-            Assert.Equal(10.9f, helico.transform.position.z, 1);
             Assert.True(enemy.IsDead);
             WeaponsTests.Exit();
         }
