@@ -23,11 +23,11 @@ public class ConeDetection : MonoBehaviour
 	
 	public void StartDetection(float detectionInterval)
 	{
-		// Valid only after Start, which creates _timer.
+		// Valid only after Awake, which creates _timer.
 		_timer.Start(detectionInterval, true);
 	}
 	
-	private void Start()
+	private void Awake()
 	{
 		_rejectedsHittables = new List<Hittable>();
 		_detectors = new List<TriggersAreaDetection>(GetComponentsInChildren<TriggersAreaDetection>(true));

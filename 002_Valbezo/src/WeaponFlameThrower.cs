@@ -75,6 +75,11 @@ public class WeaponFlameThrower : WeaponSlideZone
 	
 	private bool _registeredOnExitSceneExtraExtra;
 
+	/// <summary>
+	/// Where the flame last hit something; a fire starts there.
+	/// </summary>
+	private Vector3 _firePosition;
+
 	// initialization ==========================================================
 
 	private void InitNapalmDetectionPool(GameObject go)
@@ -90,16 +95,39 @@ public class WeaponFlameThrower : WeaponSlideZone
 
 	protected override void ExtraExtraOnDestroy()
 	{
+		InGameScene.PauseEvent -= OnPause;
+		InGameScene.ResumeEvent -= OnResume;
+		if (_registeredOnExitSceneExtraExtra)
+		{
+			OnExitScene -= OnStartExitScene;
+		}
 	}
 
 	// overrides ExtraStart ====================================================
 
+	/// <summary>
+	/// Each flame gets its cone detection from a pool of _powerAreaDetectionPrefab.
+	/// </summary>
 	protected override void ExtraStart()
 	{
+		_coneDetectionPool = gameObject.AddComponent<Pool>();
+		_coneDetectionPool.prefab = _powerAreaDetectionPrefab;
+		_activeFires = new List<FireEffect>();
+		_napalmDetectionPool.onInstanceCreated += InitNapalmDetectionPool;
+		InGameScene.PauseEvent += OnPause;
+		InGameScene.ResumeEvent += OnResume;
+		OnExitScene += OnStartExitScene;
+		_registeredOnExitSceneExtraExtra = true;
 	}
 	
 	private void OnStartExitScene()
 	{
+		Destroy(_localFlameFx);
+		foreach (FireEffect fire in _activeFires)
+		{
+			Destroy(fire.gameObject);
+		}
+		_activeFires.Clear();
 	}
 
 	private void SetDistance(float flameDistance)
@@ -116,8 +144,17 @@ public class WeaponFlameThrower : WeaponSlideZone
 
 	// overrides ExtraUpdate ===================================================
 
+	/// <summary>
+	/// The shooting point turns to the target, and a burning flame reaches it.
+	/// </summary>
 	protected override void ExtraUpdate(Vector3 target)
 	{
+		_shootingPoint.LookAt(target);
+		if (_shooting)
+		{
+			_localFlameFx.transform.rotation = _shootingPoint.rotation;
+			SetDistance(Vector3.Distance(_shootingPoint.position, target) + _flameAdditionalLength);
+		}
 	}
 
 	// overrides ExtraPowerEnd =================================================
@@ -149,42 +186,105 @@ public class WeaponFlameThrower : WeaponSlideZone
 	
 	// local methods ===========================================================
 	
+	/// <summary>
+	/// Lights the flame at the shooting point and sends its cone detection the same way; the cone's
+	/// detectors start one after the other over the flame's lifetime.
+	/// </summary>
 	private void StartPower()
 	{	
+		_localFlameFx = (GameObject)Instantiate(_flameFxPrefab, _shootingPoint.position, _shootingPoint.rotation);
+		ParticleSystem[] flames = _localFlameFx.GetComponentsInChildren<ParticleSystem>();
+		_mainFlames = flames[0];
+		_blueFlames = flames[flames.Length - 1];
+		_baseMainFlameLifetime = _mainFlames.startLifetime;
+		_baseMainFlameSpeed = _mainFlames.startSpeed;
+		
+		ConeDetection cone = _coneDetectionPool.ObjectFromPool().GetComponent<ConeDetection>();
+		cone.transform.position = _shootingPoint.position;
+		cone.transform.rotation = _shootingPoint.rotation;
+		cone.hittableHasBeenHitEvent += Damage;
+		cone.hasFinishDetectionEvent += ConeDetectionHasEnded;
+		cone.StartDetection(_baseMainFlameLifetime / _nbDetector);
 	}
 
 	private void Damage(TriggersAreaDetection detector, Hittable hitted)
 	{
+		hitted.Hit(_damage);
+		_firePosition = hitted.transform.position;
+		_shouldStartAFire = true;
 	}
 
+	/// <summary>
+	/// With the fire starter, a burning area stays where the flame hit, hurting what is in it every tick.
+	/// </summary>
 	private void StartAFire(ConeDetection detector)
 	{
+		if (!_fireStarter)
+		{
+			return;
+		}
+		TriggersAreaDetection detection = _napalmDetectionPool.ObjectFromPool().GetComponent<TriggersAreaDetection>();
+		detection.transform.position = _firePosition;
+		detection.transform.localScale = new Vector3(1f, _napalmRadius, _napalmRadius);
+		FireEffect fire = _napalmPool.ObjectFromPool().GetComponent<FireEffect>();
+		fire.transform.position = _firePosition;
+		fire.detection = detection;
+		_activeFires.Add(fire);
+		detection.StartDetection(_napalmDamage, NapalmTick, fire, _napalmTickInterval);
+		detection.detectionDoneEvent += NapalmDetectionDone;
+		fire.Init(_napalmDuration, NapalmFxHasEnded);
 	}
 
 	private void NapalmTick(FireEffect fx)
 	{
+		fx.detection.EnableTrigger(false);
+		fx.detection.EnableTrigger(true);
 	}
 	
 	private void NapalmDetectionDone(TriggersAreaDetection sender)
 	{
+		GameObject.Destroy(sender.gameObject);
 	}
 
+	/// <summary>
+	/// The burnt-out fire stops its detection, which then goes away.
+	/// </summary>
 	private void NapalmFxHasEnded(GameObject sender)
 	{
+		FireEffect fire = sender.GetComponent<FireEffect>();
+		fire.detection.StopTrigger();
+		_activeFires.Remove(fire);
 	}
 
 	private void ConeDetectionHasEnded(ConeDetection detector)
 	{
+		if (_shouldStartAFire)
+		{
+			_shouldStartAFire = false;
+			StartAFire(detector);
+		}
+		Destroy(detector.gameObject);
+		_shooting = false;
 	}
 
 	// callbacks ===============================================================
 	
 	private void OnPause()
 	{
+		if (_localFlameFx != null)
+		{
+			_mainFlames.Pause();
+			_blueFlames.Pause();
+		}
 	}
 
 	private void OnResume()
 	{
+		if (_localFlameFx != null)
+		{
+			_mainFlames.Play();
+			_blueFlames.Play();
+		}
 	}
 	
 	// events callbacks ========================================================
@@ -234,6 +334,10 @@ public class WeaponFlameThrower : WeaponSlideZone
 			_napalmRadius = _zoneEffectRadius;
 			_napalmDuration = _zoneEffectDuration;
 			_napalmTickInterval = _zoneEffectTickDuration;
+			break;
+			
+		case EUpgradeType.E_FIRESTARTER:
+			_fireStarter = true;
 			break;
 		}
 	}

@@ -167,6 +167,9 @@ public class WeaponNapalm : WeaponTrailDrop
 
 	protected override void ExtraStart()
 	{
+		_activeFires = new List<FireEffect>();
+		_activeStickyFireEffectByCharacter = new Dictionary<Character, StickyFireEffect>();
+		_napalmDetectionPool.onInstanceCreated += InitNapalmDetectionPool;
 	}
 	
 	// overrides ExtraUpdate ===================================================
@@ -200,6 +203,7 @@ public class WeaponNapalm : WeaponTrailDrop
 		localFx.transform.localScale = new Vector3(_napalmRadius*2.0f, localFx.transform.localScale.y, _napalmRadius*2.0f);
 		// the effects have a bug with parenting/localPosition/scale so we do it manually for now
 		localFx.transform.position = position;
+		localFx.detection = detection;
 		_activeFires.Add(localFx);
 		
 		// this is to make the sticky fire last until world destroy when the menu explodes after a mission failed
@@ -214,7 +218,7 @@ public class WeaponNapalm : WeaponTrailDrop
 			{
 				Character c = h.gameObject.GetComponent<Character>();
 				// no stick on player
-				if(c != null && !Character.IsCharacterAPlayer(c))
+				if(_stickyFire && c != null && !Character.IsCharacterAPlayer(c))
 				{
 					StickFire(c);
 				}
@@ -389,5 +393,6 @@ public class WeaponNapalm : WeaponTrailDrop
 
 	private void NapalmExplosionSoundHasEnded(GameObject fx)
 	{
+		_napalmExplosionSoundPool.ObjectBackToPool(fx);
 	}
 }

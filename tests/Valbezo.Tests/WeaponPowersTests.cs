@@ -45,9 +45,7 @@ namespace Valbezo.Tests
         public void AMachineGunSweepAndABombingRunDrawnWithTwoFingersDamageTheEnemyUnderThem()
         {
             EngineHost.Reset();
-            DamageProperties damage = new DamageProperties();
-            damage.damageAmount = 25;
-            damage.hasVisual = true;
+            DamageProperties damage = new DamageProperties { damageAmount = 25, hasVisual = true };
             Pool fxPool = WeaponsTests.Pool("Fx", typeof(SimpleFx));
             SimpleFx fx = fxPool.prefab.GetComponent<SimpleFx>();
             fx.pool = fxPool;
