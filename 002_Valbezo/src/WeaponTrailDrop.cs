@@ -154,6 +154,8 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		set
 		{
 			_explosionPool = value;
+			_explosionPool.onInstanceCreated += InitExplosionDetection;
+			ChangeExplosionPool(_explosionPool);
 		}
 	}
 
