@@ -6,7 +6,26 @@ using UnityEngine;
 /// </summary>
 public class DestroyableObjects : MonoBehaviour
 {
-	public event Action OnMoveToFinishedEvent;
+	private Action _moveToFinished;
+	private bool _hasAppeared;
+
+	/// <summary>
+	/// A handler added once the bridge has appeared is told at once.
+	/// </summary>
+	public event Action OnMoveToFinishedEvent
+	{
+		add
+		{
+			if (_hasAppeared)
+				value();
+			else
+				_moveToFinished += value;
+		}
+		remove
+		{
+			_moveToFinished -= value;
+		}
+	}
 
 	/// <summary>
 	/// Summons a bridge at the position with the size; the float is the time it takes to appear.
@@ -22,9 +41,10 @@ public class DestroyableObjects : MonoBehaviour
 
 	private void BridgeHasAppeared()
 	{
-		if (OnMoveToFinishedEvent != null)
+		_hasAppeared = true;
+		if (_moveToFinished != null)
 		{
-			OnMoveToFinishedEvent();
+			_moveToFinished();
 		}
 	}
 }

@@ -43,10 +43,11 @@ public class GameData
     }
 
     /// <summary>
-    /// The mission being played: the one MissionVariables was given before the scene loaded.
+    /// The mission being played: the index in the campaign of the map MissionVariables was given
+    /// before the scene loaded.
     /// </summary>
     public int GetCurrentMission()
     {
-        return (int)MissionVariables.Instance.nextMission;
+        return Array.FindIndex(StaticGameData.mapInfos, mapInfo => mapInfo.mapName == MissionVariables.Instance.nextMap);
     }
 }

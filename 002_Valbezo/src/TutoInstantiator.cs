@@ -63,13 +63,16 @@ public class TutoInstantiator : MonoBehaviour
 
     private void Start()
     {
-        // A pending training mission opens its tutorial, which starts the waves itself. Else the
-        // forced tutorial opens now, to hear the scene get ready, and the waves wait for the wave
-        // manager's start.
+        // The first training mission's tutorial starts the waves itself; the second one's runs along
+        // the waves. Else the forced tutorial opens now, to hear the scene get ready, and the waves
+        // wait for the wave manager's start.
         if (TutoManager.ShouldLaunchTutoMission1)
             Instantiate(_tutoFirstMissionPrefab);
         else if (TutoManager.ShouldLaunchTutoMission2)
+        {
             Instantiate(_tutoSecondMissionPrefab);
+            WaveManager.SceneIsReadyEvent += this.LaunchWaves;
+        }
         else if (_forceTuto)
             LaunchWaveOrNextTuto(false);
         else

@@ -117,7 +117,11 @@ public class TutoThirdMission : TutoManager
 
 		this._waitingAirSupport = true;
         if(desc.airSupport != null)
+        {
 		    GameData.GetInstance().GetInGameSceneAccessor().GetMissionManagerAccessor().StartAirSupportAtRandomTime(desc.airSupport.callGap2.x, desc.airSupport.callGap2.y, false);
+            // Once the latest time of the call has passed, its crates are down to be picked.
+            this.Wait(desc.airSupport.callGap2.y, this.DisplayNarrativePickTheCrates);
+        }
 		this.DisplayNarrativeText(this._narrativeTextAirSupport, "incoming airstrike");
 	}
 

@@ -185,6 +185,8 @@ public class Wave
 		this.numberOfActiveEnemiesInThisWave	= 0;
 		this.bFinished							= false;
 		this.bTrigger							= false;
+		// A wave started again waits for a spawn point anew.
+		this.currentSpawnPoint					= null;
 
 		// Missing enum values are appended after the preferred ones, in declaration order, so
 		// every value appears once.
@@ -390,6 +392,8 @@ public class Wave
 		if(this.numberOfActiveEnemiesInThisWave>0)
 		{
 			--this.numberOfActiveEnemiesInThisWave;
+			if (this.numberOfActiveEnemiesInThisWave == 0 && this.NotAnyoneLeft != null)
+				this.NotAnyoneLeft(this);
 		}
 	}
 

@@ -750,6 +750,15 @@ public partial class WaveManager : MonoBehaviour
         _isWaitingForManualNexWave = true;
     }
 
+    // the last enemy of a wave is dead: when no wave has one left, nobody is left in the mission
+    private void NoEnemyLeftInAWave(Wave sender)
+    {
+        if (notAnyoneLeft != null && GetCurrentNumberOfEnemies(false) == 0)
+        {
+            notAnyoneLeft(sender);
+        }
+    }
+
     private void WaveIsFinished(Wave sender)
     {
         if (_toBeRemovedWaves.Contains(sender))
@@ -1037,6 +1046,7 @@ public partial class WaveManager : MonoBehaviour
                             curWave.CharacterIsSpawnedAt += CharacterIsSpawnAtSpawnPoint;
                             curWave.NothingHasBeenSpawned += characterNotSpawned;
                             curWave.WaveEndEvent += WaveIsFinished;
+                            curWave.NotAnyoneLeft += NoEnemyLeftInAWave;
                             curWave.WaveSpawnEvent += characterInWaitingPool;
                             curWave.WaitingNoMoreCharacter += characterInWaitingPoolHasFinished;
                         }
@@ -1045,6 +1055,7 @@ public partial class WaveManager : MonoBehaviour
                             curWave.CharacterIsSpawnedAt -= CharacterIsSpawnAtSpawnPoint;
                             curWave.NothingHasBeenSpawned -= characterNotSpawned;
                             curWave.WaveEndEvent -= WaveIsFinished;
+                            curWave.NotAnyoneLeft -= NoEnemyLeftInAWave;
                             curWave.WaveSpawnEvent -= characterInWaitingPool;
                             curWave.WaitingNoMoreCharacter -= characterInWaitingPoolHasFinished;
                         }

@@ -349,7 +349,7 @@ namespace Valbezo.Tests
             Assert.Equal((int)AbstractWeapon.EWeapon.EM20, PlayerPrefs.GetInt("EquippedWeaponDoubleLongPress"));
             Assert.Equal(AbstractWeapon.EWeapon.EM20, MissionVariables.EquippedDoubleLongPressWeapon);
             Assert.Equal(new[] { AbstractWeapon.EWeapon.E_SHOTGUN }, changes);
-            Assert.Equal((int)WaveManager.EMission.E_MISSION_HARD, GameData.GetInstance().GetCurrentMission());
+            Assert.Equal(WaveManager.EMission.E_MISSION_HARD, MissionVariables.Instance.nextMission);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -10,13 +11,13 @@ namespace Valbezo.Tests
 
         // The mission scene of MissionTests (a bunker, a spawn point, a pool of troopers, two waves) with a camera
         // rig and the scene's highlighter, or a bare scene.
-        static Bunker Scene(bool mission)
+        static Bunker Scene(bool mission, int waves = 1)
         {
             Bunker bunker = null;
             if (mission)
             {
                 MethodInfo scene = typeof(MissionTests).GetMethod("MissionScene", kAny);
-                bunker = (Bunker)scene.Invoke(null, System.Array.ConvertAll(scene.GetParameters(), p => p.HasDefaultValue ? p.DefaultValue : 1000));
+                bunker = (Bunker)scene.Invoke(null, System.Array.ConvertAll(scene.GetParameters(), p => p.Name == "victoryAmount" ? waves : p.HasDefaultValue ? p.DefaultValue : 1000));
             }
             else
             {
@@ -47,12 +48,15 @@ namespace Valbezo.Tests
                 label.transform.parent = narrative.transform;
                 EngineHost.SetField(narrative.AddComponent<NarrativeText>(), "_label", label);
                 EngineHost.SetField(component, "_narrativeTextPrefab", narrative.GetComponent<NarrativeText>());
+                // Popups and texts not given are named after their fields ("_popupTutoTank" is "Tank").
+                fields = typeof(T).GetFields(kAny).Where(f => f.FieldType.IsAssignableFrom(typeof(PopupTutoBFF)) || f.FieldType.Name == "NarrativeTextInfo")
+                    .SelectMany(f => new object[] { f.Name, f.Name.Replace("_popupTuto", "").Replace("_narrativeText", "") }).Concat(fields).ToArray();
             }
             for (int i = 0; i < fields.Length; i += 2)
             {
                 FieldInfo field = typeof(T).GetField((string)fields[i], kAny);
-                object value = fields[i + 1];
-                if (value is string && typeof(PopupTutoBFF).IsAssignableFrom(field.FieldType))
+                object value = fields[i + 1] ?? System.Activator.CreateInstance(field.FieldType);
+                if (value is string && field.FieldType.IsAssignableFrom(typeof(PopupTutoBFF)))
                     value = Popup((string)value);
                 else if (value is string && field.FieldType != typeof(string))
                 {
@@ -84,7 +88,8 @@ namespace Valbezo.Tests
         static string Dismiss()
         {
             EngineHost.Step(0.1f);
-            PopupTutoBFF shown = System.Array.Find(Object.FindObjectsOfType<PopupTutoBFF>(), p => p.gameObject.activeSelf);
+            PopupTutoBFF shown = null;
+            RunUntil(() => (shown = System.Array.Find(Object.FindObjectsOfType<PopupTutoBFF>(), p => p.gameObject.activeSelf)) != null, 4f);
             EngineHost.Click(shown.GetComponentInChildren<UIButton>().gameObject);
             return shown.name;
         }
@@ -100,19 +105,19 @@ namespace Valbezo.Tests
         public void GoodByShowsItsTextTenSecondsHidesItDuringPauseThenGoesBackToTheLogo()
         {
             Scene(false);
-            TutoGoodBy tuto = Add<TutoGoodBy>(new GameObject("TutoGoodBy"), "_narrativeTextGoodBy", "TUTO_GOOD_BY");
+            TutoGoodBy tuto = Add<TutoGoodBy>(new GameObject("TutoGoodBy"));
             EngineHost.Step(0.1f);
             Assert.Equal(tuto, InGameScene.Instance.TutoManagerInstance);
             InGameScene.Instance.SceneIsReady();
-            Assert.Equal("TUTO_GOOD_BY", Said(tuto));
+            Assert.Equal("GoodBy", Said(tuto));
 
             tuto.shouldHideNarrativeAtPause = true;
             InGameScene.Pause();
             Assert.Null(Said(tuto));
             InGameScene.Resume();
-            Assert.Equal("TUTO_GOOD_BY", Said(tuto));
+            Assert.Equal("GoodBy", Said(tuto));
             EngineHost.Run(9.5f, 0.1f);
-            Assert.Equal("TUTO_GOOD_BY", Said(tuto));
+            Assert.Equal("GoodBy", Said(tuto));
             EngineHost.Run(1f, 0.1f);
             Assert.Equal("SCENE_LOGO", Application.loadedLevelName);
         }
@@ -128,8 +133,7 @@ namespace Valbezo.Tests
                 UISlider cooling = new GameObject("Cooling").AddComponent<UISlider>();
                 Add<WeaponInstantiator>(new GameObject("Weapons"), "textureCooling", cooling);
                 TutoMachineGun tuto = Add<TutoMachineGun>(new GameObject("TutoMachineGun"), "_timeBeforePopupBernarLaGachette", 1f,
-                    "_popupBernardLaGachette", "BERNARD", "_timeBeforePopupTutoMachineGun", 1f, "_popupTutoMachineGun", "MACHINE_GUN",
-                    "_narrativeTextMachineGun", "TUTO_MG", "_narrativeTextDragMachineGun", "TUTO_DRAG", "_narrativeTextMachineGunStopped", "TUTO_STOPPED",
+                    "_popupBernardLaGachette", "BERNARD", "_timeBeforePopupTutoMachineGun", 1f,
                     "_timeBeforeFirstWaveOrGoodBy", 2f);
                 EngineHost.Step(0.1f);
                 InGameScene.Instance.SceneIsReady();
@@ -139,13 +143,13 @@ namespace Valbezo.Tests
                     Assert.Equal("BERNARD", Dismiss());
                     EngineHost.Run(1.1f, 0.1f);
                 }
-                Assert.Equal("MACHINE_GUN", Dismiss());
-                Assert.Equal("TUTO_MG", Said(tuto));
+                Assert.Equal("MachineGun", Dismiss());
+                Assert.Equal("MachineGun", Said(tuto));
                 EngineHost.Run(1.1f, 0.1f);
-                Assert.Equal("TUTO_DRAG", Said(tuto));
+                Assert.Equal("DragMachineGun", Said(tuto));
                 cooling.value = 0f;
                 EngineHost.Step(0.1f);
-                Assert.Equal("TUTO_STOPPED", Said(tuto));
+                Assert.Equal("MachineGunStopped", Said(tuto));
                 EngineHost.Run(2.1f, 0.1f);
                 Assert.Equal(next, Application.loadedLevelName);
                 GameData.GetInstance().launchTutoMission1 = false;
@@ -196,19 +200,18 @@ namespace Valbezo.Tests
         {
             Scene(true);
             Add<TutoInstantiator>(new GameObject("TutoInstantiator"));
-            TutoCover tuto = Add<TutoCover>(new GameObject("TutoCover"), "_timeBeforeCoverPopup", 1f, "_popupTutoCover", "COVER",
-                "_narrativeTextCover", "TUTO_COVER", "_highlightedZoneSize", 3f, "_timeBeforeRemovingHighlight", 2f, "_timeBeforeLaunchingFirstWave", 1f);
+            TutoCover tuto = Add<TutoCover>(new GameObject("TutoCover"), "_timeBeforeCoverPopup", 1f, "_highlightedZoneSize", 3f, "_timeBeforeRemovingHighlight", 2f, "_timeBeforeLaunchingFirstWave", 1f);
             System.Collections.Generic.HashSet<GameObject> highlighted = (System.Collections.Generic.HashSet<GameObject>)typeof(SceneDownlight).GetField("_highlightedObjects", kAny).GetValue(SceneDownlight.Instance);
             EngineHost.Run(4.5f, 0.1f);
             Assert.True(InGameScene.IsSceneReady);
             Assert.Empty(Object.FindObjectsOfType<Character>());
             RunUntil(() => Object.FindObjectsOfType<Character>().Length == 1, 3f);
             Character soldier = Object.FindObjectOfType<Character>();
-            RunUntil(() => Shown("COVER"), 3f);
+            RunUntil(() => Shown("Cover"), 3f);
             Assert.Contains(soldier.gameObject, highlighted);
             Assert.Equal(soldier.transform.position.x, CameraController.Instance.transform.position.x, 1);
             Dismiss();
-            Assert.Equal("TUTO_COVER", Said(tuto));
+            Assert.Equal("Cover", Said(tuto));
             EngineHost.Run(2.1f, 0.1f);
             Assert.Empty(highlighted);
             EngineHost.Run(1f, 0.1f);
@@ -219,23 +222,20 @@ namespace Valbezo.Tests
         [Fact]
         public void DedeLaBraiseHoldsTheFirstWaveOnceAndCameraMovesCallAirSupportThenEndTheTask()
         {
-            DamageProperties kill = new DamageProperties();
-            kill.damageAmount = 100;
             bool? victory = null;
             WaveManager.MissionHasFinished finished = (v, d) => victory = v;
             WaveManager.MissionHasFinishedEvent += finished;
             foreach (bool firstTime in new[] { true, false })
             {
                 Scene(true);
-                TutoDedeLaBraise prefab = Add<TutoDedeLaBraise>(EngineHost.Prefab("TutoDedeLaBraise"), "_timeBeforePopupTutoDedeLaBraise", 1f,
-                    "_popupTutoDedeLaBraise", Popup("DEDE"), "_popupTutoAirSupportIncoming", Popup("AIR_SUPPORT"));
+                TutoDedeLaBraise prefab = Add<TutoDedeLaBraise>(EngineHost.Prefab("TutoDedeLaBraise"), "_timeBeforePopupTutoDedeLaBraise", 1f);
                 Add<WindowControlWeapon>(new GameObject("Window"), "_tutoDedeLaBraisePrefab", prefab);
                 Add<TutoInstantiator>(new GameObject("TutoInstantiator"), "_forceTuto", true);
                 EngineHost.Run(5.5f, 0.1f);
                 Assert.Equal(!firstTime, Object.FindObjectsOfType<Character>().Length > 0);
                 if (firstTime)
                 {
-                    RunUntil(() => Shown("DEDE"), 1f);
+                    RunUntil(() => Shown("DedeLaBraise"), 1f);
                     Assert.Equal(ETactileState.E_LOCK, Boot.TactileState);
                     Dismiss();
                     Assert.Equal(ETactileState.E_RUNNING, Boot.TactileState);
@@ -243,9 +243,9 @@ namespace Valbezo.Tests
                 }
             }
             CameraController.Instance.MoveTo(new Vector3(0, 0, 10));
-            RunUntil(() => Shown("AIR_SUPPORT"), 3f);
+            RunUntil(() => Shown("AirSupportIncoming"), 3f);
             Dismiss();
-            Object.FindObjectOfType<Character>().Hit(kill);
+            Object.FindObjectOfType<Character>().Hit(kKill);
             RunUntil(() => WaveManager.Instance.EndIsNigh(), 5f);
             Assert.Null(victory);
             CameraController.Instance.MoveTo(new Vector3(0, 0, 20));
@@ -268,19 +268,157 @@ namespace Valbezo.Tests
         }
 
         [Fact]
-        public void ThirdMissionStartsTheBunkerDamagedThenAirSupportThenTheTankOnceNoEnemyIsLeft()
+        public void ThirdMissionStartsTheBunkerDamagedThenLightsTheTankUntilItDiesThenTheCombo()
         {
             Bunker bunker = Scene(true);
-            TutoThirdMission tuto = Add<TutoThirdMission>(new GameObject("TutoThirdMission"), "_bunkerStartHitPointRatio", 0.5f, "_popupTutoAirSupport", "AIR",
-                "_narrativeTextAirSupport", "TUTO_AIR", "_narrativeTextTank", "TUTO_TANK", "_timeToWaitBeforeMoveToTank", 10f);
+            WaveManager.Instance.GetComponent<Pool>().prefab.AddComponent<FollowPath>();
+            Add<TutoInstantiator>(new GameObject("TutoInstantiator"));
+            TutoThirdMission tuto = Add<TutoThirdMission>(new GameObject("TutoThirdMission"), "_bunkerStartHitPointRatio", 0.5f, "_timeToWaitBeforeMoveToTank", 10f);
             EngineHost.Step(0.1f);
             Assert.Equal(500, bunker.hitPointProperties.CurrentHitPoints);
-            RunUntil(() => Shown("AIR"), 1.5f);
-            Dismiss();
-            Assert.Equal("TUTO_AIR", Said(tuto));
+            Assert.Equal("AirSupport", Dismiss());
+            Assert.Equal("AirSupport", Said(tuto));
             EngineHost.Run(1.1f, 0.1f);
-            Assert.Equal("TUTO_TANK", Said(tuto));
-            InGameScene.WillExitInGameScene();
+            Assert.Equal("Tank", Said(tuto));
+            RunUntil(() => Shown("Tank"), 10f);
+            Transform tank = Object.FindObjectOfType<Character>().transform;
+            Dismiss();
+            Assert.Equal("ShootTank", Said(tuto));
+            RunUntil(() => tank.position == GameObject.Find("Pastille").transform.position, 5f);
+            Kill();
+            Assert.Equal("Combo", Dismiss());
+            Assert.Null(GameObject.Find("Pastille"));
+            EngineHost.Step(0.1f);
+            Assert.Equal("SCENE_TUTO3_CONCLUSION", Application.loadedLevelName);
+        }
+
+        // The next enemy out is killed.
+        static void Kill()
+        {
+            Character enemy = null;
+            RunUntil(() => (enemy = System.Array.Find(Object.FindObjectsOfType<Character>(), c => !c.IsDead)) != null, 10f);
+            enemy.Hit(kKill);
+        }
+
+        static readonly DamageProperties kKill = new DamageProperties { damageAmount = 100 };
+
+        // The current projectile (a rifle not started); its events raised by name.
+        static WeaponTapProjectile Projectile()
+        {
+            Add<WeaponWheelData>(new GameObject("Wheel"));
+            WeaponInstantiator weapons = Add<WeaponInstantiator>(new GameObject("Weapons"));
+            EngineHost.Step(0f);
+            ((System.Collections.IDictionary)typeof(WeaponInstantiator).GetField("_equippedWeapons", kAny).GetValue(weapons))[AbstractWeapon.EWeaponType.E_TAP] = Add<WeaponRifle>(new GameObject("Rifle"));
+            return weapons.GetCurrentProjectile();
+        }
+
+        static void Raise(WeaponTapProjectile weapon, string name, params object[] args)
+        {
+            ((System.Delegate)typeof(WeaponTapProjectile).GetField(name, kAny).GetValue(weapon)).DynamicInvoke(args);
+        }
+
+        [Fact]
+        public void FirstMissionGoesWaveByWaveFromTapToLongPressToTheVictory()
+        {
+            Scene(true, 3);
+            WeaponTapProjectile projectile = Projectile();
+            TutoFirstMission tuto = Add<TutoFirstMission>(new GameObject("TutoFirstMission"), "_timeAfterTutoDefendBunker", 1f);
+            Assert.Equal("DefendBunker", Dismiss());
+            Assert.Equal("DefendBunker", Said(tuto));
+            EngineHost.Run(1f, 0.1f);
+            Assert.Equal("CameraAndTap", Dismiss());
+            Assert.Equal("FindFirstEnemy", Said(tuto));
+            Kill();
+            RunUntil(() => Said(tuto) == "MoreEnemiesRifle", 1f);
+            Kill();
+            Assert.Equal("LongPress", Dismiss());
+            Raise(projectile, "ShootCanceledEvent");
+            Assert.Equal("LoadLongPress", Said(tuto));
+            Raise(projectile, "ShootTriggeredEvent", true);
+            Assert.Equal("LongPressLoaded", Said(tuto));
+            EngineHost.Run(0.3f, 0.1f);
+            Assert.Equal("MoreEnemiesMortar", Said(tuto));
+            Kill();
+            RunUntil(() => Said(tuto) == "WellDoneMortar", 1f);
+            Assert.Equal("AirSupportIncoming", Dismiss());
+            Assert.Equal("AirSupport", Said(tuto));
+            Kill();
+            Assert.Equal("LastEnemies", Said(tuto));
+            RunUntil(() => Said(tuto) == "Victory", 3f);
+        }
+
+        // Crates spawned by id: each drops to (0, 0, 9) in 0.9 s.
+        static void Crates(params string[] ids)
+        {
+            new GameObject("Crates").AddComponent<CrateManager>();
+            foreach (string id in ids)
+            {
+                GameObject crate = EngineHost.Prefab(id);
+                Add<FollowPath>(crate, "_path", new[] { new Vector3(0, 0, 9) }, "_speed", 10f);
+                Add<Crate>(crate, "_rewardType", CratePattern.ERewardType.E_HEALTH);
+                crate.AddComponent<BonusBehavior>().HP = crate.AddComponent<HittableProperties>();
+                EngineHost.RegisterResource(id, crate);
+            }
+        }
+
+        static void Hit(string name)
+        {
+            GameObject.Find(name).GetComponent<Hittable>().Hit(kKill);
+        }
+
+        [Fact]
+        public void SecondMissionShowsTheCratesOneByOneThenTheConclusion()
+        {
+            Scene(true);
+            GameData.GetInstance().launchTutoMission2 = true;
+            string[] ids = { "crate_heal", "crate_money", "crate_ammo", "crate_golden", "bonus_pattern1" }, crates = { "Health", "Dollar", "Ammo", "Golden" };
+            Crates(ids);
+            TutoSecondMission prefab = Add<TutoSecondMission>(EngineHost.Prefab("TutoSecondMission"), "_targets", null, "_bunkerStartHitPointRatio", 0.5f);
+            Add<TutoInstantiator>(new GameObject("TutoInstantiator"), "_tutoSecondMissionPrefab", prefab.gameObject);
+            Assert.Equal("DoubleSlide", Dismiss());
+            TutoSecondMission tuto = Object.FindObjectOfType<TutoSecondMission>();
+            EngineHost.Step(0.1f);
+            Assert.Equal("WellDoneNapalm", Said(tuto));
+            Kill();
+            Assert.Equal("AirSupport", Said(tuto));
+            for (int i = 0; i < crates.Length; i++)
+            {
+                Assert.Equal("Crate" + crates[i], Dismiss());
+                Assert.Equal("Crate" + crates[i], Said(tuto));
+                Hit(ids[i] + "(Clone)");
+            }
+            Assert.Equal("WarGoodies", Dismiss());
+            RunUntil(() => Application.loadedLevelName == "SCENE_TUTO2_CONCLUSION", 10.5f);
+        }
+
+        [Fact]
+        public void VisibilityLightsTheCrateUntilAShotThenTheBridgeUntilItIsHit()
+        {
+            Bunker bunker = Scene(true);
+            WeaponTapProjectile projectile = Projectile();
+            Crates("crate_heal", "BonusPattern");
+            CratePattern pattern = ScriptableObject.CreateInstance<CratePattern>();
+            pattern.name = "BonusPattern";
+            new GameObject("destroyableCloud_v2").transform.position = Vector3.right;
+            Add<DestroyableObjects>(new GameObject("Bridge")).transform.parent = bunker.transform;
+            Add<Hittable>(GameObject.Find("Bridge"), "HP", GameObject.Find("Bridge").AddComponent<HittableProperties>()).gameObject.SetActive(false);
+            TutoVisibilityAndDestructible tuto = Add<TutoVisibilityAndDestructible>(new GameObject("TutoVisibility"), "_cratePattern", pattern, "_timeBeforeFirstWave", 4f);
+            Assert.Equal("Visibility", Dismiss());
+            Raise(projectile, "tapShoot", WeaponTapProjectile.ENoShootCause.E_NO_VISIBILITY);
+            Assert.Equal("Visibility", Said(tuto));
+            Assert.Equal(new Vector3(0, 0, 9), GameObject.Find("Pastille").transform.position);
+            Raise(projectile, "tapShoot", WeaponTapProjectile.ENoShootCause.E_NONE);
+            EngineHost.Step(0.1f);
+            Assert.Null(GameObject.Find("Pastille"));
+            Hit("crate_heal(Clone)");
+            Assert.Equal("WellDoneVisibility", Said(tuto));
+            EngineHost.Run(0.9f, 0.1f);
+            Assert.Equal("Destructible", Dismiss());
+            Assert.Equal(new Vector3(25, 0, 0), GameObject.Find("Pastille").transform.position);
+            Hit("Bridge");
+            EngineHost.Run(2.1f, 0.1f);
+            Assert.Null(Said(tuto));
+            RunUntil(() => Application.loadedLevelName == "SCENE_TUTO1_CONCLUSION", 1.5f);
         }
     }
 }
