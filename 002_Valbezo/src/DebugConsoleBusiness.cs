@@ -46,6 +46,12 @@ public class DebugConsoleBusiness : MonoBehaviour
 
     public void Flurry(object[] args)
     {
+        // As Analytics: Flurry has a driver on iOS only.
+        if (Application.platform != RuntimePlatform.IPhonePlayer)
+        {
+            DebugConsole.LogMessage("Flurry: no driver on " + Application.platform + ", analytics go to AnalyticsDriverDebug");
+            return;
+        }
         AnalyticsDriverFlurryiOS.SetFlurryAPIKey("YOUR_FLURRY_API_KEY");
         AnalyticsDriverFlurryiOS.Activate();
     }

@@ -59,17 +59,18 @@ public class DebugConsoleCheats : UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// Gives every weapon of the mission all the upgrades its weapon info lists.
+    /// The player owns every weapon upgrade of the shop; each weapon takes them when it is created.
     /// </summary>
     public void UpgradeAllWeapons(object[] args)
     {
-        foreach (AbstractWeapon weapon in FindObjectsOfType(typeof(AbstractWeapon)))
+        for (int i = 0; i < AbstractWeapon.weaponInfoByWeaponType.Length; i++)
         {
-            foreach (AbstractWeapon.UpgradeInfo upgrade in AbstractWeapon.weaponInfoByWeaponType[(int)weapon.Type])
+            foreach (AbstractWeapon.UpgradeInfo upgrade in AbstractWeapon.weaponInfoByWeaponType[i])
             {
-                weapon.Upgrade(upgrade.eUpgrade);
+                ((ShopItem)Shop.kShopData[UpgradeScreenItemBFF.UpgradeShopName((AbstractWeapon.EWeapon)i, upgrade.eUpgrade)]).Give(1, false);
             }
         }
+        LogMessage("Every weapon upgrade owned");
     }
 
     static bool MissingArgs(object[] args, int count, string usage)

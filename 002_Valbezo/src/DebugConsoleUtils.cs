@@ -107,6 +107,14 @@ public class DebugConsoleUtils : MonoBehaviour
 
     public void ToggleBorderIcons(object[] args)
     {
+        // The HUD icons anchored to a side or corner of the screen are hidden or shown again.
+        foreach (UIAnchor anchor in InGameScene.Instance.HudInGameInstance.GetComponentsInChildren<UIAnchor>(true))
+        {
+            if (anchor.side != UIAnchor.Side.Center)
+            {
+                anchor.gameObject.SetActive(!anchor.gameObject.activeSelf);
+            }
+        }
     }
 
     public void TestClouds(object[] args)

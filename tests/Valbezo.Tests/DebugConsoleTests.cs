@@ -61,11 +61,29 @@ public class DebugConsoleTests
     public void CheatsGiveMoneyAndGradeAndAnswerMissingArguments()
     {
         EngineHost.Reset();
+        Valbezo.Tests.MissionTests.MissionScene(1000);
+        UIAnchor icon = new GameObject("Icon").AddComponent<UIAnchor>();
+        icon.side = UIAnchor.Side.TopLeft;
+        icon.transform.parent = InGameScene.Instance.HudInGameInstance.transform;
         OpenConsole();
+        bool? victory = null;
+        WaveManager.MissionHasFinished finished = (v, d) => victory = v;
+        WaveManager.MissionHasFinishedEvent += finished;
         int money = Valbezo.Shop.Instance.Money;
         Assert.Contains("Money: " + (money + 10000), Type("DEBUG Cheats...", "FreeMoney"));
         Assert.Contains("Grade 3, XP " + StaticGameData.levels[3].xpThreshold, Type("SetGrade"));
         Assert.Equal(3, ScoreManager.LevelIndex);
+        Type("FinishMission", "UpgradeAllWeapons", "Retour", "Utils...", "ToggleBorderIcons");
+        EngineHost.Run(2f, 0.1f);
+        WaveManager.MissionHasFinishedEvent -= finished;
+        Assert.True(victory);
+        Assert.False(icon.gameObject.activeSelf);
+        Assert.True(AbstractWeapon.IsUpgradeOwned(AbstractWeapon.EWeapon.E_MORTAR, AbstractWeapon.EUpgradeType.E_RANGE_IMPROVED));
+        foreach (Valbezo.ShopEntry entry in Valbezo.Shop.kShopData.Values)
+        {
+            if (entry.Id.Contains(".E_"))
+                ((Valbezo.ShopItem)entry).SetOwnedCount(0);
+        }
         // Other tests start from no experience and the money they find.
         ValbezoGame._Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, ScoreManager.kTotalXpKey, 0);
         ScoreManager.LoadXp();
@@ -132,10 +150,11 @@ public class DebugConsoleTests
     {
         EngineHost.Reset();
         OpenConsole();
-        string output = Type("Business...", "Chartboost", "GetMoreGames", "Chillingo", "TermsChillingo", "FlurryAds", "MoPubAds", "MillenialMediaAds", "PocketChange",
-            "AdsBanners", "AdsInterstitials", "AdsRater", "CreateLocalNotifications", "DeleteAllLocalNotifications");
+        string output = Type("Business...", "Chartboost", "GetMoreGames", "Chillingo", "TermsChillingo", "Flurry", "FlurryAds", "MoPubAds", "MillenialMediaAds", "PocketChange",
+            "AdsBanners", "AdsInterstitials", "AdsOffer", "AdsRater", "CreateLocalNotifications", "DeleteAllLocalNotifications");
         Assert.Contains("Chartboost more apps result : False", output);
         Assert.Contains("Flurry ad result : False", output);
+        Assert.Contains("Flurry: no driver on LinuxPlayer, analytics go to AnalyticsDriverDebug", output);
         Assert.Contains("Millenial Media fullscreen result : False", output);
         Assert.DoesNotContain("Exception", output);
     }

@@ -397,7 +397,7 @@ namespace Valbezo
 
         public void ShowOffer(EAdProvider provider)
         {
-            if (provider != kNoProvider)
+            if (IsAdDisplayable(provider))
             {
                 ShowRewardedAds(ERewardedAdsType.OfferWall, true, null);
             }
