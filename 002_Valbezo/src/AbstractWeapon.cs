@@ -151,12 +151,12 @@ public abstract class AbstractWeapon : MonoBehaviour
 	};
 
 	/// <summary>
-	/// An upgrade is owned when the shop item named "<weapon name>_<upgrade>" (as "mortar_E_RANGE_IMPROVED") is owned.
+	/// An upgrade is owned when the shop item named "<weapon name>.<upgrade>" (as "mortar.E_RANGE_IMPROVED", the catalogue's name) is owned.
 	/// </summary>
 	public static bool IsUpgradeOwned(EWeapon eWeapon, EUpgradeType eUpgrade)
 	{
 		Valbezo.ShopEntry entry;
-		return Valbezo.Shop.kShopData.TryGetValue(weaponInfoByWeaponType[(int)eWeapon].name + "_" + eUpgrade, out entry)
+		return Valbezo.Shop.kShopData.TryGetValue(UpgradeScreenItemBFF.UpgradeShopName(eWeapon, eUpgrade), out entry)
 			&& entry is Valbezo.ShopItem && ((Valbezo.ShopItem)entry).OwnedCount > 0;
 	}
 

@@ -46,10 +46,9 @@ public class CoinsPopupManager : MonoBehaviour
         // instantiates the text.
         if(keyLoc == string.Empty)
             return;
-        SkippableFloatingText floatingText = AbstractValbezoPopup.Instantiate(_instance._floatingTextPrefab) as SkippableFloatingText;
-        floatingText.MoveIn(keyLoc);
-        // Floating texts are capped at two seconds.
-        floatingText.SetMaxTime(2.0f);
+        // Floating texts are capped at two seconds; the queue shows them one after the other.
+        _instance._floatingTextPrefab.SetMaxTime(2.0f);
+        NotificationsManager.AddFloatingText(_instance._floatingTextPrefab, null, keyLoc);
     }
 
     static void DisplayPopup(AbstractValbezoPopup popup)

@@ -18,6 +18,13 @@ public class GiftItemManager : MonoBehaviour {
     {
         _instance = this;
         CheckEndedTuto();
+        // The menus load again after a mission: the gift item is then offered once.
+        _shouldDisplayOffer = MainMenuScreenBFF.fromMissions;
+    }
+
+    public static GiftItemManager Instance
+    {
+        get { return _instance; }
     }
 
     public System.Action ShowBrandBoostItem;

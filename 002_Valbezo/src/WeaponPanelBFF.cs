@@ -62,6 +62,9 @@ public class WeaponPanelBFF : MonoBehaviour
 			return;
 		}
 		bInitialised = true;
+		// The gift item offered after a mission shows on this screen.
+		GiftItemManager.Instance.ShowBrandBoostItem = ShowBrandBoostItem;
+		GiftItemManager.Instance.BackFromInGame();
 		foreach (WeaponItemBFF item in GetComponentsInChildren<WeaponItemBFF>(true))
 		{
 			item.weaponScreenEvents = this;

@@ -73,6 +73,7 @@ namespace Valbezo.Tests
             s_root.gameObject.SetActive(false);
             W<NavigationManager>(null, "Navigation");
             W<MissionVariables>(null, "MissionVariables");
+            W<GiftItemManager>(null, "GiftItemManager");
         }
 
         // A fresh shop with money, from the bundled catalogue.

@@ -165,6 +165,31 @@ namespace Valbezo.Tests
         }
 
         [Fact]
+        public void TheCoverCardLinksToTheArmoryWhileTheMachineGunLacksPiercingBullets()
+        {
+            EngineHost.Reset();
+            Receiver caller = new GameObject("Caller").AddComponent<Receiver>();
+            PopupTutoCoverBFF card = Popup<PopupTutoCoverBFF>("_target", caller.gameObject, "_targetFunctionName", "Done");
+            GameObject ok = Button(card, "OnClickOK"), armory = Button(card, "OnArmoryButton");
+            EngineHost.SetField(card, "_buttonOk", ok.AddComponent<UIButton>());
+            EngineHost.SetField(card, "_buttonPiercing", armory.AddComponent<UIButton>());
+            NotificationsManager.AddPopup(card, null, new object[] { caller.gameObject, "Stay" });
+            Assert.True(armory.activeSelf && InGameScene.Paused);
+            EngineHost.Click(armory);
+            Assert.Equal("StayDone", caller.called);
+            Assert.False(card.gameObject.activeSelf || InGameScene.Paused);
+
+            ShopItem piercing = (ShopItem)Shop.kShopData["machinegun.E_PIERCING_BULLETS"];
+            piercing.SetOwnedCount(1);
+            card.Show();
+            Assert.False(armory.activeSelf);
+            piercing.SetOwnedCount(0);
+            EngineHost.Step(0.1f);
+            EngineHost.Click(ok);
+            Assert.False(InGameScene.Paused);
+        }
+
+        [Fact]
         public void FloatingTextsShowOneAfterTheOther()
         {
             EngineHost.Reset();

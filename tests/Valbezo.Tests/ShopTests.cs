@@ -279,5 +279,50 @@ namespace Valbezo.Tests
             EngineHost.Step(0.1f);
             Assert.Equal(0, grid.transform.childCount);
         }
+
+        [Fact]
+        public void ShopResultsShowAsQueuedFloatingTextsOfTwoSecondsAtMost()
+        {
+            EngineHost.Reset();
+            NewRun();
+            BuyingPopup();
+            SkippableFloatingText text = EngineHost.Prefab("FloatingText").AddComponent<SkippableFloatingText>();
+            GameObject label = new GameObject("Label");
+            label.transform.parent = text.transform;
+            object[] fields = { "_text", label.AddComponent<UILabel>(), "_moveInDuration", 0.5f, "_durationBeforeFade", 10f, "_fadeDuration", 0.5f, "_moveOutDuration", 0.5f };
+            for (int i = 0; i < fields.Length; i += 2) EngineHost.SetField(text, (string)fields[i], fields[i + 1]);
+            EngineHost.SetField(UnityEngine.Object.FindObjectOfType<CoinsPopupManager>(), "_floatingTextPrefab", text);
+            GameObject shopManager = new GameObject("ShopManager");
+            shopManager.AddComponent<ShopManager>();
+            shopManager.SendMessage("OnRestoreFinished", "1");
+            shopManager.SendMessage("OnRestoreFinished", "0");
+            Func<string[]> shown = () => Array.ConvertAll(UnityEngine.Object.FindObjectsOfType<SkippableFloatingText>(), t => t.GetComponentInChildren<UILabel>().text);
+            Assert.Equal(new[] { "T_SHOP_SUCCESS" }, shown());
+            EngineHost.Run(3.2f, 0.1f);
+            Assert.Equal(new[] { "T_SHOP_ERROR" }, shown());
+        }
+
+        [Fact]
+        public void BackFromAMissionTheArmoryShowsTheGiftItemOnceTheTutorialIsOver()
+        {
+            // from a mission with the tutorial over; from the start; with the tutorial to play
+            for (int i = 0; i < 3; i++)
+            {
+                EngineHost.Reset();
+                MainMenuScreenBFF.fromMissions = i != 1;
+                GameData.GetInstance().launchTutoMission2 = i == 2;
+                new GameObject("GiftItemManager").AddComponent<GiftItemManager>();
+                MainMenuScreenBFF.fromMissions = false;
+                GameObject armory = new GameObject("Armory");
+                armory.SetActive(false);
+                GameObject boost = new GameObject("BrandBoost");
+                boost.SetActive(false);
+                EngineHost.SetField(armory.AddComponent<WeaponPanelBFF>(), "_brandBoostSprite", boost.AddComponent<UISprite>());
+                armory.SetActive(true);
+                EngineHost.Step(0.1f);
+                Assert.Equal(i == 0, boost.activeSelf);
+            }
+            GameData.GetInstance().launchTutoMission2 = false;
+        }
     }
 }
