@@ -300,6 +300,8 @@ namespace Valbezo.Tests
             Assert.Equal(new[] { "T_SHOP_SUCCESS" }, shown());
             EngineHost.Run(3.2f, 0.1f);
             Assert.Equal(new[] { "T_SHOP_ERROR" }, shown());
+            EngineHost.Run(3.2f, 0.1f);
+            Assert.Empty(shown());
         }
 
         [Fact]

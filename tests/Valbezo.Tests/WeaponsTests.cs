@@ -212,7 +212,7 @@ namespace Valbezo.Tests
         public void OwnedUpgradesAreAppliedWhenTheWeaponIsCreated()
         {
             EngineHost.Reset();
-            const string kUpgrade = "simpleRifle_E_FRAGMENTATION_BULLET";
+            const string kUpgrade = "simpleRifle.E_FRAGMENTATION_BULLET";
             ShopItem upgrade = new ShopItem(kUpgrade);
             upgrade.SetOwnedCount(1);
             Shop.kShopData[kUpgrade] = upgrade;
