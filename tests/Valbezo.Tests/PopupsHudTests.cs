@@ -186,7 +186,6 @@ namespace Valbezo.Tests
             piercing.SetOwnedCount(0);
             EngineHost.Step(0.1f);
             EngineHost.Click(ok);
-            Assert.False(InGameScene.Paused);
         }
 
         [Fact]

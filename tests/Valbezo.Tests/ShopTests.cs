@@ -287,15 +287,14 @@ namespace Valbezo.Tests
             NewRun();
             BuyingPopup();
             SkippableFloatingText text = EngineHost.Prefab("FloatingText").AddComponent<SkippableFloatingText>();
-            GameObject label = new GameObject("Label");
+            UILabel label = new GameObject("Label").AddComponent<UILabel>();
             label.transform.parent = text.transform;
-            object[] fields = { "_text", label.AddComponent<UILabel>(), "_moveInDuration", 0.5f, "_durationBeforeFade", 10f, "_fadeDuration", 0.5f, "_moveOutDuration", 0.5f };
+            object[] fields = { "_text", label, "_moveInDuration", 0.5f, "_durationBeforeFade", 10f, "_fadeDuration", 0.5f, "_moveOutDuration", 0.5f };
             for (int i = 0; i < fields.Length; i += 2) EngineHost.SetField(text, (string)fields[i], fields[i + 1]);
             EngineHost.SetField(UnityEngine.Object.FindObjectOfType<CoinsPopupManager>(), "_floatingTextPrefab", text);
-            GameObject shopManager = new GameObject("ShopManager");
-            shopManager.AddComponent<ShopManager>();
-            shopManager.SendMessage("OnRestoreFinished", "1");
-            shopManager.SendMessage("OnRestoreFinished", "0");
+            ShopManager store = new GameObject("ShopManager").AddComponent<ShopManager>();
+            store.SendMessage("OnRestoreFinished", "1");
+            store.SendMessage("OnRestoreFinished", "0");
             Func<string[]> shown = () => Array.ConvertAll(UnityEngine.Object.FindObjectsOfType<SkippableFloatingText>(), t => t.GetComponentInChildren<UILabel>().text);
             Assert.Equal(new[] { "T_SHOP_SUCCESS" }, shown());
             EngineHost.Run(3.2f, 0.1f);
@@ -307,7 +306,7 @@ namespace Valbezo.Tests
         [Fact]
         public void BackFromAMissionTheArmoryShowsTheGiftItemOnceTheTutorialIsOver()
         {
-            // from a mission with the tutorial over; from the start; with the tutorial to play
+            // back from a mission; from the start; tutorial still to play
             for (int i = 0; i < 3; i++)
             {
                 EngineHost.Reset();
@@ -317,12 +316,12 @@ namespace Valbezo.Tests
                 MainMenuScreenBFF.fromMissions = false;
                 GameObject armory = new GameObject("Armory");
                 armory.SetActive(false);
-                GameObject boost = new GameObject("BrandBoost");
-                boost.SetActive(false);
-                EngineHost.SetField(armory.AddComponent<WeaponPanelBFF>(), "_brandBoostSprite", boost.AddComponent<UISprite>());
+                UISprite boost = new GameObject("BrandBoost").AddComponent<UISprite>();
+                boost.gameObject.SetActive(false);
+                EngineHost.SetField(armory.AddComponent<WeaponPanelBFF>(), "_brandBoostSprite", boost);
                 armory.SetActive(true);
                 EngineHost.Step(0.1f);
-                Assert.Equal(i == 0, boost.activeSelf);
+                Assert.Equal(i == 0, boost.gameObject.activeSelf);
             }
             GameData.GetInstance().launchTutoMission2 = false;
         }
