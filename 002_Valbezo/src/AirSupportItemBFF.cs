@@ -82,6 +82,7 @@ public class AirSupportItemBFF : MonoBehaviour
 	private void CallAirSupport(Valbezo.ShopItem airSupport)
 	{
 		airSupport.SetOwnedCount(airSupport.OwnedCount - 1);
+		InGameScene.Instance.AirSupportManagerInstance.DropSupplies();
 	}
 
 	private void ActionButtonClick()

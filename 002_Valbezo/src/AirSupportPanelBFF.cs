@@ -19,6 +19,8 @@ public class AirSupportPanelBFF : MonoBehaviour
 		{
 			item.Refresh();
 		}
+		// The panel offers a video while one is ready to show.
+		Valbezo.Ads.Instance.CacheOffer(Valbezo.ERewardedAdsType.Video, available => _watchVideoPanel.gameObject.SetActive(available));
 		Valbezo.Analytics.Instance.SendView("menu/airSupportMenu");
 	}
 

@@ -182,6 +182,7 @@ public class MainMenuScreenBFF : MonoBehaviour
         // Back from a mission: straight to the map.
         if (fromMissions)
         {
+            InterstitialManager.Instance.BackFromInGame();
             GoToMapOrGame(null);
         }
     }

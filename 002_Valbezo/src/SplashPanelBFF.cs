@@ -17,6 +17,7 @@ public class SplashPanelBFF : MonoBehaviour
         if (!_bSplashScreenDisplayed)
         {
             _bSplashScreenDisplayed = true;
+            Valbezo.Ads.Instance.ShowSplashInterstitial(null);
             return;
         }
         // Seen once in this run already: straight to the next screen.

@@ -23,6 +23,7 @@ public static class FB
     // Tests set this to play a logged-in player.
     public static bool IsLoggedIn { get; set; }
     public static string UserId = "";
+    public static string UserName = "";
 
     public static void Init(InitDelegate onInitComplete)
     {
@@ -50,7 +51,8 @@ public static class FB
     {
         if (callback != null)
         {
-            callback(IsLoggedIn ? new FBResult("{}", null) : new FBResult(null, "Not logged in"));
+            // The graph's /me answers the player's id and name.
+            callback(IsLoggedIn ? new FBResult(query == "/me" ? "{\"id\":\"" + UserId + "\",\"name\":\"" + UserName + "\"}" : "{}", null) : new FBResult(null, "Not logged in"));
         }
     }
 
