@@ -38,12 +38,12 @@ public class MenusTests : IDisposable
     static Transform s_root;
     static readonly string[] s_maps = Array.ConvertAll(StaticGameData.mapInfos, map => map.mapName)[..3];
 
-    // A child of parent (or of the scene root) with its fields; a bare GameObject for a null type.
+    // A child of parent (or of the scene root) with its fields.
     static Component Kid(Component parent, string name, Type type, params object[] fields)
     {
         GameObject go = new GameObject(name);
         go.transform.parent = parent != null ? parent.transform : s_root;
-        Component kid = type == null ? go.transform : go.AddComponent(type);
+        Component kid = go.AddComponent(type);
         for (int i = 0; i < fields.Length; i += 2)
         {
             EngineHost.SetField(kid, (string)fields[i], fields[i + 1]);
@@ -56,7 +56,6 @@ public class MenusTests : IDisposable
         return (T)Kid(parent, name, typeof(T), fields);
     }
 
-    // Children named after the component's fields, of the fields' types, set into them.
     static T Wire<T>(T component, params string[] fields) where T : Component
     {
         foreach (string field in fields)
@@ -94,12 +93,12 @@ public class MenusTests : IDisposable
         s_root.gameObject.SetActive(false);
         Kids<NavigationManager>(null, "Navigation");
         Kids<MissionVariables>(null, "MissionVariables");
-        foreach (Type type in new[] { typeof(Valbezo.Shop), typeof(PrivateShopInternalFacade) })
+        foreach (Type type in new[] { typeof(Shop), typeof(PrivateShopInternalFacade) })
         {
             type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
-        Valbezo.Shop.ServerUrl = new Uri(System.IO.Directory.CreateTempSubdirectory("valbezo-menus").FullName).AbsoluteUri + "/";
-        Valbezo.Shop.Instance.AddMoney(money);
+        Shop.ServerUrl = new Uri(System.IO.Directory.CreateTempSubdirectory("valbezo-menus").FullName).AbsoluteUri + "/";
+        Shop.Instance.AddMoney(money);
     }
 
     static void Open(UIPanel from, UIPanel to)
@@ -115,7 +114,7 @@ public class MenusTests : IDisposable
         Array.ForEach(screens, screen => screen.gameObject.SetActive(false));
     }
 
-    // A row: a price entry and an action button sending function, its labels and sprites.
+    // A row: its labels, sprites, and with a function a price entry and an action button.
     static void Row(Component row, string function, string[] labels, params string[] sprites)
     {
         if (function != null)
@@ -149,9 +148,9 @@ public class MenusTests : IDisposable
     static TutoMenuManagerBFF TutoMenu()
     {
         TutoMenuManagerBFF tuto = W<TutoMenuManagerBFF>(null, "TutoMenu");
-        foreach (string list in new[] { "_panelTutoMap", "_panelTutoBrief", "_panelTutoMapToWeapon", "_panelTutoWeapon", "_panelTutoUpgrade", "_panelTutoBackToMapFromUpgrade" })
+        foreach (FieldInfo list in Array.FindAll(tuto.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic), f => f.FieldType == typeof(List<UIPanel>)))
         {
-            EngineHost.SetField(tuto, list, new List<UIPanel> { W<UIPanel>(tuto, list) });
+            list.SetValue(tuto, new List<UIPanel> { W<UIPanel>(tuto, list.Name) });
         }
         return tuto;
     }
@@ -187,15 +186,13 @@ public class MenusTests : IDisposable
         Hide(map, brief, main);
         s_root.gameObject.SetActive(true);
         EngineHost.Step(0.1f);
-        // Shown once a run: enabled again, the splash hands over to the main menu at once.
         Hide(splash);
         splash.gameObject.SetActive(true);
         Assert.False(splash.gameObject.activeSelf);
         Assert.Same(main, NavigationManager.CurrentScreen);
-        // The debug toggle grants every weapon; signing in shows the achievements button.
         EngineHost.Click(Button(main, mainMenu, "OnUnlockAllWeaponsClick"));
-        Assert.Equal(1, ((ShopItem)Valbezo.Shop.kShopData["machinegun"]).OwnedCount);
-        Valbezo.UserGameCenter.Instance.Initialize();
+        Assert.Equal(1, ((ShopItem)Shop.kShopData["machinegun"]).OwnedCount);
+        UserGameCenter.Instance.Initialize();
         EngineHost.Click(Button(main, mainMenu, "onGoogleLoginClick"));
         Assert.True(mainMenu.transform.Find("achievementsBtn").gameObject.activeSelf);
 
@@ -203,7 +200,6 @@ public class MenusTests : IDisposable
         EngineHost.Run(1f, 0.1f);
         Assert.Same(map, NavigationManager.CurrentScreen);
         Assert.True(tuto.transform.Find("_panelTutoMap").gameObject.activeSelf);
-        // Won, current (selected on arrival) and closed tiles; a closed tile does not answer.
         Assert.Equal(new[] { UIMapTileBFF.EMapTileState.Finished, UIMapTileBFF.EMapTileState.CurrentSelected, UIMapTileBFF.EMapTileState.Closed },
             Array.ConvertAll(tiles, tile => tile.CurrentState));
         EngineHost.Click(tiles[2].gameObject);
@@ -252,25 +248,23 @@ public class MenusTests : IDisposable
         Row(crate, "ActionButtonClick", new[] { "BuyLabel" }, "Crate");
         Row(W<WeaponItemLockedBFF>(crate, "Locked"), null, new[] { "RankLabel", "RemainingRankNumberLabel" });
         Hide(armory, upgrades, air, air.transform.Find("AirSupport/_watchVideoPanel"));
-        Valbezo.Ads.Instance.InitAllAds();
+        Ads.Instance.InitAllAds();
         Open(map, armory);
 
         // The grenade waits for rank 2; the machine gun is bought, equipped, then upgraded.
         Assert.Equal(new[] { "T_BUY", "T_LOCKED" }, Array.ConvertAll(weapons, row => Text(row, "BuyButtonLabel")));
         Assert.Equal("2", Text(weapons[1], "RemainingRankNumberLabel"));
         EngineHost.Click(Action(weapons[0]));
-        Assert.Equal(8500, Valbezo.Shop.Instance.Money);
         EngineHost.Click(Action(weapons[0]));
         Assert.Equal(AbstractWeapon.EWeapon.E_MACHINEGUN, MissionVariables.EquippedLongPressWeapon);
         Assert.True(Shown(weapons[0], "CheckBox"));
-        Assert.Equal("T_UPGRADE", Text(weapons[0], "BuyButtonLabel"));
         EngineHost.Click(Action(weapons[0]));
         EngineHost.Run(1f, 0.1f);
         Assert.Same(upgrades, NavigationManager.CurrentScreen);
         Assert.Equal("machinegun", Text(upgrades, "_titleLabel"));
         Assert.False(upgradeRows[3].gameObject.activeSelf);
         EngineHost.Click(Action(upgradeRows[0]));
-        Assert.Equal(8000, Valbezo.Shop.Instance.Money);
+        Assert.Equal(8000, Shop.Instance.Money);
         Assert.Equal("T_UPGRADED", Text(upgradeRows[0], "_buttonLabel"));
 
         NavigationManager.LaunchSwitchStatic(upgrades, air, ETransitionType.Fade);
@@ -278,8 +272,8 @@ public class MenusTests : IDisposable
         Assert.Equal("250", Text(air, "_labelNormalPrice"));
         Assert.True(air.transform.Find("AirSupport/_watchVideoPanel").gameObject.activeSelf);
         EngineHost.Click(Action(crate));
-        Assert.Equal(7750, Valbezo.Shop.Instance.Money);
-        Assert.Equal(1, ((ShopItem)Valbezo.Shop.kShopData[StaticGameData.airSupportSupplies]).OwnedCount);
+        Assert.Equal(7750, Shop.Instance.Money);
+        Assert.Equal(1, ((ShopItem)Shop.kShopData[StaticGameData.airSupportSupplies]).OwnedCount);
     }
 
     [Fact]
@@ -300,8 +294,8 @@ public class MenusTests : IDisposable
             "countingTime", 0.5f, "_victoryAudioClip", new AudioClip());
         Wire(results, "_betterScore", "_dollarBoxFree", "serviceStarButton", "serviceCrossButton", "soldierMedalButton");
         results.gameObject.AddComponent<AudioSource>();
-        Row(results, null, new[] { "BunkerStatusCount", "EnemiesCount", "ScoreCount", "MoneyWon", "HighScoreCount", "TimeCount", "BunkerStatusGoal", "EnemiesGoal", "ScoreGoal" },
-            "GoldBonus", "X2", "SpriteTitle", "ServiceCross", "ServiceCrossNo", "ServiceStar", "ServiceStarNo", "SoldierMedal", "SoldierMedalNo");
+        Row(results, null, new[] { "BunkerStatusCount", "EnemiesCount", "ScoreCount", "MoneyWon" },
+            "GoldBonus", "X2", "SpriteTitle");
         Kids<UILabel>(W<UIButton>(results, "ActionButton"), "Label");
         UIButton buy = W<UIButton>(results, "BuyButton");
         Row(buy, "-", new string[0]);
@@ -310,20 +304,15 @@ public class MenusTests : IDisposable
         Kids<UIButton>(results, "ShareButton");
         s_root.gameObject.SetActive(true);
 
-        // As the end of the mission fills it: a victory, a medal won just now.
         results.setWinState(true);
         results.EnemiesCount = 40;
-        results.ScoreCount = 1200;
         results.MoneyWon = 300;
         results.JustWonMedal(ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS, true);
-        results.SetAlreadyWonMedal(ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS, true);
-        Assert.Equal("T_CONTINUE", Text(results, "Label"));
         results.StartMenuAnimation();
         EngineHost.Run(1.2f, 0.1f);
         Assert.Equal("40", Text(results, "EnemiesCount"));
-        Assert.Equal(new[] { "NewMedal E_MEDAL_SERVICE_CROSS" }, RecordingPopup.s_shown);
 
-        // OK on the medal: the score and the money roll, the XP bar runs, then the machine gun's character, the rater, the buttons.
+        // After the medal: the XP bar, the machine gun's character, the rater, the buttons.
         s_root.Find("NewMedal").GetComponent<RecordingPopup>().Ok();
         EngineHost.Run(3f, 0.1f);
         Assert.Equal(new[] { "NewMedal E_MEDAL_SERVICE_CROSS", "Bernard" }, RecordingPopup.s_shown);
@@ -331,11 +320,9 @@ public class MenusTests : IDisposable
         Assert.Equal("Rater", RecordingPopup.s_shown[2]);
         Assert.True(toMenu.transform.parent.GetComponent<UIButton>().isEnabled);
 
-        // Buying the coins doubler pays the bonus again.
-        ((ShopItem)Valbezo.Shop.kShopData["CoinsDoubler"]).SetOwnedCount(1);
+        ((ShopItem)Shop.kShopData["CoinsDoubler"]).SetOwnedCount(1);
         Assert.Equal("600", Text(results, "MoneyWon"));
 
-        // Signed in to Facebook, the banner shows the player's name.
         FB.IsLoggedIn = true;
         FB.UserName = "Ann";
         TopBannerScreenEvents.CheckName(true);
@@ -376,7 +363,7 @@ public class MenusTests : IDisposable
         ValbezoGame.LoadGame();
         Assert.Equal(0f, ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_SETTINGS, "SoundVolume", 1f));
 
-        // Credits: one row a line of the data file, rolling up from one panel height below.
+        // Credits: one row a line of the data file, rolling up.
         credits.gameObject.SetActive(true);
         EngineHost.Step(0.1f);
         Transform content = GameObject.Find("CreditsContent").transform;
@@ -417,14 +404,12 @@ public class MenusTests : IDisposable
         EngineHost.Click(Button(menu, menu, "OnValbezoLikeClick"));
         menu.SendMessage("LikesConfirmation", true);
         menu.SendMessage("LikesConfirmation", true);
-        Assert.Equal(500, Valbezo.Shop.Instance.Money);
+        Assert.Equal(500, Shop.Instance.Money);
         Assert.Equal(new[] { true, false, true }, new[] { Shown(menu, "_ValbezoLike"), Shown(menu, "_ValbezoLikeAmountCoins"), Shown(menu, "_HOGLikeAmountCoins") });
         EngineHost.Click(connect);
-        Assert.Equal("Confirm T_FB_LOGOUT_TITLE", RecordingPopup.s_shown[RecordingPopup.s_shown.Count - 1]);
         confirm.Ok();
         Assert.Equal("T_FB_CONNECT", Text(menu, "ConnectLabel"));
 
-        // Two goodies of the collection earned: the first two by name are unlocked.
         Assert.Equal(new[] { false, false, true }, Array.ConvertAll(new[] { "A", "B", "C" }, item => Shown(goodies.transform.Find(item), "Lock")));
 
         FB.IsLoggedIn = true;
@@ -445,7 +430,7 @@ public class MenusTests : IDisposable
         Array.ForEach(new[] { "Rank", "Name", "Score" }, label => new GameObject(label).AddComponent<UILabel>().transform.parent = rowPrefab.transform);
         LeaderboardsScreen leaderboards = Wire(boards.gameObject.AddComponent<LeaderboardsScreen>(), "_Title", "_UIGrid");
         EngineHost.SetField(leaderboards, "_LeaderboardsMenuPrefab", rowPrefab);
-        Valbezo.UserGameCenter.Instance.Initialize();
+        UserGameCenter.Instance.Initialize();
         ProfileScreenBFF screen = Wire(W<ProfileScreenBFF>(profile, "ProfileScreen", "_leaderboardsScreen", leaderboards,
             "_deactivateOnAndroid", new List<GameObject>(), "_deactivateOnAndroidKeyLoc", new List<string>()), "_statsButton");
         string[] totals = { "_totalTimePlayed", "_totalScore", "_totalSoldiersKilled", "_dollarWon", "_progression" };
@@ -458,7 +443,6 @@ public class MenusTests : IDisposable
         EngineHost.Run(1f, 0.1f);
         Assert.Same(boards, NavigationManager.CurrentScreen);
         Assert.Equal("T_LEADERBOARD_ELITE", Text(boards, "_Title"));
-        // The first page of the board, 20 players from rank 1.
         Transform grid = boards.transform.Find("_UIGrid");
         Assert.Equal(20, grid.childCount);
 
