@@ -37,11 +37,6 @@ public class InterstitialManager : MonoBehaviour
     /// </summary>
     private static InterstitialManager _instance = null;
 
-    public static InterstitialManager Instance
-    {
-        get { return _instance; }
-    }
-
     private bool _willDisplayInterstitial = false;
     /// <summary>
     /// The mission counter starts at zero for each new manager.

@@ -182,7 +182,7 @@ public class MainMenuScreenBFF : MonoBehaviour
         // Back from a mission: straight to the map.
         if (fromMissions)
         {
-            InterstitialManager.Instance.BackFromInGame();
+            FindObjectOfType<InterstitialManager>().BackFromInGame();
             GoToMapOrGame(null);
         }
     }

@@ -33,6 +33,7 @@ public class MenusTests : IDisposable
     {
         NotificationsManager.Clear();
         FB.IsLoggedIn = false;
+        FB.UserName = "";
     }
 
     static Transform s_root;
