@@ -26,6 +26,12 @@ public class DecalControllerParabolicArrow : AbstractDecalController
 	/// </summary>
 	public void Init(Pool pool)
 	{
-		pool.onInstanceCreated += go => go.GetComponent<Decal>().controller = this;
+		pool.onInstanceCreated -= Drive;
+		pool.onInstanceCreated += Drive;
+	}
+
+	private void Drive(GameObject go)
+	{
+		go.GetComponent<Decal>().controller = this;
 	}
 }

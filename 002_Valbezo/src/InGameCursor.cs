@@ -31,6 +31,7 @@ public partial class InGameCursor
 
     private bool _hasHitGround = false;
     private float _raycastedGroundDistance = 0f;
+    private Vector3 _groundPosition;
 
     private bool _hasHitContextual = false;
 
@@ -68,6 +69,7 @@ public partial class InGameCursor
     public bool HittableTerrain { get { return _hittableTerrain; } }
     public bool HasHitGround { get { return _hasHitGround; } }
     public float RaycastedGroundDistance { get { return _raycastedGroundDistance; } }
+    public Vector3 GroundPosition { get { return _groundPosition; } }
     public bool HasHitContextual { get { return _hasHitContextual; } }
     public Hittable RaycastedHittableOnBeganGesture { get { return _raycastedHittableOnBeganGesture; } }
     public bool HasHitGroundOnBeganGesture { get { return _hasHitGroundOnBeganGesture; } }
@@ -212,6 +214,7 @@ public partial class InGameCursor
         RaycastHit hit;
         hasHit = Physics.Raycast(camera.ScreenPointToRay(screenPosition), out hit, Mathf.Infinity, _groundMask);
         distance = hasHit ? hit.distance : Mathf.Infinity;
+        _groundPosition = hit.point;
     }
 
     /// <summary>

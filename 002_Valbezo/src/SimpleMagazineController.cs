@@ -101,6 +101,7 @@ public class SimpleMagazineController : AbstractMagazine
 		Transform newGameplayLoopTimer;
 		
 		magazineProperties.Reload();
+		Crate.RewardEvent += RewardHasBeenEarned;
 		if(gptf == null)
 		{
 			return;
@@ -131,6 +132,7 @@ public class SimpleMagazineController : AbstractMagazine
 	
 	public void Destroy()
 	{
+		Crate.RewardEvent -= RewardHasBeenEarned;
 		if(shellCooldown != null)
 		{
 			shellCooldown.Cancel();

@@ -64,15 +64,24 @@ public class WeaponMortar : WeaponParabolicExplosive
 
 	protected override void ExtraExplosion(Vector3 position)
 	{
+		if (_explosive)
+		{
+			SimpleFx fx = _explosiveDamageAdditionalFx.ObjectFromPool().GetComponent<SimpleFx>();
+			fx.transform.position = position;
+			fx.Init(0f, ExplosiveFxHasEnded);
+		}
 	}
 		
 	// overrides ExtraHitInExplosion ===========================================
 	
 	protected override void ExtraHitInExplosion(Hittable h)
 	{
+		if (_explosive)
+			h.Hit(_upgradeExplosiveDamage);
 	}
 	
 	private void ExplosiveFxHasEnded(GameObject sender)
 	{
+		_explosiveDamageAdditionalFx.ObjectBackToPool(sender);
 	}
 }

@@ -97,6 +97,9 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 	private bool _inputsEnabled = false;
 	private bool _bStarted = false;
 	private bool _animationSpeedSet = false;
+	private bool _loaded;
+	private float _loadingTime;
+	private Vector3 _aim;
 	
 	private bool _registeredOnExitSceneExtra;
 
@@ -133,6 +136,7 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 	/// </summary>
 	protected override void ExtraOnDestroy()
 	{
+		_magazine.Destroy();
 		if (_registeredOnExitSceneExtra)
 		{
 			InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
@@ -156,7 +160,7 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		// The hit handler reads _damage when it runs, so a later explosion-size upgrade applies to
 		// detections already pooled.
 		localDetection.rejectedHittables = rejectedHittables;
-		localDetection.hittableEnterEvent += delegate(TriggersAreaDetection sender, Hittable hitted) { hitted.Hit(_damage); };
+		localDetection.hittableEnterEvent += delegate(TriggersAreaDetection sender, Hittable hitted) { hitted.Hit(_damage); ExtraHitInExplosion(hitted); };
 
 		// uses self localPosition for localHitPoint settings, and also self position ref for PositionOf(h).y == surface height (during ConeDetection FakeMap use)
 		localDetection.shouldMovePower = false;
@@ -170,6 +174,7 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		// that world position.
 		localExplosion.transform.localPosition = go.transform.position;
 		localExplosion.transform.position = go.transform.position;
+		localExplosion.detection = go.GetComponent<TriggersAreaDetection>();
 		localExplosion.Init(null, DeactivateProjectile, _explosionDetectionRadius);
 		
 		TriggersAreaDetection areaDetection = ((TriggersAreaDetection)localExplosion.detection);
@@ -212,6 +217,8 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 	{
 		// Created in Start. Showing or hiding hit feedback before Start throws.
 		_activeHitLocationFeedbacks = new Dictionary<PowerProjectileParabolic,GameObject>();
+		_magazine.Start();
+		_explosionPool.onInstanceCreated += InitExplosionPool;
 		
 		// on init la texture du ground feedback
 		Decal localDecal = Instantiate (_hitLocationFeedbackPool.prefab).GetComponent<Decal>();
@@ -219,8 +226,16 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		AbstractDecalController arrowDecal = new DecalControllerParabolicArrow(InGameScene.Instance, localDecal.gameObject);
 		arrowDecal.Register();
 		arrowDecal.characterSize = 0.4f;
+		((DecalControllerParabolicArrow)arrowDecal).Init(_hitLocationFeedbackPool);
 		
 		_hitLocationFeedbackPool.DisplayFromPool();
+		_hitLocationFeedbackPool.pooled.SetActive(false);
+		InitGroundFeedback(Instantiate(_groundTargetMoveFeedbackPrefab).gameObject);
+		StopMovingFeedback();
+		_localNoVisibility = Instantiate(_noVisibility) as GameObject;
+		_localNoVisibility.SetActive(false);
+		_localArrow = new GameObject("Arrow").AddComponent<Parabol2D>();
+		_localArrow.gameObject.SetActive(false);
 		
 		// on initialise le power feedback
 		ExtraStart();
@@ -230,7 +245,7 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		// Created after ExtraStart, so subclass start code sees this as null.
 		_localLongPressLoadingFeedback.SetActive(false);
 		// The loading fx stays in place rather than moving.
-		_localLongPressLoadingFeedback.GetComponentInChildren<MLadybugFX>().isMove = false;
+		_localLongPressLoadingFeedback.GetComponentInChildren<MLadybugFX>(true).isMove = false;
 		
 		// on fait en sorte d'être appelé lorsque l'on se casse car on doit flusher les light
 		var inGameScene = InGameScene.Instance;
@@ -239,10 +254,23 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		_registeredOnExitSceneExtra = true; // because OnDestroy can be called less times than Awake (ie. OnDestroy is not called for weapons not instanciated)
 		
 		_upgradedSizeExplosionFxPool.RandomUse = false;
+		_bStarted = true;
 	}
 	
 	private void Update()
 	{
+		_magazine.Update();
+		if (_loading)
+		{
+			_loadingTime += Time.deltaTime;
+			if (_loadingTime >= _longpressLoadingDelay)
+			{
+				FinishLoading();
+				_loaded = true;
+				if (longPressLoaded != null)
+					longPressLoaded();
+			}
+		}
 	}
 	
 	private void OnDrawGizmosSelected()
@@ -278,6 +306,21 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 			return;
 		
 		_inputsEnabled = enable;
+		if (_inputController != null)
+		{
+			_inputController.weaponSimpleLongPressEvents.begin -= InputBegin;
+			_inputController.weaponSimpleLongPressEvents.move -= InputMove;
+			_inputController.weaponSimpleLongPressEvents.end -= InputShoot;
+			_inputController.weaponSimpleLongPressEvents.cancel -= InputCancel;
+		}
+		_inputController = InGameScene.Instance.InGameInputControllerInstance;
+		if (enable)
+		{
+			_inputController.weaponSimpleLongPressEvents.begin += InputBegin;
+			_inputController.weaponSimpleLongPressEvents.move += InputMove;
+			_inputController.weaponSimpleLongPressEvents.end += InputShoot;
+			_inputController.weaponSimpleLongPressEvents.cancel += InputCancel;
+		}
 
 		// Before _bStarted, this only switches the global input state. After it, it toggles the
 		// cancel handler.
@@ -306,6 +349,19 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 
 	private void InputCancel()
 	{
+		Cancel();
+	}
+
+	/// <summary>
+	/// The press starts loading under the finger; the throw is ready after _longpressLoadingDelay.
+	/// </summary>
+	private float InputBegin()
+	{
+		_loading = true;
+		_loadingTime = 0f;
+		_visibility = false;
+		LoadingFeedbackFX(InGameCursor.Instance.GroundPosition);
+		return _longpressLoadingDelay;
 	}
 
 	private void FinishLoading()
@@ -315,12 +371,56 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		InputManager.Instance.input2Does1Action -= InputCancel;
 	}
 	
+	/// <summary>
+	/// On release a loaded throw aimed at the ground fires if a shell is ready; without one the
+	/// no-ammo feedback shows.
+	/// </summary>
 	private void InputShoot()
 	{
+		if (!_loaded || !_visibility)
+		{
+			Cancel();
+			return;
+		}
+		bool hasShell = _magazine.IsCurrentShellLoaded();
+		if (hasShell)
+		{
+			Shoot(transform.position, _aim);
+			ExtraShoot(transform.position, _aim);
+			_magazine.Reload();
+		}
+		else
+		{
+			DisplayNoAmmoFeedback(_aim);
+			_hitLocationFeedbackPool.pooled.SetActive(false);
+		}
+		StopAiming();
+		if (longPressShoot != null)
+			longPressShoot(hasShell);
 	}
 
+	/// <summary>
+	/// Once loaded, the aim follows the ground under the finger.
+	/// </summary>
 	private void InputMove()
 	{
+		_visibility = InGameCursor.Instance.HasHitGround;
+		if (!_loaded || !_visibility)
+			return;
+		_aim = InGameCursor.Instance.GroundPosition;
+		Move(transform.position, _aim, InGameCursor.Instance.RaycastedHittable);
+		MoveArrow(transform.position, _aim, null);
+		_localGroundTargetMoveFeedback.transform.position = _aim;
+		StartMovingFeedback();
+	}
+
+	private void StopAiming()
+	{
+		_loading = false;
+		_loaded = false;
+		StopLoadingFeedbackFX();
+		StopMovingFeedback();
+		MoveArrow(_aim, _aim, null, false);
 	}
 
 	private void Move(Vector3 start, Vector3 aimPosition, Hittable target)
@@ -331,6 +431,10 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 	
 	private void Cancel()
 	{
+		StopAiming();
+		_hitLocationFeedbackPool.pooled.SetActive(false);
+		if (longPressCanceled != null)
+			longPressCanceled();
 	}
 
 	/// <summary>
@@ -338,7 +442,14 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 	/// </summary>
 	protected void Shoot(Vector3 start, Vector3 aim)
 	{
-		throw new NotImplementedException();
+		PowerProjectileParabolic projectile = _projectilesPool.ObjectFromPool().GetComponent<PowerProjectileParabolic>();
+		projectile.Init(_projectileFlyingTime, start, aim, _controlPointAltitude);
+		projectile.StartFx(null, ProjectileHasHit);
+		DisplayHitLocationFeedback(aim, start, projectile);
+
+		SimpleFx shotFx = _shotFxPool.ObjectFromPool().GetComponent<SimpleFx>();
+		shotFx.transform.position = start;
+		shotFx.Init(0f, ShotFxHasEnded);
 	}
 
 	/// <summary>
@@ -346,7 +457,13 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 	/// </summary>
 	private void ClearFx()
 	{
-		throw new NotImplementedException();
+		StopLoadingFeedbackFX();
+		StopMovingFeedback();
+		foreach (PowerProjectileParabolic projectile in new List<PowerProjectileParabolic>(_activeHitLocationFeedbacks.Keys))
+		{
+			HideHitLocationFeedback(projectile);
+			DeactivateProjectile(projectile.gameObject);
+		}
 	}
 
 	// callbacks ===============================================================
@@ -356,10 +473,13 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		// The explosion is placed at the projectile's geometric destination. Its position and time
 		// are recorded on the fake map for later cone detection.
 		Vector3 destination = go.GetComponent<PowerProjectileParabolic>().GeometricDestination();
+		HideHitLocationFeedback(go.GetComponent<PowerProjectileParabolic>());
 		Explosion(destination);
 		// on sauvegarde la position pour findHittableInCone ...
 		InGameScene.Instance.FXManagerInstance.fakeMap.lastExplosionPosition = destination;
 		InGameScene.Instance.FXManagerInstance.fakeMap.lastExplosionTimestamp = Time.time;
+		if (longPressHit != null)
+			longPressHit();
 	}
 	
 	private void Explosion(Vector3 position)
@@ -371,6 +491,7 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		GameObject fx = _explosionPool.ObjectFromPool ();
 		fx.transform.position = position;
 	    fx.transform.localScale = scale * 2.0f / 75.0f;
+		InitExplosion(fx);
 		ExtraExplosion(position);
 	}
 	
@@ -504,12 +625,21 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		MoveArrow(vFrom, aimedPoint, target, true);
 	}
 	
+	/// <summary>
+	/// The arrow follows the throw's curve: from vFrom over the raised midpoint to aimedPoint.
+	/// </summary>
 	private void MoveArrow(Vector3 vFrom, Vector3 aimedPoint, Transform target, bool setActive)
 	{
+		_localArrow.gameObject.SetActive(setActive);
+		Vector3 middle = (vFrom + aimedPoint) / 2.0f;
+		middle.y += _controlPointAltitude;
+		Vector3[] middles = { vFrom, middle, aimedPoint };
+		_localArrow.Init(middles, middles, middles);
 	}
 
 	private void ShotFxHasEnded(GameObject fx)
 	{
+		_shotFxPool.ObjectBackToPool(fx);
 	}
 	
 	private static void InitShotFx(GameObject fx)

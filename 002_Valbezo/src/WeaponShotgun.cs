@@ -112,8 +112,17 @@ public class WeaponShotgun : WeaponTapProjectile
 		
 	}
 	
+	/// <summary>
+	/// A shot at a Hittable draws a detection at its end; the bullet pool's own call (no Hittable)
+	/// draws none, so the extra bullets made on DetectionDone do not start new detections.
+	/// </summary>
 	protected override void ExtraShoot(Vector3 start, Vector3 end, Hittable hittable)
 	{
+		if (hittable == null)
+			return;
+		GameObject detection = _detectionPool.ObjectFromPool();
+		detection.transform.position = end;
+		detection.GetComponent<TriggersAreaDetection>().signalDetectionState = TriggersAreaDetection.ESignalDetectionState.E_ACTIVE;
 	}
 
 	protected override void ExtraBulletHasHit( GameObject sender, Transform target )
@@ -131,7 +140,7 @@ public class WeaponShotgun : WeaponTapProjectile
 		GameObject[] targets;
 		Hittable hittable = null;
 		Vector3 start = Vector3.zero;
-		Vector3 end;
+		Vector3 end = Vector3.zero;
 
 		System.Action<GameObject>	setupProjectile	= delegate(GameObject projectile) {
 			projectile.transform.position =  start;
@@ -157,6 +166,11 @@ public class WeaponShotgun : WeaponTapProjectile
 				GameObject.Destroy(_detectionPool);
 			} else {
 				projectile.GetComponent<BulletFollow>().target = hittable.bulletBorderTransform;
+				projectile.SetActive(true);
+				AuraComponent2D aura2D = projectile.GetComponent<AuraComponent2D>();
+				aura2D.destination = hittable.gameObject;
+				aura2D.StartAnim(start, end);
+				aura2D.PositionHasArrived += BulletHasHit;
 			}
 			RemoteAnimatorInitialisation rami = projectile.GetComponent<RemoteAnimatorInitialisation>();
 			if( null != rami ) {
@@ -166,6 +180,7 @@ public class WeaponShotgun : WeaponTapProjectile
 		
 		// Shoot bullets on every target
 		targets = sender.GetDetectedObjects();
+		_detectionPool.ObjectBackToPool(sender.gameObject);
 
 		foreach(GameObject target in targets)
 		{

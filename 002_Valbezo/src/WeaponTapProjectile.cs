@@ -64,10 +64,9 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	}
 
 	/// <summary>
-	/// Invoked directly on every shot attempt, so a handler must be attached before Shoot is
-	/// called.
+	/// Invoked on every shot attempt.
 	/// </summary>
-	public	System.Action<ENoShootCause>		tapShoot;
+	public	System.Action<ENoShootCause>		tapShoot = delegate { };
 
 	/// <summary>
 	/// A loaded (long press) shot was fired; the argument tells whether it was a successful shot.

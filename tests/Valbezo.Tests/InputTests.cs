@@ -73,7 +73,7 @@ namespace Valbezo.Tests
         }
 
         // One frame with the given fingers (id, x, y, phase).
-        static void Frame(params object[] touches)
+        internal static void Frame(params object[] touches)
         {
             for (int i = 0; i < touches.Length; i += 4)
             {
@@ -82,7 +82,7 @@ namespace Valbezo.Tests
             EngineHost.Step(0.05f);
         }
 
-        static void Hold(float seconds)
+        internal static void Hold(float seconds)
         {
             EngineHost.Run(seconds, 0.05f);
         }
@@ -166,7 +166,7 @@ namespace Valbezo.Tests
             Assert.Equal(new[] { "double tap" }, _heard);
         }
 
-        static GameObject Box(string name, string layer, Vector3 position, Vector3 size)
+        internal static GameObject Box(string name, string layer, Vector3 position, Vector3 size)
         {
             GameObject box = new GameObject(name);
             box.layer = LayerMask.NameToLayer(layer);

@@ -23,7 +23,9 @@ namespace Valbezo.Tests
             input.SetActive(false);
             EngineHost.SetField(input.AddComponent<InputManager>(), "_stateMachine", input.AddComponent<InputStateMachine>());
             input.SetActive(true);
-            new GameObject("Wheel").AddComponent<WeaponWheelData>();
+            new GameObject("Wheel").AddComponent<WeaponWheelData>().equippedWeapon = new WeaponWheelData.WheelItem { originalWeapon = new WeaponWheelData.WeaponItem() };
+            new GameObject("Eye").AddComponent<Eye>();
+            new GameObject("Fx").AddComponent<FXManager>();
             _input = new GameObject("Controller").AddComponent<InGameInputController>();
             new GameObject("Root").AddComponent<Root>();
             new GameObject("Bullets").AddComponent<BulletManager>();
@@ -34,10 +36,7 @@ namespace Valbezo.Tests
             GameObject go = new GameObject("Weapons");
             go.SetActive(false);
             WeaponInstantiator instantiator = go.AddComponent<WeaponInstantiator>();
-            for (int i = 0; i < weapons.Length; i += 2)
-            {
-                EngineHost.SetField(instantiator, (string)weapons[i], weapons[i + 1]);
-            }
+            Set(instantiator, weapons);
             go.SetActive(true);
             EngineHost.Step(0.02f);
             return instantiator;
@@ -72,31 +71,44 @@ namespace Valbezo.Tests
             go.AddComponent<Rigidbody>().isKinematic = true;
         }
 
-        // A rifle prefab: 2 shells, a 100-damage bullet, its area reaching 10 around it.
-        static GameObject Rifle()
+        static void Set(Object target, params object[] fields)
         {
-            GameObject rifle = EngineHost.Prefab("Rifle");
-            Area(rifle, 20f);
-            rifle.AddComponent<BooleanTriggerAreaDetection>();
-            WeaponRifle weapon = rifle.AddComponent<WeaponRifle>();
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                EngineHost.SetField(target, (string)fields[i], fields[i + 1]);
+            }
+        }
+
+        // 100 damage; a shell back every 3 s, all 1 s after a shot.
+        static T Weapon<T>(int shells) where T : AbstractWeapon
+        {
+            T weapon = EngineHost.Prefab(typeof(T).Name).AddComponent<T>();
             SimpleMagazineController magazine = new SimpleMagazineController { magazineProperties = new MagazineProperties(), CooldownBetweenTwoShells = 1f, ReloadTime = 3f };
-            magazine.magazineProperties.maxShells = 2;
-            EngineHost.SetField(weapon, "_magazine", magazine);
+            magazine.magazineProperties.maxShells = shells;
             DamageProperties damage = new DamageProperties();
             damage.damageAmount = 100;
-            EngineHost.SetField(weapon, "_damage", damage);
-            EngineHost.SetField(weapon, "_range", new RangeProperties { maxRange = 10f });
+            Set(weapon, "_magazine", magazine, "_damage", damage);
+            return weapon;
+        }
+
+        // 2 shells, its area reaching 10 around it.
+        static T Tap<T>() where T : WeaponTapProjectile
+        {
+            T weapon = Weapon<T>(2);
+            Area(weapon.gameObject, 20f);
+            weapon.gameObject.AddComponent<BooleanTriggerAreaDetection>();
             Pool bullets = Pool("Bullet", typeof(AuraComponent2D), typeof(BulletFollow), typeof(BoxCollider), typeof(TriggersAreaDetection));
             new GameObject("Hook").AddComponent<Hook>().transform.parent = bullets.prefab.transform;
-            EngineHost.SetField(weapon, "_bulletPool", bullets);
-            EngineHost.SetField(weapon, "_tapFeedbackPool", Pool("TapHit", typeof(Hit)));
-            EngineHost.SetField(weapon, "_groundHitPool", Pool("GroundHit", typeof(SimpleFx)));
-            EngineHost.SetField(weapon, "_shotFxPool", Pool("Shot", typeof(SimpleFx)));
-            EngineHost.SetField(weapon, "_piercingBulletPool", bullets);
-            EngineHost.SetField(weapon, "_fragmentationPool", Pool("Fragment"));
-            EngineHost.SetField(weapon, "_upgradedDamageFxPool", Pool("DamageFx"));
-            EngineHost.SetField(weapon, "_upgradedNumberOfShells", 5);
-            return rifle;
+            Set(weapon, "_range", new RangeProperties { maxRange = 10f }, "_bulletPool", bullets, "_piercingBulletPool", bullets, "_tapFeedbackPool", Pool("TapHit", typeof(Hit)),
+                "_groundHitPool", Pool("GroundHit", typeof(SimpleFx)), "_shotFxPool", Pool("Shot", typeof(SimpleFx)));
+            return weapon;
+        }
+
+        static GameObject Rifle()
+        {
+            WeaponRifle weapon = Tap<WeaponRifle>();
+            Set(weapon, "_fragmentationPool", Pool("Fragment"), "_upgradedDamageFxPool", Pool("DamageFx"), "_upgradedNumberOfShells", 5);
+            return weapon.gameObject;
         }
 
         static Character Enemy(Vector3 at)
@@ -108,6 +120,7 @@ namespace Valbezo.Tests
             go.AddComponent<HittableProperties>().MaxHitPoints = 100;
             go.AddComponent<CharacterControllerSimpleDeath>();
             Character enemy = go.AddComponent<Character>();
+            enemy.bulletBorderTransform = go.transform;
             enemy.points = 50;
             enemy.speedProperties = new SpeedProperties();
             enemy.walkProperties = new WalkProperties();
@@ -220,6 +233,68 @@ namespace Valbezo.Tests
             EngineHost.Step(0.02f);
             Shop.kShopData.Remove(kUpgrade);
             Assert.Equal(5, rifle.Magazine.magazineProperties.maxShells);
+            Exit();
+        }
+
+        class GroundProjector : AbstractSkinnedTextureProjector { }
+
+        // 1 shell, 0.5 s in the air, a blast 10 wide.
+        static GameObject Grenade()
+        {
+            WeaponGrenade weapon = Weapon<WeaponGrenade>(1);
+            Pool projectiles = Pool("Shell", typeof(PowerProjectileParabolic)), explosions = Pool("Blast", typeof(TriggersAreaDetection)), fx = Pool("Fx", typeof(SimpleFx));
+            projectiles.prefab.GetComponent<PowerProjectileParabolic>().FunctionPrefab = EngineHost.Prefab("Curve").AddComponent<Parabol2D>();
+            Area(explosions.prefab, 1f);
+            GameObject loading = Pool("Loading", typeof(Animation), typeof(MLadybugFX)).prefab;
+            Set(weapon, "_projectileFlyingTime", 0.5f, "_explosionDetectionRadius", 10f, "_projectilesPool", projectiles,
+                "_explosionPool", explosions, "_explosionFxPool", fx, "_upgradedSizeExplosionFxPool", fx, "_shotFxPool", fx, "_longPressFeedbackPrefab", loading,
+                "_hitLocationFeedbackPool", Pool("Decal", typeof(Decal), typeof(MeshRenderer)), "_noVisibility", loading,
+                "_groundTargetMoveFeedbackPrefab", Pool("Target", typeof(SimpleFx), typeof(GroundProjector)).prefab.GetComponent<SimpleFx>());
+            return weapon.gameObject;
+        }
+
+        [Fact]
+        public void ALongPressThrowsTheGrenadeWhereTheFingerAimsAndItsBlastKills()
+        {
+            EngineHost.Reset();
+            Mission("_longpressWeapon", AbstractWeapon.EWeapon.E_GRENADE, "_grenade", Grenade());
+            InGameScene.Instance.SceneIsReady();
+            UILabel label = new GameObject("UI").AddComponent<UILabel>();
+            Set(label.gameObject.AddComponent<GameplayLongpressWeaponUI>(), "_popup", label.gameObject, "_weaponNameLabel", label, "_secondWeaponNameLabel", label);
+            InputTests.Box("Ground", "Terrain", new Vector3(0f, 0f, 30f), new Vector3(100f, 100f, 1f));
+            Character enemy = Enemy(new Vector3(5f, 0f, 27f));
+            InputTests.Frame(0, 480f, 320f, TouchPhase.Began);
+            InputTests.Hold(0.8f);
+            InputTests.Frame(0, 600f, 320f, TouchPhase.Moved);
+            InputTests.Frame(0, 600f, 320f, TouchPhase.Ended);
+            EngineHost.Run(0.7f, 0.05f);
+            Assert.True(enemy.IsDead);
+            Exit();
+        }
+
+        [Fact]
+        public void AShotgunHitsTheTargetAndEnemiesNearItAndACrateRestartsItsReload()
+        {
+            EngineHost.Reset();
+            WeaponShotgun weapon = Tap<WeaponShotgun>();
+            Pool detections = Pool("Detection", typeof(TriggersAreaDetection));
+            Area(detections.prefab, 4f);
+            EngineHost.SetField(weapon, "_detectionPool", detections);
+            SimpleMagazineController magazine = (SimpleMagazineController)Mission("_tapWeapon", AbstractWeapon.EWeapon.E_SHOTGUN, "_shotGun", weapon.gameObject).GetCurrentProjectile().Magazine;
+            InGameScene.Instance.SceneIsReady();
+            Character target = Enemy(new Vector3(0f, 0f, 5f)), next = Enemy(new Vector3(1f, 0f, 6f));
+            EngineHost.Step(0.05f);
+            magazine.CooldownBetweenTwoShells = 10f;
+            Tap();
+            EngineHost.Run(2f, 0.1f);
+            Assert.True(target.IsDead && next.IsDead);
+            Crate crate = new GameObject("Crate").AddComponent<Crate>();
+            EngineHost.SetField(crate, "_rewardType", CratePattern.ERewardType.E_AMMO);
+            crate.GiveReward();
+            EngineHost.Run(2f, 0.1f);
+            Assert.Equal(1, magazine.magazineProperties.currentNbShells);
+            EngineHost.Run(1.2f, 0.1f);
+            Assert.Equal(2, magazine.magazineProperties.currentNbShells);
             Exit();
         }
     }
