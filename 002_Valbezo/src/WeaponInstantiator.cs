@@ -195,6 +195,16 @@ public partial class WeaponInstantiator : MonoBehaviour
         _equippedWeapons.TryGetValue(AbstractWeapon.EWeaponType.E_TAP, out weapon);
         return weapon as WeaponTapProjectile;
     }
+
+    /// <summary>
+    /// The long-press weapon the player is using now.
+    /// </summary>
+    public WeaponParabolicExplosive GetCurrentLongPressWeapon()
+    {
+        AbstractWeapon weapon;
+        _equippedWeapons.TryGetValue(AbstractWeapon.EWeaponType.E_LONGPRESS, out weapon);
+        return weapon as WeaponParabolicExplosive;
+    }
     #endregion
 
     /// <summary>

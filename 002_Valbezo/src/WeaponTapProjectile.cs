@@ -69,14 +69,23 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	public	System.Action<ENoShootCause>		tapShoot = delegate { };
 
 	/// <summary>
-	/// A loaded (long press) shot was fired; the argument tells whether it was a successful shot.
+	/// A loaded (long press) shot was fired: the equipped long-press weapon's longPressShoot; the
+	/// argument tells whether it was a successful shot.
 	/// </summary>
-	public	event System.Action<bool>			ShootTriggeredEvent;
+	public	event System.Action<bool>			ShootTriggeredEvent
+	{
+		add		{ WeaponInstantiator.Instance.GetCurrentLongPressWeapon().longPressShoot += value; }
+		remove	{ WeaponInstantiator.Instance.GetCurrentLongPressWeapon().longPressShoot -= value; }
+	}
 
 	/// <summary>
-	/// A loaded (long press) shot was cancelled before firing.
+	/// A loaded (long press) shot was cancelled before firing: the long-press weapon's longPressCanceled.
 	/// </summary>
-	public	event System.Action					ShootCanceledEvent;
+	public	event System.Action					ShootCanceledEvent
+	{
+		add		{ WeaponInstantiator.Instance.GetCurrentLongPressWeapon().longPressCanceled += value; }
+		remove	{ WeaponInstantiator.Instance.GetCurrentLongPressWeapon().longPressCanceled -= value; }
+	}
     #endregion
 
 	#region AbstractWeapon - methods to be overridden

@@ -302,26 +302,28 @@ namespace Valbezo.Tests
 
         static readonly DamageProperties kKill = new DamageProperties { damageAmount = 100 };
 
-        // The current projectile (a rifle not started); its events raised by name.
+        // The current projectile (a rifle not started) beside a grenade not started; their events raised by name.
         static WeaponTapProjectile Projectile()
         {
             Add<WeaponWheelData>(new GameObject("Wheel"));
             WeaponInstantiator weapons = Add<WeaponInstantiator>(new GameObject("Weapons"));
             EngineHost.Step(0f);
-            ((System.Collections.IDictionary)typeof(WeaponInstantiator).GetField("_equippedWeapons", kAny).GetValue(weapons))[AbstractWeapon.EWeaponType.E_TAP] = Add<WeaponRifle>(new GameObject("Rifle"));
+            System.Collections.IDictionary equipped = (System.Collections.IDictionary)typeof(WeaponInstantiator).GetField("_equippedWeapons", kAny).GetValue(weapons);
+            equipped[AbstractWeapon.EWeaponType.E_TAP] = Add<WeaponRifle>(new GameObject("Rifle"));
+            equipped[AbstractWeapon.EWeaponType.E_LONGPRESS] = Add<WeaponGrenade>(new GameObject("Grenade"));
             return weapons.GetCurrentProjectile();
         }
 
-        static void Raise(WeaponTapProjectile weapon, string name, params object[] args)
+        static void Raise<T>(T weapon, string name, params object[] args)
         {
-            ((System.Delegate)typeof(WeaponTapProjectile).GetField(name, kAny).GetValue(weapon)).DynamicInvoke(args);
+            ((System.Delegate)typeof(T).GetField(name, kAny).GetValue(weapon)).DynamicInvoke(args);
         }
 
         [Fact]
         public void FirstMissionGoesWaveByWaveFromTapToLongPressToTheVictory()
         {
             Scene(true, 3);
-            WeaponTapProjectile projectile = Projectile();
+            Projectile();
             TutoFirstMission tuto = Add<TutoFirstMission>(new GameObject("TutoFirstMission"), "_timeAfterTutoDefendBunker", 1f);
             Assert.Equal("DefendBunker", Dismiss());
             Assert.Equal("DefendBunker", Said(tuto));
@@ -332,9 +334,10 @@ namespace Valbezo.Tests
             RunUntil(() => Said(tuto) == "MoreEnemiesRifle", 1f);
             Kill();
             Assert.Equal("LongPress", Dismiss());
-            Raise(projectile, "ShootCanceledEvent");
+            WeaponParabolicExplosive grenade = WeaponInstantiator.Instance.GetCurrentLongPressWeapon();
+            Raise(grenade, "longPressCanceled");
             Assert.Equal("LoadLongPress", Said(tuto));
-            Raise(projectile, "ShootTriggeredEvent", true);
+            Raise(grenade, "longPressShoot", true);
             Assert.Equal("LongPressLoaded", Said(tuto));
             EngineHost.Run(0.3f, 0.1f);
             Assert.Equal("MoreEnemiesMortar", Said(tuto));
