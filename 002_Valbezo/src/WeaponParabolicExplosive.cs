@@ -488,6 +488,8 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 	    Vector3 scale = _damage.effectRadius * 2.0f * Vector3.one;
 		// The scale is built from the effect-radius diameter. localScale comes to 4 * effectRadius
 		// / 75, so for example radius 75 gives 4.
+		// a new blast: what the last one hit may be hit again
+		rejectedHittables.Clear();
 		GameObject fx = _explosionPool.ObjectFromPool ();
 		fx.transform.position = position;
 	    fx.transform.localScale = scale * 2.0f / 75.0f;

@@ -254,21 +254,27 @@ namespace Valbezo.Tests
         }
 
         [Fact]
-        public void ALongPressThrowsTheGrenadeWhereTheFingerAimsAndItsBlastKills()
+        public void ALongPressThrowsTheGrenadeWhereTheFingerAimsAndEachBlastHurts()
         {
             EngineHost.Reset();
-            Mission("_longpressWeapon", AbstractWeapon.EWeapon.E_GRENADE, "_grenade", Grenade());
+            GameObject grenade = Grenade();
+            Set(grenade.GetComponent<WeaponGrenade>(), "_damage", new DamageProperties { damageAmount = 50 });
+            Mission("_longpressWeapon", AbstractWeapon.EWeapon.E_GRENADE, "_grenade", grenade);
             InGameScene.Instance.SceneIsReady();
             UILabel label = new GameObject("UI").AddComponent<UILabel>();
             Set(label.gameObject.AddComponent<GameplayLongpressWeaponUI>(), "_popup", label.gameObject, "_weaponNameLabel", label, "_secondWeaponNameLabel", label);
             InputTests.Box("Ground", "Terrain", new Vector3(0f, 0f, 30f), new Vector3(100f, 100f, 1f));
             Character enemy = Enemy(new Vector3(5f, 0f, 27f));
-            InputTests.Frame(0, 480f, 320f, TouchPhase.Began);
-            InputTests.Hold(0.8f);
-            InputTests.Frame(0, 600f, 320f, TouchPhase.Moved);
-            InputTests.Frame(0, 600f, 320f, TouchPhase.Ended);
-            EngineHost.Run(0.7f, 0.05f);
-            Assert.True(enemy.IsDead);
+            for (int blast = 1; blast <= 2; blast++)
+            {
+                InputTests.Frame(0, 480f, 320f, TouchPhase.Began);
+                InputTests.Hold(0.8f);
+                InputTests.Frame(0, 600f, 320f, TouchPhase.Moved);
+                InputTests.Frame(0, 600f, 320f, TouchPhase.Ended);
+                EngineHost.Run(0.7f, 0.05f);
+                Assert.Equal(blast == 2, enemy.IsDead);
+                EngineHost.Run(3f, 0.1f);
+            }
             Exit();
         }
 
