@@ -1,5 +1,5 @@
 /*
- * A tap weapon that fires two pooled bullets at every Hittable its area detector reports.
+ * A tap weapon that fires one pooled bullet plus its extra bullets at every Hittable its area detector reports.
  * ExtraStart enables the weapon's box collider and prepares each new bullet with the shared
  * animator settings before hiding it. It also makes each new detection instance active and routes
  * its DetectionDone back to this class. Upgrades switch to larger extra-bullet and wide-shot
@@ -13,10 +13,10 @@ public class WeaponShotgun : WeaponTapProjectile
 	#region private and protected variables
 
 	[SerializeField]
-	private WideShotInfo	_wideShotConfiguration;
+	private WideShotInfo	_wideShotConfiguration = new WideShotInfo();
 
 	[SerializeField]
-	private WideShotInfo	_upgradedWideShotConfiguration;
+	private WideShotInfo	_upgradedWideShotConfiguration = new WideShotInfo();
 	
 	[SerializeField]
 	private	int	_numberOfExtraBullets;
@@ -65,6 +65,15 @@ public class WeaponShotgun : WeaponTapProjectile
 			if (_maxRadiusDividedByMaxRange != 0.0f)
 				_maxRadiusDividedByMaxRange  = _radiusAtMaxRange / _maxRadiusDividedByMaxRange;
 		}
+
+		/// <summary>
+		/// A point around end, within the spread's radius at end's distance from start.
+		/// </summary>
+		public Vector3	Spread(Vector3 start, Vector3 end)
+		{
+			Vector2 offset = UnityEngine.Random.insideUnitCircle * (_radiusAtStart + Vector3.Distance(start, end) * _maxRadiusDividedByMaxRange);
+			return end + new Vector3(offset.x, 0f, offset.y);
+		}
 	}
 
 	#endregion
@@ -84,6 +93,7 @@ public class WeaponShotgun : WeaponTapProjectile
 
 		bc = GetComponent<BoxCollider>();
 		bc.enabled = true;
+		_wideShotConfiguration.Start(_range.eRange);
 		
 		// init bullet poo
 		_bulletPool.onInstanceCreated += delegate(GameObject projectile) {
@@ -184,15 +194,18 @@ public class WeaponShotgun : WeaponTapProjectile
 
 		foreach(GameObject target in targets)
 		{
-			// Two projectiles per Hittable, both starting one unit below the weapon; detected
-			// objects with no parent Hittable get none.
+			// One projectile plus the extra ones per Hittable, all starting one unit below the weapon,
+			// the extra ones spread by the wide shot; detected objects with no parent Hittable get none.
 			start = transform.position + Vector3.down;
 			hittable = target.GetComponentInParent<Hittable>();
 			if( null != hittable )
 			{
 				end = hittable.bulletBorderTransform.position;
-				setupProjectile( _bulletPool.Instantiate() );
-				setupProjectile( _bulletPool.Instantiate() );
+				for (int i = 0; i <= _numberOfExtraBullets; i++)
+				{
+					setupProjectile( _bulletPool.Instantiate() );
+					end = _wideShotConfiguration.Spread(start, hittable.bulletBorderTransform.position);
+				}
 			}
 		}
 	}
@@ -213,11 +226,12 @@ public class WeaponShotgun : WeaponTapProjectile
 
 		switch(eUpgrade)
 		{
-			// MassDamage replaces the extra-bullet count and the whole wide-shot configuration
+			// The extra-shots upgrade replaces the extra-bullet count and the whole wide-shot configuration
 			// object at once.
 			case AbstractWeapon.EUpgradeType.E_EXTRA_SHOTS:
 				_numberOfExtraBullets = _upgradedNumberOfExtraBullets;
 				_wideShotConfiguration = _upgradedWideShotConfiguration;
+				_wideShotConfiguration.Start(_range.eRange);
 				break;
 
 			case AbstractWeapon.EUpgradeType.E_RANGE_IMPROVED:

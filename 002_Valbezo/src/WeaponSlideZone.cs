@@ -113,6 +113,7 @@ public abstract class WeaponSlideZone : AbstractWeapon
 	
 	protected override void ExtraOnDestroy()
 	{
+		_magazine.Destroy();
 		ExtraExtraOnDestroy();
 	}
 	

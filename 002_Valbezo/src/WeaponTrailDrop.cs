@@ -281,6 +281,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		switch(_currentState)
 		{
 		case EPowerState.E_POWER_STATE_HELICO_MOVE_IN:
+		case EPowerState.E_POWER_STATE_HELICO_MOVE_OUT:
 				
 				// Progress advances by the current speed while the speed drops by
 				// _helicoDescendDeceleration per second, so the approach slows down over time.
@@ -633,12 +634,13 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		EPowerState powerState;
 		powerState = EPowerState.E_POWER_STATE_FIRING;
 		// Bombs drop only while FIRING. Each aims one spacing back along the trail direction from
-		// the current point, jittered by up to _bulletRandomLateralSpacing on x and z, and starts
-		// one unit above the helicopter.
+		// the point the run has reached (one spacing further per bomb from the trail's start),
+		// jittered by up to _bulletRandomLateralSpacing on x and z, and starts one unit above the
+		// helicopter.
 		if(_currentState == powerState)
 		{
 			// Pick the target to destroy
-			aimPosition = _trailFeedback.CurrentPositionOnPath();
+			aimPosition = _trailFeedback.FirstPositionOnPath() + direction * _bulletSpacing * (_progress + 1);
 			
 			// Target: calculate the dropping point (aligned on the trajectory)
 			aimPosition -= direction * _bulletSpacing;

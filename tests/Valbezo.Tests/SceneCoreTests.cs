@@ -68,6 +68,7 @@ namespace Valbezo.Tests
             Assert.Equal(0, refills);
             Frames(4, magazine.UpdateShellCooldownOnly);
             Assert.Equal(1, refills);
+            magazine.Destroy();
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -57,11 +58,13 @@ namespace Valbezo.Tests
             Pool explosions = WeaponsTests.Pool("Explosion", typeof(SimpleFx), typeof(Weapon_TrailDrop_Bomb));
             Detector().transform.parent = explosions.prefab.transform;
             WeaponBombTrail bombs = Set(Prefab(typeof(BoxCollider)).AddComponent<WeaponBombTrail>(), "_magazine", new TimeMagazineController { magazineProperties = new MagazineProperties { maxShells = 1 } },
-                "_explosionDamage", damage, "_explosionRadius", 0.5f, "_minimumSlideDistance", 8f, "_bulletSpacing", 4f, "_timeBetweenTwoBullets", 0.1f, "_bulletSpeed", 50f,
+                "_explosionDamage", damage, "_explosionRadius", 1f, "_minimumSlideDistance", 8f, "_bulletSpacing", 4f, "_timeBetweenTwoBullets", 0.1f, "_bulletSpeed", 50f,
                 "_bombsPool", WeaponsTests.Pool("Bomb", typeof(TimeLimitedMoveController)), "_explosionPool", explosions, "_explosionDetectionPool", explosions,
                 "_trailProjectorPrefab", Set(Prefab().AddComponent<TrailProjector>(), "_dotProjectorObject", Prefab(typeof(Projector)), "_arrowProjectorObject", Prefab(typeof(Projector))));
             Helico helico = new GameObject("Helico").AddComponent<Helico>();
             helico.helicoRotorFeedback = fx;
+            helico.gameObject.AddComponent<WeaponTrailFX>();
+            helico.gameObject.AddComponent<Animation>().AddClip(new AnimationClip(), "helicoBalancingAnim");
             helico.transform.parent = new GameObject("Helicos").transform;
             helico.transform.parent.parent = new GameObject("Launcher").AddComponent<Launcher>().transform;
             new GameObject("Sound").AddComponent<SoundManager>();
@@ -89,7 +92,7 @@ namespace Valbezo.Tests
             EngineHost.Run(0.5f, 0.05f);
             Assert.Equal(50, enemy.GetCurrentTotalLife());
 
-            // A trail slid up through the enemy: the helicopter's bomb lands on it.
+            // A trail slid up through the enemy: the helicopter's bombs land on it.
             foreach (float y in new[] { 100f, 150f, 250f, 420f })
             {
                 Fingers(y, y == 100f ? TouchPhase.Began : TouchPhase.Moved);
@@ -97,6 +100,9 @@ namespace Valbezo.Tests
             Fingers(420f, TouchPhase.Ended);
             EngineHost.Run(1f, 0.05f);
             Assert.True(enemy.IsDead);
+            // The bombs landed one after another along the trail, then the helicopter left.
+            Assert.Equal(3, Object.FindObjectsOfType<Weapon_TrailDrop_Bomb>().Select(b => b.transform.position.z).Distinct().Count());
+            Assert.True(helico == null);
             WeaponsTests.Exit();
         }
     }

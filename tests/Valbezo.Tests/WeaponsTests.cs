@@ -285,8 +285,10 @@ namespace Valbezo.Tests
             WeaponShotgun weapon = Tap<WeaponShotgun>();
             Pool detections = Pool("Detection", typeof(TriggersAreaDetection));
             Area(detections.prefab, 4f);
-            EngineHost.SetField(weapon, "_detectionPool", detections);
-            SimpleMagazineController magazine = (SimpleMagazineController)Mission("_tapWeapon", AbstractWeapon.EWeapon.E_SHOTGUN, "_shotGun", weapon.gameObject).GetCurrentProjectile().Magazine;
+            Set(weapon, "_detectionPool", detections, "_numberOfExtraBullets", 1, "_upgradedNumberOfExtraBullets", 2);
+            WeaponTapProjectile shotgun = Mission("_tapWeapon", AbstractWeapon.EWeapon.E_SHOTGUN, "_shotGun", weapon.gameObject).GetCurrentProjectile();
+            shotgun.Upgrade(AbstractWeapon.EUpgradeType.E_EXTRA_SHOTS);
+            SimpleMagazineController magazine = (SimpleMagazineController)shotgun.Magazine;
             InGameScene.Instance.SceneIsReady();
             Character target = Enemy(new Vector3(0f, 0f, 5f)), next = Enemy(new Vector3(1f, 0f, 6f));
             EngineHost.Step(0.05f);
@@ -294,6 +296,8 @@ namespace Valbezo.Tests
             Tap();
             EngineHost.Run(2f, 0.1f);
             Assert.True(target.IsDead && next.IsDead);
+            // One bullet and the upgrade's two extra ones for each enemy.
+            Assert.Equal(6, GameObject.Find("BulletPool").transform.childCount);
             Crate crate = new GameObject("Crate").AddComponent<Crate>();
             EngineHost.SetField(crate, "_rewardType", CratePattern.ERewardType.E_AMMO);
             crate.GiveReward();
