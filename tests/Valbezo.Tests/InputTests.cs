@@ -11,10 +11,9 @@ namespace Valbezo.Tests
         UILabel _name, _secondName;
         readonly List<string> _heard = new List<string>();
 
-        // The in-game scene's input objects, as the scene holds them, with listeners where the weapons hook in.
-        void Scene()
+        // The main camera and the input manager with its state machine.
+        internal static void CameraAndInput()
         {
-            EngineHost.Reset();
             GameObject camera = new GameObject("Camera");
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
@@ -22,6 +21,13 @@ namespace Valbezo.Tests
             input.SetActive(false);
             EngineHost.SetField(input.AddComponent<InputManager>(), "_stateMachine", input.AddComponent<InputStateMachine>());
             input.SetActive(true);
+        }
+
+        // The in-game scene's input objects, as the scene holds them, with listeners where the weapons hook in.
+        void Scene()
+        {
+            EngineHost.Reset();
+            CameraAndInput();
             WeaponWheelData.WeaponItem rifle = new WeaponWheelData.WeaponItem();
             rifle.displayName = "Rifle";
             WeaponWheelData.WheelItem item = new WeaponWheelData.WheelItem();

@@ -16,13 +16,7 @@ namespace Valbezo.Tests
             // Only this scene's score hears the deaths (earlier tests' objects never left the static event).
             typeof(Character).GetField("SomethingHappenToAnyCharacter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             _score = ScoreTests.ScoreScene();
-            GameObject camera = new GameObject("Camera");
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
-            GameObject input = new GameObject("Input");
-            input.SetActive(false);
-            EngineHost.SetField(input.AddComponent<InputManager>(), "_stateMachine", input.AddComponent<InputStateMachine>());
-            input.SetActive(true);
+            InputTests.CameraAndInput();
             new GameObject("Wheel").AddComponent<WeaponWheelData>().equippedWeapon = new WeaponWheelData.WheelItem { originalWeapon = new WeaponWheelData.WeaponItem() };
             new GameObject("Eye").AddComponent<Eye>();
             new GameObject("Fx").AddComponent<FXManager>();
