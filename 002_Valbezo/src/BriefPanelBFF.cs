@@ -104,18 +104,7 @@ public class BriefPanelBFF : MonoBehaviour
 	public void SetAlreadyWonMedal(ScoreManager.EMedal medal, bool won)
 	{
 		Init();
-		switch (medal)
-		{
-			case ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS:
-				_serviceCrossWon = won;
-				break;
-			case ScoreManager.EMedal.E_MEDAL_SERVICE_STAR:
-				_serviceStarWon = won;
-				break;
-			default:
-				_soldierMedalWon = won;
-				break;
-		}
+		Utils.SetMedalFlag(medal, won, ref _serviceCrossWon, ref _serviceStarWon, ref _soldierMedalWon);
 		Utils.ShowMedals(new UISprite[] { _serviceCross, _serviceStar, _soldierMedal }, new UISprite[] { _serviceCrossNo, _serviceStarNo, _soldierMedalNo }, new bool[] { _serviceCrossWon, _serviceStarWon, _soldierMedalWon });
 		_medalCount = (_serviceCrossWon ? 1 : 0) + (_serviceStarWon ? 1 : 0) + (_soldierMedalWon ? 1 : 0);
 	}

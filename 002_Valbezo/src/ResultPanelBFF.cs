@@ -315,35 +315,13 @@ public class ResultPanelBFF : MonoBehaviour
 
     public void JustWonMedal(ScoreManager.EMedal medal, bool won)
     {
-        switch (medal)
-        {
-            case ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS:
-                _justWonServiceCross = won;
-                break;
-            case ScoreManager.EMedal.E_MEDAL_SERVICE_STAR:
-                _justWonServiceStar = won;
-                break;
-            default:
-                _justWonSoldierMedal = won;
-                break;
-        }
+        Utils.SetMedalFlag(medal, won, ref _justWonServiceCross, ref _justWonServiceStar, ref _justWonSoldierMedal);
     }
 
     public void SetAlreadyWonMedal(ScoreManager.EMedal medal, bool won)
     {
         Init();
-        switch (medal)
-        {
-            case ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS:
-                _serviceCrossWon = won;
-                break;
-            case ScoreManager.EMedal.E_MEDAL_SERVICE_STAR:
-                _serviceStarWon = won;
-                break;
-            default:
-                _soldierMedalWon = won;
-                break;
-        }
+        Utils.SetMedalFlag(medal, won, ref _serviceCrossWon, ref _serviceStarWon, ref _soldierMedalWon);
         Utils.ShowMedals(new UISprite[] { _serviceCross, _serviceStar, _soldierMedal }, new UISprite[] { _serviceCrossNo, _serviceStarNo, _soldierMedalNo }, new bool[] { _serviceCrossWon, _serviceStarWon, _soldierMedalWon });
     }
 

@@ -47,4 +47,23 @@ public static class Utils
             notWonMedals[i].enabled = !won[i];
         }
     }
+
+    /// <summary>
+    /// Sets the flag of one medal among the three (service cross, service star, soldier medal).
+    /// </summary>
+    public static void SetMedalFlag(ScoreManager.EMedal medal, bool won, ref bool serviceCross, ref bool serviceStar, ref bool soldierMedal)
+    {
+        switch (medal)
+        {
+            case ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS:
+                serviceCross = won;
+                break;
+            case ScoreManager.EMedal.E_MEDAL_SERVICE_STAR:
+                serviceStar = won;
+                break;
+            default:
+                soldierMedal = won;
+                break;
+        }
+    }
 }
