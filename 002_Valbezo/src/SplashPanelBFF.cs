@@ -17,6 +17,7 @@ public class SplashPanelBFF : MonoBehaviour
         if (!_bSplashScreenDisplayed)
         {
             _bSplashScreenDisplayed = true;
+            NavigationManager.SetInitialScreen(GetComponent<UIPanel>());
             Valbezo.Ads.Instance.ShowSplashInterstitial(null);
             return;
         }

@@ -184,11 +184,19 @@ public class MenusTests : IDisposable
         TutoMenuManagerBFF tuto = TutoMenu();
         MapMenuScreenBFF mapMenu = Wire(W<MapMenuScreenBFF>(map, "MapMenu", "MainMenuPanel", main, "briefingScreen", brief, "_europeMap", europe,
             "socialBar", social, "_tutoMenuManager", tuto), "StartPanel", "dailyGift", "_russianMap");
-        SplashPanelBFF splash = W<SplashPanelBFF>(null, "Splash", "_GoDirectlyToThatPanel", main);
+        UIPanel splash = W<UIPanel>(null, "Splash");
+        EngineHost.SetField(splash.gameObject.AddComponent<SplashPanelBFF>(), "_GoDirectlyToThatPanel", main);
+        GameObject tap = W<UINavigation>(splash, "Tap", "_destination", main).gameObject;
         Hide(map, brief, main);
+        typeof(SplashPanelBFF).GetField("_bSplashScreenDisplayed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Ads.Instance.InitAllAds();
         s_root.gameObject.SetActive(true);
         EngineHost.Step(0.1f);
-        Hide(splash);
+        Assert.Same(splash, NavigationManager.CurrentScreen);
+        Assert.True(UnityEngine.Object.FindObjectOfType<FakeAdsManager>()._driver._bShowInterstitial);
+        EngineHost.Click(tap);
+        EngineHost.Run(1f, 0.1f);
+        Assert.Same(main, NavigationManager.CurrentScreen);
         splash.gameObject.SetActive(true);
         Assert.False(splash.gameObject.activeSelf);
         Assert.Same(main, NavigationManager.CurrentScreen);

@@ -153,7 +153,7 @@ namespace Valbezo
         {
             if (_bAdsEnabled)
             {
-                _splashInterstitialProvider.ShowInterstitial(kSplashLocation, completionAction);
+                _splashInterstitialProvider.ShowInterstitial(kSplashLocation, result => Complete(completionAction, result));
             }
             else
             {
