@@ -200,6 +200,12 @@ public class MenusTests : IDisposable
         splash.gameObject.SetActive(true);
         Assert.False(splash.gameObject.activeSelf);
         Assert.Same(main, NavigationManager.CurrentScreen);
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.IO.TextWriter console = Console.Out;
+        Console.SetOut(log);
+        EngineHost.Click(Button(main, social, "OnGetMoreGameClick"));
+        Console.SetOut(console);
+        Assert.Empty(log.ToString());
         EngineHost.Click(Button(main, mainMenu, "OnUnlockAllWeaponsClick"));
         Assert.Equal(1, ((ShopItem)Shop.kShopData["machinegun"]).OwnedCount);
         UserGameCenter.Instance.Initialize();

@@ -78,10 +78,13 @@ namespace Valbezo
 
 		#endregion
 
-		// No driver serves the more-apps page: the caller is told none was shown
+		// No driver serves the more-apps page: the caller, if any, is told none was shown
 		public void ShowMoreApp(Action<bool> completionAction)
 		{
-			completionAction(false);
+			if (completionAction != null)
+			{
+				completionAction(false);
+			}
 		}
 	}
 }
