@@ -97,6 +97,13 @@ public class TutoMenuManagerBFF : MonoBehaviour
         {
             return;
         }
+        // Back on the map after the upgrade, the tutorial ends
+        if (eTuto == ETuto.E_MAP && _currentPanel == _panelTutoBackToMapFromUpgrade)
+        {
+            HideTuto(ETuto.E_BACK_TO_MAP);
+            return;
+        }
+        eTuto = MapStep(eTuto);
         if (_currentPanel != null)
         {
             ShowPanels(_currentPanel, false);
@@ -107,13 +114,19 @@ public class TutoMenuManagerBFF : MonoBehaviour
 
     public void HideTuto(ETuto eTuto)
     {
-        ShowPanels(AllSteps[(int)eTuto], false);
+        ShowPanels(AllSteps[(int)MapStep(eTuto)], false);
         if (_bActive && eTuto == ETuto.E_BACK_TO_MAP)
         {
             _bActive = false;
             MenuTutoDone = true;
             ValbezoGame.SaveGame();
         }
+    }
+
+    // Once past its first step, the map points to the armory
+    private ETuto MapStep(ETuto eTuto)
+    {
+        return eTuto == ETuto.E_MAP && _currentPanel != null && _currentPanel != _panelTutoMap ? ETuto.E_MAP_TO_WEAPON : eTuto;
     }
 
     /// <summary>

@@ -150,7 +150,7 @@ public class MenusTests : IDisposable
     static TutoMenuManagerBFF TutoMenu()
     {
         TutoMenuManagerBFF tuto = W<TutoMenuManagerBFF>(null, "TutoMenu");
-        foreach (FieldInfo list in Array.FindAll(tuto.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic), f => f.FieldType == typeof(List<UIPanel>)))
+        foreach (FieldInfo list in Array.FindAll(tuto.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic), f => f.Name.StartsWith("_panelTuto")))
         {
             list.SetValue(tuto, new List<UIPanel> { W<UIPanel>(tuto, list.Name) });
         }
@@ -184,10 +184,12 @@ public class MenusTests : IDisposable
         TutoMenuManagerBFF tuto = TutoMenu();
         MapMenuScreenBFF mapMenu = Wire(W<MapMenuScreenBFF>(map, "MapMenu", "MainMenuPanel", main, "briefingScreen", brief, "_europeMap", europe,
             "socialBar", social, "_tutoMenuManager", tuto), "StartPanel", "dailyGift", "_russianMap");
-        UIPanel splash = W<UIPanel>(null, "Splash");
+        UIPanel splash = W<UIPanel>(null, "Splash"), armory = W<UIPanel>(null, "Armory"), upgrades = W<UIPanel>(null, "Upgrades");
         EngineHost.SetField(splash.gameObject.AddComponent<SplashPanelBFF>(), "_GoDirectlyToThatPanel", main);
         GameObject tap = W<UINavigation>(splash, "Tap", "_destination", main).gameObject;
-        Hide(map, brief, main);
+        W<WeaponPanelBFF>(armory, "Weapons", "_tutoMenuManager", tuto);
+        W<UpgradeScreenBFF>(upgrades, "Upgrade");
+        Hide(map, brief, main, armory, upgrades);
         typeof(SplashPanelBFF).GetField("_bSplashScreenDisplayed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Ads.Instance.InitAllAds();
         s_root.gameObject.SetActive(true);
@@ -223,12 +225,29 @@ public class MenusTests : IDisposable
         EngineHost.Click(tiles[0].gameObject);
         Assert.Equal(s_maps[0], MissionVariables.Instance.nextMap);
 
-        EngineHost.Click(Button(map, mapMenu, "onStartGame"));
+        GameObject start = Button(map, mapMenu, "onStartGame");
+        EngineHost.Click(start);
         EngineHost.Run(1f, 0.1f);
         Assert.Same(brief, NavigationManager.CurrentScreen);
         Assert.True(tuto.transform.Find("_panelTutoBrief").gameObject.activeSelf);
         Assert.Equal("1234", briefing.highScoreCount.text);
         Assert.True(Shown(briefing, "ServiceStar") && Shown(briefing, "ServiceCrossNo"));
+
+        // Back on the map the tutorial points to the armory; back from an upgrade it ends, saved.
+        EngineHost.Click(Button(brief, briefing, "OnBackClick"));
+        EngineHost.Run(1f, 0.1f);
+        Assert.True(tuto.transform.Find("_panelTutoMapToWeapon").gameObject.activeSelf);
+        Open(map, armory);
+        Open(armory, upgrades);
+        ((ShopItem)Shop.kShopData[UpgradeScreenItemBFF.UpgradeShopName(AbstractWeapon.EWeapon.E_SIMPLERIFLE, AbstractWeapon.EUpgradeType.E_AUTO_FIRE)]).SetOwnedCount(1);
+        Open(upgrades, map);
+        Assert.False(tuto.transform.Find("_panelTutoBackToMapFromUpgrade").gameObject.activeSelf);
+        ValbezoGame.LoadGame();
+        Assert.True(TutoMenuManagerBFF.MenuTutoDone);
+        EngineHost.Click(tiles[0].gameObject);
+        EngineHost.Click(start);
+        EngineHost.Run(1f, 0.1f);
+        Assert.False(tuto.transform.Find("_panelTutoBrief").gameObject.activeSelf);
         EngineHost.Click(Button(brief, briefing, "OnHardClick"));
         Assert.Equal(WaveManager.EMission.E_MISSION_HARD, MissionVariables.Instance.nextMission);
         EngineHost.Click(Button(brief, briefing, "onStartGame"));
