@@ -269,4 +269,10 @@ public class NavigationManager : MonoBehaviour
     private void NotExitGame()
     {
     }
+
+    // The exit confirm's Yes
+    private void ExitGame()
+    {
+        Application.Quit();
+    }
 }

@@ -69,6 +69,22 @@ namespace Valbezo.Tests
         }
 
         [Fact]
+        public void ExitConfirmStaysInTheGameOnNoAndQuitsOnYes()
+        {
+            EngineHost.Reset();
+            PopupConfirmExitGame exit = new GameObject("ConfirmExit").AddComponent<PopupConfirmExitGame>();
+            exit._target = new GameObject("Navigation").AddComponent<NavigationManager>().gameObject;
+            exit._targetYesFunctionName = "ExitGame";
+            exit._targetNoFunctionName = "NotExitGame";
+            exit.Show();
+            exit.SendMessage("OnClickNo");
+            Assert.False(EngineHost.QuitRequested);
+            exit.Show();
+            exit.SendMessage("OnClickYes");
+            Assert.True(EngineHost.QuitRequested);
+        }
+
+        [Fact]
         public void ArrowKeysMoveTheMenuSelectionToTheNearestButtonThatWay()
         {
             EngineHost.Reset();
