@@ -47,7 +47,7 @@ public abstract class AbstractValbezoPopup : MonoBehaviour
         {
             gameObject.SetActive(false);
         }
-        NotificationsManager.OnPopupFinished();
+        NotificationsManager.OnPopupFinished(this);
         if (OnDismiss != null)
         {
             OnDismiss();

@@ -82,8 +82,6 @@ public class CoinsPopupManager : MonoBehaviour
 
     public static void DisplayShopBuyingPopup(ShopInApp inApp)
     {
-        // Activated before Init and the push, because this component's Awake deactivates it.
-        _instance._buyingPopup.gameObject.SetActive(true);
         _instance._buyingPopup.Init(AbstractValbezoPopup.ECloseButtonFlags.NONE, inApp);
         DisplayPopup(_instance._buyingPopup);
     }

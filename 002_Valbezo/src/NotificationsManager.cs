@@ -2,9 +2,9 @@
  * Queues popups and floating texts in static lists so that only one of each shows at a time. While
  * a popup shows, it turns colliders off and keeps a list of those it disabled so it can turn them
  * back on. The class is not a MonoBehaviour, and all its state is static, so one queue serves the
- * whole game. The finish callbacks cannot tell which item ended, so entries are treated as first
- * in, first out. The two static events announce when a series of popups or floating texts has
- * finished.
+ * whole game. A pushed layer shows at once over the popup that shows. The floating text's finish
+ * callback cannot tell which item ended, so those are treated as first in, first out. The two
+ * static events announce when a series of popups or floating texts has finished.
  */
 using System.Collections.Generic;
 using System;
@@ -170,15 +170,24 @@ public class NotificationsManager
         _collidersListDisabled.Clear();
     }
 
-    // With this method it is not possible to know which Popup is Finishing
-    // First pending popup is taking the first
-    static public void OnPopupFinished()
+    // The popup that finished: a layer shows the popup under it again, else the first pending popup shows
+    static public void OnPopupFinished(AbstractValbezoPopup popup)
     {
-        if (_activatedpopup != null && _activatedpopup.Count > 0)
+        if (_activatedpopup != null)
         {
-            _activatedpopup.RemoveAt(0);
+            _activatedpopup.Remove(popup);
         }
         RestoreColliders();
+        if (_popupsUnderLayers.Count > 0)
+        {
+            if (!_popupsUnderLayers.Remove(popup))
+            {
+                _CurrentPopup = _popupsUnderLayers[_popupsUnderLayers.Count - 1];
+                _popupsUnderLayers.RemoveAt(_popupsUnderLayers.Count - 1);
+            }
+            DisableColliders();
+            return;
+        }
         if (_waitingPopup != null && _waitingPopup.Count > 0)
         {
             WaitingPopup next = _waitingPopup[0];
@@ -199,6 +208,8 @@ public class NotificationsManager
     #region Popup layers
     // Anchor the next pushed popup is placed under
     static private UIAnchor _anchor = null;
+    // The popups shown under the pushed layers, the lowest first
+    static private List<AbstractValbezoPopup> _popupsUnderLayers = new List<AbstractValbezoPopup>();
 
     // Ready the queues (they start null)
     static public void Init()
@@ -221,6 +232,7 @@ public class NotificationsManager
         _activatedpopup = null;
         _CurrentPopup = null;
         _bDisplayingPopup = false;
+        _popupsUnderLayers.Clear();
         RestoreColliders();
     }
 
@@ -229,8 +241,15 @@ public class NotificationsManager
         _anchor = anchor;
     }
 
+    // Shows the popup at once, over the one that shows
     static public void PushLayer(AbstractValbezoPopup popup)
     {
+        if (_bDisplayingPopup)
+        {
+            _popupsUnderLayers.Add(_CurrentPopup);
+            ShowPopup(popup, null, popup.args);
+            return;
+        }
         AddPopup(popup, null, popup.args);
     }
 

@@ -197,14 +197,21 @@ namespace Valbezo.Tests
             DollarPurchaseItem item = itemObject.AddComponent<DollarPurchaseItem>();
             EngineHost.SetField(item, "inAppName", "com.evnoro.solviria.inapp.huge");
             foreach (string name in new[] { "_amountLabel", "_freeAmountLabel", "_freeLabel", "_realMoneyPrice" }) EngineHost.SetField(item, name, new GameObject(name).AddComponent<UILabel>());
-            dollarPopup.ShowPopup(null);
+            EngineHost.SetField(UnityEngine.Object.FindObjectOfType<CoinsPopupManager>(), "_coinsPopup", dollarPopup);
+            CoinsPopupManager.DisplayCoinsPopup();
             Assert.True(GameObject.Find("_inAppGameObject").activeSelf);
             Assert.Equal("9750", GameObject.Find("_amountLabel").GetComponent<UILabel>().text);
             Assert.Equal("44.99 €", GameObject.Find("_realMoneyPrice").GetComponent<UILabel>().text);
 
-            Assert.Equal("T_SHOP_CANCEL", BuyInApp(buying, Shop.kCoins9750));
+            // The buy shows its popup at once over the dollars popup; closing it leaves the dollars popup.
+            itemObject.SendMessage("ActionClick");
+            Assert.Equal("T_SHOP_CANCEL", EngineHostLabel(buying));
             Assert.Equal(0, Shop.Instance.Money);
             Assert.True(GameObject.Find("Button").activeSelf);
+            EngineHost.Click(buying.gameObject);
+            Assert.False(buying.gameObject.activeSelf);
+            Assert.True(popupObject.activeSelf);
+            dollarPopup.OnBackActionCalled();
 
             FieldInfo storeAnswer = typeof(EditorTestShop).GetField("eResult", BindingFlags.NonPublic | BindingFlags.Static);
             storeAnswer.SetValue(null, PrivateShopInternalFacade.EPurchaseResult.SUCCESS);
