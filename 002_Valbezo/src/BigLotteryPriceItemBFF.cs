@@ -11,6 +11,6 @@ public class BigLotteryPriceItemBFF : SerializedPriceEntry
 	protected override void ExtraBuyButtonClick()
 	{
 		popupLottery.args = new object[] { DailyGiftItemBFF.DailyGiftBFF.E_BIG_LOTTERY };
-		popupLottery.gameObject.SetActive(true);
+		popupLottery.Show();
 	}
 }

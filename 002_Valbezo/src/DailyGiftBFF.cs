@@ -75,7 +75,7 @@ public class DailyGiftBFF : AbstractValbezoPopup
 			case DailyGiftItemBFF.DailyGiftBFF.E_BIG_LOTTERY:
 				popupLottery.DailyGiftName = gift.dailyGiftName;
 				popupLottery.args = new object[] { gift.DailyGift };
-				popupLottery.gameObject.SetActive(true);
+				popupLottery.Show();
 				break;
 			case DailyGiftItemBFF.DailyGiftBFF.E_DOLLARS:
 				Shop.Instance.AddMoney(PopupLotteryBFF.LotteryDollars());

@@ -46,6 +46,6 @@ public class ShieldGaugeDisplayer : MonoBehaviour
 
     private void LaunchPopup()
     {
-        _shieldRepairPopup.gameObject.SetActive(true);
+        _shieldRepairPopup.Show();
     }
 }

@@ -59,7 +59,7 @@ namespace Valbezo.Tests
         }
 
         [Fact]
-        public void TheDailyGiftGoesOnTheStreakAndItsLotteryGivesAWarGoody()
+        public void TheDailyGiftGoesOnTheStreakAndItsLotteryAndABoughtOneGiveTheirPrize()
         {
             EngineHost.Reset();
             ValbezoGame.LoadGame();
@@ -82,30 +82,37 @@ namespace Valbezo.Tests
             EngineHost.Step(0.1f);
 
             // Yesterday was the second day: today is the third.
-            popup.ShowPopup(null);
+            NotificationsManager.AddPopup(popup, null, null);
             Assert.True(days[1].checkSprite.enabled);
             Assert.False(days[2].checkSprite.enabled);
             Assert.True(days[2].smallLotterySprite.enabled);
             Assert.False(days[3].smallLotterySprite.enabled);
             popup.OnBackActionCalled();
-            Assert.True(popup.popupLottery.gameObject.activeSelf);
+            Assert.False(popup.gameObject.activeSelf);
             Assert.Equal(2, ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "DailyGiftDay", 0));
 
-            // The small lottery opens on the first click and its war goody shows the collection's board.
-            popup.popupLottery.ShowPopup(popup.popupLottery.args);
-            Assert.True(popup.popupLottery.smallLottery.enabled);
+            // The small lottery shows closed, opens on the first click and its war goody shows the collection's board.
+            Assert.True(popup.popupLottery.smallLottery.enabled && popup.popupLottery.gameObject.activeSelf);
             popup.popupLottery.OnBackActionCalled();
             Assert.True(popup.popupLottery.warGoodie.enabled);
             Assert.Single(Array.FindAll(boards, board => board.gameObject.activeSelf));
-
-            // A lottery of supplies gives one more air support of that kind.
-            ScoreTests.FreshShop();
-            ShopItem supplies = (ShopItem)Shop.kShopData[StaticGameData.airSupportSupplies];
-            popup.popupLottery.smallLotteryProbability = new LotteryProbablity { supplies = 1 };
-            popup.popupLottery.ShowPopup(popup.popupLottery.args);
             popup.popupLottery.OnBackActionCalled();
+
+            // A big lottery bought for 1000 $ gives one more air support of the kind it draws.
+            ScoreTests.FreshShop();
+            Shop.Instance.AddMoney(1000);
+            ShopItem supplies = (ShopItem)Shop.kShopData[StaticGameData.airSupportSupplies];
+            popup.popupLottery.bigLotteryProbability = new LotteryProbablity { supplies = 1 };
+            GameObject bigLottery = ShopTests.PriceWidget<BigLotteryPriceItemBFF>(StaticGameData.bigLottery, null);
+            EngineHost.SetField(bigLottery.GetComponent<BigLotteryPriceItemBFF>(), "popupLottery", popup.popupLottery);
+            EngineHost.Step(0.1f);
+            EngineHost.Click(bigLottery.transform.Find("BuyButton").gameObject);
+            Assert.True(popup.popupLottery.bigLottery.enabled);
+            popup.popupLottery.OnBackActionCalled();
+            Assert.Equal(0, Shop.Instance.Money);
             Assert.Equal(1, supplies.OwnedCount);
             Assert.True(popup.popupLottery.airSupportSuppliesSprite.enabled);
+            popup.popupLottery.OnBackActionCalled();
 
             // After a missed day the streak starts over.
             ValbezoGame._Settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "DailyGiftDate", DateTime.Now.AddDays(-2).ToString("yyyy-MM-dd"));

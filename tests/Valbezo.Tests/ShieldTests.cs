@@ -52,9 +52,9 @@ namespace Valbezo.Tests
             popupObject.SetActive(false);
             PopupArmorPurchase popup = popupObject.AddComponent<PopupArmorPurchase>();
             UIButton ok = new GameObject("Ok").AddComponent<UIButton>();
-            GameObject inApp = new GameObject("InApp");
+            GameObject inApp = new GameObject("InApp"), tuto = new GameObject("Tuto");
             EngineHost.SetField(popup, "_buttonOk", ok);
-            EngineHost.SetField(popup, "_tutoObject", new GameObject("Tuto"));
+            EngineHost.SetField(popup, "_tutoObject", tuto);
             EngineHost.SetField(popup, "_inAppObject", inApp);
             GameObject gaugeObject = new GameObject("Gauge");
             gaugeObject.SetActive(false);
@@ -76,7 +76,9 @@ namespace Valbezo.Tests
             Assert.True(warning.enabled);
             Assert.StartsWith("0", timer.text);
             EngineHost.Click(repairButton);
-            Assert.True(popupObject.activeSelf);
+            Assert.True(popupObject.activeSelf && InGameScene.Paused && inApp.activeSelf);
+            Assert.False(tuto.activeSelf);
+            popup.OnBackActionCalled();
 
             // From the tutorial's brief, OK waits until the shield is repaired.
             PopupArmorPurchase.fakeBrief = new GameObject("Brief").AddComponent<BriefPanelBFF>();
