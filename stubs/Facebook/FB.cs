@@ -1,5 +1,6 @@
 // Stand-in for the Facebook SDK for Unity (FB, Facebook.MiniJSON): a plain service that is not logged in unless a test logs in.
 using System;
+using System.Collections.Generic;
 
 public delegate void InitDelegate();
 
@@ -24,6 +25,8 @@ public static class FB
     public static bool IsLoggedIn { get; set; }
     public static string UserId = "";
     public static string UserName = "";
+    // The pages the player liked; the host or a test fills it, as it sets IsLoggedIn.
+    public static HashSet<string> LikedPages = new HashSet<string>();
 
     public static void Init(InitDelegate onInitComplete)
     {
@@ -51,8 +54,14 @@ public static class FB
     {
         if (callback != null)
         {
-            // The graph's /me answers the player's id and name.
-            callback(IsLoggedIn ? new FBResult(query == "/me" ? "{\"id\":\"" + UserId + "\",\"name\":\"" + UserName + "\"}" : "{}", null) : new FBResult(null, "Not logged in"));
+            // The graph's /me answers the player's id and name; me/likes/<page> lists the page once the player liked it.
+            string text = query == "/me" ? "{\"id\":\"" + UserId + "\",\"name\":\"" + UserName + "\"}" : "{}";
+            if (query.StartsWith("me/likes/"))
+            {
+                string page = query.Substring("me/likes/".Length);
+                text = LikedPages.Contains(page) ? "{\"data\":[{\"id\":\"" + page + "\"}]}" : "{\"data\":[]}";
+            }
+            callback(IsLoggedIn ? new FBResult(text, null) : new FBResult(null, "Not logged in"));
         }
     }
 

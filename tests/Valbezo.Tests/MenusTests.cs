@@ -34,6 +34,7 @@ public class MenusTests : IDisposable
         NotificationsManager.Clear();
         FB.IsLoggedIn = false;
         FB.UserName = "";
+        FB.LikedPages.Clear();
     }
 
     static Transform s_root;
@@ -403,9 +404,12 @@ public class MenusTests : IDisposable
         FB.IsLoggedIn = true;
         EngineHost.Click(connect);
         Assert.Equal("T_FB_LOGOUT", Text(menu, "ConnectLabel"));
-        EngineHost.Click(Button(menu, menu, "OnValbezoLikeClick"));
-        menu.SendMessage("LikesConfirmation", true);
-        menu.SendMessage("LikesConfirmation", true);
+        FB.LikedPages.Add("YOUR_FACEBOOK_PAGE_ID_1");
+        foreach (string like in new[] { "OnValbezoLikeClick", "OnValbezoLikeClick", "OnAMALikeClick" })
+        {
+            EngineHost.Click(Button(menu, menu, like));
+            menu.SendMessage("OnApplicationPause", false);
+        }
         Assert.Equal(500, Shop.Instance.Money);
         Assert.Equal(new[] { true, false, true }, new[] { Shown(menu, "_ValbezoLike"), Shown(menu, "_ValbezoLikeAmountCoins"), Shown(menu, "_HOGLikeAmountCoins") });
         EngineHost.Click(connect);
