@@ -29,6 +29,8 @@ public class ResultPanelBFF : MonoBehaviour
     [SerializeField]
     private AbstractValbezoPopup[] _warGoodiesPopup;
     [SerializeField]
+    private AbstractValbezoPopup _freeAirSupportGiftPopup;
+    [SerializeField]
     private GameObject _betterScore;
     /// <summary>
     /// Public, so Unity serializes these fields and they are set in the Inspector.
@@ -121,6 +123,8 @@ public class ResultPanelBFF : MonoBehaviour
     /// </summary>
     private int _wonWarGoodyCollectionIndex;
     private int _wonWarGoodyIndex;
+    private bool _airSupportGiven;
+    private AirSupportManager.EDropType _givenAirSupport;
 
     /// <summary>
     /// The public properties below only have setters and cannot be read back.
@@ -332,6 +336,12 @@ public class ResultPanelBFF : MonoBehaviour
         _wonWarGoodyIndex = warGoodyIndex;
     }
 
+    public void SetAirSupportGiven(bool given, AirSupportManager.EDropType dropType)
+    {
+        _airSupportGiven = given;
+        _givenAirSupport = dropType;
+    }
+
     public void StartMenuAnimation()
     {
         Init();
@@ -374,8 +384,14 @@ public class ResultPanelBFF : MonoBehaviour
         }
     }
 
+    // A map's first win may give an air support: its popup shows before the characters.
     private void OnWarGoodyPopupOkClick()
     {
+        if (_airSupportGiven)
+        {
+            ShowThen(_freeAirSupportGiftPopup, DisplayBernardLaGachettePopup, new object[] { _givenAirSupport });
+            return;
+        }
         DisplayBernardLaGachettePopup();
     }
 
@@ -602,7 +618,7 @@ public class ResultPanelBFF : MonoBehaviour
         NotificationsManager.AddPopup(popup, null, new object[] { medal.ToString(), won, callback != null ? gameObject : null, callback, string.Format(Localization.Get("T_GOAL_" + medal), goals[(int)medal]) });
     }
 
-    private void ShowThen(AbstractValbezoPopup popup, System.Action next)
+    private void ShowThen(AbstractValbezoPopup popup, System.Action next, object[] args = null)
     {
         System.Action once = null;
         once = delegate
@@ -611,7 +627,7 @@ public class ResultPanelBFF : MonoBehaviour
             next();
         };
         popup.OnDismiss += once;
-        NotificationsManager.AddPopup(popup, null, null);
+        NotificationsManager.AddPopup(popup, null, args);
     }
 
     // A character introduces the weapon once it can be bought.

@@ -414,6 +414,10 @@ public class ScoreManager : MonoBehaviour
         {
             firstWin = !settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "Won_" + mapName, false);
             settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "Won_" + mapName, true);
+            if (firstWin && mapInfo.GivingAirSupportItem)
+            {
+                ((Valbezo.ShopItem)Valbezo.Shop.kShopData[StaticGameData.airSupportItemNames[(int)mapInfo.GivenAirSupportItem]]).Give(1, false);
+            }
             _hasJustEarnedServiceCross = EarnMedal(mapName, EMedal.E_MEDAL_SERVICE_CROSS, _nbKilledThisMission >= mapInfo.serviceCrossAmount, out _hasEarnedServiceCross);
             _hasJustEarnedServiceStar = EarnMedal(mapName, EMedal.E_MEDAL_SERVICE_STAR, _nbPoints >= mapInfo.serviceStarAmount, out _hasEarnedServiceStar);
             _hasJustEarnedSoldierMedal = EarnMedal(mapName, EMedal.E_MEDAL_SOLDIER_MEDAL, bunker.hitPointProperties.CurrentHitPoints >= mapInfo.soldierMedalAmount, out _hasEarnedSoldierMedal);
@@ -468,6 +472,7 @@ public class ScoreManager : MonoBehaviour
                 resultPanel.EnemiesGoal = mapInfo.serviceCrossAmount;
                 resultPanel.ScoreGoal = mapInfo.serviceStarAmount;
                 resultPanel.BunkerStatusGoal = mapInfo.soldierMedalAmount;
+                resultPanel.SetAirSupportGiven(firstWin && mapInfo.GivingAirSupportItem, mapInfo.GivenAirSupportItem);
             }
             resultPanel.JustWonMedal(EMedal.E_MEDAL_SERVICE_CROSS, _hasJustEarnedServiceCross);
             resultPanel.JustWonMedal(EMedal.E_MEDAL_SERVICE_STAR, _hasJustEarnedServiceStar);

@@ -294,7 +294,7 @@ public class MenusTests : IDisposable
         Func<string, RecordingPopup> popup = name => W<RecordingPopup>(null, name);
         ResultPanelBFF results = W<ResultPanelBFF>(null, "Results", "_newMedalPopup", popup("NewMedal"), "_bernardLaGachettePopup", popup("Bernard"),
             "_dedeLaBraisePopup", popup("Dede"), "_raterPopup", popup("Rater"), "_levelUpPopups", new AbstractValbezoPopup[0], "_warGoodiesPopup", new AbstractValbezoPopup[0],
-            "countingTime", 0.5f, "_victoryAudioClip", new AudioClip());
+            "_freeAirSupportGiftPopup", popup("Gift"), "countingTime", 0.5f, "_victoryAudioClip", new AudioClip());
         Wire(results, "_betterScore", "_dollarBoxFree", "serviceStarButton", "serviceCrossButton", "soldierMedalButton");
         results.gameObject.AddComponent<AudioSource>();
         Row(results, null, new[] { "BunkerStatusCount", "EnemiesCount", "ScoreCount", "MoneyWon" },
@@ -311,16 +311,18 @@ public class MenusTests : IDisposable
         results.EnemiesCount = 40;
         results.MoneyWon = 300;
         results.JustWonMedal(ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS, true);
+        results.SetAirSupportGiven(true, AirSupportManager.EDropType.AIR_SUPPORT_AMMO);
         results.StartMenuAnimation();
         EngineHost.Run(1.2f, 0.1f);
         Assert.Equal("40", Text(results, "EnemiesCount"));
 
-        // After the medal: the XP bar, the machine gun's character, the rater, the buttons.
+        // After the medal: the XP bar, the first win's air support, the machine gun's character, the rater, the buttons.
         s_root.Find("NewMedal").GetComponent<RecordingPopup>().Ok();
         EngineHost.Run(3f, 0.1f);
-        Assert.Equal(new[] { "NewMedal E_MEDAL_SERVICE_CROSS", "Bernard" }, RecordingPopup.s_shown);
+        s_root.Find("Gift").GetComponent<RecordingPopup>().Ok();
+        Assert.Equal(new[] { "NewMedal E_MEDAL_SERVICE_CROSS", "Gift AIR_SUPPORT_AMMO", "Bernard" }, RecordingPopup.s_shown);
         s_root.Find("Bernard").GetComponent<RecordingPopup>().Ok();
-        Assert.Equal("Rater", RecordingPopup.s_shown[2]);
+        Assert.Equal("Rater", RecordingPopup.s_shown[3]);
         Assert.True(toMenu.transform.parent.GetComponent<UIButton>().isEnabled);
 
         ((ShopItem)Shop.kShopData["CoinsDoubler"]).SetOwnedCount(1);

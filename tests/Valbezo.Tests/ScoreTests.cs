@@ -169,6 +169,14 @@ namespace Valbezo.Tests
             score = MissionOn("Valbezo Chopper Coast P1");
             MissionHasFinished(false);
             Assert.False(ValbezoGame._Settings.GetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, "Won_Valbezo Chopper Coast P1", false));
+
+            // The training camp's first win gives its air support, a second win nothing.
+            for (int win = 0; win < 2; win++)
+            {
+                MissionOn("Valbezo Training Camp P1");
+                MissionHasFinished(true);
+            }
+            Assert.Equal(1, ((ShopItem)Shop.kShopData[StaticGameData.airSupportSupplies]).OwnedCount);
         }
     }
 }
