@@ -50,17 +50,6 @@ public class ScoreManager : MonoBehaviour
                 return _shopGifts;
             }
         }
-
-        /// <summary>
-        /// A level given by two score thresholds; a negative second threshold means no upper bound.
-        /// </summary>
-        public Level(int scoreThreshold, int nextScoreThreshold)
-        {
-            xpThreshold = scoreThreshold;
-            _nextScoreThreshold = nextScoreThreshold;
-        }
-
-        private int _nextScoreThreshold;
     }
 
     /// <summary>

@@ -91,14 +91,14 @@ public class StaticGameData {
 	}
     
 	/// <summary>
-	/// Each level is a pair of score thresholds, listed in ascending order.
+	/// Each rank: its name key, its sprite and the experience it starts at, listed in ascending order.
 	/// </summary>
 	public static readonly ScoreManager.Level[] levels = {
-		new ScoreManager.Level(0, 1000),
-		new ScoreManager.Level(3500, 6500),
-		new ScoreManager.Level(13000, 26000),
-		new ScoreManager.Level(50000, 100000),
-		new ScoreManager.Level(195000, -999999)
+		new ScoreManager.Level("T_RANK_1", "rank_1", 0),
+		new ScoreManager.Level("T_RANK_2", "rank_2", 3500),
+		new ScoreManager.Level("T_RANK_3", "rank_3", 13000),
+		new ScoreManager.Level("T_RANK_4", "rank_4", 50000),
+		new ScoreManager.Level("T_RANK_5", "rank_5", 195000)
 	};
 	 
 	/// <summary>

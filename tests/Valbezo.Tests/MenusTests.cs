@@ -257,6 +257,7 @@ public class MenusTests : IDisposable
         // The grenade waits for rank 2; the machine gun is bought, equipped, then upgraded.
         Assert.Equal(new[] { "T_BUY", "T_LOCKED" }, Array.ConvertAll(weapons, row => Text(row, "BuyButtonLabel")));
         Assert.Equal("2", Text(weapons[1], "RemainingRankNumberLabel"));
+        Assert.Equal("T_RANK_3", Text(weapons[1], "RankLabel"));
         EngineHost.Click(Action(weapons[0]));
         EngineHost.Click(Action(weapons[0]));
         Assert.Equal(AbstractWeapon.EWeapon.E_MACHINEGUN, MissionVariables.EquippedLongPressWeapon);
@@ -265,6 +266,8 @@ public class MenusTests : IDisposable
         EngineHost.Run(1f, 0.1f);
         Assert.Same(upgrades, NavigationManager.CurrentScreen);
         Assert.Equal("machinegun", Text(upgrades, "_titleLabel"));
+        upgradeRows[0].GetComponentInChildren<UpgradeItemLockedBFF>(true).SetShopItem((ShopItem)Shop.kShopData["grenade.E_RANGE_IMPROVED"]);
+        Assert.Equal("T_RANK_3", Text(upgradeRows[0], "UnlockAt"));
         Assert.False(upgradeRows[3].gameObject.activeSelf);
         EngineHost.Click(Action(upgradeRows[0]));
         Assert.Equal(8000, Shop.Instance.Money);

@@ -285,6 +285,8 @@ namespace Valbezo.Tests
             Assert.Equal(2, finished);
             Assert.Equal(0.25f, bar.fillAmount, 3);
             Assert.Equal("+4125", ((UILabel)fields[9]).text);
+            Assert.Equal("T_RANK_2", ((UILabel)fields[11]).text);
+            Assert.Equal("rank_2", grade.spriteName);
 
             cash.args = new object[] { "CASH", "BUY" };
             banner.SendMessage("CashClick");
