@@ -90,8 +90,7 @@ public class TopBannerScreenEvents : MonoBehaviour
         CheckName(false);
         if (_bannerAds != null)
         {
-            _bannerAdsInstance = (GameObject)Instantiate(_bannerAds);
-            _bannerAdsInstance.transform.parent = transform;
+            _bannerAdsInstance = (GameObject)Instantiate(_bannerAds, transform);
         }
         RelaunchAds();
     }

@@ -255,17 +255,24 @@ namespace Valbezo.Tests
         }
 
         [Fact]
-        public void TopBannerAnimatesTheXpBarOverARankUpAndOpensTheCashPopup()
+        public void TopBannerAnimatesTheXpBarOverARankUpOpensTheCashPopupAndMakesRoomForTheAdBanner()
         {
             EngineHost.Reset();
             GameObject go = new GameObject("TopBanner");
             go.SetActive(false);
             TopBannerScreenEvents banner = go.AddComponent<TopBannerScreenEvents>();
+            Camera hud = Widget<Camera>(null);
+            go.transform.parent = hud.transform;
+            GameObject adSpace = EngineHost.Prefab("BannerAds");
+            adSpace.AddComponent<TopBannerAdsBFF>();
+            Ads.Instance.InitAllAds();
+            ValbezoGame.LoadGame();
+            ScoreTests.FreshShop();
             UIFilledSprite bar = Widget<UIFilledSprite>(null);
             UISprite grade = Widget<UISprite>(null);
             SimpleTextPopup cash = Popup<SimpleTextPopup>("titleLabel", Widget<UILabel>(null), "descLabel", Widget<UILabel>(null));
             object[] fields = { "_xpBar", bar, "_gradeSprite", grade, "_xpStats", Widget<UILabel>(null), "_xpLevelThreshold", Widget<UILabel>(null), "_xpWon", Widget<UILabel>(null),
-                "labelGrade", Widget<UILabel>(null), "popupDollar", cash, "refAnchorForPopup", Widget<UIAnchor>(null), "_LabelMoney", Widget<UILabel>(null) };
+                "labelGrade", Widget<UILabel>(null), "popupDollar", cash, "refAnchorForPopup", Widget<UIAnchor>(null), "_LabelMoney", Widget<UILabel>(null), "_bannerAds", adSpace };
             Set(banner, fields);
             go.SetActive(true);
             int finished = 0;
@@ -292,6 +299,17 @@ namespace Valbezo.Tests
             banner.SendMessage("CashClick");
             Assert.True(cash.gameObject.activeSelf);
             cash.OnBackActionCalled();
+
+            // The ad space made from the banner's prefab keeps the HUD camera below the shown banner.
+            Assert.Equal(0.9f, hud.rect.height, 3);
+            Ads.Instance.HideBanner();
+            EngineHost.Step(0.1f);
+            Assert.Equal(1f, hud.rect.height, 3);
+            Ads.Instance.ShowBanner("TopBanner");
+            EngineHost.Step(0.1f);
+            go.SetActive(false);
+            Assert.Equal(1f, hud.rect.height, 3);
+            Ads.Instance.HideBanner();
         }
 
         [Fact]
@@ -380,25 +398,6 @@ namespace Valbezo.Tests
             Assert.Equal(1f, label.alpha);
             narrative.Hide();
             Assert.False(go.activeSelf);
-        }
-
-        [Fact]
-        public void AdBannerSpaceShrinksTheHudCameraWhileTheBannerShows()
-        {
-            EngineHost.Reset();
-            Camera hud = new GameObject("HUDCamera").AddComponent<Camera>();
-            TopBannerAdsBFF space = Widget<TopBannerAdsBFF>(hud);
-            FakeAds ads = new FakeAds();
-            ads.ShowBanner("TopBanner");
-            EngineHost.Step(0.1f);
-            Assert.Equal(0.9f, hud.rect.height, 3);
-            ads.HideBanner();
-            EngineHost.Step(0.1f);
-            Assert.Equal(1f, hud.rect.height, 3);
-            ads.ShowBanner("TopBanner");
-            EngineHost.Step(0.1f);
-            space.gameObject.SetActive(false);
-            Assert.Equal(1f, hud.rect.height, 3);
         }
     }
 }
