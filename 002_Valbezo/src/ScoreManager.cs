@@ -50,17 +50,6 @@ public class ScoreManager : MonoBehaviour
                 return _shopGifts;
             }
         }
-
-        /// <summary>
-        /// A level given by two score thresholds; a negative second threshold means no upper bound.
-        /// </summary>
-        public Level(int scoreThreshold, int nextScoreThreshold)
-        {
-            xpThreshold = scoreThreshold;
-            _nextScoreThreshold = nextScoreThreshold;
-        }
-
-        private int _nextScoreThreshold;
     }
 
     /// <summary>
@@ -414,6 +403,10 @@ public class ScoreManager : MonoBehaviour
         {
             firstWin = !settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "Won_" + mapName, false);
             settings.SetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "Won_" + mapName, true);
+            if (firstWin && mapInfo.GivingAirSupportItem)
+            {
+                ((Valbezo.ShopItem)Valbezo.Shop.kShopData[StaticGameData.airSupportItemNames[(int)mapInfo.GivenAirSupportItem]]).Give(1, false);
+            }
             _hasJustEarnedServiceCross = EarnMedal(mapName, EMedal.E_MEDAL_SERVICE_CROSS, _nbKilledThisMission >= mapInfo.serviceCrossAmount, out _hasEarnedServiceCross);
             _hasJustEarnedServiceStar = EarnMedal(mapName, EMedal.E_MEDAL_SERVICE_STAR, _nbPoints >= mapInfo.serviceStarAmount, out _hasEarnedServiceStar);
             _hasJustEarnedSoldierMedal = EarnMedal(mapName, EMedal.E_MEDAL_SOLDIER_MEDAL, bunker.hitPointProperties.CurrentHitPoints >= mapInfo.soldierMedalAmount, out _hasEarnedSoldierMedal);
@@ -468,6 +461,7 @@ public class ScoreManager : MonoBehaviour
                 resultPanel.EnemiesGoal = mapInfo.serviceCrossAmount;
                 resultPanel.ScoreGoal = mapInfo.serviceStarAmount;
                 resultPanel.BunkerStatusGoal = mapInfo.soldierMedalAmount;
+                resultPanel.SetAirSupportGiven(firstWin && mapInfo.GivingAirSupportItem, mapInfo.GivenAirSupportItem);
             }
             resultPanel.JustWonMedal(EMedal.E_MEDAL_SERVICE_CROSS, _hasJustEarnedServiceCross);
             resultPanel.JustWonMedal(EMedal.E_MEDAL_SERVICE_STAR, _hasJustEarnedServiceStar);

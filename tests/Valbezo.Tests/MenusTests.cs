@@ -34,6 +34,7 @@ public class MenusTests : IDisposable
         NotificationsManager.Clear();
         FB.IsLoggedIn = false;
         FB.UserName = "";
+        FB.LikedPages.Clear();
     }
 
     static Transform s_root;
@@ -289,6 +290,7 @@ public class MenusTests : IDisposable
         // The grenade waits for rank 2; the machine gun is bought, equipped, then upgraded.
         Assert.Equal(new[] { "T_BUY", "T_LOCKED" }, Array.ConvertAll(weapons, row => Text(row, "BuyButtonLabel")));
         Assert.Equal("2", Text(weapons[1], "RemainingRankNumberLabel"));
+        Assert.Equal("T_RANK_3", Text(weapons[1], "RankLabel"));
         EngineHost.Click(Action(weapons[0]));
         EngineHost.Click(Action(weapons[0]));
         Assert.Equal(AbstractWeapon.EWeapon.E_MACHINEGUN, MissionVariables.EquippedLongPressWeapon);
@@ -297,6 +299,8 @@ public class MenusTests : IDisposable
         EngineHost.Run(1f, 0.1f);
         Assert.Same(upgrades, NavigationManager.CurrentScreen);
         Assert.Equal("machinegun", Text(upgrades, "_titleLabel"));
+        upgradeRows[0].GetComponentInChildren<UpgradeItemLockedBFF>(true).SetShopItem((ShopItem)Shop.kShopData["grenade.E_RANGE_IMPROVED"]);
+        Assert.Equal("T_RANK_3", Text(upgradeRows[0], "UnlockAt"));
         Assert.False(upgradeRows[3].gameObject.activeSelf);
         EngineHost.Click(Action(upgradeRows[0]));
         Assert.Equal(8000, Shop.Instance.Money);
@@ -326,7 +330,7 @@ public class MenusTests : IDisposable
         Func<string, RecordingPopup> popup = name => W<RecordingPopup>(null, name);
         ResultPanelBFF results = W<ResultPanelBFF>(null, "Results", "_newMedalPopup", popup("NewMedal"), "_bernardLaGachettePopup", popup("Bernard"),
             "_dedeLaBraisePopup", popup("Dede"), "_raterPopup", popup("Rater"), "_levelUpPopups", new AbstractValbezoPopup[0], "_warGoodiesPopup", new AbstractValbezoPopup[0],
-            "countingTime", 0.5f, "_victoryAudioClip", new AudioClip());
+            "_freeAirSupportGiftPopup", popup("Gift"), "countingTime", 0.5f, "_victoryAudioClip", new AudioClip());
         Wire(results, "_betterScore", "_dollarBoxFree", "serviceStarButton", "serviceCrossButton", "soldierMedalButton");
         results.gameObject.AddComponent<AudioSource>();
         Row(results, null, new[] { "BunkerStatusCount", "EnemiesCount", "ScoreCount", "MoneyWon" },
@@ -343,16 +347,18 @@ public class MenusTests : IDisposable
         results.EnemiesCount = 40;
         results.MoneyWon = 300;
         results.JustWonMedal(ScoreManager.EMedal.E_MEDAL_SERVICE_CROSS, true);
+        results.SetAirSupportGiven(true, AirSupportManager.EDropType.AIR_SUPPORT_AMMO);
         results.StartMenuAnimation();
         EngineHost.Run(1.2f, 0.1f);
         Assert.Equal("40", Text(results, "EnemiesCount"));
 
-        // After the medal: the XP bar, the machine gun's character, the rater, the buttons.
+        // After the medal: the XP bar, the first win's air support, the machine gun's character, the rater, the buttons.
         s_root.Find("NewMedal").GetComponent<RecordingPopup>().Ok();
         EngineHost.Run(3f, 0.1f);
-        Assert.Equal(new[] { "NewMedal E_MEDAL_SERVICE_CROSS", "Bernard" }, RecordingPopup.s_shown);
+        s_root.Find("Gift").GetComponent<RecordingPopup>().Ok();
+        Assert.Equal(new[] { "NewMedal E_MEDAL_SERVICE_CROSS", "Gift AIR_SUPPORT_AMMO", "Bernard" }, RecordingPopup.s_shown);
         s_root.Find("Bernard").GetComponent<RecordingPopup>().Ok();
-        Assert.Equal("Rater", RecordingPopup.s_shown[2]);
+        Assert.Equal("Rater", RecordingPopup.s_shown[3]);
         Assert.True(toMenu.transform.parent.GetComponent<UIButton>().isEnabled);
 
         ((ShopItem)Shop.kShopData["CoinsDoubler"]).SetOwnedCount(1);
@@ -436,9 +442,12 @@ public class MenusTests : IDisposable
         FB.IsLoggedIn = true;
         EngineHost.Click(connect);
         Assert.Equal("T_FB_LOGOUT", Text(menu, "ConnectLabel"));
-        EngineHost.Click(Button(menu, menu, "OnValbezoLikeClick"));
-        menu.SendMessage("LikesConfirmation", true);
-        menu.SendMessage("LikesConfirmation", true);
+        FB.LikedPages.Add("YOUR_FACEBOOK_PAGE_ID_1");
+        foreach (string like in new[] { "OnValbezoLikeClick", "OnValbezoLikeClick", "OnAMALikeClick" })
+        {
+            EngineHost.Click(Button(menu, menu, like));
+            menu.SendMessage("OnApplicationPause", false);
+        }
         Assert.Equal(500, Shop.Instance.Money);
         Assert.Equal(new[] { true, false, true }, new[] { Shown(menu, "_ValbezoLike"), Shown(menu, "_ValbezoLikeAmountCoins"), Shown(menu, "_HOGLikeAmountCoins") });
         EngineHost.Click(connect);
