@@ -17,6 +17,7 @@ public static class Program
         GameObject gamePrefab = EngineHost.Prefab("ValbezoGame");
         gamePrefab.tag = Tags.ValbezoGame;
         gamePrefab.AddComponent<ValbezoGame>();
+        gamePrefab.AddComponent<ShieldManager>();
 
         // Built inactive, as a scene loads: every object exists before the first Awake.
         GameObject scene = new GameObject("BootScene");

@@ -7,12 +7,28 @@ namespace Valbezo.Tests
     {
         static GameObject s_moneyPopup;
 
-        // The boot scene: the initializer under a parent, and the menu holding the starter coins popup.
-        static void BootScene()
+        // The persistent game prefab, as the boot scene holds it: the game and the shield keeper.
+        static GameObject GamePrefab()
         {
             GameObject prefab = EngineHost.Prefab("ValbezoGame");
             prefab.tag = Tags.ValbezoGame;
             prefab.AddComponent<ValbezoGame>();
+            prefab.AddComponent<ShieldManager>();
+            return prefab;
+        }
+
+        // The game the boot makes of its prefab, for a mission's tests: its start-up (terms, sign-in, ads) left out.
+        internal static ValbezoGame Game()
+        {
+            GameObject prefab = GamePrefab();
+            prefab.GetComponent<ValbezoGame>().enabled = false;
+            return ((GameObject)Object.Instantiate(prefab)).GetComponent<ValbezoGame>();
+        }
+
+        // The boot scene: the initializer under a parent, and the menu holding the starter coins popup.
+        static void BootScene()
+        {
+            GameObject prefab = GamePrefab();
             EngineHost.RegisterScene("Boot", () =>
             {
                 GameObject initializer = new GameObject("Initializer");
@@ -36,6 +52,8 @@ namespace Valbezo.Tests
         public void BootCreatesOneGameThatOutlivesSceneLoadsAndIsHandedToCallers()
         {
             EngineHost.Reset();
+            ValbezoGame.LoadGame();
+            ValbezoGame._Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, "LastBunkerShieldHp", 35);
             ValbezoGame sent = null, used = null;
             ValbezoGameAccessor.Send(game => sent = game);
             BootScene();
@@ -51,6 +69,9 @@ namespace Valbezo.Tests
             Assert.Same(games[0].GetComponent<ValbezoGame>(), sent);
             ValbezoGameAccessor.Use(game => used = game);
             Assert.Same(sent, used);
+            // The game's shield keeper lives on with it.
+            Assert.Same(games[0].GetComponent<ShieldManager>(), ShieldManager.Instance);
+            Assert.Equal(35, ShieldManager.ShieldHp);
         }
 
         [Fact]

@@ -89,9 +89,8 @@ namespace Valbezo.Tests
             InGameScene.InGameSceneAccessor.Init(ui);
             ValbezoGame.LoadGame();
             ValbezoGame._Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, "LastBunkerShieldHp", shieldHitPoints);
-            new GameObject("Shield").AddComponent<ShieldManager>();
+            ValbezoGameAccessor.Init(BootTests.Game());
             EngineHost.Step(0f);
-            ValbezoGameAccessor.Init(Inactive("Game").AddComponent<ValbezoGame>());
             new GameObject("MissionVariables").AddComponent<MissionVariables>();
 
             GameObject managers = Inactive("WaveManager");

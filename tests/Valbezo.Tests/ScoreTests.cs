@@ -103,7 +103,7 @@ namespace Valbezo.Tests
             Shop.ServerUrl = new Uri(System.IO.Directory.CreateTempSubdirectory("valbezo-shop").FullName).AbsoluteUri + "/";
         }
 
-        // A mission on a map of the table: the score object, a bunker with 50 HP and 20 shield, the shield keeper.
+        // A mission on a map of the table: the score object, a bunker with 50 HP and 20 shield.
         static ScoreManager MissionOn(string map)
         {
             ScoreManager score = null;
@@ -115,7 +115,6 @@ namespace Valbezo.Tests
                 EngineHost.SetField(bunker.hitPointProperties, "_currentHitPoints", 50);
                 EngineHost.SetField(bunker.shieldPointProperties, "_currentHitPoints", 20);
                 InGameScene.Instance.BunkerInstance = bunker;
-                new GameObject("Shield").AddComponent<ShieldManager>();
                 score = ScoreScene();
             });
             Application.LoadLevel(map);
@@ -143,6 +142,7 @@ namespace Valbezo.Tests
             ValbezoGame._Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_GAMEPLAY, "TotalXp", 3460);
             ValbezoGame.SaveGame();
             FreshShop();
+            BootTests.Game();
             ScoreManager score = MissionOn("Valbezo Lake P1");
             score.HittableHasDied(Enemy(1000));
             score.HittableHasDied(Enemy(1000));
