@@ -50,8 +50,7 @@ public class AudioManager : MonoBehaviour
 
     private void Start()
     {
-        // The music setting picks the starting sound volume: 1 when on, 0 when off.
-        SetVolumeInternal(ValbezoGame._Settings.IsMusicOn ? 1f : 0f);
+        SetVolumeInternal(ValbezoGame._Settings.GetVolume(OptionsScreenEvents.kSoundVolumeKey));
     }
 
     private void DisposeAudioSource(GameObject go)
@@ -120,18 +119,28 @@ public class AudioManager : MonoBehaviour
     public AudioSource PlaySound(AudioClip clip, Transform t, bool loop)
     {
         AudioSource source = audioSourcePool.ObjectFromPool().GetComponent<AudioSource>();
-        AudioParam param;
         source.transform.position = t.position;
         source.clip = clip;
         source.loop = loop;
-        source.volume = _audioConfigDic.TryGetValue(clip, out param) ? _soundVolume * param.volumeModifier : _soundVolume;
+        source.volume = ClipVolume(clip);
         source.Play();
         return source;
+    }
+
+    private float ClipVolume(AudioClip clip)
+    {
+        AudioParam param;
+        return _audioConfigDic.TryGetValue(clip, out param) ? _soundVolume * param.volumeModifier : _soundVolume;
     }
 
     private void SetVolumeInternal(float newVolume)
     {
         _soundVolume = newVolume;
+        foreach (AudioSource source in GetComponentsInChildren<AudioSource>())
+        {
+            if (source.isPlaying)
+                source.volume = ClipVolume(source.clip);
+        }
 
         // The volume is applied through GlobalPopUp.Visit to the AudioSource of each object the
         // visit reaches.

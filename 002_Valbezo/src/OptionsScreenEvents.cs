@@ -52,9 +52,9 @@ public class OptionsScreenEvents : MonoBehaviour
     private static OptionsScreenEvents _instance = null;
 
     // The settings the screen keeps in the save, and the HUD control modes it cycles through.
-    private const string kMusicVolumeKey = "MusicVolume";
-    private const string kSoundVolumeKey = "SoundVolume";
-    private const string kQualityKey = "GraphicLevel";
+    public const string kMusicVolumeKey = "MusicVolume";
+    public const string kSoundVolumeKey = "SoundVolume";
+    public const string kQualityKey = "GraphicLevel";
     private const string kHudControlKey = "HudControl";
     private const string kNotificationsKey = "Notifications";
     private const float kQualityLevelMax = 5f;

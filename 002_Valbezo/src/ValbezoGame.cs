@@ -151,9 +151,7 @@ public partial class ValbezoGame : MonoBehaviour
         var audioObjectGO = GameObject.FindGameObjectWithTag(Tags.AudioMusic);
         if (audioObjectGO != null && ValbezoGame._Settings != null)
         {
-            audioObjectGO.audio.volume = ValbezoGame._Settings.IsMusicOn
-                ? 1f
-                : 0f;
+            audioObjectGO.audio.volume = ValbezoGame._Settings.GetVolume(OptionsScreenEvents.kMusicVolumeKey);
         }
     }
 

@@ -107,6 +107,11 @@ namespace Valbezo.Tests
         {
             EngineHost.Reset();
             ValbezoGame.LoadGame();
+            // The volumes set in the options hold after a restart.
+            ValbezoGame._Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_SETTINGS, "SoundVolume", 0.4f);
+            ValbezoGame._Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_SETTINGS, "MusicVolume", 0.6f);
+            ValbezoGame.SaveGame();
+            ValbezoGame.LoadGame();
             InGameScene.HasExitedInGameScene();
             AudioClip shot = Clip("shot", 0.5f);
             GameObject scene = new GameObject("Scene");
@@ -117,7 +122,8 @@ namespace Valbezo.Tests
             Pool pool = new GameObject("Sources").AddComponent<Pool>();
             pool.transform.parent = scene.transform;
             pool.prefab = sourcePrefab;
-            AudioManager sounds = scene.AddComponent<AudioManager>();
+            pool.gameObject.tag = Tags.AudioSources;
+            AudioManager sounds = pool.gameObject.AddComponent<AudioManager>();
             EngineHost.SetField(sounds, "audioSourcePool", pool);
             EngineHost.SetField(sounds, "_audioConfig", new List<AudioConfiguration> { new AudioConfiguration { audioClip = shot, audioParam = new AudioParam { volumeModifier = 0.5f } } });
             scene.AddComponent<AudioSource>();
@@ -128,10 +134,14 @@ namespace Valbezo.Tests
             EngineHost.Step(0.125f);
 
             AudioSource played = sounds.PlaySound(shot, sun.transform, false);
-            Assert.Equal(0.5f, played.volume);
+            Assert.Equal(0.2f, played.volume);
             Assert.True(played.isPlaying);
             Assert.Equal("song1", music.audio.clip.name);
-            Assert.Equal(1f, music.audio.volume);
+            Assert.Equal(0.6f, music.audio.volume);
+            // A playing loop takes a new volume at once.
+            AudioSource loop = sounds.PlaySound(shot, sun.transform, true);
+            AudioManager.SetVolume(0.8f);
+            Assert.Equal(0.4f, loop.volume);
             Assert.Same(music, InGameScene.Instance.MusicManagerInstance);
             Assert.Same(sounds, InGameScene.Instance.AudioManagerInstance);
             Assert.Same(sun, InGameScene.Instance.MainLightInstance);

@@ -148,6 +148,12 @@ namespace Valbezo.Game
 			}
 		}
 
+		// A volume saved by the options screen; without one, the music setting (1 when on, 0 when off)
+		public float GetVolume(string key)
+		{
+			return GetStoredValue(EEnvDict.E_ENV_DICT_SETTINGS, key, IsMusicOn ? 1f : 0f);
+		}
+
 		// The player changed the default weapon layout
 		public void MarkAsCustomized()
 		{
