@@ -4,6 +4,7 @@
  * has registered for the exit-scene notice, which tells the Start and OnDestroy paths what to
  * undo.
  */
+using System.Collections.Generic;
 using UnityEngine;
 
 // *************************************************************************************************
@@ -41,6 +42,10 @@ public class AnimationPauser : MonoBehaviour
 	/// anything to remove.
 	/// </summary>
 	private bool _registeredOnExitScene;
+	/// <summary>
+	/// Each state's speed from before the pause, given back on resume.
+	/// </summary>
+	private Dictionary<AnimationState, float> _speedsBeforePause = new Dictionary<AnimationState, float>();
 	// ***********************************************************************************************
 	// Unity processes
 	// ***********************************************************************************************
@@ -78,20 +83,23 @@ public class AnimationPauser : MonoBehaviour
 	/// </summary>
 	void OnPause ()
 	{
-		SetSpeed(0f);
+		foreach (AnimationState state in _animationComponent)
+		{
+			if (!_speedsBeforePause.ContainsKey(state))
+			{
+				_speedsBeforePause[state] = state.speed;
+			}
+			state.speed = 0f;
+		}
 	}
 	
 	void OnResume ()
 	{
-		SetSpeed(1f);
-	}
-
-	void SetSpeed (float speed)
-	{
-		foreach (AnimationState state in _animationComponent)
+		foreach (KeyValuePair<AnimationState, float> speed in _speedsBeforePause)
 		{
-			state.speed = speed;
+			speed.Key.speed = speed.Value;
 		}
+		_speedsBeforePause.Clear();
 	}
 	
 	// ***********************************************************************************************

@@ -164,14 +164,15 @@ namespace Valbezo.Tests
             AnimationPauser pauser = flag.AddComponent<AnimationPauser>();
             EngineHost.SetField(pauser, "_animationObject", flag);
             EngineHost.Step(0.125f);
+            animation["wave"].speed = 0.5f;
 
             InGameScene.Pause();
             Assert.Equal(0f, animation["wave"].speed);
             InGameScene.Resume();
-            Assert.Equal(1f, animation["wave"].speed);
+            Assert.Equal(0.5f, animation["wave"].speed);
             InGameScene.WillExitInGameScene();
             InGameScene.Pause();
-            Assert.Equal(1f, animation["wave"].speed);
+            Assert.Equal(0.5f, animation["wave"].speed);
             InGameScene.HasExitedInGameScene();
         }
 
