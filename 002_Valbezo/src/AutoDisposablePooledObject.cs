@@ -35,7 +35,12 @@ public class AutoDisposablePooledObject : MonoBehaviour
 	{
 		if (thePool != null)
 		{
-			thePool.ObjectBackToPool(gameObject);
+			// The disposer may sit on a child of the pooled instance: the instance goes back.
+			Transform instance = transform;
+			while (instance != null && !thePool.ObjectBackToPool(instance.gameObject))
+			{
+				instance = instance.parent;
+			}
 		}
 		else
 		{

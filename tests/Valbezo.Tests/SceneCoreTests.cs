@@ -76,7 +76,7 @@ namespace Valbezo.Tests
         {
             EngineHost.Reset();
             GameObject prefab = EngineHost.Prefab("Spark");
-            prefab.AddComponent<PickupItem>();
+            new GameObject("Glow").AddComponent<PickupItem>().transform.parent = prefab.transform;
             Pool pool = new GameObject("SparkPool").AddComponent<Pool>();
             pool.prefab = prefab;
             int created = 0;
@@ -84,7 +84,7 @@ namespace Valbezo.Tests
 
             GameObject first = pool.ObjectFromPool();
             GameObject second = pool.ObjectFromPool();
-            first.SendMessage("Repool");
+            first.GetComponentInChildren<PickupItem>().Repool();
 
             Assert.NotSame(first, second);
             Assert.False(first.activeSelf);
