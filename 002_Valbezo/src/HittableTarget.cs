@@ -44,6 +44,7 @@ public class HittableTarget : Hittable
 		_objectWithAnimation.SetActive(true);
 		_shadowObject.SetActive(true);
 		_objectWithAnimation.animation.Play();
+		Revive(HP.MaxHitPoints);
 		_animating = true;
 		OnResume();
 	}

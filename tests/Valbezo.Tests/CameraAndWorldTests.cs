@@ -137,8 +137,7 @@ namespace Valbezo.Tests
             EngineHost.SetField(target, "_deathFx", WithEmptyLists<SimpleFx>(Child(prefab, "DeathFx")));
             EngineHost.SetField(target, "_touchable", prefab.AddComponent<BoxCollider>());
             target.HP = prefab.AddComponent<HittableProperties>();
-            target.HP.MaxHitPoints = 1;
-            target.HP.SetHitPoints(1);
+            target.HP.MaxHitPoints = 3;
             GameObject helperObject = new GameObject("Targets");
             EditablePointArray points = helperObject.AddComponent<EditablePointArray>();
             EngineHost.SetField(points, "m_Points", new List<Vector3> { new Vector3(2f, 0f, 4f), new Vector3(6f, 0f, 4f) });
@@ -156,6 +155,9 @@ namespace Valbezo.Tests
             Assert.Equal(2, Count("Pastille"));
 
             DamageProperties shot = new DamageProperties();
+            shot.damageAmount = 1;
+            targets[0].Hit(shot);
+            Assert.True(targets[0].transform.Find("Body").gameObject.activeSelf);
             shot.damageAmount = 5;
             targets[0].Hit(shot);
             Assert.False(targets[0].transform.Find("Body").gameObject.activeSelf);
