@@ -502,6 +502,11 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
 
     private void Update()
     {
+        // Locked (a tutorial's popup is up): the fingers start no gesture, fire no weapon, move no camera.
+        if (Boot.TactileState == ETactileState.E_LOCK)
+        {
+            return;
+        }
         _beganPositionChangedEventHasAlreadyBeenCalledThisFrame = false;
         if (_currentState == EInputState.ZERO_FINGER)
         {

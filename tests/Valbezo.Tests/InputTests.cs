@@ -243,6 +243,19 @@ namespace Valbezo.Tests
             EngineHost.Step(0.05f);
             Assert.Equal(new Vector3(-1f, 0f, -0.5f), rig.transform.position);
 
+            // Locked by a tutorial, a drag and a tap do nothing.
+            Boot.SetState(ETactileState.E_LOCK);
+            Frame(0, 100f, 100f, TouchPhase.Began);
+            Frame(0, 300f, 100f, TouchPhase.Moved);
+            Frame(0, 300f, 100f, TouchPhase.Ended);
+            Frame(0, 300f, 100f, TouchPhase.Began);
+            Frame(0, 300f, 100f, TouchPhase.Ended);
+            Boot.SetState(ETactileState.E_RUNNING);
+            Assert.Equal(new Vector3(-1f, 0f, -0.5f), rig.transform.position);
+            Frame(0, 300f, 100f, TouchPhase.Began);
+            Frame(0, 300f, 100f, TouchPhase.Ended);
+            Assert.Equal(new[] { "camera end", "tap" }, _heard);
+
             // Once the scene is left the camera no longer follows the finger.
             touch.EnableCameraInputs(false);
             Frame(0, 100f, 100f, TouchPhase.Began);
