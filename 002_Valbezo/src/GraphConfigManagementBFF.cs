@@ -74,9 +74,9 @@ public static class GraphConfigManagementBFF{
 		LowConfigDesc = presets[4];
 		UltraLowConfigDesc = presets[5];
 
-		// The graphic level (5 is the richest) is the configured ideal, kept within the configured bounds.
+		// The graphic level (5 is the richest) is the one chosen in the options, else the configured ideal, kept within the configured bounds.
 		GalaxyConfig.GraphicLevelConfig graphics = GalaxyConfig.inst.appScreen.graphics;
-		ValbezoGame.graphicLevel = Mathf.Clamp(graphics.ideal, graphics.min, graphics.max);
+		ValbezoGame.graphicLevel = Mathf.Clamp(ValbezoGame._Settings.GetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_SETTINGS, OptionsScreenEvents.kQualityKey, graphics.ideal), graphics.min, graphics.max);
 		CurrentUsedConfig = new Dictionary<BFFGraphElement, bool>(presets[presets.Length - 1 - ValbezoGame.graphicLevel]);
 
 		if (_AndroidModelWithRenderTextureCamera == null) {

@@ -126,6 +126,7 @@ public class OptionsScreenEvents : MonoBehaviour
         ValbezoGame.graphicLevel = Mathf.RoundToInt(newval * kQualityLevelMax);
         _QualityText.text = Localization.Get("T_QUALITY_" + ValbezoGame.graphicLevel);
         ValbezoGame._Settings.SetStoredValue(Valbezo.Game.EEnvDict.E_ENV_DICT_SETTINGS, kQualityKey, ValbezoGame.graphicLevel);
+        GraphConfigManagementBFF.GetConfigFromPlatform();
     }
     void OnSliderSoundChange(float newval)
     {

@@ -34,6 +34,9 @@ public class MenusTests : IDisposable
         NotificationsManager.Clear();
         FB.IsLoggedIn = false;
         FB.UserName = "";
+        // A fresh run's settings: the quality chosen in the options stays out of the next test.
+        EngineHost.Reset();
+        ValbezoGame.LoadGame();
     }
 
     static Transform s_root;
@@ -359,11 +362,16 @@ public class MenusTests : IDisposable
         Array.ForEach(buttons, EngineHost.Click);
         Assert.Equal(0.75f, music.volume);
         Assert.Equal(2, ValbezoGame.graphicLevel);
+        Assert.True(GraphConfigManagementBFF.IsEnabled(GraphConfigManagementBFF.BFFGraphElement.Fog));
+        Assert.False(GraphConfigManagementBFF.IsEnabled(GraphConfigManagementBFF.BFFGraphElement.Water));
         Assert.Equal("T_QUALITY_2", Text(options, "_QualityText"));
         Assert.Equal("T_OFF", Text(options, "NotifyLabel"));
         Hide(options);
         ValbezoGame.LoadGame();
         Assert.Equal(0f, ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_SETTINGS, "SoundVolume", 1f));
+        // The next level load or start keeps the chosen quality.
+        GraphConfigManagementBFF.GetConfigFromPlatform();
+        Assert.Equal(2, ValbezoGame.graphicLevel);
 
         // Credits: one row a line of the data file, rolling up.
         credits.gameObject.SetActive(true);
