@@ -162,6 +162,8 @@ public partial class WeaponInstantiator : MonoBehaviour
         weapon.transform.parent = transform;
         _equippedWeapons[mode] = weapon;
         InGameScene.Instance.AbstractWeaponDictionary[eWeapon] = weapon;
+        if (eWeapon == AbstractWeapon.EWeapon.E_MACHINEGUN && textureCooling != null)
+            weapon.Magazine.magazineProperties.bulletCountChanged += FollowCooling;
         StartCoroutine(ApplyOwnedUpgrades(weapon));
     }
 
@@ -185,6 +187,11 @@ public partial class WeaponInstantiator : MonoBehaviour
     /// Cooling gauge of the machine gun; at 0 the gun has stopped.
     /// </summary>
     public UISlider textureCooling;
+
+    private void FollowCooling(int currentNbShell, int maxNbShell)
+    {
+        textureCooling.value = (float)currentNbShell / maxNbShell;
+    }
 
     /// <summary>
     /// The projectile weapon the player is using now.

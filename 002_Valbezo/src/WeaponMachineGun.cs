@@ -79,6 +79,7 @@ public class WeaponMachineGun : WeaponSlideZone
 
 	protected override void ProcessShooting(Vector3 target)
 	{
+		_magazine.Reload();
 		// A bullet object is spawned only when the damage has a visual.
 		if (_damage.hasVisual)
 		{

@@ -50,7 +50,7 @@ namespace Valbezo.Tests
             Pool fxPool = WeaponsTests.Pool("Fx", typeof(SimpleFx));
             SimpleFx fx = fxPool.prefab.GetComponent<SimpleFx>();
             fx.pool = fxPool;
-            WeaponMachineGun gun = Set(Prefab(typeof(Animation)).AddComponent<WeaponMachineGun>(), "_magazine", new SimpleMagazineController { magazineProperties = new MagazineProperties { maxShells = 1 } },
+            WeaponMachineGun gun = Set(Prefab(typeof(Animation)).AddComponent<WeaponMachineGun>(), "_magazine", new SimpleMagazineController { magazineProperties = new MagazineProperties { maxShells = 2 }, CooldownBetweenTwoShells = 1f },
                 "_damage", damage, "_movingFeedbackPrefab", fx, "_soundFxPrefab", fx, "_AcceleratedSoundFx", fx, "_bulletSpeed", 100f, "_detectionPrefab", Detector(),
                 "_longPressLoadingFeedbackPrefab", Prefab(typeof(PowerfulSlideZone), typeof(BoxCollider)),
                 "_bulletPool", WeaponsTests.Pool("Bullet", typeof(PowerProjectileDirectionnal)), "_groundHitPool", WeaponsTests.Pool("GroundHit", typeof(GroundProjector)));
@@ -69,7 +69,8 @@ namespace Valbezo.Tests
             helico.transform.parent.parent = new GameObject("Launcher").AddComponent<Launcher>().transform;
             new GameObject("Sound").AddComponent<SoundManager>();
             new GameObject("Eye").AddComponent<Eye>();
-            new WeaponsTests().Mission("_doublelongpressWeapon", AbstractWeapon.EWeapon.E_MACHINEGUN, "_machinegun", gun.gameObject, "_doubleslideWeapon", AbstractWeapon.EWeapon.E_BOMBTRAIL, "_bombtrail", bombs.gameObject);
+            UISlider cooling = new GameObject("Cooling").AddComponent<UISlider>();
+            new WeaponsTests().Mission("textureCooling", cooling, "_doublelongpressWeapon", AbstractWeapon.EWeapon.E_MACHINEGUN, "_machinegun", gun.gameObject, "_doubleslideWeapon", AbstractWeapon.EWeapon.E_BOMBTRAIL, "_bombtrail", bombs.gameObject);
             // Seen from above the ground; a popup names the power loading.
             Camera.main.transform.position = new Vector3(0f, 20f, 10f);
             Camera.main.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
@@ -87,10 +88,14 @@ namespace Valbezo.Tests
             EngineHost.Run(0.6f, 0.05f);
             Assert.Equal(100, enemy.GetCurrentTotalLife());
             Fingers(270f, TouchPhase.Moved);
+            Assert.Equal(0.5f, cooling.value);
             Fingers(320f, TouchPhase.Moved);
-            Fingers(320f, TouchPhase.Ended);
+            Fingers(330f, TouchPhase.Moved);
+            Fingers(330f, TouchPhase.Ended);
             EngineHost.Run(0.5f, 0.05f);
+            // Two shells fired the gun out: the gauge is empty until it has cooled.
             Assert.Equal(50, enemy.GetCurrentTotalLife());
+            Assert.Equal(0f, cooling.value);
 
             // A trail slid up through the enemy: the helicopter's bombs land on it.
             foreach (float y in new[] { 100f, 150f, 250f, 420f })
@@ -100,6 +105,7 @@ namespace Valbezo.Tests
             Fingers(420f, TouchPhase.Ended);
             EngineHost.Run(1f, 0.05f);
             Assert.True(enemy.IsDead);
+            Assert.Equal(1f, cooling.value);
             // The bombs landed one after another along the trail, then the helicopter left.
             Assert.Equal(3, Object.FindObjectsOfType<Weapon_TrailDrop_Bomb>().Select(b => b.transform.position.z).Distinct().Count());
             Assert.True(helico == null);
