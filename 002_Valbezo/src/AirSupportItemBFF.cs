@@ -82,7 +82,7 @@ public class AirSupportItemBFF : MonoBehaviour
 	private void CallAirSupport(Valbezo.ShopItem airSupport)
 	{
 		airSupport.SetOwnedCount(airSupport.OwnedCount - 1);
-		InGameScene.Instance.AirSupportManagerInstance.DropSupplies();
+		InGameScene.Instance.AirSupportManagerInstance.CallAirSupport(airSupportType);
 	}
 
 	private void ActionButtonClick()

@@ -20,6 +20,28 @@ public class AirSupportManager : MonoBehaviour
 	/// </summary>
 	[SerializeField]
 	private CratePattern _suppliesCratePattern;
+	[SerializeField]
+	private CratePattern _fieldRepairCratePattern;
+	[SerializeField]
+	private CratePattern _ammoCratePattern;
+
+	/// <summary>
+	/// A bombing drops _bombsNumber bombs on the bomb zones: an area bomb's detection hits what it
+	/// holds with _bombDamage; an incendiary bomb burns what stands in it for _burningTime, a tick
+	/// every _burningTickInterval.
+	/// </summary>
+	[SerializeField]
+	private int _bombsNumber;
+	[SerializeField]
+	private TriggersAreaDetection _areaBombPrefab;
+	[SerializeField]
+	private DamageProperties _bombDamage;
+	[SerializeField]
+	private DotTriggersAreaEffect _incendiaryBombPrefab;
+	[SerializeField]
+	private float _burningTime;
+	[SerializeField]
+	private float _burningTickInterval;
 
 	private Dictionary<AirSupportDropZone.EDropZoneType, List<AirSupportDropZone>> _dropZones = new Dictionary<AirSupportDropZone.EDropZoneType, List<AirSupportDropZone>>();
 
@@ -67,7 +89,55 @@ public class AirSupportManager : MonoBehaviour
 	/// </summary>
 	public void DropSupplies()
 	{
-		GameObject crate = InGameScene.Instance.CrateManagerInstance.Spawn(_suppliesCratePattern.name, Hittable.EKind.E_KIND_ENVIRONMENT);
+		DropCrate(_suppliesCratePattern);
+	}
+
+	private void DropCrate(CratePattern pattern)
+	{
+		GameObject crate = InGameScene.Instance.CrateManagerInstance.Spawn(pattern.name, Hittable.EKind.E_KIND_ENVIRONMENT);
 		crate.transform.position = RandomDropPosition(AirSupportDropZone.EDropZoneType.E_DROP_ZONE_TYPE_CRATES);
+	}
+
+	/// <summary>
+	/// The air support of the type: its crate on the crate zones, or its bombs on the bomb zones.
+	/// </summary>
+	public void CallAirSupport(EDropType type)
+	{
+		switch (type)
+		{
+		case EDropType.AIR_SUPPORT_FIELD_REPAIR:
+			DropCrate(_fieldRepairCratePattern);
+			break;
+		case EDropType.AIR_SUPPORT_AMMO:
+			DropCrate(_ammoCratePattern);
+			break;
+		case EDropType.AIR_SUPPORT_AREA_BOMBING:
+		case EDropType.AIR_SUPPORT_INCENDIARY_BOMBING:
+			for (int i = 0; i < _bombsNumber; i++)
+			{
+				DropBomb(type == EDropType.AIR_SUPPORT_INCENDIARY_BOMBING);
+			}
+			break;
+		default:
+			DropSupplies();
+			break;
+		}
+	}
+
+	private void DropBomb(bool incendiary)
+	{
+		Vector3 position = RandomDropPosition(AirSupportDropZone.EDropZoneType.E_DROP_ZONE_TYPE_BOMBS);
+		if (incendiary)
+		{
+			DotTriggersAreaEffect fire = (DotTriggersAreaEffect)Instantiate(_incendiaryBombPrefab, position, Quaternion.identity);
+			fire.BurningTime = _burningTime;
+			fire.DotEffectInterval = _burningTickInterval;
+			fire.end += Destroy;
+			fire.StartAreaEffect();
+			return;
+		}
+		TriggersAreaDetection blast = (TriggersAreaDetection)Instantiate(_areaBombPrefab, position, Quaternion.identity);
+		blast.detectionDoneEvent += sender => Destroy(sender.gameObject);
+		blast.StartDetection(_bombDamage);
 	}
 }

@@ -449,6 +449,38 @@ namespace Valbezo.Tests
             Assert.Equal(950, bunker.hitPointProperties.CurrentHitPoints);
             EngineHost.Step(0.1f);
             Assert.Null(Object.FindObjectOfType<Crate>());
+
+            // Field repair drops its own crate; the bombings fall on the bomb zone, on what stands there.
+            CratePattern repair = ScriptableObject.CreateInstance<CratePattern>();
+            repair.name = "Repair";
+            EngineHost.Prefab("Repair").AddComponent<Crate>();
+            GameObject blast = EngineHost.Prefab("Blast"), fire = EngineHost.Prefab("Fire");
+            WeaponsTests.Area(blast, 4f);
+            WeaponsTests.Area(fire, 4f);
+            DotTriggersAreaEffect burn = fire.AddComponent<DotTriggersAreaEffect>();
+            burn.areaDetection = fire.AddComponent<TriggersAreaDetection>();
+            (burn.gameplayEffect = fire.AddComponent<PowerDamage>()).damageProperties = new DamageProperties { damageAmount = 10 };
+            AirSupportManager manager = air.GetComponent<AirSupportManager>();
+            object[] fields = { "_fieldRepairCratePattern", repair, "_bombsNumber", 1, "_areaBombPrefab", blast.AddComponent<TriggersAreaDetection>(),
+                "_bombDamage", new DamageProperties { damageAmount = 30 }, "_incendiaryBombPrefab", burn, "_burningTime", 1f, "_burningTickInterval", 0.3f };
+            for (int i = 0; i < fields.Length; i += 2)
+                EngineHost.SetField(manager, (string)fields[i], fields[i + 1]);
+            AirSupportDropZone bombs = new GameObject("BombZone").AddComponent<AirSupportDropZone>();
+            bombs.dropZoneType = AirSupportDropZone.EDropZoneType.E_DROP_ZONE_TYPE_BOMBS;
+            bombs.transform.position = new Vector3(0, 0, 40);
+            bombs.calculatedWeightedSurface = 1f;
+            Character enemy = WeaponsTests.Enemy(bombs.transform.position);
+            EngineHost.Step(0.1f);
+            manager.CallAirSupport(AirSupportManager.EDropType.AIR_SUPPORT_AREA_BOMBING);
+            EngineHost.Run(0.3f, 0.1f);
+            Assert.Equal(70, enemy.GetCurrentTotalLife());
+            manager.CallAirSupport(AirSupportManager.EDropType.AIR_SUPPORT_INCENDIARY_BOMBING);
+            EngineHost.Run(1.5f, 0.1f);
+            Assert.Equal(40, enemy.GetCurrentTotalLife());
+            Assert.Empty(Object.FindObjectsOfType<TriggersAreaDetection>());
+            manager.CallAirSupport(AirSupportManager.EDropType.AIR_SUPPORT_FIELD_REPAIR);
+            Assert.Equal("Repair(Clone)", Object.FindObjectOfType<Crate>().name);
+            Assert.InRange(Object.FindObjectOfType<Crate>().transform.position.z, 14.5f, 15.5f);
         }
 
         [Fact]
