@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input (touches, mouse, keys fed by EngineHost).
+// Stand-in for the Unity engine: Input (touches, mouse, keys, axes fed by EngineHost).
 using System;
 using System.Collections.Generic;
 
@@ -27,7 +27,8 @@ namespace UnityEngine
     public static class Input
     {
         static readonly List<Touch> s_touches = new List<Touch>();
-        static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>(), s_keysUp = new HashSet<KeyCode>();
+        static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
         static bool s_mouse, s_mouseDown, s_mouseUp;
 
         public static bool multiTouchEnabled { get; set; } = true;
@@ -40,15 +41,17 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_mouseUp; }
         public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetKeyUp(KeyCode key) { return s_keysUp.Contains(key); }
         public static bool GetKey(KeyCode key) { return s_keysDown.Contains(key); }
         public static bool anyKeyDown { get { return s_keysDown.Count > 0 || s_mouseDown; } }
-        public static float GetAxis(string axisName) { return 0f; }
+        public static float GetAxis(string axisName) { float value; s_axes.TryGetValue(axisName, out value); return value; }
 
         internal static void Reset()
         {
             s_touches.Clear();
             s_keysDown.Clear();
+            s_keysUp.Clear();
+            s_axes.Clear();
             s_mouse = s_mouseDown = s_mouseUp = false;
             mousePosition = Vector3.zero;
             multiTouchEnabled = true;
@@ -75,6 +78,9 @@ namespace UnityEngine
         }
 
         internal static void PressKey(KeyCode key) { s_keysDown.Add(key); }
+        internal static void ReleaseKey(KeyCode key) { s_keysUp.Add(key); }
+        // An axis keeps its value (a held stick or key) until set again.
+        internal static void SetAxis(string axisName, float value) { s_axes[axisName] = value; }
 
         internal static void EndFrame()
         {
@@ -87,6 +93,7 @@ namespace UnityEngine
                 s_touches[i] = t;
             }
             s_keysDown.Clear();
+            s_keysUp.Clear();
             s_mouseDown = s_mouseUp = false;
         }
     }

@@ -243,13 +243,22 @@ namespace Valbezo.Tests
             EngineHost.Step(0.05f);
             Assert.Equal(new Vector3(-1f, 0f, -0.5f), rig.transform.position);
 
+            // A held pad stick or key moves it by its axis each frame (a speed of 40 moves 1 a frame).
+            touch.ZSpeed = 40f;
+            EngineHost.Axis("Vertical", 0.5f);
+            EngineHost.Step(0.05f);
+            EngineHost.Step(0.05f);
+            EngineHost.Axis("Vertical", 0f);
+            EngineHost.Step(0.05f);
+            Assert.Equal(new Vector3(-1f, 0f, 0.5f), rig.transform.position);
+
             // Once the scene is left the camera no longer follows the finger.
             touch.EnableCameraInputs(false);
             Frame(0, 100f, 100f, TouchPhase.Began);
             Frame(0, 300f, 100f, TouchPhase.Moved);
             Frame(0, 500f, 100f, TouchPhase.Moved);
             Frame(0, 500f, 100f, TouchPhase.Ended);
-            Assert.Equal(new Vector3(-1f, 0f, -0.5f), rig.transform.position);
+            Assert.Equal(new Vector3(-1f, 0f, 0.5f), rig.transform.position);
         }
 
         [Fact]
