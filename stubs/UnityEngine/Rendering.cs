@@ -210,7 +210,8 @@ namespace UnityEngine
         public void Clear(bool withChildren) { }
         public void Emit(int count) { }
         public bool IsAlive() { return IsAlive(true); }
-        public bool IsAlive(bool withChildren) { return _playing; }
+        // Alive while it plays (or is paused), itself or, with children, one of its children.
+        public bool IsAlive(bool withChildren) { return withChildren ? Array.Exists(GetComponentsInChildren<ParticleSystem>(true), p => p.IsAlive(false)) : (_paused && _playing) || isPlaying; }
         public void Simulate(float t) { time = t; }
         void ForEach(bool withChildren, Action<ParticleSystem> action)
         {

@@ -44,8 +44,9 @@ namespace Valbezo.Tests
             return damage;
         }
 
-        // A SimpleFx as its prefab holds it: one animation element playing a one-second clip.
-        static T Fx<T>(string name) where T : SimpleFx
+        // A SimpleFx as its prefab holds it: one animation element playing a one-second clip, or a particle system
+        // that does not loop (0.2 s of emission, particles living 0.1 s).
+        static T Fx<T>(string name, bool particles = false) where T : SimpleFx
         {
             GameObject go = new GameObject(name);
             go.SetActive(false);
@@ -54,10 +55,21 @@ namespace Valbezo.Tests
             clip.name = "Burst";
             animation.AddClip(clip, "Burst");
             T fx = go.AddComponent<T>();
-            Type kind = typeof(SimpleFx).GetNestedType("RandomAnimation", BindingFlags.NonPublic);
+            Type kind = typeof(SimpleFx).GetNestedType(particles ? "ParticleSystemInfo" : "RandomAnimation", BindingFlags.NonPublic);
             object element = Activator.CreateInstance(kind, true);
-            kind.GetField("_animationObject", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(element, animation);
-            kind.GetField("_randomAnimationToPlay", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(element, new List<string> { "Burst" });
+            if (particles)
+            {
+                ParticleSystem system = go.AddComponent<ParticleSystem>();
+                system.loop = false;
+                system.duration = 0.2f;
+                system.startLifetime = 0.1f;
+                kind.GetField("_particleSytem", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(element, system);
+            }
+            else
+            {
+                kind.GetField("_animationObject", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(element, animation);
+                kind.GetField("_randomAnimationToPlay", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(element, new List<string> { "Burst" });
+            }
             foreach (string list in new[] { "_particleSystemsAtStart", "_animationsAtStart", "_soundsAtStart", "_cameraShakeAtStart", "_staticElementAtStart" })
             {
                 Type elementType = typeof(SimpleFx).GetField(list, BindingFlags.NonPublic | BindingFlags.Instance).FieldType.GetGenericArguments()[0];
@@ -91,6 +103,14 @@ namespace Valbezo.Tests
             Assert.False(fx.GetComponent<Animation>().IsPlaying("Burst"));
             EngineHost.Step(0.1f);
             Assert.Equal(new[] { "stopped", "end event" }, _heard);
+
+            // Particles that do not loop end by themselves once emitted and lived.
+            _heard.Clear();
+            Fx<SimpleFx>("Sparks", true).StartFx(go => _heard.Add("sparks ended"));
+            EngineHost.Run(0.2f, 0.1f);
+            Assert.Empty(_heard);
+            EngineHost.Run(0.2f, 0.1f);
+            Assert.Equal(new[] { "sparks ended" }, _heard);
         }
 
         [Fact]
