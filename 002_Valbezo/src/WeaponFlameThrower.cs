@@ -247,13 +247,14 @@ public class WeaponFlameThrower : WeaponSlideZone
 	}
 
 	/// <summary>
-	/// The burnt-out fire stops its detection, which then goes away.
+	/// The burnt-out fire stops its detection, which then goes away, and goes back to its pool.
 	/// </summary>
 	private void NapalmFxHasEnded(GameObject sender)
 	{
 		FireEffect fire = sender.GetComponent<FireEffect>();
 		fire.detection.StopTrigger();
 		_activeFires.Remove(fire);
+		_napalmPool.ObjectBackToPool(sender);
 	}
 
 	private void ConeDetectionHasEnded(ConeDetection detector)

@@ -43,7 +43,7 @@ namespace Valbezo.Tests
         }
 
         [Fact]
-        public void AMachineGunSweepAndABombingRunDrawnWithTwoFingersDamageTheEnemyUnderThem()
+        public void AMachineGunAFlamethrowerAndABombingRunDrawnWithTwoFingersHitTheEnemyUnderThem()
         {
             EngineHost.Reset();
             DamageProperties damage = new DamageProperties { damageAmount = 25, hasVisual = true };
@@ -55,6 +55,16 @@ namespace Valbezo.Tests
                 "_longPressLoadingFeedbackPrefab", Prefab(typeof(PowerfulSlideZone), typeof(BoxCollider)),
                 "_bulletPool", WeaponsTests.Pool("Bullet", typeof(PowerProjectileDirectionnal)), "_groundHitPool", WeaponsTests.Pool("GroundHit", typeof(GroundProjector)));
             EngineHost.SetField(gun, "_shootingPoint", gun.transform);
+            GameObject cone = Prefab(typeof(ConeDetection));
+            Transform flameEnd = Detector().transform;
+            flameEnd.position = new Vector3(0f, 0f, 10f);
+            flameEnd.parent = cone.transform;
+            Pool fires = WeaponsTests.Pool("Fire", typeof(FireEffect));
+            WeaponFlameThrower flamer = Set(Prefab(typeof(Animation)).AddComponent<WeaponFlameThrower>(), "_magazine", new SimpleMagazineController { magazineProperties = new MagazineProperties { maxShells = 1 } },
+                "_damage", new DamageProperties(), "_movingFeedbackPrefab", fx, "_soundFxPrefab", fx, "_longPressLoadingFeedbackPrefab", Prefab(typeof(PowerfulSlideZone), typeof(BoxCollider)),
+                "_flameFxPrefab", Prefab(typeof(ParticleSystem)), "_powerAreaDetectionPrefab", cone, "_nbDetector", 10, "_napalmPool", fires,
+                "_napalmDetectionPool", WeaponsTests.Pool("Burn", typeof(BoxCollider), typeof(TriggersAreaDetection)), "_napalmTickInterval", 1f);
+            EngineHost.SetField(flamer, "_shootingPoint", flamer.transform);
             Pool explosions = WeaponsTests.Pool("Explosion", typeof(SimpleFx), typeof(Weapon_TrailDrop_Bomb));
             Detector().transform.parent = explosions.prefab.transform;
             WeaponBombTrail bombs = Set(Prefab(typeof(BoxCollider)).AddComponent<WeaponBombTrail>(), "_magazine", new TimeMagazineController { magazineProperties = new MagazineProperties { maxShells = 1 } },
@@ -70,7 +80,7 @@ namespace Valbezo.Tests
             new GameObject("Sound").AddComponent<SoundManager>();
             new GameObject("Eye").AddComponent<Eye>();
             UISlider cooling = new GameObject("Cooling").AddComponent<UISlider>();
-            new WeaponsTests().Mission("textureCooling", cooling, "_doublelongpressWeapon", AbstractWeapon.EWeapon.E_MACHINEGUN, "_machinegun", gun.gameObject, "_doubleslideWeapon", AbstractWeapon.EWeapon.E_BOMBTRAIL, "_bombtrail", bombs.gameObject);
+            new WeaponsTests().Mission("textureCooling", cooling, "_doublelongpressWeapon", AbstractWeapon.EWeapon.E_MACHINEGUN, "_machinegun", gun.gameObject, "_flamethrower", flamer.gameObject, "_doubleslideWeapon", AbstractWeapon.EWeapon.E_BOMBTRAIL, "_bombtrail", bombs.gameObject);
             // Seen from above the ground; a popup names the power loading.
             Camera.main.transform.position = new Vector3(0f, 20f, 10f);
             Camera.main.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
@@ -96,6 +106,23 @@ namespace Valbezo.Tests
             // Two shells fired the gun out: the gauge is empty until it has cooled.
             Assert.Equal(50, enemy.GetCurrentTotalLife());
             Assert.Equal(0f, cooling.value);
+            EngineHost.Run(1f, 0.05f);
+            Assert.Equal(1f, cooling.value);
+
+            // The flamethrower sets the enemy alight twice: the burnt-out fire goes back to its pool, and the next reuses it.
+            WeaponInstantiator.Instance.ActionMode(new WeaponWheelData.WheelItem { originalWeapon = new WeaponWheelData.WeaponItem { weapon = AbstractWeapon.EWeapon.E_FLAMETHROWER } }, AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS);
+            EngineHost.Step(0.05f);
+            InGameScene.Instance.AbstractWeaponDictionary[AbstractWeapon.EWeapon.E_FLAMETHROWER].Upgrade(AbstractWeapon.EUpgradeType.E_FIRESTARTER);
+            for (int i = 0; i < 2; i++)
+            {
+                Fingers(220f, TouchPhase.Began);
+                EngineHost.Run(0.6f, 0.05f);
+                Fingers(320f, TouchPhase.Moved);
+                Fingers(320f, TouchPhase.Ended);
+                EngineHost.Run(1f, 0.05f);
+                Assert.Equal(1, fires.transform.childCount);
+                Assert.False(fires.transform.GetChild(0).gameObject.activeSelf);
+            }
 
             // A trail slid up through the enemy: the helicopter's bombs land on it.
             foreach (float y in new[] { 100f, 150f, 250f, 420f })
@@ -105,7 +132,6 @@ namespace Valbezo.Tests
             Fingers(420f, TouchPhase.Ended);
             EngineHost.Run(1f, 0.05f);
             Assert.True(enemy.IsDead);
-            Assert.Equal(1f, cooling.value);
             // The bombs landed one after another along the trail, then the helicopter left.
             Assert.Equal(3, Object.FindObjectsOfType<Weapon_TrailDrop_Bomb>().Select(b => b.transform.position.z).Distinct().Count());
             Assert.True(helico == null);

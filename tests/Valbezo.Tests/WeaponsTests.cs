@@ -42,8 +42,9 @@ namespace Valbezo.Tests
             foreach (System.Type type in components)
             {
                 Component c = prefab.AddComponent(type);
-                // Unity gives serialized lists an empty list.
-                foreach (System.Reflection.FieldInfo f in type.GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
+                // Unity gives serialized lists an empty list, its base classes' too.
+                for (System.Type t = type; t != null; t = t.BaseType)
+                foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
                 {
                     if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null)
                     {
