@@ -421,7 +421,7 @@ public class DebugConsole : MonoBehaviour
             fontStyle.alignment = TextAnchor.MiddleCenter;
             GUI.Label(new Rect(0, sPopupYPos, Screen.width, Screen.height), sMessagePopup, fontStyle);
 
-	        if (float.Equals(sPopupYPos, Screen.height / 5))
+	        if (sPopupYPos <= Screen.height / 5)
 	        {
 		        sMessagePopup = null;
 	        }

@@ -55,6 +55,12 @@ public class DebugConsoleTests
         string output = Type("Utils...", "Teleport", "ForceGraphicConfig");
         Assert.Contains("Unknown command : Teleport", output);
         Assert.Contains("ForceGraphicConfig take 3 args", output);
+        // The last message rises a pixel a frame from a third of the screen height and clears at a fifth.
+        System.Reflection.FieldInfo popup = typeof(DebugConsole).GetField("sMessagePopup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        EngineHost.Run(1.6f, 0.02f);
+        Assert.NotNull(popup.GetValue(null));
+        EngineHost.Run(0.2f, 0.02f);
+        Assert.Null(popup.GetValue(null));
     }
 
     [Fact]
