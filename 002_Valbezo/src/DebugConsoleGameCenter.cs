@@ -2,8 +2,8 @@ using UnityEngine;
 using Valbezo;
 
 /// <summary>
-/// Console commands that pass straight through to DebugConsoleGameCenterHandler. None of them reads
-/// the args array.
+/// Console commands that pass straight through to UserGameCenter, its answers shown on the console.
+/// None of them reads the args array.
 /// </summary>
 public class DebugConsoleGameCenter : MonoBehaviour
 {
@@ -15,7 +15,7 @@ public class DebugConsoleGameCenter : MonoBehaviour
 
 	public void IsSignedIn(object[] args)
 	{
-		UserGameCenter.Instance.IsSignedIn();
+		DebugConsole.LogMessage("IsSignedIn: " + UserGameCenter.Instance.IsSignedIn());
 	}
 
 	public void SignIn(object[] args)
@@ -35,7 +35,7 @@ public class DebugConsoleGameCenter : MonoBehaviour
 
 	public void GetPlayerName(object[] args)
 	{
-		UserGameCenter.Instance.GetPlayerName();
+		DebugConsole.LogMessage("GetPlayerName: " + UserGameCenter.Instance.GetPlayerName());
 	}
 
 	public void ShowGameCenterUI(object[] args)
@@ -76,7 +76,7 @@ public class DebugConsoleGameCenter : MonoBehaviour
 
 	public void IsAchievementUnlocked(object[] args)
 	{
-        UserGameCenter.Instance.IsAchievementUnlocked();
+        DebugConsole.LogMessage("IsAchievementUnlocked: " + UserGameCenter.Instance.IsAchievementUnlocked());
 	}
 
 	public void SubmitRanking(object[] args)

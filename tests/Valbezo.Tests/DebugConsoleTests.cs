@@ -174,6 +174,9 @@ public class DebugConsoleTests
             "ShowLeaderboardsUI", "UnlockAchievements", "ReadLeaderboard", "IsAchievementUnlocked", "SubmitRanking", "WhisperSynchronizeProgress", "WhisperRestoreProgress");
         Assert.Contains("UGCR_OK", output);
         Assert.Contains("ReadLeaderboard: 20 rows", output);
+        Assert.Contains("IsSignedIn: True", output);
+        Assert.Contains("GetPlayerName: DebugPlayer", output);
+        Assert.Contains("IsAchievementUnlocked: False", output);
         Assert.DoesNotContain("Exception", output);
     }
 
