@@ -45,7 +45,7 @@ namespace Valbezo.Tests
         }
 
         // A SimpleFx as its prefab holds it: one animation element playing a one-second clip, or a particle system
-        // that does not loop (0.2 s of emission, particles living 0.1 s).
+        // of 0.3 s that does not loop.
         static T Fx<T>(string name, bool particles = false) where T : SimpleFx
         {
             GameObject go = new GameObject(name);
@@ -57,19 +57,13 @@ namespace Valbezo.Tests
             T fx = go.AddComponent<T>();
             Type kind = typeof(SimpleFx).GetNestedType(particles ? "ParticleSystemInfo" : "RandomAnimation", BindingFlags.NonPublic);
             object element = Activator.CreateInstance(kind, true);
-            if (particles)
-            {
-                ParticleSystem system = go.AddComponent<ParticleSystem>();
-                system.loop = false;
-                system.duration = 0.2f;
-                system.startLifetime = 0.1f;
-                kind.GetField("_particleSytem", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(element, system);
-            }
-            else
-            {
-                kind.GetField("_animationObject", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(element, animation);
+            ParticleSystem system = go.AddComponent<ParticleSystem>();
+            system.loop = false;
+            system.duration = 0.3f;
+            system.startLifetime = 0f;
+            kind.GetField(particles ? "_particleSytem" : "_animationObject", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(element, particles ? (Component)system : animation);
+            if (!particles)
                 kind.GetField("_randomAnimationToPlay", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(element, new List<string> { "Burst" });
-            }
             foreach (string list in new[] { "_particleSystemsAtStart", "_animationsAtStart", "_soundsAtStart", "_cameraShakeAtStart", "_staticElementAtStart" })
             {
                 Type elementType = typeof(SimpleFx).GetField(list, BindingFlags.NonPublic | BindingFlags.Instance).FieldType.GetGenericArguments()[0];

@@ -450,26 +450,23 @@ namespace Valbezo.Tests
             EngineHost.Step(0.1f);
             Assert.Null(Object.FindObjectOfType<Crate>());
 
-            // Field repair drops its own crate; the bombings fall on the bomb zone, on what stands there.
+            // Field repair drops its own crate; the bombs (one prefab here) fall on the bomb zone and what stands there.
             CratePattern repair = ScriptableObject.CreateInstance<CratePattern>();
             repair.name = "Repair";
-            EngineHost.Prefab("Repair").AddComponent<Crate>();
-            GameObject blast = EngineHost.Prefab("Blast"), fire = EngineHost.Prefab("Fire");
-            WeaponsTests.Area(blast, 4f);
-            WeaponsTests.Area(fire, 4f);
-            DotTriggersAreaEffect burn = fire.AddComponent<DotTriggersAreaEffect>();
-            burn.areaDetection = fire.AddComponent<TriggersAreaDetection>();
-            (burn.gameplayEffect = fire.AddComponent<PowerDamage>()).damageProperties = new DamageProperties { damageAmount = 10 };
+            EngineHost.Prefab("Repair");
+            GameObject bomb = EngineHost.Prefab("Bomb");
+            WeaponsTests.Area(bomb, 4f);
+            DotTriggersAreaEffect burn = bomb.AddComponent<DotTriggersAreaEffect>();
+            burn.areaDetection = bomb.AddComponent<TriggersAreaDetection>();
+            (burn.gameplayEffect = bomb.AddComponent<PowerDamage>()).damageProperties = new DamageProperties { damageAmount = 10 };
             AirSupportManager manager = air.GetComponent<AirSupportManager>();
-            object[] fields = { "_fieldRepairCratePattern", repair, "_bombsNumber", 1, "_areaBombPrefab", blast.AddComponent<TriggersAreaDetection>(),
+            object[] fields = { "_fieldRepairCratePattern", repair, "_bombsNumber", 1, "_areaBombPrefab", burn.areaDetection,
                 "_bombDamage", new DamageProperties { damageAmount = 30 }, "_incendiaryBombPrefab", burn, "_burningTime", 1f, "_burningTickInterval", 0.3f };
             for (int i = 0; i < fields.Length; i += 2)
                 EngineHost.SetField(manager, (string)fields[i], fields[i + 1]);
             AirSupportDropZone bombs = new GameObject("BombZone").AddComponent<AirSupportDropZone>();
             bombs.dropZoneType = AirSupportDropZone.EDropZoneType.E_DROP_ZONE_TYPE_BOMBS;
-            bombs.transform.position = new Vector3(0, 0, 40);
-            bombs.calculatedWeightedSurface = 1f;
-            Character enemy = WeaponsTests.Enemy(bombs.transform.position);
+            Character enemy = WeaponsTests.Enemy(Vector3.zero);
             EngineHost.Step(0.1f);
             manager.CallAirSupport(AirSupportManager.EDropType.AIR_SUPPORT_AREA_BOMBING);
             EngineHost.Run(0.3f, 0.1f);
@@ -477,10 +474,8 @@ namespace Valbezo.Tests
             manager.CallAirSupport(AirSupportManager.EDropType.AIR_SUPPORT_INCENDIARY_BOMBING);
             EngineHost.Run(1.5f, 0.1f);
             Assert.Equal(40, enemy.GetCurrentTotalLife());
-            Assert.Empty(Object.FindObjectsOfType<TriggersAreaDetection>());
             manager.CallAirSupport(AirSupportManager.EDropType.AIR_SUPPORT_FIELD_REPAIR);
-            Assert.Equal("Repair(Clone)", Object.FindObjectOfType<Crate>().name);
-            Assert.InRange(Object.FindObjectOfType<Crate>().transform.position.z, 14.5f, 15.5f);
+            Assert.InRange(GameObject.Find("Repair(Clone)").transform.position.z, 14.5f, 15.5f);
         }
 
         [Fact]

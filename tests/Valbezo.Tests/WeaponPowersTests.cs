@@ -27,9 +27,10 @@ namespace Valbezo.Tests
             return prefab;
         }
 
-        static GameObject Detector()
+        static GameObject Detector(float z = 0f)
         {
             GameObject detector = new GameObject("detector");
+            detector.transform.position = new Vector3(0f, 0f, z);
             WeaponsTests.Area(detector, 4f);
             detector.AddComponent<TriggersAreaDetection>();
             return detector;
@@ -50,20 +51,18 @@ namespace Valbezo.Tests
             Pool fxPool = WeaponsTests.Pool("Fx", typeof(SimpleFx));
             SimpleFx fx = fxPool.prefab.GetComponent<SimpleFx>();
             fx.pool = fxPool;
-            WeaponMachineGun gun = Set(Prefab(typeof(Animation)).AddComponent<WeaponMachineGun>(), "_magazine", new SimpleMagazineController { magazineProperties = new MagazineProperties { maxShells = 2 }, CooldownBetweenTwoShells = 1f },
-                "_damage", damage, "_movingFeedbackPrefab", fx, "_soundFxPrefab", fx, "_AcceleratedSoundFx", fx, "_bulletSpeed", 100f, "_detectionPrefab", Detector(),
-                "_longPressLoadingFeedbackPrefab", Prefab(typeof(PowerfulSlideZone), typeof(BoxCollider)),
+            object[] slide = { "_magazine", new SimpleMagazineController { magazineProperties = new MagazineProperties { maxShells = 2 }, CooldownBetweenTwoShells = 1f },
+                "_movingFeedbackPrefab", fx, "_soundFxPrefab", fx, "_longPressLoadingFeedbackPrefab", Prefab(typeof(PowerfulSlideZone), typeof(BoxCollider)) };
+            WeaponMachineGun gun = Set(Set(Prefab(typeof(Animation)).AddComponent<WeaponMachineGun>(), slide),
+                "_damage", damage, "_AcceleratedSoundFx", fx, "_bulletSpeed", 100f, "_detectionPrefab", Detector(),
                 "_bulletPool", WeaponsTests.Pool("Bullet", typeof(PowerProjectileDirectionnal)), "_groundHitPool", WeaponsTests.Pool("GroundHit", typeof(GroundProjector)));
             EngineHost.SetField(gun, "_shootingPoint", gun.transform);
             GameObject cone = Prefab(typeof(ConeDetection));
-            Transform flameEnd = Detector().transform;
-            flameEnd.position = new Vector3(0f, 0f, 10f);
-            flameEnd.parent = cone.transform;
+            Detector(10f).transform.parent = cone.transform;
             Pool fires = WeaponsTests.Pool("Fire", typeof(FireEffect));
-            WeaponFlameThrower flamer = Set(Prefab(typeof(Animation)).AddComponent<WeaponFlameThrower>(), "_magazine", new SimpleMagazineController { magazineProperties = new MagazineProperties { maxShells = 1 } },
-                "_damage", new DamageProperties(), "_movingFeedbackPrefab", fx, "_soundFxPrefab", fx, "_longPressLoadingFeedbackPrefab", Prefab(typeof(PowerfulSlideZone), typeof(BoxCollider)),
+            WeaponFlameThrower flamer = Set(Set(Prefab(typeof(Animation)).AddComponent<WeaponFlameThrower>(), slide), "_damage", new DamageProperties(),
                 "_flameFxPrefab", Prefab(typeof(ParticleSystem)), "_powerAreaDetectionPrefab", cone, "_nbDetector", 10, "_napalmPool", fires,
-                "_napalmDetectionPool", WeaponsTests.Pool("Burn", typeof(BoxCollider), typeof(TriggersAreaDetection)), "_napalmTickInterval", 1f);
+                "_napalmDetectionPool", WeaponsTests.Pool("Burn", typeof(BoxCollider), typeof(TriggersAreaDetection)));
             EngineHost.SetField(flamer, "_shootingPoint", flamer.transform);
             Pool explosions = WeaponsTests.Pool("Explosion", typeof(SimpleFx), typeof(Weapon_TrailDrop_Bomb));
             Detector().transform.parent = explosions.prefab.transform;
@@ -87,7 +86,7 @@ namespace Valbezo.Tests
             GameObject ground = new GameObject("Ground");
             ground.layer = LayerMask.NameToLayer("Terrain");
             ground.AddComponent<BoxCollider>().size = new Vector3(100f, 0f, 100f);
-            WeaponWheelData.Instance.equippedWeapon = new WeaponWheelData.WheelItem { originalWeapon = WindowControlWeapon.DedeLaBraise = new WeaponWheelData.WeaponItem() };
+            WeaponWheelData.Instance.equippedWeapon = new WeaponWheelData.WheelItem { originalWeapon = WindowControlWeapon.DedeLaBraise = new WeaponWheelData.WeaponItem { weapon = AbstractWeapon.EWeapon.E_FLAMETHROWER } };
             Object.Instantiate(Set(Prefab().AddComponent<GameplayLongpressWeaponUI>(), "_popup", new GameObject(),
                 "_weaponNameLabel", new GameObject().AddComponent<UILabel>(), "_secondWeaponNameLabel", new GameObject().AddComponent<UILabel>()));
             InGameScene.Instance.SceneIsReady();
@@ -109,9 +108,8 @@ namespace Valbezo.Tests
             EngineHost.Run(1f, 0.05f);
             Assert.Equal(1f, cooling.value);
 
-            // The flamethrower sets the enemy alight twice: the burnt-out fire goes back to its pool, and the next reuses it.
-            WeaponInstantiator.Instance.ActionMode(new WeaponWheelData.WheelItem { originalWeapon = new WeaponWheelData.WeaponItem { weapon = AbstractWeapon.EWeapon.E_FLAMETHROWER } }, AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS);
-            EngineHost.Step(0.05f);
+            // Dede la Braise's flamethrower sets the enemy alight twice: the burnt-out fire goes back to its pool, the next reuses it.
+            WeaponInstantiator.Instance.ActionMode(null, AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS);
             InGameScene.Instance.AbstractWeaponDictionary[AbstractWeapon.EWeapon.E_FLAMETHROWER].Upgrade(AbstractWeapon.EUpgradeType.E_FIRESTARTER);
             for (int i = 0; i < 2; i++)
             {
