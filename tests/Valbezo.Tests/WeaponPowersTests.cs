@@ -27,9 +27,10 @@ namespace Valbezo.Tests
             return prefab;
         }
 
-        static GameObject Detector()
+        static GameObject Detector(float z = 0f)
         {
             GameObject detector = new GameObject("detector");
+            detector.transform.position = new Vector3(0f, 0f, z);
             WeaponsTests.Area(detector, 4f);
             detector.AddComponent<TriggersAreaDetection>();
             return detector;
@@ -43,18 +44,26 @@ namespace Valbezo.Tests
         }
 
         [Fact]
-        public void AMachineGunSweepAndABombingRunDrawnWithTwoFingersDamageTheEnemyUnderThem()
+        public void AMachineGunAFlamethrowerAndABombingRunDrawnWithTwoFingersHitTheEnemyUnderThem()
         {
             EngineHost.Reset();
             DamageProperties damage = new DamageProperties { damageAmount = 25, hasVisual = true };
             Pool fxPool = WeaponsTests.Pool("Fx", typeof(SimpleFx));
             SimpleFx fx = fxPool.prefab.GetComponent<SimpleFx>();
             fx.pool = fxPool;
-            WeaponMachineGun gun = Set(Prefab(typeof(Animation)).AddComponent<WeaponMachineGun>(), "_magazine", new SimpleMagazineController { magazineProperties = new MagazineProperties { maxShells = 1 } },
-                "_damage", damage, "_movingFeedbackPrefab", fx, "_soundFxPrefab", fx, "_AcceleratedSoundFx", fx, "_bulletSpeed", 100f, "_detectionPrefab", Detector(),
-                "_longPressLoadingFeedbackPrefab", Prefab(typeof(PowerfulSlideZone), typeof(BoxCollider)),
+            object[] slide = { "_magazine", new SimpleMagazineController { magazineProperties = new MagazineProperties { maxShells = 2 }, CooldownBetweenTwoShells = 1f },
+                "_movingFeedbackPrefab", fx, "_soundFxPrefab", fx, "_longPressLoadingFeedbackPrefab", Prefab(typeof(PowerfulSlideZone), typeof(BoxCollider)) };
+            WeaponMachineGun gun = Set(Set(Prefab(typeof(Animation)).AddComponent<WeaponMachineGun>(), slide),
+                "_damage", damage, "_AcceleratedSoundFx", fx, "_bulletSpeed", 100f, "_detectionPrefab", Detector(),
                 "_bulletPool", WeaponsTests.Pool("Bullet", typeof(PowerProjectileDirectionnal)), "_groundHitPool", WeaponsTests.Pool("GroundHit", typeof(GroundProjector)));
             EngineHost.SetField(gun, "_shootingPoint", gun.transform);
+            GameObject cone = Prefab(typeof(ConeDetection));
+            Detector(10f).transform.parent = cone.transform;
+            Pool fires = WeaponsTests.Pool("Fire", typeof(FireEffect));
+            WeaponFlameThrower flamer = Set(Set(Prefab(typeof(Animation)).AddComponent<WeaponFlameThrower>(), slide), "_damage", new DamageProperties(),
+                "_flameFxPrefab", Prefab(typeof(ParticleSystem)), "_powerAreaDetectionPrefab", cone, "_nbDetector", 10, "_napalmPool", fires,
+                "_napalmDetectionPool", WeaponsTests.Pool("Burn", typeof(BoxCollider), typeof(TriggersAreaDetection)));
+            EngineHost.SetField(flamer, "_shootingPoint", flamer.transform);
             Pool explosions = WeaponsTests.Pool("Explosion", typeof(SimpleFx), typeof(Weapon_TrailDrop_Bomb));
             Detector().transform.parent = explosions.prefab.transform;
             WeaponBombTrail bombs = Set(Prefab(typeof(BoxCollider)).AddComponent<WeaponBombTrail>(), "_magazine", new TimeMagazineController { magazineProperties = new MagazineProperties { maxShells = 1 } },
@@ -69,14 +78,15 @@ namespace Valbezo.Tests
             helico.transform.parent.parent = new GameObject("Launcher").AddComponent<Launcher>().transform;
             new GameObject("Sound").AddComponent<SoundManager>();
             new GameObject("Eye").AddComponent<Eye>();
-            new WeaponsTests().Mission("_doublelongpressWeapon", AbstractWeapon.EWeapon.E_MACHINEGUN, "_machinegun", gun.gameObject, "_doubleslideWeapon", AbstractWeapon.EWeapon.E_BOMBTRAIL, "_bombtrail", bombs.gameObject);
+            UISlider cooling = new GameObject("Cooling").AddComponent<UISlider>();
+            new WeaponsTests().Mission("textureCooling", cooling, "_doublelongpressWeapon", AbstractWeapon.EWeapon.E_MACHINEGUN, "_machinegun", gun.gameObject, "_flamethrower", flamer.gameObject, "_doubleslideWeapon", AbstractWeapon.EWeapon.E_BOMBTRAIL, "_bombtrail", bombs.gameObject);
             // Seen from above the ground; a popup names the power loading.
             Camera.main.transform.position = new Vector3(0f, 20f, 10f);
             Camera.main.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
             GameObject ground = new GameObject("Ground");
             ground.layer = LayerMask.NameToLayer("Terrain");
             ground.AddComponent<BoxCollider>().size = new Vector3(100f, 0f, 100f);
-            WeaponWheelData.Instance.equippedWeapon = new WeaponWheelData.WheelItem { originalWeapon = WindowControlWeapon.DedeLaBraise = new WeaponWheelData.WeaponItem() };
+            WeaponWheelData.Instance.equippedWeapon = new WeaponWheelData.WheelItem { originalWeapon = WindowControlWeapon.DedeLaBraise = new WeaponWheelData.WeaponItem { weapon = AbstractWeapon.EWeapon.E_FLAMETHROWER } };
             Object.Instantiate(Set(Prefab().AddComponent<GameplayLongpressWeaponUI>(), "_popup", new GameObject(),
                 "_weaponNameLabel", new GameObject().AddComponent<UILabel>(), "_secondWeaponNameLabel", new GameObject().AddComponent<UILabel>()));
             InGameScene.Instance.SceneIsReady();
@@ -87,10 +97,30 @@ namespace Valbezo.Tests
             EngineHost.Run(0.6f, 0.05f);
             Assert.Equal(100, enemy.GetCurrentTotalLife());
             Fingers(270f, TouchPhase.Moved);
+            Assert.Equal(0.5f, cooling.value);
             Fingers(320f, TouchPhase.Moved);
-            Fingers(320f, TouchPhase.Ended);
+            Fingers(330f, TouchPhase.Moved);
+            Fingers(330f, TouchPhase.Ended);
             EngineHost.Run(0.5f, 0.05f);
+            // Two shells fired the gun out: the gauge is empty until it has cooled.
             Assert.Equal(50, enemy.GetCurrentTotalLife());
+            Assert.Equal(0f, cooling.value);
+            EngineHost.Run(1f, 0.05f);
+            Assert.Equal(1f, cooling.value);
+
+            // Dede la Braise's flamethrower sets the enemy alight twice: the burnt-out fire goes back to its pool, the next reuses it.
+            WeaponInstantiator.Instance.ActionMode(null, AbstractWeapon.EWeaponType.E_DOUBLELONGPRESS);
+            InGameScene.Instance.AbstractWeaponDictionary[AbstractWeapon.EWeapon.E_FLAMETHROWER].Upgrade(AbstractWeapon.EUpgradeType.E_FIRESTARTER);
+            for (int i = 0; i < 2; i++)
+            {
+                Fingers(220f, TouchPhase.Began);
+                EngineHost.Run(0.6f, 0.05f);
+                Fingers(320f, TouchPhase.Moved);
+                Fingers(320f, TouchPhase.Ended);
+                EngineHost.Run(1f, 0.05f);
+                Assert.Equal(1, fires.transform.childCount);
+                Assert.False(fires.transform.GetChild(0).gameObject.activeSelf);
+            }
 
             // A trail slid up through the enemy: the helicopter's bombs land on it.
             foreach (float y in new[] { 100f, 150f, 250f, 420f })
