@@ -107,8 +107,9 @@ public class PopupLotteryBFF : AbstractValbezoPopup
     private void WarGoodyHasBeenEarned(int collectionIndex, int warGoodyIndex)
     {
         WarGoodiesManager.WarGoodyHasBeenEarned -= WarGoodyHasBeenEarned;
-        _warGoodiesPopup[collectionIndex].args = new object[] { collectionIndex, warGoodyIndex };
-        _warGoodiesPopup[collectionIndex].gameObject.SetActive(true);
+        // A board opened from a lottery has no one to call back when it closes
+        _warGoodiesPopup[collectionIndex].args = new object[] { collectionIndex, warGoodyIndex, null, null };
+        _warGoodiesPopup[collectionIndex].Show();
     }
 
     /// <summary>

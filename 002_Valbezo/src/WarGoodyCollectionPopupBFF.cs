@@ -27,7 +27,7 @@ public class WarGoodyCollectionPopupBFF : AbstractValbezoPopup {
 	#endregion
 
 	#region Base Method
-	// args: collection index, index of the goody just earned, target, method name
+	// args: collection index, index of the goody just earned, target (null: none to call back), method name
 	public override void ShowPopup(object[] args) {
 
 		base.ShowPopup(args);
@@ -53,7 +53,9 @@ public class WarGoodyCollectionPopupBFF : AbstractValbezoPopup {
 	private void OnClickOk() {
 		_popupdisplayed = false;
 		OnFinish();
-		_target.SendMessage(_targetFunctionName);
+		if (_target != null) {
+			_target.SendMessage(_targetFunctionName);
+		}
 	}
 
    #endregion
@@ -61,7 +63,9 @@ public class WarGoodyCollectionPopupBFF : AbstractValbezoPopup {
 
 		_popupdisplayed = false;
 		base.OnBackActionCalled();//pop is removed automatically
-		_target.SendMessage(_targetFunctionName);
+		if (_target != null) {
+			_target.SendMessage(_targetFunctionName);
+		}
 		
 	}
 }

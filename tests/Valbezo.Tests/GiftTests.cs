@@ -69,7 +69,15 @@ namespace Valbezo.Tests
             DailyGiftBFF popup = Widget<DailyGiftBFF>("DailyGift");
             popup.popupLottery = Widget<PopupLotteryBFF>("Lottery");
             popup.popupLottery.smallLotteryProbability = new LotteryProbablity { wargoodie = 1 };
-            AbstractValbezoPopup[] boards = { Widget<PopupLotteryBFF>("Board0"), Widget<PopupLotteryBFF>("Board1"), Widget<PopupLotteryBFF>("Board2") };
+            // Each collection's board holds its goodies, each with a lock sprite and a "new" label.
+            WarGoodyCollectionPopupBFF[] boards = Array.ConvertAll(new[] { "Board0", "Board1", "Board2" }, Widget<WarGoodyCollectionPopupBFF>);
+            foreach (string item in new[] { "B", "A", "C" })
+            {
+                GameObject goody = new GameObject(item, typeof(WarGoodyMenuItemBFF));
+                goody.transform.parent = boards[0].transform;
+                new GameObject("Lock", typeof(UISprite)).transform.parent = goody.transform;
+                new GameObject("New", typeof(UILabel)).transform.parent = goody.transform;
+            }
             EngineHost.SetField(popup.popupLottery, "_warGoodiesPopup", boards);
             DailyGiftItemBFF[] days = new DailyGiftItemBFF[5];
             for (int i = 0; i < 5; i++)
@@ -91,12 +99,29 @@ namespace Valbezo.Tests
             Assert.False(popup.gameObject.activeSelf);
             Assert.Equal(2, ValbezoGame._Settings.GetStoredValue(EEnvDict.E_ENV_DICT_GAMEPLAY, "DailyGiftDay", 0));
 
-            // The small lottery shows closed, opens on the first click and its war goody shows the collection's board.
+            // The small lottery shows closed, opens on the first click and its war goody (the first of collection 0) shows
+            // the collection's board over it: goody A unlocked and new. Its OK closes it, and the lottery's next tap closes the lottery.
             Assert.True(popup.popupLottery.smallLottery.enabled && popup.popupLottery.gameObject.activeSelf);
+            BoxCollider lotteryTap = popup.popupLottery.gameObject.AddComponent<BoxCollider>();
+            Random.seed = 5;
             popup.popupLottery.OnBackActionCalled();
             Assert.True(popup.popupLottery.warGoodie.enabled);
             Assert.Single(Array.FindAll(boards, board => board.gameObject.activeSelf));
+            Assert.False(lotteryTap.enabled);
+            Func<string, bool[]> shown = part => Array.ConvertAll(new[] { "A", "B", "C" }, item => boards[0].transform.Find(item + "/" + part).gameObject.activeSelf);
+            Assert.Equal(new[] { false, true, true }, shown("Lock"));
+            Assert.Equal(new[] { true, false, false }, shown("New"));
+            typeof(WarGoodyCollectionPopupBFF).GetMethod("OnClickOk", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(boards[0], null);
+            Assert.False(boards[0].gameObject.activeSelf);
+            Assert.True(lotteryTap.enabled && popup.popupLottery.gameObject.activeSelf);
             popup.popupLottery.OnBackActionCalled();
+            Assert.False(popup.popupLottery.gameObject.activeSelf);
+
+            // The results panel's board calls its target back when it closes.
+            Caller results = new GameObject("Results").AddComponent<Caller>();
+            NotificationsManager.AddPopup(boards[0], null, new object[] { 0, 0, results.gameObject, "Ok" });
+            boards[0].OnBackActionCalled();
+            Assert.Equal(new[] { "Ok" }, results.calls);
 
             // A big lottery bought for 1000 $ gives one more air support of the kind it draws.
             ScoreTests.FreshShop();
