@@ -50,12 +50,9 @@ public class WarGoodyCollectionPopupBFF : AbstractValbezoPopup {
 	#endregion
 	#region Button Calback
 
+	// The OK closes the board as its back does
 	private void OnClickOk() {
-		_popupdisplayed = false;
-		OnFinish();
-		if (_target != null) {
-			_target.SendMessage(_targetFunctionName);
-		}
+		OnBackActionCalled();
 	}
 
    #endregion
