@@ -109,6 +109,10 @@ public partial class Loader : MonoBehaviour
                 break;
             }
 
+            // A newer version counts as installed once its download is done.
+            if (gs.ini.getNum(eInternalNum.kiInventoryVersion) < abData._version)
+                gs.ini.setNum(eInternalNum.kiInventoryVersion, abData._version);
+
             // Downloaded content is then put in the cache.
             _cachingAssetBundle = _cachingAssetBundle || !(abData._driver is LoaderDefault);
         }
@@ -285,12 +289,9 @@ public partial class Loader : MonoBehaviour
                     // With 0.3 then 0.7 it ends at 0.3.
                     _sceneProgressWeight = 1f - abData._weight;
 
-                    // The newer version is saved before its download has even started, and the
-                    // GooglePlay driver is chosen.
+                    // A newer version than the one installed is downloaded by the GooglePlay driver.
                     if (gs.ini.getNum(eInternalNum.kiInventoryVersion) < kAssetBundleInfo.Version)
                     {
-                        gs.ini.setNum(eInternalNum.kiInventoryVersion, abData._version);
-
                         abData._driver = new LoaderGooglePlay();
                         /* Create all 'Driver' gameObject*/
                     }

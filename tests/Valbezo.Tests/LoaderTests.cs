@@ -117,6 +117,7 @@ namespace Valbezo.Tests
             Assert.Equal("0%", _percent.text);
             Assert.True(_retry.gameObject.activeSelf);
             Assert.Equal("Could not download b.bundle.", _retryLabel.text);
+            Assert.Equal(0, gs.ini.getNum(eInternalNum.kiInventoryVersion));
 
             File.WriteAllText(Path.Combine(_server, "b.bundle"), "B");
             UIButtonMessage retry = Widget<UIButtonMessage>("RetryButton");
@@ -126,6 +127,7 @@ namespace Valbezo.Tests
             EngineHost.Run(0.5f, 0.1f);
             Assert.False(_retry.gameObject.activeSelf);
             Assert.Equal("100%", _percent.text);
+            Assert.Equal(1, gs.ini.getNum(eInternalNum.kiInventoryVersion));
             StartGame(); // runs the loader's queued start and lets it go
         }
 
