@@ -171,7 +171,7 @@ public class DebugConsole : MonoBehaviour
                                             List<string> strList = new List<string>();
                                             for (int n = 0; n < argObject.list.Count; ++n)
                                             {
-                                                strList.Add((string)argObject.list[n]);
+                                                strList.Add(((JSONObject)argObject.list[n]).str);
                                             }
                                             argList.Add(strList);
                                         }
@@ -228,7 +228,8 @@ public class DebugConsole : MonoBehaviour
                 break;
         }
 
-        // Reset so an empty list shows no buttons.
+        // Reset so a new level starts at its first page and an empty list shows no buttons.
+        _minIndex = 0;
         _maxIndex = 0;
         if (_currentList != null)
         {

@@ -51,7 +51,7 @@ public class DebugConsoleTests
         Assert.DoesNotContain("Credits:", Type("Sortir", "DisplayValues"));
 
         EngineHost.Reset();
-        OpenConsole("{\"categories\": [{\"name\": \"utils\", \"commands\": {\"Teleport\": {}, \"ForceGraphicConfig\": {\"min\": \"1\"}}}]}");
+        OpenConsole("{\"categories\": [{\"name\": \"utils\", \"commands\": {\"Teleport\": {\"to\": [\"a\"]}, \"ForceGraphicConfig\": {\"min\": \"1\"}}}]}");
         string output = Type("Utils...", "Teleport", "ForceGraphicConfig");
         Assert.Contains("Unknown command : Teleport", output);
         Assert.Contains("ForceGraphicConfig take 3 args", output);
