@@ -215,7 +215,8 @@ public partial class TriggersAreaDetection : PowerAreaDetection
         _rejecteds.Add(h);
         if (_hittablesInZone.ContainsKey(h))
         {
-            _hittablesInZone.Remove(h);
+            // Leaves the zone with all its colliders, so they can enter again.
+            HittableHasDied(h);
         }
     }
 

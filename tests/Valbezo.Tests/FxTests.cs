@@ -165,6 +165,12 @@ namespace Valbezo.Tests
             Assert.Equal(new[] { inside }, zone.Detect());
             zone.AddRejected(inside);
             Assert.Empty(zone.Detect());
+            zone.hittableEnterEvent += (sender, h) => _heard.Add("enter " + h.name);
+            zone.EnableTrigger(false);
+            EngineHost.Step(0.05f);
+            zone.EnableTrigger(true);
+            EngineHost.Step(0.05f);
+            Assert.Equal("enter Inside", _heard[1]);
         }
 
         [Fact]
