@@ -155,12 +155,6 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
             MeshFilter componentToShowToHead = components.headTop.AddComponent<MeshFilter>() as MeshFilter;
             headMeshFilter.GetComponent<MeshesToShow>().AddMeshFilter(componentToShowToHead);
             mainObjectShowComponent.AddMeshFilter(outlineMeshFilter);
-
-            // This is the outline root's own transform, so it replaces the zero position and
-            // identity rotation set earlier.
-            outlineMeshFilter.transform.localRotation = multiMesh.transform.localRotation;
-            outlineMeshFilter.transform.localPosition = multiMesh.transform.localPosition;
-            outlineMeshFilter.transform.localScale = multiMesh.transform.localScale;
         }
 
         // Outside the multi-mesh path, this is _originalMesh.

@@ -110,7 +110,18 @@ namespace Valbezo.Tests
             GameObject cover = new GameObject("Cover");
             cover.transform.parent = zone.transform;
             EngineHost.SetField(cover.AddComponent<CoverFeedback>(), "_originalMesh", new Mesh());
+            // An actor of several meshes: its outline lies on it, not offset by its own pose again.
+            GameObject actor = Child(zone, "Actor");
+            actor.transform.localPosition = new Vector3(3f, 0f, 0f);
+            ActorPartsDescription parts = actor.AddComponent<ActorPartsDescription>();
+            parts.head = Child(actor, "Head");
+            parts.head.AddComponent<MeshFilter>();
+            parts.head.AddComponent<MeshesToShow>();
+            parts.headTop = Child(actor, "HeadTop");
+            EngineHost.SetField(actor.AddComponent<MultiMeshContextual>(), "_multiMeshes", new List<MeshFilter>());
+            EngineHost.SetField(actor.AddComponent<CoverFeedback>(), "_originalMesh", new Mesh());
             EngineHost.Step(0.02f);
+            Assert.Equal(actor.transform.position, actor.transform.GetChild(2).position);
             Transform outline = cover.transform.GetChild(0);
             Assert.False(outline.gameObject.activeSelf);
 
