@@ -87,7 +87,12 @@ public class BooleanTriggerAreaDetection : MonoBehaviour
 	{
 		_collider.enabled = false;
 
-		// Clears the tracked set, so the next StartDetection begins empty.
+		// Clears the tracked set and its death registrations, so the next StartDetection begins empty.
+		foreach (Hittable hittable in _alreadyHitHittables)
+		{
+			if (hittable)
+				hittable.eventOnObjectDie.Unregister(HittableHasDied);
+		}
 		_alreadyHitHittables.Clear();
 	}
 

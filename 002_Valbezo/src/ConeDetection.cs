@@ -39,10 +39,9 @@ public class ConeDetection : MonoBehaviour
 			detector.EnableTrigger(false);
 		}
 		
-		// Sorts by local z, nearest first. The comparer never returns 0, so detectors with equal z
-		// end up in no fixed order.
+		// Sorts by local z, nearest first. Detectors with equal z end up in no fixed order.
 		_detectors.Sort(delegate(TriggersAreaDetection det1, TriggersAreaDetection det2) {
-			return (det1.transform.localPosition.z > det2.transform.localPosition.z) ? 1 : -1;
+			return det1.transform.localPosition.z.CompareTo(det2.transform.localPosition.z);
 		});
 		
 		_timer = GameplayLoopTimer.CreateComponentInGameObject(gameObject);

@@ -23,7 +23,7 @@ public partial class DotTriggersAreaEffect : PowerAreaEffect
 	/// </summary>
 	private void OnDestroy()
 	{
-		// Unregisters only after the exit signal, as in the other exit-guarded components.
+		// Unregisters once Start has registered, so a destroyed effect is not called on exit.
 		if(_registeredOnExitScene)
 		{
 			InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
@@ -95,6 +95,7 @@ public partial class DotTriggersAreaEffect : PowerAreaEffect
 	void Start()
 	{
 		InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+		_registeredOnExitScene = true;
 	}
 
 	public override void StartAreaEffect()
