@@ -155,6 +155,12 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
             MeshFilter componentToShowToHead = components.headTop.AddComponent<MeshFilter>() as MeshFilter;
             headMeshFilter.GetComponent<MeshesToShow>().AddMeshFilter(componentToShowToHead);
             mainObjectShowComponent.AddMeshFilter(outlineMeshFilter);
+
+            // The outline root lies on this object itself: its pose under it stays the identity, so the
+            // object's own pose is not applied twice.
+            outlineMeshFilter.transform.localRotation = Quaternion.identity;
+            outlineMeshFilter.transform.localPosition = Vector3.zero;
+            outlineMeshFilter.transform.localScale = Vector3.one;
         }
 
         // Outside the multi-mesh path, this is _originalMesh.
