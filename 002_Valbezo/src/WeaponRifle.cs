@@ -121,16 +121,17 @@ public class WeaponRifle : WeaponTapProjectile
 		GameObject projectile;
 		AuraComponent2D aura2D;
 		
-		// Fragments are drawn from the main bullet pool, so their arrival goes through
-		// BulletHasHit exactly like a normal bullet's, including ExtraBulletHasHit.
-		projectile = _bulletPool.ObjectFromPool();
+		// Fragments are drawn from the fragment pool and their arrival goes to FragmentHasHit, so a
+		// fragment's hit does not start another fragment.
+		projectile = _fragmentationPool.ObjectFromPool();
 		projectile.transform.parent = transform;
 		projectile.transform.position = start;
 		projectile.transform.localScale = Vector3.one;
 		aura2D = projectile.GetComponent<AuraComponent2D>();
 		if( aura2D != null ) {
+			aura2D.destination = hittable != null ? hittable.gameObject : null;
 			aura2D.StartAnim( end );
-			aura2D.PositionHasArrived += BulletHasHit;
+			aura2D.PositionHasArrived += FragmentHasHit;
 		}
 
 		// Modify feedbacks according to properties and setup
@@ -163,6 +164,7 @@ public class WeaponRifle : WeaponTapProjectile
 		Hittable hittable;
 		
 		go = sender.GetComponent<AuraComponent2D>().destination;
+		sender.GetComponent<AuraComponent2D>().PositionHasArrived -= FragmentHasHit;
 		if(go != null)
 		{
 			// Found the holder of this hittable component
@@ -173,6 +175,7 @@ public class WeaponRifle : WeaponTapProjectile
 				DamageHittableWithFragment(hittable, sender.transform.position);
 			}
 		}
+		_fragmentationPool.ObjectBackToPool(sender);
 	}
 
 	private void DamageHittableWithFragment(Hittable target, Vector3 position)

@@ -102,7 +102,7 @@ namespace Valbezo.Tests
         static GameObject Rifle()
         {
             WeaponRifle weapon = Tap<WeaponRifle>();
-            Set(weapon, "_fragmentationPool", Pool("Fragment"), "_upgradedDamageFxPool", Pool("DamageFx"), "_upgradedNumberOfShells", 5);
+            Set(weapon, "_fragmentationPool", Pool("Fragment", typeof(AuraComponent2D), typeof(BulletFollow), typeof(ParticleScaler)), "_upgradedDamage", 10, "_upgradedDamageFxPool", Pool("DamageFx"), "_upgradedNumberOfShells", 5);
             return weapon.gameObject;
         }
 
@@ -228,6 +228,15 @@ namespace Valbezo.Tests
             EngineHost.Step(0.02f);
             Shop.kShopData.Remove(kUpgrade);
             Assert.Equal(5, rifle.Magazine.magazineProperties.maxShells);
+            // A hit sends one fragment, which hurts the target once.
+            InGameScene.Instance.SceneIsReady();
+            Character enemy = Enemy(new Vector3(0f, 0f, 5f));
+            enemy.HP.MaxHitPoints = 1000;
+            enemy.gameObject.SetActive(false);
+            enemy.gameObject.SetActive(true);
+            Tap();
+            EngineHost.Run(1f, 0.1f);
+            Assert.Equal(890, enemy.GetCurrentTotalLife());
             Exit();
         }
 
