@@ -173,7 +173,6 @@ public class WeaponShotgun : WeaponTapProjectile
 						_bulletPool.Repool();
 					}; 
 				}
-				GameObject.Destroy(_detectionPool);
 			} else {
 				projectile.GetComponent<BulletFollow>().target = hittable.bulletBorderTransform;
 				projectile.SetActive(true);

@@ -309,6 +309,13 @@ namespace Valbezo.Tests
             Assert.Equal(1, magazine.magazineProperties.currentNbShells);
             EngineHost.Run(1.2f, 0.1f);
             Assert.Equal(2, magazine.magazineProperties.currentNbShells);
+            // Animated bullets leave the detection pool to the next shots.
+            GameObject.Find("BulletPool").GetComponent<Pool>().prefab.AddComponent<Animator>();
+            Enemy(new Vector3(0f, 0f, 5f));
+            EngineHost.Step(0.05f);
+            Tap();
+            EngineHost.Run(1f, 0.1f);
+            Assert.True(detections);
             Exit();
         }
     }
