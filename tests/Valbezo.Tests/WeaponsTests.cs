@@ -196,6 +196,15 @@ namespace Valbezo.Tests
             AbstractWeapon.weaponUsedAmmo -= used;
             Assert.Equal(new[] { "2/2", "E_NONE", "1/2", "used E_SIMPLERIFLE", "E_NONE", "0/2", "used E_SIMPLERIFLE", "E_NO_AMMO", "2/2" }, heard);
             Assert.Equal(800, enemy.GetCurrentTotalLife());
+            // A new shell cooldown and an upgrade's reset keep the timers; a reused bullet hits once.
+            SimpleMagazineController magazine = (SimpleMagazineController)rifle.Magazine;
+            magazine.CooldownBetweenTwoShells = 0.5f;
+            magazine.ResetForUpgrade();
+            Tap();
+            Tap();
+            EngineHost.Run(0.6f, 0.1f);
+            Assert.Equal(2, magazine.magazineProperties.currentNbShells);
+            Assert.Equal(600, enemy.GetCurrentTotalLife());
             Exit();
         }
 
