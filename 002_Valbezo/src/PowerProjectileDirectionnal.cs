@@ -30,7 +30,7 @@ public class PowerProjectileDirectionnal : AbstractProjectileFx
     /// </summary>
     private void OnDestroy()
     {
-        // Unregisters only after the exit signal that Awake subscribed to.
+        // Leaves the exit signal that Awake subscribed to.
         if(_registeredOnExitScene)
         {
             InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
@@ -51,6 +51,7 @@ public class PowerProjectileDirectionnal : AbstractProjectileFx
         transform.localScale = new Vector3(_bulletSize, _bulletSize, _bulletSize);
 
         InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
+        _registeredOnExitScene = true;
     }
 
 

@@ -136,12 +136,14 @@ public class SimpleMagazineController : AbstractMagazine
 		if(shellCooldown != null)
 		{
 			shellCooldown.Cancel();
+			UnityEngine.Object.Destroy(shellCooldown.gameObject);
 			shellCooldown = null;
 		}
 		
 		if(magazineReloadCooldown != null)
 		{
 			magazineReloadCooldown.Cancel();
+			UnityEngine.Object.Destroy(magazineReloadCooldown.gameObject);
 			magazineReloadCooldown = null;
 		}
 	}

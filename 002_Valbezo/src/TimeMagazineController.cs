@@ -73,6 +73,7 @@ public class TimeMagazineController : AbstractMagazine
 		if(magazineReloadCooldown != null)
 		{
 			magazineReloadCooldown.Cancel();
+			UnityEngine.Object.Destroy(magazineReloadCooldown.gameObject);
 			magazineReloadCooldown = null;
 		}
 	}
