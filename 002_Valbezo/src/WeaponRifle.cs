@@ -156,7 +156,8 @@ public class WeaponRifle : WeaponTapProjectile
 
 	/// <summary>
 	/// Resolves the struck object from the aura's destination and climbs to its parent Hittable
-	/// before applying fragment damage; a missing destination or Hittable does nothing.
+	/// before applying fragment damage (none without a destination or Hittable), then returns the
+	/// fragment to its pool.
 	/// </summary>
 	private void FragmentHasHit(GameObject sender)
 	{
