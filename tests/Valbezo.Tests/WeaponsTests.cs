@@ -102,7 +102,7 @@ namespace Valbezo.Tests
         static GameObject Rifle()
         {
             WeaponRifle weapon = Tap<WeaponRifle>();
-            Set(weapon, "_fragmentationPool", Pool("Fragment"), "_upgradedDamageFxPool", Pool("DamageFx"), "_upgradedNumberOfShells", 5);
+            Set(weapon, "_fragmentationPool", Pool("Fragment", typeof(AuraComponent2D), typeof(BulletFollow), typeof(ParticleScaler)), "_upgradedDamage", 10, "_upgradedDamageFxPool", Pool("DamageFx"), "_upgradedNumberOfShells", 5);
             return weapon.gameObject;
         }
 
@@ -196,6 +196,15 @@ namespace Valbezo.Tests
             AbstractWeapon.weaponUsedAmmo -= used;
             Assert.Equal(new[] { "2/2", "E_NONE", "1/2", "used E_SIMPLERIFLE", "E_NONE", "0/2", "used E_SIMPLERIFLE", "E_NO_AMMO", "2/2" }, heard);
             Assert.Equal(800, enemy.GetCurrentTotalLife());
+            // A new shell cooldown and an upgrade's reset keep the timers; a reused bullet hits once.
+            SimpleMagazineController magazine = (SimpleMagazineController)rifle.Magazine;
+            magazine.CooldownBetweenTwoShells = 0.5f;
+            magazine.ResetForUpgrade();
+            Tap();
+            Tap();
+            EngineHost.Run(0.6f, 0.1f);
+            Assert.Equal(2, magazine.magazineProperties.currentNbShells);
+            Assert.Equal(600, enemy.GetCurrentTotalLife());
             Exit();
         }
 
@@ -228,6 +237,15 @@ namespace Valbezo.Tests
             EngineHost.Step(0.02f);
             Shop.kShopData.Remove(kUpgrade);
             Assert.Equal(5, rifle.Magazine.magazineProperties.maxShells);
+            // A hit sends one fragment, which hurts the target once.
+            InGameScene.Instance.SceneIsReady();
+            Character enemy = Enemy(new Vector3(0f, 0f, 5f));
+            enemy.HP.MaxHitPoints = 1000;
+            enemy.gameObject.SetActive(false);
+            enemy.gameObject.SetActive(true);
+            Tap();
+            EngineHost.Run(1f, 0.1f);
+            Assert.Equal(890, enemy.GetCurrentTotalLife());
             Exit();
         }
 
@@ -300,6 +318,13 @@ namespace Valbezo.Tests
             Assert.Equal(1, magazine.magazineProperties.currentNbShells);
             EngineHost.Run(1.2f, 0.1f);
             Assert.Equal(2, magazine.magazineProperties.currentNbShells);
+            // Animated bullets leave the detection pool to the next shots.
+            GameObject.Find("BulletPool").GetComponent<Pool>().prefab.AddComponent<Animator>();
+            Enemy(new Vector3(0f, 0f, 5f));
+            EngineHost.Step(0.05f);
+            Tap();
+            EngineHost.Run(1f, 0.1f);
+            Assert.True(detections);
             Exit();
         }
     }
