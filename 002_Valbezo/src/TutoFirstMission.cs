@@ -207,13 +207,12 @@ public class TutoFirstMission : TutoManager
 	}
 	private void DisplayNarrativeWellDoneMortar(Wave sender)
 	{
-		// In this branch the handler stays subscribed and the well-done text is skipped, so every
-		// later wave end restarts the wait for the air support popup.
+		GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().OnWaveEndEvent -= this.DisplayNarrativeWellDoneMortar;
+		// With narrative hidden at pause the well-done text is skipped.
 		if (this.shouldHideNarrativeAtPause == true)
 			this.Wait(this._timeBeforeAirSupport, this.DisplayPopupTutoAirSupportIncoming);
 		else
 		{
-			GameData.GetInstance().GetInGameSceneAccessor().GetWaveManagerAccessor().OnWaveEndEvent -= this.DisplayNarrativeWellDoneMortar;
 			this.DisplayNarrativeText(this._narrativeTextWellDoneMortar, "TutoFirstMission - Well done mortar");
 			this.Wait(this._timeBeforeAirSupport, this.DisplayPopupTutoAirSupportIncoming);
 		}

@@ -319,13 +319,14 @@ namespace Valbezo.Tests
             ((System.Delegate)typeof(T).GetField(name, kAny).GetValue(weapon)).DynamicInvoke(args);
         }
 
-        [Fact]
-        public void FirstMissionGoesWaveByWaveFromTapToLongPressToTheVictory()
+        [Theory, InlineData(false), InlineData(true)]
+        public void FirstMissionGoesWaveByWaveFromTapToLongPressToTheVictory(bool hideAtPause)
         {
             Scene(true, 3);
             Projectile();
             TutoFirstMission tuto = Add<TutoFirstMission>(new GameObject("TutoFirstMission"), "_timeAfterTutoDefendBunker", 1f);
             Assert.Equal("DefendBunker", Dismiss());
+            tuto.shouldHideNarrativeAtPause = hideAtPause;
             Assert.Equal("DefendBunker", Said(tuto));
             EngineHost.Run(1f, 0.1f);
             Assert.Equal("CameraAndTap", Dismiss());
@@ -342,12 +343,13 @@ namespace Valbezo.Tests
             EngineHost.Run(0.3f, 0.1f);
             Assert.Equal("MoreEnemiesMortar", Said(tuto));
             Kill();
-            RunUntil(() => Said(tuto) == "WellDoneMortar", 1f);
+            RunUntil(() => Said(tuto) == (hideAtPause ? "MoreEnemiesMortar" : "WellDoneMortar"), 1f);
             Assert.Equal("AirSupportIncoming", Dismiss());
             Assert.Equal("AirSupport", Said(tuto));
             Kill();
             Assert.Equal("LastEnemies", Said(tuto));
             RunUntil(() => Said(tuto) == "Victory", 3f);
+            Assert.False(Shown("AirSupportIncoming"));
         }
 
         // Crates spawned by id: each drops to (0, 0, 9) in 0.9 s.
