@@ -91,6 +91,8 @@ public class NarrativeText : MonoBehaviour
         if(displayTextDuration > 0.0f)
         {
             _waiting = true;
+            // Hidden until the delay has passed, even when a text is on screen.
+            _label.alpha = 0f;
 
             //display it for a bit of time
             _timeAccu = 0f;

@@ -325,12 +325,18 @@ namespace Valbezo.Tests
             Scene(true, 3);
             Projectile();
             TutoFirstMission tuto = Add<TutoFirstMission>(new GameObject("TutoFirstMission"), "_timeAfterTutoDefendBunker", 1f);
+            object delayed = typeof(TutoFirstMission).GetField("_narrativeTextFindFirstEnemy", kAny).GetValue(tuto);
+            delayed.GetType().GetField("duration").SetValue(delayed, true);
+            delayed.GetType().GetField("displayDuration").SetValue(delayed, 1f);
             Assert.Equal("DefendBunker", Dismiss());
             tuto.shouldHideNarrativeAtPause = hideAtPause;
             Assert.Equal("DefendBunker", Said(tuto));
             EngineHost.Run(1f, 0.1f);
             Assert.Equal("CameraAndTap", Dismiss());
             Assert.Equal("FindFirstEnemy", Said(tuto));
+            UILabel label = Object.FindObjectOfType<NarrativeText>().GetComponentInChildren<UILabel>();
+            Assert.Equal(0f, label.alpha);
+            RunUntil(() => label.alpha == 1f, 2.1f);
             Kill();
             RunUntil(() => Said(tuto) == "MoreEnemiesRifle", 1f);
             Kill();
