@@ -150,6 +150,7 @@ public class TutoThirdMission : TutoManager
 
 	private void WaitForTankPopup()
     {
+		this._theTank.GetComponent<FollowPath>().OnMoveToFinishedEvent -= this.WaitForTankPopup;
 		this.Wait(this._timeToWaitBeforePopupTank, this.DisplayTankPopup);
 	}
 
