@@ -267,8 +267,8 @@ namespace Valbezo.Tests
             Assert.Equal("SCENE_TUTO1_CONCLUSION", Application.loadedLevelName);
         }
 
-        [Fact]
-        public void ThirdMissionStartsTheBunkerDamagedThenLightsTheTankUntilItDiesThenTheCombo()
+        [Theory, InlineData(false), InlineData(true)]
+        public void ThirdMissionStartsTheBunkerDamagedThenLightsTheTankUntilItDiesThenTheCombo(bool destroyed)
         {
             Bunker bunker = Scene(true);
             WaveManager.Instance.GetComponent<Pool>().prefab.AddComponent<FollowPath>();
@@ -285,7 +285,10 @@ namespace Valbezo.Tests
             Dismiss();
             Assert.Equal("ShootTank", Said(tuto));
             RunUntil(() => tank.position == GameObject.Find("Pastille").transform.position, 5f);
-            Kill();
+            if (destroyed)
+                Object.Destroy(tank.gameObject);
+            else
+                Kill();
             Assert.Equal("Combo", Dismiss());
             Assert.Null(GameObject.Find("Pastille"));
             EngineHost.Step(0.1f);
