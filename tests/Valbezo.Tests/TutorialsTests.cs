@@ -267,8 +267,8 @@ namespace Valbezo.Tests
             Assert.Equal("SCENE_TUTO1_CONCLUSION", Application.loadedLevelName);
         }
 
-        [Fact]
-        public void ThirdMissionStartsTheBunkerDamagedThenLightsTheTankUntilItDiesThenTheCombo()
+        [Theory, InlineData(false), InlineData(true)]
+        public void ThirdMissionStartsTheBunkerDamagedThenLightsTheTankUntilItDiesThenTheCombo(bool destroyed)
         {
             Bunker bunker = Scene(true);
             WaveManager.Instance.GetComponent<Pool>().prefab.AddComponent<FollowPath>();
@@ -285,7 +285,10 @@ namespace Valbezo.Tests
             Dismiss();
             Assert.Equal("ShootTank", Said(tuto));
             RunUntil(() => tank.position == GameObject.Find("Pastille").transform.position, 5f);
-            Kill();
+            if (destroyed)
+                Object.Destroy(tank.gameObject);
+            else
+                Kill();
             Assert.Equal("Combo", Dismiss());
             Assert.Null(GameObject.Find("Pastille"));
             EngineHost.Step(0.1f);
@@ -319,17 +322,24 @@ namespace Valbezo.Tests
             ((System.Delegate)typeof(T).GetField(name, kAny).GetValue(weapon)).DynamicInvoke(args);
         }
 
-        [Fact]
-        public void FirstMissionGoesWaveByWaveFromTapToLongPressToTheVictory()
+        [Theory, InlineData(false), InlineData(true)]
+        public void FirstMissionGoesWaveByWaveFromTapToLongPressToTheVictory(bool hideAtPause)
         {
             Scene(true, 3);
             Projectile();
             TutoFirstMission tuto = Add<TutoFirstMission>(new GameObject("TutoFirstMission"), "_timeAfterTutoDefendBunker", 1f);
+            object delayed = typeof(TutoFirstMission).GetField("_narrativeTextFindFirstEnemy", kAny).GetValue(tuto);
+            delayed.GetType().GetField("duration").SetValue(delayed, true);
+            delayed.GetType().GetField("displayDuration").SetValue(delayed, 1f);
             Assert.Equal("DefendBunker", Dismiss());
+            tuto.shouldHideNarrativeAtPause = hideAtPause;
             Assert.Equal("DefendBunker", Said(tuto));
             EngineHost.Run(1f, 0.1f);
             Assert.Equal("CameraAndTap", Dismiss());
             Assert.Equal("FindFirstEnemy", Said(tuto));
+            UILabel label = Object.FindObjectOfType<NarrativeText>().GetComponentInChildren<UILabel>();
+            Assert.Equal(0f, label.alpha);
+            RunUntil(() => label.alpha == 1f, 2.1f);
             Kill();
             RunUntil(() => Said(tuto) == "MoreEnemiesRifle", 1f);
             Kill();
@@ -342,12 +352,13 @@ namespace Valbezo.Tests
             EngineHost.Run(0.3f, 0.1f);
             Assert.Equal("MoreEnemiesMortar", Said(tuto));
             Kill();
-            RunUntil(() => Said(tuto) == "WellDoneMortar", 1f);
+            RunUntil(() => Said(tuto) == (hideAtPause ? "MoreEnemiesMortar" : "WellDoneMortar"), 1f);
             Assert.Equal("AirSupportIncoming", Dismiss());
             Assert.Equal("AirSupport", Said(tuto));
             Kill();
             Assert.Equal("LastEnemies", Said(tuto));
             RunUntil(() => Said(tuto) == "Victory", 3f);
+            Assert.False(Shown("AirSupportIncoming"));
         }
 
         // Crates spawned by id: each drops to (0, 0, 9) in 0.9 s.
