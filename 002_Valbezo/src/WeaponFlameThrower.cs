@@ -162,6 +162,7 @@ public class WeaponFlameThrower : WeaponSlideZone
 	protected override void ExtraPowerEnd()
 	{
 		Destroy(_localFlameFx);
+		_shooting = false;
 	}
 
 	// overrides ExtraLoadingOver ==============================================
@@ -174,8 +175,7 @@ public class WeaponFlameThrower : WeaponSlideZone
 
 	protected override void ProcessShooting(Vector3 target)
 	{
-		// Only the first call starts the power. Later calls are ignored while _shooting stays
-		// true.
+		// Only the first call starts the power. Later calls are ignored until the power ends.
 		if (_shooting)
 			return;
 		
@@ -265,7 +265,6 @@ public class WeaponFlameThrower : WeaponSlideZone
 			StartAFire(detector);
 		}
 		Destroy(detector.gameObject);
-		_shooting = false;
 	}
 
 	// callbacks ===============================================================

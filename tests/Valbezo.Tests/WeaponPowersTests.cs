@@ -116,8 +116,12 @@ namespace Valbezo.Tests
                 Fingers(220f, TouchPhase.Began);
                 EngineHost.Run(0.6f, 0.05f);
                 Fingers(320f, TouchPhase.Moved);
+                EngineHost.Run(1f, 0.05f);
+                Assert.NotEmpty(Object.FindObjectsOfType<ParticleSystem>());
                 Fingers(320f, TouchPhase.Ended);
                 EngineHost.Run(1f, 0.05f);
+                // Each sweep lights one flame, put out when the fingers lift.
+                Assert.Empty(Object.FindObjectsOfType<ParticleSystem>());
                 Assert.Equal(1, fires.transform.childCount);
                 Assert.False(fires.transform.GetChild(0).gameObject.activeSelf);
             }
