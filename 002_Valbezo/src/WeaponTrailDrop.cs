@@ -571,6 +571,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		_launchBulletTimer.Start(_timeBetweenTwoBullets, true);
 		LaunchBullet();			// The first bullet does not wait
 		_helicoSpeed = _bulletSpeed;
+		_helicoProgress = 0f;
 		// Total approach distance is the processed length plus one spacing per gap between bombs.
 		_helicoTotalProgress = _trailFeedback.ProcessedLength() + (_bulletsNumber - 1) * bulletSpacing;
 	}

@@ -66,7 +66,7 @@ namespace Valbezo.Tests
             EngineHost.SetField(flamer, "_shootingPoint", flamer.transform);
             Pool explosions = WeaponsTests.Pool("Explosion", typeof(SimpleFx), typeof(Weapon_TrailDrop_Bomb));
             Detector().transform.parent = explosions.prefab.transform;
-            WeaponBombTrail bombs = Set(Prefab(typeof(BoxCollider)).AddComponent<WeaponBombTrail>(), "_magazine", new TimeMagazineController { magazineProperties = new MagazineProperties { maxShells = 1 } },
+            WeaponBombTrail bombs = Set(Prefab(typeof(BoxCollider)).AddComponent<WeaponBombTrail>(), "_magazine", new TimeMagazineController { magazineProperties = new MagazineProperties { maxShells = 1 }, ReloadTime = 0.5f },
                 "_explosionDamage", damage, "_explosionRadius", 1f, "_minimumSlideDistance", 8f, "_bulletSpacing", 4f, "_timeBetweenTwoBullets", 0.1f, "_bulletSpeed", 50f,
                 "_bombsPool", WeaponsTests.Pool("Bomb", typeof(TimeLimitedMoveController)), "_explosionPool", explosions, "_explosionDetectionPool", explosions,
                 "_trailProjectorPrefab", Set(Prefab().AddComponent<TrailProjector>(), "_dotProjectorObject", Prefab(typeof(Projector)), "_arrowProjectorObject", Prefab(typeof(Projector))));
@@ -126,17 +126,27 @@ namespace Valbezo.Tests
                 Assert.False(fires.transform.GetChild(0).gameObject.activeSelf);
             }
 
-            // A trail slid up through the enemy: the helicopter's bombs land on it.
-            foreach (float y in new[] { 100f, 150f, 250f, 420f })
+            // A trail slid up through the enemy: the helicopter's bombs land on it. The second run has a helicopter of its own.
+            Helico second = Object.Instantiate(helico);
+            second.transform.parent = helico.transform.parent;
+            second.helicoRotorFeedback = Object.Instantiate(fx);
+            second.GetComponent<Animation>().AddClip(new AnimationClip(), "helicoBalancingAnim");
+            for (int run = 0; run < 2; run++)
             {
-                Fingers(y, y == 100f ? TouchPhase.Began : TouchPhase.Moved);
+                foreach (float y in new[] { 100f, 150f, 250f, 420f })
+                {
+                    Fingers(y, y == 100f ? TouchPhase.Began : TouchPhase.Moved);
+                }
+                Fingers(420f, TouchPhase.Ended);
+                // All bombs are dropped; the helicopter flies its way out, then leaves.
+                EngineHost.Run(0.4f, 0.05f);
+                Assert.True(Launcher.getInstance.Helico != null);
+                EngineHost.Run(0.6f, 0.05f);
+                Assert.True(enemy.IsDead);
+                // The bombs landed one after another along the trail.
+                Assert.Equal(3, Object.FindObjectsOfType<Weapon_TrailDrop_Bomb>().Select(b => b.transform.position.z).Distinct().Count());
+                Assert.True(Launcher.getInstance.Helico == null);
             }
-            Fingers(420f, TouchPhase.Ended);
-            EngineHost.Run(1f, 0.05f);
-            Assert.True(enemy.IsDead);
-            // The bombs landed one after another along the trail, then the helicopter left.
-            Assert.Equal(3, Object.FindObjectsOfType<Weapon_TrailDrop_Bomb>().Select(b => b.transform.position.z).Distinct().Count());
-            Assert.True(helico == null);
             WeaponsTests.Exit();
         }
     }
