@@ -179,7 +179,9 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		
 		TriggersAreaDetection areaDetection = ((TriggersAreaDetection)localExplosion.detection);
 
-		// tell the area detection what to do when done
+		// tell the area detection what to do when done; the pooled detection keeps its handler, so
+		// removing it first stops a reused one from getting it twice
+		areaDetection.detectionDoneEvent -= ExplosionDetectionDone;
 		areaDetection.detectionDoneEvent += ExplosionDetectionDone;
 
 		// start the detection
