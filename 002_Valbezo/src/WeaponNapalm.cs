@@ -98,7 +98,8 @@ public class WeaponNapalm : WeaponTrailDrop
 			// Called once right away, so the fx is parented before the first hit-point change.
 			targetHitPointHasChanged(target);
 			
-			fx.fXEndEvent += delegate(GameObject fx1) { fxPool.ObjectBackToPool(fx1); };
+			// The weapon's StickyFireFxHasEnded sends the fx back to the pool.
+			fx.fXEndEvent += FireFxHasEnded;
 
 			_dotTimer = GameplayLoopTimer.CreateComponentInGameObject(fx.gameObject);
 			_dotTimer.Start(tickInterval, true);
@@ -133,6 +134,19 @@ public class WeaponNapalm : WeaponTrailDrop
 			// Restarts both timers with their original lengths, which lengthens the burn.
 			_dotTimer.Start(_dotTimer.endLoopThreshold, true);
 			_totalTimer.Start(_totalTimer.endThreshold);
+		}
+		
+		/// <summary>
+		/// The fx goes back to the pool for another target: the effect lets go of its target, its
+		/// timers and the fx (fireFx is then null).
+		/// </summary>
+		private void FireFxHasEnded(GameObject fx1)
+		{
+			target.hitPointHasChanged -= targetHitPointHasChanged;
+			_dotTimer.Stop();
+			_totalTimer.Cancel();
+			fireFx.fXEndEvent -= FireFxHasEnded;
+			fireFx = null;
 		}
 		
 		private void TotalTimerHasEnded()
@@ -307,7 +321,11 @@ public class WeaponNapalm : WeaponTrailDrop
 					if (ReferenceEquals(kv.Value.target, ch))
 					{								
 						StickyFireEffect sfx = kv.Value;
-						sfx.fireFx.StopFx();
+						// A fire that has already burnt out no longer holds its fx.
+						if (sfx.fireFx != null)
+						{
+							sfx.fireFx.StopFx();
+						}
 						
 						_activeStickyFireEffectByCharacter.Remove(ch);				
 						
@@ -318,6 +336,7 @@ public class WeaponNapalm : WeaponTrailDrop
 		});
 		
 		localFx.Init(-1, null); //duration =-1 because of the pool the effect will hide itself when its life time ends
+		localFx.fXEndEvent -= StickyFireFxHasEnded;
 		localFx.fXEndEvent += StickyFireFxHasEnded;
 		
 		localFx.gameObject.SetActive(true);
@@ -329,8 +348,8 @@ public class WeaponNapalm : WeaponTrailDrop
 		// Damage is credited to this weapon's game object.
 		DamageProperties localDamage = _stickyFireDamage;
 		localDamage.damageInflicter = gameObject;
-		fx.target.Hit(localDamage);
 		localDamage.hasVisual = false;
+		fx.target.Hit(localDamage);
 	}
 
 	private void StickyFireFxHasEnded(GameObject go)
