@@ -40,6 +40,12 @@ public class TrailDecal : TrailFeedback
 		_dotSize = dotDecal.transform.localScale.x;
 	}
 	
+	private void OnDestroy()
+	{
+		Destroy(_sharedDotMaterial);
+		Destroy(_arrowMaterial);
+	}
+	
 	protected override float DotSpacing { get { return _dotSize; } }
 
 	/// <summary>

@@ -109,6 +109,7 @@ public abstract class WeaponSlideZone : AbstractWeapon
 		// Subscribing here covers the first scene; EnableInput and CancelLoading add or remove the
 		// handler again later.
 		OnExitScene += OnStartExitScene;		// Stop updating after the destruction of the level
+		_registeredOnExitSceneExtra = true;
 	}
 	
 	protected override void ExtraOnDestroy()

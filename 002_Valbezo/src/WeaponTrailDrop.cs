@@ -582,11 +582,11 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		Vector3	aimPosition;
 		Vector3 direction;
 		bulletRatio = _progress;
-		// With more than one bomb the added term is 0, so with 10 bombs the call at progress 4
-		// gives 0.4. With a single bomb it divides 1 by 0, the ratio becomes infinite and passes
-		// the 0.97 test below.
+		// With more than one bomb the added term is 0, so with 10 bombs the call at progress 9 (the
+		// last bomb) gives 1. With a single bomb it divides 1 by 0, the ratio becomes infinite and
+		// passes the 0.97 test below.
 		bulletRatio += (float)(_bulletsNumber == 1 ? 1 : 0) / (float)(_bulletsNumber - 1);
-		bulletRatio /= (float) _bulletsNumber;
+		bulletRatio /= (float) (_bulletsNumber - 1);
 		
 		// Once every bomb has dropped, the state moves to MOVE_OUT, the timer is cancelled and the
 		// trail cleared. ScoreManager.hit is set unless the ship has the fire-control bonus, and
@@ -751,10 +751,9 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 	
 	private void	ChangeExplosionRadius()
 	{
-		// Handlers added by earlier calls stay on the pool, and each hooks OnHasArrived of new
-		// instances to ExtraExplosionHasEnded.
+		// The pool keeps the creation handlers Start added, so the new instances are sized to the
+		// new radius and hooked to ExtraExplosionHasEnded once.
 		_explosionPool.Repool();	// Old explosions will still be using the old object.
-		ChangeExplosionPool(_explosionPool);
 	}
 	
 	protected void	ChangeExplosionPool(Pool newPool)
