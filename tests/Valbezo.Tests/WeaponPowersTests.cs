@@ -147,6 +147,30 @@ namespace Valbezo.Tests
                 Assert.Equal(3, Object.FindObjectsOfType<Weapon_TrailDrop_Bomb>().Select(b => b.transform.position.z).Distinct().Count());
                 Assert.True(Launcher.getInstance.Helico == null);
             }
+
+            // Napalm: where a bomb lands a fire burns, and its flames stick to the enemy there (here they have nothing to play, so they go out at once).
+            DamageProperties burn = new DamageProperties { damageAmount = 1 };
+            Pool blasts = WeaponsTests.Pool("Blast", typeof(Weapon_TrailDrop_Bomb)), sticky = WeaponsTests.Pool("Sticky", typeof(SimpleFx)), zone = WeaponsTests.Pool("Zone", typeof(TriggersAreaDetection));
+            WeaponsTests.Area(zone.prefab, 1f);
+            Detector().transform.parent = blasts.prefab.transform;
+            WeaponNapalm napalm = Object.Instantiate(Set(Prefab(typeof(BoxCollider)).AddComponent<WeaponNapalm>(), "_magazine", new TimeMagazineController { magazineProperties = new MagazineProperties() },
+                "_bombsPool", WeaponsTests.Pool("Bomb", typeof(TimeLimitedMoveController)), "_explosionPool", blasts, "_explosionDetectionPool", blasts, "_trailProjectorPrefab", Set(Prefab().AddComponent<TrailProjector>(), "_dotProjectorObject", Prefab(typeof(Projector)), "_arrowProjectorObject", Prefab(typeof(Projector))),
+                "_napalmDamage", burn, "_stickyFireDamage", burn, "_explosionDamage", burn, "_napalmRadius", 2f, "_napalmDuration", 0.2f, "_napalmTickInterval", 0.1f, "_stickyFireDuration", 0.3f, "_stickyFireTickInterval", 0.1f,
+                "_napalmPool", WeaponsTests.Pool("Napalm", typeof(FireEffect)), "_napalmDetectionPool", zone, "_stickyFirePool", sticky));
+            napalm.Upgrade(AbstractWeapon.EUpgradeType.E_STICKY_FIRE);
+            EngineHost.Step(0.05f);
+            Character[] burnt = { WeaponsTests.Enemy(new Vector3(30f, 0f, 10f)), WeaponsTests.Enemy(new Vector3(-30f, 0f, 10f)) };
+            foreach (Character c in burnt)
+            {
+                c.hitPointGameObject = c.gameObject;
+                blasts.ObjectFromPool().transform.position = c.transform.position;
+                EngineHost.Run(0.25f, 0.05f);
+                Assert.NotNull(c.GetComponentInChildren<SimpleFx>(true));
+            }
+            // The first enemy's flames went back to the pool and on to the second: hitting the first again leaves them there.
+            burnt[0].Hit(burn);
+            Assert.Null(burnt[0].GetComponentInChildren<SimpleFx>(true));
+            Assert.NotNull(burnt[1].GetComponentInChildren<SimpleFx>(true));
             WeaponsTests.Exit();
         }
     }
