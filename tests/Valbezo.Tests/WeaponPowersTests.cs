@@ -99,7 +99,10 @@ namespace Valbezo.Tests
             Fingers(270f, TouchPhase.Moved);
             Assert.Equal(0.5f, cooling.value);
             Fingers(320f, TouchPhase.Moved);
+            // The sweep's moving and sound effects are made once, not on every frame.
+            int effects = Object.FindObjectsOfType<SimpleFx>().Length;
             Fingers(330f, TouchPhase.Moved);
+            Assert.Equal(effects, Object.FindObjectsOfType<SimpleFx>().Length);
             Fingers(330f, TouchPhase.Ended);
             EngineHost.Run(0.5f, 0.05f);
             // Two shells fired the gun out: the gauge is empty until it has cooled.
