@@ -66,7 +66,7 @@ namespace Valbezo.Tests
             EngineHost.SetField(flamer, "_shootingPoint", flamer.transform);
             Pool explosions = WeaponsTests.Pool("Explosion", typeof(SimpleFx), typeof(Weapon_TrailDrop_Bomb));
             Detector().transform.parent = explosions.prefab.transform;
-            WeaponBombTrail bombs = Set(Prefab(typeof(BoxCollider)).AddComponent<WeaponBombTrail>(), "_magazine", new TimeMagazineController { magazineProperties = new MagazineProperties { maxShells = 1 } },
+            WeaponBombTrail bombs = Set(Prefab(typeof(BoxCollider)).AddComponent<WeaponBombTrail>(), "_magazine", new TimeMagazineController { magazineProperties = new MagazineProperties { maxShells = 1 }, ReloadTime = 0.5f },
                 "_explosionDamage", damage, "_explosionRadius", 1f, "_minimumSlideDistance", 8f, "_bulletSpacing", 4f, "_timeBetweenTwoBullets", 0.1f, "_bulletSpeed", 50f,
                 "_bombsPool", WeaponsTests.Pool("Bomb", typeof(TimeLimitedMoveController)), "_explosionPool", explosions, "_explosionDetectionPool", explosions,
                 "_trailProjectorPrefab", Set(Prefab().AddComponent<TrailProjector>(), "_dotProjectorObject", Prefab(typeof(Projector)), "_arrowProjectorObject", Prefab(typeof(Projector))));
@@ -99,7 +99,10 @@ namespace Valbezo.Tests
             Fingers(270f, TouchPhase.Moved);
             Assert.Equal(0.5f, cooling.value);
             Fingers(320f, TouchPhase.Moved);
+            // The sweep's moving and sound effects are made once, not on every frame.
+            int effects = Object.FindObjectsOfType<SimpleFx>().Length;
             Fingers(330f, TouchPhase.Moved);
+            Assert.Equal(effects, Object.FindObjectsOfType<SimpleFx>().Length);
             Fingers(330f, TouchPhase.Ended);
             EngineHost.Run(0.5f, 0.05f);
             // Two shells fired the gun out: the gauge is empty until it has cooled.
@@ -116,23 +119,61 @@ namespace Valbezo.Tests
                 Fingers(220f, TouchPhase.Began);
                 EngineHost.Run(0.6f, 0.05f);
                 Fingers(320f, TouchPhase.Moved);
+                EngineHost.Run(1f, 0.05f);
+                Assert.NotEmpty(Object.FindObjectsOfType<ParticleSystem>());
                 Fingers(320f, TouchPhase.Ended);
                 EngineHost.Run(1f, 0.05f);
+                // Each sweep lights one flame, put out when the fingers lift.
+                Assert.Empty(Object.FindObjectsOfType<ParticleSystem>());
                 Assert.Equal(1, fires.transform.childCount);
                 Assert.False(fires.transform.GetChild(0).gameObject.activeSelf);
             }
 
-            // A trail slid up through the enemy: the helicopter's bombs land on it.
-            foreach (float y in new[] { 100f, 150f, 250f, 420f })
+            // A trail slid up through the enemy: the helicopter's bombs land on it. The second run has a helicopter of its own.
+            Helico second = Object.Instantiate(helico);
+            second.transform.parent = helico.transform.parent;
+            second.helicoRotorFeedback = Object.Instantiate(fx);
+            second.GetComponent<Animation>().AddClip(new AnimationClip(), "helicoBalancingAnim");
+            for (int run = 0; run < 2; run++)
             {
-                Fingers(y, y == 100f ? TouchPhase.Began : TouchPhase.Moved);
+                foreach (float y in new[] { 100f, 150f, 250f, 420f })
+                {
+                    Fingers(y, y == 100f ? TouchPhase.Began : TouchPhase.Moved);
+                }
+                Fingers(420f, TouchPhase.Ended);
+                // All bombs are dropped; the helicopter flies its way out, then leaves.
+                EngineHost.Run(0.4f, 0.05f);
+                Assert.True(Launcher.getInstance.Helico != null);
+                EngineHost.Run(0.6f, 0.05f);
+                Assert.True(enemy.IsDead);
+                // The bombs landed one after another along the trail.
+                Assert.Equal(3, Object.FindObjectsOfType<Weapon_TrailDrop_Bomb>().Select(b => b.transform.position.z).Distinct().Count());
+                Assert.True(Launcher.getInstance.Helico == null);
             }
-            Fingers(420f, TouchPhase.Ended);
-            EngineHost.Run(1f, 0.05f);
-            Assert.True(enemy.IsDead);
-            // The bombs landed one after another along the trail, then the helicopter left.
-            Assert.Equal(3, Object.FindObjectsOfType<Weapon_TrailDrop_Bomb>().Select(b => b.transform.position.z).Distinct().Count());
-            Assert.True(helico == null);
+
+            // Napalm: where a bomb lands a fire burns, and its flames stick to the enemy there (here they have nothing to play, so they go out at once).
+            DamageProperties burn = new DamageProperties { damageAmount = 1 };
+            Pool blasts = WeaponsTests.Pool("Blast", typeof(Weapon_TrailDrop_Bomb)), sticky = WeaponsTests.Pool("Sticky", typeof(SimpleFx)), zone = WeaponsTests.Pool("Zone", typeof(TriggersAreaDetection));
+            WeaponsTests.Area(zone.prefab, 1f);
+            Detector().transform.parent = blasts.prefab.transform;
+            WeaponNapalm napalm = Object.Instantiate(Set(Prefab(typeof(BoxCollider)).AddComponent<WeaponNapalm>(), "_magazine", new TimeMagazineController { magazineProperties = new MagazineProperties() },
+                "_bombsPool", WeaponsTests.Pool("Bomb", typeof(TimeLimitedMoveController)), "_explosionPool", blasts, "_explosionDetectionPool", blasts, "_trailProjectorPrefab", Set(Prefab().AddComponent<TrailProjector>(), "_dotProjectorObject", Prefab(typeof(Projector)), "_arrowProjectorObject", Prefab(typeof(Projector))),
+                "_napalmDamage", burn, "_stickyFireDamage", burn, "_explosionDamage", burn, "_napalmRadius", 2f, "_napalmDuration", 0.2f, "_napalmTickInterval", 0.1f, "_stickyFireDuration", 0.3f, "_stickyFireTickInterval", 0.1f,
+                "_napalmPool", WeaponsTests.Pool("Napalm", typeof(FireEffect)), "_napalmDetectionPool", zone, "_stickyFirePool", sticky));
+            napalm.Upgrade(AbstractWeapon.EUpgradeType.E_STICKY_FIRE);
+            EngineHost.Step(0.05f);
+            Character[] burnt = { WeaponsTests.Enemy(new Vector3(30f, 0f, 10f)), WeaponsTests.Enemy(new Vector3(-30f, 0f, 10f)) };
+            foreach (Character c in burnt)
+            {
+                c.hitPointGameObject = c.gameObject;
+                blasts.ObjectFromPool().transform.position = c.transform.position;
+                EngineHost.Run(0.25f, 0.05f);
+                Assert.NotNull(c.GetComponentInChildren<SimpleFx>(true));
+            }
+            // The first enemy's flames went back to the pool and on to the second: hitting the first again leaves them there.
+            burnt[0].Hit(burn);
+            Assert.Null(burnt[0].GetComponentInChildren<SimpleFx>(true));
+            Assert.NotNull(burnt[1].GetComponentInChildren<SimpleFx>(true));
             WeaponsTests.Exit();
         }
     }
