@@ -501,37 +501,40 @@ public abstract class WeaponSlideZone : AbstractWeapon
 	}
 	
 	/// <summary>
-	/// Moving also counts as loaded; it is raised on every frame of the drag. While no moving
-	/// effect is live, the effects come from the live loading feedback if there is one, otherwise
-	/// from the prefabs' pools. Their OnEnd handlers null the fields so later calls see no live
-	/// effect.
+	/// Moving also counts as loaded. The effects come from the live loading feedback if there is
+	/// one, otherwise from the prefabs' pools. Their OnEnd handlers null the fields so later calls
+	/// see no live effect.
 	/// </summary>
 	private void	FeedbackPowerMoving(Vector3 vPos)
 	{
 		_currContext = EInGameInputContext.E_POWER_LONG_PRESS_LOADED;
 		
-		if(_localMovingFeedback == null)
+		// Raised on every frame of the drag: the effects are set up once, while none is live.
+		if(_localMovingFeedback != null)
 		{
-			if(_localLongPressLoadingFeedback)
-			{
-				_localMovingFeedback = _localLongPressLoadingFeedback.GetComponent<SimpleFx>();
-				_localSoundFx = _localLongPressLoadingFeedback.GetComponent<SimpleFx>();			
-			}else{
-				_localMovingFeedback = _movingFeedbackPrefab.pool.Instantiate().GetComponent<SimpleFx>();
-				_localSoundFx = _soundFxPrefab.pool.Instantiate().GetComponent<SimpleFx>();
-			}
-			
-			_localMovingFeedback.gameObject.SetActiveRecursively(true);
-			_localSoundFx.gameObject.SetActiveRecursively(true);	
-				
-			_localMovingFeedback.Fading_ON = false;
-			_localMovingFeedback.fXEndEvent += delegate(GameObject sender) {	// FXs end signal
-				_localMovingFeedback = null;
-			};
-			_localSoundFx.fXEndEvent += delegate(GameObject sender) {	// FXs end signal
-				_localSoundFx = null;
-			};
+			PowerMove();
+			return;
 		}
+		
+		if(_localLongPressLoadingFeedback)
+		{
+			_localMovingFeedback = _localLongPressLoadingFeedback.GetComponent<SimpleFx>();
+			_localSoundFx = _localLongPressLoadingFeedback.GetComponent<SimpleFx>();			
+		}else{
+			_localMovingFeedback = _movingFeedbackPrefab.pool.Instantiate().GetComponent<SimpleFx>();
+			_localSoundFx = _soundFxPrefab.pool.Instantiate().GetComponent<SimpleFx>();
+		}
+		
+		_localMovingFeedback.gameObject.SetActiveRecursively(true);
+		_localSoundFx.gameObject.SetActiveRecursively(true);	
+			
+		_localMovingFeedback.Fading_ON = false;
+		_localMovingFeedback.fXEndEvent += delegate(GameObject sender) {	// FXs end signal
+			_localMovingFeedback = null;
+		};
+		_localSoundFx.fXEndEvent += delegate(GameObject sender) {	// FXs end signal
+			_localSoundFx = null;
+		};
 		
 		PowerMove();		
 	}

@@ -130,8 +130,7 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 	#region properties
 	
 	/// <summary>
-	/// Only a real change repools the explosions and re-hooks the pool; assigning the current value
-	/// does nothing.
+	/// Only a real change repools the explosions; assigning the current value does nothing.
 	/// </summary>
 	protected float	ExplosionRadius
 	{
