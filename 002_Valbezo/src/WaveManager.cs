@@ -221,6 +221,7 @@ public partial class WaveManager : MonoBehaviour
     private bool _bunkerIsAlive = true;
     private bool _firstWaveHasBeenLaunched = false;
     private bool _lastWaveHasBeenLaunched = false;
+    private int _countedStartWaves = 0;
     private bool _hasAlreadyHandleVictoryOrGameOver = false;
     private bool _victory = false;
     private bool _frozenAfterContinue = false;
@@ -686,9 +687,11 @@ public partial class WaveManager : MonoBehaviour
             _isWaitingForManualNexWave = false;
 
             int count = _waveList.Count;
+            LinkedListNode<Wave> node = _waveList.First;
             for (int i = 0; i < count; i++)
             {
-                Wave w = _waveList.First.Value;
+                Wave w = node.Value;
+                node = node.Next;
                 w.Start();
                 DispatchWave(w);
                 w.TriggerEvent += LaunchNextWave;
@@ -700,7 +703,7 @@ public partial class WaveManager : MonoBehaviour
 
                 if (w._nextWaveCondition != Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_INFINITE)
                 {
-                    _waveList.RemoveFirst();
+                    _waveList.Remove(w);
                     _waveList.AddLast(w);
                 }
             }
@@ -808,19 +811,19 @@ public partial class WaveManager : MonoBehaviour
                         Debug.Log("bonus, don't consider it");
                         break;
                     }
-                    else if (sender._posInPattern >= _currentMission.victoryConditionAmount)
+                    else if (_lastWaveHasBeenLaunched || sender._posInPattern >= _currentMission.victoryConditionAmount)
                     {
-                        // malus, don't consider it
+                        // malus, or a wave after the last one, don't consider it
                         Debug.Log("malus, don't consider it");
                         break;
                     }
                     else
                     {
                         // count it this wave for the final count
-                        _currentMission.victoryConditionAmount--;
+                        _countedStartWaves++;
                     }
                     
-                    if(_currentMission.victoryConditionAmount <= 0)
+                    if(_countedStartWaves >= _currentMission.victoryConditionAmount)
                     {
                         // end last wave and launch last surprise wave
                         LinkedListNode<Wave> currentWaveNode = _waveList.First;

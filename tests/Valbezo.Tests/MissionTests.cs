@@ -225,6 +225,27 @@ namespace Valbezo.Tests
                 victory = null;
                 WaveManager.Instance.SurrenderMission();
                 Assert.False(victory);
+
+                // two start waves, the first one infinite, or two start categories: won once their two enemies are killed
+                System.Predicate<Character> shooting = e => e.CharacterState == Character.ECharacterState.E_CHARACTER_STATE_SHOOTING;
+                foreach (bool twoCategories in new[] { false, true })
+                {
+                    MissionScene(1000, victoryAmount: 2);
+                    if (twoCategories)
+                        WaveManager.Instance.missions[0].startWavePatternCategories.Add(new WaveManager.WavePatternCategory("StartPattern", false));
+                    else
+                        ((WavePattern)Resources.Load("StartPattern")).waveList.Insert(0, Wave(1, global::Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_INFINITE));
+                    victory = null;
+                    EngineHost.Step(0.1f);
+                    WaveManager.Instance.LaunchWave();
+                    for (int wave = 0; wave < 2; wave++)
+                    {
+                        RunUntil(() => Enemies().Exists(shooting), 15f);
+                        Enemies().Find(shooting).Hit(kill);
+                    }
+                    RunUntil(() => victory != null, 5f);
+                    Assert.True(victory);
+                }
             }
             finally
             {
