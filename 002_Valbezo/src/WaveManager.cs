@@ -239,6 +239,7 @@ public partial class WaveManager : MonoBehaviour
     private Wave currentWave;
 
     private bool _registeredOnExitScene;
+    private InGameScene.func _sceneIsReadyHandler;
 
     private static InGameScene.InGameSceneAccessor _accessor;
 
@@ -266,6 +267,7 @@ public partial class WaveManager : MonoBehaviour
         SpawnPoint.spawnPointIsAvailableEvent -= SpawnPointIsAvailable;
         Character.SomethingHappenToAnyCharacter -= ACharacterHasDied;
         Crate.RewardEvent -= ACrateRewardHasBeenEarned;
+        InGameScene.SceneIsReadyEvent -= _sceneIsReadyHandler;
     }
 
     void Awake()
@@ -336,7 +338,7 @@ public partial class WaveManager : MonoBehaviour
         //build the pattern of waves for this game !
         LoadAllPatternsNeededForTheCurrentMission();
 
-        InGameScene.SceneIsReadyEvent += () => {
+        _sceneIsReadyHandler = () => {
             _sceneIsReady = true;
 
             GameStateManager.GameState gameState = GetComponent<GameStateManager>().GetCurrentGameState();
@@ -350,6 +352,7 @@ public partial class WaveManager : MonoBehaviour
                 RescueTeam.Hide(false, true);
             }
         };
+        InGameScene.SceneIsReadyEvent += _sceneIsReadyHandler;
 
         _freezeAfterContinue.timerEndedEvent += ContinueFreezeHasEnded;
         _rescueTeamTimer.timerEndedEvent += HandleRescueTeamEndTimer;

@@ -208,8 +208,10 @@ namespace Valbezo.Tests
                 RunUntil(() => victory != null, 2f);
                 Assert.True(victory);
 
-                // the same scene without kills: the enemies destroy the bunker and celebrate
+                // the same scene without kills: the enemies destroy the bunker and celebrate; the manager left lets go of the ready event
+                WaveManager left = WaveManager.Instance;
                 bunker = MissionScene(30);
+                Assert.DoesNotContain(((System.Delegate)typeof(InGameScene).GetField("SceneIsReadyEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).GetInvocationList(), d => d.Target == (object)left);
                 victory = null;
                 EngineHost.Step(0.1f);
                 WaveManager.Instance.LaunchWave();
