@@ -406,6 +406,13 @@ namespace Valbezo.Tests
                 RunUntil(() => victory != null, 4f);
                 Assert.True(victory);
                 Assert.True(rescueTeam.GetComponentInChildren<Renderer>().enabled);
+
+                // lost before the end of the countdown: a defeat, with no rescue camera to wait for
+                Bunker bunker = MissionScene(30, WaveManager.EVictoryCondition.E_VICTORY_CONDITION_TIME, 60);
+                victory = null;
+                EngineHost.Step(0.1f);
+                bunker.HitLife(new DamageProperties { damageAmount = 30 });
+                Assert.False(victory);
             }
             finally
             {
