@@ -523,7 +523,7 @@ public partial class WaveManager : MonoBehaviour
 
     public void HandleVictoryOrGameOverDebug(bool victory)
     {
-        _bunkerIsAlive = !victory;
+        _bunkerIsAlive = victory;
         HandleVictoryOrGameOver(victory);
     }
 
@@ -726,13 +726,20 @@ public partial class WaveManager : MonoBehaviour
             NewWaveBehavior(newWave);
 
             InGameScene.FreezeWithOverride(true, EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER)); // stop character movement (prevent the intro popup to be doing dumb things)
-            CameraController.Instance.CameraMovedEvent += () => { InGameScene.FreezeWithOverride(false, EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER)); };
+            CameraController.Instance.CameraMovedEvent += UnfreezeWhenTheCameraHasMoved;
             InGameScene.Instance.HudInGameInstance.EnableIntroPopup(newWave);
 
             CameraController.Instance.MoveTopViewToward(newWave.zone);
         }
 
         _toBeRemovedWaves.Add(sender); // no need to make operations on active waves YET
+    }
+
+    // the camera has reached the new wave: the characters move again, once
+    private void UnfreezeWhenTheCameraHasMoved()
+    {
+        CameraController.Instance.CameraMovedEvent -= UnfreezeWhenTheCameraHasMoved;
+        InGameScene.FreezeWithOverride(false, EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER));
     }
 
     private void NewWaveBehavior(Wave newWave)
@@ -1004,6 +1011,7 @@ public partial class WaveManager : MonoBehaviour
                 Crate.RewardEvent -= ACrateRewardHasBeenEarned;
                 Crate.RewardEvent += ACrateRewardHasBeenEarned;
             }
+            rescueWaveList1Reverse.Reverse();
             if (_patterns.ContainsKey("TutoRescue1"))
             {
                 _patterns["TutoRescue1"].Insert(0, rescueWaveList1); // jump to first tweenable wave 
