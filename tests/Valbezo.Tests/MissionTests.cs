@@ -407,10 +407,16 @@ namespace Valbezo.Tests
                 Assert.True(victory);
                 Assert.True(rescueTeam.GetComponentInChildren<Renderer>().enabled);
 
-                // lost before the end of the countdown: a defeat, with no rescue camera to wait for
+                // a tutorial one runs its waves; lost before the end of the countdown: a defeat, with no rescue camera to wait for
                 Bunker bunker = MissionScene(30, WaveManager.EVictoryCondition.E_VICTORY_CONDITION_TIME, 60);
+                RescueTeamTests.RescueScene();
+                CameraRig();
+                WaveManager.Instance.missions[0].missionType = Object.FindObjectOfType<MissionVariables>().nextMission = WaveManager.EMission.E_MISSION_TUTO;
+                EngineHost.RegisterResource("T01_RescueFirstPattern", Resources.Load("FinalPattern"));
                 victory = null;
                 EngineHost.Step(0.1f);
+                WaveManager.Instance.LaunchWave();
+                EngineHost.Run(6f, 0.1f);
                 bunker.HitLife(new DamageProperties { damageAmount = 30 });
                 Assert.False(victory);
             }
