@@ -221,6 +221,7 @@ public partial class WaveManager : MonoBehaviour
     private bool _bunkerIsAlive = true;
     private bool _firstWaveHasBeenLaunched = false;
     private bool _lastWaveHasBeenLaunched = false;
+    private int _countedStartWaves = 0;
     private bool _hasAlreadyHandleVictoryOrGameOver = false;
     private bool _victory = false;
     private bool _frozenAfterContinue = false;
@@ -238,6 +239,7 @@ public partial class WaveManager : MonoBehaviour
     private Wave currentWave;
 
     private bool _registeredOnExitScene;
+    private InGameScene.func _sceneIsReadyHandler;
 
     private static InGameScene.InGameSceneAccessor _accessor;
 
@@ -265,6 +267,7 @@ public partial class WaveManager : MonoBehaviour
         SpawnPoint.spawnPointIsAvailableEvent -= SpawnPointIsAvailable;
         Character.SomethingHappenToAnyCharacter -= ACharacterHasDied;
         Crate.RewardEvent -= ACrateRewardHasBeenEarned;
+        InGameScene.SceneIsReadyEvent -= _sceneIsReadyHandler;
     }
 
     void Awake()
@@ -335,7 +338,7 @@ public partial class WaveManager : MonoBehaviour
         //build the pattern of waves for this game !
         LoadAllPatternsNeededForTheCurrentMission();
 
-        InGameScene.SceneIsReadyEvent += () => {
+        _sceneIsReadyHandler = () => {
             _sceneIsReady = true;
 
             GameStateManager.GameState gameState = GetComponent<GameStateManager>().GetCurrentGameState();
@@ -349,6 +352,7 @@ public partial class WaveManager : MonoBehaviour
                 RescueTeam.Hide(false, true);
             }
         };
+        InGameScene.SceneIsReadyEvent += _sceneIsReadyHandler;
 
         _freezeAfterContinue.timerEndedEvent += ContinueFreezeHasEnded;
         _rescueTeamTimer.timerEndedEvent += HandleRescueTeamEndTimer;
@@ -519,7 +523,7 @@ public partial class WaveManager : MonoBehaviour
 
     public void HandleVictoryOrGameOverDebug(bool victory)
     {
-        _bunkerIsAlive = !victory;
+        _bunkerIsAlive = victory;
         HandleVictoryOrGameOver(victory);
     }
 
@@ -686,9 +690,11 @@ public partial class WaveManager : MonoBehaviour
             _isWaitingForManualNexWave = false;
 
             int count = _waveList.Count;
+            LinkedListNode<Wave> node = _waveList.First;
             for (int i = 0; i < count; i++)
             {
-                Wave w = _waveList.First.Value;
+                Wave w = node.Value;
+                node = node.Next;
                 w.Start();
                 DispatchWave(w);
                 w.TriggerEvent += LaunchNextWave;
@@ -700,7 +706,7 @@ public partial class WaveManager : MonoBehaviour
 
                 if (w._nextWaveCondition != Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_INFINITE)
                 {
-                    _waveList.RemoveFirst();
+                    _waveList.Remove(w);
                     _waveList.AddLast(w);
                 }
             }
@@ -720,13 +726,20 @@ public partial class WaveManager : MonoBehaviour
             NewWaveBehavior(newWave);
 
             InGameScene.FreezeWithOverride(true, EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER)); // stop character movement (prevent the intro popup to be doing dumb things)
-            CameraController.Instance.CameraMovedEvent += () => { InGameScene.FreezeWithOverride(false, EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER)); };
+            CameraController.Instance.CameraMovedEvent += UnfreezeWhenTheCameraHasMoved;
             InGameScene.Instance.HudInGameInstance.EnableIntroPopup(newWave);
 
             CameraController.Instance.MoveTopViewToward(newWave.zone);
         }
 
         _toBeRemovedWaves.Add(sender); // no need to make operations on active waves YET
+    }
+
+    // the camera has reached the new wave: the characters move again, once
+    private void UnfreezeWhenTheCameraHasMoved()
+    {
+        CameraController.Instance.CameraMovedEvent -= UnfreezeWhenTheCameraHasMoved;
+        InGameScene.FreezeWithOverride(false, EnumReferencer.Instance.EnumOf(Character.ECharacterType.UNKNOW_CHARACTER));
     }
 
     private void NewWaveBehavior(Wave newWave)
@@ -808,19 +821,19 @@ public partial class WaveManager : MonoBehaviour
                         Debug.Log("bonus, don't consider it");
                         break;
                     }
-                    else if (sender._posInPattern >= _currentMission.victoryConditionAmount)
+                    else if (_lastWaveHasBeenLaunched || sender._posInPattern >= _currentMission.victoryConditionAmount)
                     {
-                        // malus, don't consider it
+                        // malus, or a wave after the last one, don't consider it
                         Debug.Log("malus, don't consider it");
                         break;
                     }
                     else
                     {
                         // count it this wave for the final count
-                        _currentMission.victoryConditionAmount--;
+                        _countedStartWaves++;
                     }
                     
-                    if(_currentMission.victoryConditionAmount <= 0)
+                    if(_countedStartWaves >= _currentMission.victoryConditionAmount)
                     {
                         // end last wave and launch last surprise wave
                         LinkedListNode<Wave> currentWaveNode = _waveList.First;
@@ -998,6 +1011,7 @@ public partial class WaveManager : MonoBehaviour
                 Crate.RewardEvent -= ACrateRewardHasBeenEarned;
                 Crate.RewardEvent += ACrateRewardHasBeenEarned;
             }
+            rescueWaveList1Reverse.Reverse();
             if (_patterns.ContainsKey("TutoRescue1"))
             {
                 _patterns["TutoRescue1"].Insert(0, rescueWaveList1); // jump to first tweenable wave 

@@ -208,8 +208,10 @@ namespace Valbezo.Tests
                 RunUntil(() => victory != null, 2f);
                 Assert.True(victory);
 
-                // the same scene without kills: the enemies destroy the bunker and celebrate
+                // the same scene without kills: the enemies destroy the bunker and celebrate; the manager left lets go of the ready event
+                WaveManager left = WaveManager.Instance;
                 bunker = MissionScene(30);
+                Assert.DoesNotContain(((System.Delegate)typeof(InGameScene).GetField("SceneIsReadyEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).GetInvocationList(), d => d.Target == (object)left);
                 victory = null;
                 EngineHost.Step(0.1f);
                 WaveManager.Instance.LaunchWave();
@@ -225,6 +227,27 @@ namespace Valbezo.Tests
                 victory = null;
                 WaveManager.Instance.SurrenderMission();
                 Assert.False(victory);
+
+                // two start waves, the first one infinite, or two start categories: won once their two enemies are killed
+                System.Predicate<Character> shooting = e => e.CharacterState == Character.ECharacterState.E_CHARACTER_STATE_SHOOTING;
+                foreach (bool twoCategories in new[] { false, true })
+                {
+                    MissionScene(1000, victoryAmount: 2);
+                    if (twoCategories)
+                        WaveManager.Instance.missions[0].startWavePatternCategories.Add(new WaveManager.WavePatternCategory("StartPattern", false));
+                    else
+                        ((WavePattern)Resources.Load("StartPattern")).waveList.Insert(0, Wave(1, global::Wave.ENextWaveCondition.E_NEXT_WAVE_CONDITION_INFINITE));
+                    victory = null;
+                    EngineHost.Step(0.1f);
+                    WaveManager.Instance.LaunchWave();
+                    for (int wave = 0; wave < 2; wave++)
+                    {
+                        RunUntil(() => Enemies().Exists(shooting), 15f);
+                        Enemies().Find(shooting).Hit(kill);
+                    }
+                    RunUntil(() => victory != null, 5f);
+                    Assert.True(victory);
+                }
             }
             finally
             {
@@ -383,6 +406,19 @@ namespace Valbezo.Tests
                 RunUntil(() => victory != null, 4f);
                 Assert.True(victory);
                 Assert.True(rescueTeam.GetComponentInChildren<Renderer>().enabled);
+
+                // a tutorial one runs its waves; lost before the end of the countdown: a defeat, with no rescue camera to wait for
+                Bunker bunker = MissionScene(30, WaveManager.EVictoryCondition.E_VICTORY_CONDITION_TIME, 60);
+                RescueTeamTests.RescueScene();
+                CameraRig();
+                WaveManager.Instance.missions[0].missionType = Object.FindObjectOfType<MissionVariables>().nextMission = WaveManager.EMission.E_MISSION_TUTO;
+                EngineHost.RegisterResource("T01_RescueFirstPattern", Resources.Load("FinalPattern"));
+                victory = null;
+                EngineHost.Step(0.1f);
+                WaveManager.Instance.LaunchWave();
+                EngineHost.Run(6f, 0.1f);
+                bunker.HitLife(new DamageProperties { damageAmount = 30 });
+                Assert.False(victory);
             }
             finally
             {
