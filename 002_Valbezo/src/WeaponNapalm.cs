@@ -98,7 +98,8 @@ public class WeaponNapalm : WeaponTrailDrop
 			// Called once right away, so the fx is parented before the first hit-point change.
 			targetHitPointHasChanged(target);
 			
-			// The weapon's StickyFireFxHasEnded sends the fx back to the pool.
+			// At the fx's end the effect lets go of it; the weapon's StickyFireFxHasEnded sends it back
+			// to the pool.
 			fx.fXEndEvent += FireFxHasEnded;
 
 			_dotTimer = GameplayLoopTimer.CreateComponentInGameObject(fx.gameObject);
