@@ -7,7 +7,7 @@ namespace Valbezo
     /// Banner provider for AdMob on iOS. The private constructor means only this class can create
     /// instances.
     /// </summary>
-    public class AdMobiOS : Valbezo.IAdsBannerProvider
+    public class AdMobiOS : IAdsBannerProvider
     {
         #region Variables
 

@@ -1,6 +1,5 @@
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
-using System.Diagnostics.CodeAnalysis;
 
 namespace Valbezo
 {

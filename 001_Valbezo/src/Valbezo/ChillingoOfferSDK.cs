@@ -1,5 +1,3 @@
-using Valbezo;
-
 namespace Valbezo
 {
 	/// <summary>

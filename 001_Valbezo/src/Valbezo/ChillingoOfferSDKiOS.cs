@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Runtime.InteropServices;
-using Valbezo;
 using Valbezo.NetworkTask;
 
 namespace Valbezo

@@ -17,7 +17,7 @@ namespace Valbezo
 		}
 
 		// Random number
-		private static Random _r = null;
+		private static Random _random = null;
 
 		// Ranking datas
 		public List< List<KeyValuePair<string, long> > >	LeaderboardScores;
@@ -25,9 +25,9 @@ namespace Valbezo
 		// Constructor
 		public UserGameCenterFakeRankings(int count)
 		{
-			if (_r == null)
+			if (_random == null)
 			{
-				_r = new Random();
+				_random = new Random();
 			}
 			LeaderboardScores = new List<List<KeyValuePair<string, long>>>();
 			for (int i = 0; i < count; i++)
@@ -35,7 +35,7 @@ namespace Valbezo
 				List<KeyValuePair<string, long>> rows = new List<KeyValuePair<string, long>>();
 				for (int row = 0; row < kFakeRows; row++)
 				{
-					rows.Add(new KeyValuePair<string, long>("Player" + row, _r.Next(0, 100000)));
+					rows.Add(new KeyValuePair<string, long>("Player" + row, _random.Next(0, 100000)));
 				}
 				rows.Sort((a, b) => b.Value.CompareTo(a.Value));
 				LeaderboardScores.Add(rows);
