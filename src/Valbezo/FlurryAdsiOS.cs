@@ -103,7 +103,7 @@ namespace Valbezo
 		/// The native side reports a plain int coin count here.
 		/// </summary>
 		[AOT.MonoPInvokeCallback(typeof(IntCallback))]
-		static void OnCoinsGet(int n)
+		static void OnCoinsGet(int nbCoins)
 		{
 			System.Action<bool> shown = _curCallbackToCheckCoins;
 			_curCallbackToCheckCoins = null;
@@ -115,7 +115,7 @@ namespace Valbezo
 			{
 				System.Action<OfferData> callback = _curCallback;
 				_curCallback = null;
-				callback(new OfferData(n, null, _instance, "Flurry"));
+				callback(new OfferData(nbCoins, null, _instance, "Flurry"));
 			}
 		}
 		
