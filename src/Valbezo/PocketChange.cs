@@ -38,7 +38,7 @@ namespace Valbezo
 		}
 
 		/// <summary>
-		/// No platform has a PocketChange driver yet: without one nothing is set up.
+		/// No platform has a PocketChange driver: without one nothing is set up.
 		/// </summary>
 		public void Initialize()
 		{
