@@ -416,7 +416,7 @@ namespace Valbezo
     	void CacheInterstitialPrivate(string sLocation, System.Action<bool> completionAction)
     	{
             TryProviders(_interstitialProviders, _currentCacheInterstitialIndice, _startCacheInterstitialIndice,
-                (provider, result) => provider.CacheInterstitial(sLocation, result),
+                (provider, onResult) => provider.CacheInterstitial(sLocation, onResult),
                 (indice, result) =>
                 {
                     _currentCacheInterstitialIndice = indice;
@@ -427,7 +427,7 @@ namespace Valbezo
     	void ShowInterstitialPrivate(string sLocation, System.Action<bool> completionAction)
     	{
             TryProviders(_interstitialProviders, _currentShowInterstitialIndice, _startShowInterstitialIndice,
-                (provider, result) => provider.ShowInterstitial(sLocation, result),
+                (provider, onResult) => provider.ShowInterstitial(sLocation, onResult),
                 (indice, result) =>
                 {
                     _currentShowInterstitialIndice = indice;
@@ -438,10 +438,10 @@ namespace Valbezo
         void CallProviderShowReward(ERewardedAdsType type, System.Action<bool> completionAction)
         {
             TryProviders(_offerProviders, _currentShowOfferIndice, _startShowOfferIndice,
-                (provider, result) =>
+                (provider, onResult) =>
                 {
                     ShowRewardDelegate showReward = type == ERewardedAdsType.Video ? (ShowRewardDelegate)provider.ShowOffer : provider.ShowOfferwall;
-                    showReward(result);
+                    showReward(onResult);
                 },
                 (indice, result) =>
                 {
@@ -452,7 +452,7 @@ namespace Valbezo
         void CacheOfferPrivate(ERewardedAdsType type, System.Action<bool> completionAction)
         {
             TryProviders(_offerProviders, _currentCacheOfferIndice, _startCacheOfferIndice,
-                (provider, result) => provider.CacheOffer(result),
+                (provider, onResult) => provider.CacheOffer(onResult),
                 (indice, result) =>
                 {
                     _currentCacheOfferIndice = indice;
@@ -508,7 +508,7 @@ namespace Valbezo
         /// Matches the Action&lt;bool&gt; completion shape of the provider ShowOffer and
         /// ShowOfferwall methods.
         /// </summary>
-        delegate void ShowRewardDelegate(System.Action<bool> result);
+        delegate void ShowRewardDelegate(System.Action<bool> completionAction);
 
         #endregion
     }
