@@ -55,17 +55,17 @@ public partial class WaveManager : MonoBehaviour
                         character.HP = go.GetComponent<HittableProperties>();
                 }
 
-                Character.CharacterOverridedAttributes oa = go.GetComponent<Character.CharacterOverridedAttributes>();
-                if (oa != null)
+                Character.CharacterOverridedAttributes overriddenAttributes = go.GetComponent<Character.CharacterOverridedAttributes>();
+                if (overriddenAttributes != null)
                 {
-                    oa.useLootOverride = useLootOverride;
-                    oa.lootPropertiesOverride = lootPropertiesOverride;
-                    oa.useSpeedOverride = useSpeedOverride;
-                    oa.speedPropertiesOverride = speedPropertiesOverride;
-                    oa.useStartHpOverride = useStartHpOverride;
-                    oa.startHpOverride = startHpOverride;
-                    oa.useShootCooldownOverride = useShootCooldownOverride;
-                    oa.shootCooldownOverride = shootCooldownOverride;
+                    overriddenAttributes.useLootOverride = useLootOverride;
+                    overriddenAttributes.lootPropertiesOverride = lootPropertiesOverride;
+                    overriddenAttributes.useSpeedOverride = useSpeedOverride;
+                    overriddenAttributes.speedPropertiesOverride = speedPropertiesOverride;
+                    overriddenAttributes.useStartHpOverride = useStartHpOverride;
+                    overriddenAttributes.startHpOverride = startHpOverride;
+                    overriddenAttributes.useShootCooldownOverride = useShootCooldownOverride;
+                    overriddenAttributes.shootCooldownOverride = shootCooldownOverride;
                 }
             }
         }
@@ -491,14 +491,14 @@ public partial class WaveManager : MonoBehaviour
         }
     }
 
-    private void BunkerHitPointsChanged(Bunker obj)
+    private void BunkerHitPointsChanged(Bunker bunker)
     {
         if (!_bunkerIsAlive || _hasAlreadyHandleVictoryOrGameOver)
         {
             return;
         }
 
-        if (!obj.IsAlive)
+        if (!bunker.IsAlive)
         {
             _bunkerIsAlive = false;
             HandleVictoryOrGameOver(false);
@@ -938,13 +938,13 @@ public partial class WaveManager : MonoBehaviour
         {
             //each shoot zone take 2 waves
             WavePattern pattern = Resources.Load(wavePattern.category) as WavePattern;
-            List<Wave> waveList1 = new List<Wave>();
+            List<Wave> patternWaves = new List<Wave>();
             foreach (WaveConstructor waveConstructor in pattern.waveList)
             {
                 WaveConstructor constructor = waveConstructor;
                 Wave wave = new Wave(new Wave(ref constructor), wavePattern.spawnAndDestinationTemplate, wavePattern.characterType);
                 wave._posInPattern = _patterns[key].Count;
-                waveList1.Add(wave);
+                patternWaves.Add(wave);
 
                 //the tutorial doesn't apply the death count
                 if (_currentMission.missionType != EMission.E_MISSION_TUTO)
@@ -957,21 +957,21 @@ public partial class WaveManager : MonoBehaviour
                 Crate.RewardEvent += ACrateRewardHasBeenEarned;
             }
 
-            List<Wave> waveList2 = new List<Wave>(waveList1);
-            waveList2.Reverse();
+            List<Wave> reversedPatternWaves = new List<Wave>(patternWaves);
+            reversedPatternWaves.Reverse();
 
             if (!_patterns.ContainsKey(wavePattern.category))
             {
                 _patterns[wavePattern.category] = new List<List<Wave>>();
             }
-            _patterns[wavePattern.category].Add(waveList1);
+            _patterns[wavePattern.category].Add(patternWaves);
 
             if (!_patterns.ContainsKey(wavePattern.category + "Reverse"))
             {
                 _patterns[wavePattern.category + "Reverse"] = new List<List<Wave>>();
             }
-            _patterns[wavePattern.category + "Reverse"].Add(waveList2);
-            _patterns[key].Add(waveList1);
+            _patterns[wavePattern.category + "Reverse"].Add(reversedPatternWaves);
+            _patterns[key].Add(patternWaves);
         }
         _patterns[key].Add(_patterns[key].ConvertAll(waveList => waveList[0]));
     }
@@ -1270,8 +1270,8 @@ public partial class WaveManager : MonoBehaviour
                         fontStyle.fontStyle = FontStyle.Bold;
                         fontStyle.fontSize = 12;
                         fontStyle.alignment = TextAnchor.LowerRight;
-                        Vector3 actualPosition4 = WaveToolBox.ApplyScaleToPosition(curWave.zone.transform.position, GameDataManager.Instance.MapScale);
-                        UnityEditor.Handles.Label(actualPosition4, curWave.GetName(), fontStyle);
+                        Vector3 labelPosition = WaveToolBox.ApplyScaleToPosition(curWave.zone.transform.position, GameDataManager.Instance.MapScale);
+                        UnityEditor.Handles.Label(labelPosition, curWave.GetName(), fontStyle);
 #endif
 
                         if (gizmoSphereSize == 0)
