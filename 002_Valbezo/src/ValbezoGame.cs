@@ -233,7 +233,7 @@ public partial class ValbezoGame : MonoBehaviour
 
     void giveMoneyOnStart()
     {
-        Shop.kCoins9750.LocalizedPrice(priceSting =>
+        Shop.kCoins9750.LocalizedPrice(priceString =>
         {
             if (gs.ini.getBoolean(eInternalBool.kbInventoryIsInit))
                 return;
@@ -241,9 +241,9 @@ public partial class ValbezoGame : MonoBehaviour
             // We wait 10 seconds before giving the coins: this is the duration of the intro videos.
             const float kMoneyDelayOnStart = 10.0f;
 
-            GeometricMoneyPopupAppearer kPopupAppearer = FindObjectOfType(typeof(GeometricMoneyPopupAppearer)) as GeometricMoneyPopupAppearer;
-            Debug.Assert(kPopupAppearer);
-            DelayedCall.sExecute(kPopupAppearer.Init, kMoneyDelayOnStart);
+            GeometricMoneyPopupAppearer popupAppearer = FindObjectOfType(typeof(GeometricMoneyPopupAppearer)) as GeometricMoneyPopupAppearer;
+            Debug.Assert(popupAppearer);
+            DelayedCall.sExecute(popupAppearer.Init, kMoneyDelayOnStart);
         });
     }
 

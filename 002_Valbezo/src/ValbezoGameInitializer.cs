@@ -11,8 +11,8 @@ public class ValbezoGameInitializer : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        GameObject mgObj = GameObject.FindGameObjectWithTag(Tags.ValbezoGame);
-        if (mgObj == null)
+        GameObject existingGame = GameObject.FindGameObjectWithTag(Tags.ValbezoGame);
+        if (existingGame == null)
         {
             TimeAccel.Init();
             GameObject instance = (GameObject) Instantiate(valbezoGamePrefab);
