@@ -155,12 +155,12 @@ public class ValbezoPath : MonoBehaviour
 		ResetDijkstra();
 	}
 	
-	private static void CheckChildrenForDijkstra (ValbezoPath CurCmp) {
-		if (CurCmp.m_bVisited)
+	private static void CheckChildrenForDijkstra (ValbezoPath path) {
+		if (path.m_bVisited)
 			return;
-		CurCmp.m_bVisited = true;
-		CurCmp.m_DijsktraId = m_IdCounter++;
-		foreach (ValbezoPath child in CurCmp.m_NextPaths)
+		path.m_bVisited = true;
+		path.m_DijsktraId = m_IdCounter++;
+		foreach (ValbezoPath child in path.m_NextPaths)
 			CheckChildrenForDijkstra(child);
 	}	
 	
