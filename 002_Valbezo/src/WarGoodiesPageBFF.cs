@@ -13,12 +13,12 @@ public class WarGoodiesPageBFF : MonoBehaviour {
 			return a.gameObject.name.CompareTo(b.name); 
 		};
 	public void Init() {
-		WarGoodiesManager instance=(WarGoodiesManager)ValbezoGameObject.FindObjectOfTypeInScene(typeof(WarGoodiesManager));
+		WarGoodiesManager manager=(WarGoodiesManager)ValbezoGameObject.FindObjectOfTypeInScene(typeof(WarGoodiesManager));
 		// If no WarGoodiesManager is in the scene, this stays -1 and the unlock pass below never
 		// runs.
 		int numberWarGoody=-1;
-		if(instance!=null)
-			numberWarGoody=instance.GetWarGoodyCollectionNumber(collectionNumber);
+		if(manager!=null)
+			numberWarGoody=manager.GetWarGoodyCollectionNumber(collectionNumber);
 		
 		WarGoodyMenuItemBFF[] itemArray=GetComponentsInChildren<WarGoodyMenuItemBFF>();
 		Array.Sort(itemArray, _itemNameComparison);
