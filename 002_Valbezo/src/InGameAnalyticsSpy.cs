@@ -81,9 +81,9 @@ public class InGameAnalyticsSpy : MonoBehaviour
 		}
 	}
 
-	private void OnHittableDied(Hittable obj) {
+	private void OnHittableDied(Hittable hittable) {
 		EHittableType type = EHittableType.OTHER;
-		Character character = obj as Character;
+		Character character = hittable as Character;
 		if (character != null) {
 			switch (character.characterType) {
 				case Character.ECharacterType.E_CHAR_TYPE_TROOPER: type = EHittableType.TROOPER; break;
@@ -91,9 +91,9 @@ public class InGameAnalyticsSpy : MonoBehaviour
 				case Character.ECharacterType.E_CHAR_TYPE_TANK: type = EHittableType.TANK; break;
 				case Character.ECharacterType.E_CHAR_TYPE_RED_TANK: type = EHittableType.RED_TANK; break;
 			}
-		} else if (obj is CocotteController) {
+		} else if (hittable is CocotteController) {
 			type = EHittableType.CHICKEN;
-		} else if (obj is HittableDestructible) {
+		} else if (hittable is HittableDestructible) {
 			type = EHittableType.BUILDINGS;
 		}
 		_spiedValues[_weaponFirstIndex + (int)AbstractWeapon.EWeapon.E_NONE + System.Array.IndexOf(s_hittableTypes, type)].IncrementValue();

@@ -87,9 +87,9 @@ public class LeaderboardsScreen : MonoBehaviour
         });
     }
 
-    void showLoading(bool b)
+    void showLoading(bool show)
     {
-        _loading.SetActive(b);
+        _loading.SetActive(show);
     }
 
     void loadMoreDatas()

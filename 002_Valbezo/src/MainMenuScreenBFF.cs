@@ -242,9 +242,9 @@ public class MainMenuScreenBFF : MonoBehaviour
         _hasAlreadySeenMainScreen = true;
     }
 
-    private static void OnLoginResult(bool res)
+    private static void OnLoginResult(bool signedIn)
     {
-        if (res)
+        if (signedIn)
         {
             TopBannerScreenEvents.CheckName(true);
             MainMenuScreenBFF mainMenu = FindObjectOfType<MainMenuScreenBFF>();
