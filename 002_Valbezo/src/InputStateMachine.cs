@@ -62,7 +62,7 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
     private InputStateTransition[][] _transitions;
     private EInputState _currentState;
     private ILowLevelInputRecognizer[] _possibleInputsrecognizers;
-    private ILowLevelInputRecognizer _currentLowLevelTransitions;
+    private ILowLevelInputRecognizer _currentLowLevelRecognizer;
     private float _currentSteadyDuration;
     private bool _beganPositionChangedEventHasAlreadyBeenCalledThisFrame;
     private float _centimetersPerDots;
@@ -419,20 +419,20 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
             new InputStateTransition(EInputState.DOUBLE_DRAG, EInputStateTransition.FINGER_REMOVED, EInputState.ZERO_FINGER),
             new InputStateTransition(EInputState.DOUBLE_DRAG, EInputStateTransition.FINGER_ADDED, EInputState.THREE_FINGERS),
         };
-        List<InputStateTransition> fingers = new List<InputStateTransition>(all);
+        List<InputStateTransition> transitions = new List<InputStateTransition>(all);
         for (EInputState many = EInputState.THREE_FINGERS; many <= EInputState.TEN_FINGERS; many++)
         {
             if (many < EInputState.TEN_FINGERS)
             {
-                fingers.Add(new InputStateTransition(many, EInputStateTransition.FINGER_ADDED, many + 1));
-                fingers.Add(new InputStateTransition(many, EInputStateTransition.CORRECTING_FINGER_COUNT, many + 1));
+                transitions.Add(new InputStateTransition(many, EInputStateTransition.FINGER_ADDED, many + 1));
+                transitions.Add(new InputStateTransition(many, EInputStateTransition.CORRECTING_FINGER_COUNT, many + 1));
             }
-            fingers.Add(new InputStateTransition(many, EInputStateTransition.FINGER_REMOVED, EInputState.ZERO_FINGER));
+            transitions.Add(new InputStateTransition(many, EInputStateTransition.FINGER_REMOVED, EInputState.ZERO_FINGER));
         }
         _transitions = new InputStateTransition[count][];
         for (int i = 0; i < count; i++)
         {
-            _transitions[i] = fingers.FindAll(t => (int)t.PreviousState == i).ToArray();
+            _transitions[i] = transitions.FindAll(t => (int)t.PreviousState == i).ToArray();
         }
 
         Bind(leavingTap, false, EInputState.TAP);
@@ -459,7 +459,7 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
         Bind(leavingDoubleTap, false, EInputState.DOUBLE_TAP);
 
         _possibleInputsrecognizers = new ILowLevelInputRecognizer[] { new TouchLowLevelInputRecognizer(), new MouseLowLevelInputRecognizer() };
-        _currentLowLevelTransitions = _possibleInputsrecognizers[_currentInputType == EInputType.TOUCH ? 0 : 1];
+        _currentLowLevelRecognizer = _possibleInputsrecognizers[_currentInputType == EInputType.TOUCH ? 0 : 1];
     }
 
     /// <summary>
@@ -512,10 +512,10 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
         {
             foreach (ILowLevelInputRecognizer recognizer in _possibleInputsrecognizers)
             {
-                if (recognizer != _currentLowLevelTransitions && recognizer.ShouldBeMe(_UseTouchInputInEditor))
+                if (recognizer != _currentLowLevelRecognizer && recognizer.ShouldBeMe(_UseTouchInputInEditor))
                 {
                     EInputType oldType = _currentInputType;
-                    _currentLowLevelTransitions = recognizer;
+                    _currentLowLevelRecognizer = recognizer;
                     _currentInputType = recognizer.InputType;
                     if (inputHasChanged != null)
                     {
@@ -526,10 +526,10 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
             }
         }
 
-        int previousFingers = _currentLowLevelTransitions.NumberOfFinger;
-        _currentLowLevelTransitions.UpdateUpAndDown();
-        int fingers = _currentLowLevelTransitions.NumberOfFinger;
-        Vector2 position = _currentLowLevelTransitions.Position;
+        int previousFingers = _currentLowLevelRecognizer.NumberOfFinger;
+        _currentLowLevelRecognizer.UpdateUpAndDown();
+        int fingers = _currentLowLevelRecognizer.NumberOfFinger;
+        Vector2 position = _currentLowLevelRecognizer.Position;
         _currentSteadyDuration += Time.deltaTime;
 
         InputState current = _states[(int)_currentState];
@@ -541,7 +541,7 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
         {
             Transit(EInputStateTransition.FINGER_REMOVED, position);
         }
-        else if (_currentLowLevelTransitions.MovementSinceLastSnapshot * _centimetersPerDots > current.SteadyMaxDistance)
+        else if (_currentLowLevelRecognizer.MovementSinceLastSnapshot * _centimetersPerDots > current.SteadyMaxDistance)
         {
             Transit(EInputStateTransition.FINGER_MOVED, position);
         }
@@ -575,7 +575,7 @@ public partial class InputStateMachine : MonoBehaviour, IEnumerable<InputStateMa
             EInputState fromState = _currentState;
             _states[(int)fromState].LeavingState(word, transition.NextState);
             _currentState = transition.NextState;
-            _currentLowLevelTransitions.TakeSnapshot();
+            _currentLowLevelRecognizer.TakeSnapshot();
             if (transition.ResetCurrentSteadyDuration)
             {
                 _currentSteadyDuration = 0f;
