@@ -25,7 +25,7 @@ public class InGameScene {
 	public CoverFeedbackManager                         _coverFeedbackManagerInstance;
 	private Bunker                                      _bunkerInstance;
 	private WaveManager                                 _waveManagerInstance;
-	private int                                         _nbShootZoneAndSpawnPointAwakenButNotStarted;
+	private int                                         _nbDestinationZoneAndSpawnPointAwakenButNotStarted;
 	private Dictionary<AbstractWeapon.EWeapon, AbstractWeapon>  _abstractWeaponDictionary;
 	private InGameInputController                       _inGameInputControllerInstance;
 	private CameraController                            _cameraControllerInstance;
@@ -239,8 +239,8 @@ public class InGameScene {
 	/// The scene is ready when the last destination zone or spawn point that woke up has started.
 	/// </summary>
 	public void DestinationZoneOrSpawnPointHasStarted() {
-		_nbShootZoneAndSpawnPointAwakenButNotStarted--;
-		if (_nbShootZoneAndSpawnPointAwakenButNotStarted == 0) {
+		_nbDestinationZoneAndSpawnPointAwakenButNotStarted--;
+		if (_nbDestinationZoneAndSpawnPointAwakenButNotStarted == 0) {
 			SceneIsReady();
 		}
 	}
@@ -370,10 +370,10 @@ public class InGameScene {
 	
 	public int NbDestinationZoneAndSpawnPointAwakenButNotStarted {
 		get {
-			return _nbShootZoneAndSpawnPointAwakenButNotStarted;
+			return _nbDestinationZoneAndSpawnPointAwakenButNotStarted;
 		}
 		set {
-			_nbShootZoneAndSpawnPointAwakenButNotStarted = value;
+			_nbDestinationZoneAndSpawnPointAwakenButNotStarted = value;
 		}
 	}
 	
