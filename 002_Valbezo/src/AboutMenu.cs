@@ -1,7 +1,7 @@
 /*
- * About screen handlers: each link button looks up a localized address through Valbezo.Localize
+ * About screen handlers: each link button looks up a localized address through Localiser.Instance.Localize
  * and opens it with Application.OpenURL inside the callback, and onSwitchMiddle passes the
- * screen's path to GA.SendView.
+ * screen's path to Valbezo.Analytics.Instance.SendView.
  */
 using UnityEngine;
 

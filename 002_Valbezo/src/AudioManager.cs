@@ -142,7 +142,7 @@ public class AudioManager : MonoBehaviour
                 source.volume = ClipVolume(source.clip);
         }
 
-        // The volume is applied through GlobalPopUp.Visit to the AudioSource of each object the
+        // The volume is applied through NotificationsManager.Visit to the AudioSource of each object the
         // visit reaches.
         NotificationsManager.Visit(RefreshVolume);
     }
