@@ -11,20 +11,20 @@ public class AfterDisableMessageSender : MonoBehaviour
 	private GameObject target;
 	[SerializeField]
 	private string functionName;
-	private bool isEnable = false;
+	private bool justEnabled = false;
 
 	private void OnEnable()
 	{
-		isEnable = true;
+		justEnabled = true;
 	}
 	
 	void LateUpdate()
 	{
-		if(isEnable == false)
+		if(justEnabled == false)
 		{
 			target.SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
 		}
 		
-		isEnable = false;
+		justEnabled = false;
 	}
 }

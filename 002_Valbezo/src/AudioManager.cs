@@ -149,10 +149,10 @@ public class AudioManager : MonoBehaviour
 
     private void RefreshVolume(GameObject go)
     {
-        AudioSource s = go.GetComponent<AudioSource>();
+        AudioSource source = go.GetComponent<AudioSource>();
 
-        if (s != null)
-            s.volume = _soundVolume;
+        if (source != null)
+            source.volume = _soundVolume;
     }
 
     #endregion

@@ -86,7 +86,7 @@ public class Character : Hittable
     /// Maps each ECharacterType to its ECharacterClass. Static and shared by all characters; it
     /// stays null until filled.
     /// </summary>
-    static Dictionary<ECharacterType, ECharacterClass> characterTypeByClass = null;
+    static Dictionary<ECharacterType, ECharacterClass> characterClassByType = null;
     public ECharacterType characterType;
 
     public enum ECharacterType
@@ -189,7 +189,7 @@ public class Character : Hittable
     {
         get
         {
-            return characterTypeByClass[characterType];
+            return characterClassByType[characterType];
         }
     }
 
@@ -267,13 +267,13 @@ public class Character : Hittable
         hitProperties.Init();
         endGameProperties.Init();
 
-        if (characterTypeByClass == null)
+        if (characterClassByType == null)
         {
-            characterTypeByClass = new Dictionary<ECharacterType, ECharacterClass>();
+            characterClassByType = new Dictionary<ECharacterType, ECharacterClass>();
             foreach (ECharacterType eType in System.Enum.GetValues(typeof(ECharacterType)))
             {
                 bool vehicle = eType == ECharacterType.E_CHAR_TYPE_TANK || eType == ECharacterType.E_CHAR_TYPE_RED_TANK;
-                characterTypeByClass[eType] = vehicle ? ECharacterClass.E_CHARACTER_CLASS_VEHICLE : ECharacterClass.E_CHARACTER_CLASS_TROOPER;
+                characterClassByType[eType] = vehicle ? ECharacterClass.E_CHARACTER_CLASS_VEHICLE : ECharacterClass.E_CHARACTER_CLASS_TROOPER;
             }
         }
     }
