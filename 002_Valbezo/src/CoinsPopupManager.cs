@@ -110,7 +110,7 @@ public class CoinsPopupManager : MonoBehaviour
     public static void DisplayHasWatchVideo(int amount)
     {
         // The text appears in the completion callback. The tick callback is empty.
-        new CountDownScheduler( _instance._HasWatchVideoKeyLoc, (x, y) =>
+        new CountDownScheduler( _instance._HasWatchVideoKeyLoc, (secondsLeft, totalSeconds) =>
             {
             },
             () =>
