@@ -26,11 +26,11 @@ public class AnchorCenterViewport : MonoBehaviour
             side == UIAnchor.Side.TopLeft ||
             side == UIAnchor.Side.TopRight);
 
-        UIAnchor kMoneyPopupAnchor = GetComponent<UIAnchor>();
-        Debug.Assert(kMoneyPopupAnchor != null);
+        UIAnchor moneyPopupAnchor = GetComponent<UIAnchor>();
+        Debug.Assert(moneyPopupAnchor != null);
 
-        kMoneyPopupAnchor.side = side;
-        kMoneyPopupAnchor.SetCustomOffset(GalaxyConfig.inst.InGameModel.MoneyPopupOffsetXPosition, GalaxyConfig.inst.InGameModel.MoneyPopupOffsetYPosition);
+        moneyPopupAnchor.side = side;
+        moneyPopupAnchor.SetCustomOffset(GalaxyConfig.inst.InGameModel.MoneyPopupOffsetXPosition, GalaxyConfig.inst.InGameModel.MoneyPopupOffsetYPosition);
 
         // Runs after the anchor side and offset are set, so the spawn position follows the new
         // anchor.
