@@ -177,7 +177,7 @@ public abstract partial class WeaponParabolicExplosive : AbstractWeapon
 		localExplosion.detection = go.GetComponent<TriggersAreaDetection>();
 		localExplosion.Init(null, DeactivateProjectile, _explosionDetectionRadius);
 		
-		TriggersAreaDetection areaDetection = ((TriggersAreaDetection)localExplosion.detection);
+		TriggersAreaDetection areaDetection = localExplosion.detection;
 
 		// tell the area detection what to do when done; the pooled detection keeps its handler, so
 		// removing it first stops a reused one from getting it twice

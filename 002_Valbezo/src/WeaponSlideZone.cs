@@ -163,7 +163,7 @@ public abstract class WeaponSlideZone : AbstractWeapon
 			{
 				for( int i = 0; i < DailyMissionManager.getInstance.dailyWeaponMissions.Length; ++i )
 				{
-                    if ((int)userInventory.getNumberOf(DailyMissionManager.getInstance.dailyWeaponMissions[i].inGameLabel) < 1)
+                    if (userInventory.getNumberOf(DailyMissionManager.getInstance.dailyWeaponMissions[i].inGameLabel) < 1)
 						userInventory.AddItem(DailyMissionManager.getInstance.dailyWeaponMissions[i].inGameLabel, 1);
 				}
 				if(sender.MaxDistanceReached)
