@@ -159,8 +159,8 @@ public class WeaponItemBFF : MonoBehaviour {
 		_hasBeenInitiliazed = true;
 	}
 	#endregion
-	private void EquipmentHasChanged(AbstractWeapon.EWeaponType arg1, AbstractWeapon.EWeapon arg2) {
-		if (_hasBeenInitiliazed && arg1 == Slot)
+	private void EquipmentHasChanged(AbstractWeapon.EWeaponType weaponType, AbstractWeapon.EWeapon weapon) {
+		if (_hasBeenInitiliazed && weaponType == Slot)
 		{
 			Refresh();
 		}

@@ -115,7 +115,7 @@ public class WeaponNapalm : WeaponTrailDrop
 		/// Follows the hit point while it is active, and otherwise falls back to the parent given
 		/// at construction.
 		/// </summary>
-		private void targetHitPointHasChanged(Hittable obj)
+		private void targetHitPointHasChanged(Hittable hittable)
 		{
 			if (!target.hitPointGameObject.activeInHierarchy)
 			{
@@ -141,7 +141,7 @@ public class WeaponNapalm : WeaponTrailDrop
 		/// The fx goes back to the pool for another target: the effect lets go of its target, its
 		/// timers and the fx (fireFx is then null).
 		/// </summary>
-		private void FireFxHasEnded(GameObject fx1)
+		private void FireFxHasEnded(GameObject fx)
 		{
 			target.hitPointHasChanged -= targetHitPointHasChanged;
 			_dotTimer.Stop();
@@ -248,9 +248,9 @@ public class WeaponNapalm : WeaponTrailDrop
 		// _napalmDuration. The first callback shuts down and destroys the fire's detection, and
 		// the last one removes the fire from _activeFires.
 		localFx.Init(napalmDuration,
-			delegate(SimpleFx arg1, object arg2, object arg3) {
-				((FireEffect)arg1).detection.EnableTrigger(false);
-				GameObject.Destroy(((FireEffect)arg1).detection.gameObject);
+			delegate(SimpleFx fx, object durationEndedArg1, object durationEndedArg2) {
+				((FireEffect)fx).detection.EnableTrigger(false);
+				GameObject.Destroy(((FireEffect)fx).detection.gameObject);
 			},
 			null,
 			null,

@@ -108,10 +108,10 @@ public class WeaponShotgun : WeaponTapProjectile
 		};
 
 		// Init detection pool
-		_detectionPool.onInstanceCreated += delegate(GameObject projectile) {
+		_detectionPool.onInstanceCreated += delegate(GameObject detection) {
 			
 			// Activate the detector
-			td = projectile.GetComponent<TriggersAreaDetection>();
+			td = detection.GetComponent<TriggersAreaDetection>();
 			if(td != null) {
 				td.signalDetectionState = TriggersAreaDetection.ESignalDetectionState.E_ACTIVE;
 			}

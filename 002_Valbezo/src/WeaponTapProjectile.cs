@@ -117,8 +117,8 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	/// </summary>
 	private void InitBullet(GameObject go)
 	{
-		go.GetComponentInChildren<Hook>(true).OnCollision += delegate(GameObject arg0) {
-			BulletHasHit(arg0);	
+		go.GetComponentInChildren<Hook>(true).OnCollision += delegate(GameObject bullet) {
+			BulletHasHit(bullet);	
 		};
 	}
 	
