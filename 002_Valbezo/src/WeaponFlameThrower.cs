@@ -132,14 +132,11 @@ public class WeaponFlameThrower : WeaponSlideZone
 
 	private void SetDistance(float flameDistance)
 	{
-		ParticleSystem mainFlames = _mainFlames;
-		ParticleSystem blueFlames = _blueFlames;
-		
 		// lifetime = distance / (base speed * multiplier). For example, distance 6, speed 3 and
 		// multiplier 2 give 1 s. A zero speed or multiplier makes it infinite.
 		float lifetime = flameDistance/(_baseMainFlameSpeed * _flameSpeedMultiplier);
-		mainFlames.startLifetime = lifetime;
-		blueFlames.startLifetime = lifetime;
+		_mainFlames.startLifetime = lifetime;
+		_blueFlames.startLifetime = lifetime;
 	}
 
 	// overrides ExtraUpdate ===================================================

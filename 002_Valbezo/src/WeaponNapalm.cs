@@ -211,7 +211,6 @@ public class WeaponNapalm : WeaponTrailDrop
 		TriggersAreaDetection detection	= _napalmDetectionPool.ObjectFromPool().GetComponent<TriggersAreaDetection>();
 		detection.transform.position	= position;
 		detection.transform.localScale	= new Vector3(1.0f, _napalmRadius, _napalmRadius);
-		var tickInterval				= _napalmTickInterval;
 		
 		FireEffect localFx = _napalmPool.ObjectFromPool().GetComponent<FireEffect>();
 		// Scaled on x and z to the diameter, keeping y. For example, radius 1.5 gives 3.
@@ -225,7 +224,7 @@ public class WeaponNapalm : WeaponTrailDrop
 		var napalmDuration 				= _stickyFireDuration == -1 ? 999999f : _napalmDuration; 
 		
 		// The detection calls NapalmTick with localFx every tick interval.
-		detection.StartDetection(_napalmDamage, NapalmTick, localFx, tickInterval);
+		detection.StartDetection(_napalmDamage, NapalmTick, localFx, _napalmTickInterval);
 		detection.detectionDoneEvent += NapalmDetectionDone;
 		detection.hasCollectedHittable += delegate(List<Hittable> hittableList, object userData) {
 			

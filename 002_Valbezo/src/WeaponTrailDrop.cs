@@ -631,13 +631,11 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 			arrow.Repool();
 		}
 		
-		EPowerState powerState;
-		powerState = EPowerState.E_POWER_STATE_FIRING;
 		// Bombs drop only while FIRING. Each aims one spacing back along the trail direction from
 		// the point the run has reached (one spacing further per bomb from the trail's start),
 		// jittered by up to _bulletRandomLateralSpacing on x and z, and starts one unit above the
 		// helicopter.
-		if(_currentState == powerState)
+		if(_currentState == EPowerState.E_POWER_STATE_FIRING)
 		{
 			// Pick the target to destroy
 			aimPosition = _trailFeedback.FirstPositionOnPath() + direction * _bulletSpacing * (_progress + 1);
