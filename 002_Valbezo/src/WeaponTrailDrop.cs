@@ -144,10 +144,6 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		}	
 	}
 	
-	/// <summary>
-	/// Stores the new spacing as a ratio of the serialized one and counts the calls: with a
-	/// serialized spacing of 4, setting 6 stores 1.5.
-	/// </summary>
 	protected Pool	ExplosionPool
 	{
 		set
@@ -158,6 +154,10 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 		}
 	}
 
+	/// <summary>
+	/// Stores the new spacing as a ratio of the serialized one and counts the calls: with a
+	/// serialized spacing of 4, setting 6 stores 1.5.
+	/// </summary>
 	protected float	BulletSpacing
 	{
 		set
