@@ -28,7 +28,7 @@ public class SimpleProjectile : AbstractProjectileFx
     /// <summary>
     /// Stores bullet size divided by the absolute speed: speed -4 with size 2 gives 0.5.
     /// </summary>
-    public float Speed { set { _speed = value; _inverseBulletSize = 1.0f / (Mathf.Max((float)Mathf.Abs( _speed )))* _bulletSize; } }
+    public float Speed { set { _speed = value; _inverseBulletSize = 1.0f / (Mathf.Max(Mathf.Abs( _speed )))* _bulletSize; } }
 
     void OnDestroy()
     {

@@ -222,7 +222,7 @@ public partial class TriggersAreaDetection : PowerAreaDetection
 
     void Awake()
     {
-        _collidersList = new List<Collider>(GameObject.FindObjectsOfType<Collider>() as Collider[]);
+        _collidersList = new List<Collider>(GameObject.FindObjectsOfType<Collider>());
         // The zone is off until started, so a start sees everything already inside enter.
         EnableTrigger(false);
         _hittablesInZone = new Dictionary<Hittable, HashSet<Collider>>();

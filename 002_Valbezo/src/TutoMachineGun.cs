@@ -108,7 +108,7 @@ public class TutoMachineGun : TutoManager
             InGameScene.nextScene = ESceneList.SCENE_IN_GAME;
         }
 
-		InGameScene sGame = (InGameScene.Instance as InGameScene);
+		InGameScene sGame = InGameScene.Instance;
 		sGame.ActivateFade();
 	}
 
