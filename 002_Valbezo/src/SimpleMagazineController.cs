@@ -95,28 +95,28 @@ public class SimpleMagazineController : AbstractMagazine
 	public void Start()
 	{
 		// Creating prefabs for timers	
-		GamePlayTimerFactory gptf = GamePlayTimerFactory.getInstance;
+		GamePlayTimerFactory timerFactory = GamePlayTimerFactory.getInstance;
 		Transform gameplayTimers;
 		Transform newGameplayTimer;
 		Transform newGameplayLoopTimer;
 		
 		magazineProperties.Reload();
 		Crate.RewardEvent += RewardHasBeenEarned;
-		if(gptf == null)
+		if(timerFactory == null)
 		{
 			return;
 		}
 		
-		gameplayTimers = gptf.transform;
+		gameplayTimers = timerFactory.transform;
 		
 		// Each timer object is instantiated from the factory's prefab and parented under the
 		// factory's transform at zero local position.
-		newGameplayTimer = UnityEngine.Object.Instantiate(gptf.gameplayTimerPrefab) as Transform;
+		newGameplayTimer = UnityEngine.Object.Instantiate(timerFactory.gameplayTimerPrefab) as Transform;
 		newGameplayTimer.transform.parent = gameplayTimers;
 		newGameplayTimer.transform.localPosition = Vector3.zero;
 		shellCooldown = newGameplayTimer.GetComponent<GameplayTimer>();
 		
-		newGameplayLoopTimer = UnityEngine.Object.Instantiate(gptf.gameplayLoopTimerPrefab) as Transform;
+		newGameplayLoopTimer = UnityEngine.Object.Instantiate(timerFactory.gameplayLoopTimerPrefab) as Transform;
 		newGameplayLoopTimer.transform.parent = gameplayTimers;
 		newGameplayLoopTimer.transform.localPosition = Vector3.zero;
 		magazineReloadCooldown = newGameplayLoopTimer.GetComponent<GameplayLoopTimer>();

@@ -46,23 +46,23 @@ public class TimeMagazineController : AbstractMagazine
 	public void Start()
 	{
 		// Creating prefabs for timers	
-		GamePlayTimerFactory gptf = GamePlayTimerFactory.getInstance;
+		GamePlayTimerFactory timerFactory = GamePlayTimerFactory.getInstance;
 		Transform gameplayTimers;
-		Transform newGameplayLoopTimer;
+		Transform newGameplayTimer;
 		
 		magazineProperties.Reload();
-		if(gptf == null)
+		if(timerFactory == null)
 		{
 			return;
 		}
 		
-		gameplayTimers = gptf.transform;
+		gameplayTimers = timerFactory.transform;
 		
 		// Built from gameplayTimerPrefab, so the reload timer is a one-shot GameplayTimer.
-		newGameplayLoopTimer = UnityEngine.Object.Instantiate(gptf.gameplayTimerPrefab) as Transform;
-		newGameplayLoopTimer.transform.parent = gameplayTimers;
-		newGameplayLoopTimer.transform.localPosition = Vector3.zero;
-		magazineReloadCooldown = newGameplayLoopTimer.GetComponent<GameplayTimer>();
+		newGameplayTimer = UnityEngine.Object.Instantiate(timerFactory.gameplayTimerPrefab) as Transform;
+		newGameplayTimer.transform.parent = gameplayTimers;
+		newGameplayTimer.transform.localPosition = Vector3.zero;
+		magazineReloadCooldown = newGameplayTimer.GetComponent<GameplayTimer>();
 		
 		// Initial start
 		StartMagazineCooldown();
