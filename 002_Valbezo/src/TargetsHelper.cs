@@ -54,8 +54,8 @@ public class TargetsHelper : MonoBehaviour
 		CameraController.Instance.MoveTo(middle / _targets.Count);
 	}
 	
-	private void TargetDied(Hittable obj) {
-		SceneDownlight.Instance.RemovePastilleWithFade(_targets.Find(ti => ti.localTarget == obj).pastille);
+	private void TargetDied(Hittable target) {
+		SceneDownlight.Instance.RemovePastilleWithFade(_targets.Find(ti => ti.localTarget == target).pastille);
 		if (!_targets.Exists(ti => _isTargetAlive(ti))) {
 			Finish();
 		}

@@ -257,11 +257,11 @@ public class TutoSecondMission : TutoManager
 		crate.GetComponent<HittableDestructible>().KilledEvent += this.CrateTutoTheCrateDied;
 	}
 	
-	private void CrateTutoTheCrateDied(Hittable obj)
+	private void CrateTutoTheCrateDied(Hittable crate)
 	{
 		BonusBehavior						sBehavior;
 
-		sBehavior							= obj.GetComponent<BonusBehavior>();
+		sBehavior							= crate.GetComponent<BonusBehavior>();
 		sBehavior.KilledEvent				-= this.CrateTutoTheCrateDied;
 		Destroy(this._thePastille.gameObject);
 		// Leaves 2.5 s between one crate and the next.
