@@ -108,8 +108,7 @@ public class TutoMachineGun : TutoManager
             InGameScene.nextScene = ESceneList.SCENE_IN_GAME;
         }
 
-		InGameScene sGame = InGameScene.Instance;
-		sGame.ActivateFade();
+		InGameScene.Instance.ActivateFade();
 	}
 
 	private void OnlyOnStartExitScene()
