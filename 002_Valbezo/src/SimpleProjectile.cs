@@ -106,25 +106,25 @@ public class SimpleProjectile : AbstractProjectileFx
         }
         else if (_moving)
         {
-            var vectorTemp = _fakeTransformTarget.position - transform.position;
+            var toTarget = _fakeTransformTarget.position - transform.position;
             // Depth is ignored so only the 2D distance counts.
-            vectorTemp.z = 0.0f;
+            toTarget.z = 0.0f;
 
             const float numberOfUnitsAtTheEnd = 4.0f;
             // Arrival radius is speed / (BulletSpeed / timeScale × 4): speed 8, BulletSpeed 2,
             // time scale 1 gives 1 unit.
-            if (vectorTemp.sqrMagnitude <= Mathf.Pow(_speed / ( GameDataManager.Instance.BulletSpeed / TimeManager.Instance.GameTimeScale * numberOfUnitsAtTheEnd ), 2.0f))
+            if (toTarget.sqrMagnitude <= Mathf.Pow(_speed / ( GameDataManager.Instance.BulletSpeed / TimeManager.Instance.GameTimeScale * numberOfUnitsAtTheEnd ), 2.0f))
             {
                 // Parenting the holder to the target makes it follow the target from now on.
                 if (_transformTarget != null)
                     _fakeTransformTarget.parent = _transformTarget;
                 _moving = false;
             }
-            transform.position += vectorTemp.normalized * _speed * Time.deltaTime;
+            transform.position += toTarget.normalized * _speed * Time.deltaTime;
             // A game sped up past the normal time scale adds its share of the move.
             float scaleMultiplier =
                 MonoBehaviourHelper.Remap(TimeManager.Instance.GameTimeScale, GameParams.TimeScaleMin, GameParams.TimeScaleMax);
-            transform.position += vectorTemp.normalized * _speed * Time.deltaTime * scaleMultiplier;
+            transform.position += toTarget.normalized * _speed * Time.deltaTime * scaleMultiplier;
         }
         else if (_launched)
         {

@@ -208,7 +208,7 @@ public class SpawnPoint : MonoBehaviour
 		}
 	}
 
-	private void SpawnOneCharacter(GameObject character, float fPathOffset, DestinationZone sz, bool bFirstCharOfTheWave, bool bLastCharOfTheWave, bool bIsTheRandomGuy) {
+	private void SpawnOneCharacter(GameObject character, float fPathOffset, DestinationZone zone, bool bFirstCharOfTheWave, bool bLastCharOfTheWave, bool bIsTheRandomGuy) {
 		Character ch = character.GetComponent<Character>();
 		Wave.ELootOverrideType lootOverride = currentWave.LootOverrideType;
 		if (lootOverride == Wave.ELootOverrideType.E_LOOT_OVERRIDE_TYPE_ALL
@@ -217,7 +217,7 @@ public class SpawnPoint : MonoBehaviour
 			|| (lootOverride == Wave.ELootOverrideType.E_LOOT_OVERRIDE_TYPE_RANDOM_GUY && bIsTheRandomGuy))
 			ch.LootProperties = currentWave.OverridenLootProperties;
 
-		sz.ReserveASpot(character);
+		zone.ReserveASpot(character);
 		Wave wave = currentWave;
 		CharacterControllerWalking walking = ch.controller.Get<CharacterControllerWalking>();
 		walking.m_WidthOffset = fPathOffset;

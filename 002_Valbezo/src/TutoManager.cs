@@ -229,8 +229,8 @@ public abstract class TutoManager : MonoBehaviour
 			locId = info.locId;
 		else
 		{
-			bool scrollInfo						 = GameData.GetInstance().gameConfig.useScrollWheel;
-			if (!scrollInfo)
+			bool useScrollWheel					 = GameData.GetInstance().gameConfig.useScrollWheel;
+			if (!useScrollWheel)
 				locId = info.locId;
 			else
 				locId = info.specificMouseLocId;

@@ -225,10 +225,10 @@ public class TutoSecondMission : TutoManager
 	        this._indexInTutoCrates = 0;
 		}
         // SceneDownlight is optional here; FollowPath on the crate is not.
-        var _thisCrate = this._tutoCrates[this._indexInTutoCrates].crate.GetComponent<SceneDownlight>();
+        var crateDownlight = this._tutoCrates[this._indexInTutoCrates].crate.GetComponent<SceneDownlight>();
 
-        if (_thisCrate != null)
-            _thisCrate.SetRadius(this._crateHighlightedZoneSize);
+        if (crateDownlight != null)
+            crateDownlight.SetRadius(this._crateHighlightedZoneSize);
 
         // The marker is placed where the crate is at this moment and is not moved afterwards.
         this._thePastille = SceneDownlight.Pastille.EmitPastille(this._tutoCrates[this._indexInTutoCrates].crate.transform.position, 0);

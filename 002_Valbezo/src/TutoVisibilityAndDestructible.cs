@@ -72,9 +72,9 @@ public class TutoVisibilityAndDestructible : TutoManager
 		// Requires a scene object with exactly this name. The bridge is placed 24 units to its
 		// right with size (4, 16) and 0.25 as the third argument.
 		GameObject destroyableObject		= GameObject.Find("destroyableCloud_v2");
-		Vector2 v							= destroyableObject.transform.position;
-		v.x									+= 24.0f;
-		this._theBridge						= GameData.GetInstance().GetInGameSceneAccessor().GetBunkerAccessor().GetDestroyableObjectsAccessor().summonBridge(v, new Vector2(4.0f, 16.0f), 0.25f);
+		Vector2 bridgePosition					= destroyableObject.transform.position;
+		bridgePosition.x					+= 24.0f;
+		this._theBridge						= GameData.GetInstance().GetInGameSceneAccessor().GetBunkerAccessor().GetDestroyableObjectsAccessor().summonBridge(bridgePosition, new Vector2(4.0f, 16.0f), 0.25f);
 		// Subscribed from the start, so any hit on the bridge, even before the bridge step, ends
 		// the tutorial.
 		this._theBridge.GetComponent<Hittable>().HitEvent += this.DammagedTheBridge;
@@ -136,8 +136,8 @@ public class TutoVisibilityAndDestructible : TutoManager
 	private void DisplayNarrativeDestructible()
 	{
 		this.DisplayNarrativeText(this._narrativeTextDestructible, "Two way bridge");
-        var _thePastilleUnderTheBridge = SceneDownlight.Pastille.EmitPastille(this._theBridge.transform.position, 0);
-		_thePastilleUnderTheBridge.isUsingMouseClicking = true;
+        var pastilleUnderTheBridge = SceneDownlight.Pastille.EmitPastille(this._theBridge.transform.position, 0);
+		pastilleUnderTheBridge.isUsingMouseClicking = true;
 	}
 
 	private void DammagedTheBridge(Hittable sender)
