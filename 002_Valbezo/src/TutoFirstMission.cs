@@ -72,9 +72,6 @@ public class TutoFirstMission : TutoManager
 	private float _timer = 0.0f;
 	private bool _updateTimer = false;
 
-	/// <summary>
-	/// The only entry point; every later step is chained from SceneIsReady.
-	/// </summary>
 	protected override void ExtraDestroy()
 	{
 		InGameScene.SceneIsReadyEvent -= this.SceneIsReady;
@@ -82,6 +79,9 @@ public class TutoFirstMission : TutoManager
 		WaveManager.MissionHasFinishedEvent -= this.HideNarrativeVictory;
 	}
 
+	/// <summary>
+	/// The only entry point; every later step is chained from SceneIsReady.
+	/// </summary>
 	protected override void ExtraStart()
 	{
 		// Beginning
