@@ -1,4 +1,4 @@
-// Namespace the game's files import; it holds no types of its own yet.
+// Namespace the game's files import; it holds no types of its own.
 namespace CwaTrax
 {
 }
