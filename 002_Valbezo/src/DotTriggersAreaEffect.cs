@@ -110,7 +110,7 @@ public partial class DotTriggersAreaEffect : PowerAreaEffect
 		// properties.
 		if (gameplayEffect is PowerDamage)
 		{
-			(gameplayEffect as PowerDamage).damageProperties.stunInterruptAction = false;
+			gameplayEffect.damageProperties.stunInterruptAction = false;
 		}
 	}
 
