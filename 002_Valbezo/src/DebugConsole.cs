@@ -108,14 +108,14 @@ public class DebugConsole : MonoBehaviour
         _categoryDict = new Dictionary<string, object>();
 
         // Load json file from project
-        JSONObject j = new JSONObject(_consoleCommandsJson.text);
+        JSONObject commandsJson = new JSONObject(_consoleCommandsJson.text);
 
         // Disentangle file
-        for (int i = 0; i < j.list.Count; ++i)
+        for (int i = 0; i < commandsJson.list.Count; ++i)
         {
-            if (j.keys[i] == GameParams.GetValue("DebugConsoleKeyWordForCategory"))
+            if (commandsJson.keys[i] == GameParams.GetValue("DebugConsoleKeyWordForCategory"))
             {
-                _currentList = ((JSONObject)j.list[i]).list;
+                _currentList = ((JSONObject)commandsJson.list[i]).list;
                 for (int k = 0; k < _currentList.Count; ++k)
                 {
                     JSONObject category = (JSONObject)_currentList[k];
@@ -219,10 +219,10 @@ public class DebugConsole : MonoBehaviour
                 break;
             case 2:
                 {
-                    object temp = null;
-                    if (_categoryDict.TryGetValue(_commandName, out temp))
+                    object categoryCommands = null;
+                    if (_categoryDict.TryGetValue(_commandName, out categoryCommands))
                     {
-                        _currentList = new List<string>(((Dictionary<string, object>)temp).Keys);
+                        _currentList = new List<string>(((Dictionary<string, object>)categoryCommands).Keys);
                     }
                 }
                 break;
@@ -381,10 +381,10 @@ public class DebugConsole : MonoBehaviour
                 {
                     _commandName = ((List<string>)_currentList)[i];
 
-                    object temp = null;
-                    if (_categoryDict.TryGetValue(_commandName, out temp))
+                    object categoryCommands = null;
+                    if (_categoryDict.TryGetValue(_commandName, out categoryCommands))
                     {
-                        _commandDict = (Dictionary<string, object>)temp;
+                        _commandDict = (Dictionary<string, object>)categoryCommands;
 
                         ComputeNextButton();
                     }
@@ -394,10 +394,10 @@ public class DebugConsole : MonoBehaviour
                 {
                     _commandName = ((List<string>)_currentList)[i];
 
-                    object temp = null;
-                    if (_commandDict.TryGetValue(_commandName, out temp))
+                    object commandArgs = null;
+                    if (_commandDict.TryGetValue(_commandName, out commandArgs))
                     {
-                        _argList = (List<object>)temp;
+                        _argList = (List<object>)commandArgs;
                         _commandArgs = _argList == null ? null : _argList.ToArray();
 
                         LaunchCommand();
