@@ -30,13 +30,13 @@ public class DebugConsoleBusiness : MonoBehaviour
             appName = "Galaxy on Fire",
             appIconUrl = "http://a401.phobos.apple.com/us/r30/Purple4/v4/1d/9e/26/1d9e2669-173c-86a5-196e-023b00f0934c/icon175x175.jpeg"
         };
-        var iinformation = new ChillingoInfoAD
+        var information = new ChillingoInfoAD
         {
             strEmail = "contact@studio.example"
         };
         // The facade is initialized before ShowAd. The same doneAction is passed to both calls, so
         // its log line can come from either one.
-        ChillingoOfferSDK.Instance.Initialize(Ads.kBackgroundObject, Ads.kCanvasObject, option, doneAction, null, iinformation);
+        ChillingoOfferSDK.Instance.Initialize(Ads.kBackgroundObject, Ads.kCanvasObject, option, doneAction, null, information);
         ChillingoOfferSDK.Instance.ShowBubbles(doneAction);
     }
     public void GetMoreGames(object[] args)
@@ -78,10 +78,10 @@ public class DebugConsoleBusiness : MonoBehaviour
     /// Matches the offer-wall reward signature (amount, text). It switches the test offer-wall
     /// server flag off before logging.
     /// </summary>
-    private void OnCoinsGetByOfferWall(int n, string str)
+    private void OnCoinsGetByOfferWall(int amount, string text)
     {
         GameBuildVariables.setExplicitlyUsingTestOfferwallServer(false);
-        debug.Log("OnCoinsGetByOfferWall: " + n + " " + str + ". Env: ");
+        debug.Log("OnCoinsGetByOfferWall: " + amount + " " + text + ". Env: ");
     }
 
     public void PocketChange(object[] args)
@@ -101,9 +101,9 @@ public class DebugConsoleBusiness : MonoBehaviour
         Ads.Instance.ShowInterstitials(EAdProvider.PocketChange, LevelResultInfo.GetEndMissionStruct(true, 20, 1, 5, 2, 200, 500, true, 0, 1));
     }
 
-    private void offerwallCompletionHandler(List<OfferData> list)
+    private void offerwallCompletionHandler(List<OfferData> offers)
     {
-        debug.Log("Callback called with " + list.Count);
+        debug.Log("Callback called with " + offers.Count);
     }
 
     private void CallbackToCheckCoins(bool result)

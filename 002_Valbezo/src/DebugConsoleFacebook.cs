@@ -42,9 +42,9 @@ public class DebugConsoleFacebook : MonoBehaviour {
         {
             if (success)
             {
-                foreach (var s in _likes)
+                foreach (var page in _likes)
                 {
-                    FacebookSocial.LikePage(s);
+                    FacebookSocial.LikePage(page);
                 }
             }
         });
