@@ -60,9 +60,9 @@ public partial class DotTriggersAreaEffect : PowerAreaEffect
 	/// <summary>
 	/// How feedback is been shown
 	/// </summary>
-	/// <param name="e"></param>
+	/// <param name="sender"></param>
 	/// <param name="vPos"></param>
-	public delegate void FeedbackEventHandler(DotTriggersAreaEffect e, Vector3 vPos);
+	public delegate void FeedbackEventHandler(DotTriggersAreaEffect sender, Vector3 vPos);
 	public event FeedbackEventHandler beginFeedback;
 	private void BeginFeedback(Vector3 vPos)
 	{

@@ -33,9 +33,9 @@ public class FireEffect : SimpleFx
 			fx.Reset(true);
 		};
 		
-		fx.onInstancePooled += (fx1) =>
+		fx.onInstancePooled += (pooledFx) =>
 		{
-			fx1.Reset(true);
+			pooledFx.Reset(true);
 		};
 		
 		fireFx = fx;
