@@ -53,11 +53,11 @@ public class ContinuousTriggerAreaDetection : MonoBehaviour
         // Null checks let StopDetection run even before Awake has set these fields.
         if (_alreadyHitHittables != null)
         {
-            foreach (Hittable h in _alreadyHitHittables)
+            foreach (Hittable hittable in _alreadyHitHittables)
             {
                 // The Unity null check skips hittables destroyed while inside the area.
-                if (h)
-                    h.eventOnObjectDie.Unregister(HittableHasDied);
+                if (hittable)
+                    hittable.eventOnObjectDie.Unregister(HittableHasDied);
             }
             _alreadyHitHittables.Clear();
         }
