@@ -113,7 +113,7 @@ public class DailyGiftItemBFF : MonoBehaviour
 
 	private void DisplayGift(DailyGiftBFF dailygift)
 	{
-		GiftSprites[dailygift == DailyGiftBFF.E_AIR_SUPPORT ? 3 + (int)_airSupportGift : (int)dailygift].enabled = true;
+		GiftSprites[dailygift == DailyGiftBFF.E_AIR_SUPPORT ? (int)DailyGiftBFF.E_AIR_SUPPORT + (int)_airSupportGift : (int)dailygift].enabled = true;
 	}
 
 	/// <summary>
