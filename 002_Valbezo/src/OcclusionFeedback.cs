@@ -99,7 +99,7 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
         _localOutlineObject.transform.localPosition = Vector3.zero;
         _localOutlineObject.transform.localRotation = Quaternion.identity;
 
-        MeshFilter outlineMeshFilter = _localOutlineObject.AddComponent<MeshFilter>() as MeshFilter;
+        MeshFilter outlineMeshFilter = _localOutlineObject.AddComponent<MeshFilter>();
 
         MeshRenderer outlineMeshRenderer = _localOutlineObject.AddComponent<MeshRenderer>();
         Mesh usedMesh = _originalMesh;
@@ -119,7 +119,7 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
                 newOutLineGo.layer = LayerMask.NameToLayer(Layers.SHADED_OBJECTS);
                 newOutLineGo.transform.parent = _localOutlineObject.transform;
 
-                MeshFilter newOutlineMeshFilter = newOutLineGo.AddComponent<MeshFilter>() as MeshFilter;
+                MeshFilter newOutlineMeshFilter = newOutLineGo.AddComponent<MeshFilter>();
                 MeshRenderer newOutlineMeshRenderer = newOutLineGo.AddComponent<MeshRenderer>();
 
                 newOutlineMeshFilter.mesh = multiFilter.mesh;
@@ -130,7 +130,7 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
                 MeshFilter componentToShow = newOutlineMeshFilter;
 
                 // Add show / hide component link
-                MeshesToShow showComponent = _localOutlineObject.AddComponent<MeshesToShow>() as MeshesToShow;
+                MeshesToShow showComponent = _localOutlineObject.AddComponent<MeshesToShow>();
 
                 // Setting bi-directionnal mesh filters connections 
                 multiFilter.GetComponent<MeshesToShow>().AddMeshFilter(componentToShow);
@@ -143,7 +143,7 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
             }
 
             // Add mesh to show component
-            MeshesToShow mainObjectShowComponent = _localOutlineObject.AddComponent<MeshesToShow>() as MeshesToShow;
+            MeshesToShow mainObjectShowComponent = _localOutlineObject.AddComponent<MeshesToShow>();
             Debug.Assert(mainObjectShowComponent != null);
 
             ActorPartsDescription components = this.GetComponent<ActorPartsDescription>();
@@ -152,7 +152,7 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
             Debug.Assert(components.head != null);
             MeshFilter headMeshFilter = components.head.GetComponentInChildren<MeshFilter>();
             Debug.Assert(headMeshFilter != null);
-            MeshFilter componentToShowToHead = components.headTop.AddComponent<MeshFilter>() as MeshFilter;
+            MeshFilter componentToShowToHead = components.headTop.AddComponent<MeshFilter>();
             headMeshFilter.GetComponent<MeshesToShow>().AddMeshFilter(componentToShowToHead);
             mainObjectShowComponent.AddMeshFilter(outlineMeshFilter);
 
