@@ -127,13 +127,11 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
                 newOutlineMeshRenderer.castShadows = false;
                 newOutlineMeshRenderer.receiveShadows = false;
 
-                MeshFilter componentToShow = newOutlineMeshFilter;
-
                 // Add show / hide component link
                 MeshesToShow showComponent = _localOutlineObject.AddComponent<MeshesToShow>();
 
                 // Setting bi-directionnal mesh filters connections 
-                multiFilter.GetComponent<MeshesToShow>().AddMeshFilter(componentToShow);
+                multiFilter.GetComponent<MeshesToShow>().AddMeshFilter(newOutlineMeshFilter);
                 showComponent.AddMeshFilter(newOutlineMeshFilter);
 
                 // Copies the sub-mesh's local pose so the child outline lines up with it.
