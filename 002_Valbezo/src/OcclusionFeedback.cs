@@ -144,13 +144,13 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
             MeshesToShow mainObjectShowComponent = _localOutlineObject.AddComponent<MeshesToShow>();
             Debug.Assert(mainObjectShowComponent != null);
 
-            ActorPartsDescription components = this.GetComponent<ActorPartsDescription>();
+            ActorPartsDescription actorParts = this.GetComponent<ActorPartsDescription>();
             // Requires ActorPartsDescription with head and headTop on this object. Debug.Assert is
             // compiled out of builds without assertions.
-            Debug.Assert(components.head != null);
-            MeshFilter headMeshFilter = components.head.GetComponentInChildren<MeshFilter>();
+            Debug.Assert(actorParts.head != null);
+            MeshFilter headMeshFilter = actorParts.head.GetComponentInChildren<MeshFilter>();
             Debug.Assert(headMeshFilter != null);
-            MeshFilter componentToShowToHead = components.headTop.AddComponent<MeshFilter>();
+            MeshFilter componentToShowToHead = actorParts.headTop.AddComponent<MeshFilter>();
             headMeshFilter.GetComponent<MeshesToShow>().AddMeshFilter(componentToShowToHead);
             mainObjectShowComponent.AddMeshFilter(outlineMeshFilter);
 

@@ -8,8 +8,8 @@ public class PowerDamageDouble : PowerGameplayEffect
     {
         // Characters take the amount and clutch factor from damageProperties2. The originals are
         // saved here and restored after sending.
-        int clutchDamage = damageProperties.damageAmount;
-        float clutchDamageRate = damageProperties.clutchFactor;
+        int originalDamageAmount = damageProperties.damageAmount;
+        float originalClutchFactor = damageProperties.clutchFactor;
         if (objectToHit is Character)
         {
             damageProperties.damageAmount = damageProperties2.damageAmount;
@@ -18,7 +18,7 @@ public class PowerDamageDouble : PowerGameplayEffect
         objectToHit.Hit(damageProperties);
         // The restore must come after the send, so the shared properties keep their configured
         // values for non-Character hits.
-        damageProperties.damageAmount = clutchDamage;
-        damageProperties.clutchFactor = clutchDamageRate;
+        damageProperties.damageAmount = originalDamageAmount;
+        damageProperties.clutchFactor = originalClutchFactor;
     }
 }
