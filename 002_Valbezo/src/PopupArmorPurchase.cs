@@ -57,7 +57,7 @@ public class PopupArmorPurchase : AbstractValbezoPopup
     /// </summary>
     public static BriefPanelBFF fakeBrief = null;
 
-    private void CheckShieldHp(Bunker b)
+    private void CheckShieldHp(Bunker bunker)
     {
         _buttonOk.isEnabled = !_isInTuto || ShieldManager.ShieldHp >= ShieldManager.maxBunkerShieldHp;
     }
