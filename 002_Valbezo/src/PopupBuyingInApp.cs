@@ -78,9 +78,9 @@ public class PopupBuyingInApp : AbstractValbezoPopup
         }
     }
 
-    void InAppPurchaseComplete(Valbezo.ShopInApp arg1, Valbezo.PrivateShopInternalFacade.EPurchaseResult ePurchaseResult)
+    void InAppPurchaseComplete(Valbezo.ShopInApp inApp, Valbezo.PrivateShopInternalFacade.EPurchaseResult ePurchaseResult)
     {
-        arg1.PurchaseCompleteEvent -= InAppPurchaseComplete;
+        inApp.PurchaseCompleteEvent -= InAppPurchaseComplete;
         _hideOnResult.SetActive(false);
         switch (ePurchaseResult)
         {

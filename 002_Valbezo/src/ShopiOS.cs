@@ -29,8 +29,8 @@ public class ShopiOS : Valbezo.ShopDriver{
 	/// <summary>
 	/// The native store sends "productId|price".
 	/// </summary>
-	public static void setPriceStringForProduct(string sProductId){
-		string[] parts = sProductId.Split('|');
+	public static void setPriceStringForProduct(string sProductInfo){
+		string[] parts = sProductInfo.Split('|');
 		_PriceInfo[parts[0]] = parts[1];
 		System.Action<string> priceReceived;
 		if(_priceRequests.TryGetValue(parts[0], out priceReceived)){
