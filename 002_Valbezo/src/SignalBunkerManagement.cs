@@ -8,7 +8,7 @@ public class SignalBunkerManagement
 	public static readonly SignalBunkerManagement Instance = new SignalBunkerManagement();
 
 	/// <summary>
-	/// Nothing in the game shows a waiting signal over the bunker yet, so there is none to remove.
+	/// Nothing in the game shows a waiting signal over the bunker, so there is none to remove.
 	/// </summary>
 	public void RemoveWaitingSignalBunker()
 	{
