@@ -64,15 +64,15 @@ public class OcclusionFeedback : MonoBehaviour, IMeshExposer
             _timeAccu += Time.deltaTime;
 
             //Cover feedback retrieved @see ShootZone.GetCoverFeedbackCurrentValue()
-            float intervalValue = ShootZone.currentCoverFeedbackValue;
+            float coverFeedbackValue = ShootZone.currentCoverFeedbackValue;
 
             // The value is one static shared by ShootZone, so every playing outline shows the same
             // factor.
-            _localOutlineMaterial.SetFloat("_OutlineCorrectionFactor", intervalValue);
+            _localOutlineMaterial.SetFloat("_OutlineCorrectionFactor", coverFeedbackValue);
 
             // Playback stops itself once the shared value reaches zero or below. The object is
             // hidden, not destroyed, so it can be launched again.
-            if (intervalValue <= 0f)
+            if (coverFeedbackValue <= 0f)
             {
                 // Stop playing
                 _playing = false;
