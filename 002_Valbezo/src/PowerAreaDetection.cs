@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public abstract class PowerAreaDetection : MonoBehaviour
 {
     /// <summary>
-    /// Returns the hittables in the area. The callers shown skip null entries.
+    /// Returns the hittables in the area. The area effects skip null entries.
     /// </summary>
     public abstract List<Hittable> Detect();
 }
