@@ -62,8 +62,8 @@ public class ResultPanelBFF : MonoBehaviour
     private UILabel _highScoreCountLabel;
 
     private int _highScoreCount;
-    private UILabel _timeTitleD;
-    private UILabel _timeCountD;
+    private UILabel _timeTitleLabel;
+    private UILabel _timeCountLabel;
     private UILabel _moneyWonBonusLabel;
     private UISprite _goldBonus;
     private UISprite _x2;
@@ -238,7 +238,7 @@ public class ResultPanelBFF : MonoBehaviour
         set
         {
             Init();
-            _timeCountD.text = value;
+            _timeCountLabel.text = value;
         }
     }
 
@@ -259,7 +259,7 @@ public class ResultPanelBFF : MonoBehaviour
         _scoreCountLabel = Label("ScoreCount");
         _moneyWonLabel = Label("MoneyWon");
         _highScoreCountLabel = Label("HighScoreCount");
-        _timeCountD = Label("TimeCount");
+        _timeCountLabel = Label("TimeCount");
         _bunkerStatusGoalLabel = Label("BunkerStatusGoal");
         _enemiesGoalLabel = Label("EnemiesGoal");
         _scoreGoalLabel = Label("ScoreGoal");
