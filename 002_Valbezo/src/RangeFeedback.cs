@@ -14,7 +14,7 @@ public class RangeFeedback : MonoBehaviour
     // Radius of the ring: how far this range reaches.
     [SerializeField]
     private float _rangeDistance;
-    float _dotOrientationSampleDistance;
+    float _dotOrientationSampleAngle;
 
     [SerializeField]
     private GameObject _dotPrefab;
@@ -68,12 +68,12 @@ public class RangeFeedback : MonoBehaviour
     void Start()
     {
         int count = Mathf.Max(1, Mathf.RoundToInt(2f * Mathf.PI * _rangeDistance / _dotSpacing));
-        _dotOrientationSampleDistance = 0.1f * _dotSpacing / _rangeDistance;
+        _dotOrientationSampleAngle = 0.1f * _dotSpacing / _rangeDistance;
         for (int i = 0; i < count; i++)
         {
             float angle = 2f * Mathf.PI * i / count;
             Vector3 position = new Vector3(Mathf.Cos(angle), 0f, Mathf.Sin(angle)) * _rangeDistance;
-            Vector3 ahead = new Vector3(Mathf.Cos(angle + _dotOrientationSampleDistance), 0f, Mathf.Sin(angle + _dotOrientationSampleDistance)) * _rangeDistance;
+            Vector3 ahead = new Vector3(Mathf.Cos(angle + _dotOrientationSampleAngle), 0f, Mathf.Sin(angle + _dotOrientationSampleAngle)) * _rangeDistance;
             GameObject dot = Instantiate(_dotPrefab) as GameObject;
             dot.transform.parent = _container.transform;
             dot.transform.localPosition = position;
