@@ -101,11 +101,11 @@ public class WeaponMachineGun : WeaponSlideZone
 	{
 	}
 	
-	private void GroundHitFxHasEnded(GameObject _fx)
+	private void GroundHitFxHasEnded(GameObject fx)
 	{
 	}
 	
-	private void ExplosiveAdditionalFxHasEnded(GameObject _fx)
+	private void ExplosiveAdditionalFxHasEnded(GameObject fx)
 	{		
 	}
 	

@@ -160,11 +160,11 @@ public class WeaponShotgun : WeaponTapProjectile
 			// magazine reloads if the current shell is empty, and the bullet pool is repooled.
 			// Bullets without an Animator track the target's bulletBorderTransform instead.
 			if( null != animator ) {
-				ShootDoneCooldown  _bulletAnimationEvents = projectile.GetComponent< ShootDoneCooldown >();
+				ShootDoneCooldown  bulletAnimationEvents = projectile.GetComponent< ShootDoneCooldown >();
 
-				if( _bulletAnimationEvents != null ) {
-                    _bulletAnimationEvents.hasHit += BulletHasHit;
-					_bulletAnimationEvents.hasCooldown += delegate() {
+				if( bulletAnimationEvents != null ) {
+                    bulletAnimationEvents.hasHit += BulletHasHit;
+					bulletAnimationEvents.hasCooldown += delegate() {
 						if(_magazine.IsCurrentShellLoaded() == false)
 						{
 							_magazine.Reload();

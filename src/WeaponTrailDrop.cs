@@ -755,12 +755,12 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 	
 	protected void	ChangeExplosionPool(Pool newPool)
 	{
-		newPool.onInstanceCreated += delegate(GameObject _explosionGO)
+		newPool.onInstanceCreated += delegate(GameObject explosionGO)
 		{
 			Weapon_TrailDrop_Bomb projectile;
 			
 			// Handle the creation of explosion GameObject
-			projectile = _explosionGO.GetComponent<Weapon_TrailDrop_Bomb>();
+			projectile = explosionGO.GetComponent<Weapon_TrailDrop_Bomb>();
 			projectile.OnHasArrived += delegate(GameObject sender) {
 				ExtraExplosionHasEnded(sender.transform.position);
 			};
