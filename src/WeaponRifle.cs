@@ -161,15 +161,15 @@ public class WeaponRifle : WeaponTapProjectile
 	/// </summary>
 	private void FragmentHasHit(GameObject sender)
 	{
-		GameObject go;
+		GameObject destination;
 		Hittable hittable;
 		
-		go = sender.GetComponent<AuraComponent2D>().destination;
+		destination = sender.GetComponent<AuraComponent2D>().destination;
 		sender.GetComponent<AuraComponent2D>().PositionHasArrived -= FragmentHasHit;
-		if(go != null)
+		if(destination != null)
 		{
 			// Found the holder of this hittable component
-			hittable = go.GetComponentInParent<Hittable>();
+			hittable = destination.GetComponentInParent<Hittable>();
 			if(hittable != null)
 			{
 				// Damage this hittable with an fragment

@@ -98,11 +98,11 @@ public class WeaponShotgun : WeaponTapProjectile
 		// init bullet poo
 		_bulletPool.onInstanceCreated += delegate(GameObject projectile) {
 			ExtraShoot( Vector3.zero, Vector3.zero, null );
-			RemoteAnimatorInitialisation animator = projectile.GetComponent<RemoteAnimatorInitialisation>();
-			if( null != animator )
+			RemoteAnimatorInitialisation animatorInitialisation = projectile.GetComponent<RemoteAnimatorInitialisation>();
+			if( null != animatorInitialisation )
 			{
-				animator.animator = _bulletAnimator;
-				animator.animation = _bulletAnimation;
+				animatorInitialisation.animator = _bulletAnimator;
+				animatorInitialisation.animation = _bulletAnimation;
 			}
 			projectile.gameObject.SetActiveRecursively(false);
 		};

@@ -308,12 +308,12 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	protected void		BulletHasHit(GameObject sender)
 	{
 		Hit hitFx;
-		GameObject go;
+		GameObject destination;
 		
-		go = sender.GetComponent<AuraComponent2D>().destination;
+		destination = sender.GetComponent<AuraComponent2D>().destination;
 		sender.GetComponent<AuraComponent2D>().PositionHasArrived -= BulletHasHit;
-		ExtraBulletHasHit(sender, go.transform);
-		Hittable target = go.GetComponentInParent<Hittable>();
+		ExtraBulletHasHit(sender, destination.transform);
+		Hittable target = destination.GetComponentInParent<Hittable>();
 		if (target != null)
 			target.TakeDamagesAndEarnRewards(_damage, sender.transform.position);
 		
