@@ -194,7 +194,6 @@ public abstract class WeaponTapProjectile : AbstractWeapon
 	/// </summary>
 	public void		Shoot()
 	{
-		Hittable hittable = null;
 		Hittable ground;
 		BooleanTriggerAreaDetection detector;
 		Vector3 end;

@@ -397,8 +397,6 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 	/// </summary>
 	private void	DoubleSlideMove()
 	{
-		Vector3 launchDirection;
-		Vector3 departurePoint;
 		Vector3 arrivalPoint;
 		
 		_trailFeedback.AddPoint(GesturePointOnGround());
@@ -464,7 +462,6 @@ public abstract class WeaponTrailDrop : AbstractWeapon
 			
 			// Launcher is asked for a helicopter at firstDeparture; DoubleSlideEnd later reads it
 			// back from Launcher.Helico.
-			launchDirection = (firstDeparture - arrivalPoint).normalized;
 			Launcher.getInstance.getHelico(firstDeparture);
 		}
 		else
