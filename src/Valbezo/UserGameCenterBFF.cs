@@ -1,5 +1,4 @@
 using UnityEngine;
-using Valbezo;
 using System;
 
 namespace Valbezo
