@@ -20,7 +20,7 @@ public class VictoryFlag : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        WaveManager.MissionHasFinishedEvent += MissionHasFinishedEvent;
+        WaveManager.MissionHasFinishedEvent += MissionHasFinished;
         InGameScene.StartExitInGameSceneEvent += OnStartExitScene;
         _registeredOnExitScene = true;
     }
@@ -29,7 +29,7 @@ public class VictoryFlag : MonoBehaviour
     {
         if (_registeredOnExitScene)
         {
-            WaveManager.MissionHasFinishedEvent -= MissionHasFinishedEvent;
+            WaveManager.MissionHasFinishedEvent -= MissionHasFinished;
             InGameScene.StartExitInGameSceneEvent -= OnStartExitScene;
             _registeredOnExitScene = false;
         }
@@ -38,7 +38,7 @@ public class VictoryFlag : MonoBehaviour
     /// <summary>
     /// Receives both outcomes, so bVictory decides what is shown.
     /// </summary>
-    private void MissionHasFinishedEvent(bool bVictory, WaveManager.MissionDescription missionDescription)
+    private void MissionHasFinished(bool bVictory, WaveManager.MissionDescription missionDescription)
     {
         _normalFlag.SetActive(bVictory);
         _russianFlag.SetActive(!bVictory);
