@@ -2,7 +2,6 @@
  * Holds a base price in virtual money and a PricePromo for a shop entry; the promo is set through
  * a property with only a setter.
  */
-using Valbezo;
 
 namespace Valbezo {
     /// <summary>

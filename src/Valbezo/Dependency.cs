@@ -7,7 +7,6 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
-using Valbezo;
 using System.Text.RegularExpressions;
 
 namespace Valbezo
