@@ -38,16 +38,16 @@ public class LeaderboardsScreen : MonoBehaviour
     }
 
     /// <summary>
-    /// Paging is one-based, since the first page to load starts at 1; iSize holds the page size,
+    /// Paging is one-based, since the first page to load starts at 1; pageSize holds the page size,
     /// 20.
     /// </summary>
     private int nextPageToLoad = 1;
-    private int iSize = 20;
+    private int pageSize = 20;
 
     /// <summary>
     /// Starts at the enum value numbered zero until code assigns another.
     /// </summary>
-    Valbezo.ELeaderboardsBFF _difficulty;
+    Valbezo.ELeaderboardsBFF _leaderboard;
 
     void OnGameCenterResult(Valbezo.EUserGameCenterResult result)
     {
@@ -63,7 +63,7 @@ public class LeaderboardsScreen : MonoBehaviour
             GameObject row = (GameObject)Instantiate(_LeaderboardsMenuPrefab);
             row.transform.parent = _UIGrid.transform;
             UILabel[] labels = row.GetComponentsInChildren<UILabel>(true);
-            labels[0].text = ((nextPageToLoad - 1) * iSize + i + 1).ToString();
+            labels[0].text = ((nextPageToLoad - 1) * pageSize + i + 1).ToString();
             labels[1].text = _pageRows[i].Key;
             labels[2].text = _pageRows[i].Value.ToString();
         }
@@ -71,16 +71,16 @@ public class LeaderboardsScreen : MonoBehaviour
     }
     #endregion
 
-    public void setTitle(Valbezo.ELeaderboardsBFF diff)
+    public void setTitle(Valbezo.ELeaderboardsBFF leaderboard)
     {
-        _difficulty = diff;
-        _Title.text = Localization.Get("T_LEADERBOARD_" + diff.ToString().ToUpper());
+        _leaderboard = leaderboard;
+        _Title.text = Localization.Get("T_LEADERBOARD_" + leaderboard.ToString().ToUpper());
     }
 
     void updateDatas()
     {
         showLoading(true);
-        UserGameCenter.Instance.ReadLeaderboard((uint)_difficulty, (uint)((nextPageToLoad - 1) * iSize + 1), (uint)iSize, rows =>
+        UserGameCenter.Instance.ReadLeaderboard((uint)_leaderboard, (uint)((nextPageToLoad - 1) * pageSize + 1), (uint)pageSize, rows =>
         {
             _pageRows = rows;
             OnGameCenterResult(EUserGameCenterResult.UGCR_OK);
@@ -103,9 +103,9 @@ public class LeaderboardsScreen : MonoBehaviour
 
 
 
-    void ChangeLeaderboard(Valbezo.ELeaderboardsBFF newDifficulty)
+    void ChangeLeaderboard(Valbezo.ELeaderboardsBFF leaderboard)
     {
-        setTitle(newDifficulty);
+        setTitle(leaderboard);
         foreach (Transform row in _UIGrid.transform)
         {
             Destroy(row.gameObject);
@@ -133,7 +133,7 @@ public class LeaderboardsScreen : MonoBehaviour
     // This function is here because I didn't find a way to have a signal from animation on iphone
     void onSwitchMiddle()
     {
-        ChangeLeaderboard(_difficulty);
+        ChangeLeaderboard(_leaderboard);
         Analytics.Instance.SendView("menu/leaderboardsMenu");
     }
 
