@@ -267,30 +267,30 @@ public partial class Loader : MonoBehaviour
                 if ((EAssetBundle) i == EAssetBundle.COUNT)
                     break;
 
-                AssetBundleInfo kAssetBundleInfo = InGameScene.AssetBundleReaderScript.GetBundleFromType((EAssetBundle) i);
+                AssetBundleInfo assetBundleInfo = InGameScene.AssetBundleReaderScript.GetBundleFromType((EAssetBundle) i);
 
-                if (kAssetBundleInfo == null)
+                if (assetBundleInfo == null)
                 {
                     if (Debug.isDebugBuild)
                         Debug.LogWarning("Asset Bundle type is null for " + (EAssetBundle) i);
                     continue;
                 }
 
-                if (!kAssetBundleInfo.NeedToDownload && kAssetBundleInfo.Platform == currentPlatform)
+                if (!assetBundleInfo.NeedToDownload && assetBundleInfo.Platform == currentPlatform)
                 {
                     _bundles.Add(new AssetBundleData());
                     AssetBundleData abData = _bundles[_bundles.Count - 1];
-                    abData._name = kAssetBundleInfo.Path;
-                    abData._version = kAssetBundleInfo.Version;
+                    abData._name = assetBundleInfo.Path;
+                    abData._version = assetBundleInfo.Version;
                     // Share of the total size. Example: types of 30 and 70 give 0.3 and 0.7. If
                     // every qualifying size is 0, this is 0/0, which is NaN.
-                    abData._weight = assetBundleSizeDic[kAssetBundleInfo.Type] / _bundlesTotalSize;
+                    abData._weight = assetBundleSizeDic[assetBundleInfo.Type] / _bundlesTotalSize;
                     // Overwritten on each iteration, so it keeps 1 minus the last bundle's weight.
                     // With 0.3 then 0.7 it ends at 0.3.
                     _sceneProgressWeight = 1f - abData._weight;
 
                     // A newer version than the one installed is downloaded by the GooglePlay driver.
-                    if (gs.ini.getNum(eInternalNum.kiInventoryVersion) < kAssetBundleInfo.Version)
+                    if (gs.ini.getNum(eInternalNum.kiInventoryVersion) < assetBundleInfo.Version)
                     {
                         abData._driver = new LoaderGooglePlay();
                         /* Create all 'Driver' gameObject*/
@@ -304,7 +304,7 @@ public partial class Loader : MonoBehaviour
                         abData._driver = new LoaderDefault();
                     }
 
-                    abData._info = kAssetBundleInfo;
+                    abData._info = assetBundleInfo;
                 }
             }
 
