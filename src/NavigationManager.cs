@@ -166,9 +166,9 @@ public class NavigationManager : MonoBehaviour
     }
 
     // Second phase of fading (ex FadeIn with FadeOut + FadIn2 + FadeIn)
-    private void SecondFadePhase(object val)
+    private void SecondFadePhase(object tween)
     {
-        // The val argument is ignored, and its object type only lets this method fit a callback
+        // The tween argument is ignored, and its object type only lets this method fit a callback
         // taking an object.
         _DestTween.PlayForward();
     }
@@ -199,7 +199,7 @@ public class NavigationManager : MonoBehaviour
 
     // --------------------------------------------------------------------
     // Going to the screen on top of the history is a back navigation: it pops instead of pushing.
-    private void FinishTransition(object val)
+    private void FinishTransition(object tween)
     {
         SetActiveState(_Source.transform, false);
         _Source.alpha = 1f;
