@@ -327,9 +327,9 @@ public class CameraController : MonoBehaviour
         _activeCameraFxs.Add(new AmortizedRandomShake(scale, frequency, duration, amortizement, startDuration));
     }
 
-    public void AddAmortizedRandomShake(float scale, float frequency, float duration, float amortizement, float startDuration, float cameraDistanceAmortizement, Transform t)
+    public void AddAmortizedRandomShake(float scale, float frequency, float duration, float amortizement, float startDuration, float cameraDistanceAmortizement, Transform source)
     {
-        _activeCameraFxs.Add(new AmortizedRandomShake(scale, frequency, duration, amortizement, startDuration, cameraDistanceAmortizement, t, false));
+        _activeCameraFxs.Add(new AmortizedRandomShake(scale, frequency, duration, amortizement, startDuration, cameraDistanceAmortizement, source, false));
     }
 
     #endregion

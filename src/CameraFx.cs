@@ -22,7 +22,7 @@ abstract public class CameraFx
 public class AmortizedRandomShake : CameraFx
 {
     float _inverseSquarredCameraFadeDistance;
-    Transform _t;
+    Transform _source;
 
     float _scale;
     float _totalRatio;
@@ -53,12 +53,12 @@ public class AmortizedRandomShake : CameraFx
         Init(scale, frequency, duration, amortizement, startDuration, 0f, null, false);
     }
 
-    public AmortizedRandomShake(float scale, float frequency, float duration, float amortizement, float startDuration, float fadeDistance, Transform t, bool looping)
+    public AmortizedRandomShake(float scale, float frequency, float duration, float amortizement, float startDuration, float fadeDistance, Transform source, bool looping)
     {
-        Init(scale, frequency, duration, amortizement, startDuration, fadeDistance, t, looping);
+        Init(scale, frequency, duration, amortizement, startDuration, fadeDistance, source, looping);
     }
 
-    void Init(float scale, float frequency, float duration, float amortizement, float startDuration, float fadeDistance, Transform t, bool looping)
+    void Init(float scale, float frequency, float duration, float amortizement, float startDuration, float fadeDistance, Transform source, bool looping)
     {
         _scale = scale;
         _duration = duration;
@@ -69,7 +69,7 @@ public class AmortizedRandomShake : CameraFx
         _inverseEndMinusEndStartRatio = 1f / Mathf.Max(_totalRatio - _startEndRatio, 0.0001f);
         _amortizement = amortizement;
         _inverseSquarredCameraFadeDistance = fadeDistance > 0f ? 1f / (fadeDistance * fadeDistance) : 0f;
-        _t = t;
+        _source = source;
         _looping = looping;
         _phase = new Vector2(Random.value, Random.value) * (2f * Mathf.PI);
         _currentRatio = 0f;
@@ -91,9 +91,9 @@ public class AmortizedRandomShake : CameraFx
         float envelope = _currentRatio < _startEndRatio
             ? _currentRatio * _inverseEndStartRatio
             : 1f - _amortizement * (_currentRatio - _startEndRatio) * _inverseEndMinusEndStartRatio;
-        if (_t != null)
+        if (_source != null)
         {
-            envelope /= 1f + (cameraPosition - _t.position).sqrMagnitude * _inverseSquarredCameraFadeDistance;
+            envelope /= 1f + (cameraPosition - _source.position).sqrMagnitude * _inverseSquarredCameraFadeDistance;
         }
         float angle = _currentRatio * 2f * Mathf.PI;
         return new Vector3(Mathf.Sin(angle + _phase.x), Mathf.Sin(angle * 1.3f + _phase.y), 0f) * (sqrt2By2 * _scale * envelope);
