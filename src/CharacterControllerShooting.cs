@@ -16,10 +16,10 @@ public class CharacterControllerShooting : AbstractCharacterController
     /// <summary>
     /// Puts the character on a spot of the zone and starts shooting from there.
     /// </summary>
-    public void InitForTuto(ShootZone sz)
+    public void InitForTuto(ShootZone zone)
     {
-        sz.ReserveASpot(gameObject);
-        transform.position = sz.SpotPosition(_character.shootProperties.shootSpot);
+        zone.ReserveASpot(gameObject);
+        transform.position = zone.SpotPosition(_character.shootProperties.shootSpot);
         _character.controller.Activate(typeof(CharacterControllerShooting));
     }
 
@@ -105,14 +105,14 @@ public class CharacterControllerShooting : AbstractCharacterController
         projectile.AddComponent<SimpleMover>().MoveTo(InGameScene.Instance.BunkerInstance.RandomHitPosition(), shoot.ProjectileSpeed, ProjectileHasHit);
     }
 
-    private void ProjectileHasHit(GameObject go)
+    private void ProjectileHasHit(GameObject projectile)
     {
         InGameScene.Instance.BunkerInstance.Hit(_character.shootProperties.Damage);
         if (_character.shootProperties.HitBunkerFxPrefab != null)
         {
-            Instantiate(_character.shootProperties.HitBunkerFxPrefab, go.transform.position, Quaternion.identity);
+            Instantiate(_character.shootProperties.HitBunkerFxPrefab, projectile.transform.position, Quaternion.identity);
         }
-        Destroy(go);
+        Destroy(projectile);
     }
 
     public override void SpecificOnPause()
