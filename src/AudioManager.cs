@@ -99,13 +99,13 @@ public class AudioManager : MonoBehaviour
         }
     }
 
-    public static void SetVolume(float newVal)
+    public static void SetVolume(float newVolume)
     {
         // Throws if no object carries the AudioSources tag or that object has no AudioManager.
         var audioManager = GameObject.FindGameObjectWithTag(Tags.AudioSources).GetComponent<AudioManager>();
-        audioManager.SetVolumeInternal(newVal);
+        audioManager.SetVolumeInternal(newVolume);
 
-        NotificationsManager.UpdateNotifications(EPopNotification.SOUND_VALUE_CHANGED, newVal);
+        NotificationsManager.UpdateNotifications(EPopNotification.SOUND_VALUE_CHANGED, newVolume);
     }
 
     #endregion
