@@ -69,8 +69,8 @@ public class CharacterPoolManager : MonoBehaviour
 		}
 	}
 
-	private void DeactivateCharacter(GameObject go) {
-		Pools[go.GetComponent<Character>().characterType].characterPool.ObjectBackToPool(go);
+	private void DeactivateCharacter(GameObject character) {
+		Pools[character.GetComponent<Character>().characterType].characterPool.ObjectBackToPool(character);
 	}
 
 	/// <summary>

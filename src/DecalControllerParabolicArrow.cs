@@ -30,8 +30,8 @@ public class DecalControllerParabolicArrow : AbstractDecalController
 		pool.onInstanceCreated += Drive;
 	}
 
-	private void Drive(GameObject go)
+	private void Drive(GameObject decal)
 	{
-		go.GetComponent<Decal>().controller = this;
+		decal.GetComponent<Decal>().controller = this;
 	}
 }
